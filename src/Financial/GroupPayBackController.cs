@@ -1,0 +1,372 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using BELTETRA.NewModels.Model.Vacation;
+using BELTETRA.NewModels.QModel.Vacation.GroupQModel;
+using BELTETRA.NewModels.QModel.Vacation.FinancialQModel;
+using BELTETRA.Core.Web;
+using BELTETRA.Model.System;
+using BELTETRA.Biz.Vacation;
+using BELTETRA.Biz.Vacation.FinancialManager;
+using BELTETRA.Core;
+using BELTETRA.Core.ConfigModel;
+using BELTETRA.Core.Tools;
+using BELTETRA.Biz.Vacation.GroupManager.MangerService;
+using BELTETRA.Biz.Vacation.GroupManager;
+using BELTETRA.NewModels.Model.Vacation.Essemble;
+using BELTETRA.NewModels.QModel.Vacation.FinancialQModel.MangerService;
+using BELTETRA.Biz.Vacation.FinancialManager.MangerService;
+using BELTETRA.NewModels.Model.Vacation.Floor;
+using BELTETRA.NewModels.Model.Vacation.Financial;
+
+namespace Vacation.Controllers.Financial
+{
+    public class GroupPayBackController : BELTETRA.Web.MVC.Controllers.BaseController
+    {
+        private GroupPaymentManageService _session;
+
+        private OrderTravellManagerService _session2;
+
+        public GroupPayBackController()
+        {
+            string xmlPath = HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml");
+            _session = new GroupPaymentManageService();
+            _session2 = new OrderTravellManagerService();
+            resourceBalanceService = new VTResourceBalanceService();
+            orderService = new VTOrdersService();
+            orderdetailService = new VTOrdersDetailService();
+            employeeService = new EmployeeService();
+            productService = new ProductBaseInfoService();
+            resourcecheckService = new VTResourceCheckService();
+            resourceBalancedetailService = new VTResourceBalanceDetailService();
+            teamservice = new TeamGroupService();
+            teamdetailservice = new TeamGroupDetailService();
+            product = new ProductBaseInfoService();
+            teamcheckmanagerservice = new TeamCheckManagerService();
+            supplierService = new CrmSupplierService();
+            linkmanService = new CrmSupplierLinkManService(xmlPath);
+            contractService = new CommContractService();
+        }
+
+        VTResourceBalanceService resourceBalanceService;
+        VTOrdersService orderService;
+        VTOrdersDetailService orderdetailService;
+        EmployeeService employeeService;
+        ProductBaseInfoService productService;
+        VTResourceCheckService resourcecheckService;
+        TeamGroupService teamservice;
+        TeamGroupDetailService teamdetailservice;
+        VTResourceBalanceDetailService resourceBalancedetailService;
+        ProductBaseInfoService product;
+        TeamCheckManagerService teamcheckmanagerservice;
+        CrmSupplierService supplierService;
+        CrmSupplierLinkManService linkmanService;
+        CommContractService contractService;
+
+        #region init页面
+
+        #region 一次性方法
+        private void InitData()
+        {
+            ViewData["DrawState"] = Dictionary.FindDictionary("BillableState");
+            ViewData["SettledType"] = Dictionary.FindDictionary("SettledType");
+        }
+        #endregion
+
+        /// <summary>
+        /// 列表查询
+        /// </summary>
+        /// <param name="qmodel"></param>
+        /// <returns></returns>
+        public ActionResult InitPage(ResourceBalanceQModel qmodel)
+        {
+            try
+            {
+                XMLTools xmlHelper = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                InitData();
+                //判断是否是初始化
+                if (qmodel.ResourceBalanceModel == null)
+                {
+                    qmodel.ResourceBalanceModel = new VtResourceBalanceModel();
+                    qmodel.PagedSetting.PagedIndex = 1;
+                    qmodel.PagedSetting.PagedSize = 10;
+                }
+
+
+                var list = resourceBalanceService.GetPayBackResourceBalancePage(qmodel.ResourceBalanceModel, qmodel.PagedSetting.PagedIndex, qmodel.PagedSetting.PagedSize);
+
+                foreach (var item in list)
+                {
+                    item.CreateByName = employeeService.GetEmployeeById(item.CreatedBy).Name;
+                    item.DrawstateValue = xmlHelper.GetDictionary("BillableState", item.DrawState.ToString());
+                    item.BalancetypeValue = xmlHelper.GetDictionary("SuppliersSettlementType", item.BalanceType.ToString());
+                    item.FinancingtypeValue = xmlHelper.GetDictionary("SuppliersFinanceType", item.FinancingType.ToString());
+                    item.FundtypeValue = xmlHelper.GetDictionary("SuppliersFundsType", item.FundType.ToString());
+                }
+
+                qmodel.ResourceBalanceModel.ResourceBalanceList = list;
+
+                if (Request.IsAjaxRequest())
+                {
+                    return View("/Views/Financial/GroupPayBack/BalanceList.ascx", qmodel);
+                }
+
+                return View("/Views/Financial/GroupPayBack/Balance.aspx", qmodel);
+            }
+            catch (Exception err)
+            {
+
+                err.WriteLog("团查询", LogMessageType.Error);
+                throw err;
+            }
+
+        }
+        /// <summary>
+        /// 查看页面
+        /// </summary>
+        /// <returns></returns>
+        public ActionResult InitViewPage(string code)
+        {
+            try
+            {
+                XMLTools xmlHelper = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                InitData();
+                ResourceBalanceQModel qmodel = new ResourceBalanceQModel();
+                VtResourceBalanceModel resourceBalance = resourceBalanceService.GetResourceBalanceModel(code);
+                resourceBalance.CreateByName = employeeService.GetEmployeeById(resourceBalance.CreatedBy).Name;
+                resourceBalance.DrawstateValue = xmlHelper.GetDictionary("BillableState", resourceBalance.DrawState.ToString());
+                resourceBalance.BalancetypeValue = xmlHelper.GetDictionary("SuppliersSettlementType", resourceBalance.BalanceType.ToString());
+                resourceBalance.FinancingtypeValue = xmlHelper.GetDictionary("SuppliersFinanceType", resourceBalance.FinancingType.ToString());
+                resourceBalance.FundtypeValue = xmlHelper.GetDictionary("SuppliersFundsType", resourceBalance.FundType.ToString());
+                qmodel.ResourceBalanceModel = resourceBalance;
+
+                //团号
+                if (resourceBalance.FundType == 1)
+                {
+                    VtOrdersModel orders = orderService.GetOrdersByCode(resourceBalance.OrdersCode);
+                    if (orders == null) orders = new VtOrdersModel();
+                    qmodel.VtOrdersModel = orders;
+
+                    qmodel.VtOrdersDetailModelList = orderdetailService.GetListByOrdersCode(resourceBalance.OrdersCode);
+
+                    foreach (var item in qmodel.VtOrdersDetailModelList)
+                    {
+                        //获取产品代码
+                        HotInformationModel hot = new HotInformationModel();
+                        hot.InformationCode = item.ProductCode;
+                        if (item.OrderDetailLevel == 1)//判断是产品级别
+                        {
+                            HotInformationModel h = productService.GetProductBaseInfoByCode(hot);
+                            if (h != null)
+                                qmodel.VtOrdersModel.ProduceName = h.InformationName;
+                            else
+                                qmodel.VtOrdersModel.ProduceName = "";
+                        }
+                    }
+                    //获取对账Ids
+                    qmodel.ResourceCheckList = resourcecheckService.GetCheckListGroupNoPageByResourceDrawCode(resourceBalance.ResourceDrawCode).ToList();
+                    foreach (VtResourceCheckModel listitem in qmodel.ResourceCheckList)
+                    {
+                        VtResourceCheckModel m = listitem;
+                        m.ResourcesTypeValue = xmlHelper.GetDictionary("ResourcesType", m.ResourcesType.ToString());
+                        m.CurrencyValue = xmlHelper.GetDictionary("ResourcesCurrencyType", m.Currency.ToString());
+                    }
+
+                    qmodel.Supplier = supplierService.GetModelByCode(resourceBalance.SupplierCode);
+
+                    qmodel.LinkManList = linkmanService.GetLinkManBySupplierCode(resourceBalance.SupplierCode, 1, 10);
+
+                    qmodel.ContractModel = contractService.GetCommContractbyDCode(resourceBalance.SupplierCode);
+
+                    qmodel.Supplier.SupplierTypeValue = xmlHelper.GetDictionary("SupplierType", qmodel.Supplier.SupplierType.ToString());
+                    qmodel.ContractModel.RecTypeValue = xmlHelper.GetDictionary("SupplierType", qmodel.ContractModel.RecType.ToString());
+                    qmodel.ContractModel.SettledType_Value = xmlHelper.GetDictionary("SupplierType", qmodel.ContractModel.SettledType.ToString());
+                    qmodel.ContractModel.CurrencyValue = xmlHelper.GetDictionary("SupplierType", qmodel.ContractModel.Currency.ToString());
+                    return View("/Views/Financial/GroupPayBack/BalanceView.aspx", qmodel);
+                }
+                else
+                {
+                    //团ID
+                    var tour = teamservice.GetTourInfoByTreamNum(resourceBalance.TeamNum);
+                    HotInformationModel hot = new HotInformationModel();
+                    hot.InformationCode = tour.ProductCode;
+                    tour.ProductName = product.GetInfoByCode(hot).InformationName;
+                    TeamCheckQModel tabDetail = teamcheckmanagerservice.GetTeamCheck(resourceBalance.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                    qmodel.TeamTotalAccounts = tabDetail.TeamTotalAccounts;
+                    qmodel.TeamTotalPaid = tabDetail.TeamTotalPaid;
+                    qmodel.TeamTotalPayable = tabDetail.TeamTotalPayable;
+                    qmodel.TeamTotalPocket = tabDetail.TeamTotalPocket;
+                    //获取团附加表
+                    TeamGroupDetailModel teamdetail = teamdetailservice.GetTeamGroupDetail(resourceBalance.TeamNum);
+                    if (teamdetail == null) teamdetail = new TeamGroupDetailModel();
+
+                    qmodel.TeamGroupModel = tour;
+                    qmodel.TeamGroupDetailModel = teamdetail;
+                    //获取对账Ids
+                    qmodel.ResourceCheckList = resourcecheckService.GetCheckListGroupNoPageByResourceDrawCode(resourceBalance.ResourceDrawCode).ToList();
+                    foreach (VtResourceCheckModel listitem in qmodel.ResourceCheckList)
+                    {
+                        VtResourceCheckModel m = listitem;
+                        m.ResourcesTypeValue = xmlHelper.GetDictionary("ResourcesType", m.ResourcesType.ToString());
+                        m.CurrencyValue = xmlHelper.GetDictionary("ResourcesCurrencyType", m.Currency.ToString());
+                    }
+
+                    qmodel.Supplier = supplierService.GetModelByCode(resourceBalance.SupplierCode);
+
+                    qmodel.LinkManList = linkmanService.GetLinkManBySupplierCode(resourceBalance.SupplierCode, 1, 10);
+
+                    qmodel.ContractModel = contractService.GetCommContractbyDCode(resourceBalance.SupplierCode);
+
+                    qmodel.Supplier.SupplierTypeValue = xmlHelper.GetDictionary("SupplierType", qmodel.Supplier.SupplierType.ToString());
+                    qmodel.ContractModel.RecTypeValue = xmlHelper.GetDictionary("SupplierType", qmodel.ContractModel.RecType.ToString());
+                    qmodel.ContractModel.SettledType_Value = xmlHelper.GetDictionary("SupplierType", qmodel.ContractModel.SettledType.ToString());
+                    qmodel.ContractModel.CurrencyValue = xmlHelper.GetDictionary("SupplierType", qmodel.ContractModel.Currency.ToString());
+                    return View("/Views/Financial/GroupPayBack/BalanceViewTeam.aspx", qmodel);
+                }
+            }
+            catch (Exception err)
+            {
+
+                err.WriteLog("团查询", LogMessageType.Error);
+                throw err;
+            }
+        }
+
+        #endregion
+
+        #region
+        /// <summary>
+        /// 团付款
+        /// </summary>
+        /// <returns></returns>
+        public string PayAction(string code)
+        {
+            try
+            {
+                ResourceBalanceQModel qmodel = new ResourceBalanceQModel();
+                //修改付款单
+                var resourceBalance = resourceBalanceService.GetResourceBalanceModel(code);
+                if (resourceBalance.DrawState == 1)
+                {
+                    return "付款成功！";
+                }
+                resourceBalance.ChargerId = GlobalContext.Current.UserInfo.EmployeeId;
+                resourceBalance.BalanceDate = DateTime.Now;
+                resourceBalance.DrawState = 1;
+                resourceBalanceService.Update(resourceBalance);
+
+                //团应收
+                if (resourceBalance.FundType == 1)
+                {
+                    IList<VtResourceBalanceDetailModel> resourceBalanceDetailList = resourceBalancedetailService.GetList(code);
+                    foreach (var item in resourceBalanceDetailList)
+                    {
+                        var tem = item;
+                        //修改对账单
+                        VtResourceCheckModel restourceCheck = resourcecheckService.GetResourceCheck(tem.ResourceCheckCode);
+                        if (restourceCheck.TotalPayable != null)//对账单应付
+                        {
+                            //修改对账单应收
+                            restourceCheck.TotalPocket = restourceCheck.TotalPayable;
+                            restourceCheck.BalanceState = 2;
+                        }
+                        //判断付了多少钱
+                        var dkje = resourceBalanceService.GetPaybackList(resourceBalance.OrdersDetailCode).Select((a) => a.DrawMoney).Sum();
+                        if (restourceCheck.TotalPayable == dkje)
+                        {
+                            //更改对账支付标识
+                            restourceCheck.BalanceState = 2;
+                        }
+                        else
+                        {
+                            restourceCheck.BalanceState = 1;
+                        }
+                        resourcecheckService.UpdateVtResourceById(restourceCheck);
+
+                        //修改团号应收
+                        VtOrdersModel ordersModel = orderService.GetOrdersByCode(resourceBalance.OrdersCode);
+                        if (ordersModel != null)
+                        {
+                            if (ordersModel.TotalPocket != null)
+                            {
+                                ordersModel.TotalPocket = ordersModel.TotalPocket - resourceBalance.DrawMoney;
+                            }
+                            orderService.UpdateTotalPocket(ordersModel);
+                        }
+
+                        //修改数量应收
+                        VtOrdersDetailModel ordersDetailModel = orderdetailService.GetVtOrdersDetailByOrderDetailCode(resourceBalance.OrdersDetailCode);
+                        if (ordersDetailModel != null)
+                        {
+                            if (ordersDetailModel.TotalPocket != null)
+                            {
+                                ordersDetailModel.TotalPocket = ordersDetailModel.TotalPocket - resourceBalance.DrawMoney;
+                            }
+                            orderdetailService.UpdateTotalPocket(ordersDetailModel);
+                        }
+
+
+                    }
+                }
+                else if (resourceBalance.FundType == 2)//团应付
+                {
+
+                    IList<VtResourceBalanceDetailModel> resourceBalanceDetailList = resourceBalancedetailService.GetList(code);
+                    foreach (var item in resourceBalanceDetailList)
+                    {
+                        var tem = item;
+                        //修改对账单
+                        VtResourceCheckModel restourceCheck = resourcecheckService.GetResourceCheck(tem.ResourceCheckCode);
+
+                        //更改对账支付标识
+                        if (restourceCheck.TotalPayable != null)//对账单应付
+                        {
+                            //修改对账单应收
+                            restourceCheck.TotalPocket = restourceCheck.TotalPayable;
+                            restourceCheck.BalanceState = 2;
+                        }
+                        resourcecheckService.UpdateVtResourceById(restourceCheck);
+
+
+                        #region 修改团应付团总数
+
+                        //修改团号应收
+                        VtOrdersModel ordersModel = orderService.GetOrdersByCode(restourceCheck.OrdersCode);
+                        if (ordersModel != null)
+                        {
+                            if (ordersModel.TotalPocket != null)
+                            {
+                                ordersModel.TotalPocket = ordersModel.TotalPocket - resourceBalance.DrawMoney;
+                            }
+                            orderService.UpdateTotalPocket(ordersModel);
+                        }
+
+                        //修改数量应收
+                        VtOrdersDetailModel ordersDetailModel = orderdetailService.GetVtOrdersDetailByOrderDetailCode(restourceCheck.OrdersDetailCode);
+                        if (ordersDetailModel != null)
+                        {
+                            if (ordersDetailModel.TotalPocket != null)
+                            {
+                                ordersDetailModel.TotalPocket = ordersDetailModel.TotalPocket - resourceBalance.DrawMoney;
+                            }
+                            orderdetailService.UpdateTotalPocket(ordersDetailModel);
+                        }
+                        #endregion
+                    }
+                }
+
+                return "付款成功！";
+            }
+            catch (Exception)
+            {
+                return "付款失败！";
+
+            }
+        }
+
+
+        #endregion
+    }
+}

@@ -1,0 +1,236 @@
+using BELTETRA.Biz.Vacation;
+using BELTETRA.Biz.Vacation.OrderManager;
+using BELTETRA.Core.Tools;
+using BELTETRA.Core.Web;
+using BELTETRA.NewModels.Enum;
+using BELTETRA.NewModels.Model.Vacation;
+using BELTETRA.NewModels.QModel.Vacation;
+using BELTETRA.NewModels.QModel.Vacation.OrderQModel;
+using BELTETRA.QModel.QModel.FrontModel;
+using BELTETRA.Web.MVC;
+using BELTETRA.Web.MVC.Controllers;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+
+namespace Vacation.Controllers.Order.B2B.ShopOrderManage
+{
+    /// <summary>
+    /// B2B门店订单签证单查询
+    /// </summary>
+    public class ShopOrderSignQueryController : BaseController
+    {
+        #region field
+
+        private readonly VtOrdersService _service;
+        private readonly XMLTools _tools;
+
+        #endregion
+
+        #region ctor
+
+        public ShopOrderSignQueryController()
+        {
+            _service = new VtOrdersService();
+            _tools = new XMLTools(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml"));
+        }
+
+        #endregion
+
+        #region method
+
+        private void InitData()
+        {
+            //订单状态
+            var orderSateList = _tools.GetDictionaryList("OrderState");
+            var list1 = orderSateList.Select(temp => new SelectListItem() { Text = temp.Value, Value = temp.Key }).ToList();
+            //添加默认
+            list1.Add(new SelectListItem() { Value = "0", Text = "--请选择--", Selected = true });
+            ViewData["OrderState"] = list1;
+
+            //支付状态
+            var payStateList = _tools.GetDictionaryList("PayState");
+            var list2 = payStateList.Select(temp => new SelectListItem() { Text = temp.Value, Value = temp.Key }).ToList();
+            //添加默认
+            list2.Add(new SelectListItem() { Value = "0", Text = "--请选择--", Selected = true });
+            ViewData["PayState"] = list2;
+
+            //支付方式
+            var payTypeList = _tools.GetDictionaryList("PayType");
+            var list3 = payTypeList.Select(temp => new SelectListItem() { Text = temp.Value, Value = temp.Key }).ToList();
+            //添加默认
+            list3.Add(new SelectListItem() { Value = "0", Text = "--请选择--", Selected = true });
+            ViewData["PayType"] = list3;
+        }
+
+        private void InitListData(B2BOrdersQModels model)
+        {
+
+
+
+            foreach (VtOrdersModel item in model.OrderList)
+            {
+                item.PayStateName = _tools.GetDictionary("PayState", item.PayState.ToString());
+                item.OperateStateName = _tools.GetDictionary("OperateState", item.OperateState.ToString());
+
+            }
+        }
+
+        #endregion
+
+        #region actionresult
+
+        public ActionResult InitPage()
+        {
+            InitData();
+            var model = new B2BOrdersQModels { OrderList = _service.ShopQueryTeamOrders(1, 10) };
+            InitListData(model);
+            return View("ShopSignBillQuery", model);
+        }
+
+        public ActionResult TeamOrders()
+        {
+            var model = new B2BOrdersQModels { OrderList = _service.ShopQueryTeamOrders(1, 10) };
+            InitListData(model);
+            return View("ShopSignBillTeamOrders", model);
+        }
+
+        public ActionResult TeamOrdersPaging(B2BOrdersQModels model)
+        {
+            model.OrderList = _service.ShopQueryTeamOrders(((BELTETRA.QModel.BaseQModel)model).PagedSetting.PagedIndex, 10);
+            InitListData(model);
+
+            return View("ShopSignBillTeamOrders", model);
+        }
+
+
+        public ActionResult OutTeamOrders()
+        {
+            var model = new B2BOrdersQModels { OrderList = _service.ShopQueryOutTeamOrders(1, 10) };
+            InitListData(model);
+            return View("ShopSignBillOutTeamOrders", model);
+        }
+
+        public ActionResult OutTeamOrdersPaging(B2BOrdersQModels model)
+        {
+            model.OrderList = _service.ShopQueryOutTeamOrders(((BELTETRA.QModel.BaseQModel)model).PagedSetting.PagedIndex, 10);
+            InitListData(model);
+
+            return View("ShopSignBillOutTeamOrders", model);
+        }
+
+        /// <summary>
+        /// 待领取订单列表
+        /// </summary>
+        /// <returns></returns>
+        public ActionResult PendingOrders()
+        {
+            var model = new B2BOrdersQModels()
+            {
+                OrderList = _service.ShopQueryMyGetOrder((GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId, 1, 10)
+            };
+
+            InitListData(model);
+
+            return View("ShopSignBillQueryMyGetOrder", model);
+        }
+
+        /// <summary>
+        /// 已经领取订单列表
+        /// </summary>
+        /// <returns></returns>
+        public ActionResult ProcessOkOrders()
+        {
+            var model = new B2BOrdersQModels()
+            {
+                OrderList = _service.ShopQueryMyDisposeOrders((GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId, 1, 10)
+            };
+
+            InitListData(model);
+
+            return View("ShopSignBillProcessOkOrders", model);
+        }
+
+        public ActionResult ProcessOkOrdersPaging(B2BOrdersQModels model)
+        {
+            model.OrderList = _service.ShopQueryMyDisposeOrders(
+                (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId,
+                 ((BELTETRA.QModel.BaseQModel)model).PagedSetting.PagedIndex, 10);
+
+            InitListData(model);
+
+            return View("ShopSignBillProcessOkOrders", model);
+        }
+
+        public ActionResult QueryOrders(B2BOrdersQModels model)
+        {
+            model.OrderList = _service.ShopQueryAllOrdes(model.OrderModel, 1, 10);
+
+            InitListData(model);
+
+            return View("ShopSignBillQueryList", model);
+        }
+
+        public ActionResult QueryOrderPaging(B2BOrdersQModels model)
+        {
+            model.OrderList = _service.ShopQueryAllOrdes(model.OrderModel, ((BELTETRA.QModel.BaseQModel)model).PagedSetting.PagedIndex, 10);
+
+            InitListData(model);
+
+            return View("ShopSignBillQueryList", model);
+        }
+
+        public void GetOrder(string code, int state)
+        {
+            VtOrdersGetService getService = new VtOrdersGetService();
+            switch (state)
+            {
+                case 407:
+                case 602:
+                case 503:
+                    state = 601;
+                    break;
+            }
+            if (state == 408 || state == 605)
+            {
+                state = 604;
+            }
+
+            VtOrdersGetModel getModel = new VtOrdersGetModel()
+            {
+                OrdersGetState = 1,
+                IpLocation = System.Web.HttpContext.Current.Request.UserHostAddress,
+
+                RoleId = "FE64ED99-9740-4D5E-A4A0-CBD1ABF1BE78",
+                OrdersGetName = (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).Name,
+                OrdersGetEmployee = (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId,
+                OrdersCode = code,
+                OperatState = state,
+            };
+            getService.AddOrdersGet(getModel);
+            VtOrdersRecordService orderRecord = new VtOrdersRecordService();
+            VtOrdersRecordModel orderRecordModel = new VtOrdersRecordModel()
+            {
+                OrdersCode = code,
+                OperateIp = Request.UserHostAddress,
+                OperateName = (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).Name,
+                OperateId = (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId,
+                OperateDate = DateTime.Now,
+                OperateType = 6,
+                OperateContent = "同业资源已领用。"
+            };
+            orderRecord.AddOrderRecord(orderRecordModel);
+
+            _service.UpdateOperateState(code, state);
+            string role = state == 601 ? "1" : "2";
+            System.Web.HttpContext.Current.Response.Redirect(
+                         string.Format("~/OrderManage/InitManagePage?code={0}&role={1}", code, role)
+                         );
+
+        }
+        #endregion
+    }
+}
