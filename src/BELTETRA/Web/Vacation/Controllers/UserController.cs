@@ -74,11 +74,11 @@ namespace BELTETRA.Web.Vacation.Controllers
         {
             string userHostAddress = string.Empty;
 
-            if (!string.IsNullOrEmpty(HttpContext.Current.Request.ServerVariables["HTTP_VIA"]))
-                userHostAddress = System.Convert.ToString(HttpContext.Current.Request.ServerVariables["HTTP_X_FORWARDED_FOR"]);
+            if (!string.IsNullOrEmpty(System.Web.HttpContext.Current.Request.ServerVariables["HTTP_VIA"]))
+                userHostAddress = System.Convert.ToString(System.Web.HttpContext.Current.Request.ServerVariables["HTTP_X_FORWARDED_FOR"]);
 
             if (string.IsNullOrEmpty(userHostAddress))
-                userHostAddress = System.Convert.ToString(HttpContext.Current.Request.ServerVariables["REMOTE_ADDR"]);
+                userHostAddress = System.Convert.ToString(System.Web.HttpContext.Current.Request.ServerVariables["REMOTE_ADDR"]);
 
             return userHostAddress;
         }

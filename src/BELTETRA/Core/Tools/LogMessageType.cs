@@ -1,0 +1,9 @@
+namespace BELTETRA.Core.Tools
+{
+    public enum LogMessageType
+    {
+        Info,
+        Error,
+        Fatal
+    }
+}

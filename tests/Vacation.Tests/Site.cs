@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+
+namespace Vacation.Tests
+{
+    /// <summary>
+    /// A browser session against the started site (VACATION_URL, default http://127.0.0.1:8080).
+    /// </summary>
+    public class Site : IDisposable
+    {
+        public static readonly string BaseUrl = (Environment.GetEnvironmentVariable("VACATION_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
+        public const string AdminLogin = "admin";
+        public const string AdminPassword = "admin123";
+
+        private readonly HttpClient _client;
+
+        public Site()
+        {
+            _client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = true });
+            _client.Timeout = TimeSpan.FromMinutes(3);
+        }
+
+        public static Site SignedIn()
+        {
+            var site = new Site();
+            var page = site.Post("/User/Login", new Dictionary<string, string> { { "Logincode", AdminLogin }, { "Password", AdminPassword } });
+            if (!page.Contains("id=\"menu\""))
+                throw new InvalidOperationException("sign-in failed: " + page);
+            return site;
+        }
+
+        public HttpResponseMessage Send(HttpRequestMessage request)
+        {
+            return Task.Run(() => _client.SendAsync(request)).Result;
+        }
+
+        public string Get(string path)
+        {
+            return Read(Send(new HttpRequestMessage(HttpMethod.Get, BaseUrl + path)));
+        }
+
+        public string Post(string path, IDictionary<string, string> form)
+        {
+            return Read(Send(new HttpRequestMessage(HttpMethod.Post, BaseUrl + path) { Content = new FormUrlEncodedContent(form) }));
+        }
+
+        public string Post(string path, HttpContent content)
+        {
+            return Read(Send(new HttpRequestMessage(HttpMethod.Post, BaseUrl + path) { Content = content }));
+        }
+
+        public string Ajax(string path)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Get, BaseUrl + path);
+            request.Headers.Add("X-Requested-With", "XMLHttpRequest");
+            return Read(Send(request));
+        }
+
+        private static string Read(HttpResponseMessage response)
+        {
+            var text = response.Content.ReadAsStringAsync().Result;
+            if (response.StatusCode == HttpStatusCode.InternalServerError)
+                throw new InvalidOperationException("server error: " + Regex.Match(text, "exceptionMessage\">([^<]*)").Groups[1].Value);
+            return text;
+        }
+
+        /// <summary>A unique text for test data.</summary>
+        public static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        public void Dispose()
+        {
+            _client.Dispose();
+        }
+    }
+}
