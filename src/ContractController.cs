@@ -6,7 +6,6 @@ using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Core.Tools;
-using BELTETRA.Core.Extensions;
 using BELTETRA.Core.Web;
 using BELTETRA.Model.System;
 using BELTETRA.Web.MVC.Controllers;
@@ -66,7 +65,7 @@ namespace Vacation.Controllers
         {
             CommContractQModel model = new CommContractQModel { 
                 Contract=new CommContractModel { DistributorsCode=code,ContractType=int.Parse(type) },
-                Name = new CrmSupplierService().GetModelByCode(code).SupplierName
+                Name = type == "1" ? GetSupplierName(code) : new BELTETRA.Biz.Vacation.ManagerService.DistributorsManagerService().GetModelByCode(code).Name
             };
            return View("AddContract", model);
         }
@@ -82,7 +81,7 @@ namespace Vacation.Controllers
 
         public void DownLoad(string code) {
             CommContractModel model = _service.GetCommContractbyDCode(code);
-            Response.Redirect("~/Contract/"+model.ContractPath);
+            Response.Redirect(model.ContractPath);
         }
         private string SaveFile(HttpPostedFileBase wordUpload) {
             string temp = wordUpload.FileName;
@@ -142,7 +141,7 @@ namespace Vacation.Controllers
                     try
                     {
                         _service.AddContract(model.Contract);
-                        WriteLog(model.Contract.DistributorsCode, string.Format("{0}添加了一份合同。", ((EmployeeModel)(GlobalContext.Current.UserInfo)).Name, GetSupplierName(model.Contract.DistributorsCode)));
+                        WriteLog(model.Contract.DistributorsCode, string.Format("{0}添加了一份合同。", ((EmployeeModel)(GlobalContext.Current.UserInfo)).Name));
                         if (model.Contract.ContractType == 1)
                         {
                             CrmSupplierService suppliservice = new CrmSupplierService();
@@ -302,7 +301,7 @@ namespace Vacation.Controllers
         public ActionResult Edit(string code) {
 
             CommContractQModel model = new CommContractQModel { Contract = _service.GetModelByCode(new CommContractModel { ContractCode = code }) };
-            model.Name = new CrmSupplierService().GetModelByCode(model.Contract.DistributorsCode).SupplierName;
+            model.Name = model.Contract.ContractType == 1 ? GetSupplierName(model.Contract.DistributorsCode) : new BELTETRA.Biz.Vacation.ManagerService.DistributorsManagerService().GetModelByCode(model.Contract.DistributorsCode).Name;
             XMLTools _xml = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
             model.Contract.RecTypeValue = _xml.GetDictionary("RecType", model.Contract.RecType.ToString());
             model.Contract.CurrencyValue = _xml.GetDictionary("Currency", model.Contract.Currency.ToString());

@@ -9,7 +9,6 @@ using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
 using BELTETRA.Web.MVC.Controllers;
-using BELTETRA.Biz.Vacation.OrderManager;
 
 namespace Vacation.Controllers
 {

@@ -74,7 +74,7 @@ namespace Vacation.Controllers
       
             get
             {
-                return HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml");
+                return System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml");
             }
         }
         /// <summary>

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.Mvc;
 using System.Web.UI;
 using BELTETRA.Biz.Vacation.ManagerService;
-using BELTETRA.Core.Attributes;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
 using BELTETRA.Model.System;
@@ -64,9 +63,9 @@ namespace Vacation.Controllers
         {
             if (model.IsMe)
             {
-                model.Distributor.CreateBy = ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId;
+                model.Distributor.CreateBy = ((EmployeeModel)GlobalContext.Current.UserInfo).LoginId;
             }
-            model.Distributor.Channel = 1;
+            model.Distributor.Channel = 2;
             model.DistributorList = _service.QueryListByCondition(model.Distributor, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, 1, 10);
             if (model.DistributorList.Count > 0)
             {

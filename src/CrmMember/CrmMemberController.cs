@@ -644,7 +644,7 @@ namespace Vacation.Controllers.CrmMember
             {
                 string filename = "";
                 if (SaveFilesByFtp(wordUpload, ref filename))
-                    return "http://res.travel-site.example/upload/documents/" + filename;
+                    return Configs.vacationPictureUrl + "/upload/documents/" + filename;
                 else
                     return null;
             }

@@ -6,17 +6,13 @@ using System.Web.Mvc;
 using BELTETRA.Biz.Common;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Biz.Vacation.ManagerService;
-using BELTETRA.Biz.Vacation.OrderManager;
-using BELTETRA.NewModels.JalleViaService;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Core;
-using BELTETRA.Core.Exceptions;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
 using BELTETRA.Model.System;
 using BELTETRA.Web.MVC.Controllers;
-using BELTETRA.QModel;
 
 
 namespace Vacation.Controllers.Distributors
@@ -73,9 +69,9 @@ namespace Vacation.Controllers.Distributors
         {
             get
             {
-                if (HttpContext.Current.Session["IsBoss"] == null)
+                if (System.Web.HttpContext.Current.Session["IsBoss"] == null)
                     return false;
-                return (int)HttpContext.Current.Session["IsBoss"] == BossNeed;
+                return (int)System.Web.HttpContext.Current.Session["IsBoss"] == BossNeed;
             }
         }
 
@@ -97,7 +93,7 @@ namespace Vacation.Controllers.Distributors
 
 
             if (SaveFilesByFtp(wordUpload, out ftpPath))
-                return "http://res.travelsite.example/upload/documents/" + ftpPath;
+                return Configs.vacationPictureUrl + "/upload/documents/" + ftpPath;
             return null;
 
         }

@@ -12,7 +12,6 @@ using BELTETRA.Core.Web;
 using BELTETRA.Model.System;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
-using BELTETRA.QModel;
 using BELTETRA.Web.MVC.Controllers;
 
 namespace Vacation.Controllers.Distributors
@@ -57,10 +56,10 @@ namespace Vacation.Controllers.Distributors
         {
             get
             {
-                if (HttpContext.Current.Session["IsBoss"] != null)
+                if (System.Web.HttpContext.Current.Session["IsBoss"] != null)
                 {
-                    var isBoss = int.Parse(HttpContext.Current.Session["IsBoss"].ToString());
-                    HttpContext.Current.Session.Remove("IsBoss");
+                    var isBoss = int.Parse(System.Web.HttpContext.Current.Session["IsBoss"].ToString());
+                    System.Web.HttpContext.Current.Session.Remove("IsBoss");
                     return isBoss;
                 }
                 return 0;
@@ -86,7 +85,7 @@ namespace Vacation.Controllers.Distributors
             string filename = string.Empty;
             
             if (SaveFilesByFtp(wordUpload, ref filename))
-                bindpath = "http://res.example/upload/documents/" + filename;
+                bindpath = Configs.vacationPictureUrl + "/upload/documents/" + filename;
             else
                 return null;
 
@@ -184,7 +183,7 @@ namespace Vacation.Controllers.Distributors
         {
             if (model.IsMe)
             {
-                model.Distributor.CreateBy = GlobalContext.Current.UserInfo.EmployeeId;
+                model.Distributor.CreateBy = GlobalContext.Current.UserInfo.LoginId;
             }
             model.IsBoss = IsBoss;
             model.Distributor.Channel = Channel;
@@ -654,7 +653,8 @@ namespace Vacation.Controllers.Distributors
                 model.OrganModel.ParentId = parentId;                
                 while (parentId != new Guid())
                 {
-                    var model1 = _service.GetParentDistributroByParentId(parentId);                   
+                    var model1 = _service.GetParentDistributroByParentId(parentId);
+                    if (model1 == null) break;
                     model.DistributorList.Add(model1);
                     parentId = model1.OrganModel.ParentId;
                 }
@@ -728,7 +728,7 @@ namespace Vacation.Controllers.Distributors
         {
             if (model.IsMe)
             {
-                model.Distributor.CreateBy = GlobalContext.Current.UserInfo.EmployeeId;
+                model.Distributor.CreateBy = GlobalContext.Current.UserInfo.LoginId;
             }
             model.IsBoss = IsBoss;
             model.Distributor.Channel = model.Distributor.Channel;

@@ -79,7 +79,7 @@ namespace Vacation.Controllers.Distributors
             {
                 string filename = "";
                 if (SaveFilesByFtp(wordUpload, ref filename))
-                    return "http://res.travel-portal.example/upload/documents/" + filename;
+                    return Configs.vacationPictureUrl + "/upload/documents/" + filename;
                 return null;
             }
         }
