@@ -56,7 +56,7 @@ namespace Vacation.Tests
 
         private static string Sql(string sql)
         {
-            var info = new ProcessStartInfo("mariadb", "-h127.0.0.1 -P3306 -uvacation -pvacation -N -B vacation")
+            var info = new ProcessStartInfo("mariadb", "-h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("VACATION_DB_PORT") ?? "3306") + " -uvacation -pvacation -N -B vacation")
             {
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
