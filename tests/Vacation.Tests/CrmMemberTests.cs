@@ -13,14 +13,6 @@ namespace Vacation.Tests
     /// </summary>
     public class CrmMemberTests
     {
-        private static Dictionary<string, string> Form(params string[] pairs)
-        {
-            var form = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2)
-                form[pairs[i]] = pairs[i + 1];
-            return form;
-        }
-
         private static MultipartFormDataContent Multipart(string fileName, Dictionary<string, string> fields)
         {
             var content = new MultipartFormDataContent();
@@ -33,7 +25,7 @@ namespace Vacation.Tests
 
         private static MultipartFormDataContent DistributorForm(string fileName, string chargerName)
         {
-            return Multipart(fileName, Form("CrmMember.MemCode", "M000001", "CrmDistributorsInfo.DistributorsCode", "HY000001",
+            return Multipart(fileName, Site.Form("CrmMember.MemCode", "M000001", "CrmDistributorsInfo.DistributorsCode", "HY000001",
                 "CrmDistributorsInfo.Name", "张晓明", "CrmDistributorsInfo.Nature", "2", "CrmDistributorsInfo.PayType", "2",
                 "CrmDistributorsInfo.ChargerName", chargerName, "CrmDistributorsInfo.Phone", "021-64000000", "CrmDistributorsInfo.Address", "上海市徐汇区漕溪北路1号"));
         }
@@ -70,17 +62,17 @@ namespace Vacation.Tests
         {
             using (var site = Site.SignedIn())
             {
-                Assert.Equal("true", site.Post("/CrmMember/AuditCrmMember", Form("membercode", "M000002", "code", "HY000002", "isAudit", "3")));
+                Assert.Equal("true", site.Post("/CrmMember/AuditCrmMember", Site.Form("membercode", "M000002", "code", "HY000002", "isAudit", "3")));
                 Assert.Contains("<td>审核未通过</td>", site.Get("/CrmMember/GetCrmMemberInfo?MemCode=M000002"));
-                Assert.Equal("true", site.Post("/CrmMember/AuditCrmMember", Form("membercode", "M000002", "code", "HY000002", "isAudit", "2")));
+                Assert.Equal("true", site.Post("/CrmMember/AuditCrmMember", Site.Form("membercode", "M000002", "code", "HY000002", "isAudit", "2")));
                 Assert.Contains("<td>审核通过</td>", site.Get("/CrmMember/GetCrmMemberInfo?MemCode=M000002"));
-                Assert.Equal("false", site.Post("/CrmMember/AuditCrmMember", Form("membercode", "M000002", "code", "HY000002", "isAudit", "")));
+                Assert.Equal("false", site.Post("/CrmMember/AuditCrmMember", Site.Form("membercode", "M000002", "code", "HY000002", "isAudit", "")));
 
-                var stopped = site.Post("/CrmMember/StopCrmMember", Form("membercode", "M000002", "code", "HY000002", "isValid", "0"));
+                var stopped = site.Post("/CrmMember/StopCrmMember", Site.Form("membercode", "M000002", "code", "HY000002", "isValid", "0"));
                 Assert.Contains("<th>是否有效</th><td>无效</td>", stopped);
                 Assert.Contains("启用会员", stopped);
                 Assert.Contains("<td>无效</td>", site.Get("/CrmMember/GetCrmMemberInfo?MemCode=M000002"));
-                var restarted = site.Post("/CrmMember/StopCrmMember", Form("membercode", "M000002", "code", "HY000002", "isValid", "1"));
+                var restarted = site.Post("/CrmMember/StopCrmMember", Site.Form("membercode", "M000002", "code", "HY000002", "isValid", "1"));
                 Assert.Contains("<th>是否有效</th><td>有效</td>", restarted);
                 Assert.Contains("停用会员", restarted);
             }
@@ -110,7 +102,7 @@ namespace Vacation.Tests
                 Assert.Contains("name=\"CrmMember.Mobile\"", editor);
                 Assert.Contains("<option selected=\"selected\"", editor);
                 var address = Site.Unique("漕溪北路");
-                var detail = site.Post("/CrmMember/UpdateCrmMember", Form("CrmMember.MemCode", "M000001", "CrmDistributorsInfo.DistributorsCode", "HY000001",
+                var detail = site.Post("/CrmMember/UpdateCrmMember", Site.Form("CrmMember.MemCode", "M000001", "CrmDistributorsInfo.DistributorsCode", "HY000001",
                     "CrmMember.Name", "张晓明", "CrmMember.Mobile", "13800000001", "CrmMember.Email", "zhangxm@example.com", "CrmMember.Address", address, "CrmMember.LevelCode", "3"));
                 Assert.Contains("会员信息修改成功！", detail);
                 var person = site.Get("/CrmMember/InitBackEditCrmMember?membercode=M000001&code=HY000001");
@@ -183,7 +175,7 @@ namespace Vacation.Tests
                 Assert.Contains("周末两日游含门票吗？", site.Get("/CrmMember/InitReplayConsult?consultId=" + id));
                 var reply = Site.Unique("含门票");
                 var file = Site.Unique("route") + ".txt";
-                var page = site.Post("/CrmMember/ReplayConsult", Multipart(file, Form("CrmMemberConsultInfo.Id", id, "CrmMemberConsultInfo.RepposterContent", reply)));
+                var page = site.Post("/CrmMember/ReplayConsult", Multipart(file, Site.Form("CrmMemberConsultInfo.Id", id, "CrmMemberConsultInfo.RepposterContent", reply)));
                 Assert.Contains("修改成功", page);
                 Assert.Contains("id=\"reply\">" + reply + "</td>", page);
                 Assert.Contains("<th>回复人</th><td>系统管理员</td>", page);
@@ -199,11 +191,11 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var id = ConsultId(site, "苏州园林一日游");
-                var empty = site.Post("/CrmMember/ReplayConsult", Multipart(null, Form("CrmMemberConsultInfo.Id", id, "CrmMemberConsultInfo.RepposterContent", "")));
+                var empty = site.Post("/CrmMember/ReplayConsult", Multipart(null, Site.Form("CrmMemberConsultInfo.Id", id, "CrmMemberConsultInfo.RepposterContent", "")));
                 Assert.Contains("请填写回复内容!", empty);
                 var reply = Site.Unique("集合地点");
                 var name = Site.Unique("virus") + ".exe";
-                var page = site.Post("/CrmMember/ReplayConsult", Multipart(name, Form("CrmMemberConsultInfo.Id", id, "CrmMemberConsultInfo.RepposterContent", reply)));
+                var page = site.Post("/CrmMember/ReplayConsult", Multipart(name, Site.Form("CrmMemberConsultInfo.Id", id, "CrmMemberConsultInfo.RepposterContent", reply)));
                 Assert.Contains("id=\"reply\">" + reply + "</td>", page);
                 Assert.DoesNotContain(name, page);
             }

@@ -17,14 +17,6 @@ namespace Vacation.Tests
         private const string AdminLoginId = "00000000-0000-0000-0000-0000000000a1";
         private const string BigSellerLoginId = "00000000-0000-0000-0003-0000000000b4";
 
-        private static Dictionary<string, string> Form(params string[] pairs)
-        {
-            var form = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2)
-                form[pairs[i]] = pairs[i + 1];
-            return form;
-        }
-
         private static MultipartFormDataContent Multipart(string fileName, string fileText, params string[] pairs)
         {
             var content = new MultipartFormDataContent();
@@ -142,8 +134,8 @@ namespace Vacation.Tests
             {
                 var name = Site.Unique("同业");
                 AddDistributor(site, name, fileName: "a.txt");
-                Assert.Equal("true", site.Post("/Distributors/IsRepeat", Form("value", name)));
-                Assert.Equal("false", site.Post("/Distributors/IsRepeat", Form("value", name + "x")));
+                Assert.Equal("true", site.Post("/Distributors/IsRepeat", Site.Form("value", name)));
+                Assert.Equal("false", site.Post("/Distributors/IsRepeat", Site.Form("value", name + "x")));
 
                 var code = CodeOf(site, "Distributors", "QueryList", name);
                 Assert.Contains("value=\"" + name + "\"", site.Get("/Distributors/Edit?code=" + code));
@@ -180,9 +172,9 @@ namespace Vacation.Tests
                 Assert.Contains("<th>黑名单</th><td>否</td>", detail());
 
                 Assert.Contains("value=\"审核通过\"", site.Get("/Distributors/DistributorsInfo?code=" + code));
-                Assert.Equal("true", site.Post("/Distributors/NotAuditDistributor", Form("code", code, "value", "资料不全")));
+                Assert.Equal("true", site.Post("/Distributors/NotAuditDistributor", Site.Form("code", code, "value", "资料不全")));
                 Assert.Contains("审核未通过 资料不全", detail());
-                Assert.Equal("true", site.Post("/Distributors/AuditDistributor", Form("code", code)));
+                Assert.Equal("true", site.Post("/Distributors/AuditDistributor", Site.Form("code", code)));
                 Assert.Contains("审核通过", detail());
                 Assert.DoesNotContain("未通过", detail());
             }
@@ -301,11 +293,11 @@ namespace Vacation.Tests
                 Assert.Contains("共 0 条", site.Get("/HeavyBuyer/QueryHeavyBuyerList?IsMe=true&Distributor.Name=" + System.Uri.EscapeDataString(name)));
                 Assert.Contains("大客户", site.Get("/HeavyBuyer/InitHeavyBuyer"));
 
-                Assert.Contains("\"Name\":\"同业销售员\"", site.Post("/Distributors/SelectOrderSell", Form("channelType", "1")));
-                var big = site.Post("/Distributors/SelectOrderSell", Form("channelType", "2"));
+                Assert.Contains("\"Name\":\"同业销售员\"", site.Post("/Distributors/SelectOrderSell", Site.Form("channelType", "1")));
+                var big = site.Post("/Distributors/SelectOrderSell", Site.Form("channelType", "2"));
                 Assert.Contains("大客户销售员", big);
                 Assert.DoesNotContain("同业销售员", big);
-                Assert.Contains("系统管理员", site.Post("/Distributors/SelectOrderSell", Form("channelType", "3")));
+                Assert.Contains("系统管理员", site.Post("/Distributors/SelectOrderSell", Site.Form("channelType", "3")));
             }
         }
 

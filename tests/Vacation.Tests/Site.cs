@@ -68,6 +68,15 @@ namespace Vacation.Tests
             return text;
         }
 
+        /// <summary>Form fields from name, value pairs.</summary>
+        public static Dictionary<string, string> Form(params string[] pairs)
+        {
+            var form = new Dictionary<string, string>();
+            for (int i = 0; i < pairs.Length; i += 2)
+                form[pairs[i]] = pairs[i + 1];
+            return form;
+        }
+
         /// <summary>A unique text for test data.</summary>
         public static string Unique(string prefix)
         {

@@ -8,18 +8,10 @@ namespace Vacation.Tests
 {
     public class SuppliersTests
     {
-        private static Dictionary<string, string> Form(params string[] pairs)
-        {
-            var form = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2)
-                form[pairs[i]] = pairs[i + 1];
-            return form;
-        }
-
         /// <summary>Adds a supplier through the add screen and returns its code from the detail page.</summary>
         private static string AddSupplier(Site site, string name)
         {
-            var page = site.Post("/CrmSupplier/AddSupplier", Form("Supplier.SupplierName", name, "Supplier.SupplierType", "3", "Supplier.Phone", "输入格式：021-00000000", "Supplier.Fax", "021-5555", "Supplier.Address", "上海"));
+            var page = site.Post("/CrmSupplier/AddSupplier", Site.Form("Supplier.SupplierName", name, "Supplier.SupplierType", "3", "Supplier.Phone", "输入格式：021-00000000", "Supplier.Fax", "021-5555", "Supplier.Address", "上海"));
             Assert.Contains("添加成功。", page);
             return Regex.Match(page, "id=\"code\">(GYS\\d+)<").Groups[1].Value;
         }
@@ -27,7 +19,7 @@ namespace Vacation.Tests
         private static MultipartFormDataContent Contract(string code, int type, string name, int state, string endDate, string fileName)
         {
             var content = new MultipartFormDataContent();
-            foreach (var field in Form("Contract.DistributorsCode", code, "Contract.ContractType", type.ToString(), "Contract.ContractName", name,
+            foreach (var field in Site.Form("Contract.DistributorsCode", code, "Contract.ContractType", type.ToString(), "Contract.ContractName", name,
                 "Contract.RecType", "2", "Contract.Currency", "1", "Contract.StartDate", "2020-01-01", "Contract.EndDate", endDate, "Contract.State", state.ToString()))
                 content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
             if (fileName != null)
@@ -37,7 +29,7 @@ namespace Vacation.Tests
 
         private static string ContractCode(Site site, string name)
         {
-            var list = site.Post("/Contract/QueryContract", Form("Contract.ContractName", name, "Contract.State", "2"));
+            var list = site.Post("/Contract/QueryContract", Site.Form("Contract.ContractName", name, "Contract.State", "2"));
             return Regex.Match(list, "<td>(HT\\d+)</td>").Groups[1].Value;
         }
 
@@ -54,7 +46,7 @@ namespace Vacation.Tests
                 Assert.Contains("未签合同", detail);
                 Assert.DoesNotContain("输入格式", detail);
 
-                Assert.Contains(code, site.Post("/CrmSupplier/QuerySupplierList", Form("Supplier.SupplierName", name, "Supplier.SupplierType", "0", "Supplier.IsAvlid", "4")));
+                Assert.Contains(code, site.Post("/CrmSupplier/QuerySupplierList", Site.Form("Supplier.SupplierName", name, "Supplier.SupplierType", "0", "Supplier.IsAvlid", "4")));
                 Assert.Contains(code, site.Get("/CrmSupplier/SupplierPaging?PagedSetting.PagedIndex=1&Supplier.SupplierName=" + name + "&Supplier.SupplierType=3&Supplier.IsAvlid=2"));
                 Assert.DoesNotContain(code, site.Get("/CrmSupplier/SupplierPaging?PagedSetting.PagedIndex=1&Supplier.SupplierName=" + name + "&Supplier.SupplierType=0&Supplier.IsAvlid=0"));
             }
@@ -68,7 +60,7 @@ namespace Vacation.Tests
                 var code = AddSupplier(site, Site.Unique("供应商"));
                 Assert.Contains("value=\"3\" selected=\"selected\"", site.Get("/CrmSupplier/Edite?code=" + code));
                 var renamed = Site.Unique("改名");
-                Assert.Equal("修改成功。", site.Post("/CrmSupplier/UpdateSupplier", Form("Supplier.SupplierCode", code, "Supplier.SupplierName", renamed, "Supplier.SupplierType", "1", "Supplier.Phone", "021-1")));
+                Assert.Equal("修改成功。", site.Post("/CrmSupplier/UpdateSupplier", Site.Form("Supplier.SupplierCode", code, "Supplier.SupplierName", renamed, "Supplier.SupplierType", "1", "Supplier.Phone", "021-1")));
                 var detail = site.Get("/CrmSupplier/SupplierInfo?code=" + code + "&detailTab=2");
                 Assert.Contains("供应商详细：" + renamed, detail);
                 Assert.Contains("酒店", detail);
@@ -83,17 +75,17 @@ namespace Vacation.Tests
             {
                 var name = Site.Unique("供应商");
                 var code = AddSupplier(site, name);
-                var list = site.Post("/CrmSupplier/UpdareAvlid", Form("Supplier.SupplierCode", code, "Supplier.SupplierName", name, "Supplier.IsAvlid", "2", "Supplier.SelIsAvlid", "0"));
+                var list = site.Post("/CrmSupplier/UpdareAvlid", Site.Form("Supplier.SupplierCode", code, "Supplier.SupplierName", name, "Supplier.IsAvlid", "2", "Supplier.SelIsAvlid", "0"));
                 Assert.Contains(code, list);
                 Assert.Contains("设为无效", list);
-                list = site.Post("/CrmSupplier/UpdareAvlid", Form("Supplier.SupplierCode", code, "Supplier.SupplierName", name, "Supplier.IsAvlid", "0", "Supplier.SelIsAvlid", "0"));
+                list = site.Post("/CrmSupplier/UpdareAvlid", Site.Form("Supplier.SupplierCode", code, "Supplier.SupplierName", name, "Supplier.IsAvlid", "0", "Supplier.SelIsAvlid", "0"));
                 Assert.DoesNotContain(code, list);
                 var detail = site.Get("/CrmSupplier/SupplierInfo?code=" + code + "&detailTab=2");
                 Assert.Contains("<td>无效</td>", detail);
                 Assert.Contains("将供应商" + name + "设置为了有效", detail);
                 Assert.Contains("将供应商" + name + "设置为了无效", detail);
 
-                Assert.Contains("修改失败。", site.Post("/CrmSupplier/UpdareAvlid", Form("Supplier.SupplierCode", "NOSUCH", "Supplier.IsAvlid", "0")));
+                Assert.Contains("修改失败。", site.Post("/CrmSupplier/UpdareAvlid", Site.Form("Supplier.SupplierCode", "NOSUCH", "Supplier.IsAvlid", "0")));
             }
         }
 
@@ -103,13 +95,13 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var name = Site.Unique("供应商");
-                Assert.Equal("false", site.Post("/CrmSupplier/IsSupplierNameExists", Form("value", name)));
+                Assert.Equal("false", site.Post("/CrmSupplier/IsSupplierNameExists", Site.Form("value", name)));
                 var code = AddSupplier(site, name);
-                Assert.Equal("true", site.Post("/CrmSupplier/IsSupplierNameExists", Form("value", name)));
+                Assert.Equal("true", site.Post("/CrmSupplier/IsSupplierNameExists", Site.Form("value", name)));
 
-                Assert.Contains("\"" + name + "\"", site.Post("/CrmSupplier/QuerySupplierNameList", Form("name", name.Substring(3))));
-                Assert.Contains("\"SupplierCode\":\"" + code + "\"", site.Post("/CrmSupplier/QuerySupplierDiv", Form("key", name)));
-                Assert.Equal("\"" + name + "\"", site.Post("/CrmSupplier/QuerySupplierName", Form("value", code)));
+                Assert.Contains("\"" + name + "\"", site.Post("/CrmSupplier/QuerySupplierNameList", Site.Form("name", name.Substring(3))));
+                Assert.Contains("\"SupplierCode\":\"" + code + "\"", site.Post("/CrmSupplier/QuerySupplierDiv", Site.Form("key", name)));
+                Assert.Equal("\"" + name + "\"", site.Post("/CrmSupplier/QuerySupplierName", Site.Form("value", code)));
             }
         }
 
@@ -120,7 +112,7 @@ namespace Vacation.Tests
             {
                 var code = AddSupplier(site, Site.Unique("供应商"));
                 var man = Site.Unique("联系人");
-                Assert.Equal("true", site.Post("/CrmSupplierLinkMan/AddSupplierLinkMan", Form("SupplierLinkMan.SupplierCode", code, "SupplierLinkMan.LinkManName", man, "SupplierLinkMan.LinkManType", "1")));
+                Assert.Equal("true", site.Post("/CrmSupplierLinkMan/AddSupplierLinkMan", Site.Form("SupplierLinkMan.SupplierCode", code, "SupplierLinkMan.LinkManName", man, "SupplierLinkMan.LinkManType", "1")));
                 var contract = Site.Unique("合同");
                 Assert.Contains(code, site.Get("/Contract/SupplierInitAddContract?code=" + code));
                 Assert.Contains("添加成功。", site.Post("/Contract/SupplierAddContract", Contract(code, 1, contract, 0, "2099-12-31", "a.doc")));
@@ -150,21 +142,21 @@ namespace Vacation.Tests
                 Assert.Contains("value=\"" + code + "\"", site.Get("/CrmSupplierLinkMan/InitAddSupplierLinkMan?supplierCode=" + code));
                 Assert.Contains("class=\"popup\"", site.Get("/CrmSupplierLinkMan/InitAjaxAddSupplierLinkMan?supplierCode=" + code));
                 var man = Site.Unique("联系人");
-                Assert.Equal("true", site.Post("/CrmSupplierLinkMan/AddSupplierLinkMan", Form("SupplierLinkMan.SupplierCode", code, "SupplierLinkMan.LinkManName", man, "SupplierLinkMan.LinkManType", "2", "SupplierLinkMan.Mobile", "13800000000")));
-                var list = site.Post("/CrmSupplierLinkMan/QueryList", Form("SupplierLinkMan.SupplierCode", code, "SupplierLinkMan.LinkManType", "0"));
+                Assert.Equal("true", site.Post("/CrmSupplierLinkMan/AddSupplierLinkMan", Site.Form("SupplierLinkMan.SupplierCode", code, "SupplierLinkMan.LinkManName", man, "SupplierLinkMan.LinkManType", "2", "SupplierLinkMan.Mobile", "13800000000")));
+                var list = site.Post("/CrmSupplierLinkMan/QueryList", Site.Form("SupplierLinkMan.SupplierCode", code, "SupplierLinkMan.LinkManType", "0"));
                 Assert.Contains(man, list);
                 Assert.Contains("财务联系人", list);
                 var manCode = Regex.Match(list, "<td>(LXR\\d+)</td>").Groups[1].Value;
 
                 Assert.Contains("value=\"2\" selected=\"selected\"", site.Get("/CrmSupplierLinkMan/Edite?code=" + manCode));
                 var renamed = Site.Unique("改名");
-                var page = site.Post("/CrmSupplierLinkMan/Update", Form("SupplierLinkManCode", manCode, "SupplierCode", code, "LinkManName", renamed, "LinkManType", "3", "IsAvlid", "0"));
+                var page = site.Post("/CrmSupplierLinkMan/Update", Site.Form("SupplierLinkManCode", manCode, "SupplierCode", code, "LinkManName", renamed, "LinkManType", "3", "IsAvlid", "0"));
                 Assert.Contains("修改成功。", page);
                 Assert.Contains(renamed, page);
 
                 Assert.Contains("value=\"3\" selected=\"selected\"", site.Get("/CrmSupplierLinkMan/AjaxEdite?code=" + manCode));
-                Assert.Equal("true", site.Post("/CrmSupplierLinkMan/AjaxUpdate", Form("SupplierLinkManCode", manCode, "SupplierCode", code, "LinkManName", renamed, "LinkManType", "1", "IsAvlid", "1")));
-                list = site.Post("/CrmSupplierLinkMan/QueryList", Form("SupplierLinkMan.SupplierCode", code, "SupplierLinkMan.LinkManType", "0"));
+                Assert.Equal("true", site.Post("/CrmSupplierLinkMan/AjaxUpdate", Site.Form("SupplierLinkManCode", manCode, "SupplierCode", code, "LinkManName", renamed, "LinkManType", "1", "IsAvlid", "1")));
+                list = site.Post("/CrmSupplierLinkMan/QueryList", Site.Form("SupplierLinkMan.SupplierCode", code, "SupplierLinkMan.LinkManType", "0"));
                 Assert.Contains("业务联系人", list);
                 Assert.Contains("<td>无效</td>", list);
                 Assert.Contains("系统管理员更新了一名联系人。", site.Get("/CrmSupplier/SupplierInfo?code=" + code + "&detailTab=2"));
@@ -188,7 +180,7 @@ namespace Vacation.Tests
                 Assert.Contains(name, site.Get("/Contract/Paging?PagedSetting.PagedIndex=1&Contract.ContractType=1&Contract.State=0&Contract.ContractName=" + name));
                 Assert.DoesNotContain(name, site.Get("/Contract/Paging?PagedSetting.PagedIndex=1&Contract.ContractType=2&Contract.State=2&Contract.ContractName=" + name));
                 Assert.Equal("合同正文 " + name, site.Get("/Contract/DownLoad?code=" + code));
-                Assert.Contains("/upload/documents/", site.Post("/Contract/GetContractPath", Form("code", code)));
+                Assert.Contains("/upload/documents/", site.Post("/Contract/GetContractPath", Site.Form("code", code)));
             }
         }
 
@@ -201,10 +193,10 @@ namespace Vacation.Tests
                 var name = Site.Unique("合同");
                 Assert.Contains("添加失败。上传的附件不是Word文档。", site.Post("/Contract/AddContract", Contract(code, 1, name, 0, "2099-12-31", "setup.exe")));
                 Assert.Contains("不允许上传", site.Post("/Contract/SupplierAddContract", Contract(code, 1, name, 0, "2099-12-31", "run.BAT")));
-                Assert.Equal("false", site.Post("/Contract/IsRepeat", Form("value", name)));
+                Assert.Equal("false", site.Post("/Contract/IsRepeat", Site.Form("value", name)));
 
                 Assert.Contains("添加成功。", site.Post("/Contract/AddContract", Contract(code, 1, name, 0, "2099-12-31", "a.doc")));
-                Assert.Equal("true", site.Post("/Contract/IsRepeat", Form("value", name)));
+                Assert.Equal("true", site.Post("/Contract/IsRepeat", Site.Form("value", name)));
                 Assert.Contains("添加失败。当前供应商存在有效合同", site.Post("/Contract/AddContract", Contract(code, 1, Site.Unique("合同"), 0, "2099-12-31", "b.doc")));
             }
         }
@@ -223,21 +215,21 @@ namespace Vacation.Tests
                 Assert.Contains("当前：月结", edit);
                 Assert.Contains("当前：人民币", edit);
                 var renamed = Site.Unique("改名");
-                Assert.Contains("更新成功。", site.Post("/Contract/EditContract", Form("Contract.ContractCode", contract, "Contract.DistributorsCode", code, "Contract.ContractType", "1", "Contract.ContractName", renamed, "Contract.RecType", "3", "Contract.Currency", "2", "Contract.StartDate", "2020-01-01", "Contract.EndDate", "2099-12-31")));
+                Assert.Contains("更新成功。", site.Post("/Contract/EditContract", Site.Form("Contract.ContractCode", contract, "Contract.DistributorsCode", code, "Contract.ContractType", "1", "Contract.ContractName", renamed, "Contract.RecType", "3", "Contract.Currency", "2", "Contract.StartDate", "2020-01-01", "Contract.EndDate", "2099-12-31")));
                 Assert.Contains("当前：预付", site.Get("/Contract/EditSupplier?code=" + contract));
-                Assert.Equal("修改成功。", site.Post("/Contract/EditSupplierContract", Form("Contract.ContractCode", contract, "Contract.ContractName", renamed, "Contract.RecType", "1", "Contract.Currency", "1", "Contract.StartDate", "2020-01-01", "Contract.EndDate", "2099-12-31")));
+                Assert.Equal("修改成功。", site.Post("/Contract/EditSupplierContract", Site.Form("Contract.ContractCode", contract, "Contract.ContractName", renamed, "Contract.RecType", "1", "Contract.Currency", "1", "Contract.StartDate", "2020-01-01", "Contract.EndDate", "2099-12-31")));
                 Assert.Contains(renamed, site.Get("/CrmSupplier/SupplierInfo?code=" + code + "&detailTab=1"));
                 Assert.Contains("系统管理员更新了合同。", site.Get("/CrmSupplier/SupplierInfo?code=" + code + "&detailTab=2"));
 
                 var expiredName = Site.Unique("过期");
                 site.Post("/Contract/AddContract", Contract(code, 1, expiredName, 1, "2020-12-31", "old.doc"));
                 var expired = ContractCode(site, expiredName);
-                Assert.Equal("修改失败。当前供应商已经存在有效合同。", site.Post("/Contract/SetState", Form("code", expired, "state", "1")));
-                Assert.Equal("参数错误。", site.Post("/Contract/SetState", Form("code", contract, "state", "x")));
-                Assert.Equal("1", site.Post("/Contract/SetState", Form("code", contract, "state", "0")));
+                Assert.Equal("修改失败。当前供应商已经存在有效合同。", site.Post("/Contract/SetState", Site.Form("code", expired, "state", "1")));
+                Assert.Equal("参数错误。", site.Post("/Contract/SetState", Site.Form("code", contract, "state", "x")));
+                Assert.Equal("1", site.Post("/Contract/SetState", Site.Form("code", contract, "state", "0")));
                 Assert.Contains("无有效合同", site.Get("/CrmSupplier/SupplierInfo?code=" + code));
-                Assert.Equal("当前合同已经过期，不能设置为有效合同。", site.Post("/Contract/SetState", Form("code", expired, "state", "1")));
-                Assert.Equal("更新成功。", site.Post("/Contract/SupplierSetState", Form("code", contract, "state", "1")));
+                Assert.Equal("当前合同已经过期，不能设置为有效合同。", site.Post("/Contract/SetState", Site.Form("code", expired, "state", "1")));
+                Assert.Equal("更新成功。", site.Post("/Contract/SupplierSetState", Site.Form("code", contract, "state", "1")));
                 Assert.Contains("<td>有效</td>", site.Get("/CrmSupplier/SupplierInfo?code=" + code));
             }
         }
@@ -249,7 +241,7 @@ namespace Vacation.Tests
             {
                 var customer = Site.Unique("合同客户");
                 site.Get("/Distributors/Distributors");
-                Assert.Contains("添加客户成功。", site.Post("/Distributors/AddDistributors", Form("Distributor.Name", customer, "Distributor.Nature", "1", "Distributor.PayType", "1", "Distributor.ChargerName", "张三", "Distributor.Phone", "021-1", "OrganModel.ParentId", "00000000-0000-0000-0000-000000000000")));
+                Assert.Contains("添加客户成功。", site.Post("/Distributors/AddDistributors", Site.Form("Distributor.Name", customer, "Distributor.Nature", "1", "Distributor.PayType", "1", "Distributor.ChargerName", "张三", "Distributor.Phone", "021-1", "OrganModel.ParentId", "00000000-0000-0000-0000-000000000000")));
                 var code = Regex.Match(site.Get("/Distributors/QueryList?Distributor.Name=" + customer), "<td>(KH\\d+)</td>").Groups[1].Value;
                 Assert.Contains("是否有效</th><td>无效", site.Get("/Distributors/DistributorsInfo?code=" + code));
 
