@@ -1,7 +1,8 @@
 #!/bin/bash
 # Starts the site on this machine: MariaDB, the FTP server for uploaded documents,
 # fastcgi-mono-server4 and nginx, all on 127.0.0.1. `./start.sh stop` ends them.
-# VACATION_PORT (default 8080) is the site's port; the data lives under .data/.
+# VACATION_PORT (8080), VACATION_DB_PORT (3306), VACATION_FCGI_PORT (9000) and VACATION_FTP_PORT (2121)
+# set the ports; the site reads them from .data/run/site.config. The data lives under .data/.
 set -e
 ROOT="$(cd "$(dirname "$0")" && pwd)"
 DATA="$ROOT/.data"
@@ -26,6 +27,13 @@ stop() {
 if [ "$1" = "stop" ]; then stop; exit 0; fi
 
 mkdir -p "$RUN" "$DATA/log" "$DATA/ftp/upload/documents" "$DATA/ftp/upload/images" "$DATA/ftp/upload/videos"
+cat > "$RUN/site.config" <<CONF
+<appSettings>
+  <add key="vacationPictureUrl" value="http://127.0.0.1:$PORT" />
+  <add key="FtpPort" value="$FTP_PORT" />
+  <add key="DbPort" value="$DB_PORT" />
+</appSettings>
+CONF
 
 # MariaDB
 new_db=""

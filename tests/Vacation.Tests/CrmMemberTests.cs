@@ -123,7 +123,7 @@ namespace Vacation.Tests
                 var record = site.Get("/CrmMember/InitBackCrmMemberDistributor?membercode=M000001&code=HY000001");
                 Assert.Contains("<td>" + charger + "</td>", record);
                 Assert.Contains("<th>性质</th><td>批发商</td>", record);
-                var stored = Regex.Match(record, "id=\"contractPath\" href=\"[^\"]*/upload/documents/([^\"]*_" + file + ")\"").Groups[1].Value;
+                var stored = Regex.Match(record, "id=\"contractPath\" href=\"" + Regex.Escape(Site.BaseUrl) + "/upload/documents/([^\"]*_" + file + ")\"").Groups[1].Value;
                 Assert.NotEqual("", stored);
                 Assert.Equal("file " + file, site.Get("/upload/documents/" + Uri.EscapeDataString(stored)));
             }

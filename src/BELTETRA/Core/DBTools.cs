@@ -14,7 +14,10 @@ namespace BELTETRA.Core
     {
         public static MySqlConnection Open()
         {
-            var connection = new MySqlConnection(ConfigurationManager.ConnectionStrings["Vacation"].ConnectionString);
+            var settings = new MySqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["Vacation"].ConnectionString);
+            var port = ConfigurationManager.AppSettings["DbPort"];
+            if (!string.IsNullOrEmpty(port)) settings.Port = uint.Parse(port);
+            var connection = new MySqlConnection(settings.ConnectionString);
             connection.Open();
             return connection;
         }
