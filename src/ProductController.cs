@@ -5,8 +5,6 @@ using System.Linq;
 using BELTETRA.Biz.Vacation.ManagerService;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
-using BELTETRA.NewModels.IBLL;
-using BELTETRA.NewModels.IBLL.Vacation;
 using System;
 using BELTETRA.Model.System;
 using BELTETRA.Core.Web;
@@ -14,9 +12,6 @@ using BELTETRA.Core.Tools;
 using System.IO;
 using System.Web;
 using BELTETRA.Core;
-using BELTETRA.NewModels.IBLL.System;
-using BELTETRA.Biz.System;
-using BELTETRA.NewModels.Model.System;
 namespace Vacation.Controllers
 {
     public class ProductController : BaseController

@@ -7,8 +7,6 @@ using BELTETRA.NewModels.Model.Vacation;
 using System.Web.Mvc;
 using BELTETRA.Core;
 using BELTETRA.NewModels.QModel.Vacation;
-using BELTETRA.Biz.Vacation.Web;
-using BELTETRA.Model.Vacation;
 using BELTETRA.Core.Web;
 using BELTETRA.Core.Tools;
 

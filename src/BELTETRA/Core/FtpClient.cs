@@ -47,5 +47,20 @@ namespace BELTETRA.Core
                 return false;
             }
         }
+
+        /// <summary>
+        /// 上传到 upload/{folder}{path}/ 下，目录不存在时先建立
+        /// </summary>
+        public bool UploadFile(Stream stream, string path, string fileName)
+        {
+            try
+            {
+                using (Request("upload/" + _folder + path, WebRequestMethods.Ftp.MakeDirectory).GetResponse()) { }
+            }
+            catch (WebException)
+            {
+            }
+            return new FtpClient(_folder + path).UploadDocument(stream, fileName);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using BELTETRA.Core.Tools;
 
 namespace BELTETRA.NewModels.Model.Vacation
 {
@@ -14,5 +15,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public int Pstate { get; set; }
         public string Remarks { get; set; }
         public DateTime CreateDate { get; set; }
+        /// <summary>Pstate 的名称（查询时填写）</summary>
+        public SysDictionary PstateValue { get; set; }
     }
 }
