@@ -1,0 +1,3 @@
+<%@ Control Language="C#" Inherits="System.Web.Mvc.ViewUserControl<BELTETRA.NewModels.QModel.Vacation.HotInformationQModel>" %>
+<h2>名下产品</h2>
+<% Html.RenderPartial("ProductTable", Model); %>
