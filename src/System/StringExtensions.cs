@@ -1,0 +1,10 @@
+namespace System
+{
+    public static class StringExtensions
+    {
+        public static bool IsNullOrEmpty(string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
+    }
+}
