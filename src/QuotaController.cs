@@ -255,7 +255,7 @@ namespace Vacation.Controllers
                 // The route values use infocode and channelcode names, and the channel comes from
                 // QuotaModel rather than the top-level ChannelsCode, so QuotaModel must be posted
                 // or this throws before the redirect.
-                return RedirectToAction("SearchQuotas", new { infocode = formValues.InformationCode, channelcode = formValues.QuotaModel.ChannelsCode });
+                return RedirectToAction("SearchQuotas", new { InformationCode = formValues.InformationCode, ChannelsCode = formValues.QuotaModel.ChannelsCode });
             }
             catch (Exception ex)
             {

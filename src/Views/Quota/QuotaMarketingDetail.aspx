@@ -1,0 +1,14 @@
+<%@ Page Language="C#" Inherits="System.Web.Mvc.ViewPage<BELTETRA.NewModels.QModel.Vacation.HotInformationMarketingQModel>" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>库存营销规则</title></head>
+<body>
+<h1>库存 <%= Html.Encode(Model.QuotaCode) %> 的营销规则</h1>
+<table id="rules" border="1">
+<tr><th>编号</th><th>规则类型</th><th>状态</th></tr>
+<% foreach (var m in Model.QuotaMarketingList) { %>
+<tr><td><%= m.MarketingId %></td><td><%= m.RuleType %></td><td><%= m.IsValid == 1 ? "有效" : "无效" %></td></tr>
+<% } %>
+</table>
+</body>
+</html>

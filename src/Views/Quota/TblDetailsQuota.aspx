@@ -1,0 +1,12 @@
+<%@ Page Language="C#" Inherits="System.Web.Mvc.ViewPage<BELTETRA.NewModels.QModel.Vacation.HotQuotaQModel>" %>
+<% var c = Model.ChannelsModel ?? new BELTETRA.NewModels.Model.Vacation.HotChannelsModel(); %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>渠道库存</title></head>
+<body>
+<h1>渠道库存：<%= Html.Encode(Model.InformationCode) %> <%= Html.Encode(c.ChannelsName) %></h1>
+<p id="months">月份：
+<% foreach (var m in Model.QuotaMonths) { %><a href="<%= Url.Action("SearchQuotaDetailByMonth", new { InformationCode = Model.InformationCode, ChannelsCode = Model.ChannelsCode, Month = m }) %>"><%= m %></a> <% } %></p>
+<p><a href="<%= Url.Action("DetailChannels", "Channels", new { InformationNum = Model.InformationCode }) %>">返回渠道</a></p>
+</body>
+</html>
