@@ -1,9 +1,10 @@
 <%@ Page Language="C#" Inherits="System.Web.Mvc.ViewPage<BELTETRA.NewModels.QModel.Vacation.HotQuotaQModel>" %>
+<% var p = Model.ProductModel ?? new BELTETRA.NewModels.Model.Vacation.HotInformationModel(); %>
 <!DOCTYPE html>
 <html>
 <head><meta charset="utf-8" /><title>月库存</title></head>
 <body>
-<h1>月库存：<%= Html.Encode(Model.ProductModel.InformationName) %> <%= Html.Encode(Model.Month) %></h1>
+<h1>月库存：<%= Html.Encode(p.InformationName) %> <%= Html.Encode(Model.Month) %></h1>
 <table id="quotas" border="1">
 <tr><th>选择</th><th>出发日期</th><th>库存编号</th><th>配额</th><th>成人价</th><th>儿童价</th><th>市场参考价</th><th>状态</th><th>操作</th></tr>
 <% int i = 0; foreach (var q in Model.QuotaModels) { i++; %>
