@@ -4,17 +4,8 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using BELTETRA.Biz.Common;
-using BELTETRA.Biz.Ordering;
 using BELTETRA.Biz.Vacation.ManagerService;
 using BELTETRA.Core.Tools;
-using BELTETRA.ExceptionExtend;
-using BELTETRA.Models.EntityModels.ZProductManageModel.Base;
-using BELTETRA.NewModels.Const;
-using BELTETRA.NewModels.Const.Vacation;
-using BELTETRA.NewModels.Model.Base;
-using BELTETRA.NewModels.Model.ContractManage;
-using BELTETRA.NewModels.Model.ManageOrder;
-using BELTETRA.NewModels.Model.Order;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Web.MVC.Controllers;
@@ -264,7 +255,7 @@ namespace Vacation.Controllers
                 // The route values use infocode and channelcode names, and the channel comes from
                 // QuotaModel rather than the top-level ChannelsCode, so QuotaModel must be posted
                 // or this throws before the redirect.
-                return RedirectToAction("SearchQuotas", new { infocode = formValues.InformationCode, channelcode = formValues.QuotaModel.ChannelsCode });
+                return RedirectToAction("SearchQuotas", new { InformationCode = formValues.InformationCode, ChannelsCode = formValues.QuotaModel.ChannelsCode });
             }
             catch (Exception ex)
             {
