@@ -1,6 +1,7 @@
 using System;
 using System.Web.Mvc;
 using BELTETRA.Biz.Vacation.ManagerService;
+using BELTETRA.Core;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
 using BELTETRA.NewModels.Model.Vacation;
