@@ -18,7 +18,6 @@
 <% using (Html.BeginForm("Paging", "HotRecommend", FormMethod.Post)) { %>
 <input type="hidden" name="HotRecommendModuleModel.RecommendModuleCode" value="<%= Html.Encode(m.RecommendModuleCode) %>" />
 <input type="hidden" name="Info.Departcity" value="<%= Html.Encode(city) %>" />
-<input type="hidden" name="count" value="<%= Model.HotProductRecommendList.Count %>" />
 <input type="hidden" name="PagedSetting.PagedIndex" value="1" />
 <p>产品名称 <input type="text" name="Info.InformationName" /> <input type="submit" value="查询" /></p>
 <% } %>

@@ -89,7 +89,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         }
 
         /// <summary>
-        /// 按名称（包含）和出发城市查询可推荐的产品
+        /// 按名称（包含）和出发城市查询可推荐的产品，并读出板块在该出发城市已有的产品
         /// </summary>
         public HotRecommendQModel GetInfoByCondition(HotRecommendQModel model, int pagedIndex, int pagedSize, string xml)
         {
@@ -100,6 +100,8 @@ namespace BELTETRA.Biz.Vacation.ManagerService
             var tools = new XMLTools(xml);
             foreach (var item in model.InfoList)
                 item.DepartcityValue = Label(tools, item.Departcity);
+            if (model.HotRecommendModuleModel != null)
+                model.HotProductRecommendList = GetHotProductRecommend(new HotProductRecommendModuleModel { RecommendModuleCode = model.HotRecommendModuleModel.RecommendModuleCode, Departcity = info.Departcity });
             return model;
         }
 
