@@ -55,11 +55,24 @@ create table HotInformationOperateHistory (
   key (InformationCode, Type)
 );
 
--- 资源：供应商详细页的“相关资源”只读取这几列
+-- 资源（Supplier = CrmSupplier.SupplierCode）；IsFixed 1 固定 2 非固定；IsValid 2 启用 3 禁用
 create table if not exists HotResources (
-  ResourcesCode varchar(50) not null primary key,
+  ResourcesId int not null auto_increment primary key,
+  ResourcesCode varchar(50) not null unique,
   ResourcesName varchar(200) null,
-  Supplier varchar(50) null
+  Supplier varchar(50) null,
+  ResourcesType int not null default 0,
+  IsFixed int not null default 2,
+  CurrencyType int not null default 0,
+  Exchange_rate decimal(18,4) not null default 1,
+  ReservePrice decimal(18,2) not null default 0,
+  ChildrenPrice decimal(18,2) null,
+  OldManPrice decimal(18,2) null,
+  Deposit decimal(18,2) null,
+  IsValid int not null default 2,
+  CreateBy char(36) null,
+  CreateDate datetime not null default current_timestamp,
+  key (Supplier)
 );
 
 insert into SysFunction (FunctionId, Name, Url, SortNo) values

@@ -1,6 +1,5 @@
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Core.Tools;
-using BELTETRA.Message.Tools;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Web.MVC.Controllers;

@@ -1,3 +1,5 @@
+using System;
+
 namespace BELTETRA.NewModels.Model.Vacation
 {
     /// <summary>
@@ -5,9 +7,28 @@ namespace BELTETRA.NewModels.Model.Vacation
     /// </summary>
     public class HotResourcesModel
     {
+        public int ResourcesId { get; set; }
         public string ResourcesCode { get; set; }
         public string ResourcesName { get; set; }
         /// <summary>供应商编号</summary>
         public string Supplier { get; set; }
+        /// <summary>供应商名称（查询时取自供应商）</summary>
+        public string SupplierName { get; set; }
+        /// <summary>资源类型：字典 ResourcesType，查询时 0 为全部</summary>
+        public int ResourcesType { get; set; }
+        /// <summary>是否固定资源：1 是，2 否，查询时 0 为全部</summary>
+        public int IsFixed { get; set; }
+        /// <summary>币种：字典 ResourcesCurrencyType</summary>
+        public int CurrencyType { get; set; }
+        public decimal Exchange_rate { get; set; }
+        /// <summary>成人底价</summary>
+        public decimal ReservePrice { get; set; }
+        public decimal? ChildrenPrice { get; set; }
+        public decimal? OldManPrice { get; set; }
+        public decimal? Deposit { get; set; }
+        /// <summary>2 启用，3 禁用</summary>
+        public int IsValid { get; set; }
+        public Guid CreateBy { get; set; }
+        public DateTime CreateDate { get; set; }
     }
 }

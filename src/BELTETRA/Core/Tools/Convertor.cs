@@ -1,0 +1,17 @@
+namespace BELTETRA.Core.Tools
+{
+    /// <summary>
+    /// 类型转换
+    /// </summary>
+    public static class Convertor
+    {
+        /// <summary>
+        /// 转为整数，不能转换时为 0
+        /// </summary>
+        public static int ToInt(object value)
+        {
+            int result;
+            return value != null && int.TryParse(value.ToString().Trim(), out result) ? result : 0;
+        }
+    }
+}
