@@ -26,7 +26,7 @@ create table HotInformation (
   Attention int not null default 0,
   WarningEmail varchar(200) null,
   CreateByName varchar(100) null,
-  CreateDate datetime not null,
+  CreateDate datetime not null default current_timestamp,
   key (InformationName)
 );
 

@@ -189,10 +189,10 @@ namespace Vacation.Tests
                 var u = Site.Unique("");
                 Sql("insert into HotPicture (InofrmationNum, PircturePath, Type, CreateDate) values ('" + code + "', '/p.jpg', 2, now());" +
                     "insert into HotTravel (TravelCode, InformationNum, Days) values ('T1" + u + "', '" + code + "', 1), ('T2" + u + "', '" + code + "', 2), ('T3" + u + "', '" + code + "', 3);" +
-                    "insert into HotChannels values ('C1" + u + "', '" + code + "', 'B2C'), ('C2" + u + "', '" + code + "', 'B2B');" +
-                    "insert into HotQuota values ('Q1" + u + "', 'C1" + u + "', '2027-03-01', 1, 100, 120), ('Q2" + u + "', 'C2" + u + "', '2027-03-01', 1, 200, 150), ('Q3" + u + "', 'C2" + u + "', '2027-03-02', 0, 0, 0);" +
+                    "insert into HotChannels (ChannelsCode, InformationNum, ChannelsType, ChannelsName) values ('C1" + u + "', '" + code + "', 1, 'B2C'), ('C2" + u + "', '" + code + "', 2, 'B2B');" +
+                    "insert into HotQuota (QuotaCode, InformationNum, ChannelsCode, Dates, IsLock, StorePrice, AdultSellPrice) values ('Q1" + u + "', '" + code + "', 'C1" + u + "', '2027-03-01', 1, 100, 120), ('Q2" + u + "', '" + code + "', 'C2" + u + "', '2027-03-01', 1, 200, 150), ('Q3" + u + "', '" + code + "', 'C2" + u + "', '2027-03-02', 0, 0, 0);" +
                     "insert into HotResources (ResourcesCode, ResourcesName, ResourcesType, IsFixed) values ('H" + u + "', '酒店', 1, 1), ('S" + u + "', '门票', 2, 1), ('N" + u + "', '自选', 1, 2);" +
-                    "insert into HotQuotaResources values ('Q1" + u + "', 'N" + u + "'), ('Q2" + u + "', 'H" + u + "'), ('Q2" + u + "', 'S" + u + "');");
+                    "insert into HotQuotaResources (QuotaCode, ResourcesCode) values ('Q1" + u + "', 'N" + u + "'), ('Q2" + u + "', 'H" + u + "'), ('Q2" + u + "', 'S" + u + "');");
                 var report = site.Post("/Product/SearchProductData", Site.Form("InformationCode", code));
                 Assert.Contains("行程个数大于产品信息里的行程天数;", report);
                 Assert.Contains("渠道B2C的", report);
@@ -204,7 +204,7 @@ namespace Vacation.Tests
                 Sql("update HotInformation set TravelDays = 3 where InformationCode = '" + code + "';" +
                     "update HotQuota set StorePrice = 300 where QuotaCode = 'Q1" + u + "';" +
                     "delete from HotQuotaResources where QuotaCode = 'Q1" + u + "';" +
-                    "insert into HotQuotaResources values ('Q1" + u + "', 'H" + u + "'), ('Q1" + u + "', 'S" + u + "');");
+                    "insert into HotQuotaResources (QuotaCode, ResourcesCode) values ('Q1" + u + "', 'H" + u + "'), ('Q1" + u + "', 'S" + u + "');");
                 Assert.Equal("产品录入完整!!", site.Post("/Product/SearchProductData", Site.Form("InformationCode", code)));
             }
         }

@@ -48,7 +48,7 @@ namespace Vacation.Tests
         }
 
         /// <summary>A resource row, returning its code.</summary>
-        private static string Resource(string name, int type, int isFixed, int isValid = 1)
+        private static string Resource(string name, int type, int isFixed, int isValid = 2)
         {
             var code = Site.Unique("R");
             Sql("insert into HotResources (ResourcesCode, ResourcesName, ResourcesType, IsFixed, IsValid) values ('" + code + "', '" + name + "', " + type + ", " + isFixed + ", " + isValid + ")");
@@ -155,9 +155,9 @@ namespace Vacation.Tests
                 var channel = AddChannel(site, product, 1);
                 var hotel = Resource("酒店" + product, 1, 1);
                 var ticket = Resource("门票" + product, 3, 2);
-                var invalid = Resource("无效" + product, 3, 2, 0);
+                var invalid = Resource("无效" + product, 3, 2, 3);
 
-                var found = site.Get("/Quota/SearchResourcesList?IsValid=1&HotResources.ResourcesName=" + product + "&InformationCode=" + product + "&ChannelsCode=" + channel + "&SelResources=" + hotel);
+                var found = site.Get("/Quota/SearchResourcesList?IsValid=2&HotResources.ResourcesName=" + product + "&InformationCode=" + product + "&ChannelsCode=" + channel + "&SelResources=" + hotel);
                 Assert.Contains("<td>" + ticket + "</td><td>门票" + product + "</td><td>门票</td><td>否</td>", found);
                 Assert.DoesNotContain(invalid, found);
                 Assert.Contains("name=\"SelResources\" value=\"" + ticket + "\"", found);
@@ -184,7 +184,7 @@ namespace Vacation.Tests
                 Assert.Equal("True", site.Post("/Quota/CheckQuotaResourceById", Site.Form("QuotaCode", first)));
                 Assert.Contains("共 2 条", site.Get("/Quota/MSearchQuotaResources?QuotaCode=" + first));
 
-                Assert.Contains("库存：" + first + ", " + second, site.Post("/Quota/GetAllResourceList", Pairs("IsValid", "1", "SelQuotas", first, "SelQuotas", second)));
+                Assert.Contains("库存：" + first + ", " + second, site.Post("/Quota/GetAllResourceList", Pairs("IsValid", "2", "SelQuotas", first, "SelQuotas", second)));
                 site.Post("/Quota/BathSaveQuotaResources", Pairs("SelQuotas", first, "SelQuotas", second, "SelResources", ticket));
                 Assert.Equal(first + "\t" + ticket + "\n" + second + "\t" + ticket,
                     Sql("select QuotaCode, ResourcesCode from HotQuotaResources where QuotaCode in ('" + first + "', '" + second + "') order by QuotaCode"));

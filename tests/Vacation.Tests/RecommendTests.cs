@@ -79,7 +79,7 @@ namespace Vacation.Tests
                 Assert.Contains("<td>" + code + "</td>\n<td>" + renamed + "</td>", list);
                 Assert.Equal(renamed, Sql("select RecommendModuleName from HotRecommendModule where RecommendModuleCode = '" + code + "'"));
 
-                AddToBlock(site, code, "1", AddProduct(Site.Unique("产品"), "1"), 0);
+                AddToBlock(site, code, "SH", AddProduct(Site.Unique("产品"), "SH"), 0);
                 Assert.Contains(code, site.Post("/HotRecommend/DeteleHtRecommend", Site.Form("code", id, "hotCode", "")));
                 Assert.DoesNotContain(code, site.Post("/HotRecommend/DeteleHtRecommend", Site.Form("code", id, "hotCode", code)));
                 Assert.Equal("0", Sql("select count(*) from HotProductRecommendModule where RecommendModuleCode = '" + code + "'"));
@@ -93,30 +93,30 @@ namespace Vacation.Tests
             {
                 var block = AddBlock(site, Site.Unique("板块"));
                 var name = Site.Unique("上海游");
-                var first = AddProduct(name + "甲", "1");
-                var second = AddProduct(name + "乙", "1");
-                AddProduct(name + "丙", "2");
+                var first = AddProduct(name + "甲", "SH");
+                var second = AddProduct(name + "乙", "SH");
+                AddProduct(name + "丙", "BJ");
 
                 var page = site.Get("/HotRecommend/SearchHotProductRecommend?code=" + block);
-                Assert.Contains("<option value=\"1\">上海</option>", page);
+                Assert.Contains("<option value=\"SH\">上海</option>", page);
                 Assert.DoesNotContain("id=\"products\"", page);
 
-                var found = site.Post("/HotRecommend/Paging", Site.Form("HotRecommendModuleModel.RecommendModuleCode", block, "Info.Departcity", "1", "Info.InformationName", name, "PagedSetting.PagedIndex", "1"));
-                Assert.Equal(first + "," + second, Order(found));
+                var found = site.Post("/HotRecommend/Paging", Site.Form("HotRecommendModuleModel.RecommendModuleCode", block, "Info.Departcity", "SH", "Info.InformationName", name, "PagedSetting.PagedIndex", "1"));
+                Assert.Equal(string.Join(",", new[] { first, second }.OrderBy(c => c, StringComparer.Ordinal)), Order(found));
                 Assert.Contains("共 2 条", found);
 
-                Assert.Equal(first, Order(AddToBlock(site, block, "1", first, 0)));
-                var list = AddToBlock(site, block, "1", second, 1);
+                Assert.Equal(first, Order(AddToBlock(site, block, "SH", first, 0)));
+                var list = AddToBlock(site, block, "SH", second, 1);
                 Assert.Equal(second + "," + first, Order(list));
                 Assert.Contains("<td>上海</td>", list);
-                Assert.Equal("False", AddToBlock(site, block, "1", first, 2));
+                Assert.Equal("False", AddToBlock(site, block, "SH", first, 2));
 
-                found = site.Post("/HotRecommend/Paging", Site.Form("HotRecommendModuleModel.RecommendModuleCode", block, "Info.Departcity", "1", "Info.InformationName", name, "PagedSetting.PagedIndex", "1"));
+                found = site.Post("/HotRecommend/Paging", Site.Form("HotRecommendModuleModel.RecommendModuleCode", block, "Info.Departcity", "SH", "Info.InformationName", name, "PagedSetting.PagedIndex", "1"));
                 Assert.Contains("已在板块", found);
                 Assert.DoesNotContain("value=\"" + first + "|\"", found);
-                Assert.Equal(second + "," + first, Order(site.Get("/HotRecommend/SearchHotProductRecommend?code=" + block + "&departcityValue=1")));
-                Assert.Equal("", Order(site.Get("/HotRecommend/SearchHotProductRecommend?code=" + block + "&departcityValue=2")));
-                Assert.Equal("", Order(site.Post("/HotRecommend/Paging", Site.Form("HotRecommendModuleModel.RecommendModuleCode", block, "Info.Departcity", "3", "Info.InformationName", name))));
+                Assert.Equal(second + "," + first, Order(site.Get("/HotRecommend/SearchHotProductRecommend?code=" + block + "&departcityValue=SH")));
+                Assert.Equal("", Order(site.Get("/HotRecommend/SearchHotProductRecommend?code=" + block + "&departcityValue=BJ")));
+                Assert.Equal("", Order(site.Post("/HotRecommend/Paging", Site.Form("HotRecommendModuleModel.RecommendModuleCode", block, "Info.Departcity", "GZ", "Info.InformationName", name))));
             }
         }
 
@@ -126,23 +126,23 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var block = AddBlock(site, Site.Unique("板块"));
-                var a = AddProduct(Site.Unique("产品"), "1");
-                var b = AddProduct(Site.Unique("产品"), "1");
-                var c = AddProduct(Site.Unique("产品"), "1");
-                AddToBlock(site, block, "1", a, 0);
-                AddToBlock(site, block, "1", b, 1);
-                var list = AddToBlock(site, block, "1", c, 2);
+                var a = AddProduct(Site.Unique("产品"), "SH");
+                var b = AddProduct(Site.Unique("产品"), "SH");
+                var c = AddProduct(Site.Unique("产品"), "SH");
+                AddToBlock(site, block, "SH", a, 0);
+                AddToBlock(site, block, "SH", b, 1);
+                var list = AddToBlock(site, block, "SH", c, 2);
                 Assert.Equal(c + "," + b + "," + a, Order(list));
 
-                list = site.Post("/HotRecommend/MoveHotProductRecommend", Site.Form("recommendModuleCode", block, "locationIndex", "3", "judge", "down", "id", RowId(list, c), "departcityValue", "1"));
+                list = site.Post("/HotRecommend/MoveHotProductRecommend", Site.Form("recommendModuleCode", block, "locationIndex", "3", "judge", "down", "id", RowId(list, c), "departcityValue", "SH"));
                 Assert.Equal(b + "," + c + "," + a, Order(list));
-                list = site.Post("/HotRecommend/MoveHotProductRecommend", Site.Form("recommendModuleCode", block, "locationIndex", "1", "judge", "up", "id", RowId(list, a), "departcityValue", "1"));
+                list = site.Post("/HotRecommend/MoveHotProductRecommend", Site.Form("recommendModuleCode", block, "locationIndex", "1", "judge", "up", "id", RowId(list, a), "departcityValue", "SH"));
                 Assert.Equal(b + "," + a + "," + c, Order(list));
                 // 最上面的产品不能再上移
-                list = site.Post("/HotRecommend/MoveHotProductRecommend", Site.Form("recommendModuleCode", block, "locationIndex", "3", "judge", "up", "id", RowId(list, b), "departcityValue", "1"));
+                list = site.Post("/HotRecommend/MoveHotProductRecommend", Site.Form("recommendModuleCode", block, "locationIndex", "3", "judge", "up", "id", RowId(list, b), "departcityValue", "SH"));
                 Assert.Equal(b + "," + a + "," + c, Order(list));
 
-                list = site.Post("/HotRecommend/DeleteHotProductRecommend", Site.Form("id", RowId(list, b), "recommendModuleCode", block, "locationIndex", "3", "departcityValue", "1"));
+                list = site.Post("/HotRecommend/DeleteHotProductRecommend", Site.Form("id", RowId(list, b), "recommendModuleCode", block, "locationIndex", "3", "departcityValue", "SH"));
                 Assert.Equal(a + "," + c, Order(list));
                 Assert.Equal("2\n1", Sql("select LocationIndex from HotProductRecommendModule where RecommendModuleCode = '" + block + "' order by LocationIndex desc"));
                 Assert.Contains("共 2 个产品", list);
@@ -205,8 +205,8 @@ namespace Vacation.Tests
                 var topicName = Site.Unique("主题");
                 var code = Regex.Match(site.Post("/HotTopics/AddHotTopic", Site.Form("HotTopic.TopicName", topicName, "HotTopic.IsAvlid", "1")), "<td>(ZT\\d+)</td>\\s*<td>" + topicName + "</td>").Groups[1].Value;
                 var name = Site.Unique("海岛");
-                var a = AddProduct(name + "甲", "2");
-                var b = AddProduct(name + "乙", "1");
+                var a = AddProduct(name + "甲", "BJ");
+                var b = AddProduct(name + "乙", "SH");
 
                 var page = site.Get("/HotInformationTopics/InitHotInformationTopic?code=" + code);
                 Assert.Contains("主题关联产品：" + topicName, page);
@@ -232,16 +232,16 @@ namespace Vacation.Tests
                 Assert.Contains("/MergeProduct/SearchMergeProduct", site.Get("/Home/Default"));
                 Assert.Contains("name=\"InformationCodes\"", site.Get("/MergeProduct/AddMergeProduct"));
                 var name = Site.Unique("打包");
-                var list = site.Post("/MergeProduct/SaveMergeProduct", Site.Form("MergeProName", name, "Departcity", "1", "InformationCodes", "P1,P2", "Description", "<b>含接送</b>", "IsValid", "1"));
+                var list = site.Post("/MergeProduct/SaveMergeProduct", Site.Form("MergeProName", name, "Departcity", "SH", "InformationCodes", "P1,P2", "Description", "<b>含接送</b>", "IsValid", "1"));
                 Assert.Contains("<h1>打包产品</h1>", list);
                 var code = Regex.Match(site.Get("/MergeProduct/SearchMergeProduct?HotMergeProduct.MergeProName=" + name + "&HotMergeProduct.IsValid=3"), "<td>(DB\\d+)</td>\\s*<td>" + name + "</td>").Groups[1].Value;
                 Assert.Equal("<b>含接送</b>", Sql("select Description from HotMergeProduct where MergeProCode = '" + code + "'"));
 
                 var edit = site.Get("/MergeProduct/EditMergeProduct?ProCode=" + code);
-                Assert.Contains("<option value=\"1\" selected=\"selected\">上海</option>", edit);
+                Assert.Contains("<option value=\"SH\" selected=\"selected\">上海</option>", edit);
                 Assert.Contains("&lt;b&gt;含接送&lt;/b&gt;", edit);
-                site.Post("/MergeProduct/SaveMergeProduct", Site.Form("MergeProCode", code, "MergeProName", name, "Departcity", "5", "InformationCodes", "P3", "Description", "", "IsValid", "1"));
-                var found = site.Get("/MergeProduct/SearchMergeProduct?HotMergeProduct.MergeProName=" + name + "&HotMergeProduct.Departcity=5&HotMergeProduct.IsValid=1");
+                site.Post("/MergeProduct/SaveMergeProduct", Site.Form("MergeProCode", code, "MergeProName", name, "Departcity", "HZ", "InformationCodes", "P3", "Description", "", "IsValid", "1"));
+                var found = site.Get("/MergeProduct/SearchMergeProduct?HotMergeProduct.MergeProName=" + name + "&HotMergeProduct.Departcity=HZ&HotMergeProduct.IsValid=1");
                 Assert.Contains("<td>" + name + "</td>\n<td>杭州</td>\n<td>P3</td>\n<td>有效</td>", found);
 
                 var id = Regex.Match(found, "name=\"id\" value=\"(\\d+)\"").Groups[1].Value;
@@ -250,7 +250,7 @@ namespace Vacation.Tests
                 var partial = site.Ajax("/MergeProduct/SearchMergeProduct?HotMergeProduct.MergeProName=" + name + "&HotMergeProduct.IsValid=0");
                 Assert.Contains("<td>无效</td>", partial);
                 Assert.DoesNotContain("<h1>", partial);
-                Assert.DoesNotContain(code, site.Get("/MergeProduct/SearchMergeProduct?HotMergeProduct.MergeProName=" + name + "&HotMergeProduct.Departcity=1&HotMergeProduct.IsValid=3"));
+                Assert.DoesNotContain(code, site.Get("/MergeProduct/SearchMergeProduct?HotMergeProduct.MergeProName=" + name + "&HotMergeProduct.Departcity=SH&HotMergeProduct.IsValid=3"));
             }
         }
 
@@ -259,7 +259,7 @@ namespace Vacation.Tests
         {
             using (var site = Site.SignedIn())
             {
-                Assert.Contains("系统出现错误", site.Post("/MergeProduct/SaveMergeProduct", Site.Form("Departcity", "1", "IsValid", "1")));
+                Assert.Contains("系统出现错误", site.Post("/MergeProduct/SaveMergeProduct", Site.Form("Departcity", "SH", "IsValid", "1")));
             }
         }
     }

@@ -24,7 +24,7 @@
 <form id="batch" action="<%= Url.Action("BathDeleteQuota") %>" method="post">
 <input type="hidden" name="InformationCode" value="<%= Html.Encode(Model.InformationCode) %>" />
 <input type="hidden" name="ChannelsCode" value="<%= Html.Encode(Model.ChannelsCode) %>" />
-<input type="hidden" name="IsValid" value="1" />
+<input type="hidden" name="IsValid" value="2" />
 <p><input type="submit" value="删除选中库存" /> <input type="submit" formaction="<%= Url.Action("GetAllResourceList") %>" value="设置选中库存的资源" />
 <a href="<%= Url.Action("SearchQuotas", new { InformationCode = Model.InformationCode, ChannelsCode = Model.ChannelsCode }) %>">返回</a></p>
 </form>

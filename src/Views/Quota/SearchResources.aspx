@@ -8,7 +8,7 @@
 <p id="selected">已选：<%= Html.Encode(string.Join(", ", sel)) %></p>
 <form action="<%= Url.Action("SearchResourcesList") %>" method="get">
 <% Html.RenderPartial("SelectedFields", sel); %>
-<input type="hidden" name="IsValid" value="1" />
+<input type="hidden" name="IsValid" value="2" />
 <p>资源名称 <input type="text" name="HotResources.ResourcesName" /> <input type="submit" value="查询" /></p>
 </form>
 <form action="<%= Url.Action("SearchQuotaResources") %>" method="get"><% Html.RenderPartial("SelectedFields", sel); %><p><input type="submit" value="已选资源" /></p></form>

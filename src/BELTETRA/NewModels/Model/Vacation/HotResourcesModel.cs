@@ -1,3 +1,5 @@
+using System;
+
 namespace BELTETRA.NewModels.Model.Vacation
 {
     /// <summary>
@@ -5,6 +7,7 @@ namespace BELTETRA.NewModels.Model.Vacation
     /// </summary>
     public class HotResourcesModel
     {
+        public int ResourcesId { get; set; }
         public string ResourcesCode { get; set; }
         public string ResourcesName { get; set; }
         /// <summary>供应商编号</summary>
@@ -15,7 +18,19 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string ResourcesTypeValue { get; set; }
         /// <summary>1 固定资源，2 非固定</summary>
         public int IsFixed { get; set; }
-        /// <summary>1 有效，0 无效</summary>
+        /// <summary>2 启用，3 禁用</summary>
         public int IsValid { get; set; }
+        /// <summary>供应商名称（查询时取自供应商）</summary>
+        public string SupplierName { get; set; }
+        /// <summary>币种：字典 ResourcesCurrencyType</summary>
+        public int CurrencyType { get; set; }
+        public decimal Exchange_rate { get; set; }
+        /// <summary>成人底价</summary>
+        public decimal ReservePrice { get; set; }
+        public decimal? ChildrenPrice { get; set; }
+        public decimal? OldManPrice { get; set; }
+        public decimal? Deposit { get; set; }
+        public Guid CreateBy { get; set; }
+        public DateTime CreateDate { get; set; }
     }
 }

@@ -5,6 +5,7 @@ namespace BELTETRA.NewModels.Model.Vacation
     /// </summary>
     public class TeamGroupModel
     {
+        public string GroupCode { get; set; }
         /// <summary>团号</summary>
         public string TramNum { get; set; }
     }

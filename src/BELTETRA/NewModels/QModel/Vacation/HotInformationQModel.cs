@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+
 using BELTETRA.Core;
 using BELTETRA.NewModels.Model.Vacation;
 
@@ -23,6 +24,8 @@ namespace BELTETRA.NewModels.QModel.Vacation
         public HotInformationModel Info { get; set; }
         public PagedList<HotInformationModel> InfoList { get; set; }
         public List<HotInformationRemarksModels> InfoRemarksModels { get; set; }
+        /// <summary>查询使用此资源的产品</summary>
+        public string ResourcesCode { get; set; }
         public PagedSetting PagedSetting { get; set; }
     }
 }

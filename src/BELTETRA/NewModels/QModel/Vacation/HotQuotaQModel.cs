@@ -1,4 +1,5 @@
 using System;
+
 using System.Collections.Generic;
 using BELTETRA.NewModels.Model.Vacation;
 
@@ -8,6 +9,7 @@ namespace BELTETRA.NewModels.QModel.Vacation
     {
         public HotQuotaQModel()
         {
+            ChannelsModels = new List<HotChannelsModel>();
             QuotaMonths = new List<string>();
             QuotaModels = new List<HotQuotaModel>();
         }
@@ -33,5 +35,7 @@ namespace BELTETRA.NewModels.QModel.Vacation
         public string[] SelQuotas { get; set; }
         /// <summary>固定资源须有的资源类型（0 任意）</summary>
         public int Type { get; set; }
+        public string ResourcesCode { get; set; }
+        public List<HotChannelsModel> ChannelsModels { get; set; }
     }
 }

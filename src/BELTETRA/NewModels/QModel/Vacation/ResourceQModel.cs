@@ -30,6 +30,8 @@ namespace BELTETRA.NewModels.QModel.Vacation
         public PagedList<HotResourcesModel> HotResourcesList { get; set; }
         public PagedList<HotResourcesModel> SelQuotaResources { get; set; }
         public IList<HotResourcesModel> QuotaResourcesList { get; set; }
+        public string ResourcesCode { get; set; }
+        public string SupplierName { get; set; }
         public PagedSetting PagedSetting { get; set; }
     }
 }
