@@ -6,7 +6,6 @@ using BELTETRA.Biz.Vacation.ActivitiesManager;
 using BELTETRA.Core;
 using BELTETRA.Core.Tools;
 using BELTETRA.Model.System;
-using BELTETRA.NewModels.Common;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Web.MVC.Controllers;

@@ -5,21 +5,10 @@ using System.Web.Mvc;
 
 using BELTETRA.Core.Tools;
 using BELTETRA.Biz.Vacation;
-using BELTETRA.NewModels.Model.System;
-using BELTETRA.Biz.Vacation.Biz;
-using BELTETRA.NewModels.ViewModels.Vacation;
 using BELTETRA.Core;
 using BELTETRA.Web.MVC.Controllers;
-using BELTETRA.NewModels.QModel.Vacation.OrderQModel;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
-using BELTETRA.NewModels.ViewModels.Vacation.ProductOrder;
-using BELTETRA.Models;
-using BELTETRA.Biz.Vacation.GeralManager;
-using BELTETRA.Core.Sql;
-using BELTETRA.NewModels.Model.Product;
-using BELTETRA.Biz.Vacation.TasksService;
-using BELTETRA.Biz.Vacation.QueryService;
 
 namespace Vacation.Controllers
 {
