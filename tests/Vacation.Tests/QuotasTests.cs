@@ -200,7 +200,7 @@ namespace Vacation.Tests
                 var channel = AddChannel(site, product, 2);
                 AddQuotas(site, product, channel, "2030-06-01", "2030-06-01");
                 var quota = QuotaCode(channel, "2030-06-01");
-                Sql("insert into HotInformationMarketing (QuotaCode, RuleType, IsValid) values ('" + quota + "', 2, 0)");
+                Sql("insert into HotInformationMarketing (QuotaCode, RuleType, IsValid, CreateDate) values ('" + quota + "', 2, 0, now())");
                 Assert.Contains("<td>2</td><td>无效</td>", site.Get("/Quota/SearchMarketingByQuota?QuotaCode=" + quota));
 
                 Assert.Contains("name=\"TolQuotaNum\" value=\"0\"", site.Get("/TolQuota/ModifyTolQuota?InformationNum=" + product));

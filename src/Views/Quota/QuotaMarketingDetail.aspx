@@ -7,7 +7,7 @@
 <table id="rules" border="1">
 <tr><th>编号</th><th>规则类型</th><th>状态</th></tr>
 <% foreach (var m in Model.QuotaMarketingList) { %>
-<tr><td><%= m.MarketingId %></td><td><%= m.RuleType %></td><td><%= m.IsValid == 1 ? "有效" : "无效" %></td></tr>
+<tr><td><%= m.Id %></td><td><%= m.RuleType %></td><td><%= m.IsValid == 1 ? "有效" : "无效" %></td></tr>
 <% } %>
 </table>
 </body>

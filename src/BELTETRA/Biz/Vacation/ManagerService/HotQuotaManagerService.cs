@@ -232,10 +232,10 @@ namespace BELTETRA.Biz.Vacation.ManagerService
             }
         }
 
-        public IList<HotInformationMarketingModel> SearchMarketingByQuota(HotInformationMarketingQModel model)
+        public List<HotInformationMarketingModel> SearchMarketingByQuota(HotInformationMarketingQModel model)
         {
             using (var db = DBTools.Open())
-                return db.Query<HotInformationMarketingModel>("select * from HotInformationMarketing where QuotaCode = @QuotaCode order by MarketingId", new { model.QuotaCode }).ToList();
+                return db.Query<HotInformationMarketingModel>("select * from HotInformationMarketing where QuotaCode = @QuotaCode order by Id", new { model.QuotaCode }).ToList();
         }
 
         private const string QuotaResourcesSql = "select r.* from HotResources r join HotQuotaResources q on q.ResourcesCode = r.ResourcesCode where q.QuotaCode = @QuotaCode";

@@ -21,6 +21,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         /// <summary>市场参考价</summary>
         public decimal StorePrice { get; set; }
         public bool IsLock { get; set; }
+        /// <summary>产品名称（取自产品，不存储）</summary>
+        public string InformationName { get; set; }
         /// <summary>已成团（不存储）</summary>
         public bool IsTeam { get; set; }
         /// <summary>页面中的行号（不存储）</summary>
