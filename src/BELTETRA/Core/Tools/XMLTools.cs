@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using System.Xml.Linq;
 
 namespace BELTETRA.Core.Tools
@@ -33,6 +34,25 @@ namespace BELTETRA.Core.Tools
         public SysDictionary GetDictionary(string group, string key)
         {
             return GetDictionaryList(group).FirstOrDefault(d => d.Key == key);
+        }
+
+        /// <summary>
+        /// 按拼音表（&lt;PinYin&gt;&lt;Item Key="拼音" Value="汉字..."/&gt;&lt;/PinYin&gt;）把汉字转为不带声调的小写拼音，其余字符照录
+        /// </summary>
+        public string ConvertPinYin(string text)
+        {
+            if (string.IsNullOrEmpty(text)) return string.Empty;
+            var table = new Dictionary<char, string>();
+            foreach (var item in _document.Root.Elements("Item"))
+                foreach (var c in (string)item.Attribute("Value"))
+                    if (!table.ContainsKey(c)) table[c] = (string)item.Attribute("Key");
+            var result = new StringBuilder();
+            foreach (var c in text)
+            {
+                string pinyin;
+                result.Append(table.TryGetValue(c, out pinyin) ? pinyin : c.ToString());
+            }
+            return result.ToString();
         }
     }
 }
