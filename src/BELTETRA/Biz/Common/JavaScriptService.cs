@@ -18,7 +18,7 @@ namespace BELTETRA.Biz.Common
         /// </summary>
         public void CreateBackDestinationJsData(string folder)
         {
-            const string sql = "select d.Code, d.AreaName, d.PinYin, d.ParentCode, p.AreaName ParentName, r.AreaName RegionName from CommArea d left join CommArea p on p.Code = d.ParentCode left join CommArea r on r.Code = p.ParentCode where d.Type = @type order by d.PinYin, d.Code";
+            const string sql = "select d.*, p.AreaName ParentName, r.AreaName RegionName from CommArea d left join CommArea p on p.Code = d.ParentCode left join CommArea r on r.Code = p.ParentCode where d.Type = @type order by d.PinYin, d.Code";
             object data;
             using (var db = DBTools.Open())
                 data = new
