@@ -45,7 +45,7 @@ function setup(p, s) {
         if (nation.value) post(s.filter, { code: nation.value, type: '2' }, show);
         else post(s.filter, { code: area.value, type: area.value ? '1' : '' }, show);
     }
-    area.onchange = function () { post(s.nations, { code: area.value }, function (json) { fill(nation, json); }); filter(); };
+    area.onchange = function () { fill(nation, '[]'); post(s.nations, { code: area.value }, function (json) { fill(nation, json); }); filter(); };
     nation.onchange = filter;
     list.onclick = function (e) {
         if (e.target.className != 'page') return;
