@@ -7,6 +7,6 @@
 <% } %>
 </table>
 <p>共 <%= list.TotalCount %> 条，第 <%= list.PagedIndex %>/<%= list.PageCount %> 页
-<% for (int i = 1; i <= list.PageCount; i++) { %>
+<% for (int i = 1; list.PageCount > 1 && i <= list.PageCount; i++) { %>
 <a class="page" data-page="<%= i %>" href="<%= Url.Action("ForeignPaging", "CommArea") %>?PagedSetting.PagedIndex=<%= i %>&amp;ForeignAreaModel.Code=<%= Url.Encode(Model.ForeignAreaModel.Code) %>&amp;ForeignNation.Code=<%= Url.Encode(Model.ForeignNation.Code) %>"><%= i %></a>
 <% } %></p>

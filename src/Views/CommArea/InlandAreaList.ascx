@@ -7,6 +7,6 @@
 <% } %>
 </table>
 <p>共 <%= list.TotalCount %> 条，第 <%= list.PagedIndex %>/<%= list.PageCount %> 页
-<% for (int i = 1; i <= list.PageCount; i++) { %>
+<% for (int i = 1; list.PageCount > 1 && i <= list.PageCount; i++) { %>
 <a class="page" data-page="<%= i %>" href="<%= Url.Action("InlandPaging", "CommArea") %>?PagedSetting.PagedIndex=<%= i %>&amp;InlandAreaModel.Code=<%= Url.Encode(Model.InlandAreaModel.Code) %>&amp;InlandProvinceModel.Code=<%= Url.Encode(Model.InlandProvinceModel.Code) %>"><%= i %></a>
 <% } %></p>

@@ -15,7 +15,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string Taxonomy { get; set; }
         /// <summary>分类名称（不存储）</summary>
         public string TaxonomyName { get; set; }
-        /// <summary>在对象标签中的顺序（不存储）</summary>
+        /// <summary>在对象的标签中的顺序（存于 CommObjTerm）</summary>
         public int TermSeq { get; set; }
     }
 }
