@@ -252,9 +252,8 @@ namespace Vacation.Controllers
             try
             {
                 hotQuotaManagerService.AddBatchQuota(formValues);
-                // The route values use infocode and channelcode names, and the channel comes from
-                // QuotaModel rather than the top-level ChannelsCode, so QuotaModel must be posted
-                // or this throws before the redirect.
+                // The channel comes from QuotaModel rather than the top-level ChannelsCode, so
+                // QuotaModel must be posted or this throws before the redirect.
                 return RedirectToAction("SearchQuotas", new { InformationCode = formValues.InformationCode, ChannelsCode = formValues.QuotaModel.ChannelsCode });
             }
             catch (Exception ex)

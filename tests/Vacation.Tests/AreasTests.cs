@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -9,23 +8,6 @@ namespace Vacation.Tests
 {
     public class AreasTests
     {
-        private static string Sql(string sql)
-        {
-            var info = new ProcessStartInfo("mariadb", "-h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("VACATION_DB_PORT") ?? "3306") + " -uvacation -pvacation -N -B vacation")
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                UseShellExecute = false
-            };
-            using (var p = Process.Start(info))
-            {
-                p.StandardInput.WriteLine(sql);
-                p.StandardInput.Close();
-                var output = p.StandardOutput.ReadToEnd().Trim();
-                p.WaitForExit();
-                return output;
-            }
-        }
 
         /// <summary>The code of the item named name in a Json list of areas.</summary>
         private static string CodeOf(string json, string name)
@@ -65,7 +47,7 @@ namespace Vacation.Tests
                 Assert.Matches("<td>" + name + "</td><td>" + pinyin + "</td><td>法国\\w+</td><td>" + area + "</td>", list);
                 Assert.Equal("", site.Post("/CommArea/ProvingAreaName", Site.Form("value", name)));
                 Assert.Equal("true", site.Post("/CommArea/ProvingInlandAreaName", Site.Form("value", name)));
-                Assert.Equal(pinyin, Sql("select PinYin from CommArea where Type = 13 and ParentCode = '" + codes[1] + "'"));
+                Assert.Equal(pinyin, Site.Sql("select PinYin from CommArea where Type = 13 and ParentCode = '" + codes[1] + "'"));
 
                 Assert.Contains(name, site.Post("/CommArea/QueryForeignName", Site.Form("value", pinyin)));
                 Assert.DoesNotContain(name, site.Post("/CommArea/QueryInlandName", Site.Form("value", pinyin)));

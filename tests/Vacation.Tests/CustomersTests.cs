@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -46,24 +45,6 @@ namespace Vacation.Tests
             return Regex.Match(detail, "parentId=([0-9a-f-]{36})").Groups[1].Value;
         }
 
-        private static string Sql(string sql)
-        {
-            var info = new ProcessStartInfo("mariadb", "-h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("VACATION_DB_PORT") ?? "3306") + " -uvacation -pvacation -N -B vacation")
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                UseShellExecute = false
-            };
-            using (var p = Process.Start(info))
-            {
-                p.StandardInput.WriteLine(sql);
-                p.StandardInput.Close();
-                var output = p.StandardOutput.ReadToEnd().Trim();
-                p.WaitForExit();
-                return output;
-            }
-        }
-
         [Fact]
         public void DistributorIsAddedWithItsContractListedAndShown()
         {
@@ -93,7 +74,7 @@ namespace Vacation.Tests
                 Assert.Contains("添加客户成功。", AddDistributor(site, name, fileName: "setup.EXE"));
                 var detail = site.Get("/Distributors/DistributorsInfo?code=" + CodeOf(site, "Distributors", "QueryList", name));
                 Assert.DoesNotContain("id=\"contract\"", detail);
-                Assert.Equal("", Sql("select ifnull(ContractPath, '') from CrmDistributors where Name = '" + name + "'"));
+                Assert.Equal("", Site.Sql("select ifnull(ContractPath, '') from CrmDistributors where Name = '" + name + "'"));
             }
         }
 
@@ -119,7 +100,7 @@ namespace Vacation.Tests
                 var grandchild = Site.Unique("三级");
                 Assert.Contains(grandchild, AddDistributor(site, grandchild, OrganIdOf(childDetail)));
 
-                var nums = Sql("select o.OrganNum from Organ o join CrmDistributors d on d.OrganId = o.OrganId where d.Name in ('" + parent + "','" + child + "','" + grandchild + "') order by length(trim(trailing '0' from o.OrganNum))").Split('\n');
+                var nums = Site.Sql("select o.OrganNum from Organ o join CrmDistributors d on d.OrganId = o.OrganId where d.Name in ('" + parent + "','" + child + "','" + grandchild + "') order by length(trim(trailing '0' from o.OrganNum))").Split('\n');
                 Assert.StartsWith("001", nums[0]);
                 Assert.StartsWith(nums[0].Substring(0, 6), nums[1]);
                 Assert.StartsWith(nums[1].Substring(0, 9), nums[2]);
@@ -306,11 +287,11 @@ namespace Vacation.Tests
         {
             using (var site = Site.SignedIn())
             {
-                var before = int.Parse(Sql("select count(*) from CrmHeavyBuyerNum"));
+                var before = int.Parse(Site.Sql("select count(*) from CrmHeavyBuyerNum"));
                 site.Get("/CreateCardNum/Num");
-                Assert.Equal(before + 400, int.Parse(Sql("select count(*) from CrmHeavyBuyerNum")));
-                Assert.Equal("400", Sql("select count(distinct CardNum) from (select CardNum from CrmHeavyBuyerNum order by HeavyBuyerNumId desc limit 400) t"));
-                Assert.Matches("^[0-9A-F]{16}$", Sql("select CardNum from CrmHeavyBuyerNum order by HeavyBuyerNumId desc limit 1"));
+                Assert.Equal(before + 400, int.Parse(Site.Sql("select count(*) from CrmHeavyBuyerNum")));
+                Assert.Equal("400", Site.Sql("select count(distinct CardNum) from (select CardNum from CrmHeavyBuyerNum order by HeavyBuyerNumId desc limit 400) t"));
+                Assert.Matches("^[0-9A-F]{16}$", Site.Sql("select CardNum from CrmHeavyBuyerNum order by HeavyBuyerNumId desc limit 1"));
             }
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -12,23 +11,6 @@ namespace Vacation.Tests
     /// </summary>
     public class MarketingTests
     {
-        private static string Sql(string sql)
-        {
-            var info = new ProcessStartInfo("mariadb", "-h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("VACATION_DB_PORT") ?? "3306") + " -uvacation -pvacation -N -B vacation")
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                UseShellExecute = false
-            };
-            using (var p = Process.Start(info))
-            {
-                p.StandardInput.WriteLine(sql);
-                p.StandardInput.Close();
-                var output = p.StandardOutput.ReadToEnd().Trim();
-                p.WaitForExit();
-                return output;
-            }
-        }
 
         private static string Day(int days)
         {
@@ -47,7 +29,7 @@ namespace Vacation.Tests
                 codes[i + 1] = code + "Q" + i;
                 sql += "insert into HotQuota (QuotaCode, InformationNum, ChannelsCode, Dates, AdultSellPrice) values ('" + codes[i + 1] + "', '" + code + "', '" + codes[0] + "', '" + Day(days[i]) + "', 3000);";
             }
-            Sql(sql);
+            Site.Sql(sql);
             return codes;
         }
 
@@ -71,7 +53,7 @@ namespace Vacation.Tests
                 Assert.Contains("库存 " + quota + " 的营销规则", page);
                 Assert.Contains("提前预订（天）</td>\n<td>30</td>\n<td>200.00</td>\n<td>有效", page);
                 Assert.Contains("多人同行（人）</td>\n<td>4</td>\n<td>80.50</td>\n<td>有效", page);
-                Assert.Equal("1 30 200.00 1\n2 4 80.50 1", Sql("select concat_ws(' ', RuleType, RuleNum, Discount, IsValid) from HotInformationMarketing where QuotaCode = '" + quota + "' order by Id"));
+                Assert.Equal("1 30 200.00 1\n2 4 80.50 1", Site.Sql("select concat_ws(' ', RuleType, RuleNum, Discount, IsValid) from HotInformationMarketing where QuotaCode = '" + quota + "' order by Id"));
             }
         }
 
@@ -82,7 +64,7 @@ namespace Vacation.Tests
             {
                 var quota = Product(Site.Unique("P"), Site.Unique("产品"), 20)[1];
                 site.Post("/MarketingRule/SaveMarketingRule", Site.Form("QuotaCode", quota, "Models[0].RuleType", "1", "Models[0].RuleNum", "30", "Models[0].Discount", "200"));
-                var id = Sql("select Id from HotInformationMarketing where QuotaCode = '" + quota + "'");
+                var id = Site.Sql("select Id from HotInformationMarketing where QuotaCode = '" + quota + "'");
 
                 Assert.Contains("<td>无效</td>", site.Post("/MarketingRule/SetMarketingRuleValid", Site.Form("Id", id, "QuotaCode", quota, "IsValid", "0")));
                 var row = site.Post("/MarketingRule/UpdateMarketingRuleIsValid", Site.Form("Id", id, "Index", "3", "IsValid", "1"));
@@ -92,10 +74,10 @@ namespace Vacation.Tests
                 Assert.Contains("name=\"RuleNum\" value=\"30\"", site.Get("/MarketingRule/SearchMarketingRuleInfo?Id=" + id + "&Index=3"));
                 row = site.Post("/MarketingRule/SaveQuotaMarketingRuleInfo", Site.Form("Id", id, "Index", "3", "RuleType", "2", "RuleNum", "6", "Discount", "90"));
                 Assert.Contains("<td>" + Day(20) + "</td>\n<td>多人同行（人）</td>\n<td>6</td>\n<td>90.00</td>", row);
-                Assert.Equal("2 6 90.00 1", Sql("select concat_ws(' ', RuleType, RuleNum, Discount, IsValid) from HotInformationMarketing where Id = " + id));
+                Assert.Equal("2 6 90.00 1", Site.Sql("select concat_ws(' ', RuleType, RuleNum, Discount, IsValid) from HotInformationMarketing where Id = " + id));
 
                 Assert.Equal("Y", site.Post("/MarketingRule/DeleteMarketingRule", Site.Form("Id", id)));
-                Assert.Equal("0", Sql("select count(*) from HotInformationMarketing where Id = " + id));
+                Assert.Equal("0", Site.Sql("select count(*) from HotInformationMarketing where Id = " + id));
             }
         }
 
@@ -115,17 +97,17 @@ namespace Vacation.Tests
                     "StartDate", Day(10), "EndDate", Day(20), "RuleType", "1", "RuleNum", "15", "Discount", "50"));
                 Assert.Contains("产品 " + name + "，渠道 " + codes[0], page);
                 Assert.Contains("<tr><td>" + Day(15) + "</td><td>提前预订（天）</td>", page);
-                Assert.Equal(codes[1] + "\n" + codes[2], Sql("select QuotaCode from HotInformationMarketing where QuotaCode in ('" + codes[1] + "','" + codes[2] + "','" + codes[3] + "','" + other[1] + "') order by QuotaCode"));
+                Assert.Equal(codes[1] + "\n" + codes[2], Site.Sql("select QuotaCode from HotInformationMarketing where QuotaCode in ('" + codes[1] + "','" + codes[2] + "','" + codes[3] + "','" + other[1] + "') order by QuotaCode"));
                 Assert.Equal("1", site.Post("/MarketingRule/CheckIsValidQuotaMarketingRule", check));
 
                 var detail = site.Get("/MarketingRule/SearchQuotasMarketingRuleDetail?InformationCode=" + code + "&ChannelsCode=" + codes[0]);
                 Assert.Contains("<tr id=\"rule1\">\n<td>" + Day(15) + "</td>", detail);
                 Assert.DoesNotContain("rule2", detail);
 
-                Sql("update HotInformationMarketing set IsValid = 0 where QuotaCode = '" + codes[1] + "'");
+                Site.Sql("update HotInformationMarketing set IsValid = 0 where QuotaCode = '" + codes[1] + "'");
                 site.Post("/MarketingRule/SaveMarketingRule", Site.Form("QuotaCode", codes[2], "Models[0].RuleType", "2", "Models[0].RuleNum", "3", "Models[0].Discount", "20"));
                 Assert.Equal("1,2", site.Post("/MarketingRule/CheckIsValidQuotaMarketingRule", check));
-                Sql("update HotInformationMarketing set IsValid = 0 where QuotaCode = '" + codes[2] + "' and RuleType = 1");
+                Site.Sql("update HotInformationMarketing set IsValid = 0 where QuotaCode = '" + codes[2] + "' and RuleType = 1");
                 Assert.Equal("2", site.Post("/MarketingRule/CheckIsValidQuotaMarketingRule", check));
             }
         }
@@ -137,7 +119,7 @@ namespace Vacation.Tests
             {
                 Assert.Contains("/MarketingActivities/Search", site.Get("/Home/Default"));
                 var addOn = Site.Unique("附加");
-                Sql("insert into SubOrdersDetail (SubOrdersDetailCode, SubOrdersName, XmlKey, Deparmentcode, DepartmentName, IsValid) values ('" + addOn + "', '" + addOn + "', 7, 'D1', '销售部', 1), ('" + addOn + "x', '" + addOn + "x', 8, 'D1', '销售部', 0)");
+                Site.Sql("insert into SubOrdersDetail (SubOrdersDetailCode, SubOrdersName, XmlKey, Deparmentcode, DepartmentName, IsValid) values ('" + addOn + "', '" + addOn + "', 7, 'D1', '销售部', 1), ('" + addOn + "x', '" + addOn + "x', 8, 'D1', '销售部', 0)");
                 var add = site.Get("/MarketingActivities/Add");
                 Assert.Contains("<option value=\"7\">" + addOn + "</option>", add);
                 Assert.DoesNotContain(addOn + "x", add);
@@ -154,7 +136,7 @@ namespace Vacation.Tests
                 Assert.Contains("&lt;p&gt;限量&lt;/p&gt;</textarea>", edit);
                 site.Post("/MarketingActivities/Save", Site.Form("MarketCode", code, "MarketName", name + "改", "MarketType", "3", "OutCity", "",
                     "StartDate", Day(1), "EndDate", Day(31), "IsOpen", "0", "OrderDetailType", "7", "Content", "<b>新</b>"));
-                Assert.Equal(name + "改 3 0 7 <b>新</b> " + Day(31), Sql("select concat_ws(' ', MarketName, MarketType, IsOpen, OrderDetailType, Content, date(EndDate)) from VtMarketing where MarketCode = '" + code + "'"));
+                Assert.Equal(name + "改 3 0 7 <b>新</b> " + Day(31), Site.Sql("select concat_ws(' ', MarketName, MarketType, IsOpen, OrderDetailType, Content, date(EndDate)) from VtMarketing where MarketCode = '" + code + "'"));
                 Assert.Contains("<option value=\"7\" selected>" + addOn + "</option>", site.Get("/MarketingActivities/Modify/" + id));
             }
         }
@@ -193,7 +175,7 @@ namespace Vacation.Tests
                 Assert.Contains("<option value=\"2\" selected>预付定金</option>", rule);
 
                 site.Post("/MarketingActivities/ModifySecKillRule", Site.Form("Scode", scode, "MarketCode", code, "PayType", "1", "Partaker", "1", "BookPersonNum", "5"));
-                Assert.Equal(scode + " 1 1 5", Sql("select concat_ws(' ', Scode, PayType, Partaker, BookPersonNum) from VtSeckill where MarketCode = '" + code + "'"));
+                Assert.Equal(scode + " 1 1 5", Site.Sql("select concat_ws(' ', Scode, PayType, Partaker, BookPersonNum) from VtSeckill where MarketCode = '" + code + "'"));
             }
         }
 
@@ -231,13 +213,13 @@ namespace Vacation.Tests
                 Assert.Contains("<title>秒杀名额</title>", tours);
                 Assert.Contains("共 2 条", tours);
                 Assert.Contains("<td>" + Day(5) + "</td>\n<td>3000.00</td>\n<td>999.00</td>\n<td>5</td>\n<td>" + start + " 至 " + end + "</td>\n<td>开启</td>\n<td>进行中</td>", tours);
-                var id = Sql("select Id from VtSeckillQuota where QuotaCode = '" + quotas[1] + "'");
+                var id = Site.Sql("select Id from VtSeckillQuota where QuotaCode = '" + quotas[1] + "'");
 
                 Assert.Contains("name=\"SeckillPrice\" value=\"999.00\"", site.Get("/MarketingActivities/ModifySeckillQuota/" + id));
                 Assert.Equal("0", site.Post("/MarketingActivities/IsCloseSeckillQuota", Site.Form("id", id)));
                 site.Post("/MarketingActivities/SaveSeckillQuota", Site.Form("Id", id, "SeckillPrice", "888", "SeckillNum", "3", "StartTime", Day(3) + " 10:00", "EndTime", Day(4) + " 10:00", "IsOpen", "0"));
                 Assert.Equal("1", site.Post("/MarketingActivities/IsCloseSeckillQuota", Site.Form("id", id)));
-                Assert.Equal("888.00 3 0 " + Day(3) + " 10:00:00", Sql("select concat_ws(' ', SeckillPrice, SeckillNum, IsOpen, StartTime) from VtSeckillQuota where Id = " + id));
+                Assert.Equal("888.00 3 0 " + Day(3) + " 10:00:00", Site.Sql("select concat_ws(' ', SeckillPrice, SeckillNum, IsOpen, StartTime) from VtSeckillQuota where Id = " + id));
             }
         }
 
@@ -248,7 +230,7 @@ namespace Vacation.Tests
             {
                 var code = AddCampaign(site, Site.Unique("活动"), "1");
                 var quotas = Product(Site.Unique("P"), Site.Unique("产品"), 5, 6, 7);
-                Sql("insert into VtSeckillQuota (MarketCode, QuotaCode, SeckillPrice, SeckillNum, StartTime, EndTime, IsOpen, CreateDate) values " +
+                Site.Sql("insert into VtSeckillQuota (MarketCode, QuotaCode, SeckillPrice, SeckillNum, StartTime, EndTime, IsOpen, CreateDate) values " +
                     "('" + code + "', '" + quotas[1] + "', 1, 1, now() + interval 1 day, now() + interval 2 day, 1, now())," +
                     "('" + code + "', '" + quotas[2] + "', 2, 1, now() - interval 1 day, now() + interval 1 day, 0, now())," +
                     "('" + code + "', '" + quotas[3] + "', 3, 1, now() - interval 2 day, now() - interval 1 day, 1, now())");

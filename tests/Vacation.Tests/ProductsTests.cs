@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -12,28 +11,10 @@ namespace Vacation.Tests
     {
         private const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAAEElEQVR4nGM4YWQERww4OQAZdg4Rwnj2aQAAAABJRU5ErkJggg==";
 
-        private static string Sql(string sql)
-        {
-            var info = new ProcessStartInfo("mariadb", "-h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("VACATION_DB_PORT") ?? "3306") + " -uvacation -pvacation -N -B vacation")
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                UseShellExecute = false
-            };
-            using (var p = Process.Start(info))
-            {
-                p.StandardInput.WriteLine(sql);
-                p.StandardInput.Close();
-                var output = p.StandardOutput.ReadToEnd().Trim();
-                p.WaitForExit();
-                return output;
-            }
-        }
-
         private static MultipartFormDataContent ProductForm(string code, int operatorType, string name, bool withFiles, params string[] fields)
         {
             var content = new MultipartFormDataContent();
-            var form = Site.Form("InformationId", code == null ? "0" : Sql("select InformationId from HotInformation where InformationCode = '" + code + "'"),
+            var form = Site.Form("InformationId", code == null ? "0" : Site.Sql("select InformationId from HotInformation where InformationCode = '" + code + "'"),
                 "InformationCode", code ?? "", "CreateByName", "系统管理员", "CurrentOperatorType", operatorType.ToString(), "InformationName", name,
                 "Type", "2", "ProductType", "1", "Departcity", "SH", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "2", "Features", "<b>海岛</b>",
                 "PictureModels[0].PictureName", "封面");
@@ -103,13 +84,13 @@ namespace Vacation.Tests
                 var tab = site.Post("/Product/SaveProduct", ProductForm(code, 1, renamed, false, "Type", "1", "TravelDays", "5"));
                 Assert.Contains("产品维护：" + renamed, tab);
                 Assert.Contains("<td>5</td>", tab);
-                Assert.Contains("_tour.mp4", Sql("select VideoPath from HotInformation where InformationCode = '" + code + "'"));
+                Assert.Contains("_tour.mp4", Site.Sql("select VideoPath from HotInformation where InformationCode = '" + code + "'"));
                 Assert.Contains("<td>国内游</td>", site.Get("/Product/ShowProductInfo?InformationCode=" + code));
 
                 var pictures = site.Get("/Product/PictureList?InofrmationNum=" + code);
                 var id = Regex.Match(pictures, "name=\"PictureId\" value=\"(\\d+)\"").Groups[1].Value;
                 Assert.DoesNotContain("<img", site.Post("/Product/DeletePicture", Site.Form("PictureId", id, "InofrmationNum", code)));
-                Assert.Equal("0", Sql("select count(*) from HotPicture where InofrmationNum = '" + code + "'"));
+                Assert.Equal("0", Site.Sql("select count(*) from HotPicture where InofrmationNum = '" + code + "'"));
             }
         }
 
@@ -130,14 +111,14 @@ namespace Vacation.Tests
                 var afterPass = site.Ajax("/ProductManagement/AuditProduct?InformationCode=" + code);
                 Assert.DoesNotContain(code, afterPass);
                 Assert.Contains("<td>审核通过</td>", site.Post("/ProductManagement/SearchHandledProduct", Site.Form("Info.InformationName", name)));
-                Assert.Equal("2\t1", Sql("select State, IsHandled from HotInformation where InformationCode = '" + code + "'"));
+                Assert.Equal("2\t1", Site.Sql("select State, IsHandled from HotInformation where InformationCode = '" + code + "'"));
 
                 Act(site, "SetProductOnLine", code);
                 Assert.Equal("5", site.Post("/ProductManagement/CheckState", Site.Form("InformationCode", code)));
                 Assert.Contains("<td>已下线</td>", Act(site, "SetProductDownLine", code));
                 Assert.Equal("True", site.Post("/ProductManagement/CheckStateAndIsHandle", Site.Form("InformationCode", code, "state", "6", "ishandle", "1")));
                 site.Post("/ProductManagement/SetOnLine", Site.Form("code", code, "state", "5"));
-                Assert.Equal("5\t1", Sql("select State, IsHandled from HotInformation where InformationCode = '" + code + "'"));
+                Assert.Equal("5\t1", Site.Sql("select State, IsHandled from HotInformation where InformationCode = '" + code + "'"));
             }
         }
 
@@ -148,18 +129,18 @@ namespace Vacation.Tests
             {
                 var name = Site.Unique("复制");
                 var code = AddProduct(site, name, withFiles: true);
-                Sql("insert into HotTravel (TravelCode, InformationNum, Days, Title) values ('" + Site.Unique("T") + "', '" + code + "', 1, '第一天')");
+                Site.Sql("insert into HotTravel (TravelCode, InformationNum, Days, Title) values ('" + Site.Unique("T") + "', '" + code + "', 1, '第一天')");
                 Act(site, "SubmitAudit", code);
                 Act(site, "AuditProduct", code);
 
                 var list = Act(site, "CopyProduct", code);
-                var copy = Sql("select InformationCode from HotInformation where InformationName = '" + name + "' and InformationCode <> '" + code + "'");
+                var copy = Site.Sql("select InformationCode from HotInformation where InformationName = '" + name + "' and InformationCode <> '" + code + "'");
                 Assert.Contains(copy, list);
-                Assert.Equal("1\t0", Sql("select State, IsHandled from HotInformation where InformationCode = '" + copy + "'"));
-                Assert.Equal("1\t1", Sql("select (select count(*) from HotPicture where InofrmationNum = '" + copy + "'), (select count(*) from HotTravel where InformationNum = '" + copy + "' and Title = '第一天')"));
+                Assert.Equal("1\t0", Site.Sql("select State, IsHandled from HotInformation where InformationCode = '" + copy + "'"));
+                Assert.Equal("1\t1", Site.Sql("select (select count(*) from HotPicture where InofrmationNum = '" + copy + "'), (select count(*) from HotTravel where InformationNum = '" + copy + "' and Title = '第一天')"));
 
                 Assert.DoesNotContain(copy, Act(site, "DeleteProduct", copy));
-                Assert.Equal("0\t0", Sql("select (select count(*) from HotInformation where InformationCode = '" + copy + "'), (select count(*) from HotPicture where InofrmationNum = '" + copy + "')"));
+                Assert.Equal("0\t0", Site.Sql("select (select count(*) from HotInformation where InformationCode = '" + copy + "'), (select count(*) from HotPicture where InofrmationNum = '" + copy + "')"));
                 Assert.Contains(code, Act(site, "CopyProductH", code));
             }
         }
@@ -187,7 +168,7 @@ namespace Vacation.Tests
                 Assert.Equal("没有添加图片;</br>第1天行程没有填;</br>第2天行程没有填;</br>产品没有渠道;</br>", site.Post("/Product/SearchProductData", Site.Form("InformationCode", code)));
 
                 var u = Site.Unique("");
-                Sql("insert into HotPicture (InofrmationNum, PircturePath, Type, CreateDate) values ('" + code + "', '/p.jpg', 2, now());" +
+                Site.Sql("insert into HotPicture (InofrmationNum, PircturePath, Type, CreateDate) values ('" + code + "', '/p.jpg', 2, now());" +
                     "insert into HotTravel (TravelCode, InformationNum, Days) values ('T1" + u + "', '" + code + "', 1), ('T2" + u + "', '" + code + "', 2), ('T3" + u + "', '" + code + "', 3);" +
                     "insert into HotChannels (ChannelsCode, InformationNum, ChannelsType, ChannelsName) values ('C1" + u + "', '" + code + "', 1, 'B2C'), ('C2" + u + "', '" + code + "', 2, 'B2B');" +
                     "insert into HotQuota (QuotaCode, InformationNum, ChannelsCode, Dates, IsLock, StorePrice, AdultSellPrice) values ('Q1" + u + "', '" + code + "', 'C1" + u + "', '2027-03-01', 1, 100, 120), ('Q2" + u + "', '" + code + "', 'C2" + u + "', '2027-03-01', 1, 200, 150), ('Q3" + u + "', '" + code + "', 'C2" + u + "', '2027-03-02', 0, 0, 0);" +
@@ -201,7 +182,7 @@ namespace Vacation.Tests
                 Assert.Contains("渠道B2B和B2C在", report);
                 Assert.DoesNotContain("渠道B2B的", report);
 
-                Sql("update HotInformation set TravelDays = 3 where InformationCode = '" + code + "';" +
+                Site.Sql("update HotInformation set TravelDays = 3 where InformationCode = '" + code + "';" +
                     "update HotQuota set StorePrice = 300 where QuotaCode = 'Q1" + u + "';" +
                     "delete from HotQuotaResources where QuotaCode = 'Q1" + u + "';" +
                     "insert into HotQuotaResources (QuotaCode, ResourcesCode) values ('Q1" + u + "', 'H" + u + "'), ('Q1" + u + "', 'S" + u + "');");
@@ -232,7 +213,7 @@ namespace Vacation.Tests
 
                 Assert.Contains("<th>查看次数</th><td>1</td>", site.Get("/Product/ShowTabDetailProduct?InformationCode=" + code));
                 site.Post("/Product/UpdateIshandle", Site.Form("InformationCode", code));
-                Assert.Equal("1", Sql("select IsHandled from HotInformation where InformationCode = '" + code + "'"));
+                Assert.Equal("1", Site.Sql("select IsHandled from HotInformation where InformationCode = '" + code + "'"));
 
                 Assert.Equal("[{\"Key\":\"1\",\"Value\":\"普通\"},{\"Key\":\"2\",\"Value\":\"紧急\"},{\"Key\":\"3\",\"Value\":\"特急\"}]", site.Post("/Product/QueryXMLData", Site.Form("nodeName", "Urgency")));
                 Assert.Contains("\"OrganName\":\"同业销售部\"", site.Get("/Product/SearchOrgans"));
@@ -252,7 +233,7 @@ namespace Vacation.Tests
                 Assert.Contains("无权访问", site.Get("/Product/AddProduct"));
                 Assert.Contains("无权访问", Act(site, "AuditProduct", code));
                 Assert.Contains("无权访问", Act(site, "SetProductOnLine", code));
-                Assert.Equal("12", Sql("select State from HotInformation where InformationCode = '" + code + "'"));
+                Assert.Equal("12", Site.Sql("select State from HotInformation where InformationCode = '" + code + "'"));
             }
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -12,23 +11,6 @@ namespace Vacation.Tests
     /// </summary>
     public class QuotasTests
     {
-        private static string Sql(string sql)
-        {
-            var info = new ProcessStartInfo("mariadb", "-h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("VACATION_DB_PORT") ?? "3306") + " -uvacation -pvacation -N -B vacation")
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                UseShellExecute = false
-            };
-            using (var p = Process.Start(info))
-            {
-                p.StandardInput.WriteLine(sql);
-                p.StandardInput.Close();
-                var output = p.StandardOutput.ReadToEnd().Trim();
-                p.WaitForExit();
-                return output;
-            }
-        }
 
         /// <summary>Form fields that may repeat a name (SelResources, SelQuotas).</summary>
         private static FormUrlEncodedContent Pairs(params string[] pairs)
@@ -43,7 +25,7 @@ namespace Vacation.Tests
         private static string Product(int state)
         {
             var code = Site.Unique("P");
-            Sql("insert into HotInformation (InformationCode, InformationName, State) values ('" + code + "', '线路" + code + "', " + state + ")");
+            Site.Sql("insert into HotInformation (InformationCode, InformationName, State) values ('" + code + "', '线路" + code + "', " + state + ")");
             return code;
         }
 
@@ -51,7 +33,7 @@ namespace Vacation.Tests
         private static string Resource(string name, int type, int isFixed, int isValid = 2)
         {
             var code = Site.Unique("R");
-            Sql("insert into HotResources (ResourcesCode, ResourcesName, ResourcesType, IsFixed, IsValid) values ('" + code + "', '" + name + "', " + type + ", " + isFixed + ", " + isValid + ")");
+            Site.Sql("insert into HotResources (ResourcesCode, ResourcesName, ResourcesType, IsFixed, IsValid) values ('" + code + "', '" + name + "', " + type + ", " + isFixed + ", " + isValid + ")");
             return code;
         }
 
@@ -59,7 +41,7 @@ namespace Vacation.Tests
         private static string AddChannel(Site site, string product, int type)
         {
             var page = site.Post("/Channels/SaveChannels", Site.Form("ChannelsId", "0", "ChannelsCode", "", "InformationNum", product, "ChannelsType", type.ToString(), "RewardMoney", "10"));
-            var code = Sql("select ChannelsCode from HotChannels where InformationNum = '" + product + "' and ChannelsType = " + type);
+            var code = Site.Sql("select ChannelsCode from HotChannels where InformationNum = '" + product + "' and ChannelsType = " + type);
             Assert.Contains(code, page);
             return code;
         }
@@ -75,7 +57,7 @@ namespace Vacation.Tests
 
         private static string QuotaCode(string channel, string date)
         {
-            return Sql("select QuotaCode from HotQuota where ChannelsCode = '" + channel + "' and Dates = '" + date + "'");
+            return Site.Sql("select QuotaCode from HotQuota where ChannelsCode = '" + channel + "' and Dates = '" + date + "'");
         }
 
         [Fact]
@@ -90,7 +72,7 @@ namespace Vacation.Tests
                 Assert.Equal("N", site.Post("/Channels/CheckChannelsTypeIsExists", Site.Form("InformationNum", product, "ChannelsType", "1")));
                 Assert.Equal("N", site.Post("/Channels/CheckChannelsTypeIsExists", Site.Form("InformationNum", product, "ChannelsType", "2", "ChannelsCode", b2b)));
 
-                var id = Sql("select ChannelsId from HotChannels where ChannelsCode = '" + b2b + "'");
+                var id = Site.Sql("select ChannelsId from HotChannels where ChannelsCode = '" + b2b + "'");
                 var page = site.Post("/Channels/SaveChannels", Site.Form("ChannelsId", id, "ChannelsCode", b2b, "InformationNum", product, "ChannelsType", "2", "RewardMoney", "35.5"));
                 Assert.Contains("value=\"35.50\"", page);
                 var b2c = AddChannel(site, product, 1);
@@ -118,7 +100,7 @@ namespace Vacation.Tests
                 Assert.Contains("线路" + product + " B2B", months);
                 Assert.Contains("Month=2030-03\">2030-03<", months);
                 Assert.Contains("Month=2030-04\">2030-04<", months);
-                Assert.Equal("4", Sql("select count(*) from HotQuota where ChannelsCode = '" + channel + "' and InformationNum = '" + product + "'"));
+                Assert.Equal("4", Site.Sql("select count(*) from HotQuota where ChannelsCode = '" + channel + "' and InformationNum = '" + product + "'"));
 
                 var list = site.Get("/Quota/SearchQuotasByMonth?InformationCode=" + product + "&ChannelsCode=" + channel + "&Month=2030-03");
                 Assert.Contains("<td>2030-03-30</td>", list);
@@ -126,23 +108,23 @@ namespace Vacation.Tests
                 Assert.DoesNotContain("2030-04-01", list);
                 Assert.Contains("<td>1999.00</td><td>999.00</td><td>2999.00</td>", list);
 
-                var id = Sql("select QuotaId from HotQuota where ChannelsCode = '" + channel + "' and Dates = '2030-03-31'");
+                var id = Site.Sql("select QuotaId from HotQuota where ChannelsCode = '" + channel + "' and Dates = '2030-03-31'");
                 Assert.Contains("name=\"BasicQuota\" value=\"20\"", site.Get("/Quota/ModifyQuotaInfo?QuotaId=" + id + "&InformationNum=" + product));
                 var row = site.Post("/Quota/SaveQuotaInfo", Site.Form("QuotaId", id, "InformationNum", product, "BasicQuota", "15", "AdultSellPrice", "1888", "ChildSellPrice", "888", "StorePrice", "2888"));
                 Assert.Contains("<td>15</td>\n<td>1888.00</td><td>888.00</td><td>2888.00</td>", row.Replace("\r", ""));
-                Assert.Equal("15\t1888.00", Sql("select BasicQuota, AdultSellPrice from HotQuota where QuotaId = " + id));
+                Assert.Equal("15\t1888.00", Site.Sql("select BasicQuota, AdultSellPrice from HotQuota where QuotaId = " + id));
 
                 row = site.Post("/Quota/UpdateQuotaIsLock", Site.Form("id", id, "value", "1", "index", "2"));
                 Assert.Contains("id=\"quota-2\"", row);
                 Assert.Contains("已锁定", row);
-                Assert.Equal("1", Sql("select IsLock from HotQuota where QuotaId = " + id));
+                Assert.Equal("1", Site.Sql("select IsLock from HotQuota where QuotaId = " + id));
                 Assert.Contains("未锁定", site.Post("/Quota/UpdateQuotaIsLock", Site.Form("id", id, "value", "0", "index", "2")));
 
                 var deleted = QuotaCode(channel, "2030-04-01");
                 var kept = QuotaCode(channel, "2030-04-02");
                 var after = site.Post("/Quota/BathDeleteQuota", Pairs("InformationCode", product, "ChannelsCode", channel, "SelQuotas", deleted, "SelQuotas", QuotaCode(channel, "2030-03-30")));
                 Assert.Contains("Month=2030-04\">2030-04<", after);
-                Assert.Equal(kept, Sql("select group_concat(QuotaCode) from HotQuota where ChannelsCode = '" + channel + "' and Dates <> '2030-03-31'"));
+                Assert.Equal(kept, Site.Sql("select group_concat(QuotaCode) from HotQuota where ChannelsCode = '" + channel + "' and Dates <> '2030-03-31'"));
             }
         }
 
@@ -187,7 +169,7 @@ namespace Vacation.Tests
                 Assert.Contains("库存：" + first + ", " + second, site.Post("/Quota/GetAllResourceList", Pairs("IsValid", "2", "SelQuotas", first, "SelQuotas", second)));
                 site.Post("/Quota/BathSaveQuotaResources", Pairs("SelQuotas", first, "SelQuotas", second, "SelResources", ticket));
                 Assert.Equal(first + "\t" + ticket + "\n" + second + "\t" + ticket,
-                    Sql("select QuotaCode, ResourcesCode from HotQuotaResources where QuotaCode in ('" + first + "', '" + second + "') order by QuotaCode"));
+                    Site.Sql("select QuotaCode, ResourcesCode from HotQuotaResources where QuotaCode in ('" + first + "', '" + second + "') order by QuotaCode"));
             }
         }
 
@@ -200,7 +182,7 @@ namespace Vacation.Tests
                 var channel = AddChannel(site, product, 2);
                 AddQuotas(site, product, channel, "2030-06-01", "2030-06-01");
                 var quota = QuotaCode(channel, "2030-06-01");
-                Sql("insert into HotInformationMarketing (QuotaCode, RuleType, IsValid, CreateDate) values ('" + quota + "', 2, 0, now())");
+                Site.Sql("insert into HotInformationMarketing (QuotaCode, RuleType, IsValid, CreateDate) values ('" + quota + "', 2, 0, now())");
                 Assert.Contains("<td>2</td><td>无效</td>", site.Get("/Quota/SearchMarketingByQuota?QuotaCode=" + quota));
 
                 Assert.Contains("name=\"TolQuotaNum\" value=\"0\"", site.Get("/TolQuota/ModifyTolQuota?InformationNum=" + product));
@@ -209,7 +191,7 @@ namespace Vacation.Tests
                 Assert.NotEqual("", code);
                 site.Post("/TolQuota/SaveTolQuota", Site.Form("TolQuotaId", "0", "TolQuotaCode", code, "InformationNum", product, "TolQuotaNum", "250"));
                 Assert.Contains("<span id=\"tolquota\">250</span>", site.Get("/TolQuota/DetailTolQuota?InformationNum=" + product));
-                Assert.Equal("1", Sql("select count(*) from HotTolQuota where InformationNum = '" + product + "'"));
+                Assert.Equal("1", Site.Sql("select count(*) from HotTolQuota where InformationNum = '" + product + "'"));
             }
         }
 
@@ -227,7 +209,7 @@ namespace Vacation.Tests
 
                 var kept = QuotaCode(channel, "2030-07-02");
                 AddQuotas(site, product, channel, "2030-07-01", "2030-07-03");
-                Assert.Equal("3", Sql("select count(*) from HotQuota where ChannelsCode = '" + channel + "'"));
+                Assert.Equal("3", Site.Sql("select count(*) from HotQuota where ChannelsCode = '" + channel + "'"));
                 Assert.Equal(kept, QuotaCode(channel, "2030-07-02"));
                 Assert.Equal(kept, site.Post("/Quota/SearchQuotaByChannelCode", Site.Form("ChannelsCode", channel, "InformationNum", product, "Dates", "2030-07-02")));
                 Assert.Equal("", site.Post("/Quota/SearchQuotaByChannelCode", Site.Form("ChannelsCode", channel, "InformationNum", product, "Dates", "2030-07-04")));
@@ -244,14 +226,14 @@ namespace Vacation.Tests
                     var product = Product(state);
                     var channel = AddChannel(site, product, 2);
                     AddQuotas(site, product, channel, "2030-08-01", "2030-08-03");
-                    Sql("insert into TeamGroup (GroupCode, TramNum) values ('" + product + "_300802', 'T" + product + "'), ('" + product + "_300803', null)");
+                    Site.Sql("insert into TeamGroup (GroupCode, TramNum) values ('" + product + "_300802', 'T" + product + "'), ('" + product + "_300803', null)");
                     var query = "?InformationCode=" + product + "&ChannelsCode=" + channel + "&Month=2030-08";
                     foreach (var page in new[] { site.Get("/Quota/SearchQuotasByMonth" + query), site.Get("/Quota/SearchQuotaDetailByMonth" + query) })
                     {
                         Assert.Equal(state == 1 ? 0 : 1, Regex.Matches(page, "已成团").Count);
                         Assert.Contains("<td>2030-08-01</td>", page);
                     }
-                    var id = Sql("select QuotaId from HotQuota where ChannelsCode = '" + channel + "' and Dates = '2030-08-02'");
+                    var id = Site.Sql("select QuotaId from HotQuota where ChannelsCode = '" + channel + "' and Dates = '2030-08-02'");
                     Assert.Equal(state != 1, site.Get("/Quota/ModifyQuotaInfo?QuotaId=" + id + "&InformationNum=" + product).Contains("该日期已成团"));
                 }
             }

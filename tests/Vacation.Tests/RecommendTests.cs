@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -11,29 +10,12 @@ namespace Vacation.Tests
     /// </summary>
     public class RecommendTests
     {
-        private static string Sql(string sql)
-        {
-            var info = new ProcessStartInfo("mariadb", "-h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("VACATION_DB_PORT") ?? "3306") + " -uvacation -pvacation -N -B vacation")
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                UseShellExecute = false
-            };
-            using (var p = Process.Start(info))
-            {
-                p.StandardInput.WriteLine(sql);
-                p.StandardInput.Close();
-                var output = p.StandardOutput.ReadToEnd().Trim();
-                p.WaitForExit();
-                return output;
-            }
-        }
 
         /// <summary>产品由产品录入维护；这里直接写入产品表，返回产品编号</summary>
         private static string AddProduct(string name, string departcity)
         {
             var code = Site.Unique("P");
-            Sql("insert into HotInformation (InformationCode, InformationName, Departcity) values ('" + code + "', '" + name + "', '" + departcity + "');");
+            Site.Sql("insert into HotInformation (InformationCode, InformationName, Departcity) values ('" + code + "', '" + name + "', '" + departcity + "');");
             return code;
         }
 
@@ -77,12 +59,12 @@ namespace Vacation.Tests
                 var renamed = Site.Unique("改名");
                 var list = site.Post("/HotRecommend/SaveHotRecommend", Site.Form("HotRecommendModuleModel.RecommendModuleId", id, "HotRecommendModuleModel.RecommendModuleCode", code, "HotRecommendModuleModel.RecommendModuleName", renamed));
                 Assert.Contains("<td>" + code + "</td>\n<td>" + renamed + "</td>", list);
-                Assert.Equal(renamed, Sql("select RecommendModuleName from HotRecommendModule where RecommendModuleCode = '" + code + "'"));
+                Assert.Equal(renamed, Site.Sql("select RecommendModuleName from HotRecommendModule where RecommendModuleCode = '" + code + "'"));
 
                 AddToBlock(site, code, "SH", AddProduct(Site.Unique("产品"), "SH"), 0);
                 Assert.Contains(code, site.Post("/HotRecommend/DeteleHtRecommend", Site.Form("code", id, "hotCode", "")));
                 Assert.DoesNotContain(code, site.Post("/HotRecommend/DeteleHtRecommend", Site.Form("code", id, "hotCode", code)));
-                Assert.Equal("0", Sql("select count(*) from HotProductRecommendModule where RecommendModuleCode = '" + code + "'"));
+                Assert.Equal("0", Site.Sql("select count(*) from HotProductRecommendModule where RecommendModuleCode = '" + code + "'"));
             }
         }
 
@@ -144,7 +126,7 @@ namespace Vacation.Tests
 
                 list = site.Post("/HotRecommend/DeleteHotProductRecommend", Site.Form("id", RowId(list, b), "recommendModuleCode", block, "locationIndex", "3", "departcityValue", "SH"));
                 Assert.Equal(a + "," + c, Order(list));
-                Assert.Equal("2\n1", Sql("select LocationIndex from HotProductRecommendModule where RecommendModuleCode = '" + block + "' order by LocationIndex desc"));
+                Assert.Equal("2\n1", Site.Sql("select LocationIndex from HotProductRecommendModule where RecommendModuleCode = '" + block + "' order by LocationIndex desc"));
                 Assert.Contains("共 2 个产品", list);
             }
         }
@@ -160,7 +142,7 @@ namespace Vacation.Tests
                 var page = site.Post("/HotTopics/AddHotTopic", Site.Form("HotTopic.TopicName", name, "HotTopic.Description", "说明", "HotTopic.IsAvlid", "1", "HotTopic.CreateBy", Guid.Empty.ToString()));
                 Assert.Contains("添加成功。", page);
                 var code = Regex.Match(page, "<td>(ZT\\d+)</td>\\s*<td>" + name + "</td>").Groups[1].Value;
-                Assert.Equal("00000000-0000-0000-0000-0000000000a1", Sql("select CreateBy from HotTopics where TopicCode = '" + code + "'"));
+                Assert.Equal("00000000-0000-0000-0000-0000000000a1", Site.Sql("select CreateBy from HotTopics where TopicCode = '" + code + "'"));
 
                 Assert.Contains("value=\"" + name + "\"", site.Get("/HotTopics/EditByCode?code=" + code));
                 Assert.Contains("<h1>热门主题</h1>", site.Get("/HotTopics/EditByCode"));
@@ -170,11 +152,11 @@ namespace Vacation.Tests
                 Assert.Contains("<td>" + renamed + "</td>\n<td>新说明</td>\n<td>有效</td>", page);
 
                 Assert.Equal("无效", site.Post("/HotTopics/EditIsAvlid", Site.Form("code", code, "isAvlid", "0")));
-                Assert.Equal("0", Sql("select IsAvlid from HotTopics where TopicCode = '" + code + "'"));
+                Assert.Equal("0", Site.Sql("select IsAvlid from HotTopics where TopicCode = '" + code + "'"));
                 Assert.DoesNotContain(code, site.Post("/HotTopics/QueryHotTopicList", Site.Form("HotTopic.TopicName", renamed, "HotTopic.IsAvlid", "1")));
                 Assert.Contains(code, site.Post("/HotTopics/QueryHotTopicList", Site.Form("HotTopic.TopicName", renamed, "HotTopic.IsAvlid", "3")));
                 Assert.Equal("有效", site.Post("/HotTopics/EditIsAvlid", Site.Form("code", code, "isAvlid", "5")));
-                Assert.Equal("1", Sql("select IsAvlid from HotTopics where TopicCode = '" + code + "'"));
+                Assert.Equal("1", Site.Sql("select IsAvlid from HotTopics where TopicCode = '" + code + "'"));
             }
         }
 
@@ -214,10 +196,10 @@ namespace Vacation.Tests
                 Assert.Contains("<h1>热门主题</h1>", site.Get("/HotInformationTopics/InitHotInformationTopic"));
 
                 var found = site.Post("/HotInformationTopics/QueryProduct", Site.Form("PtModel.TopicsCode", code, "Info.InformationName", name));
-                Assert.Equal(a + "," + b, Order(found));
+                Assert.Equal(string.Join(",", new[] { a, b }.OrderBy(c => c, StringComparer.Ordinal)), Order(found));
                 Assert.Equal("ok", site.Post("/HotInformationTopics/Related", Site.Form("code", a + "$" + a + "$", "topicsCode", code)));
                 Assert.Equal("", site.Post("/HotInformationTopics/Related", Site.Form("topicsCode", code)));
-                Assert.Equal("1", Sql("select count(*) from HotInformationTopics where TopicsCode = '" + code + "' and Creadeby = '00000000-0000-0000-0000-0000000000a1'"));
+                Assert.Equal("1", Site.Sql("select count(*) from HotInformationTopics where TopicsCode = '" + code + "' and Creadeby = '00000000-0000-0000-0000-0000000000a1'"));
 
                 Assert.Contains("<td>" + a + "</td><td>" + name + "甲</td><td>北京</td>", site.Get("/HotInformationTopics/InitHotInformationTopic?code=" + code));
                 Assert.Equal(b, Order(site.Get("/HotInformationTopics/Paging?PagedSetting.PagedIndex=1&PtModel.TopicsCode=" + code + "&Info.InformationName=" + name)));
@@ -235,7 +217,7 @@ namespace Vacation.Tests
                 var list = site.Post("/MergeProduct/SaveMergeProduct", Site.Form("MergeProName", name, "Departcity", "SH", "InformationCodes", "P1,P2", "Description", "<b>含接送</b>", "IsValid", "1"));
                 Assert.Contains("<h1>打包产品</h1>", list);
                 var code = Regex.Match(site.Get("/MergeProduct/SearchMergeProduct?HotMergeProduct.MergeProName=" + name + "&HotMergeProduct.IsValid=3"), "<td>(DB\\d+)</td>\\s*<td>" + name + "</td>").Groups[1].Value;
-                Assert.Equal("<b>含接送</b>", Sql("select Description from HotMergeProduct where MergeProCode = '" + code + "'"));
+                Assert.Equal("<b>含接送</b>", Site.Sql("select Description from HotMergeProduct where MergeProCode = '" + code + "'"));
 
                 var edit = site.Get("/MergeProduct/EditMergeProduct?ProCode=" + code);
                 Assert.Contains("<option value=\"SH\" selected=\"selected\">上海</option>", edit);

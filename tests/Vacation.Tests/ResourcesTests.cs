@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -7,23 +6,6 @@ namespace Vacation.Tests
 {
     public class ResourcesTests
     {
-        private static string Sql(string sql)
-        {
-            var info = new ProcessStartInfo("mariadb", "-h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("VACATION_DB_PORT") ?? "3306") + " -uvacation -pvacation -N -B vacation")
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                UseShellExecute = false
-            };
-            using (var p = Process.Start(info))
-            {
-                p.StandardInput.WriteLine(sql);
-                p.StandardInput.Close();
-                var output = p.StandardOutput.ReadToEnd().Trim();
-                p.WaitForExit();
-                return output;
-            }
-        }
 
         private static string AddSupplier(Site site, string name)
         {
@@ -71,14 +53,14 @@ namespace Vacation.Tests
                 Assert.Contains("value=\"300.00\"", edit);
                 var fields = ResourceFields(supplier, name + "改", "1");
                 site.Post("/Resource/SaveResource", Site.Form(fields[0], fields[1], fields[2], fields[3], fields[4], "3", fields[6], fields[7], fields[8], "1", fields[10], "1", fields[12], "88", "HotResources.ResourcesCode", added[0]));
-                Assert.Equal(name + "改\t3\t1\t1\t88.00\t0.00", Sql("select ResourcesName, ResourcesType, IsFixed, CurrencyType, ReservePrice, ChildrenPrice from HotResources where ResourcesCode = '" + added[0] + "'"));
+                Assert.Equal(name + "改\t3\t1\t1\t88.00\t0.00", Site.Sql("select ResourcesName, ResourcesType, IsFixed, CurrencyType, ReservePrice, ChildrenPrice from HotResources where ResourcesCode = '" + added[0] + "'"));
 
                 Assert.Contains("<td>禁用</td>", site.Post("/Resource/UpdateIsAvlid?id=" + added[1] + "&isValid=3", Site.Form()));
-                Assert.Equal("3", Sql("select IsValid from HotResources where ResourcesCode = '" + added[0] + "'"));
+                Assert.Equal("3", Site.Sql("select IsValid from HotResources where ResourcesCode = '" + added[0] + "'"));
 
                 site.Post("/Resource/Delete?id=" + added[1], Site.Form());
                 Assert.DoesNotContain(added[0], Search(site, name, "0"));
-                Assert.Equal("0", Sql("select count(*) from HotResources where ResourcesCode = '" + added[0] + "'"));
+                Assert.Equal("0", Site.Sql("select count(*) from HotResources where ResourcesCode = '" + added[0] + "'"));
             }
         }
 
@@ -122,7 +104,7 @@ namespace Vacation.Tests
 
                 var name = Site.Unique("地接");
                 Assert.Equal("true", site.Post("/Resource/AddSupplierRelationResources", Site.Form(ResourceFields(supplier, name, "2"))));
-                var code = Sql("select ResourcesCode from HotResources where ResourcesName = '" + name + "'");
+                var code = Site.Sql("select ResourcesCode from HotResources where ResourcesName = '" + name + "'");
                 Assert.Contains(code, site.Get("/CrmSupplier/SearchSupplierRelationResourcesPage?SupplierCode=" + supplier + "&PagedSetting.PagedIndex=1&PagedSetting.PagedSize=10"));
 
                 var update = site.Get("/Resource/UpdateSupplierResources?code=" + code);
@@ -133,7 +115,7 @@ namespace Vacation.Tests
                 Assert.Equal("true", site.Post("/Resource/SaveSupplierRelationResources", Site.Form(fields[0], fields[1], fields[2], fields[3], fields[4], fields[5], fields[6], fields[7], fields[8], fields[9], fields[10], fields[11], fields[12], fields[13], "HotResources.ResourcesCode", code)));
                 var id = Regex.Match(update, "EditSupplierResourcesState/(\\d+)\\?isAvlid=3").Groups[1].Value;
                 Assert.Equal("true", site.Post("/Resource/EditSupplierResourcesState?id=" + id + "&isAvlid=3", Site.Form()));
-                Assert.Equal(name + "改\t66.00\t3", Sql("select ResourcesName, ReservePrice, IsValid from HotResources where ResourcesCode = '" + code + "'"));
+                Assert.Equal(name + "改\t66.00\t3", Site.Sql("select ResourcesName, ReservePrice, IsValid from HotResources where ResourcesCode = '" + code + "'"));
             }
         }
 
@@ -162,7 +144,7 @@ namespace Vacation.Tests
                 var used = AddResource(site, supplier, Site.Unique("酒店"));
                 var other = AddResource(site, supplier, Site.Unique("交通"));
                 var p = Site.Unique("CP");
-                Sql("insert into HotInformation (InformationCode, InformationName, State) values ('" + p + "', '海岛五日游', 5);"
+                Site.Sql("insert into HotInformation (InformationCode, InformationName, State) values ('" + p + "', '海岛五日游', 5);"
                     + "insert into HotChannels (ChannelsCode, InformationNum, ChannelsType, ChannelsName) values ('" + p + "c1', '" + p + "', 1, '渠道B2C'), ('" + p + "c2', '" + p + "', 2, '渠道B2B');"
                     + "insert into HotQuota (QuotaCode, InformationNum, ChannelsCode, Dates) values ('" + p + "q1', '" + p + "', '" + p + "c1', '2027-03-07'), ('" + p + "q2', '" + p + "', '" + p + "c1', '2027-03-20'), ('" + p + "q3', '" + p + "', '" + p + "c1', '2027-04-02'), ('" + p + "q4', '" + p + "', '" + p + "c2', '2027-05-01');"
                     + "insert into HotQuotaResources (QuotaCode, ResourcesCode) values ('" + p + "q1', '" + used[0] + "'), ('" + p + "q1', '" + other[0] + "'), ('" + p + "q2', '" + used[0] + "'), ('" + p + "q3', '" + used[0] + "'), ('" + p + "q4', '" + other[0] + "');"
@@ -189,7 +171,7 @@ namespace Vacation.Tests
                 Assert.Contains("<tr class=\"current\"><td>" + used[0] + "</td>", resources);
                 Assert.Contains("<td>" + other[0] + "</td>", resources);
 
-                Sql("update HotInformation set State = 2 where InformationCode = '" + p + "'");
+                Site.Sql("update HotInformation set State = 2 where InformationCode = '" + p + "'");
                 Assert.DoesNotContain("已成团", site.Get("/Resource/SearchProductRelationResourcesQuotaDetailByMonth?InformationCode=" + p + "&ResourcesCode=" + used[0] + "&ChannelsCode=" + p + "c1&Month=2027-03"));
                 Assert.DoesNotContain(p, site.Get("/Resource/SearchRelationProduct?ResourcesCode=" + AddResource(site, supplier, Site.Unique("未用"))[0]));
             }
@@ -201,7 +183,7 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var code = Site.Unique("CP");
-                Sql("insert into HotInformationOperateHistory (InformationCode, Type, Pstate, Remarks, CreateDate) values ('" + code + "', 1, 0, '提交审核', '2026-01-02 03:04:05'), ('" + code + "', 2, 0, '其他记录', now());");
+                Site.Sql("insert into HotInformationOperateHistory (InformationCode, Type, Pstate, Remarks, CreateDate) values ('" + code + "', 1, 0, '提交审核', '2026-01-02 03:04:05'), ('" + code + "', 2, 0, '其他记录', now());");
                 var page = site.Get("/Resource/SearchOperateHistorys?InformationCode=" + code + "&Type=1");
                 Assert.Contains("<td>2026-01-02 03:04:05</td><td>提交审核</td>", page);
                 Assert.DoesNotContain("其他记录", page);
@@ -230,9 +212,9 @@ namespace Vacation.Tests
                 var edit = site.Get("/Leader/ModifyLeader?LeaderCode=" + code);
                 Assert.Contains("value=\"" + name + "\"", edit);
                 site.Post("/Leader/SaveLeader", Site.Form("HotLeader.LeaderCode", code, "HotLeader.Name", name + "改", "HotLeader.Sex", "0", "HotLeader.JobNumber", job, "HotLeader.IdCard", "X1", "HotLeader.Phone", "021", "HotLeader.IsValid", "1"));
-                Assert.Equal(name + "改\t0\tX1\t021\t1", Sql("select Name, Sex, IdCard, Phone, IsValid from HotLeader where LeaderCode = '" + code + "'"));
+                Assert.Equal(name + "改\t0\tX1\t021\t1", Site.Sql("select Name, Sex, IdCard, Phone, IsValid from HotLeader where LeaderCode = '" + code + "'"));
 
-                var id = Sql("select Id from HotLeader where LeaderCode = '" + code + "'");
+                var id = Site.Sql("select Id from HotLeader where LeaderCode = '" + code + "'");
                 site.Post("/Leader/UpdateIsAvlid?id=" + id + "&isValid=0", Site.Form());
                 Assert.DoesNotContain(code, site.Post("/Leader/SearchLeader", Site.Form("HotLeader.Name", name, "HotLeader.IsValid", "1")));
                 var invalid = site.Post("/Leader/SearchLeader", Site.Form("HotLeader.Name", name, "HotLeader.IsValid", "0"));
@@ -242,7 +224,7 @@ namespace Vacation.Tests
                 Assert.Contains("/Leader/Delete?id=" + id, invalid);
                 site.Post("/Leader/Delete?id=" + id, Site.Form());
                 Assert.DoesNotContain(code, site.Post("/Leader/SearchLeader", Site.Form("HotLeader.Name", name)));
-                Assert.Equal("0", Sql("select count(*) from HotLeader where LeaderCode = '" + code + "'"));
+                Assert.Equal("0", Site.Sql("select count(*) from HotLeader where LeaderCode = '" + code + "'"));
             }
         }
 

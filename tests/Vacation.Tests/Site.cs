@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -75,6 +76,25 @@ namespace Vacation.Tests
             for (int i = 0; i < pairs.Length; i += 2)
                 form[pairs[i]] = pairs[i + 1];
             return form;
+        }
+
+        /// <summary>Runs SQL against the site's database (VACATION_DB_PORT) and returns what it prints.</summary>
+        public static string Sql(string sql)
+        {
+            var info = new ProcessStartInfo("mariadb", "-h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("VACATION_DB_PORT") ?? "3306") + " -uvacation -pvacation -N -B vacation")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false
+            };
+            using (var p = Process.Start(info))
+            {
+                p.StandardInput.WriteLine(sql);
+                p.StandardInput.Close();
+                var output = p.StandardOutput.ReadToEnd().Trim();
+                p.WaitForExit();
+                return output;
+            }
         }
 
         /// <summary>A unique text for test data.</summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -7,23 +6,6 @@ namespace Vacation.Tests
 {
     public class TermTests
     {
-        private static string Sql(string sql)
-        {
-            var info = new ProcessStartInfo("mariadb", "-h127.0.0.1 -P" + (Environment.GetEnvironmentVariable("VACATION_DB_PORT") ?? "3306") + " -uvacation -pvacation -N -B vacation")
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                UseShellExecute = false
-            };
-            using (var p = Process.Start(info))
-            {
-                p.StandardInput.WriteLine(sql);
-                p.StandardInput.Close();
-                var output = p.StandardOutput.ReadToEnd().Trim();
-                p.WaitForExit();
-                return output;
-            }
-        }
 
         /// <summary>Adds a tag object and a taxonomy of it; returns the object id and the taxonomy id.</summary>
         private static string[] AddObjAndTaxonomy(Site site, string code, string name)
@@ -58,7 +40,7 @@ namespace Vacation.Tests
                 Assert.Equal("0000", site.Post("/Term/RelateTerm", Site.Form("objectId", product, "taxonomy", code, "termList", "海岛,亲子,蜜月")));
                 var all = site.Post("/Term/GetObjectTermAll", Site.Form("ObjectId", product));
                 Assert.Matches("\"TermName\":\"海岛\",\"TermSlug\":\"%e6%b5%b7%e5%b2%9b\".*\"Taxonomy\":\"" + code + "\".*\"TermSeq\":1.*\"TermName\":\"亲子\".*\"TermSeq\":2.*\"TermName\":\"蜜月\".*\"TermSeq\":3", all);
-                Assert.Equal(ids[0], Sql("select distinct ParentObj from CommObjTerm where ObjectId = '" + product + "'"));
+                Assert.Equal(ids[0], Site.Sql("select distinct ParentObj from CommObjTerm where ObjectId = '" + product + "'"));
                 Assert.Equal("[]", site.Post("/Term/GetTermList", Site.Form("ObjectId", product, "Taxonomy", code)));
 
                 var other = Site.Unique("P");
@@ -87,7 +69,7 @@ namespace Vacation.Tests
                 AddObjAndTaxonomy(site, code, name);
                 Assert.Equal("分类已存在", site.Post("/Term/AddTaxonomy", Site.Form("Taxonomy", code, "TaxonomyName", Site.Unique("城市"))));
                 Assert.Equal("分类已存在", site.Post("/Term/AddTaxonomy", Site.Form("Taxonomy", Site.Unique("city"), "TaxonomyName", name)));
-                Assert.Equal("1", Sql("select count(*) from CommTermTaxonomy where Taxonomy = '" + code + "' or TaxonomyName = '" + name + "'"));
+                Assert.Equal("1", Site.Sql("select count(*) from CommTermTaxonomy where Taxonomy = '" + code + "' or TaxonomyName = '" + name + "'"));
             }
         }
 
@@ -139,7 +121,7 @@ namespace Vacation.Tests
                 Assert.Equal("0000", site.Post("/Term/DeleteTaxonomy", Site.Form("TaxonomyId", child[1])));
                 Assert.Contains("\"Total\":0", site.Post("/Term/GetTaxonomyForPage", Site.Form("TaxonomyName", name)));
                 Assert.Equal("[]", site.Post("/Term/GetObjectTermAll", Site.Form("ObjectId", product)));
-                Assert.Equal("0", Sql("select count(*) from CommTerm where TaxonomyId = " + child[1]));
+                Assert.Equal("0", Site.Sql("select count(*) from CommTerm where TaxonomyId = " + child[1]));
             }
         }
 
@@ -168,7 +150,7 @@ namespace Vacation.Tests
                 Assert.Contains("<h1>分词词库</h1>", site.Get("/Term/TermWord"));
                 var category = Site.Unique("地名");
                 var word = Site.Unique("三亚");
-                Sql("insert into CommTermWord (Word, WordCategory) values ('" + word + "', '" + category + "'), ('" + Site.Unique("海口") + "', '" + category + "')");
+                Site.Sql("insert into CommTermWord (Word, WordCategory) values ('" + word + "', '" + category + "'), ('" + Site.Unique("海口") + "', '" + category + "')");
                 Assert.Contains("\"WordCategory\":\"" + category + "\"", site.Post("/Term/GetWordCategory", Site.Form()));
                 Assert.Contains("\"Total\":2", site.Post("/Term/GetWordForPage", Site.Form("WordCategory", category)));
                 var page = site.Post("/Term/GetWordForPage", Site.Form("Word", word));
@@ -187,9 +169,9 @@ namespace Vacation.Tests
                 var product = Site.Unique("P");
                 var tag = site.Post("/Term/AddTermTask", Site.Form("ObjectId", product, "ObjTagId", "1"));
                 Assert.Matches("^[0-9a-f-]{36}$", tag);
-                Assert.Equal(product, Sql("select ObjectId from CommTermTask where TaskTag = '" + tag + "' and IsFinish = 0"));
+                Assert.Equal(product, Site.Sql("select ObjectId from CommTermTask where TaskTag = '" + tag + "' and IsFinish = 0"));
                 Assert.Equal("0", site.Post("/Term/IsTermTaskFinish", Site.Form("TaskTag", tag)));
-                Sql("update CommTermTask set IsFinish = 1 where TaskTag = '" + tag + "'");
+                Site.Sql("update CommTermTask set IsFinish = 1 where TaskTag = '" + tag + "'");
                 Assert.Equal("1", site.Post("/Term/IsTermTaskFinish", Site.Form("TaskTag", tag)));
             }
         }
