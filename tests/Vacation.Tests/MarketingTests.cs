@@ -23,7 +23,7 @@ namespace Vacation.Tests
             var codes = new string[days.Length + 1];
             codes[0] = code + "C";
             var sql = "insert into HotInformation (InformationCode, InformationName, Type, ProductType) values ('" + code + "', '" + name + "', 1, 2);" +
-                "insert into HotChannels (ChannelsCode, InformationNum, ChannelsType) values ('" + codes[0] + "', '" + code + "', 1);";
+                "insert into HotChannels (ChannelsCode, InformationNum, ChannelsType, ChannelsName) values ('" + codes[0] + "', '" + code + "', 1, 'B2C');";
             for (int i = 0; i < days.Length; i++)
             {
                 codes[i + 1] = code + "Q" + i;
@@ -95,7 +95,7 @@ namespace Vacation.Tests
 
                 var page = site.Post("/MarketingRule/SaveSetQuotaMarketingRule", Site.Form("InformationCode", code, "ChannelsCode", codes[0],
                     "StartDate", Day(10), "EndDate", Day(20), "RuleType", "1", "RuleNum", "15", "Discount", "50"));
-                Assert.Contains("产品 " + name + "，渠道 " + codes[0], page);
+                Assert.Contains("产品 " + name + "，渠道 B2C", page);
                 Assert.Contains("<tr><td>" + Day(15) + "</td><td>提前预订（天）</td>", page);
                 Assert.Equal(codes[1] + "\n" + codes[2], Site.Sql("select QuotaCode from HotInformationMarketing where QuotaCode in ('" + codes[1] + "','" + codes[2] + "','" + codes[3] + "','" + other[1] + "') order by QuotaCode"));
                 Assert.Equal("1", site.Post("/MarketingRule/CheckIsValidQuotaMarketingRule", check));

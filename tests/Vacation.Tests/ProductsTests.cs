@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -188,6 +189,59 @@ namespace Vacation.Tests
                     "insert into HotQuotaResources (QuotaCode, ResourcesCode) values ('Q1" + u + "', 'H" + u + "'), ('Q1" + u + "', 'S" + u + "');");
                 Assert.Equal("产品录入完整!!", site.Post("/Product/SearchProductData", Site.Form("InformationCode", code)));
             }
+        }
+
+        [Fact]
+        public void ProductWithChannelsQuotasAndPickedResourcesPassesThePublishCheckAndGoesOnLine()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var name = Site.Unique("全程");
+                var code = Regex.Match(site.Post("/Product/SaveProduct", ProductForm(null, 0, name, true, "TravelDays", "0")), "id=\"code\">(CP\\d+)<").Groups[1].Value;
+                site.Post("/Channels/SaveChannels", Site.Form("InformationNum", code, "ChannelsType", "1", "RewardMoney", "10"));
+                var channels = site.Post("/Channels/SaveChannels", Site.Form("InformationNum", code, "ChannelsType", "2", "RewardMoney", "10"));
+                Assert.Contains("/MarketingRule/SetQuotaMarketingRule?InformationCode=" + code, channels);
+                Assert.Equal("B2C\nB2B", Site.Sql("select ChannelsName from HotChannels where InformationNum = '" + code + "' order by ChannelsType"));
+
+                var supplier = Regex.Match(site.Post("/CrmSupplier/AddSupplier", Site.Form("Supplier.SupplierName", Site.Unique("酒店集团"), "Supplier.SupplierType", "1")), "id=\"code\">(GYS\\d+)<").Groups[1].Value;
+                var hotel = Site.Unique("酒店");
+                site.Post("/Resource/AddResource", Site.Form("HotResources.Supplier", supplier, "HotResources.ResourcesName", hotel, "HotResources.ResourcesType", "1", "HotResources.IsFixed", "1", "HotResources.CurrencyType", "1", "HotResources.Exchange_rate", "1", "HotResources.ReservePrice", "800"));
+                site.Post("/Resource/AddResource", Site.Form("HotResources.Supplier", supplier, "HotResources.ResourcesName", hotel + "门票", "HotResources.ResourcesType", "3", "HotResources.IsFixed", "2", "HotResources.CurrencyType", "1", "HotResources.Exchange_rate", "1", "HotResources.ReservePrice", "80"));
+                var resources = Site.Sql("select ResourcesCode from HotResources where ResourcesName like '" + hotel + "%' order by ResourcesId").Split('\n');
+                Assert.Equal("渠道B2C没有有效配额;</br>渠道B2B没有有效配额;</br>", site.Post("/Product/SearchProductData", Site.Form("InformationCode", code)));
+
+                var day = DateTime.Today.AddDays(40);
+                foreach (var channel in Site.Sql("select ChannelsCode from HotChannels where InformationNum = '" + code + "'").Split('\n'))
+                {
+                    var picker = site.Get("/Quota/SearchResourcesList?InformationCode=" + code + "&ChannelsCode=" + channel + "&IsValid=2&HotResources.ResourcesName=" + Uri.EscapeDataString(hotel));
+                    Assert.Contains("name=\"SelResources\" value=\"" + resources[1] + "\"", picker);
+                    var quotas = site.Post("/Quota/SaveQuotas", new FormUrlEncodedContent(new[] {
+                        Pair("InformationCode", code), Pair("QuotaModel.ChannelsCode", channel), Pair("StartDate", day.ToString("yyyy-MM-dd")), Pair("EndDate", day.AddDays(1).ToString("yyyy-MM-dd")),
+                        Pair("QuotaModel.BasicQuota", "20"), Pair("QuotaModel.AdultSellPrice", "3000"), Pair("QuotaModel.StorePrice", "3500"), Pair("SelResources", resources[0]), Pair("SelResources", resources[1]) }));
+                    Assert.Contains("Month=" + day.ToString("yyyy-MM"), quotas);
+                }
+                foreach (var id in Site.Sql("select QuotaId from HotQuota where InformationNum = '" + code + "'").Split('\n'))
+                    Assert.Contains("<td>已锁定</td>", site.Post("/Quota/UpdateQuotaIsLock", Site.Form("id", id, "value", "1", "index", "1")));
+                Assert.Equal("8", Site.Sql("select count(*) from HotQuotaResources r join HotQuota q on q.QuotaCode = r.QuotaCode where q.InformationNum = '" + code + "'"));
+                Assert.Equal("产品录入完整!!", site.Post("/Product/SearchProductData", Site.Form("InformationCode", code)));
+
+                Act(site, "SubmitAudit", code);
+                Act(site, "AuditProduct", code);
+                Act(site, "SetProductOnLine", code);
+                Assert.Contains("<td>已上线</td>", site.Post("/ProductManagement/SearchHandledProduct", Site.Form("Info.InformationName", name)));
+                Assert.Equal("5", Site.Sql("select State from HotInformation where InformationCode = '" + code + "'"));
+
+                var quota = Site.Sql("select QuotaCode from HotQuota where InformationNum = '" + code + "' order by QuotaId limit 1");
+                site.Post("/MarketingRule/SaveMarketingRule", Site.Form("QuotaCode", quota, "Models[0].RuleType", "1", "Models[0].RuleNum", "30", "Models[0].Discount", "200"));
+                Assert.Contains("<td>提前预订（天）</td><td>有效</td>", site.Get("/Quota/SearchMarketingByQuota?QuotaCode=" + quota));
+                Assert.Contains("<td>" + code + "</td><td>" + name + "</td>", site.Get("/Resource/SearchRelationProduct?ResourcesCode=" + resources[0]));
+                Assert.Contains(quota, site.Get("/Resource/SearchProductRelationResourcesQuotaDetailByMonth?InformationCode=" + code + "&ResourcesCode=" + resources[0] + "&ChannelsCode=" + Site.Sql("select ChannelsCode from HotQuota where QuotaCode = '" + quota + "'") + "&Month=" + day.ToString("yyyy-MM")));
+            }
+        }
+
+        private static KeyValuePair<string, string> Pair(string key, string value)
+        {
+            return new KeyValuePair<string, string>(key, value);
         }
 
         [Fact]

@@ -183,7 +183,7 @@ namespace Vacation.Tests
                 AddQuotas(site, product, channel, "2030-06-01", "2030-06-01");
                 var quota = QuotaCode(channel, "2030-06-01");
                 Site.Sql("insert into HotInformationMarketing (QuotaCode, RuleType, IsValid, CreateDate) values ('" + quota + "', 2, 0, now())");
-                Assert.Contains("<td>2</td><td>无效</td>", site.Get("/Quota/SearchMarketingByQuota?QuotaCode=" + quota));
+                Assert.Contains("<td>多人同行（人）</td><td>无效</td>", site.Get("/Quota/SearchMarketingByQuota?QuotaCode=" + quota));
 
                 Assert.Contains("name=\"TolQuotaNum\" value=\"0\"", site.Get("/TolQuota/ModifyTolQuota?InformationNum=" + product));
                 var page = site.Post("/TolQuota/SaveTolQuota", Site.Form("TolQuotaId", "0", "TolQuotaCode", "", "InformationNum", product, "TolQuotaNum", "300"));

@@ -19,6 +19,7 @@
 <% } %>
 <% if (!string.IsNullOrEmpty(c.ChannelsCode)) { %>
 <a href="<%= Url.Action("SearchQuotas", "Quota", new { InformationCode = c.InformationNum, ChannelsCode = c.ChannelsCode }) %>">库存</a>
+<a href="<%= Url.Action("SetQuotaMarketingRule", "MarketingRule", new { InformationCode = c.InformationNum, ChannelsCode = c.ChannelsCode }) %>">营销规则</a>
 <form action="<%= Url.Action("SearchQuotaByChannel") %>" method="post" style="display:inline"><input type="hidden" name="ChannelsCode" value="<%= Html.Encode(c.ChannelsCode) %>" /><input type="submit" value="是否有库存" /></form>
 <form action="<%= Url.Action("DeleteChannel") %>" method="post" style="display:inline"><input type="hidden" name="ChannelsCode" value="<%= Html.Encode(c.ChannelsCode) %>" /><input type="submit" value="删除" /></form>
 <% } %></p>

@@ -5,7 +5,7 @@
 <head><meta charset="utf-8" /><title>设置营销规则</title></head>
 <body>
 <h1>设置营销规则</h1>
-<p>产品 <%= Model.ProductModel == null ? Html.Encode(Model.InformationCode) : Html.Encode(Model.ProductModel.InformationName) %>，渠道 <%= Html.Encode(Model.ChannelsModel == null ? Model.ChannelsCode : Model.ChannelsModel.ChannelsCode) %></p>
+<p>产品 <%= Model.ProductModel == null ? Html.Encode(Model.InformationCode) : Html.Encode(Model.ProductModel.InformationName) %>，渠道 <%= Html.Encode(Model.ChannelsModel == null ? Model.ChannelsCode : Model.ChannelsModel.ChannelsName) %></p>
 <table id="rules" border="1">
 <tr><th>库存日期</th><th>规则类型</th><th>天数/人数</th><th>每人优惠</th><th>状态</th></tr>
 <% foreach (var item in Model.QuotaMarketingList) { var type = ruleTypes.FirstOrDefault(t => t.Key == item.RuleType.ToString()); %>
