@@ -8,7 +8,6 @@ using BELTETRA.Biz.Vacation.ManagerService;
 using BELTETRA.NewModels.Model.Comm;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
-using BELTETRA.QModel.Member;
 using BELTETRA.Model.Member;
 using BELTETRA.Biz.Common;
 using BELTETRA.Web.MVC;

@@ -11,5 +11,13 @@ namespace BELTETRA.Core.Tools
         {
             return value == null ? string.Empty : value.Trim();
         }
+
+        /// <summary>
+        /// 转为整数，不能转换时为 0
+        /// </summary>
+        public static int ToInt(this string value)
+        {
+            return Convertor.ToInt(value);
+        }
     }
 }

@@ -46,6 +46,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         public DateTime CreateDate { get; set; }
 
         public VacationOrganModel OrganModel { get; set; }
+        /// <summary>所属机构名称（不存储）</summary>
+        public string OrganName { get; set; }
         public string CreateByName { get; set; }
         public string StateName { get; set; }
         public string IsAvlidValue { get; set; }

@@ -44,6 +44,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         public DateTime CreateDate { get; set; }
         /// <summary>保存后的去向：EditActionType</summary>
         public int CurrentOperatorType { get; set; }
+        /// <summary>渠道今后有余位的最低成人价（预订搜索，不存储）</summary>
+        public decimal? MinPrice { get; set; }
 
         public List<HotPictureModel> PictureModels { get; set; }
         public List<HotInformationMotifModel> MotifModels { get; set; }

@@ -21,6 +21,10 @@ namespace BELTETRA.NewModels.Model.Vacation
         /// <summary>市场参考价</summary>
         public decimal StorePrice { get; set; }
         public bool IsLock { get; set; }
+        /// <summary>已预订的人数</summary>
+        public int UsedQuota { get; set; }
+        /// <summary>出发日期文本 yyyy-MM-dd（不存储）</summary>
+        public string PlanDate { get; set; }
         /// <summary>产品名称（取自产品，不存储）</summary>
         public string InformationName { get; set; }
         /// <summary>已成团（不存储）</summary>

@@ -1,0 +1,22 @@
+using BELTETRA.Core;
+using BELTETRA.Model.Member;
+using Dapper;
+
+namespace BELTETRA.Biz.Common
+{
+    /// <summary>
+    /// 会员账户
+    /// </summary>
+    public class VacationMemberService
+    {
+        /// <summary>
+        /// 会员的积分、等级与旅游卡余额；没有账户时均为 0
+        /// </summary>
+        public AccountModel GetMemberAccount(int memberId)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<AccountModel>("select MemberId, Points, LevelId, TravelCardBalance from MemAccount where MemberId = @memberId", new { memberId })
+                    ?? new AccountModel { MemberId = memberId };
+        }
+    }
+}

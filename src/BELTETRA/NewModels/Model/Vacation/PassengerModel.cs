@@ -1,0 +1,25 @@
+using System;
+
+namespace BELTETRA.NewModels.Model.Vacation
+{
+    /// <summary>
+    /// 会员的常用出行人
+    /// </summary>
+    public class PassengerModel
+    {
+        public int Id { get; set; }
+        public string AccountId { get; set; }
+        public string Name { get; set; }
+        public string PinYinName { get; set; }
+        public int? Sex { get; set; }
+        public DateTime? Birthday { get; set; }
+        public string IDCard { get; set; }
+        public string HuZhaoCard { get; set; }
+        public int? CertifyType { get; set; }
+        public string CertifyNo { get; set; }
+        public string Mobile { get; set; }
+        public string Tel { get; set; }
+        public string Email { get; set; }
+        public string Address { get; set; }
+    }
+}
