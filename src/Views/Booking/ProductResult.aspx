@@ -1,0 +1,10 @@
+<%@ Page Language="C#" Inherits="System.Web.Mvc.ViewPage<BELTETRA.NewModels.QModel.Vacation.TravelSearchQModel>" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>大客户预订</title></head>
+<body>
+<h1>大客户预订</h1>
+<% Html.RenderPartial("SearchForm", Model, new ViewDataDictionary(ViewData) { { "SearchAction", "ProductResult" } }); %>
+<% Html.RenderPartial("ProductTravelResult", Model); %>
+</body>
+</html>
