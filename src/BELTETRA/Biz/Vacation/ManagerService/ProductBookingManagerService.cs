@@ -83,7 +83,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                 result = "没有来电客户";
                 return false;
             }
-            return AddOrder(model, orderType, channelsType, null, distributor.DistributorsCode, distributor.OrganName ?? distributor.Name, pinYinPath, out result);
+            return AddOrder(model, orderType, channelsType, null, distributor.DistributorsCode, distributor.Name ?? distributor.OrganName, pinYinPath, out result);
         }
 
         /// <summary>

@@ -194,7 +194,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             HotQuotaModel qModer = new HotQuotaModel();
 
             qModer = _service.GetOneTour(date, productCode, channelsType);
-            qModer.PlanDate = qModer.Dates.ToString("yyyy-MM-dd");
+            if (qModer != null) qModer.PlanDate = qModer.Dates.ToString("yyyy-MM-dd");
 
 
             return Json(qModer);
