@@ -5,19 +5,11 @@ using System.Web.Mvc;
 using System.Web.Security;
 using System.Data.SqlClient;
 using BELTETRA.Core.Tools;
-using BELTETRA.Core.Helper;
-using BELTETRA.NewModels.QModel.Comm;
-using BELTETRA.NewModels.QModel.Call;
-using BELTETRA.QModel;
 using BELTETRA.Model.Member;
-using BELTETRA.Core.Security;
-using BELTETRA.NewModels.QModel.Pager;
-using BELTETRA.Core.Container;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Biz.Common;
-using BELTETRA.NewModels.Model.Call;
 using BELTETRA.Biz.Vacation.ManagerService;
 using BELTETRA.NewModels.Model.Comm;
 using BELTETRA.NewModels.QModel;
@@ -202,7 +194,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             HotQuotaModel qModer = new HotQuotaModel();
 
             qModer = _service.GetOneTour(date, productCode, channelsType);
-            qModer.PlanDate = qModer.Dates.ToString("yyyy-MM-dd");
+            if (qModer != null) qModer.PlanDate = qModer.Dates.ToString("yyyy-MM-dd");
 
 
             return Json(qModer);
