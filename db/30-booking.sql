@@ -4,7 +4,7 @@ create sequence VtOrdersSeq start with 1;
 -- 已预订人数：余位 = BasicQuota - UsedQuota
 alter table HotQuota add column UsedQuota int not null default 0;
 
--- OrderType：1 会员 2 同业 3 大客户 4 门店；State：1 新订单
+-- OrderType：1 会员 2 同业 3 大客户 4 门店；OrderState：1 新订单
 create table VtOrders (
   OrdersId int not null auto_increment primary key,
   OrdersCode varchar(50) not null unique,
@@ -13,15 +13,15 @@ create table VtOrders (
   DistributorsCode varchar(50) null,
   DistributorsName varchar(200) null,
   InformationCode varchar(50) not null,
-  InformationName varchar(200) null,
+  ProduceName varchar(200) null,
   ChannelsCode varchar(50) not null,
-  OutDate date not null,
+  LeaveDate date not null,
   AdultNum int not null default 0,
   ChildNum int not null default 0,
   OldNum int not null default 0,
   SingleRoomNum int not null default 0,
   FightRoom int not null default -1,
-  TotalPrice decimal(18,2) not null default 0,
+  TotalAccounts decimal(18,2) not null default 0,
   InsurancePrice decimal(18,2) not null default 0,
   UsePoints int not null default 0,
   UseTravelCardBalance decimal(18,2) not null default 0,
@@ -33,12 +33,12 @@ create table VtOrders (
   LinkManName varchar(100) null,
   LinkManMobile varchar(50) null,
   Remark varchar(1000) null,
-  State int not null default 1,
+  OrderState int not null default 1,
   CreateByName varchar(100) null,
   CreateDate datetime not null,
   key (MemberId),
   key (DistributorsCode),
-  key (InformationCode, OutDate)
+  key (InformationCode, LeaveDate)
 );
 
 create table VtOrdersDetail (

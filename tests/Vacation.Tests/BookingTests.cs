@@ -196,7 +196,7 @@ namespace Vacation.Tests
                 var code = site.Post("/Booking/AddMemberOrder", Order(product, "2031-05-01", 2, 1, "1000|500|300|2800", "UseMemberPoints", "100")).Trim('"');
                 Assert.Matches("^DD\\d{8}$", code);
                 Assert.Equal("1\t" + memberId + "\t张三\t13900000001\t2\t1\t1\t2800.00\t100",
-                    Site.Sql("select OrderType, MemberId, LinkManName, LinkManMobile, AdultNum, ChildNum, SingleRoomNum, TotalPrice, UsePoints from VtOrders where OrdersCode = '" + code + "'"));
+                    Site.Sql("select OrderType, MemberId, LinkManName, LinkManMobile, AdultNum, ChildNum, SingleRoomNum, TotalAccounts, UsePoints from VtOrders where OrdersCode = '" + code + "'"));
                 Assert.Equal("成人\t1000.00\t2\t2000.00\n儿童\t500.00\t1\t500.00\n单房差\t300.00\t1\t300.00",
                     Site.Sql("select PriceName, UnitPrice, Quantity, Amount from VtOrdersDetail where OrdersCode = '" + code + "' order by DetailId"));
                 Assert.Equal("张三\tzhangsan\t1\n李四\tlisi\t0\n王小五\twangxiaowu\t0",
@@ -231,18 +231,18 @@ namespace Vacation.Tests
                 Assert.Contains("<tr><th>客户</th><td>" + industry + "</td></tr>", check);
                 Assert.Contains("<td id=\"total\">800.00</td>", check);
                 var first = site.Post("/Booking/AddCustomerOrder", Order(product, "2031-06-01", 1, 0, "800|400|0|800")).Trim('"');
-                Assert.Equal("2\t" + industry + "\t800.00", Site.Sql("select OrderType, DistributorsCode, TotalPrice from VtOrders where OrdersCode = '" + first + "'"));
+                Assert.Equal("2\t" + industry + "\t800.00", Site.Sql("select OrderType, DistributorsCode, TotalAccounts from VtOrders where OrdersCode = '" + first + "'"));
                 Assert.Contains("客户 " + industry, site.Get("/Booking/BookingOrderSuccess?orderType=2&orderCode=" + first + "&DistributorCode=" + industry));
 
                 var bigInfo = bigName + "," + big + ",2";
                 Assert.Contains("<tr><th>大客户</th><td>" + bigInfo + "</td></tr>", site.Get("/Booking/CBookingOrderCheck" + CheckQuery(product, "2031-06-01", 2, 0, "1000|500|0|2000", "BigCustomerInfo", bigInfo)));
                 var second = site.Post("/Booking/AddBigCustomerOrder", Order(product, "2031-06-01", 2, 0, "1000|500|0|2000", "BigCustomerInfo", bigInfo)).Trim('"');
-                Assert.Equal("3\t" + big + "\t" + bigName + "\t2000.00", Site.Sql("select OrderType, DistributorsCode, DistributorsName, TotalPrice from VtOrders where OrdersCode = '" + second + "'"));
+                Assert.Equal("3\t" + big + "\t" + bigName + "\t2000.00", Site.Sql("select OrderType, DistributorsCode, DistributorsName, TotalAccounts from VtOrders where OrdersCode = '" + second + "'"));
 
                 CallingCustomer(site, shop);
                 Assert.Contains("<td id=\"singleroom\">1</td>", site.Get("/Booking/SBookingOrderCheck" + CheckQuery(product, "2031-06-01", 2, 1, "800|400|100|2100")));
                 var third = site.Post("/Booking/AddShopOrder", Order(product, "2031-06-01", 2, 1, "800|400|100|2100")).Trim('"');
-                Assert.Equal("4\t" + shop + "\t" + shopName + "\t2100.00", Site.Sql("select OrderType, DistributorsCode, DistributorsName, TotalPrice from VtOrders where OrdersCode = '" + third + "'"));
+                Assert.Equal("4\t" + shop + "\t" + shopName + "\t2100.00", Site.Sql("select OrderType, DistributorsCode, DistributorsName, TotalAccounts from VtOrders where OrdersCode = '" + third + "'"));
                 Assert.Equal("3", Site.Sql("select count(*) from VtOrdersTraveller where OrdersCode = '" + third + "'"));
 
                 Assert.Equal("4", Used(product, 2));
@@ -301,7 +301,7 @@ namespace Vacation.Tests
                 Assert.Equal("0", Used(product, 1));
 
                 var code = site.Post("/Booking/AddMemberOrder", Order(product, "2031-07-01", 2, 1, "1|1|0|3")).Trim('"');
-                Assert.Equal("3000.00", Site.Sql("select TotalPrice from VtOrders where OrdersCode = '" + code + "'"));
+                Assert.Equal("3000.00", Site.Sql("select TotalAccounts from VtOrders where OrdersCode = '" + code + "'"));
                 Assert.Equal("3", Used(product, 1));
                 Assert.Equal("0", site.Post("/Booking/GetQuotaInfo", Site.Form("monthId", "7", "productId", product, "channelsType", "1", "yearId", "2031", "advanceDays", "0")));
                 Assert.Contains("\"余位不足，当天还剩 0 位\"", site.Post("/Booking/AddMemberOrder", Order(product, "2031-07-01", 1, 0, "1200|600|0|1200")));

@@ -156,15 +156,15 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                     DistributorsCode = distributorsCode,
                     DistributorsName = customerName,
                     InformationCode = product.InformationCode,
-                    InformationName = product.InformationName,
+                    ProduceName = product.InformationName,
                     ChannelsCode = quota.ChannelsCode,
-                    OutDate = outDate.Date,
+                    LeaveDate = outDate.Date,
                     AdultNum = model.user_num,
                     ChildNum = model.children_num,
                     OldNum = model.old_num,
                     SingleRoomNum = singleRooms,
                     FightRoom = model.FightRoom,
-                    TotalPrice = total,
+                    TotalAccounts = total,
                     InsurancePrice = model.TotalInsurancePrice,
                     UsePoints = model.UseMemberPoints,
                     UseTravelCardBalance = model.UseTravelCardBance,
@@ -176,12 +176,12 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                     LinkManName = contact[0].Trim(),
                     LinkManMobile = contact.Length > 1 ? contact[1].Trim() : null,
                     Remark = model.Remark,
-                    State = 1,
+                    OrderState = 1,
                     CreateByName = user == null ? null : user.Name,
                     CreateDate = DateTime.Now
                 };
-                db.Execute("insert into VtOrders (OrdersCode, OrderType, MemberId, DistributorsCode, DistributorsName, InformationCode, InformationName, ChannelsCode, OutDate, AdultNum, ChildNum, OldNum, SingleRoomNum, FightRoom, TotalPrice, InsurancePrice, UsePoints, UseTravelCardBalance, PayType, IsSum, IsInvoice, InvoiceInfo, DistributionInfo, LinkManName, LinkManMobile, Remark, State, CreateByName, CreateDate)"
-                    + " values (@OrdersCode, @OrderType, @MemberId, @DistributorsCode, @DistributorsName, @InformationCode, @InformationName, @ChannelsCode, @OutDate, @AdultNum, @ChildNum, @OldNum, @SingleRoomNum, @FightRoom, @TotalPrice, @InsurancePrice, @UsePoints, @UseTravelCardBalance, @PayType, @IsSum, @IsInvoice, @InvoiceInfo, @DistributionInfo, @LinkManName, @LinkManMobile, @Remark, @State, @CreateByName, @CreateDate)", order, tran);
+                db.Execute("insert into VtOrders (OrdersCode, OrderType, MemberId, DistributorsCode, DistributorsName, InformationCode, ProduceName, ChannelsCode, LeaveDate, AdultNum, ChildNum, OldNum, SingleRoomNum, FightRoom, TotalAccounts, InsurancePrice, UsePoints, UseTravelCardBalance, PayType, IsSum, IsInvoice, InvoiceInfo, DistributionInfo, LinkManName, LinkManMobile, Remark, OrderState, CreateByName, CreateDate)"
+                    + " values (@OrdersCode, @OrderType, @MemberId, @DistributorsCode, @DistributorsName, @InformationCode, @ProduceName, @ChannelsCode, @LeaveDate, @AdultNum, @ChildNum, @OldNum, @SingleRoomNum, @FightRoom, @TotalAccounts, @InsurancePrice, @UsePoints, @UseTravelCardBalance, @PayType, @IsSum, @IsInvoice, @InvoiceInfo, @DistributionInfo, @LinkManName, @LinkManMobile, @Remark, @OrderState, @CreateByName, @CreateDate)", order, tran);
                 foreach (var d in details)
                 {
                     d.OrdersCode = order.OrdersCode;

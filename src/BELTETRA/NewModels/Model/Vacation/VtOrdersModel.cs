@@ -16,15 +16,15 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string DistributorsName { get; set; }
         /// <summary>产品编号</summary>
         public string InformationCode { get; set; }
-        public string InformationName { get; set; }
+        public string ProduceName { get; set; }
         public string ChannelsCode { get; set; }
-        public DateTime OutDate { get; set; }
+        public DateTime LeaveDate { get; set; }
         public int AdultNum { get; set; }
         public int ChildNum { get; set; }
         public int OldNum { get; set; }
         public int SingleRoomNum { get; set; }
         public int FightRoom { get; set; }
-        public decimal TotalPrice { get; set; }
+        public decimal TotalAccounts { get; set; }
         public decimal InsurancePrice { get; set; }
         public int UsePoints { get; set; }
         public decimal UseTravelCardBalance { get; set; }
@@ -37,7 +37,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string LinkManMobile { get; set; }
         public string Remark { get; set; }
         /// <summary>订单状态：1 新订单</summary>
-        public int State { get; set; }
+        public int OrderState { get; set; }
         public string CreateByName { get; set; }
         public DateTime CreateDate { get; set; }
     }
