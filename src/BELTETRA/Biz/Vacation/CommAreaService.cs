@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using BELTETRA.Core;
+using BELTETRA.Core.Tools;
 using BELTETRA.NewModels.Model.Vacation;
 using Dapper;
 
@@ -29,6 +30,15 @@ namespace BELTETRA.Biz.Vacation
         {
             using (var db = DBTools.Open())
                 return db.Query<CommAreaModel>("select * from CommArea where Type = @type and ParentCode = @parentCode order by Code", new { type, parentCode }).ToList();
+        }
+
+        /// <summary>
+        /// 编号对应的地区名称（Key 编号，Value 名称）；找不到时 Value 为 null
+        /// </summary>
+        public SysDictionary GetCommAreaByCode(CommAreaModel model)
+        {
+            using (var db = DBTools.Open())
+                return new SysDictionary { Key = model.Code, Value = model.Code == null ? null : db.QueryFirstOrDefault<string>("select AreaName from CommArea where Code = @Code", new { model.Code }) };
         }
 
         /// <summary>

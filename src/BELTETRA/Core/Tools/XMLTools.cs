@@ -37,6 +37,15 @@ namespace BELTETRA.Core.Tools
         }
 
         /// <summary>
+        /// 第一个名为 element 的元素的 attribute 属性值，没有时为 null
+        /// </summary>
+        public string GetAttributeValue(string element, string attribute)
+        {
+            var node = _document.Descendants(element).FirstOrDefault();
+            return node == null ? null : (string)node.Attribute(attribute);
+        }
+
+        /// <summary>
         /// 按拼音表（&lt;PinYin&gt;&lt;Item Key="拼音" Value="汉字..."/&gt;&lt;/PinYin&gt;）把汉字转为不带声调的小写拼音，其余字符照录
         /// </summary>
         public string ConvertPinYin(string text)

@@ -8,5 +8,6 @@ namespace BELTETRA.NewModels.Model.Vacation
         public int AgentId { get; set; }
         public string EmployeeCode { get; set; }
         public string AgentCode { get; set; }
+        public string EmployeeName { get; set; }
     }
 }

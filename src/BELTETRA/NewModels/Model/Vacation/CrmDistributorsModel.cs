@@ -52,5 +52,21 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string NatureValue { get; set; }
         public string IndustryNatureValue { get; set; }
         public string ClientSourceValue { get; set; }
+
+        /// <summary>机构名称（Organ）</summary>
+        public string OrganName { get; set; }
+        /// <summary>添加人姓名（Employee）</summary>
+        public string EmployeeName { get; set; }
+        /// <summary>来电号码（未找到客户时）</summary>
+        public string MobilePhone { get; set; }
+        public string TelPhone { get; set; }
+        public string AreaCode { get; set; }
+        public string CityCode { get; set; }
+        public string ProvinceCode { get; set; }
+        public string AreaName { get; set; }
+        public string CityName { get; set; }
+        public string ProvinceName { get; set; }
+        /// <summary>客户类型（字典 CustomerType）</summary>
+        public int CustomerType { get; set; }
     }
 }

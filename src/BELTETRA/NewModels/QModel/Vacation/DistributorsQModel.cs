@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using BELTETRA.Core;
+using BELTETRA.Model.Member;
 using BELTETRA.Model.System;
 using BELTETRA.NewModels.Model.Vacation;
 
@@ -27,5 +28,7 @@ namespace BELTETRA.NewModels.QModel.Vacation
         /// <summary>有审核权限时为非 0</summary>
         public int IsBoss { get; set; }
         public PagedSetting PagedSetting { get; set; }
+        /// <summary>呼叫中心按姓名查会员</summary>
+        public MemberModel Member { get; set; }
     }
 }

@@ -12,7 +12,6 @@ using BELTETRA.Core;
 using BELTETRA.Core.Tools;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.NewModels.Model.Vacation;
-using BELTETRA.Model.Hotel;
 using BELTETRA.Core.Web;
 using BELTETRA.Model.System;
 using BELTETRA.Message;
@@ -20,8 +19,6 @@ using System.Web.Routing;
 using BELTETRA.Model.Member;
 using BELTETRA.Biz.Vacation.ManagerService;
 using BELTETRA.NewModels.Model.Member;
-using BELTETRA.NewModels.Model.ProductManager;
-using BELTETRA.NewModels.QModel.Product;
 
 namespace BELTETRA.Web.Vacation.Controllers
 {

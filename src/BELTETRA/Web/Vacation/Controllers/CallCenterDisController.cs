@@ -9,6 +9,7 @@ using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.NewModels.Model.Vacation;
 using System.Text.RegularExpressions;
 using BELTETRA.Core.Web;
+using BELTETRA.Model.System;
 
 namespace BELTETRA.Web.Vacation.Controllers
 {

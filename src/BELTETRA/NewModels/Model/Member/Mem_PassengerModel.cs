@@ -1,0 +1,16 @@
+namespace BELTETRA.NewModels.Model.Member
+{
+    /// <summary>
+    /// 会员的常用联系人
+    /// </summary>
+    public class Mem_PassengerModel
+    {
+        public int PassengerId { get; set; }
+        public string AccountId { get; set; }
+        public string Name { get; set; }
+        public string PinYin { get; set; }
+        public string Mobile { get; set; }
+        public string IDCard { get; set; }
+        public string ModifiedBy { get; set; }
+    }
+}
