@@ -194,32 +194,32 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         #region 积分与旅游卡
 
         /// <summary>
-        /// 记下积分增加，账户写入页面算好的积分与累计积分
+        /// 记下积分增加，并加到账户的积分与累计积分
         /// </summary>
         public void AddMemberPointsEvent(CallCenterQModel model)
         {
             model.HisMemberPointsEventModel.EventType = 1;
-            SavePoints(model, "update MemAccount set Points = @Points, TotalPoints = @TotalPoints where AccountId = @AccountId");
+            SavePoints(model, "update MemAccount set Points = Points + @Points, TotalPoints = TotalPoints + @Points where AccountId = @AccountId");
         }
 
         /// <summary>
-        /// 记下积分扣减，账户写入页面算好的积分与已用积分
+        /// 记下积分扣减，从账户积分扣去并计入已用积分；积分不够时不扣
         /// </summary>
         public void ReduceMemberPointsEvent(CallCenterQModel model)
         {
             model.HisMemberPointsEventModel.EventType = 2;
-            SavePoints(model, "update MemAccount set Points = @Points, ConsumePoints = @ConsumePoints where AccountId = @AccountId");
+            SavePoints(model, "update MemAccount set Points = Points - @Points, ConsumePoints = ConsumePoints + @Points where AccountId = @AccountId and Points >= @Points");
         }
 
         private static void SavePoints(CallCenterQModel model, string accountSql)
         {
-            var account = model.MemAccountModel;
             var history = model.HisMemberPointsEventModel;
-            if (history.AccountId.IsNullOrEmpty()) history.AccountId = account.AccountId;
+            if (history.AccountId.IsNullOrEmpty()) history.AccountId = model.MemAccountModel.AccountId;
+            if (history.Points <= 0) throw new InvalidOperationException("积分须大于 0");
             using (var db = DBTools.Open())
             using (var tran = db.BeginTransaction())
             {
-                if (db.Execute(accountSql, account, tran) == 0) throw new InvalidOperationException("没有账户 " + account.AccountId);
+                if (db.Execute(accountSql, history, tran) == 0) throw new InvalidOperationException("没有账户或积分不够：" + history.AccountId);
                 db.Execute("insert into HisMemberPointsEvent (AccountId, EventType, EventSource, Points, Amount, Remark, CreatedDate, CreatedBy)" +
                     " values (@AccountId, @EventType, @EventSource, @Points, @Amount, @Remark, @CreatedDate, @CreatedBy)", history, tran);
                 tran.Commit();
