@@ -36,7 +36,7 @@ create table Mem_Passenger (
   Name varchar(100) null,
   PinYin varchar(200) null,
   Mobile varchar(50) null,
-  IDCard varchar(50) null,
+  CardNum varchar(50) null,
   ModifiedBy varchar(100) null,
   key (AccountId)
 );

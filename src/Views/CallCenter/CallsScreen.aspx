@@ -16,7 +16,6 @@
 <form id="member" action="<%= Url.Action("SaveMember") %>" method="post">
 <input type="hidden" name="MemberModel.MemberId" value="<%= member.MemberId %>" />
 <input type="hidden" name="MemberModel.PostCode" value="<%= Html.Encode(member.Mobile) %>" />
-<input type="hidden" name="MemberModel.LevelName" value="<%= Html.Encode(member.LevelName) %>" />
 <p>会员编号 <%= Html.Encode(member.MemCode) %></p>
 <p>姓名 <input type="text" name="MemberModel.CnName" value="<%= Html.Encode(member.CnName) %>" /></p>
 <p>手机 <input type="text" name="MemberModel.Mobile" value="<%= Html.Encode(member.Mobile) %>" /></p>

@@ -8,10 +8,11 @@
 <form action="<%= Url.Action(p.PassengerId == 0 ? "AddMem_Passenger" : "ModifyMem_Passenger") %>" method="post">
 <input type="hidden" name="MemPassengerModel.PassengerId" value="<%= p.PassengerId %>" />
 <input type="hidden" name="MemPassengerModel.AccountId" value="<%= Html.Encode(p.AccountId) %>" />
+<input type="hidden" name="MemPassengerModel.IDCard" value="<%= Html.Encode(p.IDCard) %>" />
 <p>姓名 <input type="text" name="MemPassengerModel.Name" value="<%= Html.Encode(p.Name) %>" /></p>
 <p>手机 <input type="text" name="MemPassengerModel.Mobile" value="<%= Html.Encode(p.Mobile) %>" /></p>
-<p>证件号码 <input type="text" name="MemPassengerModel.IDCard" value="<%= Html.Encode(p.IDCard) %>" /></p>
-<p><input type="submit" value="保存" /></p>
+<p>证件号码 <input type="text" name="MemPassengerModel.CardNum" value="<%= Html.Encode(p.CardNum) %>" /></p>
+<p><input type="submit" value="保存" /> <a href="<%= Url.Action("CallsScreen", new { loginMobile1 = "", loginMobile = p.IDCard }) %>">返回会员</a></p>
 </form>
 </body>
 </html>

@@ -173,14 +173,14 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         {
             model.PinYin = new XMLTools(pinYinPath).ConvertPinYin(model.Name);
             using (var db = DBTools.Open())
-                return db.Execute("insert into Mem_Passenger (AccountId, Name, PinYin, Mobile, IDCard, ModifiedBy) values (@AccountId, @Name, @PinYin, @Mobile, @IDCard, @ModifiedBy)", model);
+                return db.Execute("insert into Mem_Passenger (AccountId, Name, PinYin, Mobile, CardNum, ModifiedBy) values (@AccountId, @Name, @PinYin, @Mobile, @CardNum, @ModifiedBy)", model);
         }
 
         public int ModifyMemPassenge(Mem_PassengerModel model, string pinYinPath)
         {
             model.PinYin = new XMLTools(pinYinPath).ConvertPinYin(model.Name);
             using (var db = DBTools.Open())
-                return db.Execute("update Mem_Passenger set Name = @Name, PinYin = @PinYin, Mobile = @Mobile, IDCard = @IDCard, ModifiedBy = @ModifiedBy where PassengerId = @PassengerId", model);
+                return db.Execute("update Mem_Passenger set Name = @Name, PinYin = @PinYin, Mobile = @Mobile, CardNum = @CardNum, ModifiedBy = @ModifiedBy where PassengerId = @PassengerId", model);
         }
 
         public int DeleteMemPassenge(int passengerId)

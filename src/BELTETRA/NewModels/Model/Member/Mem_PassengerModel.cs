@@ -10,6 +10,9 @@ namespace BELTETRA.NewModels.Model.Member
         public string Name { get; set; }
         public string PinYin { get; set; }
         public string Mobile { get; set; }
+        /// <summary>证件号码</summary>
+        public string CardNum { get; set; }
+        /// <summary>来电会员的手机（页面带回，不保存）</summary>
         public string IDCard { get; set; }
         public string ModifiedBy { get; set; }
     }
