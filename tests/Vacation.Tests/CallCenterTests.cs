@@ -1,0 +1,354 @@
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Vacation.Tests
+{
+    /// <summary>
+    /// Call centre: member and distributor screen-pops (as the call-centre client opens them), members, contacts,
+    /// points, travel card, call notes, leaving reports and agents. Member levels are seeded in db/31-callcenter.sql.
+    /// </summary>
+    public class CallCenterTests
+    {
+        private static readonly Random Numbers = new Random();
+
+        private static string NewMobile()
+        {
+            lock (Numbers) return "139" + Numbers.Next(10000000, 99999999);
+        }
+
+        private static string Esc(string value)
+        {
+            return Uri.EscapeDataString(value);
+        }
+
+        /// <summary>Registers a member through the screen-pop's form; returns its MemberId.</summary>
+        private static string Register(Site site, string name, string mobile, string levelId = "28")
+        {
+            Assert.Equal("注册成功！", site.Post("/CallCenter/SaveMember", Site.Form("MemberModel.MemberId", "0", "MemberModel.CnName", name,
+                "MemberModel.Mobile", mobile, "MemberModel.LevelId", levelId)));
+            return Site.Sql("select MemberId from CrmMember where Mobile = '" + mobile + "'");
+        }
+
+        private static string AccountOf(string mobile)
+        {
+            return Site.Sql("select AccountId from CrmMember where Mobile = '" + mobile + "'");
+        }
+
+        private static string Account(string accountId, string columns)
+        {
+            return Site.Sql("select " + columns + " from MemAccount where AccountId = '" + accountId + "'");
+        }
+
+        private static string AddNote(Site site, string customerNum, string name, string request)
+        {
+            var list = site.Post("/CallCenter/SavePhoneSummany", Site.Form("CrmPhoneSummany.CustomerNum", customerNum, "CrmPhoneSummany.CustomerName", name,
+                "CrmPhoneSummany.BusinessType", "1", "CrmPhoneSummany.ProductType", "2", "CrmPhoneSummany.TalkTime", "65", "CrmPhoneSummany.Request", request));
+            Assert.Contains(request, list);
+            return Site.Sql("select SummanyCode from CrmPhoneSummany where Request = '" + request + "'");
+        }
+
+        [Fact]
+        public void IncomingCallOpensTheMembersScreenWithItsPanels()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var mobile = NewMobile();
+                var name = Site.Unique("来电");
+                var memberId = Register(site, name, mobile);
+                var account = AccountOf(mobile);
+                var order = Site.Unique("O");
+                Site.Sql("insert into VtOrders (OrdersCode, MemberId, ProduceName, TotalPayable, CreateDate) values ('" + order + "', " + memberId + ", '三亚5日游', 3000, now())");
+                site.Post("/CallCenter/AddMem_Passenger", Site.Form("MemPassengerModel.AccountId", account, "MemPassengerModel.Name", "王小明"));
+                Assert.Equal("\"success\"", site.Post("/CallCenter/AddMemberPointsEvent", Site.Form("MemAccountModel.AccountId", account,
+                    "HisMemberPointsEventModel.Points", "40", "HisMemberPointsEventModel.EventSource", "2")));
+
+                // a long-distance call comes with a leading 0
+                var screen = site.Get("/CallCenter/CallsScreen?loginMobile1=4008&loginMobile=0" + mobile);
+                Assert.Contains("客户：" + name + "　级别：直客", screen);
+                Assert.Contains("<td>" + order + "</td>", screen);
+                Assert.Contains("<td>wangxiaoming</td>", screen);
+                Assert.Contains("name=\"MemberModel.MemberId\" value=\"" + memberId + "\"", screen);
+
+                var query = site.Get("/CallCenter/CallsScreenQuery?loginMobile1=&Name=" + Esc(name) + "&loginMobile=&Tel=");
+                Assert.Contains("<td>增加</td><td>活动奖励</td><td>40</td>", query);
+                Assert.Contains("<td>" + order + "</td>", site.Ajax("/CallCenter/SearchOrderList?Query.MemberId=" + memberId));
+                Assert.Contains("<td>活动奖励</td>", site.Ajax("/CallCenter/GetMemPointEventList?Query.AccountId=" + account));
+            }
+        }
+
+        [Fact]
+        public void UnknownCallerGetsTheRegisterFormWithTheShortLevelList()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var mobile = NewMobile();
+                var screen = site.Get("/CallCenter/CallsScreen?loginMobile1=4008&loginMobile=" + mobile);
+                Assert.Contains("<h2>登记会员", screen);
+                Assert.Contains("name=\"MemberModel.Mobile\" value=\"" + mobile + "\"", screen);
+                Assert.Contains("<option value=\"28\" selected=\"selected\">直客", screen);
+                Assert.DoesNotContain("金卡会员", screen);
+                Assert.Contains("金卡会员", site.Post("/CallCenter/GetLevelName", Site.Form()));
+            }
+        }
+
+        [Fact]
+        public void MembersAreRegisteredAndEdited()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var mobile = NewMobile();
+                var memberId = Register(site, "赵六", mobile);
+                Assert.Equal("赵六\t28\t2", Site.Sql("select Name, LevelId, MemSource from CrmMember where MemberId = " + memberId));
+                Assert.Equal("0\t0\t0.00", Account(AccountOf(mobile), "Points, TotalPoints, TravelCardBalance"));
+
+                var newMobile = NewMobile();
+                Assert.Equal("修改成功！", site.Post("/CallCenter/SaveMember", Site.Form("MemberModel.MemberId", memberId, "MemberModel.PostCode", mobile,
+                    "MemberModel.CnName", "赵六六", "MemberModel.Mobile", newMobile, "MemberModel.LoginName", "zhao" + memberId, "MemberModel.LevelId", "3")));
+                Assert.Equal("赵六六\t" + newMobile + "\tzhao" + memberId + "\t3", Site.Sql("select Name, Mobile, LoginName, LevelId from CrmMember where MemberId = " + memberId));
+                Assert.Contains("[{\"Key\":\"" + memberId + "\",\"Value\":\"赵六六\"}]", site.Post("/CallCenter/QueryMember", Site.Form("key", "赵六六")));
+            }
+        }
+
+        [Fact]
+        public void MemberExistsChecksGuardMobileAndNickname()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var mobile = NewMobile();
+                var other = NewMobile();
+                var memberId = Register(site, "孙七", mobile);
+                Register(site, "周八", other);
+                Assert.Equal("Y", site.Get("/CallCenter/CheckDataIsExists?value=" + mobile + ",mobile"));
+                Assert.Equal("N", site.Get("/CallCenter/CheckDataIsExists?value=" + NewMobile() + ",mobile"));
+                Assert.Equal("Y", site.Get("/CallCenter/CheckEmailIsExists?value=lihua@example.com"));
+                Assert.Equal("N", site.Get("/CallCenter/CheckLoginNameIsExists?value=" + Site.Unique("n")));
+
+                Assert.Equal("手机号码已经存在，请重新填写！", site.Post("/CallCenter/SaveMember", Site.Form("MemberModel.MemberId", "0", "MemberModel.CnName", "重复", "MemberModel.Mobile", mobile, "MemberModel.LevelId", "28")));
+                Assert.Equal("手机号码已经存在，请重新填写！", site.Post("/CallCenter/SaveMember", Site.Form("MemberModel.MemberId", memberId, "MemberModel.PostCode", mobile,
+                    "MemberModel.CnName", "孙七", "MemberModel.Mobile", other, "MemberModel.LevelId", "28")));
+                var nick = Site.Unique("nick");
+                Site.Sql("update CrmMember set LoginName = '" + nick + "' where Mobile = '" + other + "'");
+                Assert.Equal("Y", site.Get("/CallCenter/CheckLoginNameIsExists?value=" + nick));
+                Assert.Equal("该昵称已经存在，请重新填写！", site.Post("/CallCenter/SaveMember", Site.Form("MemberModel.MemberId", memberId, "MemberModel.PostCode", mobile,
+                    "MemberModel.CnName", "孙七", "MemberModel.Mobile", mobile, "MemberModel.LoginName", nick, "MemberModel.LevelId", "28")));
+                Assert.Equal("孙七\t" + mobile + "\tNULL", Site.Sql("select Name, Mobile, LoginName from CrmMember where MemberId = " + memberId));
+            }
+        }
+
+        [Fact]
+        public void WelcomeTextGoesToNewMembersAboveTheGeneralLevel()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var general = NewMobile();
+                var direct = NewMobile();
+                Register(site, "一般", general, "1");
+                Register(site, "直客", direct, "28");
+                Assert.Equal("0", Site.Sql("select count(*) from SmsMessage where Mobile = '" + general + "'"));
+                Assert.Contains("欢迎您加入悦行假期", Site.Sql("select Content from SmsMessage where Mobile = '" + direct + "'"));
+            }
+        }
+
+        [Fact]
+        public void ContactsAreAddedEditedAndDeleted()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var mobile = NewMobile();
+                Register(site, "联系人会员", mobile);
+                var account = AccountOf(mobile);
+                Assert.Contains("name=\"MemPassengerModel.AccountId\" value=\"" + account + "\"", site.Get("/CallCenter/ToAddMemPassenger?AccountId=" + account + "&Mobile=" + mobile));
+                site.Post("/CallCenter/AddMem_Passenger", Site.Form("MemPassengerModel.AccountId", account, "MemPassengerModel.Name", "王小明",
+                    "MemPassengerModel.Mobile", "13700000001", "MemPassengerModel.CardNum", "310101199001011234"));
+                var id = Site.Sql("select PassengerId from Mem_Passenger where AccountId = '" + account + "'");
+
+                var form = site.Get("/CallCenter/ToModifyMemPassenger?pId=" + id + "&Mobile=" + mobile);
+                Assert.Contains("value=\"310101199001011234\"", form);
+                site.Post("/CallCenter/ModifyMem_Passenger", Site.Form("MemPassengerModel.PassengerId", id, "MemPassengerModel.AccountId", account,
+                    "MemPassengerModel.Name", "李四", "MemPassengerModel.Mobile", "13700000002", "MemPassengerModel.CardNum", "310101199001011234"));
+                Assert.Equal("李四\tlisi\t13700000002\t310101199001011234\t系统管理员", Site.Sql("select Name, PinYin, Mobile, CardNum, ModifiedBy from Mem_Passenger where PassengerId = " + id));
+                Assert.Contains("<td>李四</td>", site.Ajax("/CallCenter/SearchMemPassenger?Query.AccountId=" + account + "&MemberModel.Mobile=" + mobile));
+
+                site.Post("/CallCenter/DeleteMem_Passenger", Site.Form("pid", id));
+                Assert.Equal("0", Site.Sql("select count(*) from Mem_Passenger where AccountId = '" + account + "'"));
+            }
+        }
+
+        [Fact]
+        public void PointsAreAddedAndReducedAndTheTravelCardIsDebited()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var mobile = NewMobile();
+                Register(site, "积分会员", mobile);
+                var account = AccountOf(mobile);
+                Assert.Equal("\"success\"", site.Post("/CallCenter/AddMemberPointsEvent", Site.Form("MemAccountModel.AccountId", account,
+                    "HisMemberPointsEventModel.Points", "100", "HisMemberPointsEventModel.EventSource", "1")));
+                Assert.Equal("\"success\"", site.Post("/CallCenter/ReduceMemberPointsEvent", Site.Form("MemAccountModel.AccountId", account,
+                    "HisMemberPointsEventModel.Points", "30", "HisMemberPointsEventModel.EventSource", "1")));
+                Assert.Equal("70\t100\t30", Account(account, "Points, TotalPoints, ConsumePoints"));
+                Assert.Equal("1\t100\t0.00\n2\t30\t30.00", Site.Sql("select EventType, Points, Amount from HisMemberPointsEvent where AccountId = '" + account + "' order by EventId"));
+
+                site.Post("/CallCenter/AddTravelCardExpendHistory", Site.Form("MemTravelCardExpendHistoryModel.AccountId", account,
+                    "MemTravelCardExpendHistoryModel.Mobile", mobile, "MemTravelCardExpendHistoryModel.UsedCardPrice", "500", "MemTravelCardExpendHistoryModel.ProductType", "8"));
+                Assert.Equal("\"success\"", site.Post("/CallCenter/AddTravelCardExpendHistory", Site.Form("MemTravelCardExpendHistoryModel.AccountId", account,
+                    "MemTravelCardExpendHistoryModel.Mobile", mobile, "MemTravelCardExpendHistoryModel.UsedCardPrice", "-120", "MemTravelCardExpendHistoryModel.ProductType", "1")));
+                Assert.Equal("380.00", Account(account, "TravelCardBalance"));
+                Assert.Contains("消费120元", Site.Sql("select Content from SmsMessage where Mobile = '" + mobile + "' order by Id desc limit 1"));
+                var history = site.Ajax("/CallCenter/GetMemTravelCardExpendHistoryList?Query.AccountId=" + account);
+                Assert.Contains("<td>国内游</td><td>-120.00</td><td>380.00</td>", history);
+            }
+        }
+
+        [Fact]
+        public void PointsAndTravelCardNeverGoBelowZero()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var mobile = NewMobile();
+                Register(site, "余额会员", mobile);
+                var account = AccountOf(mobile);
+                Assert.Equal("\"Fail\"", site.Post("/CallCenter/ReduceMemberPointsEvent", Site.Form("MemAccountModel.AccountId", account, "HisMemberPointsEventModel.Points", "1")));
+                Assert.Equal("\"Fail\"", site.Post("/CallCenter/AddMemberPointsEvent", Site.Form("MemAccountModel.AccountId", account, "HisMemberPointsEventModel.Points", "abc")));
+                Assert.Equal("\"Fail\"", site.Post("/CallCenter/AddTravelCardExpendHistory", Site.Form("MemTravelCardExpendHistoryModel.AccountId", account,
+                    "MemTravelCardExpendHistoryModel.Mobile", mobile, "MemTravelCardExpendHistoryModel.UsedCardPrice", "-1")));
+                Assert.Equal("0\t0\t0.00", Account(account, "Points, ConsumePoints, TravelCardBalance"));
+                Assert.Equal("0\t0", Site.Sql("select (select count(*) from HisMemberPointsEvent where AccountId = '" + account + "'), (select count(*) from MemTravelCardExpendHistory where AccountId = '" + account + "')"));
+                Assert.Equal("0", Site.Sql("select count(*) from SmsMessage where Content like '%旅游卡%' and Mobile = '" + mobile + "'"));
+            }
+        }
+
+        [Fact]
+        public void CallNotesAreAddedFromACallListedOpenedEditedSearchedAndExported()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var mobile = NewMobile();
+                var name = Site.Unique("小结");
+                var memberId = Register(site, name, mobile);
+                Assert.Equal("false", site.Get("/CallCenter/ModifyPhoneSummary"));
+                site.Get("/CallCenter/CallsScreen?loginMobile1=4008&loginMobile=" + mobile);
+                Assert.Contains("name=\"CrmPhoneSummany.CustomerNum\" value=\"" + memberId + "\"", site.Get("/CallCenter/ModifyPhoneSummary"));
+                var request = Site.Unique("想去日本");
+                var code = AddNote(site, memberId, name, request);
+                Assert.Equal(memberId + "\t0\t" + mobile + "\t4008\tE0001\t系统管理员", Site.Sql("select CustomerNum, Type, LordsCall, CalledNumber, StaffCode, StaffName from CrmPhoneSummany where SummanyCode = '" + code + "'"));
+                Assert.Contains("<td>" + code + "</td>", site.Ajax("/CallCenter/SearchPhoneSummany?Query.MemberId=" + memberId + "&Query.Type=0"));
+
+                Assert.Contains(">" + request + "</textarea>", site.Get("/CallCenter/GetPhoneSummanyBySummanyCode?CrmPhoneSummany.SummanyCode=" + code));
+                Assert.Equal("success", site.Post("/CallCenter/ModifyPhoneSummany", Site.Form("CrmPhoneSummany.SummanyCode", code, "CrmPhoneSummany.CustomerName", name,
+                    "CrmPhoneSummany.BusinessType", "2", "CrmPhoneSummany.Request", request + "7日")));
+                Assert.Equal("2\t" + request + "7日", Site.Sql("select BusinessType, Request from CrmPhoneSummany where SummanyCode = '" + code + "'"));
+
+                var found = site.Get("/PhoneSummany/SearchPhoneSummany?PhoneSummany.CustomerName=" + Esc(name));
+                Assert.Contains("<td>" + code + "</td><td>" + name + "</td><td>会员</td>", found);
+                Assert.Contains("<td>预订</td>", found);
+                Assert.DoesNotContain("<td>" + code + "</td>", site.Get("/PhoneSummany/SearchPhoneSummany?PhoneSummany.CustomerName=" + Esc(name) + "&PhoneSummany.BusinessType=1"));
+                var second = AddNote(site, memberId, name, Site.Unique("第二条"));
+                var page2 = site.Ajax("/PhoneSummany/SearchPhoneSummany?PhoneSummany.CustomerName=" + Esc(name) + "&PagedSetting.PagedIndex=2&PagedSetting.PagedSize=1");
+                Assert.Contains("共 2 条", page2);
+                Assert.Contains("<td>" + code + "</td>", page2);
+                Assert.DoesNotContain(second, page2);
+
+                Assert.Contains(">" + request + "7日</textarea>", site.Get("/PhoneSummany/GetPhoneSummanyBySummanyCode?PhoneSummany.SummanyCode=" + code));
+                Assert.Equal("\"success\"", site.Post("/PhoneSummany/ModifyPhoneSummany", Site.Form("PhoneSummany.SummanyCode", code, "PhoneSummany.CustomerName", name,
+                    "PhoneSummany.BusinessType", "3", "PhoneSummany.Request", "投诉")));
+                Assert.Equal("3\t投诉", Site.Sql("select BusinessType, Request from CrmPhoneSummany where SummanyCode = '" + code + "'"));
+
+                var export = site.Send(new HttpRequestMessage(HttpMethod.Get, Site.BaseUrl + "/PhoneSummany/ExportExcel?PhoneSummany.CustomerName=" + Esc(name)));
+                Assert.Equal("application/ms-excel", export.Content.Headers.ContentType.MediaType);
+                var text = Encoding.GetEncoding("gb2312").GetString(export.Content.ReadAsByteArrayAsync().Result);
+                Assert.StartsWith("编码\t客户姓名\t主呼电话", text);
+                Assert.Contains(code + "\t" + name + "\t" + mobile + "\t4008", text);
+                Assert.Contains("\t投诉\t", text);
+            }
+        }
+
+        [Fact]
+        public void IncomingCallFromADistributorOpensItsScreenWithOrdersAndCallNotes()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var name = Site.Unique("远航");
+                var phone = "021" + NewMobile().Substring(3);
+                var form = new MultipartFormDataContent();
+                foreach (var field in Site.Form("OrganModel.ParentId", "00000000-0000-0000-0000-000000000000", "Distributor.Name", name, "Distributor.Nature", "2",
+                    "Distributor.PayType", "2", "Distributor.Phone", phone, "Distributor.CreateBy", "00000000-0000-0000-0003-0000000000b1"))
+                    form.Add(new StringContent(field.Value, Encoding.UTF8), field.Key);
+                Assert.Contains("添加客户成功。", site.Post("/Distributors/AddDistributors", form));
+                var code = Site.Sql("select DistributorsCode from CrmDistributors where Name = '" + name + "'");
+                Site.Sql("insert into VtOrders (OrdersCode, DistributorCode, ProduceName, TotalPayable, CreateDate) values ('" + code + "-1', '" + code + "', '日本5日游', 5000, now())," +
+                    " ('" + code + "-2', '" + code + "', '泰国6日游', 4000, now() - interval 1 day)");
+
+                var screen = site.Get("/CallCenterDis/InitPage?HotNumber=4009&InNumber=" + phone);
+                Assert.Contains("<td>" + code + "</td>", screen);
+                Assert.Contains("<td>同业销售经理</td>", screen);
+                Assert.Contains("<td>待审核</td>", screen);
+                Assert.Contains("<td>" + code + "-1</td>", screen);
+                var request = Site.Unique("团队询价");
+                Assert.Contains("name=\"CrmPhoneSummany.CustomerNum\" value=\"" + code + "\"", site.Get("/CallCenter/ModifyPhoneSummary"));
+                var note = AddNote(site, code, name, request);
+                Assert.Equal("1\t" + phone + "\t4009", Site.Sql("select Type, LordsCall, CalledNumber from CrmPhoneSummany where SummanyCode = '" + note + "'"));
+                Assert.Contains("<td>" + note + "</td>", site.Ajax("/CallCenterDis/PhoneSumPage?DistributorsCode=" + code + "&pageIndex=1&pageSize=5&phonePageId=1"));
+                Assert.Contains(">" + request + "</textarea>", site.Get("/CallCenterDis/GetPhoneSummanyBySummanyCode?PhoneSummany.SummanyCode=" + note));
+                Assert.Equal("success", site.Post("/CallCenterDis/ModifyPhoneSummany", Site.Form("PhoneSummany.SummanyCode", note, "PhoneSummany.Request", request + "30人")));
+                Assert.Equal(request + "30人", Site.Sql("select Request from CrmPhoneSummany where SummanyCode = '" + note + "'"));
+
+                var query = site.Get("/CallCenterDis/Query?DistributorsCode=" + code + "&MobilePhone=&TelPhone=&OrganName=&employeeID=&pageIndex=1&pageSize=1");
+                Assert.Contains("<td>" + code + "-1</td>", query);
+                Assert.DoesNotContain(code + "-2", query);
+                var page2 = site.Ajax("/CallCenterDis/QueryPage?DistributorsCode=" + code + "&MobilePhone=&TelPhone=&OrganName=&pageIndex=2&pageSize=1");
+                Assert.Contains("<td>" + code + "-2</td>", page2);
+                Assert.Contains("共 2 条", page2);
+                Assert.Contains("没有找到来电客户", site.Get("/CallCenterDis/InitPage?HotNumber=4009&InNumber=02100000000"));
+                Assert.Contains("\"OrganName\":\"度假同业客户\"", site.Post("/CallCenterDis/QueryOrgan", Site.Form("key", "度假同业")));
+                Assert.Contains("\"Code\":\"E3001\"", site.Post("/CallCenterDis/QueryEmployee", Site.Form("key", "同业销售经理")));
+            }
+        }
+
+        [Fact]
+        public void LeavingReportsAreReportedQueriedAndExported()
+        {
+            using (var site = Site.SignedIn())
+            {
+                Assert.Contains("<option value=\"3\">培训</option>", site.Get("/CallCenter/Leaving"));
+                Assert.Equal("LeavingSucced", site.Post("/CallCenter/LeavingReport", Site.Form("report", "3")));
+                var code = Site.Sql("select LeavingCode from CcLeavingReport order by LeavingCode desc limit 1");
+                Assert.Equal("E0001\t系统管理员\t3", Site.Sql("select StaffNo, StaffName, LeavingSubject from CcLeavingReport where LeavingCode = '" + code + "'"));
+                Assert.Contains("<td>" + code + "</td>", site.Get("/CallCenter/ModifyLeaving"));
+
+                var today = DateTime.Now.ToString("yyyy-MM-dd");
+                var found = site.Get("/CallCenter/LeavingQuery?LeavingReportModel.LeavingSubject=3&LeavingReportModel.LeavingDateBeginTime=" + today + "&LeavingReportModel.LeavingDateEndTime=" + today);
+                Assert.Contains("<td>" + code + "</td><td>E0001</td><td>系统管理员</td><td>培训</td>", found);
+                Assert.DoesNotContain("<td>" + code + "</td>", site.Get("/CallCenter/LeavingQuery?LeavingReportModel.LeavingSubject=1"));
+                Assert.Equal("开始时间不能大于结束时间！", site.Get("/CallCenter/LeavingQuery?LeavingReportModel.LeavingDateBeginTime=2026-12-02&LeavingReportModel.LeavingDateEndTime=2026-12-01"));
+
+                var excel = site.Get("/CallCenter/CreateLeaveExcel?StaffNo=E0001&StaffName=&LeavingDateBegin=" + today + "&LeavingDateEnd=" + today + "&LeavingSubject=3");
+                Assert.Contains("<Data ss:Type=\"String\">" + code + "</Data>", excel);
+                Assert.Contains("<Data ss:Type=\"String\">培训</Data>", excel);
+                Assert.DoesNotContain("${Table}", excel);
+            }
+        }
+
+        [Fact]
+        public void AgentsAreSetUpForEmployees()
+        {
+            using (var site = Site.SignedIn())
+            {
+                Site.Sql("delete from CCAgent where EmployeeCode = 'E3002'");
+                var list = site.Get("/CallCenter/ModifyEmployee");
+                Assert.Contains("<td>E3002</td><td>同业销售员</td>", list);
+                Assert.Equal("1", site.Post("/CallCenter/SaveEmployee", Site.Form("CcAgentModel.AgentId", "0", "CcAgentModel.EmployeeCode", "E3002", "CcAgentModel.AgentCode", "8802")));
+                var id = Site.Sql("select AgentId from CCAgent where EmployeeCode = 'E3002'");
+                Assert.Equal("1", site.Post("/CallCenter/SaveEmployee", Site.Form("CcAgentModel.AgentId", id, "CcAgentModel.EmployeeCode", "E3002", "CcAgentModel.AgentCode", "8803")));
+                Assert.Equal("8803", Site.Sql("select AgentCode from CCAgent where EmployeeCode = 'E3002'"));
+                var found = site.Get("/CallCenter/EmployeeQuery?Employee.Name=" + Esc("同业销售员"));
+                Assert.Contains("name=\"CcAgentModel.AgentId\" value=\"" + id + "\"", found);
+                Assert.Contains("value=\"8803\"", found);
+                Assert.DoesNotContain("<td>E3001</td>", found);
+            }
+        }
+    }
+}
