@@ -10,7 +10,7 @@ create table VtOrders (
   OrdersCode varchar(50) not null unique,
   OrderType int not null,
   MemberId int null,
-  DistributorsCode varchar(50) null,
+  DistributorCode varchar(50) null,
   DistributorsName varchar(200) null,
   InformationCode varchar(50) not null,
   ProduceName varchar(200) null,
@@ -37,7 +37,7 @@ create table VtOrders (
   CreateByName varchar(100) null,
   CreateDate datetime not null,
   key (MemberId),
-  key (DistributorsCode),
+  key (DistributorCode),
   key (InformationCode, LeaveDate)
 );
 

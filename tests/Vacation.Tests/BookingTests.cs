@@ -231,18 +231,18 @@ namespace Vacation.Tests
                 Assert.Contains("<tr><th>客户</th><td>" + industry + "</td></tr>", check);
                 Assert.Contains("<td id=\"total\">800.00</td>", check);
                 var first = site.Post("/Booking/AddCustomerOrder", Order(product, "2031-06-01", 1, 0, "800|400|0|800")).Trim('"');
-                Assert.Equal("2\t" + industry + "\t800.00", Site.Sql("select OrderType, DistributorsCode, TotalAccounts from VtOrders where OrdersCode = '" + first + "'"));
+                Assert.Equal("2\t" + industry + "\t800.00", Site.Sql("select OrderType, DistributorCode, TotalAccounts from VtOrders where OrdersCode = '" + first + "'"));
                 Assert.Contains("客户 " + industry, site.Get("/Booking/BookingOrderSuccess?orderType=2&orderCode=" + first + "&DistributorCode=" + industry));
 
                 var bigInfo = bigName + "," + big + ",2";
                 Assert.Contains("<tr><th>大客户</th><td>" + bigInfo + "</td></tr>", site.Get("/Booking/CBookingOrderCheck" + CheckQuery(product, "2031-06-01", 2, 0, "1000|500|0|2000", "BigCustomerInfo", bigInfo)));
                 var second = site.Post("/Booking/AddBigCustomerOrder", Order(product, "2031-06-01", 2, 0, "1000|500|0|2000", "BigCustomerInfo", bigInfo)).Trim('"');
-                Assert.Equal("3\t" + big + "\t" + bigName + "\t2000.00", Site.Sql("select OrderType, DistributorsCode, DistributorsName, TotalAccounts from VtOrders where OrdersCode = '" + second + "'"));
+                Assert.Equal("3\t" + big + "\t" + bigName + "\t2000.00", Site.Sql("select OrderType, DistributorCode, DistributorsName, TotalAccounts from VtOrders where OrdersCode = '" + second + "'"));
 
                 CallingCustomer(site, shop);
                 Assert.Contains("<td id=\"singleroom\">1</td>", site.Get("/Booking/SBookingOrderCheck" + CheckQuery(product, "2031-06-01", 2, 1, "800|400|100|2100")));
                 var third = site.Post("/Booking/AddShopOrder", Order(product, "2031-06-01", 2, 1, "800|400|100|2100")).Trim('"');
-                Assert.Equal("4\t" + shop + "\t" + shopName + "\t2100.00", Site.Sql("select OrderType, DistributorsCode, DistributorsName, TotalAccounts from VtOrders where OrdersCode = '" + third + "'"));
+                Assert.Equal("4\t" + shop + "\t" + shopName + "\t2100.00", Site.Sql("select OrderType, DistributorCode, DistributorsName, TotalAccounts from VtOrders where OrdersCode = '" + third + "'"));
                 Assert.Equal("3", Site.Sql("select count(*) from VtOrdersTraveller where OrdersCode = '" + third + "'"));
 
                 Assert.Equal("4", Used(product, 2));

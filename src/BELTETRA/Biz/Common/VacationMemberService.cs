@@ -15,7 +15,7 @@ namespace BELTETRA.Biz.Common
         public AccountModel GetMemberAccount(int memberId)
         {
             using (var db = DBTools.Open())
-                return db.QueryFirstOrDefault<AccountModel>("select MemberId, Points, LevelId, TravelCardBalance from MemAccount where MemberId = @memberId", new { memberId })
+                return db.QueryFirstOrDefault<AccountModel>("select m.MemberId, a.*, m.LevelId from CrmMember m join MemAccount a on a.AccountId = m.AccountId where m.MemberId = @memberId", new { memberId })
                     ?? new AccountModel { MemberId = memberId };
         }
     }

@@ -153,7 +153,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                     OrdersCode = "DD" + db.ExecuteScalar<long>("select nextval(VtOrdersSeq)", null, tran).ToString("00000000"),
                     OrderType = orderType,
                     MemberId = memberId,
-                    DistributorsCode = distributorsCode,
+                    DistributorCode = distributorsCode,
                     DistributorsName = customerName,
                     InformationCode = product.InformationCode,
                     ProduceName = product.InformationName,
@@ -180,8 +180,8 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                     CreateByName = user == null ? null : user.Name,
                     CreateDate = DateTime.Now
                 };
-                db.Execute("insert into VtOrders (OrdersCode, OrderType, MemberId, DistributorsCode, DistributorsName, InformationCode, ProduceName, ChannelsCode, LeaveDate, AdultNum, ChildNum, OldNum, SingleRoomNum, FightRoom, TotalAccounts, InsurancePrice, UsePoints, UseTravelCardBalance, PayType, IsSum, IsInvoice, InvoiceInfo, DistributionInfo, LinkManName, LinkManMobile, Remark, OrderState, CreateByName, CreateDate)"
-                    + " values (@OrdersCode, @OrderType, @MemberId, @DistributorsCode, @DistributorsName, @InformationCode, @ProduceName, @ChannelsCode, @LeaveDate, @AdultNum, @ChildNum, @OldNum, @SingleRoomNum, @FightRoom, @TotalAccounts, @InsurancePrice, @UsePoints, @UseTravelCardBalance, @PayType, @IsSum, @IsInvoice, @InvoiceInfo, @DistributionInfo, @LinkManName, @LinkManMobile, @Remark, @OrderState, @CreateByName, @CreateDate)", order, tran);
+                db.Execute("insert into VtOrders (OrdersCode, OrderType, MemberId, DistributorCode, DistributorsName, InformationCode, ProduceName, ChannelsCode, LeaveDate, AdultNum, ChildNum, OldNum, SingleRoomNum, FightRoom, TotalAccounts, InsurancePrice, UsePoints, UseTravelCardBalance, PayType, IsSum, IsInvoice, InvoiceInfo, DistributionInfo, LinkManName, LinkManMobile, Remark, OrderState, CreateByName, CreateDate)"
+                    + " values (@OrdersCode, @OrderType, @MemberId, @DistributorCode, @DistributorsName, @InformationCode, @ProduceName, @ChannelsCode, @LeaveDate, @AdultNum, @ChildNum, @OldNum, @SingleRoomNum, @FightRoom, @TotalAccounts, @InsurancePrice, @UsePoints, @UseTravelCardBalance, @PayType, @IsSum, @IsInvoice, @InvoiceInfo, @DistributionInfo, @LinkManName, @LinkManMobile, @Remark, @OrderState, @CreateByName, @CreateDate)", order, tran);
                 foreach (var d in details)
                 {
                     d.OrdersCode = order.OrdersCode;

@@ -127,7 +127,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         public List<PassengerModel> GetMemberPassengers(PassengerModel model)
         {
             using (var db = DBTools.Open())
-                return db.Query<PassengerModel>("select * from Mem_Passenger where AccountId = @AccountId order by Id", new { model.AccountId }).ToList();
+                return db.Query<PassengerModel>("select PassengerId Id, AccountId, Name, PinYin PinYinName, Sex, Birthday, CardNum IDCard, HuZhaoCard, CertifyType, CertifyNo, Mobile, Tel, Email, Address from Mem_Passenger where AccountId = @AccountId order by PassengerId", new { model.AccountId }).ToList();
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         /// <summary>订单类型：1 会员 2 同业 3 大客户 4 门店</summary>
         public int OrderType { get; set; }
         public int? MemberId { get; set; }
-        public string DistributorsCode { get; set; }
+        public string DistributorCode { get; set; }
         public string DistributorsName { get; set; }
         /// <summary>产品编号</summary>
         public string InformationCode { get; set; }
