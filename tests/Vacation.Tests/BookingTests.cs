@@ -15,6 +15,12 @@ namespace Vacation.Tests
         private const string Root = "00000000-0000-0000-0000-000000000000";
         private const string AdminLoginId = "00000000-0000-0000-0000-0000000000a1";
         private const string Travellers = "张三,1,1,310101199001011234,13900000001,1,1;李四,2,1,310101199101011234,13900000002,1,0;王小五,1,1,310101201501011234,,2,0";
+        private static readonly Random Numbers = new Random();
+
+        private static string NewNumber(string prefix)
+        {
+            lock (Numbers) return prefix + Numbers.Next(10000000, 99999999);
+        }
 
         private static string Q(string text)
         {
@@ -25,7 +31,7 @@ namespace Vacation.Tests
         /// A product added, given channels (B2C, B2B as asked) and quotas for one day through the product screens,
         /// then audited and put on line; returns its code.
         /// </summary>
-        private static string OnLineProduct(Site site, string name, string date, decimal b2cPrice, decimal b2bPrice, int quota = 10)
+        internal static string OnLineProduct(Site site, string name, string date, decimal b2cPrice, decimal b2bPrice, int quota = 10)
         {
             var content = new MultipartFormDataContent();
             var form = Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", name,
@@ -51,23 +57,39 @@ namespace Vacation.Tests
         }
 
         /// <summary>
-        /// The caller put into the session as the call-centre screen-pop does (stand-in until that area is merged).
+        /// An unknown caller registered as a member (直客) through the call-centre screen-pop; returns its MemberId.
         /// </summary>
-        private static void CallingMember(Site site, int memberId, string name, string mobile)
+        private static string Member(Site site, string name, string mobile)
         {
-            site.Get("/ScreenPopStandIn/Member?MemberId=" + memberId + "&AccountId=" + memberId + "&CnName=" + Q(name) + "&Mobile=" + mobile);
+            Assert.Contains("<h2>登记会员", site.Get("/CallCenter/CallsScreen?loginMobile1=4008&loginMobile=" + mobile));
+            Assert.Equal("注册成功！", site.Post("/CallCenter/SaveMember", Site.Form("MemberModel.MemberId", "0", "MemberModel.CnName", name,
+                "MemberModel.Mobile", mobile, "MemberModel.LevelId", "28")));
+            return Site.Sql("select MemberId from CrmMember where Mobile = '" + mobile + "'");
         }
 
+        private static string AccountOf(string memberId)
+        {
+            return Site.Sql("select AccountId from CrmMember where MemberId = " + memberId);
+        }
+
+        /// <summary>The member's call comes in: the call-centre client opens its screen-pop, which makes it the caller.</summary>
+        private static void CallingMember(Site site, string mobile)
+        {
+            Assert.Contains("<h2>会员资料", site.Get("/CallCenter/CallsScreen?loginMobile1=4008&loginMobile=" + mobile));
+        }
+
+        /// <summary>The customer's call comes in from its phone: the distributor screen-pop makes it the caller.</summary>
         private static void CallingCustomer(Site site, string code)
         {
-            site.Get("/ScreenPopStandIn/Distributor?code=" + code);
+            var phone = Site.Sql("select Phone from CrmDistributors where DistributorsCode = '" + code + "'");
+            Assert.Contains("<td>" + code + "</td>", site.Get("/CallCenterDis/InitPage?HotNumber=4009&InNumber=" + phone));
         }
 
         /// <summary>A customer added through the customer screens (同业, 大客户 or 门店); returns its code.</summary>
         private static string Customer(Site site, string controller, string action, string list, string name)
         {
             var content = new MultipartFormDataContent();
-            foreach (var field in Site.Form("OrganModel.ParentId", Root, "Distributor.Name", name, "Distributor.PayType", "2", "Distributor.Nature", "2", "Distributor.IndustryNature", "2", "Distributor.ClientSource", "1", "Distributor.CreateBy", AdminLoginId, "OrganModel.CreatedBy", AdminLoginId))
+            foreach (var field in Site.Form("OrganModel.ParentId", Root, "Distributor.Name", name, "Distributor.PayType", "2", "Distributor.Nature", "2", "Distributor.IndustryNature", "2", "Distributor.ClientSource", "1", "Distributor.Phone", NewNumber("021"), "Distributor.CreateBy", AdminLoginId, "OrganModel.CreatedBy", AdminLoginId))
                 content.Add(new StringContent(field.Value, Encoding.UTF8), field.Key);
             site.Post("/" + controller + "/" + action, content);
             var code = Regex.Match(site.Get("/" + controller + "/" + list + "?Distributor.Name=" + Q(name)), "code=(KH\\d+)\">" + Regex.Escape(name) + "<").Groups[1].Value;
@@ -84,7 +106,7 @@ namespace Vacation.Tests
             return query;
         }
 
-        private static Dictionary<string, string> Order(string product, string date, int adults, int children, string priceInfo, params string[] more)
+        internal static Dictionary<string, string> Order(string product, string date, int adults, int children, string priceInfo, params string[] more)
         {
             var form = Site.Form("line_id", product, "out_date", date, "user_num", adults.ToString(), "children_num", children.ToString(), "old_num", "0",
                 "tourist_info", "张三,13900000001", "visitor_info", Travellers, "PriceInfo", priceInfo, "PayType", "1", "IsSum", "1", "FightRoom", "-1", "TotalInsurancePrice", "0");
@@ -136,14 +158,17 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var product = OnLineProduct(site, Site.Unique("详情"), "2031-04-10", 1800, 1500);
-                var memberId = new Random().Next(100000, 999999);
-                Site.Sql("insert into MemAccount (MemberId, Points, LevelId, TravelCardBalance) values (" + memberId + ", 320, 2, 150.50)");
-                CallingMember(site, memberId, "赵会员", "13900000003");
+                var mobile = NewNumber("139");
+                var account = AccountOf(Member(site, "赵会员", mobile));
+                Assert.Equal("\"success\"", site.Post("/CallCenter/AddMemberPointsEvent", Site.Form("MemAccountModel.AccountId", account,
+                    "HisMemberPointsEventModel.Points", "320", "HisMemberPointsEventModel.EventSource", "1")));
+                Site.Sql("update MemAccount set TravelCardBalance = 150.50 where AccountId = '" + account + "'");
+                CallingMember(site, mobile);
 
                 var member = site.Get("/Booking/MemberDetailTravel?line_id=" + product);
                 Assert.Contains("<td id=\"code\">" + product + "</td>", member);
                 Assert.Contains("<td>杭州</td>", member);
-                Assert.Contains("会员积分 320，等级 2，旅游卡余额 <span id=\"balance\">150.50</span>", member);
+                Assert.Contains("会员积分 320，等级 28，旅游卡余额 <span id=\"balance\">150.50</span>", member);
                 Assert.Contains("action=\"/Booking/BookingOrderCheck\"", member);
                 Assert.Equal("1", Site.Sql("select Attention from HotInformation where InformationCode = '" + product + "'"));
                 Assert.Contains("1500.00", site.Get("/Booking/DetailCustomerTravel?line_id=" + product));
@@ -183,8 +208,9 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var product = OnLineProduct(site, Site.Unique("会员单"), "2031-05-01", 1000, 900);
-                var memberId = new Random().Next(100000, 999999);
-                CallingMember(site, memberId, "张三", "13900000001");
+                var mobile = NewNumber("139");
+                var memberId = Member(site, "张三", mobile);
+                CallingMember(site, mobile);
 
                 var check = site.Get("/Booking/BookingOrderCheck" + CheckQuery(product, "2031-05-01", 2, 1, "1000|500|300|2800", "usePoints", "100", "userTravelCardBalance", "50", "travelCardBanlance", "150"));
                 Assert.Contains("<td id=\"singleroom\">1</td>", check);
@@ -206,9 +232,9 @@ namespace Vacation.Tests
 
                 var success = site.Get("/Booking/BookingOrderSuccess?orderType=1&orderCode=" + code);
                 Assert.Contains("<span id=\"code\">" + code + "</span>", success);
-                Assert.Contains("会员 张三 13900000001", success);
-                var next = site.Get("/Booking/ContinueBooking?mobile=13900000001&orderscode=" + code);
-                Assert.Contains("上一订单 <span id=\"code\">" + code + "</span>，来电 13900000001", next);
+                Assert.Contains("会员 张三 " + mobile, success);
+                var next = site.Get("/Booking/ContinueBooking?mobile=" + mobile + "&orderscode=" + code);
+                Assert.Contains("上一订单 <span id=\"code\">" + code + "</span>，来电 " + mobile, next);
                 Assert.Contains("<td>" + code + "</td>", site.Get("/Booking/DetailTravel?line_id=" + product));
                 Assert.Contains("余位 7", site.Get("/Booking/Tour?date=2031-05-01&productCode=" + product + "&channelsType=1"));
             }
@@ -255,15 +281,18 @@ namespace Vacation.Tests
         {
             using (var site = Site.SignedIn())
             {
-                var memberId = new Random().Next(100000, 999999);
-                Site.Sql("insert into Mem_Passenger (AccountId, Name, PinYinName, Sex, Birthday, CertifyType, CertifyNo, Mobile) values ('" + memberId + "', '钱一', 'qianyi', 1, '1985-02-03', 1, '310101198502031234', '13900000009')");
-                Site.Sql("insert into MemAccount (MemberId, Points, LevelId, TravelCardBalance) values (" + memberId + ", 0, 1, 88.80)");
-                var travellers = site.Post("/Booking/GetMembertraveller", Site.Form("id", memberId.ToString()));
+                var mobile = NewNumber("139");
+                var account = AccountOf(Member(site, "钱一", mobile));
+                site.Post("/CallCenter/AddMem_Passenger", Site.Form("MemPassengerModel.AccountId", account, "MemPassengerModel.Name", "钱一",
+                    "MemPassengerModel.Mobile", mobile, "MemPassengerModel.CardNum", "310101198502031234"));
+                Site.Sql("update Mem_Passenger set Sex = 1, Birthday = '1985-02-03', CertifyType = 1, CertifyNo = '310101198502031234' where AccountId = '" + account + "'");
+                Site.Sql("update MemAccount set TravelCardBalance = 88.80 where AccountId = '" + account + "'");
+                var travellers = site.Post("/Booking/GetMembertraveller", Site.Form("id", account));
                 Assert.Contains("\"Name\":\"钱一\"", travellers);
                 Assert.Contains("\"Birthday\":\"1985-02-03\"", travellers);
                 Assert.Equal("[]", site.Post("/Booking/GetMembertraveller", Site.Form("id", "0")));
 
-                CallingMember(site, memberId, "钱一", "13900000009");
+                CallingMember(site, mobile);
                 Assert.Equal("88.80", site.Post("/Booking/GetTravelCardBalance", Site.Form()));
 
                 var name = Site.Unique("查询大客户");
@@ -293,7 +322,9 @@ namespace Vacation.Tests
                 Assert.Equal("\"没有来电会员\"", site.Post("/Booking/AddMemberOrder", Order(product, "2031-07-01", 1, 0, "1|1|0|1")));
                 Assert.Equal("\"没有来电客户\"", site.Post("/Booking/AddShopOrder", Order(product, "2031-07-01", 1, 0, "1|1|0|1")));
 
-                CallingMember(site, new Random().Next(100000, 999999), "周六", "13900000006");
+                var mobile = NewNumber("139");
+                Member(site, "周六", mobile);
+                CallingMember(site, mobile);
                 Assert.Equal("\"余位不足，当天还剩 3 位\"", site.Post("/Booking/AddMemberOrder", Order(product, "2031-07-01", 3, 1, "1200|600|0|4200")));
                 Assert.Equal("\"该产品当天没有可预订的库存\"", site.Post("/Booking/AddMemberOrder", Order(product, "2031-07-02", 1, 0, "1200|600|0|1200")));
                 Assert.Equal("\"请填写出发日期和人数\"", site.Post("/Booking/AddMemberOrder", Order(product, "", 1, 0, "1200|600|0|1200")));

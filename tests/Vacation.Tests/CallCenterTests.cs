@@ -59,8 +59,10 @@ namespace Vacation.Tests
                 var name = Site.Unique("来电");
                 var memberId = Register(site, name, mobile);
                 var account = AccountOf(mobile);
-                var order = Site.Unique("O");
-                Site.Sql("insert into VtOrders (OrdersCode, MemberId, ProduceName, TotalPayable, CreateDate) values ('" + order + "', " + memberId + ", '三亚5日游', 3000, now())");
+                // an earlier call, in which the member booked a tour
+                site.Get("/CallCenter/CallsScreen?loginMobile1=4008&loginMobile=" + mobile);
+                var product = BookingTests.OnLineProduct(site, Site.Unique("三亚5日游"), "2031-08-01", 3000, 0);
+                var order = site.Post("/Booking/AddMemberOrder", BookingTests.Order(product, "2031-08-01", 1, 0, "3000|1500|0|3000")).Trim('"');
                 site.Post("/CallCenter/AddMem_Passenger", Site.Form("MemPassengerModel.AccountId", account, "MemPassengerModel.Name", "王小明"));
                 Assert.Equal("\"success\"", site.Post("/CallCenter/AddMemberPointsEvent", Site.Form("MemAccountModel.AccountId", account,
                     "HisMemberPointsEventModel.Points", "40", "HisMemberPointsEventModel.EventSource", "2")));
@@ -279,14 +281,17 @@ namespace Vacation.Tests
                     form.Add(new StringContent(field.Value, Encoding.UTF8), field.Key);
                 Assert.Contains("添加客户成功。", site.Post("/Distributors/AddDistributors", form));
                 var code = Site.Sql("select DistributorsCode from CrmDistributors where Name = '" + name + "'");
-                Site.Sql("insert into VtOrders (OrdersCode, DistributorCode, ProduceName, TotalPayable, CreateDate) values ('" + code + "-1', '" + code + "', '日本5日游', 5000, now())," +
-                    " ('" + code + "-2', '" + code + "', '泰国6日游', 4000, now() - interval 1 day)");
+                // an earlier call, in which the distributor booked twice
+                site.Get("/CallCenterDis/InitPage?HotNumber=4009&InNumber=" + phone);
+                var product = BookingTests.OnLineProduct(site, Site.Unique("日本5日游"), "2031-08-01", 0, 5000);
+                var older = site.Post("/Booking/AddCustomerOrder", BookingTests.Order(product, "2031-08-01", 1, 0, "5000|2500|0|5000")).Trim('"');
+                var newer = site.Post("/Booking/AddCustomerOrder", BookingTests.Order(product, "2031-08-01", 1, 0, "5000|2500|0|5000")).Trim('"');
 
                 var screen = site.Get("/CallCenterDis/InitPage?HotNumber=4009&InNumber=" + phone);
                 Assert.Contains("<td>" + code + "</td>", screen);
                 Assert.Contains("<td>同业销售经理</td>", screen);
                 Assert.Contains("<td>待审核</td>", screen);
-                Assert.Contains("<td>" + code + "-1</td>", screen);
+                Assert.Contains("<td>" + newer + "</td>", screen);
                 var request = Site.Unique("团队询价");
                 Assert.Contains("name=\"CrmPhoneSummany.CustomerNum\" value=\"" + code + "\"", site.Get("/CallCenter/ModifyPhoneSummary"));
                 var note = AddNote(site, code, name, request);
@@ -297,10 +302,10 @@ namespace Vacation.Tests
                 Assert.Equal(request + "30人", Site.Sql("select Request from CrmPhoneSummany where SummanyCode = '" + note + "'"));
 
                 var query = site.Get("/CallCenterDis/Query?DistributorsCode=" + code + "&MobilePhone=&TelPhone=&OrganName=&employeeID=&pageIndex=1&pageSize=1");
-                Assert.Contains("<td>" + code + "-1</td>", query);
-                Assert.DoesNotContain(code + "-2", query);
+                Assert.Contains("<td>" + newer + "</td>", query);
+                Assert.DoesNotContain(older, query);
                 var page2 = site.Ajax("/CallCenterDis/QueryPage?DistributorsCode=" + code + "&MobilePhone=&TelPhone=&OrganName=&pageIndex=2&pageSize=1");
-                Assert.Contains("<td>" + code + "-2</td>", page2);
+                Assert.Contains("<td>" + older + "</td>", page2);
                 Assert.Contains("共 2 条", page2);
                 Assert.Contains("没有找到来电客户", site.Get("/CallCenterDis/InitPage?HotNumber=4009&InNumber=02100000000"));
                 Assert.Contains("\"OrganName\":\"度假同业客户\"", site.Post("/CallCenterDis/QueryOrgan", Site.Form("key", "度假同业")));
