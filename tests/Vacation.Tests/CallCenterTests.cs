@@ -107,10 +107,11 @@ namespace Vacation.Tests
                 Assert.Equal("0\t0\t0.00", Account(AccountOf(mobile), "Points, TotalPoints, TravelCardBalance"));
 
                 var newMobile = NewMobile();
+                var renamed = Site.Unique("赵六六");
                 Assert.Equal("修改成功！", site.Post("/CallCenter/SaveMember", Site.Form("MemberModel.MemberId", memberId, "MemberModel.PostCode", mobile,
-                    "MemberModel.CnName", "赵六六", "MemberModel.Mobile", newMobile, "MemberModel.LoginName", "zhao" + memberId, "MemberModel.LevelId", "3")));
-                Assert.Equal("赵六六\t" + newMobile + "\tzhao" + memberId + "\t3", Site.Sql("select Name, Mobile, LoginName, LevelId from CrmMember where MemberId = " + memberId));
-                Assert.Contains("[{\"Key\":\"" + memberId + "\",\"Value\":\"赵六六\"}]", site.Post("/CallCenter/QueryMember", Site.Form("key", "赵六六")));
+                    "MemberModel.CnName", renamed, "MemberModel.Mobile", newMobile, "MemberModel.LoginName", "zhao" + memberId, "MemberModel.LevelId", "3")));
+                Assert.Equal(renamed + "\t" + newMobile + "\tzhao" + memberId + "\t3", Site.Sql("select Name, Mobile, LoginName, LevelId from CrmMember where MemberId = " + memberId));
+                Assert.Contains("[{\"Key\":\"" + memberId + "\",\"Value\":\"" + renamed + "\"}]", site.Post("/CallCenter/QueryMember", Site.Form("key", renamed)));
             }
         }
 
