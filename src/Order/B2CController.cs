@@ -9,7 +9,6 @@ using BELTETRA.Biz.Vacation;
 using BELTETRA.Biz.Vacation.FinancialManager;
 using BELTETRA.Biz.Vacation.GroupManager;
 using BELTETRA.Biz.Vacation.OrderManager;
-using BELTETRA.Biz.Vacation.ResourceAndProduct;
 using BELTETRA.Core;
 using BELTETRA.Core.Pager;
 using BELTETRA.Core.Tools;
@@ -18,7 +17,6 @@ using BELTETRA.Model.System;
 using BELTETRA.NewModels.Model.Vacation;
 using System.Net;
 using BELTETRA.NewModels.QModel.Vacation.OrderQModel;
-using BELTETRA.NewModels.QModel.Vacation.FinancialQModel;
 namespace Vacation.Controllers.Order
 {
     /// <summary>

@@ -18,5 +18,21 @@ namespace BELTETRA.Core
                 .Select(d => new SelectListItem { Text = d.Value, Value = d.Key })
                 .ToList();
         }
+
+        /// <summary>
+        /// 一组的全部项（Key、Value）
+        /// </summary>
+        public static IList<SysDictionary> DictionaryBind(string group)
+        {
+            return new XMLTools(HostingEnvironment.MapPath("~/XMLDocument/Dictionary.xml")).GetDictionaryList(group);
+        }
+
+        /// <summary>
+        /// 一组中某键的项；没有时 Value 为空串
+        /// </summary>
+        public static SysDictionary GetNode(string group, string key)
+        {
+            return new XMLTools(HostingEnvironment.MapPath("~/XMLDocument/Dictionary.xml")).GetDictionary(group, key) ?? new SysDictionary { Key = key, Value = string.Empty };
+        }
     }
 }

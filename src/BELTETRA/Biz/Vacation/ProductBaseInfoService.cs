@@ -1,4 +1,5 @@
 using BELTETRA.Biz.Vacation.ManagerService;
+using BELTETRA.NewModels.Model.Vacation;
 
 namespace BELTETRA.Biz.Vacation
 {
@@ -13,6 +14,19 @@ namespace BELTETRA.Biz.Vacation
         public int updateProductAttention(string informationCode)
         {
             return new ProductManagementService().updateProductAttention(informationCode);
+        }
+
+        /// <summary>
+        /// 按编号取产品（填入 model 并返回）
+        /// </summary>
+        public HotInformationModel GetProductBaseInfoByCode(HotInformationModel model)
+        {
+            return new ProductManagementService().GetProductBaseInfoByCode(model);
+        }
+
+        public HotInformationModel GetInfoByCode(HotInformationModel model)
+        {
+            return GetProductBaseInfoByCode(model);
         }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace BELTETRA.Core.Tools
 {
     public static class StringExtensions
@@ -18,6 +20,23 @@ namespace BELTETRA.Core.Tools
         public static int ToInt(this string value)
         {
             return Convertor.ToInt(value);
+        }
+
+        /// <summary>
+        /// 转为日期，不能转换时为 DateTime.MinValue
+        /// </summary>
+        public static DateTime ToDateTime(this string value)
+        {
+            DateTime date;
+            return DateTime.TryParse(value, out date) ? date : DateTime.MinValue;
+        }
+
+        /// <summary>
+        /// 整数（如枚举值字段）按原值
+        /// </summary>
+        public static int ToInt(this int value)
+        {
+            return value;
         }
     }
 }

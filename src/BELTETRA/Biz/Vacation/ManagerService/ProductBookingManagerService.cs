@@ -177,15 +177,18 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                     LinkManMobile = contact.Length > 1 ? contact[1].Trim() : null,
                     Remark = model.Remark,
                     OrderState = 1,
+                    OrderSource = orderType == 1 ? (product.ProductType == 3 ? 2 : 1) : orderType == 2 ? 3 : orderType == 3 ? 5 : 4,
+                    ProductType = product.ProductType,
                     CreateByName = user == null ? null : user.Name,
                     CreateDate = DateTime.Now
                 };
-                db.Execute("insert into VtOrders (OrdersCode, OrderType, MemberId, DistributorCode, DistributorsName, InformationCode, ProduceName, ChannelsCode, LeaveDate, AdultNum, ChildNum, OldNum, SingleRoomNum, FightRoom, TotalAccounts, InsurancePrice, UsePoints, UseTravelCardBalance, PayType, IsSum, IsInvoice, InvoiceInfo, DistributionInfo, LinkManName, LinkManMobile, Remark, OrderState, CreateByName, CreateDate)"
-                    + " values (@OrdersCode, @OrderType, @MemberId, @DistributorCode, @DistributorsName, @InformationCode, @ProduceName, @ChannelsCode, @LeaveDate, @AdultNum, @ChildNum, @OldNum, @SingleRoomNum, @FightRoom, @TotalAccounts, @InsurancePrice, @UsePoints, @UseTravelCardBalance, @PayType, @IsSum, @IsInvoice, @InvoiceInfo, @DistributionInfo, @LinkManName, @LinkManMobile, @Remark, @OrderState, @CreateByName, @CreateDate)", order, tran);
+                db.Execute("insert into VtOrders (OrdersCode, OrderType, MemberId, DistributorCode, DistributorsName, InformationCode, ProduceName, ChannelsCode, LeaveDate, AdultNum, ChildNum, OldNum, SingleRoomNum, FightRoom, TotalAccounts, InsurancePrice, UsePoints, UseTravelCardBalance, PayType, IsSum, IsInvoice, InvoiceInfo, DistributionInfo, LinkManName, LinkManMobile, Remark, OrderState, OrderSource, ProductType, CreateByName, CreateDate)"
+                    + " values (@OrdersCode, @OrderType, @MemberId, @DistributorCode, @DistributorsName, @InformationCode, @ProduceName, @ChannelsCode, @LeaveDate, @AdultNum, @ChildNum, @OldNum, @SingleRoomNum, @FightRoom, @TotalAccounts, @InsurancePrice, @UsePoints, @UseTravelCardBalance, @PayType, @IsSum, @IsInvoice, @InvoiceInfo, @DistributionInfo, @LinkManName, @LinkManMobile, @Remark, @OrderState, @OrderSource, @ProductType, @CreateByName, @CreateDate)", order, tran);
                 foreach (var d in details)
                 {
                     d.OrdersCode = order.OrdersCode;
-                    db.Execute("insert into VtOrdersDetail (OrdersCode, PriceName, UnitPrice, Quantity, Amount) values (@OrdersCode, @PriceName, @UnitPrice, @Quantity, @Amount)", d, tran);
+                    d.ProductCode = order.InformationCode;
+                    db.Execute("insert into VtOrdersDetail (OrdersCode, PriceName, UnitPrice, Quantity, Amount, ProductCode) values (@OrdersCode, @PriceName, @UnitPrice, @Quantity, @Amount, @ProductCode)", d, tran);
                 }
                 foreach (var t in travellers)
                 {

@@ -55,8 +55,6 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string IndustryNatureValue { get; set; }
         public string ClientSourceValue { get; set; }
 
-        /// <summary>机构名称（Organ）</summary>
-        public string OrganName { get; set; }
         /// <summary>添加人姓名（Employee）</summary>
         public string EmployeeName { get; set; }
         /// <summary>来电号码（未找到客户时）</summary>

@@ -11,5 +11,11 @@ namespace BELTETRA.NewModels.Model.Vacation
         public decimal UnitPrice { get; set; }
         public int Quantity { get; set; }
         public decimal Amount { get; set; }
+        /// <summary>产品编号（预订写入订单的产品）</summary>
+        public string ProductCode { get; set; }
+        /// <summary>明细级别：1 产品价格 2 订单需求</summary>
+        public int OrderDetailLevel { get; set; }
+        /// <summary>是否有效：1 是</summary>
+        public int IsAvlid { get; set; }
     }
 }

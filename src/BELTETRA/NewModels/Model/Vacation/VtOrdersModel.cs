@@ -40,5 +40,21 @@ namespace BELTETRA.NewModels.Model.Vacation
         public int OrderState { get; set; }
         public string CreateByName { get; set; }
         public DateTime CreateDate { get; set; }
+        /// <summary>付款状态（PayStateBak）</summary>
+        public int PayState { get; set; }
+        /// <summary>操作状态（OperateState），新订单 101</summary>
+        public int OperateState { get; set; }
+        /// <summary>订单来源（OrderSource）：1 线路 2 自由行</summary>
+        public int OrderSource { get; set; }
+        /// <summary>产品类型（ProductType）</summary>
+        public int ProductType { get; set; }
+        /// <summary>实付款</summary>
+        public decimal? TotalPaid { get; set; }
+        /// <summary>最晚付款时间</summary>
+        public DateTime FinalPayTime { get; set; }
+        /// <summary>团号</summary>
+        public string TeamNum { get; set; }
+        /// <summary>是否在线支付：1 是 2 否</summary>
+        public int IsOnLinePay { get; set; }
     }
 }

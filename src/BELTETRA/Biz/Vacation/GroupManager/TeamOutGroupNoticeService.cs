@@ -1,0 +1,21 @@
+using BELTETRA.Core;
+using BELTETRA.NewModels.Model.Vacation;
+using Dapper;
+
+namespace BELTETRA.Biz.Vacation.GroupManager
+{
+    /// <summary>
+    /// 出团通知书
+    /// </summary>
+    public class TeamOutGroupNoticeService
+    {
+        /// <summary>
+        /// 订单的出团通知书；未发出时 FilePath 为空
+        /// </summary>
+        public TeamOutGroupNoticeModel GetPath(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<TeamOutGroupNoticeModel>("select * from TeamOutGroupNotice where OrdersCode = @code order by Id desc limit 1", new { code }) ?? new TeamOutGroupNoticeModel { OrdersCode = code };
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BELTETRA.Core;
+using BELTETRA.NewModels.Model.Vacation;
+using Dapper;
+
+namespace BELTETRA.Biz.Vacation.OrderManager
+{
+    /// <summary>
+    /// 订单领用记录：OrdersGetState 1 为正在领用，0 为历史
+    /// </summary>
+    public class VtOrdersGetService
+    {
+        public int AddOrdersGet(VtOrdersGetModel model)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("insert into VtOrdersGet (OrdersCode, OrdersGetEmployee, RoleId, CheckInDate, IpLocation, OrdersGetState, OperatState) values (@OrdersCode, @OrdersGetEmployee, @RoleId, @CheckInDate, @IpLocation, @OrdersGetState, @OperatState)", model);
+        }
+
+        /// <summary>
+        /// 订单的领用全部转为历史
+        /// </summary>
+        public int ClearOrderAllGet(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtOrdersGet set OrdersGetState = @History where OrdersCode = @code", new { code, History = (int)OrderGetState.历史 });
+        }
+
+        /// <summary>
+        /// 订单某领用状态的记录改为 state，领用状态改为 model.OrdersGetState
+        /// </summary>
+        public int UpdateOrdersGet(VtOrdersGetModel model, int state)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtOrdersGet set OperatState = @state, OrdersGetState = @OrdersGetState where OrdersCode = @OrdersCode and OperatState = @OperatState", new { state, model.OrdersGetState, model.OrdersCode, model.OperatState });
+        }
+
+        /// <summary>
+        /// 员工某些操作状态、某些领用状态的记录
+        /// </summary>
+        public List<VtOrdersGetModel> GetEmployeeList(Guid employeeId, int[] operateStates, int[] getStates)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtOrdersGetModel>("select * from VtOrdersGet where OrdersGetEmployee = @employeeId and OperatState in @operateStates and OrdersGetState in @getStates order by Id", new { employeeId, operateStates, getStates }).ToList();
+        }
+
+        /// <summary>
+        /// 订单某些领用状态的记录，先领的在前
+        /// </summary>
+        public List<VtOrdersGetModel> GetList(string code, int[] getStates)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtOrdersGetModel>("select * from VtOrdersGet where OrdersCode = @code and OrdersGetState in @getStates order by Id", new { code, getStates }).ToList();
+        }
+
+        /// <summary>
+        /// 员工是否正以此操作状态领用订单
+        /// </summary>
+        public bool IsStateExist(string code, int state, Guid employeeId)
+        {
+            using (var db = DBTools.Open())
+                return db.ExecuteScalar<int>("select count(*) from VtOrdersGet where OrdersCode = @code and OperatState = @state and OrdersGetEmployee = @employeeId and OrdersGetState = @Current", new { code, state, employeeId, Current = (int)OrderGetState.正常订单 }) > 0;
+        }
+    }
+}

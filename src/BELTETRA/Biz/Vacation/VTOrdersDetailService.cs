@@ -1,0 +1,21 @@
+using BELTETRA.Core;
+using BELTETRA.NewModels.Model.Vacation;
+using Dapper;
+
+namespace BELTETRA.Biz.Vacation
+{
+    /// <summary>
+    /// 订单产品明细
+    /// </summary>
+    public class VTOrdersDetailService
+    {
+        /// <summary>
+        /// 订单的产品明细（级别 1 的第一行）
+        /// </summary>
+        public VtOrdersDetailModel GetVtOrdersDetailByOrderCode(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<VtOrdersDetailModel>("select * from VtOrdersDetail where OrdersCode = @code and OrderDetailLevel = 1 order by DetailId limit 1", new { code }) ?? new VtOrdersDetailModel { OrdersCode = code };
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace BELTETRA.NewModels.Model.Vacation
+{
+    /// <summary>
+    /// 订单的出团通知书
+    /// </summary>
+    public class TeamOutGroupNoticeModel
+    {
+        public int Id { get; set; }
+        public string OrdersCode { get; set; }
+        public string FilePath { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace BELTETRA.NewModels.Model.Vacation
+{
+    /// <summary>
+    /// 订单的收款与退款记录：ProceedsType 1 收款 2 退款
+    /// </summary>
+    public class VtProceedsRefundModel
+    {
+        public int Id { get; set; }
+        public string OrdersCode { get; set; }
+        public int ProceedsType { get; set; }
+        public decimal Money { get; set; }
+        public string Remark { get; set; }
+        public string OperateName { get; set; }
+        public DateTime OperateDate { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace BELTETRA.NewModels.Model.Vacation
+{
+    /// <summary>
+    /// 订单的退款申请
+    /// </summary>
+    public class VtRequestRefundModel
+    {
+        public int Id { get; set; }
+        public string OrdersCode { get; set; }
+        public decimal RefundMoney { get; set; }
+        public string Reason { get; set; }
+        public int PayoutState { get; set; }
+        public DateTime CreateDate { get; set; }
+    }
+}

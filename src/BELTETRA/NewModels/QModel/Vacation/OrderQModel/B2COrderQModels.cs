@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using BELTETRA.Core;
+using BELTETRA.NewModels.Model.Vacation;
+
+namespace BELTETRA.NewModels.QModel.Vacation.OrderQModel
+{
+    /// <summary>
+    /// B2C 订单明细：订单处理页之外加产品明细、需求、收退款、退款申请、附件与已开发票
+    /// </summary>
+    public class B2COrderQModels : OrderManageQModel
+    {
+        public B2COrderQModels()
+        {
+            ProceedsRefundList = new List<VtProceedsRefundModel>();
+            OrdersFileList = new List<VtOrdersFileModel>();
+            InvoiceList = new List<VtInvoiceDetailModel>();
+            OrderDetailList = new PagedList<VtOrdersDetailModel>();
+        }
+
+        public VtOrdersDetailModel OrdersDetailModel { get; set; }
+        public List<VtProceedsRefundModel> ProceedsRefundList { get; set; }
+        public VtRequestRefundModel RequestRefundModel { get; set; }
+        public List<VtOrdersFileModel> OrdersFileList { get; set; }
+        public List<VtInvoiceDetailModel> InvoiceList { get; set; }
+        public PagedList<VtOrdersDetailModel> OrderDetailList { get; set; }
+    }
+}
