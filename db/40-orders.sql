@@ -25,7 +25,7 @@ create table VtOrdersGet (
   Id int not null auto_increment primary key,
   OrdersCode varchar(50) not null,
   OrdersGetEmployee char(36) not null,
-  RoleId char(36) null,
+  RoleId varchar(36) null,
   CheckInDate datetime not null,
   IpLocation varchar(50) null,
   OrdersGetState int not null,

@@ -25,7 +25,7 @@ namespace Vacation.Tests
         /// A product added, given channels (B2C, B2B as asked) and quotas for one day through the product screens,
         /// then audited and put on line; returns its code.
         /// </summary>
-        private static string OnLineProduct(Site site, string name, string date, decimal b2cPrice, decimal b2bPrice, int quota = 10)
+        internal static string OnLineProduct(Site site, string name, string date, decimal b2cPrice, decimal b2bPrice, int quota = 10)
         {
             var content = new MultipartFormDataContent();
             var form = Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", name,
@@ -53,7 +53,7 @@ namespace Vacation.Tests
         /// <summary>
         /// The caller put into the session as the call-centre screen-pop does (stand-in until that area is merged).
         /// </summary>
-        private static void CallingMember(Site site, int memberId, string name, string mobile)
+        internal static void CallingMember(Site site, int memberId, string name, string mobile)
         {
             site.Get("/ScreenPopStandIn/Member?MemberId=" + memberId + "&AccountId=" + memberId + "&CnName=" + Q(name) + "&Mobile=" + mobile);
         }
@@ -84,7 +84,7 @@ namespace Vacation.Tests
             return query;
         }
 
-        private static Dictionary<string, string> Order(string product, string date, int adults, int children, string priceInfo, params string[] more)
+        internal static Dictionary<string, string> Order(string product, string date, int adults, int children, string priceInfo, params string[] more)
         {
             var form = Site.Form("line_id", product, "out_date", date, "user_num", adults.ToString(), "children_num", children.ToString(), "old_num", "0",
                 "tourist_info", "张三,13900000001", "visitor_info", Travellers, "PriceInfo", priceInfo, "PayType", "1", "IsSum", "1", "FightRoom", "-1", "TotalInsurancePrice", "0");

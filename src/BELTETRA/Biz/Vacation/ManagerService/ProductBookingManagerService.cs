@@ -177,7 +177,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                     LinkManMobile = contact.Length > 1 ? contact[1].Trim() : null,
                     Remark = model.Remark,
                     OrderState = 1,
-                    OrderSource = orderType == 1 ? (product.ProductType == 3 ? 2 : 1) : orderType == 2 ? 3 : orderType == 3 ? 5 : 4,
+                    OrderSource = orderType == 1 ? (product.ProductType == (int)ProductType.自由行 ? (int)OrderSource.自由行 : (int)OrderSource.线路) : orderType == 2 ? (int)OrderSource.同业 : orderType == 3 ? (int)OrderSource.大客户 : (int)OrderSource.门店,
                     ProductType = product.ProductType,
                     CreateByName = user == null ? null : user.Name,
                     CreateDate = DateTime.Now

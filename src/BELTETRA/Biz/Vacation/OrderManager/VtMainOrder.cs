@@ -1,3 +1,5 @@
+using System;
+using System.Data;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Web.UI.WebControls;
@@ -29,9 +31,23 @@ namespace BELTETRA.Biz.Vacation.OrderManager
             var args = new DynamicParameters();
             args.Add("OrdersCode", code);
             foreach (var p in sets)
-                args.Add(p.Name, string.IsNullOrEmpty(p.DefaultValue) ? null : p.DefaultValue);
+                args.Add(p.Name, Value(p));
             using (var db = DBTools.Open())
                 return db.Execute("update VtOrders set " + string.Join(", ", sets.Select(p => p.Name + " = @" + p.Name)) + " where OrdersCode = @OrdersCode", args);
+        }
+
+        /// <summary>
+        /// 参数值按其 DbType 转换；空值为 null
+        /// </summary>
+        private static object Value(Parameter p)
+        {
+            if (string.IsNullOrEmpty(p.DefaultValue)) return null;
+            switch (p.DbType)
+            {
+                case DbType.Int32: return Convert.ToInt32(p.DefaultValue);
+                case DbType.DateTime: return Convert.ToDateTime(p.DefaultValue);
+                default: return p.DefaultValue;
+            }
         }
 
         public int UpdateOrderOperateState(string code, int state)
