@@ -5,6 +5,7 @@ using System.Linq;
 using System.Web.Mvc;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Core;
+using BELTETRA.Core.Pager;
 using BELTETRA.Core.Tools;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;

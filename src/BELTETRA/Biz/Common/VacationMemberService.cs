@@ -18,5 +18,14 @@ namespace BELTETRA.Biz.Common
                 return db.QueryFirstOrDefault<AccountModel>("select m.MemberId, a.*, m.LevelId from CrmMember m join MemAccount a on a.AccountId = m.AccountId where m.MemberId = @memberId", new { memberId })
                     ?? new AccountModel { MemberId = memberId };
         }
+
+        /// <summary>
+        /// 会员旅游卡余额加上 money（负数为扣减）
+        /// </summary>
+        public int UpdateAccountTravelCard(int memberId, decimal money)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update MemAccount a join CrmMember m on m.AccountId = a.AccountId set a.TravelCardBalance = a.TravelCardBalance + @money where m.MemberId = @memberId", new { memberId, money });
+        }
     }
 }

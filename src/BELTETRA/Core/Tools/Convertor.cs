@@ -13,5 +13,13 @@ namespace BELTETRA.Core.Tools
             int result;
             return value != null && int.TryParse(value.ToString().Trim(), out result) ? result : 0;
         }
+
+        /// <summary>
+        /// 转为日期，不能转换时为 DateTime.MinValue
+        /// </summary>
+        public static System.DateTime ToDateTime(object value)
+        {
+            return value == null ? System.DateTime.MinValue : value.ToString().ToDateTime();
+        }
     }
 }

@@ -17,5 +17,20 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
             using (var db = DBTools.Open())
                 return db.QueryFirstOrDefault<VtRequestRefundModel>("select * from VtRequestRefund where OrdersCode = @code order by Id desc limit 1", new { code }) ?? new VtRequestRefundModel();
         }
+
+        public bool IsExist(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.ExecuteScalar<int>("select count(*) from VtRequestRefund where OrdersCode = @code", new { code }) > 0;
+        }
+
+        /// <summary>
+        /// 审核结果：PayoutState 1 通过 2 不通过
+        /// </summary>
+        public int UpdatePayoutState(VtRequestRefundModel model)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtRequestRefund set PayoutState = @PayoutState where Id = @Id", model);
+        }
     }
 }

@@ -265,7 +265,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
             var xml = new XMLTools(dictPath);
             foreach (var item in list)
             {
-                var type = item.ProductType == null ? null : xml.GetDictionary("ProductTypeTravelCard", item.ProductType);
+                var type = item.ProductType == null ? null : xml.GetDictionary("ProductTypeTravelCard", item.ProductType.ToString());
                 item.ProductTypeName = type == null ? "" : type.Value;
             }
             return list;

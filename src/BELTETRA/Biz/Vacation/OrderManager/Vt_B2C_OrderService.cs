@@ -89,5 +89,35 @@ namespace BELTETRA.Biz.Vacation.OrderManager
             using (var db = DBTools.Open())
                 return db.Query<VtOrdersModel>(sql + " order by CreateDate desc, OrdersId desc", args).ToList();
         }
+
+        /// <summary>
+        /// OP 待处理：有待审核退款申请、未被 OP 领用的订单
+        /// </summary>
+        public PagedList<VtOrdersModel> GetProcessingOPOrdersList(int pagedIndex, int pagedSize)
+        {
+            return DBTools.QueryPaged<VtOrdersModel>("select o.* from VtOrders o where o.OperateState <> @Claimed and exists (select 1 from VtRequestRefund r where r.OrdersCode = o.OrdersCode and r.PayoutState = 0)",
+                new { Claimed = (int)OperateState.OP领用 }, "o.CreateDate desc, o.OrdersId desc", pagedIndex, pagedSize);
+        }
+
+        /// <summary>
+        /// OP 我处理的：此员工正在领用的有退款申请的订单
+        /// </summary>
+        public PagedList<VtOrdersModel> GetDisposalOPOrdersList(int pagedIndex, int pagedSize, Guid employeeId)
+        {
+            return DBTools.QueryPaged<VtOrdersModel>("select o.* from VtOrders o where exists (select 1 from VtRequestRefund r where r.OrdersCode = o.OrdersCode)"
+                + " and exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetEmployee = @employeeId and g.OrdersGetState = @Current)",
+                new { employeeId, Current = (int)OrderGetState.正常订单 }, "o.CreateDate desc, o.OrdersId desc", pagedIndex, pagedSize);
+        }
+
+        /// <summary>
+        /// OP 已完成：此员工领用过、退款申请已审核的订单
+        /// </summary>
+        public PagedList<VtOrdersModel> GetCompleteOPOrdersList(int pagedIndex, int pagedSize, Guid employeeId)
+        {
+            return DBTools.QueryPaged<VtOrdersModel>("select o.* from VtOrders o where exists (select 1 from VtRequestRefund r where r.OrdersCode = o.OrdersCode and r.PayoutState in (1, 2))"
+                + " and exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetEmployee = @employeeId)"
+                + " and not exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetState = @Current)",
+                new { employeeId, Current = (int)OrderGetState.正常订单 }, "o.CreateDate desc, o.OrdersId desc", pagedIndex, pagedSize);
+        }
     }
 }

@@ -11,10 +11,10 @@ namespace BELTETRA.NewModels.Model.MemTravelCard
         public string AccountId { get; set; }
         public string Mobile { get; set; }
         /// <summary>产品类型（字典 ProductTypeTravelCard）</summary>
-        public string ProductType { get; set; }
+        public int? ProductType { get; set; }
         public string ProductTypeName { get; set; }
         public decimal UsedCardPrice { get; set; }
-        public decimal AccountBalance { get; set; }
+        public decimal? AccountBalance { get; set; }
         public string OrdersCode { get; set; }
         public string Remark { get; set; }
         public DateTime ExpendDate { get; set; }

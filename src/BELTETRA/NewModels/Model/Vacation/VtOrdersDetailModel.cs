@@ -17,5 +17,14 @@ namespace BELTETRA.NewModels.Model.Vacation
         public int OrderDetailLevel { get; set; }
         /// <summary>是否有效：1 是</summary>
         public int IsAvlid { get; set; }
+        /// <summary>热卖订单：所属订单的产品、联系人、出发日期与状态</summary>
+        public string ProduceName { get; set; }
+        public string LinkManName { get; set; }
+        public System.DateTime LeaveDate { get; set; }
+        public int OrderState { get; set; }
+        public string OrderStateName { get; set; }
+        /// <summary>新增内部备注的内容</summary>
+        public string OperateContent { get; set; }
+        public System.Collections.Generic.List<VtInteriorRemarkModel> interRemarkList { get; set; } = new System.Collections.Generic.List<VtInteriorRemarkModel>();
     }
 }
