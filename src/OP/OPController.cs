@@ -213,7 +213,7 @@ namespace Vacation.Controllers.OP
             _OrderList.Action = ControllerName;
             // The completed list is put in OrderList rather than CompleteOrderList, so
             // CompleteOrder.ascx must read OrderList.
-            _OrderList.OrderList = _SerOrderservice.GetCompleteOPOrdersList(PagedIndex, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);  //已完成订单
+            _OrderList.CompleteOrderList = _SerOrderservice.GetCompleteOPOrdersList(PagedIndex, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);  //已完成订单
             return PartialView("/Views/Order/CommonHtmlControl/QueryOrder/CompleteOrder.ascx", _OrderList);
         }
 
