@@ -2,14 +2,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using BELTETRA.Biz.Vacation;
-using BELTETRA.Core.Session;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
-using BELTETRA.Model.Common;
 using BELTETRA.Model.System;
 using BELTETRA.NewModels.Model.MemTravelCard;
 using BELTETRA.NewModels.QModel.Vacation;
+using OrderQModel = BELTETRA.NewModels.QModel.Vacation.OrderQModel;
 using BELTETRA.Core;
+using BELTETRA.Core.Pager;
 using Vacation.Controllers.Order;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.Biz.Member;
@@ -213,7 +213,7 @@ namespace Vacation.Controllers.OP
             _OrderList.Action = ControllerName;
             // The completed list is put in OrderList rather than CompleteOrderList, so
             // CompleteOrder.ascx must read OrderList.
-            _OrderList.OrderList = _SerOrderservice.GetCompleteOPOrdersList(PagedIndex, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);  //已完成订单
+            _OrderList.CompleteOrderList = _SerOrderservice.GetCompleteOPOrdersList(PagedIndex, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);  //已完成订单
             return PartialView("/Views/Order/CommonHtmlControl/QueryOrder/CompleteOrder.ascx", _OrderList);
         }
 
