@@ -5,27 +5,16 @@ using System.Web;
 using System.Web.Mvc;
 using System.Data;
 using BELTETRA.Core.Tools;
+using BELTETRA.Core.Pager;
 using BELTETRA.NewModels.QModel.Vacation.OrderQModel;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.Biz.Vacation;
-using BELTETRA.NewModels.Model.Customer;
-using BELTETRA.Core.Sql;
 using BELTETRA.Biz.Vacation.FinancialManager;
-using BELTETRA.Biz.Vacation.FinancialManager.MangerService;
-using BELTETRA.NewModels.ViewModels.Vacation.ProductOrder;
 using BELTETRA.Biz.Vacation.GroupManager.MangerService;
-using BELTETRA.Biz.Vacation.QueryService;
 using BELTETRA.Biz.Vacation.OrderManager;
-using BELTETRA.Core.Sql.SqlBuilder;
 using BELTETRA.Core.Web;
 
-using BELTETRA.Core.Pipeline;
-using BELTETRA.Biz.Vacation.Biz;
-using BELTETRA.NewModels.Model.System;
-using BELTETRA.Models;
 using BELTETRA.Core;
-using BELTETRA.Message.Email;
-using Vacation.Models;
 using Parameter = System.Web.UI.WebControls.Parameter;
 using EmployeeModel = BELTETRA.Model.System.EmployeeModel;
 

@@ -7,9 +7,9 @@ using System.Web.UI.WebControls;
 
 using BELTETRA.Core;
 using BELTETRA.Core.Tools;
+using BELTETRA.Core.Pager;
 using BELTETRA.Core.Web;
 using BELTETRA.Model.System;
-using BELTETRA.Models.Vacation.ReqResult;
 using BELTETRA.BIZ.Proxy;
 using BELTETRA.Biz.Vacation.OrderManager;
 

@@ -1,3 +1,5 @@
+using System;
+
 namespace BELTETRA.Core.Tools
 {
     /// <summary>
@@ -12,6 +14,16 @@ namespace BELTETRA.Core.Tools
         {
             int result;
             return value != null && int.TryParse(value.ToString().Trim(), out result) ? result : 0;
+        }
+    
+
+        /// <summary>
+        /// 转为日期，不能转换时为 DateTime.MinValue
+        /// </summary>
+        public static DateTime ToDateTime(object value)
+        {
+            DateTime result;
+            return value != null && DateTime.TryParse(value.ToString().Trim(), out result) ? result : DateTime.MinValue;
         }
     }
 }

@@ -17,5 +17,12 @@ namespace BELTETRA.Biz.Vacation.GroupManager
             using (var db = DBTools.Open())
                 return db.QueryFirstOrDefault<TeamOutGroupNoticeModel>("select * from TeamOutGroupNotice where OrdersCode = @code order by Id desc limit 1", new { code }) ?? new TeamOutGroupNoticeModel { OrdersCode = code };
         }
+    
+
+        public bool IsExist(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.ExecuteScalar<int>("select count(*) from TeamOutGroupNotice where OrdersCode = @code", new { code }) > 0;
+        }
     }
 }

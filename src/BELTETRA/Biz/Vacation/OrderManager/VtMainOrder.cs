@@ -64,5 +64,28 @@ namespace BELTETRA.Biz.Vacation.OrderManager
                 return persons;
             }
         }
+    
+
+        /// <summary>
+        /// 订单所用旅游卡金额退回会员旅游卡（一次），记入旅游卡收支
+        /// </summary>
+        public decimal OutTravelCardMoeny(string code)
+        {
+            using (var db = DBTools.Open())
+            using (var tran = db.BeginTransaction())
+            {
+                var order = db.QueryFirstOrDefault<VtOrdersModel>("select * from VtOrders where OrdersCode = @code for update", new { code }, tran);
+                if (order == null || order.UseTravelCardBalance <= 0 || order.MemberId == null) return 0;
+                var account = db.QueryFirstOrDefault<string>("select m.AccountId from CrmMember m join MemAccount a on a.AccountId = m.AccountId where m.MemberId = @MemberId", new { order.MemberId }, tran);
+                if (account == null) return 0;
+                db.Execute("update MemAccount set TravelCardBalance = TravelCardBalance + @UseTravelCardBalance where AccountId = @account", new { order.UseTravelCardBalance, account }, tran);
+                db.Execute("insert into MemTravelCardExpendHistory (AccountId, Mobile, ProductType, UsedCardPrice, AccountBalance, OrdersCode, Remark, ExpendDate, OperateBy, OperateDate)"
+                    + " select AccountId, null, '9', @UseTravelCardBalance, TravelCardBalance, @code, '订单退款', now(), @OperateBy, now() from MemAccount where AccountId = @account",
+                    new { order.UseTravelCardBalance, code, account, OperateBy = BELTETRA.Core.Web.GlobalContext.Current.UserInfo.EmployeeId }, tran);
+                db.Execute("update VtOrders set UseTravelCardBalance = 0 where OrdersCode = @code", new { code }, tran);
+                tran.Commit();
+                return order.UseTravelCardBalance;
+            }
+        }
     }
 }

@@ -16,5 +16,15 @@ namespace BELTETRA.Biz.Vacation.OrderManager
             using (var db = DBTools.Open())
                 return db.Query<VtProceedsRefundModel>("select * from VtProceedsRefund where OrdersCode = @code order by Id", new { code }).ToList();
         }
+    
+
+        /// <summary>
+        /// 订单某类（1 收款 2 退款）的记录
+        /// </summary>
+        public List<VtProceedsRefundModel> GetListByOrderCode(string code, int proceedsType)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtProceedsRefundModel>("select * from VtProceedsRefund where OrdersCode = @code and ProceedsType = @proceedsType order by Id", new { code, proceedsType }).ToList();
+        }
     }
 }

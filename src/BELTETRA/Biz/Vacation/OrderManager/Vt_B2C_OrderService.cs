@@ -89,5 +89,127 @@ namespace BELTETRA.Biz.Vacation.OrderManager
             using (var db = DBTools.Open())
                 return db.Query<VtOrdersModel>(sql + " order by CreateDate desc, OrdersId desc", args).ToList();
         }
+    
+
+        /// <summary>
+        /// 资源台：直客与大客户的打包类产品（出境游、自由行、门票）
+        /// </summary>
+        private static readonly int[] ResourceSources = { (int)OrderSource.线路, (int)OrderSource.自由行, 5 };
+        private static readonly int[] ResourceProductTypes = { 2, 3, 4 };
+        /// <summary>
+        /// 资源可领用：新订单、资源放弃（资源领用）；已确认、取消、资源审核放弃（资源审核）；签单完毕、位置分配放弃、签单复核完毕（位置分配）
+        /// </summary>
+        private static readonly int[] ResourceOpenStates = { 101, 502, 106, 105, 506, 1004, 1005, 100, 508, 306 };
+        private static readonly int[] ResourceGetStates = { 501, 505, 507 };
+        private static readonly int[] ResourceDoneStates = { 501, 503, 504, 505, 507, 509, 510, 511 };
+        /// <summary>
+        /// 签单可领用：外呼确认、签单放弃、大客户外呼确认（签单领用）；签单复核放弃（签单复核）；签单确认放弃、OP完毕、资源审核完毕（签单确认）
+        /// </summary>
+        private static readonly int[] SignOpenStates = { 104, 302, 1003, 305, 308, 703, 509 };
+        private static readonly int[] SignGetStates = { 301, 304, 307 };
+        private static readonly int[] SignDoneStates = { 100, 301, 303, 304, 307 };
+        private static readonly int[] BigcustomerSources = { 5 };
+        private static readonly int[] BigcustomerOpenStates = { 101, 1002, 503, 504 };
+        private static readonly int[] BigcustomerGetStates = { 1001 };
+        private static readonly int[] BigcustomerDoneStates = { 1001, 1003 };
+
+        public PagedList<VtOrdersModel> GetProcessingResourceOrdersList(int pagedIndex, int pagedSize)
+        {
+            return StateOrders(ResourceSources, ResourceProductTypes, ResourceOpenStates, "", pagedIndex, pagedSize);
+        }
+
+        /// <summary>
+        /// 财务结款：资源审核完毕（退款通过）待结款的订单
+        /// </summary>
+        public PagedList<VtOrdersModel> GetSettlementOrdersList(int pagedIndex, int pagedSize)
+        {
+            return StateOrders(ResourceSources, ResourceProductTypes, new[] { (int)OperateState.资源审核完毕 }, "", pagedIndex, pagedSize);
+        }
+
+        /// <summary>
+        /// 清位：已取消、位子未释放、未取消清位的订单
+        /// </summary>
+        public PagedList<VtOrdersModel> GetClearOrdersList(int pagedIndex, int pagedSize)
+        {
+            return StateOrders(ResourceSources, ResourceProductTypes, null, " and o.OrderState = " + (int)OrderState.Cancel + " and o.IsClearBit = 0 and o.OperateState <> " + (int)OperateState.CancelCurrentPoints, pagedIndex, pagedSize);
+        }
+
+        public PagedList<VtOrdersModel> GetDisposalResourceOrdersList(int pagedIndex, int pagedSize, Guid employeeId)
+        {
+            return ClaimedOrders(ResourceSources, ResourceGetStates, employeeId, pagedIndex, pagedSize);
+        }
+
+        public PagedList<VtOrdersModel> GetCompleteResourceOrdersList(int pagedIndex, int pagedSize, Guid employeeId)
+        {
+            return HandledOrders(ResourceSources, ResourceDoneStates, ResourceGetStates, employeeId, pagedIndex, pagedSize);
+        }
+
+        public PagedList<VtOrdersModel> GetProcessingSignOrdersList(int pagedIndex, int pagedSize)
+        {
+            return StateOrders(ResourceSources, null, SignOpenStates, "", pagedIndex, pagedSize);
+        }
+
+        /// <summary>
+        /// 出团通知：待签单复核的订单
+        /// </summary>
+        public PagedList<VtOrdersModel> GetOutGroupSignOrdersList(int pagedIndex, int pagedSize)
+        {
+            return StateOrders(ResourceSources, null, new[] { (int)OperateState.出团通知单 }, "", pagedIndex, pagedSize);
+        }
+
+        public PagedList<VtOrdersModel> GetDisposalSignOrdersList(int pagedIndex, int pagedSize, Guid employeeId)
+        {
+            return ClaimedOrders(ResourceSources, SignGetStates, employeeId, pagedIndex, pagedSize);
+        }
+
+        public PagedList<VtOrdersModel> GetCompleteSignOrdersList(int pagedIndex, int pagedSize, Guid employeeId)
+        {
+            return HandledOrders(ResourceSources, SignDoneStates, SignGetStates, employeeId, pagedIndex, pagedSize);
+        }
+
+        public PagedList<VtOrdersModel> GetBigcustomerProcessingOrdersList(int pagedIndex, int pagedSize)
+        {
+            return StateOrders(BigcustomerSources, null, BigcustomerOpenStates, "", pagedIndex, pagedSize);
+        }
+
+        public PagedList<VtOrdersModel> GetBigcustomerDisposalOrdersList(int pagedIndex, int pagedSize, Guid employeeId)
+        {
+            return ClaimedOrders(BigcustomerSources, BigcustomerGetStates, employeeId, pagedIndex, pagedSize);
+        }
+
+        public PagedList<VtOrdersModel> GetBigcustomerCompleteOrdersList(int pagedIndex, int pagedSize, Guid employeeId)
+        {
+            return HandledOrders(BigcustomerSources, BigcustomerDoneStates, BigcustomerGetStates, employeeId, pagedIndex, pagedSize);
+        }
+
+        /// <summary>
+        /// 某些来源（与产品类型）中处于某些操作状态的订单，新的在前
+        /// </summary>
+        private PagedList<VtOrdersModel> StateOrders(int[] sources, int[] productTypes, int[] states, string where, int pagedIndex, int pagedSize)
+        {
+            return DBTools.QueryPaged<VtOrdersModel>("select o.* from VtOrders o where o.OrderSource in @sources"
+                + (productTypes == null ? "" : " and o.ProductType in @productTypes") + (states == null ? "" : " and o.OperateState in @states") + where,
+                new { sources, productTypes, states }, "o.CreateDate desc, o.OrdersId desc", pagedIndex, pagedSize);
+        }
+
+        /// <summary>
+        /// 此员工正以某些操作状态领用的订单
+        /// </summary>
+        private PagedList<VtOrdersModel> ClaimedOrders(int[] sources, int[] getStates, Guid employeeId, int pagedIndex, int pagedSize)
+        {
+            return DBTools.QueryPaged<VtOrdersModel>("select o.* from VtOrders o where o.OrderSource in @sources and exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetEmployee = @employeeId and g.OrdersGetState = @Current and g.OperatState in @getStates)",
+                new { sources, getStates, employeeId, Current = (int)OrderGetState.正常订单 }, "o.CreateDate desc, o.OrdersId desc", pagedIndex, pagedSize);
+        }
+
+        /// <summary>
+        /// 此员工以某些操作状态处理过、现无人领用的订单
+        /// </summary>
+        private PagedList<VtOrdersModel> HandledOrders(int[] sources, int[] doneStates, int[] getStates, Guid employeeId, int pagedIndex, int pagedSize)
+        {
+            return DBTools.QueryPaged<VtOrdersModel>("select o.* from VtOrders o where o.OrderSource in @sources and o.OperateState not in @getStates"
+                + " and exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetEmployee = @employeeId and g.OperatState in @doneStates)"
+                + " and not exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetState = @Current)",
+                new { sources, doneStates, getStates, employeeId, Current = (int)OrderGetState.正常订单 }, "o.CreateDate desc, o.OrdersId desc", pagedIndex, pagedSize);
+        }
     }
 }

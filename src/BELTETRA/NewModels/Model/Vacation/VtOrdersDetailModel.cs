@@ -1,3 +1,5 @@
+using System;
+
 namespace BELTETRA.NewModels.Model.Vacation
 {
     /// <summary>
@@ -17,5 +19,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         public int OrderDetailLevel { get; set; }
         /// <summary>是否有效：1 是</summary>
         public int IsAvlid { get; set; }
+    
+        /// <summary>出发日期</summary>
+        public DateTime LeaveDate { get; set; }
     }
 }

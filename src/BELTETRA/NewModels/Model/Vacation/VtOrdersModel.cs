@@ -56,5 +56,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string TeamNum { get; set; }
         /// <summary>是否在线支付：1 是 2 否</summary>
         public int IsOnLinePay { get; set; }
+    
+        /// <summary>订金</summary>
+        public decimal FrontMoney { get; set; }
     }
 }

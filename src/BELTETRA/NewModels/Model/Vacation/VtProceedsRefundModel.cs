@@ -14,5 +14,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string Remark { get; set; }
         public string OperateName { get; set; }
         public DateTime OperateDate { get; set; }
+    
+        /// <summary>收退款金额（核销后）</summary>
+        public decimal? ReceiveRefundSum { get; set; }
     }
 }

@@ -13,5 +13,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string Reason { get; set; }
         public int PayoutState { get; set; }
         public DateTime CreateDate { get; set; }
+    
+        /// <summary>退款手续费</summary>
+        public decimal? ProcedureFee { get; set; }
     }
 }
