@@ -1,0 +1,19 @@
+<%@ Page Language="C#" Inherits="System.Web.Mvc.ViewPage<BELTETRA.NewModels.QModel.Vacation.OrderQModel.B2CQueryOrder>" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>B2C签单订单</title></head>
+<body>
+<h1>B2C签单订单</h1>
+<% Html.RenderPartial("/Views/Order/CommonHtmlControl/QueryOrder/SearchForm.ascx", Model); %>
+<h2>待处理订单</h2>
+<div id="ProcessingOrdersList"><% Html.RenderPartial("/Views/Order/CommonHtmlControl/QueryOrder/ProcessingOrdersList.ascx", Model); %></div>
+<h2>出团通知订单</h2>
+<div id="OutGroupOrdersList"><% Html.RenderPartial("/Views/Order/CommonHtmlControl/QueryOrder/OutGroupOrdersList.ascx", Model); %></div>
+<h2>我处理的订单</h2>
+<div id="DisposalOrder"><% Html.RenderPartial("/Views/Order/CommonHtmlControl/QueryOrder/DisposalOrder.ascx", Model); %></div>
+<h2>已完成订单</h2>
+<div id="CompleteOrder"><% Html.RenderPartial("/Views/Order/CommonHtmlControl/QueryOrder/CompleteOrder.ascx", Model); %></div>
+<h2>查询结果</h2>
+<div id="Query"><% Html.RenderPartial("/Views/Order/CommonHtmlControl/QueryOrder/Query.ascx", Model); %></div>
+</body>
+</html>
