@@ -1,3 +1,5 @@
+using System;
+
 namespace BELTETRA.Core.Tools
 {
     /// <summary>

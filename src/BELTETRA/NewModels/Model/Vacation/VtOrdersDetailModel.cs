@@ -1,3 +1,5 @@
+using System;
+
 namespace BELTETRA.NewModels.Model.Vacation
 {
     /// <summary>
