@@ -262,7 +262,7 @@ namespace Vacation.Tests
                 Assert.Contains("/B2CSignOrder/OpenOrder?code=" + orders[0] + "&state=301", Section(site.Get("/B2CSignOrder/SignOrderIndex"), "ProcessingOrdersList"));
 
                 var show = site.Get("/Bigcustomer/ShowOrder?code=" + orders[1]);
-                Assert.Contains("<td id=\"OrdersCode\">" + orders[1] + "</td>", show);
+                Assert.Contains("<td id=\"code\">" + orders[1] + "</td>", show);
                 Assert.Contains(linkMan, show);
             }
         }
