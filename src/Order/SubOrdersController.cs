@@ -208,7 +208,7 @@ namespace Vacation.Controllers.Order
         public static void ResponseExcel(string fileName, StringBuilder strb)
         {
 
-            var current = HttpContext.Current;
+            var current = System.Web.HttpContext.Current;
             // Clear drops anything already buffered so that only the spreadsheet text goes out.
             // End then stops the rest of the request, so nothing written after this point reaches
             // the client.

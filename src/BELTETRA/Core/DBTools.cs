@@ -38,5 +38,14 @@ namespace BELTETRA.Core
                 return new PagedList<T>(rows, pagedIndex, pagedSize, total);
             }
         }
+
+        /// <summary>
+        /// 业务编号：类别前缀加序列 SeqNo 的下一个值（8 位）
+        /// </summary>
+        public static string GetSeqNo(string type)
+        {
+            using (var db = Open())
+                return type + db.ExecuteScalar<long>("select nextval(SeqNo)").ToString("00000000");
+        }
     }
 }

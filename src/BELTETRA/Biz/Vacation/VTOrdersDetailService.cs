@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using BELTETRA.Core;
 using BELTETRA.NewModels.Model.Vacation;
 using Dapper;
@@ -16,6 +18,15 @@ namespace BELTETRA.Biz.Vacation
         {
             using (var db = DBTools.Open())
                 return db.QueryFirstOrDefault<VtOrdersDetailModel>("select * from VtOrdersDetail where OrdersCode = @code and OrderDetailLevel = 1 order by DetailId limit 1", new { code }) ?? new VtOrdersDetailModel { OrdersCode = code };
+        }
+
+        /// <summary>
+        /// 订单的保险明细（不开发票）
+        /// </summary>
+        public IList<VtOrdersDetailModel> GetInsuranceOrderDetail(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtOrdersDetailModel>("select *, Amount as TotalAccounts from VtOrdersDetail where OrdersCode = @code and PriceName = '保险' and IsAvlid = 1", new { code }).ToList();
         }
     }
 }

@@ -64,5 +64,23 @@ namespace BELTETRA.Biz.Vacation.OrderManager
                 return persons;
             }
         }
+
+        /// <summary>
+        /// 订单的产品明细（级别 1 的第一行）
+        /// </summary>
+        public VtOrdersDetailModel GetOrderDetail(string code)
+        {
+            return new VTOrdersDetailService().GetVtOrdersDetailByOrderCode(code);
+        }
+
+        /// <summary>
+        /// 同业、门店订单在 B2C 端的金额：出团日该产品的门市价乘人数；没有门市价时为 null
+        /// </summary>
+        public decimal? GetB2CMoney(string code, VtOrdersDetailModel detail)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<decimal?>("select q.StorePrice * (o.AdultNum + o.ChildNum + o.OldNum) from VtOrders o join HotQuota q on q.InformationNum = ifnull(@ProductCode, o.InformationCode) and q.Dates = o.LeaveDate"
+                    + " where o.OrdersCode = @code and q.StorePrice > 0 order by q.StorePrice desc limit 1", new { code, detail.ProductCode });
+        }
     }
 }

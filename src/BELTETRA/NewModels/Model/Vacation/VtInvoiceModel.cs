@@ -10,5 +10,11 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string InvoiceTitle { get; set; }
         public string InvoiceContent { get; set; }
         public decimal InvoiceMoney { get; set; }
+        /// <summary>发票编号（开票时）</summary>
+        public string InvoiceCode { get; set; }
+        public System.DateTime? InvoiceDate { get; set; }
+        /// <summary>本次开票总金额</summary>
+        public decimal SumMoney { get; set; }
+        public System.Guid? CreateBy { get; set; }
     }
 }

@@ -14,5 +14,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string Remark { get; set; }
         public string OperateName { get; set; }
         public DateTime OperateDate { get; set; }
+        /// <summary>增值订单的收退款金额</summary>
+        public decimal? ReceiveRefundSum { get; set; }
     }
 }

@@ -13,7 +13,7 @@ namespace BELTETRA.NewModels.QModel.Vacation.OrderQModel
         {
             ProceedsRefundList = new List<VtProceedsRefundModel>();
             OrdersFileList = new List<VtOrdersFileModel>();
-            InvoiceList = new List<VtInvoiceDetailModel>();
+            InvoiceList = new List<InvoiceQModel>();
             OrderDetailList = new PagedList<VtOrdersDetailModel>();
         }
 
@@ -21,7 +21,7 @@ namespace BELTETRA.NewModels.QModel.Vacation.OrderQModel
         public List<VtProceedsRefundModel> ProceedsRefundList { get; set; }
         public VtRequestRefundModel RequestRefundModel { get; set; }
         public List<VtOrdersFileModel> OrdersFileList { get; set; }
-        public List<VtInvoiceDetailModel> InvoiceList { get; set; }
+        public List<InvoiceQModel> InvoiceList { get; set; }
         public PagedList<VtOrdersDetailModel> OrderDetailList { get; set; }
     }
 }
