@@ -118,7 +118,7 @@ namespace Vacation.Tests
         }
 
         [Fact]
-        public void InvoiceableMoneyLeavesOutInsuranceAndCancelRefunds()
+        public void InvoiceableMoneyLeavesOutInsuranceAndCancelRefundsAndTakesTheStorePrice()
         {
             using (var site = Site.SignedIn())
             {
@@ -128,6 +128,13 @@ namespace Vacation.Tests
                 Assert.Contains("<span id=\"fpMoney\">1600.00</span>", site.Get("/B2CInvoice/InitInvoice?code=" + order));
 
                 Site.Sql("insert into VtProceedsRefund (OrdersCode, ProceedsType, Money, OperateDate, ExpenditureType, ReceiveRefundSum) values ('" + order + "', 2, 200, now(), 11, 200), ('" + order + "', 2, 30, now(), 3, 30)");
+                Assert.Contains("<span id=\"fpMoney\">1400.00</span>", site.Get("/B2CInvoice/InitInvoice?code=" + order));
+
+                // an order of a 同业 customer may be invoiced up to the store price shown on the B2C side when that is more
+                Site.Sql("update VtOrders set OrderSource = 3 where OrdersCode = '" + order + "'");
+                Site.Sql("update HotQuota set StorePrice = 1000 where InformationNum = '" + product + "'");
+                Assert.Contains("<span id=\"fpMoney\">1750.00</span>", site.Get("/B2CInvoice/InitInvoice?code=" + order));
+                Site.Sql("update HotQuota set StorePrice = 700 where InformationNum = '" + product + "'");
                 Assert.Contains("<span id=\"fpMoney\">1400.00</span>", site.Get("/B2CInvoice/InitInvoice?code=" + order));
             }
         }
