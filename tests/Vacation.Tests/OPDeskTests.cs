@@ -57,7 +57,7 @@ namespace Vacation.Tests
         {
             Site.Sql("update VtOrders set TotalPaid = " + paid + " where OrdersCode = '" + code + "';"
                 + "insert into VtRequestRefund (OrdersCode, RefundMoney, Reason, ProcedureFee, CreateDate) values ('" + code + "', " + refund + ", '行程取消', " + fee + ", now());"
-                + "insert into VtAdditionOrderDetail (OrdersCode, ExpenditureType, ReceiveRefundSum) values ('" + code + "', 2, " + refund + ")");
+                + "insert into VtProceedsRefund (OrdersCode, ProceedsType, ExpenditureType, ReceiveRefundSum, OperateDate) values ('" + code + "', 2, 11, " + refund + ", now())");
         }
 
         private static string Section(string page, string title)

@@ -23,5 +23,14 @@ namespace BELTETRA.Core.Tools
         {
             return value == null ? System.DateTime.MinValue : value.ToString().ToDateTime();
         }
+
+        /// <summary>
+        /// 转为金额，不能转换时为 defaultValue
+        /// </summary>
+        public static decimal ToDecimal(object value, decimal defaultValue)
+        {
+            decimal result;
+            return value != null && decimal.TryParse(value.ToString().Trim(), out result) ? result : defaultValue;
+        }
     }
 }

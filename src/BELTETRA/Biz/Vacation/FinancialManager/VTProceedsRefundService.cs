@@ -7,17 +7,17 @@ using Dapper;
 namespace BELTETRA.Biz.Vacation.FinancialManager
 {
     /// <summary>
-    /// 订单收退款
+    /// 订单收退款（增值订单）
     /// </summary>
     public class VTProceedsRefundService
     {
         /// <summary>
-        /// 订单某费用类型的增值订单明细
+        /// 订单某一费用类型（ModifyOrderExpenditureType）的增值订单收退款
         /// </summary>
-        public List<VtAdditionOrderDetailModel> GetAdditionOrderDetail(string code, int expenditureType)
+        public List<VtProceedsRefundModel> GetAdditionOrderDetail(string code, int expenditureType)
         {
             using (var db = DBTools.Open())
-                return db.Query<VtAdditionOrderDetailModel>("select * from VtAdditionOrderDetail where OrdersCode = @code and ExpenditureType = @expenditureType order by Id", new { code, expenditureType }).ToList();
+                return db.Query<VtProceedsRefundModel>("select * from VtProceedsRefund where OrdersCode = @code and ExpenditureType = @expenditureType order by Id", new { code, expenditureType }).ToList();
         }
     }
 }

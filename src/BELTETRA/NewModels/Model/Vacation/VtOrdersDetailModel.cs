@@ -28,5 +28,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         /// <summary>新增内部备注的内容</summary>
         public string OperateContent { get; set; }
         public System.Collections.Generic.List<VtInteriorRemarkModel> interRemarkList { get; set; } = new System.Collections.Generic.List<VtInteriorRemarkModel>();
+        /// <summary>明细金额（同 Amount）</summary>
+        public decimal TotalAccounts { get; set; }
     }
 }
