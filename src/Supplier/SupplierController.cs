@@ -14,7 +14,6 @@ using BELTETRA.Biz.Vacation.FinancialManager;
 using BELTETRA.Biz.Vacation.GroupManager.MangerService;
 using BELTETRA.NewModels;
 using BELTETRA.Biz.Vacation;
-using BELTETRA.Biz.Vacation.FinancialManager.MangerService;
 
 namespace Vacation.Controllers.Supplier
 {

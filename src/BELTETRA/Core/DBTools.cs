@@ -38,5 +38,15 @@ namespace BELTETRA.Core
                 return new PagedList<T>(rows, pagedIndex, pagedSize, total);
             }
         }
+
+        /// <summary>
+        /// 取单号：种类 key（数字）加序列 SeqNo{key} 的下一个值（8 位）
+        /// </summary>
+        public static string GetSeqNo(string key)
+        {
+            if (!key.All(char.IsDigit)) throw new ArgumentException("key");
+            using (var db = Open())
+                return key + db.ExecuteScalar<long>("select nextval(SeqNo" + key + ")").ToString("D8");
+        }
     }
 }

@@ -1,3 +1,4 @@
+using Dapper;
 using BELTETRA.Core;
 using BELTETRA.NewModels.Model.Vacation;
 
@@ -14,6 +15,12 @@ namespace BELTETRA.Biz.Vacation
         public PagedList<VtOrdersModel> GetOrderPageListByDistributorCode(VtOrdersModel model, int pagedIndex, int pagedSize, string dictPath)
         {
             return DBTools.QueryPaged<VtOrdersModel>("select * from VtOrders where DistributorCode = @DistributorCode", new { model.DistributorCode }, "CreateDate desc, OrdersCode desc", pagedIndex, pagedSize);
+        }
+
+        public VtOrdersModel GetOrdersModelListByOrder(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<VtOrdersModel>("select * from VtOrders where OrdersCode = @code", new { code });
         }
     }
 }

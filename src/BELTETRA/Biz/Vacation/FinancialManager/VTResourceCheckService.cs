@@ -1,3 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BELTETRA.Core;
+using BELTETRA.NewModels.Model.Vacation;
+using Dapper;
 
 namespace BELTETRA.Biz.Vacation.FinancialManager
 {
@@ -6,5 +12,28 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
     /// </summary>
     public class VTResourceCheckService
     {
+
+        public VtResourceCheckModel GetResourceCheck(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<VtResourceCheckModel>("select * from VtResourceCheck where ResourceCheckCode = @code", new { code });
+        }
+
+        /// <summary>
+        /// 更新请款状态
+        /// </summary>
+        public int UpdateVtResourceCheckBlau(VtResourceCheckModel model)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtResourceCheck set IsGetMoney = @IsGetMoney where ResourceCheckCode = @ResourceCheckCode", new { model.IsGetMoney, model.ResourceCheckCode });
+        }
+
+        public int AddVtResource(List<VtResourceCheckModel> list)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute(InsertSql, list.Select(m => { m.CreateDate = DateTime.Now; return m; }));
+        }
+
+        internal const string InsertSql = "insert into VtResourceCheck (ResourceCheckCode, OrdersCode, TeamNum, ResourcesCode, ResourcesName, ResourcesType, SupplierCode, SupplierName, IsFixed, AdultManNum, OldManNum, ChildNum, TotalPayable, TotalPrice, TotalPocket, IsGetMoney, CreateDate) values (@ResourceCheckCode, @OrdersCode, @TeamNum, @ResourcesCode, @ResourcesName, @ResourcesType, @SupplierCode, @SupplierName, @IsFixed, @AdultManNum, @OldManNum, @ChildNum, @TotalPayable, @TotalPrice, @TotalPocket, @IsGetMoney, @CreateDate)";
     }
 }

@@ -64,5 +64,15 @@ namespace BELTETRA.Biz.Vacation.OrderManager
                 return persons;
             }
         }
+
+        /// <summary>
+        /// 订单的第一条明细（编号取 DetailId）
+        /// </summary>
+        public VtOrdersDetailModel GetOrderDetail(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<VtOrdersDetailModel>("select *, cast(DetailId as char) as OrderDetailCode from VtOrdersDetail where OrdersCode = @code order by DetailId limit 1", new { code })
+                    ?? new VtOrdersDetailModel();
+        }
     }
 }

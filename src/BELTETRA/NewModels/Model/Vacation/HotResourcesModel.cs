@@ -1,4 +1,5 @@
 using System;
+using BELTETRA.Core.Tools;
 
 namespace BELTETRA.NewModels.Model.Vacation
 {
@@ -32,5 +33,9 @@ namespace BELTETRA.NewModels.Model.Vacation
         public decimal? Deposit { get; set; }
         public Guid CreateBy { get; set; }
         public DateTime CreateDate { get; set; }
+        /// <summary>币种（不存储，取 CurrencyType）</summary>
+        public int Currency { get; set; }
+        /// <summary>币种名称（不存储）</summary>
+        public SysDictionary CurrencyName { get; set; }
     }
 }

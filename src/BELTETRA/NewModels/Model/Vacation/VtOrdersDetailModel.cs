@@ -17,5 +17,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public int OrderDetailLevel { get; set; }
         /// <summary>是否有效：1 是</summary>
         public int IsAvlid { get; set; }
+        /// <summary>明细编号（不存储，取 DetailId）</summary>
+        public string OrderDetailCode { get; set; }
     }
 }

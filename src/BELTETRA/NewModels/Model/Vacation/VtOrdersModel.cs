@@ -56,5 +56,16 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string TeamNum { get; set; }
         /// <summary>是否在线支付：1 是 2 否</summary>
         public int IsOnLinePay { get; set; }
+        /// <summary>结算查询带出的资源审核（不存储）</summary>
+        public string ResourceCheckCode { get; set; }
+        public string ResourcesCode { get; set; }
+        public string ResourcesName { get; set; }
+        public string SupplierCode { get; set; }
+        public string SupplierName { get; set; }
+        public decimal Exchange_rate { get; set; }
+        public decimal TotalPayable { get; set; }
+        public int IsGetMoney { get; set; }
+        /// <summary>结算方式（表单）：4 代收转付</summary>
+        public int SettledType { get; set; }
     }
 }

@@ -23,5 +23,10 @@ namespace BELTETRA.NewModels.QModel.Vacation.OrderQModel
         public List<VtOrdersFileModel> OrdersFileList { get; set; }
         public List<VtInvoiceDetailModel> InvoiceList { get; set; }
         public PagedList<VtOrdersDetailModel> OrderDetailList { get; set; }
+        /// <summary>订单的资源审核（结算）</summary>
+        public List<VtOrdersModel> IQueryOrder { get; set; }
+        public List<VtResourceCheckModel> ResourceList { get; set; }
+        public HotResourcesModel ResourcesModel { get; set; }
+        public VtResourceCheckModel ResourceCheckModel { get; set; }
     }
 }

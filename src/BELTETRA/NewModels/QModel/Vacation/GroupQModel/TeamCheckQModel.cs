@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using BELTETRA.NewModels.Model.Vacation;
+
+namespace BELTETRA.NewModels.QModel.Vacation.GroupQModel
+{
+    /// <summary>
+    /// 成本审核与请款
+    /// </summary>
+    public class TeamCheckQModel
+    {
+        public TeamCheckQModel()
+        {
+            ResourceList = new List<VtResourceCheckModel>();
+            ResourceBalanceList = new List<VtResourceBalanceModel>();
+        }
+
+        public List<VtResourceCheckModel> ResourceList { get; set; }
+        public VtResourceCheckModel VtResourceCheckModel { get; set; }
+        public List<VtResourceBalanceModel> ResourceBalanceList { get; set; }
+        public VtResourceBalanceModel ResourceBalance { get; set; }
+    }
+}
