@@ -29,5 +29,5 @@
 </table>
 <h2>非固定成本</h2>
 <p><a href="<%= Url.Action("SearchResourceName", "Supplier", new { type = 1, orderCode = o.OrdersCode }) %>">添加非固定成本</a></p>
-<div id="subCosts"><% Html.RenderPartial("/Views/Supplier/OrderSubCList.ascx", Model); %></div>
+<div id="subCostArea"><% Html.RenderPartial("/Views/Supplier/OrderSubCList.ascx", Model); %></div>
 </body></html>
