@@ -1,6 +1,6 @@
-using Dapper;
 using BELTETRA.Core;
 using BELTETRA.NewModels.Model.Vacation;
+using Dapper;
 
 namespace BELTETRA.Biz.Vacation
 {

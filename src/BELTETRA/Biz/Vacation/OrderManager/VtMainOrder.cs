@@ -71,8 +71,7 @@ namespace BELTETRA.Biz.Vacation.OrderManager
         public VtOrdersDetailModel GetOrderDetail(string code)
         {
             using (var db = DBTools.Open())
-                return db.QueryFirstOrDefault<VtOrdersDetailModel>("select *, cast(DetailId as char) as OrderDetailCode from VtOrdersDetail where OrdersCode = @code order by DetailId limit 1", new { code })
-                    ?? new VtOrdersDetailModel();
+                return db.QueryFirstOrDefault<VtOrdersDetailModel>("select *, cast(DetailId as char) as OrderDetailCode from VtOrdersDetail where OrdersCode = @code order by DetailId limit 1", new { code });
         }
     }
 }
