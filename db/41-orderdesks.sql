@@ -13,15 +13,6 @@ create trigger VtOrdersDetailLeaveDate before insert on VtOrdersDetail for each 
 alter table VtProceedsRefund add column if not exists ReceiveRefundSum decimal(18,2) null default 0;
 alter table VtRequestRefund add column if not exists ProcedureFee decimal(18,2) null default 0;
 
--- 订单的资源核对：ResourcesType 同 HotResources（字典 ResourcesType）；CheckState 0 待核对 1 已核对 2 订单取消
-create table if not exists VtResourceCheck (
-  Id int not null auto_increment primary key,
-  OrdersCode varchar(50) not null,
-  ResourcesCode varchar(50) null,
-  ResourcesType int null,
-  CheckState int not null default 0,
-  key (OrdersCode)
-);
 
 insert into SysFunction (FunctionId, Name, Url, SortNo) values
 ('00000000-0000-0000-0008-000000000011', 'B2C资源', '/B2CResource/ResourceIndex', 811),
@@ -30,3 +21,12 @@ insert into SysFunction (FunctionId, Name, Url, SortNo) values
 
 insert into RoleFunction (RoleId, FunctionId)
 select '00000000-0000-0000-0000-0000000000f1', FunctionId from SysFunction where FunctionId between '00000000-0000-0000-0008-000000000011' and '00000000-0000-0000-0008-000000000019';
+
+-- 产品某渠道类型（字典 ChannelsType）的最晚付款期限：资源确认后若干工作日（TeamOPManagerService.GetFinalPayTime）
+create table if not exists HotFinalPayTime (
+  Id int not null auto_increment primary key,
+  InformationCode varchar(50) not null,
+  ChannelsType int not null,
+  PayTimeLimit int null,
+  key (InformationCode)
+);

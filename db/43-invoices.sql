@@ -1,6 +1,7 @@
 -- Invoices of orders and add-on products: invoice lines, issued invoices and their lines; add-on product columns,
 -- departments; menu
-create sequence if not exists SeqNo start with 1;
+create sequence if not exists SeqNo11 start with 1;
+create sequence if not exists SeqNoFJ start with 1;
 
 -- 开票明细：DetaiCode 为明细编号（DBTools.GetSeqNo）
 alter table VtInvoiceDetail

@@ -85,7 +85,7 @@ namespace Vacation.Tests
                 var product = OnLineProduct(site, Site.Unique("资源单"), "2031-07-01", "2");
                 var yes = MemberOrder(site, product, "2031-07-01", Site.Unique("甲"));
                 var no = MemberOrder(site, product, "2031-07-01", Site.Unique("乙"));
-                Site.Sql("insert into VtResourceCheck (OrdersCode, ResourcesCode, ResourcesType) values ('" + yes + "', 'ZY1', 4), ('" + no + "', 'ZY2', 4)");
+                Site.Sql("insert into VtResourceCheck (ResourceCheckCode, OrdersCode, ResourcesCode, ResourcesType, CreateDate) values ('" + yes + "R', '" + yes + "', 'ZY1', 4, now()), ('" + no + "R', '" + no + "', 'ZY2', 4, now())");
 
                 Assert.Contains("/B2CResource/ResourceIndex", site.Get("/Home/Default"));
                 var index = site.Get("/B2CResource/ResourceIndex");
@@ -148,7 +148,7 @@ namespace Vacation.Tests
                     + "update VtOrders set OrderState = 6, OperateState = 105, TotalPaid = 1000 where OrdersCode in ('" + approved + "', '" + refused + "');"
                     + "update VtOrders set UseTravelCardBalance = 50 where OrdersCode = '" + approved + "';"
                     + "insert into VtRequestRefund (OrdersCode, RefundMoney, ProcedureFee, CreateDate) values ('" + approved + "', 900, 100, now()), ('" + refused + "', 900, 100, now());"
-                    + "insert into VtResourceCheck (OrdersCode, ResourcesType) values ('" + approved + "', 4), ('" + refused + "', 4)");
+                    + "insert into VtResourceCheck (ResourceCheckCode, OrdersCode, ResourcesCode, ResourcesType, CreateDate) values ('" + approved + "R', '" + approved + "', 'ZY1', 4, now()), ('" + refused + "R', '" + refused + "', 'ZY1', 4, now())");
 
                 Assert.Contains("/B2CResource/OpenOrder?code=" + approved + "&state=505", Section(site.Get("/B2CResource/ResourceIndex"), "ProcessingOrdersList"));
                 var manage = site.Get("/B2CResource/OpenOrder?code=" + approved + "&state=505");

@@ -40,12 +40,13 @@ namespace BELTETRA.Core
         }
 
         /// <summary>
-        /// 业务编号：类别前缀加序列 SeqNo 的下一个值（8 位）
+        /// 取单号：种类 key 加序列 SeqNo{key} 的下一个值（8 位）
         /// </summary>
-        public static string GetSeqNo(string type)
+        public static string GetSeqNo(string key)
         {
+            if (!key.All(char.IsLetterOrDigit)) throw new ArgumentException("key");
             using (var db = Open())
-                return type + db.ExecuteScalar<long>("select nextval(SeqNo)").ToString("00000000");
+                return key + db.ExecuteScalar<long>("select nextval(SeqNo" + key + ")").ToString("D8");
         }
     }
 }

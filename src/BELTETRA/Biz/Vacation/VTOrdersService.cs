@@ -1,6 +1,7 @@
 using Dapper;
 using BELTETRA.Core;
 using BELTETRA.NewModels.Model.Vacation;
+using Dapper;
 
 namespace BELTETRA.Biz.Vacation
 {
@@ -34,6 +35,12 @@ namespace BELTETRA.Biz.Vacation
         {
             using (var db = DBTools.Open())
                 return db.Execute("update VtOrders set TotalAccounts = @totalAccounts where OrdersCode = @code", new { code, totalAccounts });
+        }
+
+        public VtOrdersModel GetOrdersModelListByOrder(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<VtOrdersModel>("select * from VtOrders where OrdersCode = @code", new { code });
         }
     }
 }

@@ -30,5 +30,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public System.Collections.Generic.List<VtInteriorRemarkModel> interRemarkList { get; set; } = new System.Collections.Generic.List<VtInteriorRemarkModel>();
         /// <summary>明细金额（同 Amount）</summary>
         public decimal TotalAccounts { get; set; }
+        /// <summary>明细编号（不存储，取 DetailId）</summary>
+        public string OrderDetailCode { get; set; }
     }
 }
