@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using BELTETRA.Biz.Vacation.CustomerManager.rg.QConData;
 using BELTETRA.Biz.Vacation.OrderManager.MangerService;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
 using BELTETRA.Model.System;
-using BELTETRA.Model.TourBaseMation;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation.OrderQModel;
-using BELTETRA.NewModels.QModel.Vacation.ProductQModel;
 using BELTETRA.Web.MVC.Controllers;
 
 namespace Vacation.Controllers.Order

@@ -8,12 +8,8 @@ using BELTETRA.Model.Enum;
 using BELTETRA.Model.System;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation.OrderQModel;
-using BELTETRA.Core.Helper.Common;
-using BELTETRA.Core.Ioc;
 using BELTETRA.Core.Web;
 using BELTETRA.NewModels.QModel.Vacation;
-using BELTETRA.Services.Impl.New.Vacation;
-using BELTETRA.Utils;
 
 namespace Vacation.Controllers.Order
 {

@@ -68,5 +68,15 @@ namespace BELTETRA.Biz.Vacation
         {
             return value.IsNullOrEmpty() ? null : value.Trim();
         }
+    
+
+        /// <summary>
+        /// 订单所属客户的付款方式
+        /// </summary>
+        public int? GetPayType(string orderCode)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<int?>("select d.PayType from CrmDistributors d join VtOrders o on o.DistributorCode = d.DistributorsCode where o.OrdersCode = @orderCode", new { orderCode });
+        }
     }
 }

@@ -1,3 +1,4 @@
+using Dapper;
 using BELTETRA.Core;
 using BELTETRA.NewModels.Model.Vacation;
 
@@ -14,6 +15,28 @@ namespace BELTETRA.Biz.Vacation
         public PagedList<VtOrdersModel> GetOrderPageListByDistributorCode(VtOrdersModel model, int pagedIndex, int pagedSize, string dictPath)
         {
             return DBTools.QueryPaged<VtOrdersModel>("select * from VtOrders where DistributorCode = @DistributorCode", new { model.DistributorCode }, "CreateDate desc, OrdersCode desc", pagedIndex, pagedSize);
+        }
+    
+
+        public VtOrdersModel GetOrdersByCode(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<VtOrdersModel>("select * from VtOrders where OrdersCode = @code", new { code });
+        }
+
+        public int UpdateOperateState(string code, int state)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtOrders set OperateState = @state where OrdersCode = @code", new { code, state });
+        }
+
+        /// <summary>
+        /// 改订单应收总额
+        /// </summary>
+        public int SetTotalAccounts(string code, decimal totalAccounts)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtOrders set TotalAccounts = @totalAccounts where OrdersCode = @code", new { code, totalAccounts });
         }
     }
 }

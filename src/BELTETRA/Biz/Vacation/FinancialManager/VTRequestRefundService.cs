@@ -17,5 +17,15 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
             using (var db = DBTools.Open())
                 return db.QueryFirstOrDefault<VtRequestRefundModel>("select * from VtRequestRefund where OrdersCode = @code order by Id desc limit 1", new { code }) ?? new VtRequestRefundModel();
         }
+    
+
+        /// <summary>
+        /// 退款申请的审核结果：1 通过 2 不通过
+        /// </summary>
+        public int UpdatePayoutState(VtRequestRefundModel model)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtRequestRefund set PayoutState = @PayoutState where Id = @Id", new { model.PayoutState, model.Id });
+        }
     }
 }

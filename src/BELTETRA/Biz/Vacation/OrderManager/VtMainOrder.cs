@@ -64,5 +64,23 @@ namespace BELTETRA.Biz.Vacation.OrderManager
                 return persons;
             }
         }
+    
+
+        /// <summary>
+        /// 退回订单所用的旅游卡金额到会员账户（一次）
+        /// </summary>
+        public int OutTravelCardMoeny(string code)
+        {
+            using (var db = DBTools.Open())
+            using (var tran = db.BeginTransaction())
+            {
+                var order = db.QueryFirstOrDefault<VtOrdersModel>("select * from VtOrders where OrdersCode = @code for update", new { code }, tran);
+                if (order == null || order.MemberId == null || order.UseTravelCardBalance <= 0) return 0;
+                var n = db.Execute("update MemAccount a join CrmMember m on m.AccountId = a.AccountId set a.TravelCardBalance = a.TravelCardBalance + @UseTravelCardBalance where m.MemberId = @MemberId", new { order.UseTravelCardBalance, order.MemberId }, tran);
+                db.Execute("update VtOrders set UseTravelCardBalance = 0 where OrdersCode = @code", new { code }, tran);
+                tran.Commit();
+                return n;
+            }
+        }
     }
 }

@@ -16,5 +16,15 @@ namespace BELTETRA.Biz.Vacation.OrderManager
             using (var db = DBTools.Open())
                 return db.Query<VtProceedsRefundModel>("select * from VtProceedsRefund where OrdersCode = @code order by Id", new { code }).ToList();
         }
+    
+
+        /// <summary>
+        /// 订单某一币种的收退款
+        /// </summary>
+        public List<VtProceedsRefundModel> GetListByOrderCode(string code, int currencyType)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtProceedsRefundModel>("select * from VtProceedsRefund where OrdersCode = @code and CurrencyType = @currencyType order by Id", new { code, currencyType }).ToList();
+        }
     }
 }

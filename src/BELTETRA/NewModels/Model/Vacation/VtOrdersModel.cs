@@ -56,5 +56,15 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string TeamNum { get; set; }
         /// <summary>是否在线支付：1 是 2 否</summary>
         public int IsOnLinePay { get; set; }
+    
+        /// <summary>查询条件：下单日期起止、出团日期起止、最晚付款时间起止</summary>
+        public string CreateDate1 { get; set; }
+        public string CreateDate2 { get; set; }
+        public string CreateDate3 { get; set; }
+        public string CreateDate4 { get; set; }
+        public string CreateDate5 { get; set; }
+        public string CreateDate6 { get; set; }
+        /// <summary>定金</summary>
+        public decimal FrontMoney { get; set; }
     }
 }

@@ -14,5 +14,10 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string Remark { get; set; }
         public string OperateName { get; set; }
         public DateTime OperateDate { get; set; }
+    
+        /// <summary>实收（退）金额</summary>
+        public decimal? ReceiveRefundSum { get; set; }
+        /// <summary>币种（CurrencyTypeEnum）</summary>
+        public int CurrencyType { get; set; }
     }
 }

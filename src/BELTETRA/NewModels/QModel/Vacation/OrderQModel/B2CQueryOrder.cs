@@ -23,5 +23,9 @@ namespace BELTETRA.NewModels.QModel.Vacation.OrderQModel
         public PagedList<VtOrdersModel> CompleteOrderList { get; set; }
         public PagedList<VtOrdersModel> QueryOrderList { get; set; }
         public VtOrdersModel OrderModel { get; set; }
+    
+
+        public PagedList<VtOrdersModel> OutGroupOrderList { get; set; } = new PagedList<VtOrdersModel>();
+        public PagedList<VtOrdersModel> SettlementOrderList { get; set; } = new PagedList<VtOrdersModel>();
     }
 }

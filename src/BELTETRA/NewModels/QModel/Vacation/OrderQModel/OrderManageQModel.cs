@@ -23,5 +23,7 @@ namespace BELTETRA.NewModels.QModel.Vacation.OrderQModel
         public List<VtOrdersRecordModel> OrdersRecordList { get; set; }
         public VtInvoiceModel InvoiceModel { get; set; }
         public VtDeliveryModel DeliveryModel { get; set; }
+    
+        public B2COrderQModels B2CModel { get; set; }
     }
 }
