@@ -49,7 +49,7 @@ namespace Vacation.Controllers.Order
         {
             // The field initializer has already run here, so ActionName becomes "B2B". This
             // happens after the B2CController constructor has finished.
-            this.ActionName = ControllerName;
+            this.Action = ControllerName;
 
             //实例化B2B订单管理业务对象
             this._service = new VtOrdersService();

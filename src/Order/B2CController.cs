@@ -727,11 +727,7 @@ namespace Vacation.Controllers.Order
         protected string code { get { if (Request.QueryString["code"] != null) return Request.QueryString["code"].Trim(); return null; } }
         protected static readonly VtOrdersGetService _SerStateOrdersGet = new VtOrdersGetService();
         public int? IsNormalProcess { get { if (Request.QueryString["IsNormalProcess"] != null) return Request.QueryString["IsNormalProcess"].Trim().ToInt(); return null; } }
-    
-        /// <summary>
-        /// 子类台的控制器名
-        /// </summary>
-        protected string ActionName;
+
         /// <summary>
         /// 子类台的视图路径
         /// </summary>

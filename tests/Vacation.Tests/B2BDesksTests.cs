@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Vacation.Tests
+{
+    /// <summary>
+    /// 同业与门店订单台：同业跟单、同业资源操作、同业签单（含确认收款页）、门店签单，订单由预订下单
+    /// </summary>
+    public class B2BDesksTests
+    {
+        private const string Root = "00000000-0000-0000-0000-000000000000";
+        private const string AdminLoginId = "00000000-0000-0000-0000-0000000000a1";
+        private const string Travellers = "张三,1,1,310101199001011234,13900000001,1,1;李四,2,1,310101199101011234,13900000002,1,0";
+
+        private static string Q(string text)
+        {
+            return Uri.EscapeDataString(text);
+        }
+
+        /// <summary>
+        /// A product on line with a B2B price for one day, and a customer (同业 or 门店) calling in.
+        /// </summary>
+        private static string Product(Site site, string date)
+        {
+            var content = new MultipartFormDataContent();
+            foreach (var field in Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", Site.Unique("同业台线路"),
+                "Type", "2", "ProductType", "1", "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "出发前一天通知"))
+                content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
+            var code = Regex.Match(site.Post("/Product/SaveProduct", content), "id=\"code\">(CP\\d+)<").Groups[1].Value;
+            site.Post("/Channels/SaveChannels", Site.Form("ChannelsId", "0", "ChannelsCode", "", "InformationNum", code, "ChannelsType", "2", "RewardMoney", "0"));
+            var channelCode = Site.Sql("select ChannelsCode from HotChannels where InformationNum = '" + code + "' and ChannelsType = 2");
+            site.Post("/Quota/SaveQuotas", Site.Form("InformationCode", code, "QuotaModel.ChannelsCode", channelCode, "StartDate", date, "EndDate", date,
+                "QuotaModel.BasicQuota", "20", "QuotaModel.AdultSellPrice", "800", "QuotaModel.ChildSellPrice", "400", "QuotaModel.StorePrice", "0"));
+            var act = Site.Form("InformationCode", code, "InformationCodeS", "", "State", "0");
+            site.Post("/ProductManagement/SubmitAudit", act);
+            site.Ajax("/ProductManagement/AuditProduct?InformationCode=" + code);
+            site.Post("/ProductManagement/SetProductOnLine", act);
+            return code;
+        }
+
+        /// <summary>A customer added through the customer screens, then calling in (the distributor screen-pop); returns its code.</summary>
+        private static string CallingCustomer(Site site, string controller, string action, string name)
+        {
+            var phone = "021" + new Random().Next(10000000, 99999999);
+            var content = new MultipartFormDataContent();
+            foreach (var field in Site.Form("OrganModel.ParentId", Root, "Distributor.Name", name, "Distributor.PayType", "2", "Distributor.Nature", "2", "Distributor.IndustryNature", "2",
+                "Distributor.ClientSource", "1", "Distributor.Phone", phone, "Distributor.CreateBy", AdminLoginId, "OrganModel.CreatedBy", AdminLoginId))
+                content.Add(new StringContent(field.Value, Encoding.UTF8), field.Key);
+            site.Post("/" + controller + "/" + action, content);
+            var code = Site.Sql("select DistributorsCode from CrmDistributors where Name = '" + name + "'");
+            Assert.Contains("<td>" + code + "</td>", site.Get("/CallCenterDis/InitPage?HotNumber=4009&InNumber=" + phone));
+            return code;
+        }
+
+        /// <summary>Orders placed through booking by a 同业 customer (shop: false) or a 门店 (shop: true).</summary>
+        private static string[] Orders(Site site, bool shop, int count)
+        {
+            var date = "2031-08-0" + (shop ? "2" : "1");
+            var product = Product(site, date);
+            if (shop) CallingCustomer(site, "ShopManage", "AddShop", Site.Unique("门店"));
+            else CallingCustomer(site, "Distributors", "AddDistributors", Site.Unique("同业"));
+            var codes = new string[count];
+            for (var i = 0; i < count; i++)
+            {
+                codes[i] = site.Post(shop ? "/Booking/AddShopOrder" : "/Booking/AddCustomerOrder", Site.Form("line_id", product, "out_date", date, "user_num", "2", "children_num", "0", "old_num", "0",
+                    "tourist_info", "张三,13900000001", "visitor_info", Travellers, "PriceInfo", "800|400|0|1600", "PayType", "1", "IsSum", "1", "FightRoom", "-1", "TotalInsurancePrice", "0")).Trim('"');
+                Assert.Equal(shop ? "4" : "3", Site.Sql("select OrderSource from VtOrders where OrdersCode = '" + codes[i] + "'"));
+            }
+            return codes;
+        }
+
+        private static string State(string code)
+        {
+            return Site.Sql("select OperateState from VtOrders where OrdersCode = '" + code + "'");
+        }
+
+        private static string Held(string code)
+        {
+            return Site.Sql("select group_concat(OperatState) from VtOrdersGet where OrdersCode = '" + code + "' and OrdersGetState = 1");
+        }
+
+        private static string Section(string page, string id)
+        {
+            var start = page.IndexOf("<div id=\"" + id + "\">", StringComparison.Ordinal);
+            Assert.True(start >= 0, id);
+            return page.Substring(start, page.IndexOf("</div>", start, StringComparison.Ordinal) - start);
+        }
+
+        [Fact]
+        public void B2BFollowUpDeskClaimsConfirmsAndFindsOrders()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var codes = Orders(site, false, 2);
+                var shop = Orders(site, true, 1)[0];
+                var waiting = Section(site.Get("/B2B/OrderIndex"), "ProcessingEvent");
+                Assert.Contains("/B2B/OpenOrder?action=B2B&code=" + codes[0] + "&state=201&IsNormalProcess=1", waiting);
+                Assert.Contains(codes[1], waiting);
+                Assert.DoesNotContain(shop, waiting);
+
+                Assert.Contains("<td id=\"OrdersCode\">" + codes[0] + "</td>", site.Get("/B2B/OpenOrder?action=B2B&code=" + codes[0] + "&state=201&IsNormalProcess=1"));
+                Assert.Equal("101", State(codes[0]));
+                Assert.Equal("强行介入-", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + codes[0] + "'").Substring(0, 5));
+                Assert.Contains("/B2B/TYSignOK?code=" + codes[0], site.Get("/B2B/ManageOrder?code=" + codes[0]));
+                Assert.Contains("<h1>同业跟单</h1>", site.Get("/B2B/TYSignOK?code=" + codes[0]));
+                Assert.Equal("203\t5", Site.Sql("select OperateState, OrderState from VtOrders where OrdersCode = '" + codes[0] + "'"));
+                Assert.Contains(codes[0], Section(site.Get("/B2B/OrderIndex"), "CompleteEvent"));
+
+                Site.Sql("update VtOrders set OperateState = 504 where OrdersCode = '" + codes[1] + "'");
+                var open = "/B2B/OpenOrder?action=B2B&code=" + codes[1] + "&state=201&IsNormalProcess=0";
+                Assert.Contains(open, Section(site.Get("/B2B/OrderIndex"), "ProcessingEvent"));
+                Assert.Contains("<td id=\"OrdersCode\">" + codes[1] + "</td>", site.Get(open));
+                Assert.Equal("201", State(codes[1]));
+                Assert.Equal("201", Held(codes[1]));
+                var index = site.Get("/B2B/OrderIndex");
+                Assert.Contains("/B2B/AbandonOrder?action=B2B&code=" + codes[1] + "&state=202", Section(index, "DisplsealEvent"));
+                Assert.DoesNotContain(codes[1], Section(index, "ProcessingEvent"));
+
+                var found = site.Post("/B2B/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", codes[1], "CreateDate3", "2031-08-01", "CreateDate4", "2031-08-01", "PageIndex", "1"));
+                Assert.Contains("共 1 条", found);
+                Assert.Contains(codes[1], found);
+                Assert.Contains("共 0 条", site.Post("/B2B/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", codes[1], "CreateDate3", "2031-09-01", "PageIndex", "1")));
+                Assert.Contains("共 0 条", site.Post("/B2B/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", shop, "PageIndex", "1")));
+            }
+        }
+    }
+}
