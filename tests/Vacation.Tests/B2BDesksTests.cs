@@ -80,7 +80,7 @@ namespace Vacation.Tests
 
         private static string Held(string code)
         {
-            return Site.Sql("select group_concat(OperatState) from VtOrdersGet where OrdersCode = '" + code + "' and OrdersGetState = 1");
+            return Site.Sql("select ifnull(group_concat(OperatState), '') from VtOrdersGet where OrdersCode = '" + code + "' and OrdersGetState = 1");
         }
 
         private static string Section(string page, string id)
@@ -125,6 +125,125 @@ namespace Vacation.Tests
                 Assert.Contains(codes[1], found);
                 Assert.Contains("共 0 条", site.Post("/B2B/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", codes[1], "CreateDate3", "2031-09-01", "PageIndex", "1")));
                 Assert.Contains("共 0 条", site.Post("/B2B/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", shop, "PageIndex", "1")));
+            }
+        }
+    
+
+        [Fact]
+        public void B2BResourceDeskClaimsConfirmedOrdersApprovesRefundsAndClearsSeats()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var codes = Orders(site, false, 3);
+                foreach (var code in codes)
+                    site.Get("/B2B/TYSignOK?code=" + code);
+                var open = "/B2BResource/OpenOrder?action=B2BResource&code=" + codes[0] + "&state=412";
+                Assert.Contains(open, Section(site.Get("/B2BResource/ResourceIndex"), "ProcessingEvent"));
+                Assert.Contains("value=\"制作成团通知书\"", site.Get(open));
+                Assert.Equal("412", State(codes[0]));
+                Assert.Equal("412", Held(codes[0]));
+                var index = site.Get("/B2BResource/ResourceIndex");
+                Assert.Contains("/B2BResource/AbandonOrder?action=B2BResource&code=" + codes[0] + "&state=413", Section(index, "DisplsealEvent"));
+                Assert.DoesNotContain(codes[0], Section(index, "ProcessingEvent"));
+                Assert.Contains("<h1>同业资源操作</h1>", site.Get("/B2BResource/AbandonOrder?action=B2BResource&code=" + codes[0] + "&state=413"));
+                Assert.Equal("413", State(codes[0]));
+                Assert.Equal("", Held(codes[0]));
+                Assert.Contains(open, Section(site.Get("/B2BResource/ResourceIndex"), "ProcessingEvent"));
+
+                // a paid order cancelled goes to refund approval (507), an unpaid one to clearing (513)
+                Site.Sql("update VtOrders set OperateState = 105, TotalPaid = 500 where OrdersCode = '" + codes[1] + "'");
+                Site.Sql("insert into VtRequestRefund (OrdersCode, RefundMoney, Reason, CreateDate) values ('" + codes[1] + "', 500, '客人取消', now())");
+                Site.Sql("update VtOrders set OperateState = 105 where OrdersCode = '" + codes[2] + "'");
+                var waiting = Section(site.Get("/B2BResource/ResourceIndex"), "SettlementEvent");
+                Assert.Contains("/B2BResource/OpenOrder?action=B2BResource&code=" + codes[1] + "&state=507", waiting);
+                Assert.Contains("/B2BResource/OpenOrder?action=B2BResource&code=" + codes[2] + "&state=513", waiting);
+
+                Assert.Contains("/B2BResource/ExamineOrder?code=" + codes[1] + "&state=509", site.Get("/B2BResource/OpenOrder?action=B2BResource&code=" + codes[1] + "&state=507"));
+                Assert.Contains(codes[1], Section(site.Get("/B2BResource/ExamineOrder?code=" + codes[1] + "&state=509"), "CompleteEvent"));
+                Assert.Equal("509\t0.00\t1", Site.Sql("select o.OperateState, o.TotalAccounts, r.PayoutState from VtOrders o join VtRequestRefund r on r.OrdersCode = o.OrdersCode where o.OrdersCode = '" + codes[1] + "'"));
+                Assert.Equal("", Held(codes[1]));
+
+                Assert.Contains("/B2BResource/ClearBit?code=" + codes[2], site.Get("/B2BResource/OpenOrder?action=B2BResource&code=" + codes[2] + "&state=513"));
+                Assert.Contains("<h1>同业资源操作</h1>", site.Get("/B2BResource/ClearBit?code=" + codes[2]));
+                Assert.Equal("511", State(codes[2]));
+                Assert.Equal("", Held(codes[2]));
+            }
+        }
+
+        [Fact]
+        public void B2BSignDeskSignsOffGroupAndDepartureAndShowsTheReceipt()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var codes = Orders(site, false, 2);
+                Site.Sql("update VtOrders set OperateState = 407 where OrdersCode in ('" + codes[0] + "', '" + codes[1] + "')");
+                var index = site.Get("/B2BSignOrder/SignOrderIndex");
+                var open = "/B2BSignOrder/OpenOrder?action=B2BSignOrder&code=" + codes[0] + "&state=401";
+                Assert.Contains(open, Section(index, "ProcessingEvent"));
+                Assert.Contains(codes[1], Section(index, "ProcessingEvent"));
+                var manage = site.Get(open);
+                Assert.Equal("401", State(codes[0]));
+                Assert.Contains("/B2BSubPage/PrintZTGroup?code=" + codes[0], manage);
+                Assert.Contains("value=\"确认收款\"", manage);
+                Assert.DoesNotContain("/B2BSubPage/SignOK", manage);
+                Assert.Contains("/B2BSignOrder/ManageOrder?action=B2BSignOrder&code=" + codes[0], Section(site.Get("/B2BSignOrder/SignOrderIndex"), "DisplsealEvent"));
+
+                Assert.Contains("location.href = '/B2BSignOrder/SignOrderIndex'", site.Get("/B2BSubPage/SignOK?code=" + codes[0]));
+                Assert.Equal("403", State(codes[0]));
+                Assert.Equal("", Held(codes[0]));
+                Assert.Contains(codes[0], Section(site.Get("/B2BSignOrder/SignOrderIndex"), "CompleteEvent"));
+
+                Site.Sql("update VtOrders set OperateState = 408 where OrdersCode = '" + codes[0] + "'");
+                open = "/B2BSignOrder/OpenOrder?action=B2BSignOrder&code=" + codes[0] + "&state=404";
+                Assert.Contains(open, Section(site.Get("/B2BSignOrder/SignOrderIndex"), "OutGroupEvent"));
+                Assert.Contains("/B2CSubPage/BalanceBilling?code=" + codes[0], site.Get(open));
+                site.Get("/B2BSubPage/SignOK?code=" + codes[0]);
+                Assert.Equal("100", State(codes[0]));
+
+                var receipt = site.Get("/B2BSubPage/VerifyReceip?orderCode=" + codes[1] + "&teamNum=");
+                Assert.Contains("<span id=\"TotalAccounts\">1600.00</span>", receipt);
+                Assert.Contains("<option value=\"2\">银行转账</option>", receipt);
+                Assert.Contains("JqueryDialog.SubmitCompleted", site.Post("/B2BSubPage/SaveSum", Site.Form("code", codes[1], "payType", "1", "financeInOutMode", "2", "sum", "1600", "addSum", "")));
+
+                var found = site.Post("/B2BSignOrder/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", codes[1], "PageIndex", "1"));
+                Assert.Contains("共 1 条", found);
+                Assert.Contains("/B2BSignOrder/OpenOrder?action=B2BSignOrder&code=" + codes[1] + "&state=401", found);
+            }
+        }
+
+        [Fact]
+        public void ShopSignDeskShowsClaimsAndSignsOffShopOrders()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var codes = Orders(site, true, 2);
+                var b2b = Orders(site, false, 1)[0];
+                Site.Sql("update VtOrders set OperateState = 407 where OrdersCode in ('" + codes[0] + "', '" + codes[1] + "', '" + b2b + "')");
+                var index = site.Get("/ShopSign/SignOrderIndex");
+                Assert.Contains("<h1>门店签单</h1>", index);
+                var open = "/ShopSign/OpenOrder?action=ShopSign&code=" + codes[0] + "&state=601";
+                Assert.Contains(open, Section(index, "ProcessingEvent"));
+                Assert.DoesNotContain(b2b, index);
+                Assert.Contains("<td id=\"OrdersCode\">" + codes[1] + "</td>", site.Get("/ShopSign/ShowOrder?code=" + codes[1]));
+
+                var manage = site.Get(open);
+                Assert.Contains("<h1>门店订单签单处理</h1>", manage);
+                Assert.Contains("value=\"确认收款\"", manage);
+                Assert.Equal("601", State(codes[0]));
+                Assert.Equal("601", Held(codes[0]));
+                Assert.Contains("/ShopSign/AbandonOrder?action=ShopSign&code=" + codes[0] + "&state=602", Section(site.Get("/ShopSign/SignOrderIndex"), "DisplsealEvent"));
+
+                Assert.Contains("location.href = '/ShopSign/SignOrderIndex'", site.Get("/B2BSubPage/SignOK?code=" + codes[0]));
+                Assert.Equal("603", State(codes[0]));
+                Site.Sql("update VtOrders set OperateState = 408 where OrdersCode = '" + codes[0] + "'");
+                site.Get("/ShopSign/OpenOrder?action=ShopSign&code=" + codes[0] + "&state=604");
+                Assert.Equal("604", Held(codes[0]));
+                site.Get("/B2BSubPage/SignOK?code=" + codes[0]);
+                Assert.Equal("100", State(codes[0]));
+
+                var found = site.Post("/ShopSign/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", codes[1], "PageIndex", "1"));
+                Assert.Contains("/ShopSign/OpenOrder?action=ShopSign&code=" + codes[1] + "&state=601", found);
+                Assert.Contains("共 0 条", site.Post("/ShopSign/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", b2b, "PageIndex", "1")));
             }
         }
     }

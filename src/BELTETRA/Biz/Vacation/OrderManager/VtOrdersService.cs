@@ -25,24 +25,30 @@ namespace BELTETRA.Biz.Vacation.OrderManager
                 new { sources, states }, NewestFirst, pagedIndex, pagedSize);
         }
 
+        /// <summary>各台领用的操作状态，与各台处理完毕时记下的操作状态</summary>
+        private static readonly int[] B2BHeld = { 201, 404 }, B2BDone = { 201, 404, 203 };
+        private static readonly int[] ResourceHeld = { 501, 412, 409, 604, 512, 505, 507, 513 }, ResourceDone = { 501, 412, 409, 604, 512, 505, 507, 513, 509, 510 };
+        private static readonly int[] SignHeld = { 401, 404, 206 }, SignDone = { 401, 404, 206, 100, 403 };
+        private static readonly int[] ShopHeld = { 601, 604, 607 }, ShopDone = { 601, 604, 607, 100, 603 };
+
         /// <summary>
-        /// 此员工正在领用的订单
+        /// 此员工正以本台的操作状态领用的订单
         /// </summary>
-        private static PagedList<VtOrdersModel> Held(int[] sources, Guid employeeId, int pagedIndex, int pagedSize)
+        private static PagedList<VtOrdersModel> Held(int[] sources, int[] states, Guid employeeId, int pagedIndex, int pagedSize)
         {
-            return DBTools.QueryPaged<VtOrdersModel>("select o.* from VtOrders o where o.OrderSource in @sources and exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetEmployee = @employeeId and g.OrdersGetState = @Current)",
-                new { sources, employeeId, Current = (int)OrderGetState.正常订单 }, NewestFirst, pagedIndex, pagedSize);
+            return DBTools.QueryPaged<VtOrdersModel>("select o.* from VtOrders o where o.OrderSource in @sources and exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetEmployee = @employeeId and g.OrdersGetState = @Current and g.OperatState in @states)",
+                new { sources, states, employeeId, Current = (int)OrderGetState.正常订单 }, NewestFirst, pagedIndex, pagedSize);
         }
 
         /// <summary>
-        /// 此员工领用过、现在没人领用的订单
+        /// 此员工在本台处理过、现在没人领用的订单
         /// </summary>
-        private static PagedList<VtOrdersModel> Done(int[] sources, Guid employeeId, int pagedIndex, int pagedSize)
+        private static PagedList<VtOrdersModel> Done(int[] sources, int[] states, Guid employeeId, int pagedIndex, int pagedSize)
         {
             return DBTools.QueryPaged<VtOrdersModel>("select o.* from VtOrders o where o.OrderSource in @sources"
-                + " and exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetEmployee = @employeeId)"
+                + " and exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetEmployee = @employeeId and g.OperatState in @states)"
                 + " and not exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetState = @Current)",
-                new { sources, employeeId, Current = (int)OrderGetState.正常订单 }, NewestFirst, pagedIndex, pagedSize);
+                new { sources, states, employeeId, Current = (int)OrderGetState.正常订单 }, NewestFirst, pagedIndex, pagedSize);
         }
 
         /// <summary>
@@ -87,7 +93,7 @@ namespace BELTETRA.Biz.Vacation.OrderManager
         /// </summary>
         public PagedList<VtOrdersModel> ProcessingOrdersList(Guid employeeId, int pagedIndex)
         {
-            return Held(B2BSources, employeeId, pagedIndex, 10);
+            return Held(B2BSources, B2BHeld, employeeId, pagedIndex, 10);
         }
 
         /// <summary>
@@ -95,7 +101,7 @@ namespace BELTETRA.Biz.Vacation.OrderManager
         /// </summary>
         public PagedList<VtOrdersModel> ProcessOkOrdersList(Guid employeeId, int pagedIndex)
         {
-            return Done(B2BSources, employeeId, pagedIndex, 10);
+            return Done(B2BSources, B2BDone, employeeId, pagedIndex, 10);
         }
 
         public PagedList<VtOrdersModel> QueryB2BOrderList(VtOrdersModel model, int pagedIndex, int pagedSize)
@@ -139,12 +145,12 @@ namespace BELTETRA.Biz.Vacation.OrderManager
 
         public PagedList<VtOrdersModel> GetOrdersByEmployeeId(Guid employeeId, int pagedIndex)
         {
-            return Held(AgentSources, employeeId, pagedIndex, 10);
+            return Held(AgentSources, ResourceHeld, employeeId, pagedIndex, 10);
         }
 
         public PagedList<VtOrdersModel> GetProcessedOrders(Guid employeeId, int pagedIndex)
         {
-            return Done(AgentSources, employeeId, pagedIndex, 10);
+            return Done(AgentSources, ResourceDone, employeeId, pagedIndex, 10);
         }
 
         public PagedList<VtOrdersModel> QueryResourceOrders(VtOrdersModel model, int pagedIndex)
@@ -172,12 +178,12 @@ namespace BELTETRA.Biz.Vacation.OrderManager
 
         public PagedList<VtOrdersModel> QueryMyGetOrder(Guid employeeId, int pagedIndex, int pagedSize)
         {
-            return Held(B2BSources, employeeId, pagedIndex, pagedSize);
+            return Held(B2BSources, SignHeld, employeeId, pagedIndex, pagedSize);
         }
 
         public PagedList<VtOrdersModel> QueryMyDisposeOrders(Guid employeeId, int pagedIndex, int pagedSize)
         {
-            return Done(B2BSources, employeeId, pagedIndex, pagedSize);
+            return Done(B2BSources, SignDone, employeeId, pagedIndex, pagedSize);
         }
 
         public PagedList<VtOrdersModel> QueryAllOrdes(VtOrdersModel model, int pagedIndex, int pagedSize)
@@ -199,12 +205,12 @@ namespace BELTETRA.Biz.Vacation.OrderManager
 
         public PagedList<VtOrdersModel> ShopQueryMyGetOrder(Guid employeeId, int pagedIndex, int pagedSize)
         {
-            return Held(ShopSources, employeeId, pagedIndex, pagedSize);
+            return Held(ShopSources, ShopHeld, employeeId, pagedIndex, pagedSize);
         }
 
         public PagedList<VtOrdersModel> ShopQueryMyDisposeOrders(Guid employeeId, int pagedIndex, int pagedSize)
         {
-            return Done(ShopSources, employeeId, pagedIndex, pagedSize);
+            return Done(ShopSources, ShopDone, employeeId, pagedIndex, pagedSize);
         }
 
         public PagedList<VtOrdersModel> ShopQueryAllOrdes(VtOrdersModel model, int pagedIndex, int pagedSize)
