@@ -119,6 +119,9 @@ namespace Vacation.Tests
                 var index = site.Get("/B2B/OrderIndex");
                 Assert.Contains("/B2B/AbandonOrder?action=B2B&code=" + codes[1] + "&state=202", Section(index, "DisplsealEvent"));
                 Assert.DoesNotContain(codes[1], Section(index, "ProcessingEvent"));
+                site.Get("/B2B/AbandonOrder?action=B2B&code=" + codes[1] + "&state=202");
+                Assert.Equal("202", State(codes[1]));
+                Assert.Contains(open, site.Get("/B2B/ProcessingEvent?PageIndex=1"));
 
                 var found = site.Post("/B2B/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", codes[1], "CreateDate3", "2031-08-01", "CreateDate4", "2031-08-01", "PageIndex", "1"));
                 Assert.Contains("共 1 条", found);
@@ -148,7 +151,11 @@ namespace Vacation.Tests
                 Assert.Contains("<h1>同业资源操作</h1>", site.Get("/B2BResource/AbandonOrder?action=B2BResource&code=" + codes[0] + "&state=413"));
                 Assert.Equal("413", State(codes[0]));
                 Assert.Equal("", Held(codes[0]));
-                Assert.Contains(open, Section(site.Get("/B2BResource/ResourceIndex"), "ProcessingEvent"));
+                Assert.Contains(open, site.Get("/B2BResource/ProcessingEvent?PageIndex=1"));
+                Assert.Contains("<td id=\"OrdersCode\">" + codes[0] + "</td>", site.Get("/B2BResource/ShowOrder?code=" + codes[0]));
+                var found = site.Post("/B2BResource/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", codes[0], "CreateDate1", DateTime.Today.ToString("yyyy-MM-dd"), "PageIndex", "1"));
+                Assert.Contains("共 1 条", found);
+                Assert.Contains(open, found);
 
                 // a paid order cancelled goes to refund approval (507), an unpaid one to clearing (513)
                 Site.Sql("update VtOrders set OperateState = 105, TotalPaid = 500 where OrdersCode = '" + codes[1] + "'");
