@@ -1,7 +1,5 @@
 -- Order desks: B2C resource, B2C sign and big-customer desks (deposit, leave date on price lines, received sums,
 -- refund fee, resource checks of an order); menu
--- 领用记录的角色按字符串读写（char(36) 会被读成 Guid）
-alter table VtOrdersGet modify column RoleId varchar(36) null;
 
 alter table VtOrders add column if not exists FrontMoney decimal(18,2) not null default 0;
 

@@ -42,5 +42,11 @@ namespace BELTETRA.Biz.Vacation
             using (var db = DBTools.Open())
                 return db.QueryFirstOrDefault<VtOrdersModel>("select * from VtOrders where OrdersCode = @code", new { code });
         }
+
+        public VtOrdersModel GetOrdersByCode(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<VtOrdersModel>("select * from VtOrders where OrdersCode = @code", new { code });
+        }
     }
 }

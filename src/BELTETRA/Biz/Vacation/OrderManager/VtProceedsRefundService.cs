@@ -19,12 +19,12 @@ namespace BELTETRA.Biz.Vacation.OrderManager
     
 
         /// <summary>
-        /// 订单某类（1 收款 2 退款）的记录
+        /// 订单某一币种的收退款
         /// </summary>
-        public List<VtProceedsRefundModel> GetListByOrderCode(string code, int proceedsType)
+        public List<VtProceedsRefundModel> GetListByOrderCode(string code, int currencyType)
         {
             using (var db = DBTools.Open())
-                return db.Query<VtProceedsRefundModel>("select * from VtProceedsRefund where OrdersCode = @code and ProceedsType = @proceedsType order by Id", new { code, proceedsType }).ToList();
+                return db.Query<VtProceedsRefundModel>("select * from VtProceedsRefund where OrdersCode = @code and CurrencyType = @currencyType order by Id", new { code, currencyType }).ToList();
         }
     }
 }

@@ -70,5 +70,12 @@ namespace BELTETRA.NewModels.Model.Vacation
         public int IsGetMoney { get; set; }
         /// <summary>结算方式（表单）：4 代收转付</summary>
         public int SettledType { get; set; }
+        /// <summary>查询条件：下单日期起止、出团日期起止、最晚付款时间起止</summary>
+        public string CreateDate1 { get; set; }
+        public string CreateDate2 { get; set; }
+        public string CreateDate3 { get; set; }
+        public string CreateDate4 { get; set; }
+        public string CreateDate5 { get; set; }
+        public string CreateDate6 { get; set; }
     }
 }

@@ -15,7 +15,9 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string OperateName { get; set; }
         public DateTime OperateDate { get; set; }
     
-        /// <summary>收退款金额（核销后）</summary>
+        /// <summary>实收（退）金额</summary>
         public decimal? ReceiveRefundSum { get; set; }
+        /// <summary>币种（CurrencyTypeEnum）</summary>
+        public int CurrencyType { get; set; }
     }
 }
