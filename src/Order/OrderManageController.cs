@@ -21,6 +21,11 @@ namespace Vacation.Controllers.Order
     {
         protected readonly B2BOrderManageService dz;
         /// <summary>
+        /// 订单管理数据层（子类所用的名字）
+        /// </summary>
+        protected B2BOrderManageService _orderManage { get { return dz; } }
+        protected B2BOrderManageService OrderMangaeRouteBll { get { return dz; } }
+        /// <summary>
         /// 构造函数
         /// </summary>
         public OrderManageController()

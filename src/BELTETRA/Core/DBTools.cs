@@ -38,5 +38,24 @@ namespace BELTETRA.Core
                 return new PagedList<T>(rows, pagedIndex, pagedSize, total);
             }
         }
+
+        /// <summary>
+        /// 数据库时间
+        /// </summary>
+        public static DateTime GetSysDate()
+        {
+            using (var db = Open())
+                return db.ExecuteScalar<DateTime>("select now()");
+        }
+
+        /// <summary>
+        /// 取号：类别（数字）+ 日期 + 序列 SeqNo{类别} 的下一值（6 位）
+        /// </summary>
+        public static string GetSeqNo(string type)
+        {
+            if (string.IsNullOrEmpty(type) || !type.All(char.IsDigit)) throw new ArgumentException("type");
+            using (var db = Open())
+                return type + DateTime.Now.ToString("yyyyMMdd") + db.ExecuteScalar<long>("select nextval(SeqNo" + type + ")").ToString("000000");
+        }
     }
 }

@@ -3,18 +3,15 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using BELTETRA.Core;
-using BELTETRA.Core.Exceptions;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
 using BELTETRA.Biz.Common;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Biz.Vacation.OrderManager;
-using BELTETRA.Biz.Vacation.VisaManager;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.NewModels.QModel.Vacation.OrderQModel;
 using BELTETRA.QModel;
-using Vacation.Controllers.Shared;
 
 namespace Vacation.Controllers.Order.B2B
 {

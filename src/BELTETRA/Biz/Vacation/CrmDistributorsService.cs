@@ -68,5 +68,14 @@ namespace BELTETRA.Biz.Vacation
         {
             return value.IsNullOrEmpty() ? null : value.Trim();
         }
+
+        /// <summary>
+        /// 订单所属客户的付款方式
+        /// </summary>
+        public int? GetPayType(string orderCode)
+        {
+            using (var db = DBTools.Open())
+                return db.ExecuteScalar<int?>("select d.PayType from VtOrders o join CrmDistributors d on d.DistributorsCode = o.DistributorCode where o.OrdersCode = @orderCode", new { orderCode });
+        }
     }
 }

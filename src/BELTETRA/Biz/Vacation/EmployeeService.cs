@@ -1,6 +1,8 @@
 using System;
 using BELTETRA.Core;
 using BELTETRA.Model.System;
+using BELTETRA.NewModels.Model.Vacation;
+using BELTETRA.NewModels.QModel.Vacation;
 using Dapper;
 
 namespace BELTETRA.Biz.Vacation
@@ -17,6 +19,22 @@ namespace BELTETRA.Biz.Vacation
         {
             using (var db = DBTools.Open())
                 return db.QueryFirstOrDefault<EmployeeModel>("select EmployeeId, LoginId, Code, Name from Employee where EmployeeId = @id or LoginId = @id", new { id });
+        }
+
+        /// <summary>
+        /// 此登录 Id 添加的客户的订单；all 为真时不分页
+        /// </summary>
+        public PagedList<VtOrdersModel> GetOrdersByLoginId(Guid loginId, int pagedIndex, DistributorsOrdersQModel model, bool all)
+        {
+            return DistributorsOrdersService.Query("d.CreateBy = @loginId", new { loginId }, model, pagedIndex, all);
+        }
+
+        /// <summary>
+        /// 此员工（经其登录 Id）添加的客户的订单；all 为真时不分页
+        /// </summary>
+        public PagedList<VtOrdersModel> GetOrdersByEmployeeId(Guid employeeId, int pagedIndex, DistributorsOrdersQModel model, bool all)
+        {
+            return DistributorsOrdersService.Query("d.CreateBy = (select LoginId from Employee where EmployeeId = @employeeId)", new { employeeId }, model, pagedIndex, all);
         }
     }
 }

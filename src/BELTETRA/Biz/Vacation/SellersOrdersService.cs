@@ -23,5 +23,14 @@ namespace BELTETRA.Biz.Vacation
                     " or e.OrganId in (select m.OrganId from Employee m where m.EmployeeId = @employeeId) order by e.Code",
                     new { employeeId }).ToList();
         }
+
+        /// <summary>
+        /// 员工所在机构及其下级机构
+        /// </summary>
+        public List<OrganModel> GetSellerDepartment(Guid employeeId)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<OrganModel>("select o.* from Organ o join Employee e on e.EmployeeId = @employeeId where o.OrganId = e.OrganId or o.ParentId = e.OrganId", new { employeeId }).ToList();
+        }
     }
 }

@@ -1,5 +1,6 @@
 using BELTETRA.Core;
 using BELTETRA.NewModels.Model.Vacation;
+using Dapper;
 
 namespace BELTETRA.Biz.Vacation
 {
@@ -14,6 +15,36 @@ namespace BELTETRA.Biz.Vacation
         public PagedList<VtOrdersModel> GetOrderPageListByDistributorCode(VtOrdersModel model, int pagedIndex, int pagedSize, string dictPath)
         {
             return DBTools.QueryPaged<VtOrdersModel>("select * from VtOrders where DistributorCode = @DistributorCode", new { model.DistributorCode }, "CreateDate desc, OrdersCode desc", pagedIndex, pagedSize);
+        }
+
+        public VtOrdersModel GetOrdersByCode(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<VtOrdersModel>("select * from VtOrders where OrdersCode = @code", new { code });
+        }
+
+        /// <summary>
+        /// 收款后最晚付款时间记为收款时
+        /// </summary>
+        public int UpdateFinalPayTime(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtOrders set FinalPayTime = now() where OrdersCode = @code", new { code });
+        }
+
+        /// <summary>
+        /// 记下实收总额与付款状态
+        /// </summary>
+        public int UpdateOrderTotalPaid(string code, decimal totalPaid, int payState)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtOrders set TotalPaid = @totalPaid, PayState = @payState where OrdersCode = @code", new { code, totalPaid, payState });
+        }
+
+        public int UpdateOperateState(string code, int state)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtOrders set OperateState = @state where OrdersCode = @code", new { code, state });
         }
     }
 }

@@ -14,5 +14,13 @@ namespace BELTETRA.Core.Tools
         {
             return Math.Round(value, digits, MidpointRounding.AwayFromZero);
         }
+
+        /// <summary>
+        /// 金额写成两位小数的文字，空为 0.00
+        /// </summary>
+        public static string ToCurrency(decimal? value)
+        {
+            return (value ?? 0m).ToString("0.00");
+        }
     }
 }

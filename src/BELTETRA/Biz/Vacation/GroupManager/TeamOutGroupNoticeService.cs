@@ -17,5 +17,14 @@ namespace BELTETRA.Biz.Vacation.GroupManager
             using (var db = DBTools.Open())
                 return db.QueryFirstOrDefault<TeamOutGroupNoticeModel>("select * from TeamOutGroupNotice where OrdersCode = @code order by Id desc limit 1", new { code }) ?? new TeamOutGroupNoticeModel { OrdersCode = code };
         }
+
+        /// <summary>
+        /// 订单最新出团通知书文件的地址（type 未区分），无则空
+        /// </summary>
+        public string GetPath(string code, int type)
+        {
+            var path = GetPath(code).FilePath;
+            return path == null ? null : Configs.vacationPictureUrl + path;
+        }
     }
 }

@@ -62,5 +62,39 @@ namespace BELTETRA.Biz.Vacation.OrderManager
             using (var db = DBTools.Open())
                 return db.ExecuteScalar<int>("select count(*) from VtOrdersGet where OrdersCode = @code and OperatState = @state and OrdersGetEmployee = @employeeId and OrdersGetState = @Current", new { code, state, employeeId, Current = (int)OrderGetState.正常订单 }) > 0;
         }
+
+        public int AddVtOrdersGet(VtOrdersGetModel model)
+        {
+            if (model.CheckInDate == DateTime.MinValue) model.CheckInDate = DateTime.Now;
+            using (var db = DBTools.Open())
+                return db.Execute("insert into VtOrdersGet (OrdersCode, OrdersGetEmployee, OrdersGetName, RoleId, CheckInDate, IpLocation, OrdersGetState, OperatState) values (@OrdersCode, @OrdersGetEmployee, @OrdersGetName, @RoleId, @CheckInDate, @IpLocation, @OrdersGetState, @OperatState)", model);
+        }
+
+        /// <summary>
+        /// 员工放下订单：其正在领用的记录领用状态改为 getState；state 不为 0 时操作状态也改为 state
+        /// </summary>
+        public int UpdateOrdersGet(string code, Guid employeeId, int getState, int state)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtOrdersGet set OrdersGetState = @getState, OperatState = case when @state = 0 then OperatState else @state end where OrdersCode = @code and OrdersGetEmployee = @employeeId and OrdersGetState = 1", new { code, employeeId, getState, state });
+        }
+
+        /// <summary>
+        /// 订单正在领用的记录（无则空记录）
+        /// </summary>
+        public VtOrdersGetModel GetModelByOrdersCode(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<VtOrdersGetModel>("select * from VtOrdersGet where OrdersCode = @code and OrdersGetState = 1 order by Id desc limit 1", new { code }) ?? new VtOrdersGetModel { OrdersCode = code };
+        }
+
+        /// <summary>
+        /// 订单最后一次领用时的操作状态
+        /// </summary>
+        public int GetLastState(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.ExecuteScalar<int?>("select OperatState from VtOrdersGet where OrdersCode = @code order by Id desc limit 1", new { code }) ?? 0;
+        }
     }
 }

@@ -32,5 +32,11 @@ namespace BELTETRA.Biz.Vacation.OrderManager
             using (var db = DBTools.Open())
                 return db.Query<VtOrdersRecordModel>("select * from VtOrdersRecord where OrdersCode = @code order by Id", new { code }).ToList();
         }
+
+        public int AddOrderRecord(VtOrdersRecordModel model)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("insert into VtOrdersRecord (OrdersCode, OperateType, OperateContent, OperateId, OperateName, OperateDate, OperateIp) values (@OrdersCode, @OperateType, @OperateContent, @OperateId, @OperateName, @OperateDate, @OperateIp)", model);
+        }
     }
 }

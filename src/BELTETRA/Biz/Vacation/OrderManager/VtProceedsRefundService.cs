@@ -16,5 +16,19 @@ namespace BELTETRA.Biz.Vacation.OrderManager
             using (var db = DBTools.Open())
                 return db.Query<VtProceedsRefundModel>("select * from VtProceedsRefund where OrdersCode = @code order by Id", new { code }).ToList();
         }
+
+        /// <summary>
+        /// 记一笔收款或退款：OpType 1 收款 2 退款，金额为 ReceiveRefundSum
+        /// </summary>
+        public int Insert(VtProceedsRefundModel model)
+        {
+            model.ProceedsType = model.OpType;
+            model.Money = model.ReceiveRefundSum ?? 0;
+            model.OperateName = model.ChargerName;
+            model.OperateDate = model.ProceedsRefundDate;
+            using (var db = DBTools.Open())
+                return db.Execute("insert into VtProceedsRefund (OrdersCode, ProceedsType, Money, OperateName, OperateDate, ProceedsRefundCode, OrdersDetailCode, OpType, ChargerId, ChargerName, Type, ProceedsChannel, IsPay, IsReceive, ReceiveRefundSum, ProceedsRefundDate, AddSum, ProceedsRefundType)"
+                    + " values (@OrdersCode, @ProceedsType, @Money, @OperateName, @OperateDate, @ProceedsRefundCode, @OrdersDetailCode, @OpType, @ChargerId, @ChargerName, @Type, @ProceedsChannel, @IsPay, @IsReceive, @ReceiveRefundSum, @ProceedsRefundDate, @AddSum, @ProceedsRefundType)", model);
+        }
     }
 }

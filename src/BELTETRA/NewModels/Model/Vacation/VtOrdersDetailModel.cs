@@ -17,5 +17,9 @@ namespace BELTETRA.NewModels.Model.Vacation
         public int OrderDetailLevel { get; set; }
         /// <summary>是否有效：1 是</summary>
         public int IsAvlid { get; set; }
+
+        public string OrderDetailCode { get; set; }
+        public string ProductName { get; set; }
+        public int Headcount { get; set; }
     }
 }

@@ -15,5 +15,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string IpLocation { get; set; }
         public int OrdersGetState { get; set; }
         public int? OperatState { get; set; }
+
+        public string OrdersGetName { get; set; }
     }
 }

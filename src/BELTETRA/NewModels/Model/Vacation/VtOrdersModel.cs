@@ -56,5 +56,13 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string TeamNum { get; set; }
         /// <summary>是否在线支付：1 是 2 否</summary>
         public int IsOnLinePay { get; set; }
+
+        public BELTETRA.Core.Tools.SysDictionary PayStateName { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary OperateStateName { get; set; }
+        /// <summary>正在领用的记录</summary>
+        public VtOrdersGetModel OrderGetModel { get; set; }
+        public VtOrdersDetailModel VtOrdersDetailModel { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary OrderStateText { get; set; }
+        public string DistributorName { get; set; }
     }
 }

@@ -14,5 +14,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public Guid OperateId { get; set; }
         public string OperateName { get; set; }
         public DateTime OperateDate { get; set; }
+
+        public string OperateIp { get; set; }
     }
 }

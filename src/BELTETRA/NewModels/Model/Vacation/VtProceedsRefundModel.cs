@@ -14,5 +14,21 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string Remark { get; set; }
         public string OperateName { get; set; }
         public DateTime OperateDate { get; set; }
+
+        public string ProceedsRefundCode { get; set; }
+        public string OrdersDetailCode { get; set; }
+        public int OpType { get; set; }
+        public Guid ChargerId { get; set; }
+        public string ChargerName { get; set; }
+        /// <summary>收支方式（FinanceInOutMode）</summary>
+        public int? Type { get; set; }
+        public int ProceedsChannel { get; set; }
+        public int IsPay { get; set; }
+        public int IsReceive { get; set; }
+        public decimal? ReceiveRefundSum { get; set; }
+        public DateTime ProceedsRefundDate { get; set; }
+        public decimal? AddSum { get; set; }
+        /// <summary>款项属性（PayType）</summary>
+        public int? ProceedsRefundType { get; set; }
     }
 }

@@ -23,5 +23,7 @@ namespace BELTETRA.NewModels.QModel.Vacation.OrderQModel
         public List<VtOrdersFileModel> OrdersFileList { get; set; }
         public List<VtInvoiceDetailModel> InvoiceList { get; set; }
         public PagedList<VtOrdersDetailModel> OrderDetailList { get; set; }
+
+        public List<HotInformationModel> SubjoinProductModelList { get; set; } = new List<HotInformationModel>();
     }
 }

@@ -23,5 +23,11 @@ namespace BELTETRA.NewModels.QModel.Vacation.OrderQModel
         public List<VtOrdersRecordModel> OrdersRecordList { get; set; }
         public VtInvoiceModel InvoiceModel { get; set; }
         public VtDeliveryModel DeliveryModel { get; set; }
+
+        public B2COrderQModels B2CModel { get; set; }
+        public string MyRole { get; set; }
+        /// <summary>0 新增 其他为修改</summary>
+        public int State { get; set; }
+        public PagedSetting PagedSetting { get; set; } = new PagedSetting();
     }
 }
