@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="System.Web.Mvc.ViewUserControl<BELTETRA.NewModels.QModel.Vacation.DistributorsOrdersQModel>" %>
+<% Html.RenderPartial("~/Views/DistributorsOrders/OrdersTable.ascx", Model); %>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" Inherits="System.Web.Mvc.ViewPage<BELTETRA.NewModels.QModel.Vacation.OrderQModel.B2BOrdersQModels>" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>同业资源复核</title></head>
+<body>
+<h1>同业资源复核</h1>
+<form method="post" action="/ResourceCheck/QueryOrders">
+<p>订单编号 <input type="text" name="OrderModel.OrdersCode" /> 联系人 <input type="text" name="OrderModel.LinkManName" />
+订单状态 <select name="OrderModel.OrderState"><% foreach (var i in (List<SelectListItem>)ViewData["OrderState"]) { %><option value="<%= i.Value %>"<%= i.Selected ? " selected" : "" %>><%= Html.Encode(i.Text) %></option><% } %></select>
+付款状态 <select name="OrderModel.PayState"><% foreach (var i in (List<SelectListItem>)ViewData["PayState"]) { %><option value="<%= i.Value %>"<%= i.Selected ? " selected" : "" %>><%= Html.Encode(i.Text) %></option><% } %></select>
+<input type="hidden" name="PagedSetting.PagedIndex" value="1" /><input type="submit" value="查询" /></p>
+</form>
+<p><a href="/ResourceCheck/InitMerchandiserAffirmOrders">跟单处理中</a> <a href="/ResourceCheck/InitToBeOutTeamOrders">待出团</a> <a href="/ResourceCheck/SettlementOrders">待结算</a> <a href="/ResourceCheck/PendingOrder?pageIndex=1">待处理</a> <a href="/ResourceCheck/ResourceOkOrders?pageIndex=1">已处理</a></p>
+<% Html.RenderPartial("~/Views/OrderManage/OrderTable.ascx", Model); %>
+</body>
+</html>
