@@ -196,6 +196,7 @@ namespace Vacation.Controllers.Order
         /// 领取
         /// </summary>
         /// <param name="code"></param>
+        [AcceptVerbs(HttpVerbs.Get | HttpVerbs.Post)]
         public void GetOrder(string code)
         {
             var getService = new VtOrdersGetService();

@@ -181,6 +181,7 @@ namespace Vacation.Controllers.Order.B2B
         /// </summary>
         /// <param name="code">订单Code</param>
         /// <param name="state">订单处理状态</param>
+        [AcceptVerbs(HttpVerbs.Get | HttpVerbs.Post)]
         public void GetOrder(string code, int state)
         {
             var ordersGetService = new VtOrdersGetService();

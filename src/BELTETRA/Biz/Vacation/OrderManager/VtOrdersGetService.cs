@@ -80,12 +80,12 @@ namespace BELTETRA.Biz.Vacation.OrderManager
         }
 
         /// <summary>
-        /// 订单正在领用的记录（无则空记录）
+        /// 订单正在领用的记录（无则空记录）；RoleId 取为文字（char(36) 列否则读成 Guid）
         /// </summary>
         public VtOrdersGetModel GetModelByOrdersCode(string code)
         {
             using (var db = DBTools.Open())
-                return db.QueryFirstOrDefault<VtOrdersGetModel>("select * from VtOrdersGet where OrdersCode = @code and OrdersGetState = 1 order by Id desc limit 1", new { code }) ?? new VtOrdersGetModel { OrdersCode = code };
+                return db.QueryFirstOrDefault<VtOrdersGetModel>("select Id, OrdersCode, OrdersGetEmployee, concat(RoleId, '') as RoleId, CheckInDate, IpLocation, OrdersGetState, OperatState, OrdersGetName from VtOrdersGet where OrdersCode = @code and OrdersGetState = 1 order by Id desc limit 1", new { code }) ?? new VtOrdersGetModel { OrdersCode = code };
         }
 
         /// <summary>
