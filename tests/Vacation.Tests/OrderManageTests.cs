@@ -139,5 +139,123 @@ namespace Vacation.Tests
                 Assert.Equal("1", Site.Sql("select count(*) from VtProceedsRefund where OrdersCode = '" + second + "'"));
             }
         }
+
+        /// <summary>Follows a redirect-less GET and returns where the desk sent the browser.</summary>
+        private static string Location(Site site, string path)
+        {
+            var response = site.Send(new HttpRequestMessage(HttpMethod.Get, Site.BaseUrl + path));
+            return response.RequestMessage.RequestUri.PathAndQuery;
+        }
+
+        private static string Claim(string code)
+        {
+            return Site.Sql("select concat(RoleId, ' ', OperatState) from VtOrdersGet where OrdersCode = '" + code + "' and OrdersGetState = 1");
+        }
+
+        [Fact]
+        public void B2BOrderGoesFromFollowUpThroughResourceToSignOff()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var customer = Customer(site, "Distributors", "AddDistributors", Site.Unique("同业"));
+                var product = Product(site);
+                var order = Order(site, product, customer, "AddCustomerOrder");
+                var lost = Order(site, product, customer, "AddCustomerOrder");
+
+                // 同业跟单：新订单待处理，领用后交订单管理页（角色 3），外呼确认
+                Assert.Contains(">" + order + "</a>", site.Get("/Merchandiser/InitOrdersQuery"));
+                Assert.Contains("/OrderManage/InitManagePage?code=" + order + "&role=3", Location(site, "/Merchandiser/GetOrder?code=" + order + "&state=201"));
+                Assert.Equal("201", Col("OperateState", order));
+                Assert.Equal("5D0C2A3B-8E7F-4A61-9B2C-0F1E2D3C4B5A 201", Claim(order));
+                Assert.Contains(">" + order + "</a>", site.Get("/Merchandiser/ProcessingOrders"));
+                site.Get("/Merchandiser/TYSignOK?code=" + order);
+                Assert.Equal("203	5", Col("OperateState, OrderState", order));
+                Assert.Equal("", Claim(order));
+                Site.Sql("update VtOrders set OperateState = 203 where OrdersCode = '" + lost + "'");
+
+                // 资源复核：领用（角色 11），资源存在或不存在
+                Assert.Contains(">" + order + "</a>", site.Get("/ResourceCheck/InitOrdersQuery"));
+                Assert.Contains("role=11", Location(site, "/ResourceCheck/GetOrder?code=" + order));
+                Assert.Equal("CCF6E586-55E5-4C45-924A-202A57969865 501", Claim(order));
+                Assert.Contains("同业资源已领用。", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + order + "'"));
+                Assert.Equal("ok", site.Get("/ResourceCheck/ResourceOk?code=" + order));
+                Assert.Equal("503", Col("OperateState", order));
+                site.Get("/ResourceCheck/GetOrder?code=" + lost);
+                Assert.Equal("ok", site.Get("/ResourceCheck/ResourceLose?code=" + lost));
+                Assert.Equal("504", Col("OperateState", lost));
+                Assert.Contains(">" + lost + "</a>", site.Get("/ResourceCheck/ResourceOkOrders?pageIndex=1"));
+                Assert.Equal("true", site.Get("/ResourceCheck/CreateTeamInform?code=" + lost));
+                Assert.Contains("同业资源制作成团通知书。", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + lost + "'"));
+
+                // 签单：资源确认存在的进已签未签单，领用为 401（角色 1），签单后 403，复签领用 404（角色 2），签单完毕 100
+                Assert.Contains(">" + order + "</a>", site.Get("/B2BSignBillQuery/InitPage"));
+                Assert.DoesNotContain(">" + lost + "</a>", site.Get("/B2BSignBillQuery/TeamOrders"));
+                Assert.Contains("role=1", Location(site, "/B2BSignBillQuery/GetOrder?code=" + order + "&state=503"));
+                Assert.Equal("FE64ED99-9740-4D5E-A4A0-CBD1ABF1BE78 401", Claim(order));
+                Assert.Contains(">" + order + "</a>", site.Get("/B2BSignBillQuery/PendingOrders"));
+                site.Get("/B2BSignBillQuery/SignOK?code=" + order);
+                Assert.Equal("403", Col("OperateState", order));
+                Assert.Contains(">" + order + "</a>", site.Get("/B2BSignBillQuery/OutTeamOrders"));
+                Assert.Contains("role=2", Location(site, "/B2BSignBillQuery/GetOrder?code=" + order + "&state=405"));
+                Assert.Equal("404", Col("OperateState", order));
+                site.Get("/B2BSignBillQuery/SignOK?code=" + order);
+                Assert.Equal("100", Col("OperateState", order));
+                Assert.Contains(">" + order + "</a>", site.Get("/B2BSignBillQuery/ProcessOkOrders"));
+                var found = site.Post("/B2BSignBillQuery/QueryOrders", Site.Form("OrderModel.OrdersCode", order, "PagedSetting.PagedIndex", "1"));
+                Assert.Contains("共 1 条", found);
+            }
+        }
+
+        [Fact]
+        public void ShopOrderIsClaimedOnTheShopSignDeskAndPaymentPageRuns()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var customer = Customer(site, "ShopManage", "AddShop", Site.Unique("门店"));
+                var order = Order(site, Product(site), customer, "AddShopOrder");
+                Assert.Equal("4", Col("OrderType", order));
+
+                Assert.Contains(">" + order + "</a>", site.Get("/ShopOrderSignQuery/InitPage"));
+                Assert.Contains("role=1", Location(site, "/ShopOrderSignQuery/GetOrder?code=" + order + "&state=602"));
+                Assert.Equal("FE64ED99-9740-4D5E-A4A0-CBD1ABF1BE78 601", Claim(order));
+                Assert.Contains(">" + order + "</a>", site.Get("/ShopOrderSignQuery/PendingOrders"));
+                Assert.Contains("共 1 条", site.Post("/ShopOrderSignQuery/QueryOrders", Site.Form("OrderModel.OrdersCode", order)));
+                Assert.Contains("共 0 条", site.Post("/ShopOrderSignQuery/QueryOrders", Site.Form("OrderModel.OrdersCode", order + "X")));
+
+                Assert.Equal("", site.Get("/B2BOrderPay/InitPayPage?orderCode=" + order));
+            }
+        }
+
+        [Fact]
+        public void CustomerAndSellerSeeTheirOrders()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var name = Site.Unique("同业");
+                var customer = Customer(site, "Distributors", "AddDistributors", name);
+                var product = Product(site);
+                var first = Order(site, product, customer, "AddCustomerOrder");
+                var second = Order(site, product, customer, "AddCustomerOrder");
+
+                var page = site.Get("/DistributorsOrders/OrdersListPage?distributorsCode=" + customer);
+                Assert.Contains("客户订单：" + name, page);
+                Assert.Contains("<td>" + first + "</td>", page);
+                Assert.Contains("<td>" + second + "</td>", page);
+                Assert.Contains("共 2 条", page);
+                var one = site.Post("/DistributorsOrders/QueryOrders", Site.Form("Distributors.DistributorsCode", customer, "OrdersCode", second, "OrderState", "0", "PayState", "0"));
+                Assert.Contains("<td>" + second + "</td>", one);
+                Assert.DoesNotContain("<td>" + first + "</td>", one);
+                Assert.Contains("共 0 条", site.Post("/DistributorsOrders/QueryOrders", Site.Form("Distributors.DistributorsCode", customer, "OrderState", "0", "PayState", "3")));
+                Assert.Contains("共 2 条", site.Post("/DistributorsOrders/OrdersListPaging", Site.Form("Distributors.DistributorsCode", customer, "PagedSetting.PagedIndex", "1")));
+
+                // the administrator added the customer, so its orders are the administrator's as a seller
+                Assert.Contains("<td>" + first + "</td>", site.Get("/SellersOrders/SeeOrders"));
+                Assert.Contains("销售订单查询：系统管理员", site.Get("/SellersOrders/QueryMyOrders"));
+                var mine = site.Post("/SellersOrders/QueryOrders", Site.Form("Distributors.CreateBy", AdminLoginId, "OrdersCode", first));
+                Assert.Contains("<td>" + first + "</td>", mine);
+                Assert.DoesNotContain("<td>" + second + "</td>", mine);
+                Assert.Contains("<td>" + second + "</td>", site.Post("/SellersOrders/QueryPaging", Site.Form("Distributors.CreateBy", Guid.Empty.ToString(), "OrdersCode", second, "PagedSetting.PagedIndex", "1")));
+            }
+        }
     }
 }
