@@ -193,6 +193,9 @@ namespace Vacation.Tests
                 Assert.Contains("role=1", Location(site, "/B2BSignBillQuery/GetOrder?code=" + order + "&state=503"));
                 Assert.Equal("FE64ED99-9740-4D5E-A4A0-CBD1ABF1BE78 401", Claim(order));
                 Assert.Contains(">" + order + "</a>", site.Get("/B2BSignBillQuery/PendingOrders"));
+                var manage = site.Get("/B2BSignBillQuery/ManageOrder?actionName=B2BSignBillQuery&code=" + order);
+                Assert.Contains("<span id=\"code\">" + order + "</span>", manage);
+                Assert.Contains("value=\"签单完成\"", manage);
                 site.Get("/B2BSignBillQuery/SignOK?code=" + order);
                 Assert.Equal("403", Col("OperateState", order));
                 Assert.Contains(">" + order + "</a>", site.Get("/B2BSignBillQuery/OutTeamOrders"));

@@ -23,14 +23,14 @@
 <form method="post" action="/OrderManage/B2BSignBillTeamOutTeamOpreat"><input type="hidden" name="orderCode" value="<%= Html.Encode(o.OrdersCode) %>" /><input type="submit" value="退回团外签单" /></form>
 <h2>内部备注</h2>
 <form method="post" action="/OrderManage/SaveRemark"><input type="hidden" name="code" value="<%= Html.Encode(o.OrdersCode) %>" /><textarea name="value"></textarea><input type="submit" value="添加备注" /></form>
-<div id="remarks"><% Html.RenderPartial("RemarkList", Model); %></div>
+<div id="remarks"><% Html.RenderPartial("~/Views/OrderManage/RemarkList.ascx", Model); %></div>
 <h2>游客</h2>
-<div id="travellers"><% Html.RenderPartial("TravellerList", Model); %></div>
+<div id="travellers"><% Html.RenderPartial("~/Views/OrderManage/TravellerList.ascx", Model); %></div>
 <h2>发票</h2>
-<div id="invoice"><% Html.RenderPartial("InvoiceManage", Model); %></div>
+<div id="invoice"><% Html.RenderPartial("~/Views/OrderManage/InvoiceManage.ascx", Model); %></div>
 <h2>配送</h2>
-<div id="delivery"><% Html.RenderPartial("DeliveryManage", Model); %></div>
+<div id="delivery"><% Html.RenderPartial("~/Views/OrderManage/DeliveryManage.ascx", Model); %></div>
 <h2>往来记录</h2>
-<div id="records"><% Html.RenderPartial("OperateList", Model); %></div>
+<div id="records"><% Html.RenderPartial("~/Views/OrderManage/OperateList.ascx", Model); %></div>
 </body>
 </html>
