@@ -6,9 +6,7 @@ using System.Web.Mvc;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Biz.Vacation.OrderManager;
 using BELTETRA.Core.Tools;
-using BELTETRA.Core.Tools.Utils;
 using BELTETRA.Core.Web;
-using BELTETRA.Model.QModel.Vacation;
 using BELTETRA.Model.System;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation.OrderQModel;
@@ -198,6 +196,7 @@ namespace Vacation.Controllers.Order
         /// 领取
         /// </summary>
         /// <param name="code"></param>
+        [AcceptVerbs(HttpVerbs.Get | HttpVerbs.Post)]
         public void GetOrder(string code)
         {
             var getService = new VtOrdersGetService();

@@ -48,5 +48,14 @@ namespace BELTETRA.Core
             using (var db = Open())
                 return key + db.ExecuteScalar<long>("select nextval(SeqNo" + key + ")").ToString("D8");
         }
+
+        /// <summary>
+        /// 数据库时间
+        /// </summary>
+        public static DateTime GetSysDate()
+        {
+            using (var db = Open())
+                return db.ExecuteScalar<DateTime>("select now()");
+        }
     }
 }

@@ -3,18 +3,15 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using BELTETRA.Core;
-using BELTETRA.Core.Exceptions;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
 using BELTETRA.Biz.Common;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Biz.Vacation.OrderManager;
-using BELTETRA.Biz.Vacation.VisaManager;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.NewModels.QModel.Vacation.OrderQModel;
 using BELTETRA.QModel;
-using Vacation.Controllers.Shared;
 
 namespace Vacation.Controllers.Order.B2B
 {
@@ -184,6 +181,7 @@ namespace Vacation.Controllers.Order.B2B
         /// </summary>
         /// <param name="code">订单Code</param>
         /// <param name="state">订单处理状态</param>
+        [AcceptVerbs(HttpVerbs.Get | HttpVerbs.Post)]
         public void GetOrder(string code, int state)
         {
             var ordersGetService = new VtOrdersGetService();

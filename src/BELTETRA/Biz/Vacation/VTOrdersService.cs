@@ -48,5 +48,24 @@ namespace BELTETRA.Biz.Vacation
             using (var db = DBTools.Open())
                 return db.QueryFirstOrDefault<VtOrdersModel>("select * from VtOrders where OrdersCode = @code", new { code });
         }
+
+        /// <summary>
+        /// 收款后最晚付款时间记为收款时
+        /// </summary>
+        public int UpdateFinalPayTime(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtOrders set FinalPayTime = now() where OrdersCode = @code", new { code });
+        }
+
+        /// <summary>
+        /// 记下实收总额与付款状态
+        /// </summary>
+        public int UpdateOrderTotalPaid(string code, decimal totalPaid, int payState)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtOrders set TotalPaid = @totalPaid, PayState = @payState where OrdersCode = @code", new { code, totalPaid, payState });
+        }
+
     }
 }

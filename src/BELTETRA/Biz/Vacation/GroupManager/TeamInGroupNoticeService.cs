@@ -9,12 +9,15 @@ namespace BELTETRA.Biz.Vacation.GroupManager
     public class TeamInGroupNoticeService
     {
         /// <summary>
-        /// 订单最新成团通知书的文件路径；未制作时为 null
+        /// 订单（或团号）最新成团通知书文件的地址，无则空
         /// </summary>
         public string GetPath(string code)
         {
             using (var db = DBTools.Open())
-                return db.QueryFirstOrDefault<string>("select FilePath from TeamInGroupNotice where OrdersCode = @code order by Id desc limit 1", new { code });
+            {
+                var path = db.QueryFirstOrDefault<string>("select FilePath from TeamInGroupNotice where OrdersCode = @code or TeamNum = @code order by Id desc limit 1", new { code });
+                return path == null ? null : Configs.vacationPictureUrl + path;
+            }
         }
     }
 }

@@ -32,5 +32,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         public decimal TotalAccounts { get; set; }
         /// <summary>明细编号（不存储，取 DetailId）</summary>
         public string OrderDetailCode { get; set; }
+
+        public string ProductName { get; set; }
+        public int Headcount { get; set; }
     }
 }

@@ -77,5 +77,13 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string CreateDate4 { get; set; }
         public string CreateDate5 { get; set; }
         public string CreateDate6 { get; set; }
+
+        public BELTETRA.Core.Tools.SysDictionary PayStateName { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary OperateStateName { get; set; }
+        /// <summary>正在领用的记录</summary>
+        public VtOrdersGetModel OrderGetModel { get; set; }
+        public VtOrdersDetailModel VtOrdersDetailModel { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary OrderStateText { get; set; }
+        public string DistributorName { get; set; }
     }
 }

@@ -19,5 +19,20 @@ namespace BELTETRA.NewModels.Model.Vacation
         public decimal? ReceiveRefundSum { get; set; }
         /// <summary>币种（CurrencyTypeEnum）</summary>
         public int CurrencyType { get; set; }
+
+        public string ProceedsRefundCode { get; set; }
+        public string OrdersDetailCode { get; set; }
+        public int OpType { get; set; }
+        public Guid ChargerId { get; set; }
+        public string ChargerName { get; set; }
+        /// <summary>收支方式（FinanceInOutMode）</summary>
+        public int? Type { get; set; }
+        public int ProceedsChannel { get; set; }
+        public int IsPay { get; set; }
+        public int IsReceive { get; set; }
+        public DateTime ProceedsRefundDate { get; set; }
+        public decimal? AddSum { get; set; }
+        /// <summary>款项属性（PayType）</summary>
+        public int? ProceedsRefundType { get; set; }
     }
 }

@@ -28,5 +28,7 @@ namespace BELTETRA.NewModels.QModel.Vacation.OrderQModel
         public List<VtResourceCheckModel> ResourceList { get; set; }
         public HotResourcesModel ResourcesModel { get; set; }
         public VtResourceCheckModel ResourceCheckModel { get; set; }
+
+        public List<HotInformationModel> SubjoinProductModelList { get; set; } = new List<HotInformationModel>();
     }
 }
