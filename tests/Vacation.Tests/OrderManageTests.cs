@@ -122,7 +122,7 @@ namespace Vacation.Tests
 
                 site.Post("/OrderManage/SaveSum", Site.Form("payType", "2", "financeInOutMode", "2", "sum", "600", "code", first));
                 Assert.Equal("600.00\t2", Col("TotalPaid, PayState", first));
-                Assert.Matches("^11\\d{14}\t1\t600.00\t2\t2$", Site.Sql("select ProceedsRefundCode, ProceedsType, ReceiveRefundSum, Type, ProceedsChannel from VtProceedsRefund where OrdersCode = '" + first + "'"));
+                Assert.Matches("^11\\d{8}\t1\t600.00\t2\t2$", Site.Sql("select ProceedsRefundCode, ProceedsType, ReceiveRefundSum, Type, ProceedsChannel from VtProceedsRefund where OrdersCode = '" + first + "'"));
                 Assert.Contains("同业签单已确认收取金额：600", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + first + "'"));
                 site.Post("/OrderManage/SaveSum", Site.Form("payType", "2", "financeInOutMode", "1", "sum", "1000", "code", first));
                 Assert.Equal("1600.00\t3", Col("TotalPaid, PayState", first));

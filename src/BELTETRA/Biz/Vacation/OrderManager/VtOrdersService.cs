@@ -218,5 +218,10 @@ namespace BELTETRA.Biz.Vacation.OrderManager
             return Query(ShopSources, model, pagedIndex, pagedSize);
         }
         #endregion
+
+        public int UpdateOperateState(string code, int state)
+        {
+            return new VTOrdersService().UpdateOperateState(code, state);
+        }
     }
 }
