@@ -211,8 +211,6 @@ namespace Vacation.Controllers.OP
         {
             OrderQModel.B2CQueryOrder _OrderList = new OrderQModel.B2CQueryOrder();
             _OrderList.Action = ControllerName;
-            // The completed list is put in OrderList rather than CompleteOrderList, so
-            // CompleteOrder.ascx must read OrderList.
             _OrderList.CompleteOrderList = _SerOrderservice.GetCompleteOPOrdersList(PagedIndex, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);  //已完成订单
             return PartialView("/Views/Order/CommonHtmlControl/QueryOrder/CompleteOrder.ascx", _OrderList);
         }
