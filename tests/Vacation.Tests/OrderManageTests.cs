@@ -187,7 +187,7 @@ namespace Vacation.Tests
                 Assert.Equal("true", site.Get("/ResourceCheck/CreateTeamInform?code=" + lost));
                 Assert.Contains("同业资源制作成团通知书。", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + lost + "'"));
 
-                // 签单：资源确认存在的进已签未签单，领用为 401（角色 1），签单后 403，复签领用 404（角色 2），签单完毕 100
+                // 签单：资源确认存在的进已签未签单，领用为 401（角色 1），签单后 403；退回团外签单（408）后进团外待复签，复签领用 404（角色 2），签单完毕 100
                 Assert.Contains(">" + order + "</a>", site.Get("/B2BSignBillQuery/InitPage"));
                 Assert.DoesNotContain(">" + lost + "</a>", site.Get("/B2BSignBillQuery/TeamOrders"));
                 Assert.Contains("role=1", Location(site, "/B2BSignBillQuery/GetOrder?code=" + order + "&state=503"));
@@ -198,8 +198,10 @@ namespace Vacation.Tests
                 Assert.Contains("value=\"签单完成\"", manage);
                 site.Get("/B2BSignBillQuery/SignOK?code=" + order);
                 Assert.Equal("403", Col("OperateState", order));
+                Assert.DoesNotContain(">" + order + "</a>", site.Get("/B2BSignBillQuery/OutTeamOrders"));
+                site.Post("/OrderManage/B2BSignBillTeamOutTeamOpreat", Site.Form("orderCode", order));
                 Assert.Contains(">" + order + "</a>", site.Get("/B2BSignBillQuery/OutTeamOrders"));
-                Assert.Contains("role=2", Location(site, "/B2BSignBillQuery/GetOrder?code=" + order + "&state=405"));
+                Assert.Contains("role=2", Location(site, "/B2BSignBillQuery/GetOrder?code=" + order + "&state=408"));
                 Assert.Equal("404", Col("OperateState", order));
                 site.Get("/B2BSignBillQuery/SignOK?code=" + order);
                 Assert.Equal("100", Col("OperateState", order));
@@ -218,8 +220,13 @@ namespace Vacation.Tests
                 var order = Order(site, Product(site), customer, "AddShopOrder");
                 Assert.Equal("4", Col("OrderType", order));
 
+                // a new order is not yet the sign desk's: confirmed by phone and its resource confirmed (503), it is
+                Assert.DoesNotContain(">" + order + "</a>", site.Get("/ShopOrderSignQuery/InitPage"));
+                Assert.Equal("ok", site.Post("/OrderManage/CallCheck", Site.Form("code", order)));
+                site.Get("/ResourceCheck/GetOrder?code=" + order);
+                Assert.Equal("ok", site.Get("/ResourceCheck/ResourceOk?code=" + order));
                 Assert.Contains(">" + order + "</a>", site.Get("/ShopOrderSignQuery/InitPage"));
-                Assert.Contains("role=1", Location(site, "/ShopOrderSignQuery/GetOrder?code=" + order + "&state=602"));
+                Assert.Contains("role=1", Location(site, "/ShopOrderSignQuery/GetOrder?code=" + order + "&state=503"));
                 Assert.Equal("FE64ED99-9740-4D5E-A4A0-CBD1ABF1BE78 601", Claim(order));
                 Assert.Contains(">" + order + "</a>", site.Get("/ShopOrderSignQuery/PendingOrders"));
                 Assert.Contains("共 1 条", site.Post("/ShopOrderSignQuery/QueryOrders", Site.Form("OrderModel.OrdersCode", order)));

@@ -10,7 +10,7 @@
 付款状态 <select name="OrderModel.PayState"><% foreach (var i in (List<SelectListItem>)ViewData["PayState"]) { %><option value="<%= i.Value %>"<%= i.Selected ? " selected" : "" %>><%= Html.Encode(i.Text) %></option><% } %></select>
 <input type="hidden" name="PagedSetting.PagedIndex" value="1" /><input type="submit" value="查询" /></p>
 </form>
-<p><a href="/ResourceCheck/InitMerchandiserAffirmOrders">跟单处理中</a> <a href="/ResourceCheck/InitToBeOutTeamOrders">待出团</a> <a href="/ResourceCheck/SettlementOrders">待结算</a> <a href="/ResourceCheck/PendingOrder?pageIndex=1">待处理</a> <a href="/ResourceCheck/ResourceOkOrders?pageIndex=1">已处理</a></p>
+<p><a href="/ResourceCheck/InitMerchandiserAffirmOrders">出团确认书</a> <a href="/ResourceCheck/InitToBeOutTeamOrders">待出团</a> <a href="/ResourceCheck/SettlementOrders">待结算</a> <a href="/ResourceCheck/PendingOrder?pageIndex=1">待处理</a> <a href="/ResourceCheck/ResourceOkOrders?pageIndex=1">已处理</a></p>
 <% Html.RenderPartial("~/Views/OrderManage/OrderTable.ascx", Model); %>
 </body>
 </html>

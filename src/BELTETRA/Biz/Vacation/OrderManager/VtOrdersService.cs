@@ -52,7 +52,7 @@ namespace BELTETRA.Biz.Vacation.OrderManager
         }
 
         /// <summary>
-        /// 查询：编号、联系人、客户、团号为包含，操作状态、付款状态为相等（0 不限）；下单、出团、最晚付款日期起止（空为不限）
+        /// 查询：编号、联系人、客户、团号为包含，订单状态、操作状态、付款状态、付款方式为相等（0 不限）；下单、出团、最晚付款日期起止（空为不限）
         /// </summary>
         private static PagedList<VtOrdersModel> Query(int[] sources, VtOrdersModel model, int pagedIndex, int pagedSize)
         {
@@ -67,8 +67,13 @@ namespace BELTETRA.Biz.Vacation.OrderManager
                     sql += " and o." + p.Item1 + " like concat('%', @" + p.Item1 + ", '%')";
                     args.Add(p.Item1, p.Item2.Trim());
                 }
-            if (model.OperateState != 0) { sql += " and o.OperateState = @OperateState"; args.Add("OperateState", model.OperateState); }
-            if (model.PayState != 0) { sql += " and o.PayState = @PayState"; args.Add("PayState", model.PayState); }
+            var equal = new[] { Tuple.Create("OrderState", model.OrderState), Tuple.Create("OperateState", model.OperateState), Tuple.Create("PayState", model.PayState), Tuple.Create("PayType", model.PayType) };
+            foreach (var p in equal)
+                if (p.Item2 != 0)
+                {
+                    sql += " and o." + p.Item1 + " = @" + p.Item1;
+                    args.Add(p.Item1, p.Item2);
+                }
             var dates = new[] { Tuple.Create("CreateDate", model.CreateDate1, model.CreateDate2), Tuple.Create("LeaveDate", model.CreateDate3, model.CreateDate4), Tuple.Create("FinalPayTime", model.CreateDate5, model.CreateDate6) };
             foreach (var d in dates)
             {
@@ -161,15 +166,15 @@ namespace BELTETRA.Biz.Vacation.OrderManager
 
         #region 同业签单
         /// <summary>
-        /// 成团：待签单确认成团、退款待处理的同业订单
+        /// 成团（已签未签单）：退回团内签单、签单放弃、资源确认存在的待签单（领用为 401），OP 完毕、退款审核完毕、特殊放弃的待处理（领用为 206）
         /// </summary>
         public PagedList<VtOrdersModel> QueryTeamOrders(int pagedIndex, int pagedSize)
         {
-            return ByStates(B2BSources, new[] { 407, 402, 703, 207, 509 }, pagedIndex, pagedSize);
+            return ByStates(B2BSources, new[] { 407, 402, 503, 703, 207, 509 }, pagedIndex, pagedSize);
         }
 
         /// <summary>
-        /// 出团未达：已发出团通知、待签到的同业订单
+        /// 出团未达（团外待复签）：退回团外签单、复签放弃的同业订单（领用为 404）
         /// </summary>
         public PagedList<VtOrdersModel> QueryOutTeamOrders(int pagedIndex, int pagedSize)
         {
@@ -193,11 +198,17 @@ namespace BELTETRA.Biz.Vacation.OrderManager
         #endregion
 
         #region 门店签单
+        /// <summary>
+        /// 待签单：退回团内签单、门店签单放弃、资源确认存在的（领用为 601），OP 完毕、退款审核完毕与其放弃的（领用为 607）
+        /// </summary>
         public PagedList<VtOrdersModel> ShopQueryTeamOrders(int pagedIndex, int pagedSize)
         {
-            return ByStates(ShopSources, new[] { 407, 602, 703, 608, 509 }, pagedIndex, pagedSize);
+            return ByStates(ShopSources, new[] { 407, 602, 503, 703, 608, 509 }, pagedIndex, pagedSize);
         }
 
+        /// <summary>
+        /// 待复签：退回团外签单、门店复签放弃的（领用为 604）
+        /// </summary>
         public PagedList<VtOrdersModel> ShopQueryOutTeamOrders(int pagedIndex, int pagedSize)
         {
             return ByStates(ShopSources, new[] { 408, 605 }, pagedIndex, pagedSize);
