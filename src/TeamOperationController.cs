@@ -9,18 +9,13 @@ using System.Web.Mvc;
 using BELTETRA.NewModels.Model;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation.GroupQModel;
-using BELTETRA.NewModels.QModel.Vacation.SupplierQModel;
 using BELTETRA.Core;
 using BELTETRA.Web.MVC.Controllers;
-using BELTETRA.NewModels.View;
 using BELTETRA.Biz;
-using BELTETRA.NewModels.QModel.Vacation.ManagerQModel;
 using BELTETRA.Core.Tools;
 using BELTETRA.Biz.VacationProxy;
 using BELTETRA.Biz.Vacation.OrderManager;
-using BELTETRA.Order.Web.MVC.Controllers;
 using BELTETRA.Biz.Vacation.GroupManager;
-using BELTETRA.Biz.ImplNew;
 using BELTETRA.Biz.Vacation.GroupManager.MangerService;
 using BELTETRA.Biz.Vacation.ManagerService;
 #endregion
@@ -994,7 +989,7 @@ namespace Vacation.Controllers
         /// <param name="strb">字符串</param>
         public static void ResponseExcel(string fileName, StringBuilder strb)
         {
-            HttpContext context = HttpContext.Current;
+            HttpContext context = System.Web.HttpContext.Current;
             context.Response.Clear();
             context.Response.Buffer = true;
             context.Response.Charset = "UTF-8";

@@ -5,10 +5,8 @@ using System.Web.Mvc;
 using BELTETRA.Biz;
 using BELTETRA.Biz.Vacation.GroupManager.MangerService;
 using BELTETRA.Core.Tools;
-using BELTETRA.Model.TourBaseMation;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation.GroupQModel;
-using Vacation.ActionFilters.Resubmit;
 
 namespace Vacation.Controllers.Group
 {

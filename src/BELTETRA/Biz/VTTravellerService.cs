@@ -1,5 +1,9 @@
+using System.Collections.Generic;
+using System.Linq;
+using BELTETRA.Biz.Vacation.GroupManager.MangerService;
 using BELTETRA.Core;
 using BELTETRA.NewModels.Model.Vacation;
+using Dapper;
 
 namespace BELTETRA.Biz
 {
@@ -11,6 +15,24 @@ namespace BELTETRA.Biz
         public PagedList<VtOrdersTravellerModel> GetTravellerListByOrderCode(string code, int pagedIndex, int pagedSize)
         {
             return DBTools.QueryPaged<VtOrdersTravellerModel>("select * from VtOrdersTraveller where OrdersCode = @code", new { code }, "TravellerId", pagedIndex, pagedSize);
+        }
+
+        /// <summary>
+        /// 全部出行人（选单户名单）
+        /// </summary>
+        public List<VtTravellerModel> GetList()
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtTravellerModel>(TeamOPManagerService.TravellerSql + " order by t.TravellerId").ToList();
+        }
+
+        /// <summary>
+        /// 一位出行人，没有时姓名为空
+        /// </summary>
+        public VtTravellerModel QueryTraveller(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<VtTravellerModel>(TeamOPManagerService.TravellerSql + " where t.TravellerId = @code", new { code }) ?? new VtTravellerModel { TravellerCode = code, TravellerName = "" };
         }
     }
 }

@@ -63,5 +63,13 @@ namespace BELTETRA.Core.Tools
             }
             return result.ToString();
         }
+
+        /// <summary>
+        /// 拼音，去掉空白
+        /// </summary>
+        public string ConvertPinYinTrim(string text)
+        {
+            return new string(ConvertPinYin(text).Where(c => !char.IsWhiteSpace(c)).ToArray());
+        }
     }
 }

@@ -10,12 +10,16 @@ namespace BELTETRA.Biz.Vacation.GroupManager
     public class TeamOutGroupNoticeService
     {
         /// <summary>
-        /// 订单的出团通知书；未发出时 FilePath 为空
+        /// 订单的出团通知书，文件为完整地址；未发出时 FilePath 为空
         /// </summary>
         public TeamOutGroupNoticeModel GetPath(string code)
         {
+            TeamOutGroupNoticeModel model;
             using (var db = DBTools.Open())
-                return db.QueryFirstOrDefault<TeamOutGroupNoticeModel>("select * from TeamOutGroupNotice where OrdersCode = @code order by Id desc limit 1", new { code }) ?? new TeamOutGroupNoticeModel { OrdersCode = code };
+                model = db.QueryFirstOrDefault<TeamOutGroupNoticeModel>("select * from TeamOutGroupNotice where OrdersCode = @code order by Id desc limit 1", new { code }) ?? new TeamOutGroupNoticeModel { OrdersCode = code };
+            if (model.FilePath != null) model.FilePath = Configs.vacationPictureUrl + model.FilePath;
+            if (model.BalanceFilePath != null) model.BalanceFilePath = Configs.vacationPictureUrl + model.BalanceFilePath;
+            return model;
         }
     
 
@@ -30,8 +34,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager
         /// </summary>
         public string GetPath(string code, int type)
         {
-            var path = GetPath(code).FilePath;
-            return path == null ? null : Configs.vacationPictureUrl + path;
+            return GetPath(code).FilePath;
         }
     }
 }

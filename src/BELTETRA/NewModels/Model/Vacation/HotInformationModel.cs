@@ -35,6 +35,13 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string VideoPath { get; set; }
         /// <summary>状态（字典 HotInfoState）</summary>
         public int State { get; set; }
+        /// <summary>最晚出团提前天数</summary>
+        public int AdvanceDays { get; set; }
+        /// <summary>出境口岸、入境口岸</summary>
+        public string ExitPort { get; set; }
+        public string EntryPort { get; set; }
+        /// <summary>线路类别名称（字典 LineClass）</summary>
+        public string ProductTypeErea { get; set; }
         public int? IsHandled { get; set; }
         /// <summary>查看次数</summary>
         public int Attention { get; set; }

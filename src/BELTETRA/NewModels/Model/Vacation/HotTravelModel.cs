@@ -12,5 +12,13 @@ namespace BELTETRA.NewModels.Model.Vacation
         public int Days { get; set; }
         public string Title { get; set; }
         public string Content { get; set; }
+        /// <summary>交通（字典 Traffic，逗号分隔）</summary>
+        public string Traffic { get; set; }
+        /// <summary>餐饮（字典 DietType，逗号分隔）</summary>
+        public string Diet { get; set; }
+        public string TrafficValue { get; set; }
+        public string DietVlaue { get; set; }
+        /// <summary>行程内容（Content 读出）</summary>
+        public string TravelContent { get; set; }
     }
 }

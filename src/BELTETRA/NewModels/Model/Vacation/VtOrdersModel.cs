@@ -85,5 +85,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public VtOrdersDetailModel VtOrdersDetailModel { get; set; }
         public BELTETRA.Core.Tools.SysDictionary OrderStateText { get; set; }
         public string DistributorName { get; set; }
+        /// <summary>人数（成人+儿童+老人，团队订单列表读出）</summary>
+        public string PeopleCount { get; set; }
     }
 }

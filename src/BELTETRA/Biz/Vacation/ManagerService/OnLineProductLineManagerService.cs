@@ -1,0 +1,9 @@
+namespace BELTETRA.Biz.Vacation.ManagerService
+{
+    /// <summary>
+    /// 线上线路产品
+    /// </summary>
+    public class OnLineProductLineManagerService
+    {
+    }
+}
