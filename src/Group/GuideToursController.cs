@@ -147,10 +147,10 @@ namespace Vacation.Controllers.Group
                 //判断是否从界面调用
                 if (!isOut)
                 {
-                    return View("../Group/GuideTours/GuideToursLine", qModel);
+                    return View("../Group/GuideTours/GuideToursLine", modelQuery);
                 }
                 //输出单页
-                return View("../Group/GuideTours/GuideTours", qModel);
+                return View("../Group/GuideTours/GuideTours", modelQuery);
             }
             catch (Exception ex)
             {

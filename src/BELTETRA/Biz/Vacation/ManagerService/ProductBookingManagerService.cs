@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BELTETRA.Biz.Vacation.GroupManager;
 using BELTETRA.Core;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
@@ -196,6 +197,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                     db.Execute("insert into VtOrdersTraveller (OrdersCode, Name, PinYinName, Sex, CertifyType, CertifyNo, Mobile, PersonType, IsSingleRoom) values (@OrdersCode, @Name, @PinYinName, @Sex, @CertifyType, @CertifyNo, @Mobile, @PersonType, @IsSingleRoom)", t, tran);
                 }
                 db.Execute("update HotQuota set UsedQuota = UsedQuota + @persons where QuotaId = @QuotaId", new { persons, quota.QuotaId }, tran);
+                new TeamGroupService().JoinTeam(db, tran, product, order.LeaveDate, order.OrdersCode);
                 tran.Commit();
                 result = order.OrdersCode;
                 return true;

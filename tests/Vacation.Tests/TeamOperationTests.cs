@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Vacation.Tests
+{
+    /// <summary>
+    /// 团队操作：预订组团、团队页、领队与领队签证、成团与出团通知书、单程劵与名单打印、Excel 名单、虚拟名单、导游排团单
+    /// </summary>
+    public class TeamOperationTests
+    {
+        private static readonly Random Numbers = new Random();
+
+        /// <summary>A product on line with a B2C channel and quota for two days and one day of itinerary; returns its code.</summary>
+        internal static string OnLineProduct(Site site, string name, string from, string to)
+        {
+            var content = new MultipartFormDataContent();
+            foreach (var field in Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", name,
+                "Type", "2", "ProductType", "1", "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "集合时间：出发前一天通知"))
+                content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
+            var code = Regex.Match(site.Post("/Product/SaveProduct", content), "id=\"code\">(CP\\d+)<").Groups[1].Value;
+            Site.Sql("insert into HotTravel (TravelCode, InformationNum, Days, Title, Content, Traffic, Diet) values ('" + Site.Unique("T") + "', '" + code + "', 1, '杭州—三亚', '抵达三亚入住酒店', '1', '1,3')");
+            site.Post("/Channels/SaveChannels", Site.Form("ChannelsId", "0", "ChannelsCode", "", "InformationNum", code, "ChannelsType", "1", "RewardMoney", "0"));
+            var channelCode = Site.Sql("select ChannelsCode from HotChannels where InformationNum = '" + code + "' and ChannelsType = 1");
+            site.Post("/Quota/SaveQuotas", Site.Form("InformationCode", code, "QuotaModel.ChannelsCode", channelCode, "StartDate", from, "EndDate", to,
+                "QuotaModel.BasicQuota", "20", "QuotaModel.AdultSellPrice", "1000", "QuotaModel.ChildSellPrice", "500", "QuotaModel.StorePrice", "0"));
+            var act = Site.Form("InformationCode", code, "InformationCodeS", "", "State", "0");
+            site.Post("/ProductManagement/SubmitAudit", act);
+            site.Ajax("/ProductManagement/AuditProduct?InformationCode=" + code);
+            site.Post("/ProductManagement/SetProductOnLine", act);
+            return code;
+        }
+
+        /// <summary>A registered member calling in books adults (travellers "name,sex" (sex 1 男 2 女)); returns the order code.</summary>
+        internal static string MemberOrder(Site site, string product, string date, string name, params string[] travellers)
+        {
+            string mobile;
+            lock (Numbers) mobile = "137" + Numbers.Next(10000000, 99999999);
+            Assert.Equal("注册成功！", site.Post("/CallCenter/SaveMember", Site.Form("MemberModel.MemberId", "0", "MemberModel.CnName", name, "MemberModel.Mobile", mobile, "MemberModel.LevelId", "28")));
+            site.Get("/CallCenter/CallsScreen?loginMobile1=4008&loginMobile=" + mobile);
+            var visitors = new List<string>();
+            foreach (var t in travellers)
+                visitors.Add(t + ",1,31010119900101" + Numbers.Next(1000, 9999) + "," + mobile + ",1,0");
+            var code = site.Post("/Booking/AddMemberOrder", Site.Form("line_id", product, "out_date", date, "user_num", travellers.Length.ToString(), "children_num", "0", "old_num", "0",
+                "tourist_info", name + "," + mobile, "visitor_info", string.Join(";", visitors), "PriceInfo", "1000|500|0|" + 1000 * travellers.Length,
+                "PayType", "1", "IsSum", "1", "FightRoom", "-1", "TotalInsurancePrice", "0")).Trim('"');
+            Assert.Matches("^DD\\d{8}$", code);
+            return code;
+        }
+
+        private static string TeamOf(string order)
+        {
+            return Site.Sql("select TeamNum from VtOrders where OrdersCode = '" + order + "'");
+        }
+
+        private static MultipartFormDataContent Upload(Dictionary<string, string> form, params string[] files)
+        {
+            var content = new MultipartFormDataContent();
+            foreach (var field in form)
+                content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
+            for (int i = 0; i < files.Length; i += 2)
+                content.Add(new ByteArrayContent(Encoding.UTF8.GetBytes("内容 " + files[i + 1])), "\"" + files[i] + "\"", "\"" + files[i + 1] + "\"");
+            return content;
+        }
+
+        [Fact]
+        public void TeamPageShowsTheOrdersTravellersAndLeadersOfATeamFormedFromBookings()
+        {
+            using (var site = Site.SignedIn())
+            {
+                Assert.Contains("/TeamOperation/QueryTeamModel", site.Get("/Home/Default"));
+                var product = OnLineProduct(site, Site.Unique("团队游"), "2031-05-01", "2031-05-02");
+                var first = MemberOrder(site, product, "2031-05-01", "赵一", "赵一,1", "钱二,2");
+                var second = MemberOrder(site, product, "2031-05-01", "孙三", "孙三,1");
+                var other = MemberOrder(site, product, "2031-05-02", "李四", "李四,1");
+                var team = TeamOf(first);
+                Assert.Matches("^TD\\d{8}$", team);
+                Assert.Equal(team, TeamOf(second));
+                Assert.NotEqual(team, TeamOf(other));
+                Assert.Equal(team + "\t" + product + "\t2031-05-01", Site.Sql("select TramNum, ProductCode, LeaveDate from TeamGroup where GroupCode = '" + product + "_310501'"));
+
+                var page = site.Get("/TeamOperation/QueryTeamModel?teamCode=" + team);
+                Assert.Contains("<td id=\"orderCount\">2</td>", page);
+                Assert.Contains("<td id=\"peopleCount\">3</td>", page);
+                Assert.Contains(first, page);
+                Assert.Contains(second, page);
+                Assert.DoesNotContain(other, page);
+                Assert.Contains("<td>钱二</td><td>QIAN ER</td><td>女</td>", page);
+
+                Assert.Equal("\"success\"", site.Post("/TeamOperation/AddTeamLeader", Site.Form("TeamGroupModel.TramNum", team, "TeamLeaderModel.LeaderName", "周领队", "TeamLeaderModel.Sex", "1",
+                    "TeamLeaderModel.LeaderPapersType", "2", "TeamLeaderModel.PapersNum", "E12345678", "TeamLeaderModel.Phone", "13800000009")));
+                page = site.Get("/TeamOperation/QueryTeamModel?teamCode=" + team);
+                Assert.Contains("<td id=\"leaderCount\">1</td>", page);
+                Assert.Contains("<td>周领队</td><td>女</td><td>护照</td><td>E12345678</td>", page);
+                var leader = Site.Sql("select TeamLeaderCode from TeamLeader where TeamNum = '" + team + "'");
+                Assert.Contains("value=\"E12345678\"", site.Get("/TeamOperation/ModifyTeamLeader?code=" + leader));
+                Assert.Contains("<td>周领队</td><td>女</td><td>护照</td><td>E99999999</td>", site.Post("/TeamOperation/UpdateTeamLeader", Site.Form("TeamLeaderModel.TeamLeaderCode", leader, "TeamLeaderModel.TeamNum", team,
+                    "TeamLeaderModel.LeaderName", "周领队", "TeamLeaderModel.Sex", "1", "TeamLeaderModel.LeaderPapersType", "2", "TeamLeaderModel.PapersNum", "E99999999")));
+                Assert.DoesNotContain("周领队", site.Get("/TeamOperation/DeleteTeamLeader?code=" + leader + "&teamnum=" + team));
+                Assert.Equal("0", Site.Sql("select count(*) from TeamLeader where TeamNum = '" + team + "'"));
+            }
+        }
+    }
+}
