@@ -103,5 +103,48 @@ namespace Vacation.Tests
                 Assert.Equal("0", Site.Sql("select count(*) from TeamLeader where TeamNum = '" + team + "'"));
             }
         }
+
+        [Fact]
+        public void GroupNoticesAreUploadedRecordedSentAndDownloaded()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var product = OnLineProduct(site, Site.Unique("通知书"), "2031-06-01", "2031-06-01");
+                var order = MemberOrder(site, product, "2031-06-01", "吴六", "吴六,1", "郑七,2");
+                var team = TeamOf(order);
+                var form = Site.Form("OrdersModel.OrdersCode", order, "OrdersModel.TeamNum", team, "ProductCode", product, "LeaveDate", "2031-06-01");
+                var page = site.Get("/TeamOperation/ModifyCreateClustering?code=" + order + "&productCode=" + product + "&leaveDate=2031-06-01");
+                Assert.Contains("<td>贰仟元整</td>", page);
+                Assert.Contains("<td id=\"debt\">2000.00</td>", page);
+
+                Assert.Contains("上传的附件不是Word文档", site.Post("/TeamOperation/SaveCreateClustering", Upload(form, "fileUpload", "notice.txt")));
+                Assert.Equal("0", Site.Sql("select count(*) from TeamInGroupNotice where OrdersCode = '" + order + "'"));
+                page = site.Post("/TeamOperation/SaveCreateClustering", Upload(form, "fileUpload", "notice.doc"));
+                Assert.Contains("<p id=\"message\">添加成功!</p>", page);
+                Assert.Contains("<td id=\"state\">407</td>", page);
+                Assert.Equal(team + "\t407", Site.Sql("select n.TeamNum, o.OperateState from TeamInGroupNotice n join VtOrders o on o.OrdersCode = n.OrdersCode where n.OrdersCode = '" + order + "'"));
+                Assert.Equal("11\t。订单code：" + order + "的成团通知书已制作", Site.Sql("select OpState, OperatorContent from TeamOperateRecord where TeamNum = '" + team + "'"));
+                Assert.Equal("制作成团通知书", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + order + "'"));
+                Assert.Equal("内容 notice.doc", site.Get("/TeamOperation/PrintZTGroup?code=" + order));
+
+                Assert.Contains("<td>2000（贰仟元整）</td>", site.Get("/TeamOperation/PrintClustering?OrdersCode=" + order + "&TeamNum=" + team + "&PeopleCount=2&TotalAccounts=2000&FrontMoney=0&Debt=2000&CTotalAccounts=%E8%B4%B0%E4%BB%9F%E5%85%83%E6%95%B4&MakeDate=2031-01-01&LeaveDate=2031-06-01&TotalPaid=0&ProductCode=" + product));
+
+                // 有尾款：出团通知书与余款账单都要上传
+                form["Debt"] = "2000";
+                Assert.Contains("添加失败", site.Post("/TeamOperation/SaveTours", Upload(form, "fileUploadTours", "tour.doc")));
+                Assert.Equal("0", Site.Sql("select count(*) from TeamOutGroupNotice where OrdersCode = '" + order + "'"));
+                Assert.Equal("此订单无出团余款账单！", site.Get("/TeamOperation/BalanceBilling?code=" + order));
+                Site.Sql("update VtOrders set OperateState = 505 where OrdersCode = '" + order + "'");
+                page = site.Post("/TeamOperation/SaveTours", Upload(form, "fileUploadTours", "tour.doc", "fileUploadBill", "bill.docx"));
+                Assert.Contains("<p id=\"message\">添加成功!</p>", page);
+                Assert.Contains("<td id=\"state\">408</td>", page);
+                Assert.Equal("13", Site.Sql("select max(OpState) from TeamOperateRecord where TeamNum = '" + team + "'"));
+                Assert.Equal("内容 tour.doc", site.Get("/TeamOperation/PrintOutGroup?code=" + order));
+                Assert.Equal("内容 bill.docx", site.Get("/TeamOperation/BalanceBilling?code=" + order));
+                Assert.Contains("请于 2031-05-20 前付清余款 2000 元", site.Get("/TeamOperation/PrintBill?OrdersCode=" + order + "&PeopleCount=2&TotalAccounts=2000&FrontMoney=0&Debt=2000&MakeDate=2031-01-01&TotalPaid=0&PayTimeDays=2031-05-20&ProductCode=" + product));
+                Assert.Equal("true", site.Post("/TeamOperation/FinalPayTimeChange", Site.Form("LeaveDate", "2031-06-01", "AdvanceDays", "3", "PayTimeDays", "24")));
+                Assert.Equal("false", site.Post("/TeamOperation/FinalPayTimeChange", Site.Form("LeaveDate", DateTime.Today.ToString("yyyy-MM-dd"), "AdvanceDays", "3", "PayTimeDays", "24")));
+            }
+        }
     }
 }
