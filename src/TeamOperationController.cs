@@ -421,7 +421,7 @@ namespace Vacation.Controllers
             {
                 if (qModel.HotLeaderModel == null)
                     qModel.HotLeaderModel = new HotLeaderModel();
-                qModel.HotLeaderModel.IsValid = 0; //查找有效领队
+                qModel.HotLeaderModel.IsValid = 1; //查找有效领队
                 TeamOperationQModel temp = new TeamOperationQModel()
                 {
                     HotLeaderList = _session.GetLeaderList(qModel.HotLeaderModel

@@ -146,5 +146,64 @@ namespace Vacation.Tests
                 Assert.Equal("false", site.Post("/TeamOperation/FinalPayTimeChange", Site.Form("LeaveDate", DateTime.Today.ToString("yyyy-MM-dd"), "AdvanceDays", "3", "PayTimeDays", "24")));
             }
         }
+
+        [Fact]
+        public void LeadersFromTheLeaderListCarryVisasAndCountOnTheNameListsAndExcel()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var product = OnLineProduct(site, Site.Unique("名单"), "2031-07-01", "2031-07-01");
+                var order = MemberOrder(site, product, "2031-07-01", "冯八", "冯八,1", "陈九,2", "褚十,2");
+                var team = TeamOf(order);
+                var name = Site.Unique("领队");
+                site.Post("/Leader/AddLeader", Site.Form("HotLeader.Name", name, "HotLeader.Sex", "0", "HotLeader.JobNumber", Site.Unique("J"), "HotLeader.IdCard", Site.Unique("I"), "HotLeader.Phone", "13800000001", "HotLeader.IsValid", "1"));
+                var leaderNum = Site.Sql("select LeaderCode from HotLeader where Name = '" + name + "'");
+                var list = site.Get("/TeamOperation/QueryLeader?teamCode=" + team + "&HotLeaderModel.Name=" + name);
+                Assert.Contains("<td>" + leaderNum + "</td><td>" + name + "</td><td>男</td>", list);
+                Assert.Equal("\"success\"", site.Post("/TeamOperation/AddTeamLeader", Site.Form("TeamGroupModel.TramNum", team, "TeamLeaderModel.LeaderNum", leaderNum)));
+                Assert.Equal("\"Fail\"", site.Post("/TeamOperation/AddTeamLeader", Site.Form("TeamGroupModel.TramNum", team, "TeamLeaderModel.LeaderName", "")));
+                var leader = Site.Sql("select TeamLeaderCode from TeamLeader where TeamNum = '" + team + "'");
+                Assert.Equal(name + "\t0\t13800000001", Site.Sql("select LeaderName, Sex, Phone from TeamLeader where TeamLeaderCode = '" + leader + "'"));
+
+                var supplier = Regex.Match(site.Post("/CrmSupplier/AddSupplier", Site.Form("Supplier.SupplierName", Site.Unique("签证社"), "Supplier.SupplierType", "1")), "id=\"code\">(GYS\\d+)<").Groups[1].Value;
+                var visaName = Site.Unique("日本签证");
+                site.Post("/Resource/AddResource", Site.Form("HotResources.Supplier", supplier, "HotResources.ResourcesName", visaName, "HotResources.ResourcesType", "1", "HotResources.IsFixed", "1",
+                    "HotResources.CurrencyType", "1", "HotResources.Exchange_rate", "1", "HotResources.ReservePrice", "350", "HotResources.ChildrenPrice", "350"));
+                var visa = Site.Sql("select ResourcesCode from HotResources where ResourcesName = '" + visaName + "'");
+                var visaForm = Site.Form("TeamGroupModel.TramNum", team, "TeamLeaderModel.TeamLeaderCode", leader, "TeamLeaderModel.LeaderName", name, "VtResourceCheck.ResourcesCode", visa);
+                var page = site.Post("/TeamOperation/AddTeamLeaderVisa", visaForm);
+                var check = Site.Sql("select ResourceCheckCode from VtResourceCheck where TeamLeaderCode = '" + leader + "'");
+                Assert.Contains("<td>" + check + "</td><td>" + visaName + "</td>", page);
+                Assert.Equal(team + "\t350.00\t1", Site.Sql("select TeamNum, TotalPayable, AdultManNum from VtResourceCheck where ResourceCheckCode = '" + check + "'"));
+                visaForm["VtResourceCheck.ResourceCheckCode"] = check;
+                Assert.DoesNotContain(visaName, site.Post("/TeamOperation/DeleteTeamLeaderVisa", visaForm));
+                Assert.Equal("0", Site.Sql("select count(*) from VtResourceCheck where TeamLeaderCode = '" + leader + "'"));
+
+                // 名单：一位领队、三位旅客（男 冯八与男领队，女 陈九、褚十）
+                Assert.Contains("<p id=\"counts\">共 4 人，男 2 人，女 2 人</p>", site.Get("/TeamOperation/ToGangAo?teamCode=" + team));
+                Assert.Contains("<p id=\"counts\">领队 1 人，旅客 3 人，共 4 人</p>", site.Get("/TeamOperation/PrintGangAo?teamCode=" + team));
+                var chuJing = site.Get("/TeamOperation/ToChuJing?teamCode=" + team);
+                Assert.Contains("<p id=\"counts\">共 4 人，男 2 人，女 2 人</p>", chuJing);
+                Assert.Contains("出发 2031年7月1日", chuJing);
+                Assert.Contains("<p id=\"counts\">领队 1 人，旅客 3 人，共 4 人</p>", site.Get("/TeamOperation/PrintChuJing?teamCode=" + team));
+                var excel = site.Get("/TeamOperation/CreateExcel?teamCode=" + team + "&visaType=3");
+                Assert.Contains("<Data ss:Type=\"String\">" + team + "</Data>", excel);
+                Assert.Contains("<Data ss:Type=\"String\">CHEN</Data>", excel);
+                Assert.Contains("<Data ss:Type=\"String\">4</Data>", excel);
+                Assert.Contains("<Data ss:Type=\"String\">杭州—三亚</Data>", excel);
+
+                // 虚拟名单：移出一人，再从单户名单加回
+                var chen = Site.Sql("select TravellerId from VtOrdersTraveller where OrdersCode = '" + order + "' and Name = '陈九'");
+                Assert.Contains("<p id=\"count\">名单 3 人</p>", site.Get("/NameList/VirtualNameList?teamCode=" + team));
+                site.Get("/NameList/VirtualDelete?param=" + chen + "&teamCode=" + team);
+                Assert.Contains("<p id=\"count\">名单 2 人</p>", site.Get("/NameList/VirtualNameList?teamCode=" + team));
+                Assert.Contains("<p id=\"counts\">领队 1 人，旅客 2 人，共 3 人</p>", site.Get("/TeamOperation/PrintChuJing?teamCode=" + team));
+                Assert.Contains("value=\"" + chen + "\"", site.Get("/NameList/VirtualTravellerSearch?param=陈九"));
+                site.Post("/NameList/NameListSaveVirtualTraveller", Site.Form("chkList", chen));
+                var names = site.Get("/NameList/VirtualNameList?teamCode=" + team);
+                Assert.Contains("<p id=\"count\">名单 3 人</p>", names);
+                Assert.Contains("<td>陈九</td><td>chenjiu</td>", names);
+            }
+        }
     }
 }

@@ -78,7 +78,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         }
 
         /// <summary>
-        /// 团的领队
+        /// 团的领队；未填姓、名（拼音）时取姓名的拼音
         /// </summary>
         public List<TeamLeaderModel> GetTeamLeaderList(TeamGroupModel model, string dictPath)
         {
@@ -91,8 +91,13 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
             using (var db = DBTools.Open())
                 list = db.Query<TeamLeaderModel>("select * from TeamLeader where TeamNum = @teamCode order by Id", new { teamCode }).ToList();
             var xml = new XMLTools(dictPath);
+            var pinYin = new XMLTools(Path.Combine(Path.GetDirectoryName(dictPath), "PinYin.xml"));
             foreach (var l in list)
+            {
                 l.LeaderPapersTypeValue = xml.GetDictionary("CardType", l.LeaderPapersType.ToString());
+                if (string.IsNullOrEmpty(l.Xing)) l.Xing = pinYin.ConvertPinYinTrim(l.LeaderName.Substring(0, 1)).ToUpper();
+                if (string.IsNullOrEmpty(l.Ming)) l.Ming = pinYin.ConvertPinYinTrim(l.LeaderName.Substring(1)).ToUpper();
+            }
             return list;
         }
 
