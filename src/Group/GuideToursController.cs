@@ -89,7 +89,7 @@ namespace Vacation.Controllers.Group
             int port = url.Port;
             string urls = "http://" + host;
             if (port != 80) urls = urls + ":" + port;
-            urls = urls + "/GuideTours/Itinerary/?ProductCode=" + productCode;
+            urls = urls + "/GuideTours/Itinerary/?ProductCode=" + productCode + "&isOut=true";
             WebRequest myReq = WebRequest.Create(urls);
             WebResponse wResp = myReq.GetResponse();
             System.IO.Stream respStream = wResp.GetResponseStream();

@@ -205,5 +205,33 @@ namespace Vacation.Tests
                 Assert.Contains("<td>陈九</td><td>chenjiu</td>", names);
             }
         }
+
+        [Fact]
+        public void GuideItineraryIsMadeFromTheProductEditedAndSavedAsAPage()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var product = OnLineProduct(site, Site.Unique("排团"), "2031-08-01", "2031-08-01");
+                var team = TeamOf(MemberOrder(site, product, "2031-08-01", "卫一", "卫一,1"));
+                var line = site.Get("/GuideTours/Itinerary?ProductCode=" + product + "&isOut=false");
+                Assert.Contains("<h1>线路行程</h1>", line);
+                Assert.Contains("<td>第1天</td><td><b>杭州—三亚</b><br />抵达三亚入住酒店</td><td>飞机</td><td>早餐晚餐</td>", line);
+                Assert.Contains("<p id=\"error\">", site.Get("/GuideTours/Itinerary?ProductCode=CP999999&isOut=true"));
+
+                var page = site.Get("/GuideTours/GetGuideTours?teamCode=" + team + "&productCode=" + product);
+                Assert.Contains("<h1>导游排团单 " + team + "</h1>", page);
+                Assert.Contains("杭州—三亚", Site.Sql("select GuideTours from GuideTours where TeamCode = '" + team + "'"));
+                Assert.Contains("抵达三亚入住酒店", site.Get("/GuideTours/" + team + ".html"));
+
+                page = site.Post("/GuideTours/UpdateGuideTours", Site.Form("GuideToursModel.TeamCode", team, "GuideToursModel.ProductCode", product, "GuideToursModel.GuideTours", "<p>第一天 集合于萧山机场</p>"));
+                Assert.Contains("<div id=\"preview\"><p>第一天 集合于萧山机场</p></div>", page);
+                Assert.Equal("<p>第一天 集合于萧山机场</p>", Site.Sql("select GuideTours from GuideTours where TeamCode = '" + team + "'"));
+                var saved = site.Get("/GuideTours/" + team + ".html");
+                Assert.Contains("<h1>导游排团单</h1>", saved);
+                Assert.Contains("<p>第一天 集合于萧山机场</p>", saved);
+                Assert.Contains("/GuideTours/" + team + ".html", site.Get("/TeamOperation/QueryTeamModel?teamCode=" + team));
+                Assert.Contains("<p>第一天 集合于萧山机场</p>", site.Get("/GuideTours/" + team + ".html"));
+            }
+        }
     }
 }
