@@ -89,7 +89,7 @@ namespace Vacation.Controllers.Group
             int port = url.Port;
             string urls = "http://" + host;
             if (port != 80) urls = urls + ":" + port;
-            urls = urls + "/GuideTours/Itinerary/?ProductCode=" + productCode;
+            urls = urls + "/GuideTours/Itinerary/?ProductCode=" + productCode + "&isOut=true";
             WebRequest myReq = WebRequest.Create(urls);
             WebResponse wResp = myReq.GetResponse();
             System.IO.Stream respStream = wResp.GetResponseStream();
@@ -147,10 +147,10 @@ namespace Vacation.Controllers.Group
                 //判断是否从界面调用
                 if (!isOut)
                 {
-                    return View("../Group/GuideTours/GuideToursLine", qModel);
+                    return View("../Group/GuideTours/GuideToursLine", modelQuery);
                 }
                 //输出单页
-                return View("../Group/GuideTours/GuideTours", qModel);
+                return View("../Group/GuideTours/GuideTours", modelQuery);
             }
             catch (Exception ex)
             {
