@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELTETRA.Core;
+using BELTETRA.Core.Tools;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 using Dapper;
@@ -178,6 +179,21 @@ namespace BELTETRA.Biz.Vacation
         private static string Blank(string value)
         {
             return string.IsNullOrWhiteSpace(value) ? null : value.Trim();
+        }
+    
+
+        public HotResourcesModel GetHotResourcesByCode(HotResourcesModel model)
+        {
+            return GetHotResourcesByCode(model, null);
+        }
+
+        /// <summary>
+        /// 某一类型的启用资源（编号、名称）
+        /// </summary>
+        public List<SysDictionary> GetResourcesLisAll(int type)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<SysDictionary>("select ResourcesCode as `Key`, ResourcesName as Value from HotResources where ResourcesType = @type and IsValid = 2 order by ResourcesName", new { type }).ToList();
         }
     }
 }

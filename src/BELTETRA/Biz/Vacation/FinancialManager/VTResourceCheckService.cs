@@ -53,5 +53,41 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
         }
 
         internal const string InsertSql = "insert into VtResourceCheck (ResourceCheckCode, OrdersCode, TeamNum, ResourcesCode, ResourcesName, ResourcesType, SupplierCode, SupplierName, IsFixed, AdultManNum, OldManNum, ChildNum, TotalPayable, TotalPrice, TotalPocket, IsGetMoney, CreateDate) values (@ResourceCheckCode, @OrdersCode, @TeamNum, @ResourcesCode, @ResourcesName, @ResourcesType, @SupplierCode, @SupplierName, @IsFixed, @AdultManNum, @OldManNum, @ChildNum, @TotalPayable, @TotalPrice, @TotalPocket, @IsGetMoney, @CreateDate)";
+    
+
+        internal const string VisaSql = "select * from VtResourceCheck where TeamNum = @teamNum and ResourcesType = 5";
+
+        /// <summary>
+        /// 团的签证成本
+        /// </summary>
+        public List<VtResourceCheckModel> GetResourceCheckVisaByTeamNum(string teamNum)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtResourceCheckModel>(VisaSql + " order by Id", new { teamNum }).ToList();
+        }
+
+        /// <summary>
+        /// 团某一签证资源的成本
+        /// </summary>
+        public List<VtResourceCheckModel> GetResourceCheckVisaByTeamNum(string teamNum, string resourceCode)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtResourceCheckModel>(VisaSql + " and ResourcesCode = @resourceCode order by Id", new { teamNum, resourceCode }).ToList();
+        }
+
+        /// <summary>
+        /// 资源审核带资源币种；type 为 1 时 code 是团号，否则是订单号
+        /// </summary>
+        public List<VtResourceCheckModel> GetResourceCheckModelByOrder(string code, int type)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtResourceCheckModel>("select c.*, r.CurrencyType as Currency from VtResourceCheck c left join HotResources r on r.ResourcesCode = c.ResourcesCode where (case when @type = 1 then c.TeamNum else c.OrdersCode end) = @code order by c.Id", new { code, type }).ToList();
+        }
+
+        public int UpdateVtResourceById(VtResourceCheckModel model)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtResourceCheck set TotalPrice = @TotalPrice, TotalPocket = @TotalPocket, IsGetMoney = @IsGetMoney, CheckState = @CheckState where Id = @Id", new { model.TotalPrice, model.TotalPocket, model.IsGetMoney, model.CheckState, model.Id });
+        }
     }
 }

@@ -38,5 +38,15 @@ namespace BELTETRA.NewModels.Model.Vacation
         public SysDictionary CurrencyValue { get; set; }
         /// <summary>资源名称（不存储）</summary>
         public string ResourceName { get; set; }
+    
+        /// <summary>资源类型（查询条件，不存储）</summary>
+        public int ResourceType { get; set; }
+        /// <summary>请款人姓名（不存储）</summary>
+        public string CreateByName { get; set; }
+        /// <summary>付款状态、结算方式、融资类型、资金类型名称（不存储）</summary>
+        public SysDictionary DrawstateValue { get; set; }
+        public SysDictionary BalancetypeValue { get; set; }
+        public SysDictionary FinancingtypeValue { get; set; }
+        public SysDictionary FundtypeValue { get; set; }
     }
 }

@@ -34,5 +34,10 @@ namespace BELTETRA.NewModels.Model.Vacation
         /// <summary>0 待核对 1 已核对 2 订单取消</summary>
         public int CheckState { get; set; }
         public DateTime CreateDate { get; set; }
+    
+        /// <summary>资源币种（不存储，取资源的 CurrencyType）</summary>
+        public int? Currency { get; set; }
+        /// <summary>改前的资源编号（不存储）</summary>
+        public string ResourcesCodeOld { get; set; }
     }
 }

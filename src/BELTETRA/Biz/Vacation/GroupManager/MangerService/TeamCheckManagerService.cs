@@ -165,5 +165,122 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
             using (var db = DBTools.Open())
                 return db.Execute("insert into TeamOperateRecord (TeamNum, OpState, OperatorContent, OperatorId, OperateDate) values (@TeamNum, @OpState, @OperatorContent, @OperatorId, @OperateDate)", model);
         }
+    
+
+        /// <summary>
+        /// 请款，未给资金类型时为资源中转请款
+        /// </summary>
+        public void AddResourceBalance(VtResourceBalanceModel model, string dictPath, int? fundType)
+        {
+            AddResourceBalance(model, dictPath, fundType ?? 1);
+        }
+
+        /// <summary>
+        /// 团的签证成本：团内订单尚无成本时先按库存的资源建固定成本
+        /// </summary>
+        public List<VtResourceCheckModel> GetOrderVisaByTeamNum(string teamCode)
+        {
+            List<string> orders;
+            using (var db = DBTools.Open())
+                orders = db.Query<string>("select OrdersCode from VtOrders where TeamNum = @teamCode and OrderState <> @Cancel order by OrdersId", new { teamCode, Cancel = (int)OrderState.订单取消 }).ToList();
+            orders.ForEach(o => GetOrderResourceList(o, null));
+            return new VTResourceCheckService().GetResourceCheckVisaByTeamNum(teamCode);
+        }
+
+        /// <summary>
+        /// 团某一类型资源的请款单，带资源名、结算方式与付款状态
+        /// </summary>
+        public List<VtResourceBalanceModel> SerachBalanceVisa(VtResourceBalanceModel model, string dictPath)
+        {
+            List<VtResourceBalanceModel> list;
+            using (var db = DBTools.Open())
+                list = db.Query<VtResourceBalanceModel>("select b.*, r.ResourcesName as ResourceName from VtResourceBalance b join HotResources r on r.ResourcesCode = b.ResourceCode where b.TeamNum = @TeamNum and r.ResourcesType = @ResourceType order by b.ResourceDrawCode", new { model.TeamNum, model.ResourceType }).ToList();
+            var xml = new XMLTools(dictPath);
+            foreach (var b in list)
+            {
+                b.BalancetypeValue = xml.GetDictionary("SuppliersSettlementType", b.BalanceType.ToString());
+                b.DrawstateValue = xml.GetDictionary("BillableState", b.DrawState.ToString());
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 团某资源的各项成本
+        /// </summary>
+        public List<VtResourceCheckModel> GetTeamResourceFixList(string teamCode, string resourceCode, string dictPath)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtResourceCheckModel>("select * from VtResourceCheck where TeamNum = @teamCode and ResourcesCode = @resourceCode order by Id", new { teamCode, resourceCode }).ToList();
+        }
+
+        /// <summary>
+        /// 团里有某资源成本的订单，带该资源的成本合计（结算减扣减）与请款状态（都已请款时为 2）
+        /// </summary>
+        public List<VtOrdersModel> GetTeamOrderList(TeamGroupModel model, string dictPath, string resourceCode)
+        {
+            const string checks = " from VtResourceCheck c where c.OrdersCode = o.OrdersCode and c.ResourcesCode = @resourceCode";
+            using (var db = DBTools.Open())
+                return db.Query<VtOrdersModel>("select o.*, @resourceCode as ResourcesCode, (select sum(coalesce(c.TotalPrice, c.TotalPayable) - coalesce(c.TotalPocket, 0))" + checks + ") as TotalPayable,"
+                    + " (select min(c.IsGetMoney)" + checks + ") as IsGetMoney from VtOrders o where o.TeamNum = @TramNum and exists (select 1" + checks + ") order by o.OrdersId",
+                    new { model.TramNum, resourceCode }).ToList();
+        }
+
+        /// <summary>
+        /// 按订单请签证款：该订单此资源未请款的成本合为一张请款单，成本置为已请款；没有未请款的成本时不请款，返回 0
+        /// </summary>
+        public int VisaPay(VtResourceBalanceModel model, string dictPath)
+        {
+            List<VtResourceCheckModel> checks;
+            using (var db = DBTools.Open())
+                checks = db.Query<VtResourceCheckModel>("select * from VtResourceCheck where OrdersCode = @OrdersCode and ResourcesCode = @ResourceCode and IsGetMoney = 0 order by Id", new { model.OrdersCode, model.ResourceCode }).ToList();
+            if (checks.Count == 0) return 0;
+            model.ResourceDrawCode = DBTools.GetSeqNo("18");
+            model.FinancingType = 1;
+            model.FundType = 2;
+            model.TeamNum = checks[0].TeamNum;
+            model.SupplierCode = checks[0].SupplierCode;
+            model.SupplierName = checks[0].SupplierName;
+            model.ResourceCheckCode = "";
+            model.DrawMoney = model.DrawMoney ?? checks.Sum(c => (c.TotalPrice ?? c.TotalPayable) - (c.TotalPocket ?? 0));
+            if (model.ExchangeRate == 0) model.ExchangeRate = 1;
+            model.DrawState = 0;
+            model.BalanceDate = model.DrawDate = DateTime.Now;
+            model.CreatedBy = GlobalContext.Current.UserInfo.EmployeeId;
+            new VTResourceBalanceService().Insert(model);
+            var details = new VTResourceBalanceDetailService();
+            var service = new VTResourceCheckService();
+            foreach (var c in checks)
+            {
+                details.Insert(new VtResourceBalanceDetailModel { ResourceDrawCode = model.ResourceDrawCode, OrdersCode = c.OrdersCode, ResourceCheckCode = c.ResourceCheckCode });
+                c.IsGetMoney = 2;
+                service.UpdateVtResourceById(c);
+            }
+            return checks.Count;
+        }
+
+        /// <summary>
+        /// 给订单加非固定成本（如加急签）：OrdersCode 为逗号分隔的订单号，空时为团里未取消的各订单；
+        /// 人数取自订单，应付为单价（TotalPayable）乘人数
+        /// </summary>
+        public int AddTeamResourceByOrders(VtResourceCheckModel model, string dictPath)
+        {
+            List<VtOrdersModel> orders;
+            var codes = (model.OrdersCode ?? "").Split(new[] { ',', '，', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            using (var db = DBTools.Open())
+                orders = codes.Length > 0
+                    ? db.Query<VtOrdersModel>("select * from VtOrders where TeamNum = @TeamNum and OrdersCode in @codes order by OrdersId", new { model.TeamNum, codes }).ToList()
+                    : db.Query<VtOrdersModel>("select * from VtOrders where TeamNum = @TeamNum and OrderState <> @Cancel order by OrdersId", new { model.TeamNum, Cancel = (int)OrderState.订单取消 }).ToList();
+            foreach (var o in orders)
+                AddTeamResource(new VtResourceCheckModel
+                {
+                    OrdersCode = o.OrdersCode,
+                    ResourcesCode = model.ResourcesCode,
+                    AdultManNum = o.AdultNum,
+                    OldManNum = o.OldNum,
+                    ChildNum = o.ChildNum,
+                    TotalPayable = model.TotalPayable * (o.AdultNum + o.OldNum + o.ChildNum)
+                }, dictPath);
+            return orders.Count;
+        }
     }
 }

@@ -18,5 +18,12 @@ namespace BELTETRA.NewModels.QModel.Vacation.GroupQModel
         public VtResourceCheckModel VtResourceCheckModel { get; set; }
         public List<VtResourceBalanceModel> ResourceBalanceList { get; set; }
         public VtResourceBalanceModel ResourceBalance { get; set; }
+    
+        public List<VtResourceCheckModel> ResourceListTicket { get; set; } = new List<VtResourceCheckModel>();
+        public TeamGroupModel TeamGroupModel { get; set; }
+        public List<VtOrdersModel> OrdersList { get; set; } = new List<VtOrdersModel>();
+        public HotResourcesModel ResourcesModel { get; set; }
+        /// <summary>按出行人数调整的成本</summary>
+        public VtResourceCheckModel TravellerCost { get; set; }
     }
 }

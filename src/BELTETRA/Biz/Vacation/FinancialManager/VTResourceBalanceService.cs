@@ -4,7 +4,7 @@ using BELTETRA.Core;
 using BELTETRA.NewModels.Model.Vacation;
 using Dapper;
 
-namespace BELTETRA.Biz.Vacation
+namespace BELTETRA.Biz.Vacation.FinancialManager
 {
     /// <summary>
     /// 供应商请款（收款）单
@@ -24,6 +24,16 @@ namespace BELTETRA.Biz.Vacation
         {
             using (var db = DBTools.Open())
                 return db.Execute("insert into VtResourceBalance (ResourceDrawCode, FinancingType, FundType, OrdersCode, OrdersDetailCode, OrderSource, TeamNum, SupplierCode, SupplierName, BalanceType, BalanceDate, DrawMoney, DrawState, CreatedBy, DrawDate, ResourceCode, ResourceCheckCode, ExchangeRate, isTicket, isFix) values (@ResourceDrawCode, @FinancingType, @FundType, @OrdersCode, @OrdersDetailCode, @OrderSource, @TeamNum, @SupplierCode, @SupplierName, @BalanceType, @BalanceDate, @DrawMoney, @DrawState, @CreatedBy, @DrawDate, @ResourceCode, @ResourceCheckCode, @ExchangeRate, @isTicket, @isFix)", model);
+        }
+    
+
+        /// <summary>
+        /// 团某资源的请款单
+        /// </summary>
+        public List<VtResourceBalanceModel> GetPayoutListTeam(string teamNum, string resourceCode)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtResourceBalanceModel>("select * from VtResourceBalance where TeamNum = @teamNum and ResourceCode = @resourceCode order by ResourceDrawCode", new { teamNum, resourceCode }).ToList();
         }
     }
 }
