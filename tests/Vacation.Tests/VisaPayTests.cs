@@ -95,5 +95,98 @@ namespace Vacation.Tests
                 Assert.Equal("1\t1\t500.00\t500.00", Site.Sql("select AdultManNum, ChildNum, TotalPayable, TotalPrice from VtResourceCheck where ResourceCheckCode = '" + check + "'"));
             }
         }
+    
+
+        [Fact]
+        public void VisaPayPageRequestsATeamsVisaCostsOnceAndListsThePayout()
+        {
+            using (var site = Site.SignedIn())
+            {
+                Assert.Contains("/VisaPay/ViewPage", site.Get("/Home/Default"));
+                var name = Site.Unique("美国签证");
+                var visa = VisaResource(site, name, "400", "400");
+                var product = VisaProduct(site, visa, "2031-09-01", "2031-09-01");
+                var first = TeamOperationTests.MemberOrder(site, product, "2031-09-01", "周五", "周五,1", "吴六,2");
+                var second = TeamOperationTests.MemberOrder(site, product, "2031-09-01", "郑七", "郑七,1");
+                var team = TeamOf(first);
+                site.Get("/VisaPay/SeachVisa?teamCode=" + team);
+
+                Assert.Contains("<option value=\"" + visa + "\">" + name + "</option>", site.Get("/VisaPay/ViewPage?teamcode=" + team));
+                var query = "TramNum=" + team + "&ResourceCode=" + visa;
+                var info = site.Get("/VisaPay/GetPayInfo?" + query);
+                Assert.Contains("总应付：</td><td width=\"40%\">￥1200.00", info);
+                Assert.Contains("<input type='hidden' id='DrawMoney' value='1200.00'>", info);
+                Assert.Contains("<td>人民币</td>", info);
+                Assert.Contains("id=\"btn_Save\"", info);
+
+                Assert.Equal("请款失败", site.Get("/VisaPay/InsertBalance?" + query + "&DrawMoney=1200.00&BalanceType="));
+                Assert.Equal("0", Site.Sql("select count(*) from VtResourceBalance where TeamNum = '" + team + "'"));
+                Assert.Equal("请款成功！", site.Get("/VisaPay/InsertBalance?" + query + "&DrawMoney=1200.00&BalanceType=2&ExchangeRate=1"));
+                var draw = Site.Sql("select ResourceDrawCode from VtResourceBalance where TeamNum = '" + team + "'");
+                Assert.Equal("1\t2\t1200.00\t0\t" + visa, Site.Sql("select FinancingType, FundType, DrawMoney, DrawState, ResourceCode from VtResourceBalance where ResourceDrawCode = '" + draw + "'"));
+                Assert.Equal(first + "," + second, Site.Sql("select group_concat(OrdersCode order by Id) from VtResourceBalanceDetail where ResourceDrawCode = '" + draw + "'"));
+                Assert.Equal("2,2", Site.Sql("select group_concat(IsGetMoney) from VtResourceCheck where TeamNum = '" + team + "'"));
+
+                Assert.Equal("请款记录已存在！", site.Get("/VisaPay/InsertBalance?" + query + "&DrawMoney=1200.00&BalanceType=2"));
+                Assert.Equal("1", Site.Sql("select count(*) from VtResourceBalance where TeamNum = '" + team + "'"));
+                Assert.DoesNotContain("btn_Save", site.Get("/VisaPay/GetPayInfo?" + query));
+                Assert.Contains("<td>" + draw + "</td><td>签证社" + name + "</td><td>1200.00</td><td>1.0000</td>\n<td>转账</td><td>付款</td>\n<td>签证请款</td><td>待付</td><td>系统管理员</td>", site.Get("/VisaPay/GetPayOutList?" + query));
+            }
+        }
+
+        [Fact]
+        public void UrgentVisaCostsAreAddedToOrdersAndRequestedPerOrder()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var visa = VisaResource(site, Site.Unique("申根签证"), "500", "300");
+                var urgentName = Site.Unique("加急签");
+                var urgent = VisaResource(site, urgentName, "150", "150");
+                var product = VisaProduct(site, visa, "2031-10-01", "2031-10-02");
+                var first = TeamOperationTests.MemberOrder(site, product, "2031-10-01", "王八", "王八,1", "冯九,2");
+                var second = TeamOperationTests.MemberOrder(site, product, "2031-10-01", "陈十", "陈十,1");
+                var other = TeamOperationTests.MemberOrder(site, product, "2031-10-02", "褚一", "褚一,1");
+                var team = TeamOf(first);
+                site.Get("/VisaPay/SeachVisa?teamCode=" + team);
+
+                Assert.Contains("<option value=\"" + urgent + "\">" + urgentName + "</option>", site.Get("/VisaPay/FastModify?teamCode=" + team + "&resourceCode=" + visa));
+                var page = site.Get("/VisaPay/SearchResourceBycode?code=" + urgent + "&teamCode=" + team + "&resourceCode=" + visa);
+                Assert.Contains("<option value=\"" + urgent + "\" selected=\"selected\">", page);
+                Assert.Contains("name=\"VtResourceCheckModel.TotalPayable\" value=\"150.00\"", page);
+
+                // 只给列出的订单加，按人数计
+                var add = Site.Form("TeamGroupModel.TramNum", team, "VtResourceCheckModel.TeamNum", team, "VtResourceCheckModel.ResourcesCodeOld", visa, "VtResourceCheckModel.ResourcesCode", urgent,
+                    "VtResourceCheckModel.OrdersCode", first + "," + other, "VtResourceCheckModel.TotalPayable", "150");
+                page = site.Post("/VisaPay/AddTeamResource", add);
+                Assert.Contains("<h1>订单签证请款</h1>", page);
+                Assert.Contains("<td>" + first + "</td>", page);
+                Assert.Equal(first + "\t" + team + "\t2\t300.00\t300.00\t5", Site.Sql("select OrdersCode, TeamNum, IsFixed, TotalPayable, TotalPrice, ResourcesType from VtResourceCheck where ResourcesCode = '" + urgent + "'"));
+                // 订单号为空时给团里各订单加
+                add["VtResourceCheckModel.OrdersCode"] = "";
+                site.Post("/VisaPay/AddTeamResource", add);
+                Assert.Equal(first + ":300.00," + first + ":300.00," + second + ":150.00", Site.Sql("select group_concat(concat(OrdersCode, ':', TotalPayable) order by Id) from VtResourceCheck where ResourcesCode = '" + urgent + "'"));
+
+                // 按订单请款：订单此资源未请款的成本合为一张请款单
+                page = site.Get("/VisaPay/SearchVisaOrder?teamCode=" + team + "&resourceCode=" + urgent);
+                Assert.Contains("<td>" + first + "</td><td>王八</td><td>2/0/0</td><td>600.00</td>", page);
+                var pay = Site.Form("ResourceBalance.OrdersCode", first, "ResourceBalance.ResourceCode", urgent, "ResourceBalance.DrawMoney", "", "ResourceBalance.BalanceType", "1", "ResourceBalance.ExchangeRate", "1");
+                Assert.Equal("保存请款", site.Post("/VisaPay/VisaPay", pay));
+                Assert.Equal(team + "\t2\t600.00\t\t1", Site.Sql("select TeamNum, FundType, DrawMoney, ResourceCheckCode, BalanceType from VtResourceBalance where OrdersCode = '" + first + "' and ResourceCode = '" + urgent + "'"));
+                Assert.Equal("2", Site.Sql("select count(*) from VtResourceBalanceDetail d join VtResourceBalance b on b.ResourceDrawCode = d.ResourceDrawCode where b.OrdersCode = '" + first + "'"));
+                Assert.Equal("2,2,0", Site.Sql("select group_concat(IsGetMoney order by Id) from VtResourceCheck where ResourcesCode = '" + urgent + "'"));
+                Assert.Equal("保存请款", site.Post("/VisaPay/VisaPay", pay));
+                Assert.Equal("1", Site.Sql("select count(*) from VtResourceBalance where ResourceCode = '" + urgent + "'"));
+                page = site.Get("/VisaPay/SearchVisaOrder?teamCode=" + team + "&resourceCode=" + urgent);
+                Assert.Contains("<td>600.00</td>\n<td>已请款</td>", page);
+                Assert.Contains("<td>" + second + "</td><td>陈十</td><td>1/0/0</td><td>150.00</td>", page);
+                Assert.Contains("<td>600.00</td><td>1.0000</td>\n<td>现金</td><td>待付</td>", page);
+
+                var check = Check(second, visa);
+                page = site.Get("/VisaPay/VisaPayModify?teamCode=" + team + "&resourceCode=" + visa + "&totalPrice=500&totalPocket=0&resourceCheckCode=" + check);
+                Assert.Contains("<h1>按订单请款</h1>", page);
+                Assert.Contains("<td>" + second + "</td><td>陈十</td><td>1/0/0</td><td>500.00</td>", page);
+                Assert.DoesNotContain(other, page);
+            }
+        }
     }
 }
