@@ -4,19 +4,14 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using BELTETRA.Web.MVC.Controllers;
-using BELTETRA.NewModels.Model.Map;
 using BELTETRA.Core;
 using BELTETRA.Core.Web;
-using BELTETRA.Core.Security;
 using BELTETRA.Biz.Vacation.GroupManager.MangerService;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation.GroupQModel;
-using BELTETRA.NewModels.QModel.Map;
-using BELTETRA.NewModels.Model.Common;
 using BELTETRA.NewModels.QModel;
 using BELTETRA.NewModels.Model.Comm;
 using BELTETRA.Core.Tools;
-using BELTETRA.Biz.Pro.ProductPhoto.MangerService;
 
 
 namespace Vacation.Controllers

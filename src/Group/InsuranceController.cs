@@ -8,8 +8,6 @@ using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.Core.Tools;
 using BELTETRA.Biz.Vacation.GroupManager.MangerService;
-using BELTETRA.Core.Log;
-using BELTETRA.Core.Tools.CommonUtil;
 namespace Vacation.Controllers.Group
 {
     /// <summary>

@@ -10,7 +10,6 @@ using BELTETRA.Biz.Vacation.GroupManager.MangerService;
 using BELTETRA.NewModels.QModel.Vacation.GroupQModel;
 using BELTETRA.NewModels.Model.Vacation;
 using System.Web.Mvc;
-using BELTETRA.Core.PaymentPath;
 using System.IO;
 using BELTETRA.Model.System;
 using System.Web.UI;

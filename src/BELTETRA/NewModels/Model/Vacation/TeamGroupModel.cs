@@ -29,5 +29,31 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string Leader { get; set; }
         public BELTETRA.Core.Tools.SysDictionary RouteTypeValue { get; set; }
         public BELTETRA.Core.Tools.SysDictionary TeamStateValue { get; set; }
+    
+        /// <summary>是否成团（字典 TramState）：0 未处理 1 成团 2 外拼 3 不成团</summary>
+        public int? TramState { get; set; }
+        /// <summary>外拼说明</summary>
+        public string Remark { get; set; }
+        /// <summary>最少成团人数</summary>
+        public int MinClusteringNum { get; set; }
+        /// <summary>回团日期（出团日期加行程天数减一，不存储）</summary>
+        public DateTime? StopDate { get; set; }
+        public int TravelDays { get; set; }
+        /// <summary>查询条件：产品类型（产品 Type，字典 ProductType）、订单数下限、产品经理、出团与回团日期范围</summary>
+        public int? ProductType { get; set; }
+        public int? OrdersNum { get; set; }
+        public int? IsPManage { get; set; }
+        public string PManageUserName { get; set; }
+        public DateTime? StateDate { get; set; }
+        public DateTime? EndDate { get; set; }
+        public DateTime? BackStateDate { get; set; }
+        public DateTime? BackEndDate { get; set; }
+        /// <summary>出团日期各渠道的库存（不存储）</summary>
+        public System.Collections.Generic.List<HotChannelsModel> HotChannels { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary TramStateValue { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary DepartcityValue { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary LineClassValue { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary TypeValue { get; set; }
+        public string ArriveCityName { get; set; }
     }
 }

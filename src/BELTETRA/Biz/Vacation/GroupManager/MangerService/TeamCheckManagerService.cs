@@ -165,5 +165,26 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
             using (var db = DBTools.Open())
                 return db.Execute("insert into TeamOperateRecord (TeamNum, OpState, OperatorContent, OperatorId, OperateDate) values (@TeamNum, @OpState, @OperatorContent, @OperatorId, @OperateDate)", model);
         }
+    
+
+        /// <summary>
+        /// 团的固定成本：团内各订单（未取消）的固定成本，没有时先按库存的资源建
+        /// </summary>
+        public List<VtResourceCheckModel> GetResourceFixList(string code, string dictPath)
+        {
+            List<string> orders;
+            using (var db = DBTools.Open())
+                orders = db.Query<string>("select OrdersCode from VtOrders where TeamNum = @code and OrderState <> @Cancel order by OrdersId", new { code, Cancel = (int)OrderState.订单取消 }).ToList();
+            return orders.SelectMany(o => GetOrderResourceList(o, dictPath)).Where(r => r.IsFixed == 1).ToList();
+        }
+
+        /// <summary>
+        /// 团的非固定成本（附加成本）
+        /// </summary>
+        public List<VtResourceCheckModel> GetTeamResourceList(string code, string dictPath)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtResourceCheckModel>("select * from VtResourceCheck where TeamNum = @code and IsFixed = 2 order by ResourceCheckCode", new { code }).ToList();
+        }
     }
 }

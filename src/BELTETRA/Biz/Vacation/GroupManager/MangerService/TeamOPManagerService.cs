@@ -341,5 +341,71 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
             using (var db = DBTools.Open())
                 return db.Execute("insert into TeamOperateRecord (TeamNum, OpState, OperatorContent, OperatorId, OperateDate) values (@TeamNum, @OpState, @OperatorContent, @OperatorId, @OperateDate)", model);
         }
+    
+
+        internal const string TeamSearchSql = "select t.*, i.TravelDays, date_add(t.LeaveDate, interval greatest(i.TravelDays - 1, 0) day) as StopDate from (" + TeamSql + ") t left join HotInformation i on i.InformationCode = t.ProductCode"
+            + " where (@TramNum is null or t.TramNum like concat('%', @TramNum, '%')) and (@ProductCode is null or t.ProductCode = @ProductCode) and (@ProductName is null or t.ProductName like concat('%', @ProductName, '%'))"
+            + " and (@RouteType = 0 or t.RouteType = @RouteType) and (@TramState is null or t.TramState = @TramState) and (@ProductType is null or i.Type = @ProductType) and (@OrdersNum is null or t.OrderCount >= @OrdersNum)"
+            + " and (@StateDate is null or t.LeaveDate >= @StateDate) and (@EndDate is null or t.LeaveDate <= @EndDate)"
+            + " and (@BackStateDate is null or date_add(t.LeaveDate, interval greatest(i.TravelDays - 1, 0) day) >= @BackStateDate) and (@BackEndDate is null or date_add(t.LeaveDate, interval greatest(i.TravelDays - 1, 0) day) <= @BackEndDate)"
+            + " and (@PManageUserName is null or i.CreateByName = @PManageUserName)";
+
+        /// <summary>
+        /// 团查询：团号、产品、线路类别、是否成团、产品类型、订单数下限、出团与回团日期、产品经理（产品的创建人），出团日期先后分页
+        /// </summary>
+        public PagedList<TeamGroupModel> GetTeamList(TeamGroupModel model, string dictPath, int pagedIndex, int pagedSize)
+        {
+            var list = DBTools.QueryPaged<TeamGroupModel>(TeamSearchSql, TeamSearchArgs(model), "t.LeaveDate, t.TramNum", pagedIndex, pagedSize);
+            var xml = new XMLTools(dictPath);
+            foreach (var t in list)
+            {
+                t.RouteTypeValue = xml.GetDictionary("LineClass", t.RouteType.ToString());
+                t.TramStateValue = xml.GetDictionary("TramState", t.TramState.ToString());
+            }
+            return list;
+        }
+
+        private static object TeamSearchArgs(TeamGroupModel m)
+        {
+            return new
+            {
+                TramNum = string.IsNullOrEmpty(m.TramNum) ? null : m.TramNum, ProductCode = string.IsNullOrEmpty(m.ProductCode) ? null : m.ProductCode,
+                ProductName = string.IsNullOrEmpty(m.ProductName) ? null : m.ProductName, m.RouteType, m.TramState, m.ProductType, m.OrdersNum,
+                StateDate = m.StateDate?.Date, EndDate = m.EndDate?.Date, BackStateDate = m.BackStateDate?.Date, BackEndDate = m.BackEndDate?.Date,
+                PManageUserName = string.IsNullOrEmpty(m.PManageUserName) ? null : m.PManageUserName
+            };
+        }
+
+        /// <summary>
+        /// 团查询（配额查看）：团带出团日期各渠道的配额、浮动配额、已用与可用；不给页码时全部
+        /// </summary>
+        public PagedList<TeamGroupModel> GetTeamListNew(TeamGroupModel model, string dictPath, int? pagedIndex, int? pagedSize)
+        {
+            PagedList<TeamGroupModel> list;
+            if (pagedIndex == null || pagedSize == null)
+            {
+                using (var db = DBTools.Open())
+                {
+                    var rows = db.Query<TeamGroupModel>(TeamSearchSql + " order by t.LeaveDate, t.TramNum", TeamSearchArgs(model)).ToList();
+                    list = new PagedList<TeamGroupModel>(rows, 1, rows.Count, rows.Count);
+                }
+            }
+            else
+                list = GetTeamList(model, dictPath, pagedIndex.Value, pagedSize.Value);
+            using (var db = DBTools.Open())
+                foreach (var t in list)
+                    t.HotChannels = db.Query<HotChannelsModel, HotQuotaModel, HotChannelsModel>("select c.*, q.* from HotChannels c join HotQuota q on q.ChannelsCode = c.ChannelsCode where c.InformationNum = @ProductCode and q.Dates = @LeaveDate order by c.ChannelsType, c.ChannelsCode",
+                        (c, q) => { q.AvailableQuota = q.BasicQuota + q.FloatingQuota - q.UsedQuota; c.HotQuotaModel = q; return c; }, new { t.ProductCode, t.LeaveDate }, splitOn: "QuotaId").ToList();
+            return list;
+        }
+
+        /// <summary>
+        /// 团的操作历史，新的在前，带操作人姓名
+        /// </summary>
+        public List<TeamOperateRecordModel> SearchTeamHispory(string code, string dictPath)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<TeamOperateRecordModel>("select r.*, e.Name as OperatorName from TeamOperateRecord r left join Employee e on e.EmployeeId = r.OperatorId where r.TeamNum = @code order by r.OperateDate desc, r.Id desc", new { code }).ToList();
+        }
     }
 }
