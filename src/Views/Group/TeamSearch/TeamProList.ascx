@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="System.Web.Mvc.ViewUserControl<BELTETRA.NewModels.QModel.Vacation.GroupQModel.TeamSearchQModel>" %>
+<% Html.RenderPartial("/Views/Group/TeamSearch/TeamRows.ascx", Model.TeamGroupList, new ViewDataDictionary { { "TeamLink", "/TeamPM/QueryTeamModel?teamCode=" }, { "PageLink", "/TeamSearch/QueryTeamPage?isRole=1&PagedSetting.PagedIndex=" } }); %>
