@@ -1,8 +1,10 @@
 // Stand-in for the company's mail server, which is not part of this program. Messages are sent with
 // System.Net.Mail as the settings in Web.config (system.net/mailSettings) say; here they are written
-// as .eml files to the pickup folder, taken relative to the site's folder when not absolute
-// (../.data/mail), where a test can read them.
+// as .eml files to the pickup folder, taken relative to the site's folder (../.data/mail), where a
+// test can read them.
+using System.Configuration;
 using System.IO;
+using System.Net.Configuration;
 using System.Net.Mail;
 using System.Text;
 using System.Web;
@@ -25,11 +27,15 @@ namespace BELTETRA.Message
                 message.SubjectEncoding = message.BodyEncoding = Encoding.UTF8;
                 message.Body = body;
                 message.IsBodyHtml = true;
-                if (client.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory && !Path.IsPathRooted(client.PickupDirectoryLocation ?? ""))
+                var settings = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                if (settings != null && settings.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
                 {
-                    client.PickupDirectoryLocation = Path.GetFullPath(Path.Combine(HttpRuntime.AppDomainAppPath, client.PickupDirectoryLocation ?? "../.data/mail"));
+                    var folder = settings.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                    client.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
+                    client.PickupDirectoryLocation = Path.GetFullPath(Path.Combine(HttpRuntime.AppDomainAppPath, folder));
                     Directory.CreateDirectory(client.PickupDirectoryLocation);
                 }
+                if (message.From == null && settings != null) message.From = new MailAddress(settings.From);
                 client.Send(message);
             }
         }
