@@ -32,7 +32,6 @@ namespace BELTETRA.Core.Tools
             decimal result;
             return value != null && decimal.TryParse(value.ToString().Trim(), out result) ? result : defaultValue;
         }
-    
 
         /// <summary>
         /// 日期写成 yyyy-MM-dd，空时为空串

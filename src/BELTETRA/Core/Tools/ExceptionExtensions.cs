@@ -37,7 +37,6 @@ namespace BELTETRA.Core.Tools
                     string.Format("{0:yyyy-MM-dd HH:mm:ss} [{1}] {2}{3}{4}{3}", DateTime.Now, type, title, Environment.NewLine, ex));
             }
         }
-    
 
         public static void WriteErrorLog(this Exception ex)
         {

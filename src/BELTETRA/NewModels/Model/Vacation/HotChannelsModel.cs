@@ -14,7 +14,6 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string ChannelsName { get; set; }
         /// <summary>返佣奖励金额</summary>
         public decimal RewardMoney { get; set; }
-    
         /// <summary>某出发日期的库存（不存储）</summary>
         public HotQuotaModel HotQuotaModel { get; set; }
     }

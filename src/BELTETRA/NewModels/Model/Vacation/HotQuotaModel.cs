@@ -31,7 +31,6 @@ namespace BELTETRA.NewModels.Model.Vacation
         public bool IsTeam { get; set; }
         /// <summary>页面中的行号（不存储）</summary>
         public int Index { get; set; }
-    
         /// <summary>浮动配额</summary>
         public int FloatingQuota { get; set; }
         /// <summary>可用配额：配额加浮动配额减已预订（不存储）</summary>

@@ -29,7 +29,6 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string Leader { get; set; }
         public BELTETRA.Core.Tools.SysDictionary RouteTypeValue { get; set; }
         public BELTETRA.Core.Tools.SysDictionary TeamStateValue { get; set; }
-    
         /// <summary>是否成团（字典 TramState）：0 未处理 1 成团 2 外拼 3 不成团</summary>
         public int? TramState { get; set; }
         /// <summary>外拼说明</summary>

@@ -12,7 +12,6 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string OperatorContent { get; set; }
         public Guid OperatorId { get; set; }
         public DateTime OperateDate { get; set; }
-    
         /// <summary>操作人姓名（不存储）</summary>
         public string OperatorName { get; set; }
     }

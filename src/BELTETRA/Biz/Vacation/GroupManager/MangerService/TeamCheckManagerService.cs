@@ -165,7 +165,6 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
             using (var db = DBTools.Open())
                 return db.Execute("insert into TeamOperateRecord (TeamNum, OpState, OperatorContent, OperatorId, OperateDate) values (@TeamNum, @OpState, @OperatorContent, @OperatorId, @OperateDate)", model);
         }
-    
 
         /// <summary>
         /// 团的固定成本：团内各订单（未取消）的固定成本，没有时先按库存的资源建

@@ -341,7 +341,6 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
             using (var db = DBTools.Open())
                 return db.Execute("insert into TeamOperateRecord (TeamNum, OpState, OperatorContent, OperatorId, OperateDate) values (@TeamNum, @OpState, @OperatorContent, @OperatorId, @OperateDate)", model);
         }
-    
 
         internal const string TeamSearchSql = "select t.*, i.TravelDays, date_add(t.LeaveDate, interval greatest(i.TravelDays - 1, 0) day) as StopDate from (" + TeamSql + ") t left join HotInformation i on i.InformationCode = t.ProductCode"
             + " where (@TramNum is null or t.TramNum like concat('%', @TramNum, '%')) and (@ProductCode is null or t.ProductCode = @ProductCode) and (@ProductName is null or t.ProductName like concat('%', @ProductName, '%'))"

@@ -18,7 +18,6 @@ namespace BELTETRA.NewModels.QModel.Vacation.GroupQModel
         public VtResourceCheckModel VtResourceCheckModel { get; set; }
         public List<VtResourceBalanceModel> ResourceBalanceList { get; set; }
         public VtResourceBalanceModel ResourceBalance { get; set; }
-    
         /// <summary>团的非固定成本</summary>
         public List<VtResourceCheckModel> TeamResourceList { get; set; } = new List<VtResourceCheckModel>();
         public TeamGroupModel TeamGroupModel { get; set; }
