@@ -25,5 +25,7 @@ namespace BELTETRA.NewModels.QModel.Vacation.GroupQModel
         public HotResourcesModel ResourcesModel { get; set; }
         /// <summary>按出行人数调整的成本</summary>
         public VtResourceCheckModel TravellerCost { get; set; }
+        /// <summary>团的非固定成本</summary>
+        public List<VtResourceCheckModel> TeamResourceList { get; set; } = new List<VtResourceCheckModel>();
     }
 }
