@@ -9,11 +9,7 @@ using BELTETRA.Core.Tools;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Core;
-using BELTETRA.Models;
-using Vacation.Core.Excel;
 using System.Web;
-using BELTETRA.BIZ.Proxy.Vacation;
-using BELTETRA.Core.Excel.Builder;
 using System.Data;
 using BELTETRA.BIZ.Proxy;
 using BELTETRA.Message;
@@ -311,7 +307,7 @@ namespace Vacation.Controllers.Financial
         }
         public static void ResponseExcel(string fileName, StringBuilder strb)
         {
-            HttpContext curContext = HttpContext.Current;
+            HttpContext curContext = System.Web.HttpContext.Current;
             curContext.Response.Clear();
             curContext.Response.Buffer = true;
             curContext.Response.Charset = "UTF-8";

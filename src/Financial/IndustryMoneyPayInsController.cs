@@ -400,7 +400,7 @@ namespace Vacation.Controllers.Financial
 
         public static void ResponseExcel(string fileName, StringBuilder strb)
         {
-            HttpContext curContext = HttpContext.Current;
+            HttpContext curContext = System.Web.HttpContext.Current;
             curContext.Response.Clear();
             curContext.Response.Buffer = true;
             curContext.Response.Charset = "UTF-8";

@@ -4,7 +4,6 @@ using System.Web.Mvc;
 using System.Collections.Generic;
 using BELTETRA.Core;
 using BELTETRA.Core.Tools;
-using BELTETRA.BIZ.IService;
 using BELTETRA.BIZ.Proxy;
 using BELTETRA.NewModels;
 using BELTETRA.Web.MVC.Controllers;

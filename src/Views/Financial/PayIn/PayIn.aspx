@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="System.Web.Mvc.ViewPage<BELTETRA.NewModels.QModel.Vacation.PayInQModel>" %><% Html.RenderPartial("~/Views/Financial/PayInBatch/PayIn.ascx", Model); %>
