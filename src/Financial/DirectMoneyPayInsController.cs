@@ -218,7 +218,7 @@ namespace Vacation.Controllers.Financial
                 ex.WriteLog();
                 return View("Error");
             }
-            return RedirectToAction("AddOrdersPayIn", new { @type = "1" });
+            return RedirectToAction("SearchOrdersPayIn");
         }
         //进账单详情
         public ActionResult DetailPayIn(string PayInCode)

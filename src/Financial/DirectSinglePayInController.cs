@@ -136,7 +136,7 @@ namespace Vacation.Controllers.Financial
             try
             {
                 _service.DeleteOrdersPayInByid(id);
-                return RedirectToAction("AddOrdersPayIn", new { ids = "1" });
+                return RedirectToAction("AddOrdersPayIn", new { ProceedsRefundCodes = "1" });
             }
             catch (Exception e)
             {

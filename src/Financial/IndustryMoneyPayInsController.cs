@@ -253,7 +253,7 @@ namespace Vacation.Controllers.Financial
             try
             {
                 this._service.DeleteOrdersPayInByid(id);
-                return RedirectToAction("AddOrdersPayIn", new { message = "1" });
+                return RedirectToAction("AddOrdersPayIn", new { ProceedsRefundCodes = "1" });
             }
             catch (Exception e)
             {

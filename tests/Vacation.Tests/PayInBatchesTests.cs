@@ -191,5 +191,49 @@ namespace Vacation.Tests
                 Assert.DoesNotContain("${", xml);
             }
         }
+
+        [Fact]
+        public void DeletingALineLeavesTheRestOfTheBatchOnEachScreen()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var product = BookingTests.OnLineProduct(site, Site.Unique("删分项线"), "2031-07-01", 1000, 800);
+                var first = MemberOrder(site, product);
+                var second = MemberOrder(site, product);
+                var kept = Receipt(site, first, "1", "300");
+                var dropped = Receipt(site, first, "2", "200");
+                var single = Receipt(site, second, "1", "1000");
+                var wrong = Receipt(site, second, "2", "50");
+
+                site.Post("/DirectMoneyPayIns/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", kept + "$" + dropped + "$", "PayInReamrks", "甲$乙$"));
+                var code = Batch(kept);
+                var rest = site.Post("/DirectMoneyPayIns/DeleteOrdersPayIn", Site.Form("id", Id(dropped)));
+                Assert.Contains("<span id=\"total\">300.00</span>", rest);
+                Assert.Contains("value=\"" + dropped + "\"", rest);
+                site.Post("/DirectMoneyPayIns/SaveOrdersPayIn", Site.Form());
+                Assert.Equal("1\t300.00\t2", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
+                Assert.Contains("<td>甲</td>", site.Get("/DirectMoneyPayIns/DetailPayIn?PayInCode=" + code));
+                var xml = site.Get("/DirectMoneyPayIns/ExportPayInExcel?PayInCode=" + code);
+                Assert.Contains("直客款收款单", xml);
+                Assert.Contains("<Data ss:Type=\"String\">现金</Data></Cell><Cell><Data ss:Type=\"Number\">300.00</Data>", xml);
+
+                site.Post("/DirectSinglePayIn/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", single + "$" + wrong + "$"));
+                var singleCode = Batch(single);
+                Assert.Contains("<span id=\"total\">1000.00</span>", site.Post("/DirectSinglePayIn/DeleteOrdersPayIn", Site.Form("id", Id(wrong))));
+                site.Post("/DirectSinglePayIn/SaveOrdersPayIn", Site.Form("VtOrdersPayInModelList[0].Id", Id(single)));
+                Assert.Equal("1\t1000.00\t3", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + singleCode + "'"));
+                var text = Encoding.GetEncoding("gb2312").GetString(site.Send(new HttpRequestMessage(HttpMethod.Get, Site.BaseUrl + "/DirectSinglePayIn/ExportPayInExcel?PayInCode=" + singleCode)).Content.ReadAsByteArrayAsync().Result);
+                Assert.StartsWith("缴款部门：", text);
+                Assert.Contains(single + "\t" + second + "\t", text);
+                Assert.EndsWith("总计：1000.00元\n", text);
+
+                site.Post("/IndustryMoneyPayIns/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", wrong + "$", "PayInReamrks", " $"));
+                Assert.DoesNotContain(wrong, site.Post("/IndustryMoneyPayIns/DeleteOrdersPayIn", Site.Form("id", Id(wrong))));
+                Assert.Equal("", Batch(wrong));
+
+                // a pick posted without codes shows the error page
+                Assert.Contains("id=\"error\"", site.Post("/PayIn/AddOrdersPayIn", Site.Form()));
+            }
+        }
     }
 }
