@@ -100,11 +100,18 @@ namespace Vacation.Tests
                 Assert.Matches(code + "</td><td>待确认</td><td>1600.00</td>", list);
                 Assert.Equal("1\t1600.00\t1", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
                 Assert.Equal("首付", Site.Sql("select Remark from VtOrdersPayIn where ProceedsRefundCode = '" + cash + "'"));
+                // a batch the cashier has confirmed is not put back to 待确认 by saving it again
+                Site.Sql("update VtPayIn set PayInState = 2 where PayInCode = '" + code + "'");
+                site.Post("/PayIn/SaveOrdersPayIn", Site.Form("VtOrdersPayInModelList[0].Id", Id(cash)));
+                Assert.Equal("2", Site.Sql("select PayInState from VtPayIn where PayInCode = '" + code + "'"));
+                Assert.Contains(code + "</td><td>已确认</td>", site.Get("/PayIn/SearchPayIn?PayInState=2"));
 
                 // the next pick starts a new batch
                 var next = site.Post("/PayIn/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", other + "$"));
                 Assert.DoesNotContain(code, next);
                 Assert.NotEqual(code, Batch(other));
+                Assert.DoesNotContain(Batch(other), site.Get("/PayIn/SearchPayIn"));
+                Assert.Contains(Batch(other) + "</td><td>未提交</td>", site.Get("/PayIn/SearchPayIn?PayInState=0"));
 
                 var detail = site.Get("/PayIn/DetailPayIn?PayInCode=" + code);
                 Assert.Contains("<td>" + cash + "</td><td>" + first + "</td>", detail);

@@ -40,7 +40,7 @@ namespace BELTETRA.Biz.Vacation
         }
 
         /// <summary>
-        /// 已提交的收款单：按编号（包含）与状态（空为全部）分页
+        /// 收款单：按编号（包含）与状态分页；状态为空时为已提交的全部
         /// </summary>
         public List<VtPayInModel> QueryPayIn(PayInQModel qModel, string xmlPath)
         {
@@ -48,7 +48,7 @@ namespace BELTETRA.Biz.Vacation
             var paged = qModel.PagedSetting ?? new PagedSetting();
             var states = new XMLTools(xmlPath).GetDictionaryList("ContributionsStatus");
             var list = DBTools.QueryPaged<VtPayInModel>(
-                "select * from VtPayIn where PayInType = @PayInType and PayInState > 0 and (@PayInCode is null or PayInCode like concat('%', @PayInCode, '%')) and (@PayInState is null or PayInState = @PayInState)",
+                "select * from VtPayIn where PayInType = @PayInType and (@PayInCode is null or PayInCode like concat('%', @PayInCode, '%')) and (@PayInState is null and PayInState > 0 or PayInState = @PayInState)",
                 new { PayInType = _payInType, PayInCode = Blank(qModel.PayInCode), qModel.PayInState }, "Id desc", paged.PagedIndex, paged.PagedSize);
             foreach (var item in list)
                 item.PayInStateName = states.Where(s => s.Key == item.PayInState.ToString()).Select(s => s.Value).FirstOrDefault();
@@ -158,7 +158,7 @@ namespace BELTETRA.Biz.Vacation
         }
 
         /// <summary>
-        /// 提交收款单：分项备注取提交的分项（VtOrdersPayInModelList，或 VtOrdersPayInList），收款单转为待确认，合计为分项合计之和
+        /// 提交收款单：分项备注取提交的分项（VtOrdersPayInModelList，或 VtOrdersPayInList），未提交的收款单转为待确认，合计为分项合计之和
         /// </summary>
         public int UpdateOrdersPayIn(PayInQModel qModel)
         {
@@ -175,7 +175,7 @@ namespace BELTETRA.Biz.Vacation
                     if (!codes.Contains(code)) codes.Add(code);
                 }
                 if (codes.Count == 0) return 0;
-                return db.Execute("update VtPayIn set PayInState = 1, PayDate = now(), Total = (select coalesce(sum(AddSum), 0) from VtOrdersPayIn p where p.PayInCode = VtPayIn.PayInCode) where PayInCode in @codes",
+                return db.Execute("update VtPayIn set PayInState = 1, PayDate = now(), Total = (select coalesce(sum(AddSum), 0) from VtOrdersPayIn p where p.PayInCode = VtPayIn.PayInCode) where PayInCode in @codes and PayInState = 0",
                     new { codes });
             }
         }
