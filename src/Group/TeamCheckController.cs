@@ -9,7 +9,6 @@ using BELTETRA.Biz.Vacation.GroupManager.MangerService;
 using BELTETRA.NewModels.QModel.Vacation.GroupQModel;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.Core.Tools;
-using BELTETRA.NewModels.Model.Vacation.Order;
 using BELTETRA.Model.System;
 using BELTETRA.Biz.Vacation;
 

@@ -28,5 +28,32 @@ namespace BELTETRA.Biz.Vacation
             using (var db = DBTools.Open())
                 return db.Query<VtOrdersDetailModel>("select *, Amount as TotalAccounts from VtOrdersDetail where OrdersCode = @code and PriceName = '保险' and IsAvlid = 1", new { code }).ToList();
         }
+
+        /// <summary>
+        /// 订单的全部明细
+        /// </summary>
+        public IList<VtOrdersDetailModel> GetVtOrdersDetailList(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtOrdersDetailModel>("select *, Amount as TotalAccounts, cast(DetailId as char) as OrderDetailCode from VtOrdersDetail where OrdersCode = @code order by DetailId", new { code }).ToList();
+        }
+
+        /// <summary>
+        /// 团的有效订单某一级别（1 产品价格 2 订单需求）的有效明细
+        /// </summary>
+        public IList<VtOrdersDetailModel> GetTeamOrderDetail(string teamCode, int type)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtOrdersDetailModel>("select d.*, d.Amount as TotalAccounts, cast(d.DetailId as char) as OrderDetailCode, o.ProduceName, o.LinkManName, o.LeaveDate, o.OrderState from VtOrdersDetail d join VtOrders o on o.OrdersCode = d.OrdersCode where o.TeamNum = @teamCode and o.OrderState <> 6 and d.OrderDetailLevel = @type and d.IsAvlid = 1 order by d.OrdersCode, d.DetailId", new { teamCode, type }).ToList();
+        }
+
+        /// <summary>
+        /// 团的有效订单里某一价格名称（如小费）的金额合计
+        /// </summary>
+        public decimal? GetTeamOrderDetailByTeam(string teamCode, string priceName)
+        {
+            using (var db = DBTools.Open())
+                return db.ExecuteScalar<decimal?>("select sum(d.Amount) from VtOrdersDetail d join VtOrders o on o.OrdersCode = d.OrdersCode where o.TeamNum = @teamCode and o.OrderState <> 6 and d.PriceName = @priceName and d.IsAvlid = 1", new { teamCode, priceName });
+        }
     }
 }

@@ -32,5 +32,13 @@ namespace BELTETRA.Core.Tools
             decimal result;
             return value != null && decimal.TryParse(value.ToString().Trim(), out result) ? result : defaultValue;
         }
+
+        /// <summary>
+        /// 日期写作 yyyy-MM-dd，没有时为空
+        /// </summary>
+        public static string ToDateFormat(System.DateTime? value)
+        {
+            return value == null ? "" : value.Value.ToString("yyyy-MM-dd");
+        }
     }
 }

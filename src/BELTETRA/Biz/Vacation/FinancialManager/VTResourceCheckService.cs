@@ -53,5 +53,14 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
         }
 
         internal const string InsertSql = "insert into VtResourceCheck (ResourceCheckCode, OrdersCode, TeamNum, ResourcesCode, ResourcesName, ResourcesType, SupplierCode, SupplierName, IsFixed, AdultManNum, OldManNum, ChildNum, TotalPayable, TotalPrice, TotalPocket, IsGetMoney, CreateDate) values (@ResourceCheckCode, @OrdersCode, @TeamNum, @ResourcesCode, @ResourcesName, @ResourcesType, @SupplierCode, @SupplierName, @IsFixed, @AdultManNum, @OldManNum, @ChildNum, @TotalPayable, @TotalPrice, @TotalPocket, @IsGetMoney, @CreateDate)";
+
+        /// <summary>
+        /// 团的某类成本：固定与否、币种、资源类型（订单取消的不算）
+        /// </summary>
+        public List<VtResourceCheckModel> GetResourceCheckByTeam(string teamCode, int isFixed, int currency, int resourcesType)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtResourceCheckModel>("select * from VtResourceCheck where TeamNum = @teamCode and IsFixed = @isFixed and Currency = @currency and ResourcesType = @resourcesType and CheckState <> 2 order by Id", new { teamCode, isFixed, currency, resourcesType }).ToList();
+        }
     }
 }

@@ -37,5 +37,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public int Currency { get; set; }
         /// <summary>币种名称（不存储）</summary>
         public SysDictionary CurrencyName { get; set; }
+        /// <summary>团尚可支付的小费（订单小费减已记的小费成本，不存储）</summary>
+        public decimal? TopTips { get; set; }
     }
 }

@@ -29,5 +29,24 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string Leader { get; set; }
         public BELTETRA.Core.Tools.SysDictionary RouteTypeValue { get; set; }
         public BELTETRA.Core.Tools.SysDictionary TeamStateValue { get; set; }
+        /// <summary>核算审核状态（字典 ApprovalStatus）</summary>
+        public int? ApprovalStatus { get; set; }
+        /// <summary>改状态前的审核状态（不存储）</summary>
+        public int? ApprovalStatusAgo { get; set; }
+        /// <summary>查询条件：产品类型（产品 ProductType）、产品经理查看已提交的核算（不存储）</summary>
+        public int? ProductType { get; set; }
+        public int? IsProductManage { get; set; }
+        /// <summary>是否代收（1 是）</summary>
+        public int IsGathering { get; set; }
+        /// <summary>核算审核人、成团操作日期</summary>
+        public string CheckName { get; set; }
+        public DateTime? ClusteringOperDate { get; set; }
+        /// <summary>核算已打印（1 是）</summary>
+        public int IsPrint { get; set; }
+        /// <summary>产品的天数、部门（不存储）</summary>
+        public int TravelDays { get; set; }
+        public string Department { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary DepartmentValue { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary ApprovalStatusValue { get; set; }
     }
 }

@@ -87,5 +87,12 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string DistributorName { get; set; }
         /// <summary>人数（成人+儿童+老人，团队订单列表读出）</summary>
         public string PeopleCount { get; set; }
+        /// <summary>单团核算：会员、销售员、来源名称、附加收入与扣减（不存储）</summary>
+        public string MemberName { get; set; }
+        public string EmployeeName { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary OrderSourceName { get; set; }
+        public decimal? AddInvoiceMoney { get; set; }
+        public string MinusOrderDetailName { get; set; }
+        public decimal? MinusMoney { get; set; }
     }
 }

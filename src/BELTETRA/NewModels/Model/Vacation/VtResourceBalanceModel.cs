@@ -38,5 +38,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         public SysDictionary CurrencyValue { get; set; }
         /// <summary>资源名称（不存储）</summary>
         public string ResourceName { get; set; }
+        /// <summary>成本的结算总额与扣减（表单带回，不存储）</summary>
+        public decimal? TotalPrice { get; set; }
+        public decimal? TotalPocket { get; set; }
     }
 }

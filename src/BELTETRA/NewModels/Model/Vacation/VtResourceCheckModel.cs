@@ -34,5 +34,11 @@ namespace BELTETRA.NewModels.Model.Vacation
         /// <summary>0 待核对 1 已核对 2 订单取消</summary>
         public int CheckState { get; set; }
         public DateTime CreateDate { get; set; }
+        /// <summary>币种（字典 ResourcesCurrencyType）与汇率</summary>
+        public int Currency { get; set; }
+        public decimal ExchangeRate { get; set; }
+        /// <summary>资源类型、币种名称（不存储）</summary>
+        public BELTETRA.Core.Tools.SysDictionary ResourcesTypeValue { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary CurrencyValue { get; set; }
     }
 }

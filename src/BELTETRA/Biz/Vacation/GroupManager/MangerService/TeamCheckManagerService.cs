@@ -6,6 +6,7 @@ using BELTETRA.Core;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
 using BELTETRA.NewModels.Model.Vacation;
+using BELTETRA.NewModels.QModel.Vacation.GroupQModel;
 using Dapper;
 
 namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
@@ -164,6 +165,281 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
             model.OperateDate = DateTime.Now;
             using (var db = DBTools.Open())
                 return db.Execute("insert into TeamOperateRecord (TeamNum, OpState, OperatorContent, OperatorId, OperateDate) values (@TeamNum, @OpState, @OperatorContent, @OperatorId, @OperateDate)", model);
+        }
+
+        /// <summary>
+        /// 请款，资金类型未给时为资源中转请款
+        /// </summary>
+        public void AddResourceBalance(VtResourceBalanceModel model, string dictPath, int? fundType)
+        {
+            AddResourceBalance(model, dictPath, fundType ?? 1);
+        }
+
+        /// <summary>
+        /// 外购请款：有成本时同请款，没有时供应商取自资源
+        /// </summary>
+        public void OutResourceBalance(VtResourceBalanceModel model, string dictPath)
+        {
+            if (!string.IsNullOrEmpty(model.ResourceCheckCode))
+            {
+                AddResourceBalance(model, dictPath, 1);
+                return;
+            }
+            var res = GetHotResourcesByCode(model.ResourceCode);
+            model.ResourceDrawCode = DBTools.GetSeqNo("18");
+            model.ResourceCheckCode = "";
+            model.FinancingType = 1;
+            model.FundType = 1;
+            model.SupplierCode = res.Supplier;
+            model.SupplierName = res.SupplierName;
+            model.DrawState = 0;
+            model.BalanceDate = model.DrawDate = DateTime.Now;
+            model.CreatedBy = GlobalContext.Current.UserInfo.EmployeeId;
+            new VTResourceBalanceService().Insert(model);
+        }
+
+        const string TeamSql = "select g.*, i.TravelDays, i.Department from TeamGroup g left join HotInformation i on i.InformationCode = g.ProductCode";
+
+        /// <summary>
+        /// 单团核算：团、订单、领队、人数、收入、成本与毛利；有效订单尚无固定成本时按库存的资源建
+        /// </summary>
+        public TeamCheckQModel GetTeamCheck(string code, string dictPath)
+        {
+            var xml = new XMLTools(dictPath);
+            var q = new TeamCheckQModel();
+            using (var db = DBTools.Open())
+            {
+                q.TeamGroupModel = db.QueryFirstOrDefault<TeamGroupModel>(TeamSql + " where g.TramNum = @code", new { code }) ?? new TeamGroupModel { TramNum = code };
+                var orders = db.Query<VtOrdersModel>("select o.*, o.DistributorsName as DistributorName, o.LinkManName as MemberName, o.CreateByName as EmployeeName, cast(o.AdultNum + o.ChildNum + o.OldNum as char) as PeopleCount from VtOrders o where o.TeamNum = @code order by o.OrdersId", new { code }).ToList();
+                q.OrdersModelList = orders.Where(o => o.OrderState != 6).ToList();
+                q.OrdersModelListCan = orders.Where(o => o.OrderState == 6).ToList();
+            }
+            foreach (var o in q.OrdersModelList)
+                GetOrderResourceList(o.OrdersCode, dictPath);
+            var team = q.TeamGroupModel;
+            team.DepartmentValue = xml.GetDictionary("LineDepartment", team.Department);
+            team.ApprovalStatusValue = xml.GetDictionary("ApprovalStatus", (team.ApprovalStatus ?? 0).ToString());
+            team.RouteTypeValue = xml.GetDictionary("LineClass", team.RouteType.ToString());
+            q.TeamLeaderList = new TeamOPManagerService().GetTeamLeaderList(code, dictPath);
+            q.TeamGroupDetailList = GetTeamGroupDetailList(code, dictPath);
+            q.ResourceList = GetResourceFixList(code, dictPath);
+            q.TeamResourceList = GetTeamResourceList(code, dictPath);
+
+            q.leader_num = q.TeamLeaderList.Count;
+            q.user_num = q.OrdersModelList.Sum(o => o.AdultNum);
+            q.children_num = q.OrdersModelList.Sum(o => o.ChildNum);
+            q.old_num = q.OrdersModelList.Sum(o => o.OldNum);
+            q.total_num = q.user_num + q.children_num + q.old_num;
+            q.TotalAccounts = q.OrdersModelList.Sum(o => o.TotalAccounts);
+            q.TotalPaid = q.OrdersModelList.Sum(o => o.TotalPaid ?? 0);
+            q.NoTotalPaid = q.TotalAccounts - q.TotalPaid;
+            q.TeamTotalAccounts = q.TotalAccounts + q.TeamGroupDetailList.Sum(d => d.Money);
+            q.TeamTotalPaid = q.TotalPaid;
+            var costs = q.ResourceList.Concat(q.TeamResourceList).Where(c => c.CheckState != 2).ToList();
+            q.TeamTotalPayable = costs.Sum(c => (c.TotalPrice ?? c.TotalPayable) * c.ExchangeRate);
+            q.TeamTotalPocket = costs.Sum(c => (c.TotalPocket ?? 0) * c.ExchangeRate);
+            q.TeamGross = q.TeamTotalAccounts - q.TeamTotalPayable + q.TeamTotalPocket;
+            q.TotalRateGross = q.TeamTotalAccounts == 0 ? 0 : Math.Round(q.TeamGross / q.TeamTotalAccounts, 4);
+            q.PeopleRateGross = q.total_num == 0 ? 0 : Math.Round(q.TeamGross / q.total_num, 2);
+            return q;
+        }
+
+        /// <summary>
+        /// 财务看的单团核算：订单带来源名称、团子订单的附加收入与扣减
+        /// </summary>
+        public TeamCheckQModel GetTeamCheckByFinance(string code, string dictPath)
+        {
+            var q = GetTeamCheck(code, dictPath);
+            var xml = new XMLTools(dictPath);
+            foreach (var o in q.OrdersModelList)
+            {
+                var lines = q.TeamGroupDetailList.Where(d => d.OrdersCode == o.OrdersCode).ToList();
+                o.OrderSourceName = xml.GetDictionary("OrderSource", o.OrderSource.ToString());
+                o.AddInvoiceMoney = lines.Where(d => d.Money > 0).Sum(d => d.Money);
+                o.MinusMoney = -lines.Where(d => d.Money < 0).Sum(d => d.Money);
+                o.MinusOrderDetailName = string.Join("、", lines.Where(d => d.Money < 0).Select(d => d.DetailName));
+            }
+            q.OrdersList = q.OrdersModelList;
+            q.TotalInvoice = q.TotalAccounts;
+            q.TotalInvoiceMoney = q.OrdersList.Sum(o => o.AddInvoiceMoney ?? 0) + q.TeamGroupDetailList.Where(d => string.IsNullOrEmpty(d.OrdersCode) && d.Money > 0).Sum(d => d.Money);
+            q.Total = q.TotalInvoice + q.TotalInvoiceMoney;
+            q.TotalMinsMoney = q.OrdersList.Sum(o => o.MinusMoney ?? 0) - q.TeamGroupDetailList.Where(d => string.IsNullOrEmpty(d.OrdersCode) && d.Money < 0).Sum(d => d.Money);
+            return q;
+        }
+
+        /// <summary>
+        /// 团的核算，未做过时为空
+        /// </summary>
+        public TeamCheckModel ExitTeamCheck(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<TeamCheckModel>("select * from TeamCheck where TeamNum = @code", new { code });
+        }
+
+        /// <summary>
+        /// 做团的核算：核算号取自序列
+        /// </summary>
+        public int AddTeamCheck(TeamCheckQModel model)
+        {
+            var user = GlobalContext.Current.UserInfo;
+            using (var db = DBTools.Open())
+                return db.Execute("insert into TeamCheck (CheckCode, TeamNum, CreatedBy, CreatedByName, CreatedDate) values (@CheckCode, @TeamNum, @CreatedBy, @CreatedByName, @CreatedDate)",
+                    new TeamCheckModel { CheckCode = DBTools.GetSeqNo("TC"), TeamNum = model.TeamGroupModel.TramNum, CreatedBy = user.EmployeeId, CreatedByName = user.Name, CreatedDate = DateTime.Now });
+        }
+
+        /// <summary>
+        /// 核算的审核记录
+        /// </summary>
+        public List<TeamCheckRemarksModel> GetTeamCheckRemarks(string checkCode, string dictPath)
+        {
+            var xml = new XMLTools(dictPath);
+            using (var db = DBTools.Open())
+            {
+                var list = db.Query<TeamCheckRemarksModel>("select * from TeamCheckRemarks where CheckCode = @checkCode order by Id", new { checkCode }).ToList();
+                foreach (var r in list)
+                {
+                    r.ApprovalStatusValue = xml.GetDictionary("ApprovalStatus", r.ApprovalStatus.ToString());
+                    r.BackReasonsValue = r.BackReasons == null ? null : xml.GetDictionary("BackReasons", r.BackReasons.ToString());
+                }
+                return list;
+            }
+        }
+
+        /// <summary>
+        /// 改团的审核状态（团仍在改前的状态时），记一条审核记录；审核通过时记审核人
+        /// </summary>
+        public int UpdateTeamGrouState(TeamGroupModel model, string dictPath, string remark, string teamCheckCode, int? backReasons)
+        {
+            var user = GlobalContext.Current.UserInfo;
+            using (var db = DBTools.Open())
+            {
+                var n = db.Execute("update TeamGroup set ApprovalStatus = @ApprovalStatus, CheckName = case when @ApprovalStatus = 2 then @name else CheckName end where TramNum = @TramNum and (@ApprovalStatusAgo is null or ApprovalStatus = @ApprovalStatusAgo)",
+                    new { model.ApprovalStatus, model.TramNum, model.ApprovalStatusAgo, name = user.Name });
+                if (n > 0)
+                    db.Execute("insert into TeamCheckRemarks (CheckCode, TeamNum, ApprovalStatus, BackReasons, Remark, CreatedByName, CreatedDate) values (@CheckCode, @TeamNum, @ApprovalStatus, @BackReasons, @Remark, @CreatedByName, @CreatedDate)",
+                        new TeamCheckRemarksModel { CheckCode = teamCheckCode, TeamNum = model.TramNum, ApprovalStatus = model.ApprovalStatus ?? 0, BackReasons = backReasons, Remark = remark, CreatedByName = user.Name, CreatedDate = DateTime.Now });
+                return n;
+            }
+        }
+
+        /// <summary>
+        /// 核算列表：团号、产品、线路类别、审核状态、出团日期起止；产品类型；产品经理只看已提交的
+        /// </summary>
+        public PagedList<TeamGroupModel> GetTeamCheckList(TeamGroupModel model, int pagedIndex, int pagedSize, string dictPath)
+        {
+            var sql = TeamSql + " where (@TramNum is null or @TramNum = '' or g.TramNum like concat('%', @TramNum, '%'))"
+                + " and (@ProductName is null or @ProductName = '' or g.ProductName like concat('%', @ProductName, '%'))"
+                + " and (@RouteType = 0 or g.RouteType = @RouteType)"
+                + " and (@ApprovalStatus is null or g.ApprovalStatus = @ApprovalStatus)"
+                + " and (@ProductType is null or i.ProductType = @ProductType)"
+                + " and (@IsProductManage is null or g.ApprovalStatus between 1 and 3)"
+                + " and (@LeaveDate is null or g.LeaveDate = @LeaveDate)";
+            var list = DBTools.QueryPaged<TeamGroupModel>(sql, new { model.TramNum, model.ProductName, model.RouteType, model.ApprovalStatus, model.ProductType, model.IsProductManage, model.LeaveDate }, "g.LeaveDate desc, g.TramNum", pagedIndex, pagedSize);
+            var xml = new XMLTools(dictPath);
+            foreach (var t in list)
+            {
+                t.ApprovalStatusValue = xml.GetDictionary("ApprovalStatus", (t.ApprovalStatus ?? 0).ToString());
+                t.RouteTypeValue = xml.GetDictionary("LineClass", t.RouteType.ToString());
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 核算已打印
+        /// </summary>
+        public int UpdatePrint(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update TeamGroup set IsPrint = 1 where TramNum = @code", new { code });
+        }
+
+        /// <summary>
+        /// 团子订单（收入），带类别名
+        /// </summary>
+        public List<TeamGroupDetailModel> GetTeamGroupDetailList(string code, string dictPath)
+        {
+            var xml = new XMLTools(dictPath);
+            using (var db = DBTools.Open())
+            {
+                var list = db.Query<TeamGroupDetailModel>("select * from TeamGroupDetail where TeamNum = @code order by Id", new { code }).ToList();
+                list.ForEach(d => d.DetailTypeValue = xml.GetDictionary("TeamOrderType", d.DetailType.ToString()));
+                return list;
+            }
+        }
+
+        public int AddTeamGroupDetail(TeamGroupDetailModel model, string dictPath)
+        {
+            model.DetailCode = DBTools.GetSeqNo("TD");
+            model.CreateDate = DateTime.Now;
+            using (var db = DBTools.Open())
+                return db.Execute("insert into TeamGroupDetail (DetailCode, TeamNum, OrdersCode, DetailType, DetailName, Money, Remark, CreateDate) values (@DetailCode, @TeamNum, @OrdersCode, @DetailType, @DetailName, @Money, @Remark, @CreateDate)", model);
+        }
+
+        public int DeleteTeamGroupDetail(string code, string dictPath)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("delete from TeamGroupDetail where DetailCode = @code", new { code });
+        }
+
+        List<VtResourceCheckModel> TeamCosts(string where, object param, string dictPath)
+        {
+            var xml = new XMLTools(dictPath);
+            using (var db = DBTools.Open())
+            {
+                var list = db.Query<VtResourceCheckModel>("select * from VtResourceCheck where " + where + " order by Id", param).ToList();
+                foreach (var c in list)
+                {
+                    c.ResourcesTypeValue = xml.GetDictionary("ResourcesType", c.ResourcesType.ToString());
+                    c.CurrencyValue = xml.GetDictionary("ResourcesCurrencyType", c.Currency.ToString());
+                }
+                return list;
+            }
+        }
+
+        /// <summary>
+        /// 团的固定成本
+        /// </summary>
+        public List<VtResourceCheckModel> GetResourceFixList(string code, string dictPath)
+        {
+            return TeamCosts("TeamNum = @code and IsFixed = 1", new { code }, dictPath);
+        }
+
+        /// <summary>
+        /// 团的非固定成本
+        /// </summary>
+        public List<VtResourceCheckModel> GetTeamResourceList(string code, string dictPath)
+        {
+            return TeamCosts("TeamNum = @code and IsFixed = 2", new { code }, dictPath);
+        }
+
+        /// <summary>
+        /// 团在某资源上的固定成本
+        /// </summary>
+        public List<VtResourceCheckModel> GetTeamResourceFixList(string teamCode, string resourceCode, string dictPath)
+        {
+            return TeamCosts("TeamNum = @teamCode and ResourcesCode = @resourceCode and IsFixed = 1", new { teamCode, resourceCode }, dictPath);
+        }
+
+        /// <summary>
+        /// 团在某资源（机票）上的成本
+        /// </summary>
+        public List<VtResourceCheckModel> GetResourceCheckTicketModelByOrder(string teamCode, string dictPath, string resourceCode)
+        {
+            return TeamCosts("TeamNum = @teamCode and ResourcesCode = @resourceCode", new { teamCode, resourceCode }, dictPath);
+        }
+
+        /// <summary>
+        /// 团的订单，按分销商与订单来源
+        /// </summary>
+        public List<VtOrdersModel> GetOrdersListBySupplier(string teamCode, string distributorCode, int? orderSource, string dictPath)
+        {
+            var xml = new XMLTools(dictPath);
+            using (var db = DBTools.Open())
+            {
+                var list = db.Query<VtOrdersModel>("select o.*, o.DistributorsName as DistributorName, cast(o.AdultNum + o.ChildNum + o.OldNum as char) as PeopleCount from VtOrders o where o.TeamNum = @teamCode and (@distributorCode is null or @distributorCode = '' or o.DistributorCode = @distributorCode) and (@orderSource is null or o.OrderSource = @orderSource) order by o.OrdersId", new { teamCode, distributorCode, orderSource }).ToList();
+                list.ForEach(o => o.OrderSourceName = xml.GetDictionary("OrderSource", o.OrderSource.ToString()));
+                return list;
+            }
         }
     }
 }
