@@ -369,7 +369,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
 
         public int AddTeamGroupDetail(TeamGroupDetailModel model, string dictPath)
         {
-            model.DetailCode = DBTools.GetSeqNo("TD");
+            model.DetailCode = DBTools.GetSeqNo("GD");
             model.CreateDate = DateTime.Now;
             using (var db = DBTools.Open())
                 return db.Execute("insert into TeamGroupDetail (DetailCode, TeamNum, OrdersCode, DetailType, DetailName, Money, Remark, CreateDate) values (@DetailCode, @TeamNum, @OrdersCode, @DetailType, @DetailName, @Money, @Remark, @CreateDate)", model);

@@ -1,0 +1,8 @@
+<%@ Page Language="C#" Inherits="System.Web.Mvc.ViewPage<BELTETRA.NewModels.QModel.Vacation.GroupQModel.TeamCheckQModel>" %>
+<!DOCTYPE html>
+<html><head><meta charset="utf-8" /><title>外购单团核算</title></head>
+<body>
+<h1>外购单团核算</h1>
+<% ViewData["Edit"] = 1; %><% Html.RenderPartial("/Views/Group/TeamCheck/CheckHead.ascx", Model); %>
+<% Html.RenderPartial("/Views/Group/TeamCheck/CheckForms.ascx", Model); %>
+</body></html>

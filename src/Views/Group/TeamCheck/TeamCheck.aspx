@@ -1,0 +1,9 @@
+<%@ Page Language="C#" Inherits="System.Web.Mvc.ViewPage<BELTETRA.NewModels.QModel.Vacation.GroupQModel.TeamCheckQModel>" %>
+<!DOCTYPE html>
+<html><head><meta charset="utf-8" /><title>单团核算</title></head>
+<body>
+<h1>单团核算</h1>
+<% ViewData["Edit"] = 1; %><% Html.RenderPartial("/Views/Group/TeamCheck/CheckHead.ascx", Model); %>
+<% Html.RenderPartial("/Views/Group/TeamCheck/CheckForms.ascx", Model); %>
+<% if ((Model.TeamGroupModel.ApprovalStatus ?? 0) == 0 || Model.TeamGroupModel.ApprovalStatus == 3) { ViewData["States"] = new[] { 1 }; Html.RenderPartial("/Views/Group/TeamCheck/StateForm.ascx", Model); } %>
+</body></html>
