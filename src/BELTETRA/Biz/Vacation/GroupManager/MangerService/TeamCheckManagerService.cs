@@ -236,8 +236,8 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
             q.TeamTotalAccounts = q.TotalAccounts + q.TeamGroupDetailList.Sum(d => d.Money);
             q.TeamTotalPaid = q.TotalPaid;
             var costs = q.ResourceList.Concat(q.TeamResourceList).Where(c => c.CheckState != 2).ToList();
-            q.TeamTotalPayable = costs.Sum(c => (c.TotalPrice ?? c.TotalPayable) * c.ExchangeRate);
-            q.TeamTotalPocket = costs.Sum(c => (c.TotalPocket ?? 0) * c.ExchangeRate);
+            q.TeamTotalPayable = Math.Round(costs.Sum(c => (c.TotalPrice ?? c.TotalPayable) * c.ExchangeRate), 2);
+            q.TeamTotalPocket = Math.Round(costs.Sum(c => (c.TotalPocket ?? 0) * c.ExchangeRate), 2);
             q.TeamGross = q.TeamTotalAccounts - q.TeamTotalPayable + q.TeamTotalPocket;
             q.TotalRateGross = q.TeamTotalAccounts == 0 ? 0 : Math.Round(q.TeamGross / q.TeamTotalAccounts, 4);
             q.PeopleRateGross = q.total_num == 0 ? 0 : Math.Round(q.TeamGross / q.total_num, 2);

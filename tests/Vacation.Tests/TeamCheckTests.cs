@@ -1,0 +1,135 @@
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Vacation.Tests
+{
+    /// <summary>
+    /// 单团核算：做核算、OP/产品经理/财务列表与审核状态、团子订单（收入与扣减）、固定与非固定成本、请款
+    /// </summary>
+    public class TeamCheckTests
+    {
+        private static readonly Random Numbers = new Random();
+
+        /// <summary>
+        /// A fixed resource (底价 成人 300 儿童 200) on the B2C quota of a product on line for the date, and two member orders
+        /// booked on it: 2 adults and 1 child (2500), 1 adult (1000); returns the team, the orders in first, second.
+        /// </summary>
+        private static string Team(Site site, string name, string date, out string first, out string second, out string resource)
+        {
+            var supplier = "GYS" + name;
+            Site.Sql("insert into CrmSupplier (SupplierCode, SupplierName, CreateDate) values ('" + supplier + "', '供应商" + name + "', now())");
+            resource = "ZY" + name;
+            Site.Sql("insert into HotResources (ResourcesCode, ResourcesName, Supplier, ResourcesType, IsFixed, IsValid, CurrencyType, Exchange_rate, ReservePrice, ChildrenPrice) values ('" + resource + "', '酒店" + name + "', '" + supplier + "', 1, 1, 2, 1, 1, 300, 200)");
+            var content = new MultipartFormDataContent();
+            foreach (var field in Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", name,
+                "Type", "2", "ProductType", "1", "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "无"))
+                content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
+            var product = Regex.Match(site.Post("/Product/SaveProduct", content), "id=\"code\">(CP\\d+)<").Groups[1].Value;
+            site.Post("/Channels/SaveChannels", Site.Form("ChannelsId", "0", "ChannelsCode", "", "InformationNum", product, "ChannelsType", "1", "RewardMoney", "0"));
+            var channel = Site.Sql("select ChannelsCode from HotChannels where InformationNum = '" + product + "' and ChannelsType = 1");
+            site.Post("/Quota/SaveQuotas", Site.Form("InformationCode", product, "QuotaModel.ChannelsCode", channel, "StartDate", date, "EndDate", date, "QuotaModel.BasicQuota", "10",
+                "QuotaModel.AdultSellPrice", "1000", "QuotaModel.ChildSellPrice", "500", "QuotaModel.StorePrice", "0", "SelResources", resource));
+            var act = Site.Form("InformationCode", product, "InformationCodeS", "", "State", "0");
+            site.Post("/ProductManagement/SubmitAudit", act);
+            site.Ajax("/ProductManagement/AuditProduct?InformationCode=" + product);
+            site.Post("/ProductManagement/SetProductOnLine", act);
+            first = Order(site, product, date, "2", "1", "张三,1,1,310101199001011234,13900000001,1,1;李四,2,1,310101199101011234,13900000002,1,0;王小五,1,1,310101201501011234,,2,0", "1000|500|0|2500");
+            second = Order(site, product, date, "1", "0", "赵六,1,1,310101198801011234,13900000003,1,0", "1000|500|0|1000");
+            var team = Site.Sql("select TeamNum from VtOrders where OrdersCode = '" + first + "'");
+            Assert.Equal(team, Site.Sql("select TeamNum from VtOrders where OrdersCode = '" + second + "'"));
+            return team;
+        }
+
+        private static string Order(Site site, string product, string date, string adults, string children, string visitors, string price)
+        {
+            string mobile;
+            lock (Numbers) mobile = "139" + Numbers.Next(10000000, 99999999);
+            Assert.Equal("注册成功！", site.Post("/CallCenter/SaveMember", Site.Form("MemberModel.MemberId", "0", "MemberModel.CnName", "张三", "MemberModel.Mobile", mobile, "MemberModel.LevelId", "28")));
+            site.Get("/CallCenter/CallsScreen?loginMobile1=4008&loginMobile=" + mobile);
+            var code = site.Post("/Booking/AddMemberOrder", Site.Form("line_id", product, "out_date", date, "user_num", adults, "children_num", children, "old_num", "0",
+                "tourist_info", "张三," + mobile, "visitor_info", visitors, "PriceInfo", price, "PayType", "1", "IsSum", "1", "FightRoom", "-1", "TotalInsurancePrice", "0")).Trim('"');
+            Assert.Matches("^DD\\d{8}$", code);
+            return code;
+        }
+
+        private static string Cell(string page, string id)
+        {
+            return Regex.Match(page, "id=\"" + id + "\">([^<]*)<").Groups[1].Value;
+        }
+
+        private static string State(Site site, string team, int state, int ago, string remark, string backReasons = "")
+        {
+            var check = Site.Sql("select CheckCode from TeamCheck where TeamNum = '" + team + "'");
+            return site.Post("/TeamCheck/UpdateTeamGroupState", Site.Form("code", team, "state", state.ToString(), "ApprovalStatusAgo", ago.ToString(), "teamCheckCode", check, "remark", remark, "backReasons", backReasons));
+        }
+
+        [Fact]
+        public void OpeningATeamsAccountingMakesItOnceWithTheTeamsIncomeCostsAndGrossProfit()
+        {
+            using (var site = Site.SignedIn())
+            {
+                string first, second, resource;
+                var team = Team(site, Site.Unique("核算"), "2031-07-01", out first, out second, out resource);
+                var page = site.Get("/TeamCheck/ModifyTeamCheck?code=" + team);
+                Assert.Matches("^TC\\d{8}$", Cell(page, "checkCode"));
+                Assert.Equal("4", Cell(page, "totalNum"));
+                Assert.Equal("3/1/0/0", Cell(page, "peopleNums"));
+                Assert.Equal("3500.00", Cell(page, "teamTotalAccounts"));
+                // fixed costs from the quota's resource: 300×2 + 200 and 300
+                Assert.Equal("1100.00/0.00", Cell(page, "teamTotalPayable"));
+                Assert.Equal("2400.00", Cell(page, "teamGross"));
+                Assert.Equal("600.00", Regex.Match(page, "id=\"rateGross\">[^/]*/([^<]*)<").Groups[1].Value);
+                Assert.Equal("未提交", Cell(page, "approvalStatus"));
+                Assert.Equal("800.00\t300.00", Site.Sql("select TotalPayable from VtResourceCheck where TeamNum = '" + team + "' and IsFixed = 1 order by OrdersCode").Replace("\n", "\t"));
+
+                site.Get("/TeamCheck/ModifyTeamCheckOp?code=" + team);
+                Assert.Equal("1", Site.Sql("select count(*) from TeamCheck where TeamNum = '" + team + "'"));
+                Assert.Equal("2", Site.Sql("select count(*) from VtResourceCheck where TeamNum = '" + team + "'"));
+            }
+        }
+
+        [Fact]
+        public void AccountingsMoveFromOpToProductManagerToFinanceThroughApprovalStates()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var home = site.Get("/Home/Default");
+                Assert.Contains("/TeamCheck/SerachTeamCheck?isRole=1", home);
+                Assert.Contains("/TeamCheck/SerachTeamCheckByFinance?isRole=0", home);
+                string first, second, resource;
+                var team = Team(site, Site.Unique("审核"), "2031-07-02", out first, out second, out resource);
+                Assert.Contains(">" + team + "<", site.Get("/TeamCheck/SerachTeamCheck?isRole=1&TeamGroupModel.TramNum=" + team));
+                site.Get("/TeamCheck/ModifyTeamCheck?code=" + team);
+                Assert.DoesNotContain(">" + team + "<", site.Get("/TeamCheck/SerachTeamCheck?isRole=0&TeamGroupModel.TramNum=" + team));
+
+                Assert.Equal("\"dd\"", State(site, team, 1, 0, "请审核"));
+                Assert.Contains(">" + team + "<", site.Get("/TeamCheck/SerachTeamCheck?isRole=0&TeamGroupModel.TramNum=" + team));
+                Assert.Contains(">" + team + "<", site.Get("/TeamCheck/SerachTeamCheckPage?isRole=0&TeamGroupModel.TramNum=" + team + "&TeamGroupModel.ApprovalStatus=1"));
+                Assert.DoesNotContain(">" + team + "<", site.Get("/TeamCheck/SerachTeamCheckByFinance?isRole=0&TeamGroupModel.TramNum=" + team));
+
+                var pm = site.Get("/TeamCheck/CheckModifyTeamCheck?code=" + team);
+                Assert.Contains("value=\"审核通过\"", pm);
+                State(site, team, 3, 1, "成本不全", "2");
+                Assert.Equal("3", Site.Sql("select ApprovalStatus from TeamGroup where TramNum = '" + team + "'"));
+                State(site, team, 1, 3, "已补成本");
+                State(site, team, 2, 1, "同意");
+                // a change from a state the team is no longer in is not made
+                State(site, team, 3, 1, "晚到的退回");
+                Assert.Equal("2", Site.Sql("select ApprovalStatus from TeamGroup where TramNum = '" + team + "'"));
+
+                Assert.Contains(">" + team + "<", site.Get("/TeamCheck/SerachTeamCheckByFinance?isRole=0&TeamGroupModel.TramNum=" + team));
+                var finance = site.Get("/TeamCheck/ModifyTeamCheckByFinance?code=" + team);
+                Assert.Equal("审核通过", Cell(finance, "approvalStatus"));
+                Assert.Contains("value=\"财务审核通过\"", finance);
+                Assert.Contains("<tr><td>审核退回</td><td>成本有误</td><td>成本不全</td>", finance);
+                State(site, team, 4, 2, "已核");
+                site.Get("/TeamCheck/TeamCheckByFinancePrint?code=" + team);
+                Assert.Equal("4\t1", Site.Sql("select ApprovalStatus, IsPrint from TeamGroup where TramNum = '" + team + "'"));
+                Assert.Equal("5", Site.Sql("select count(*) from TeamCheckRemarks r join TeamCheck c on c.CheckCode = r.CheckCode where c.TeamNum = '" + team + "'"));
+            }
+        }
+    }
+}
