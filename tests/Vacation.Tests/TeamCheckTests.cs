@@ -131,5 +131,123 @@ namespace Vacation.Tests
                 Assert.Equal("5", Site.Sql("select count(*) from TeamCheckRemarks r join TeamCheck c on c.CheckCode = r.CheckCode where c.TeamNum = '" + team + "'"));
             }
         }
+
+        [Fact]
+        public void IncomeLinesAndDeductionsChangeTheTeamsIncomeAndShowInTheFinanceExcel()
+        {
+            using (var site = Site.SignedIn())
+            {
+                string first, second, resource;
+                var team = Team(site, Site.Unique("收入"), "2031-07-03", out first, out second, out resource);
+                var page = site.Get("/TeamCheck/ModifyTeamCheck?code=" + team);
+                Assert.Contains("<option value=\"" + second + "\">", page);
+                var list = site.Post("/TeamCheck/AddTeamGroupDetail", Site.Form("TeamGroupModel.TramNum", team, "TeamGroupDetailModel.TeamNum", team, "TeamGroupDetailModel.OrdersCode", first,
+                    "TeamGroupDetailModel.DetailType", "1", "TeamGroupDetailModel.DetailName", "自费项目", "TeamGroupDetailModel.Money", "200", "TeamGroupDetailModel.Remark", ""));
+                list = site.Post("/TeamCheck/AddTeamGroupDetail", Site.Form("TeamGroupModel.TramNum", team, "TeamGroupDetailModel.TeamNum", team, "TeamGroupDetailModel.OrdersCode", second,
+                    "TeamGroupDetailModel.DetailType", "1", "TeamGroupDetailModel.DetailName", "退房差", "TeamGroupDetailModel.Money", "-50", "TeamGroupDetailModel.Remark", ""));
+                Assert.Contains("自费项目", list);
+                Assert.Equal("150.00", Cell(list, "incomeTotal"));
+                page = site.Get("/TeamCheck/ModifyTeamCheck?code=" + team);
+                Assert.Equal("3650.00", Cell(page, "teamTotalAccounts"));
+                Assert.Equal("2550.00", Cell(page, "teamGross"));
+
+                var excel = site.Get("/TeamCheck/CreateExcelceshi?teamCode=" + team);
+                Assert.Contains("<Data ss:Type=\"String\">退房差</Data></Cell><Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">50.00</Data>", excel);
+                Assert.Contains("<Data ss:Type=\"String\">3500.00</Data></Cell><Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">200.00</Data></Cell><Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">3700.00</Data>", excel);
+                Assert.Contains(">2550.00<", excel);
+
+                var line = Site.Sql("select DetailCode from TeamGroupDetail where TeamNum = '" + team + "' and DetailName = '退房差'");
+                Assert.Matches("^GD\\d{8}$", line);
+                Assert.DoesNotContain("退房差", site.Get("/TeamCheck/DeleteTeamGroupDetail?code=" + line + "&tramNum=" + team));
+                Assert.Equal("3700.00", Cell(site.Get("/TeamCheck/ModifyTeamCheck?code=" + team), "teamTotalAccounts"));
+                // the orders' price lines: adults and the child of the first order
+                var details = site.Get("/TeamCheck/DeductionOrder?teamCode=" + team + "&type=1");
+                Assert.Contains(first, details);
+                Assert.Contains(second, details);
+                Assert.Contains(first, site.Get("/TeamCheck/GetOrders?teamCode=" + team + "&orderSource=1"));
+            }
+        }
+
+        [Fact]
+        public void CostsAreAddedChangedAndDeletedUntilPaymentIsRequested()
+        {
+            using (var site = Site.SignedIn())
+            {
+                string first, second, resource;
+                var team = Team(site, Site.Unique("成本"), "2031-07-04", out first, out second, out resource);
+                var extra = "FG" + team;
+                Site.Sql("insert into HotResources (ResourcesCode, ResourcesName, Supplier, ResourcesType, IsFixed, IsValid, CurrencyType, Exchange_rate, ReservePrice) values ('" + extra + "', '导游服务" + team + "', null, 4, 2, 2, 1, 1, 150)");
+                site.Get("/TeamCheck/ModifyTeamCheck?code=" + team);
+                Assert.Contains("<option value=\"" + extra + "\">", site.Get("/TeamCheck/SearchResourceName?type=4&teamCode=" + team));
+                Assert.Equal("150.00", Cell(site.Get("/TeamCheck/SearchResourceBycode?code=" + extra + "&type=4&teamCode=" + team), "totalPayable"));
+                var costs = site.Post("/TeamCheck/AddTeamResource", Site.Form("TeamGroupModel.TramNum", team, "VtResourceCheckModel.OrdersCode", first, "VtResourceCheckModel.ResourcesCode", extra,
+                    "VtResourceCheckModel.AdultManNum", "2", "VtResourceCheckModel.TotalPayable", "300", "VtResourceCheckModel.TotalPrice", "320"));
+                Assert.Contains("导游服务" + team, costs);
+                var page = site.Get("/TeamCheck/ModifyTeamCheck?code=" + team);
+                Assert.Equal("1420.00/0.00", Cell(page, "teamTotalPayable"));
+                Assert.Equal("2080.00", Cell(page, "teamGross"));
+
+                // fixed costs: one changed, then both at once
+                var fixedCheck = Site.Sql("select ResourceCheckCode from VtResourceCheck where OrdersCode = '" + first + "' and IsFixed = 1");
+                Assert.Contains(fixedCheck, site.Get("/TeamCheck/ModifyResourceFix?teamCode=" + team + "&resourceCode=" + resource));
+                Assert.Contains(fixedCheck, site.Post("/TeamCheck/UpdateResourceFix", Site.Form("VtResourceCheckModel.ResourceCheckCode", fixedCheck, "VtResourceCheckModel.TeamNum", team, "VtResourceCheckModel.TotalPrice", "900", "VtResourceCheckModel.TotalPocket", "100")));
+                Assert.Equal("1520.00/100.00", Cell(site.Get("/TeamCheck/ModifyTeamCheck?code=" + team), "teamTotalPayable"));
+                Assert.Contains("（2 项）", site.Get("/TeamCheck/ModifyResourceFixBatch?teamCode=" + team + "&resourceCode=" + resource));
+                site.Post("/TeamCheck/UpdateResourceFixBatch", Site.Form("VtResourceCheckModel.ResourceCheckCode", fixedCheck, "VtResourceCheckModel.TeamNum", team, "VtResourceCheckModel.TotalPrice", "850", "VtResourceCheckModel.TotalPocket", "0"));
+                Assert.Equal("850.00\t0.00", Site.Sql("select TotalPrice, TotalPocket from VtResourceCheck where ResourceCheckCode = '" + fixedCheck + "'"));
+
+                var extraCheck = Site.Sql("select ResourceCheckCode from VtResourceCheck where TeamNum = '" + team + "' and IsFixed = 2");
+                Assert.DoesNotContain(extraCheck, site.Get("/TeamCheck/DeleteTeamResource?code=" + extraCheck + "&tramNum=" + team));
+                Assert.Equal("0", Site.Sql("select count(*) from VtResourceCheck where ResourceCheckCode = '" + extraCheck + "'"));
+            }
+        }
+
+        [Fact]
+        public void PaymentRequestsAskForWhatIsLeftOfACostAndKeepItFromBeingDeleted()
+        {
+            using (var site = Site.SignedIn())
+            {
+                string first, second, resource;
+                var team = Team(site, Site.Unique("请款"), "2031-07-05", out first, out second, out resource);
+                site.Get("/TeamCheck/ModifyTeamCheck?code=" + team);
+                var check = Site.Sql("select ResourceCheckCode from VtResourceCheck where OrdersCode = '" + first + "' and IsFixed = 1");
+                var query = "?teamCode=" + team + "&resourceCode=" + resource + "&totalPrice=800&totalPocket=50&resourceCheckCode=" + check + "&Isfix=1";
+                var form = site.Get("/TeamCheck/ModifyResourceBalanceSupply" + query);
+                Assert.Equal("750", Cell(form, "drawMoney"));
+                var list = site.Post("/TeamCheck/AddResourceBalanceIsfix", Site.Form("ResourceBalance.TeamNum", team, "ResourceBalance.ResourceCode", resource, "ResourceBalance.ResourceCheckCode", check,
+                    "ResourceBalance.isFix", "1", "ResourceBalance.BalanceType", "2", "ResourceBalance.DrawMoney", "500", "ResourceBalance.ExchangeRate", "1"));
+                Assert.Equal("500.00", Cell(list, "payTotalPrice"));
+                var draw = Site.Sql("select ResourceDrawCode from VtResourceBalance where ResourceCheckCode = '" + check + "'");
+                Assert.Matches("^18\\d{8}$", draw);
+                Assert.Equal(first + "\t" + team + "\t500.00\t0\t2", Site.Sql("select b.OrdersCode, b.TeamNum, b.DrawMoney, b.DrawState, b.BalanceType from VtResourceBalance b where b.ResourceDrawCode = '" + draw + "'"));
+                Assert.Equal("2", Site.Sql("select IsGetMoney from VtResourceCheck where ResourceCheckCode = '" + check + "'"));
+
+                form = site.Get("/TeamCheck/ModifyResourceBalanceSupply" + query);
+                Assert.Equal("500.00", Cell(form, "payTotalPrice"));
+                Assert.Equal("250.00", Cell(form, "drawMoney"));
+                Assert.Equal(draw, Cell(site.Get("/TeamCheck/PaymentRequest?code=" + draw + "&teamCode=" + team), "balanceCode"));
+
+                Assert.Equal("抱歉，此成本已请款，无法删除！", site.Get("/TeamCheck/DeleteTeamResource?code=" + check + "&tramNum=" + team));
+                Assert.Equal("1", Site.Sql("select count(*) from VtResourceCheck where ResourceCheckCode = '" + check + "'"));
+            }
+        }
+
+        [Fact]
+        public void AnAccountingAtALossIsLeftToTheProductDirector()
+        {
+            using (var site = Site.SignedIn())
+            {
+                string first, second, resource;
+                var team = Team(site, Site.Unique("亏损"), "2031-07-06", out first, out second, out resource);
+                site.Get("/TeamCheck/ModifyTeamCheck?code=" + team);
+                var check = Site.Sql("select ResourceCheckCode from VtResourceCheck where OrdersCode = '" + first + "' and IsFixed = 1");
+                site.Post("/TeamCheck/UpdateResourceFix", Site.Form("VtResourceCheckModel.ResourceCheckCode", check, "VtResourceCheckModel.TeamNum", team, "VtResourceCheckModel.TotalPrice", "4000", "VtResourceCheckModel.TotalPocket", "0"));
+                State(site, team, 1, 0, "请审核");
+                var pm = site.Get("/TeamCheck/CheckModifyTeamCheck?code=" + team);
+                Assert.Equal("-800.00", Cell(pm, "teamGross"));
+                Assert.Contains("id=\"noCheck\"", pm);
+                Assert.DoesNotContain("value=\"审核通过\"", pm);
+            }
+        }
     }
 }
