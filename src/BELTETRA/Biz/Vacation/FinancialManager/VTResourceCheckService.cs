@@ -89,5 +89,14 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
             using (var db = DBTools.Open())
                 return db.Execute("update VtResourceCheck set TotalPrice = @TotalPrice, TotalPocket = @TotalPocket, IsGetMoney = @IsGetMoney, CheckState = @CheckState where Id = @Id", new { model.TotalPrice, model.TotalPocket, model.IsGetMoney, model.CheckState, model.Id });
         }
+
+        /// <summary>
+        /// 团的某类成本：固定与否、币种、资源类型（订单取消的不算）
+        /// </summary>
+        public List<VtResourceCheckModel> GetResourceCheckByTeam(string teamCode, int isFixed, int currency, int resourcesType)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtResourceCheckModel>("select * from VtResourceCheck where TeamNum = @teamCode and IsFixed = @isFixed and Currency = @currency and ResourcesType = @resourcesType and CheckState <> 2 order by Id", new { teamCode, isFixed, currency, resourcesType }).ToList();
+        }
     }
 }

@@ -54,5 +54,20 @@ namespace BELTETRA.NewModels.Model.Vacation
         public BELTETRA.Core.Tools.SysDictionary LineClassValue { get; set; }
         public BELTETRA.Core.Tools.SysDictionary TypeValue { get; set; }
         public string ArriveCityName { get; set; }
+        /// <summary>核算审核状态（字典 ApprovalStatus）</summary>
+        public int? ApprovalStatus { get; set; }
+        /// <summary>改状态前的审核状态（不存储）</summary>
+        public int? ApprovalStatusAgo { get; set; }
+        public int? IsProductManage { get; set; }
+        /// <summary>是否代收（1 是）</summary>
+        public int IsGathering { get; set; }
+        /// <summary>核算审核人、成团操作日期</summary>
+        public string CheckName { get; set; }
+        public DateTime? ClusteringOperDate { get; set; }
+        /// <summary>核算已打印（1 是）</summary>
+        public int IsPrint { get; set; }
+        public string Department { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary DepartmentValue { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary ApprovalStatusValue { get; set; }
     }
 }

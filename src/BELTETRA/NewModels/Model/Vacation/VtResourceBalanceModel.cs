@@ -48,5 +48,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         public SysDictionary BalancetypeValue { get; set; }
         public SysDictionary FinancingtypeValue { get; set; }
         public SysDictionary FundtypeValue { get; set; }
+        /// <summary>成本的结算总额与扣减（表单带回，不存储）</summary>
+        public decimal? TotalPrice { get; set; }
+        public decimal? TotalPocket { get; set; }
     }
 }

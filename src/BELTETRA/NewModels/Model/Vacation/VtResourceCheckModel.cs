@@ -39,5 +39,9 @@ namespace BELTETRA.NewModels.Model.Vacation
         public int? Currency { get; set; }
         /// <summary>改前的资源编号（不存储）</summary>
         public string ResourcesCodeOld { get; set; }
+        public decimal ExchangeRate { get; set; }
+        /// <summary>资源类型、币种名称（不存储）</summary>
+        public BELTETRA.Core.Tools.SysDictionary ResourcesTypeValue { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary CurrencyValue { get; set; }
     }
 }

@@ -14,11 +14,14 @@ namespace BELTETRA.NewModels.QModel.Vacation.GroupQModel
             PagedSetting = new PagedSetting();
             TeamGroupList = new PagedList<TeamGroupModel>();
             TeamHistoryList = new List<TeamOperateRecordModel>();
+            TeamCheckList = new PagedList<TeamGroupModel>();
         }
 
         public PagedSetting PagedSetting { get; set; }
         public TeamGroupModel TeamGroupModel { get; set; }
         public PagedList<TeamGroupModel> TeamGroupList { get; set; }
         public List<TeamOperateRecordModel> TeamHistoryList { get; set; }
+        /// <summary>团队核算列表</summary>
+        public PagedList<TeamGroupModel> TeamCheckList { get; set; }
     }
 }
