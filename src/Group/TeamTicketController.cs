@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Web.Mvc;
 using BELTETRA.Biz.Vacation.GroupManager.MangerService;
+using BELTETRA.Core;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
 using BELTETRA.NewModels.Model.Vacation;
@@ -11,7 +12,6 @@ using BELTETRA.NewModels.QModel.Vacation.GroupQModel;
 using BELTETRA.Web.MVC.Controllers;
 using System.Text.RegularExpressions;
 using System.IO;
-using BELTETRA.NewModels.Model.Order;
 
 namespace Vacation.Controllers.Group
 {

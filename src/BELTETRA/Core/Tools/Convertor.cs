@@ -32,5 +32,13 @@ namespace BELTETRA.Core.Tools
             decimal result;
             return value != null && decimal.TryParse(value.ToString().Trim(), out result) ? result : defaultValue;
         }
+
+        /// <summary>
+        /// 日期写成 yyyy-MM-dd，空时为空串
+        /// </summary>
+        public static string ToDateFormat(DateTime? value)
+        {
+            return value == null ? "" : value.Value.ToString("yyyy-MM-dd");
+        }
     }
 }

@@ -25,5 +25,9 @@ namespace BELTETRA.NewModels.Model.Vacation
         public DateTime? IssueDate { get; set; }
         public string Phone { get; set; }
         public BELTETRA.Core.Tools.SysDictionary LeaderPapersTypeValue { get; set; }
+        /// <summary>证件有效期</summary>
+        public DateTime? Validity { get; set; }
+        /// <summary>姓名拼音：姓 名（不存储）</summary>
+        public string TravellerSpell { get; set; }
     }
 }

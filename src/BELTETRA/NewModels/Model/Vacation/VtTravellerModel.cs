@@ -24,5 +24,13 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string Mobile { get; set; }
         public BELTETRA.Core.Tools.SysDictionary CardTypeName { get; set; }
         public BELTETRA.Core.Tools.SysDictionary SexName { get; set; }
+        /// <summary>证件有效期</summary>
+        public DateTime? Validity { get; set; }
+        /// <summary>儿童标记：CHD 或空（不存储）</summary>
+        public string IsChild { get; set; }
+        /// <summary>收客单位：订单的分销商（不存储）</summary>
+        public string SupplierName { get; set; }
+        /// <summary>1 领队 0 旅客（不存储）</summary>
+        public int? IsLeader { get; set; }
     }
 }
