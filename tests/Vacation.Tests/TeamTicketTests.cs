@@ -63,12 +63,10 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 Assert.Contains("/TeamTicket/SerachResourceBalance", site.Get("/Home/Default"));
-                var product = TeamOperationTests.OnLineProduct(site, Site.Unique("机票请款"), "2031-09-01", "2031-09-02");
+                var product = TeamOperationTests.OnLineProduct(site, Site.Unique("机票请款"), "2031-09-01", "2031-09-01");
                 var team = TeamOf(TeamOperationTests.MemberOrder(site, product, "2031-09-01", "何一", "何一,1", "吕二,2"));
-                var other = TeamOf(TeamOperationTests.MemberOrder(site, product, "2031-09-02", "施三", "施三,1"));
                 var name = Site.Unique("机位");
                 var ticket = Resource(site, name, "2", "2", "6.5");
-                var hotel = Resource(site, Site.Unique("酒店"), "1", "1", "1");
 
                 var page = site.Post("/TeamTicket/AddResourceBalance", Request(team, ticket, "1000", ""));
                 var first = Site.Sql("select ResourceDrawCode from VtResourceBalance where TeamNum = '" + team + "'");
@@ -109,6 +107,63 @@ namespace Vacation.Tests
                 // 未知的资源编号：不请款
                 Assert.Throws<InvalidOperationException>(() => site.Post("/TeamTicket/AddResourceBalance", Request(team, "ZY-none", "10", "1")));
                 Assert.Equal("3", Site.Sql("select count(*) from VtResourceBalance where TeamNum = '" + team + "'"));
+            }
+        }
+
+        [Fact]
+        public void TheTicketNameListIsEditedPrintedAndExported()
+        {
+            using (var site = Site.SignedIn())
+            {
+                Assert.Contains("/TeamTicket/SerachTravel?isChina=1", site.Get("/Home/Default"));
+                var productName = Site.Unique("机票名单");
+                var product = TeamOperationTests.OnLineProduct(site, productName, "2031-10-01", "2031-10-01");
+                var order = TeamOperationTests.MemberOrder(site, product, "2031-10-01", "金一", "金一,1", "魏二,2");
+                var team = TeamOf(order);
+                var leader = AddLeader(site, team, "韩领队");
+
+                var page = site.Get("/TeamTicket/SerachTravel?code=" + team + "&isChina=1");
+                Assert.Contains("<p id=\"counts\">领队 1 人，旅客 2 人，共 3 人</p>", page);
+                Assert.Contains("<td>1</td><td>韩领队</td><td>HAN LINGDUI</td><td>女</td><td>护照</td><td>E12345678</td>", page);
+                Assert.Contains("<td>3</td><td>魏二</td><td>weier</td><td>女</td><td>身份证</td>", page);
+                Assert.Contains("/TeamTicket/PrintTravel?teamNum=" + team, page);
+                Assert.DoesNotContain("/TeamTicket/PrintTravel", site.Get("/TeamTicket/SerachTravel?code=" + team + "&id=1"));
+                Assert.Contains("<h1>" + team + "（" + productName + "）机票名单</h1>", site.Get("/TeamTicket/SerachTravel?code=" + team + "&isPrint=1"));
+
+                // 修改旅客：证件改为护照、生日在十二年内，记一条操作记录
+                var wei = Site.Sql("select TravellerId from VtOrdersTraveller where OrdersCode = '" + order + "' and Name = '魏二'");
+                Assert.Contains("value=\"weier\"", site.Get("/TeamTicket/ModifyUpdateTraveller?code=" + wei + "&isLeader=0"));
+                var birthday = DateTime.Today.AddYears(-6).ToString("yyyy-MM-dd");
+                page = site.Post("/TeamTicket/UpdateTravel", Site.Form("TeamGroupModel.TramNum", team, "Traveller.TravellerCode", wei, "Traveller.IsLeader", "0", "Traveller.TravellerName", "魏二",
+                    "Traveller.TravellerSpell", "WEI ER", "Traveller.TravellerSex", "1", "Traveller.CardType", "2", "Traveller.CardNum", "G7654321", "Traveller.Validity", "2035-01-01",
+                    "Traveller.IssueDate", "2025-01-01", "Traveller.IssueAt", "上海", "Traveller.TravellerBirthday", birthday, "Traveller.Birthplace", "上海"));
+                Assert.Contains("<td>3</td><td>魏二</td><td>WEI ER</td><td>女</td><td>护照</td><td>G7654321</td><td>2025-01-01</td><td>上海</td><td>2035-01-01</td><td>" + birthday + "</td>", page);
+                Assert.DoesNotContain("/TeamTicket/PrintTravel", page);
+                Assert.Equal("2\tG7654321\t2035-01-01\t2", Site.Sql("select CertifyType, CertifyNo, Validity, Sex from VtOrdersTraveller where TravellerId = " + wei));
+                Assert.Equal("17\t修改出行人Code：" + wei + "出行人名称：魏二", Site.Sql("select OpState, OperatorContent from TeamOperateRecord where TeamNum = '" + team + "'"));
+
+                // 修改领队：拼音分为姓、名
+                Assert.Contains("value=\"韩领队\"", site.Get("/TeamTicket/ModifyUpdateTraveller?code=" + leader + "&isLeader=1"));
+                site.Post("/TeamTicket/UpdateTravel", Site.Form("TeamGroupModel.TramNum", team, "Traveller.TravellerCode", leader, "Traveller.IsLeader", "1", "Traveller.TravellerName", "韩领队",
+                    "Traveller.TravellerSpell", "HAN LINGDUI", "Traveller.TravellerSex", "1", "Traveller.CardType", "2", "Traveller.CardNum", "E12345678", "Traveller.Validity", "2033-03-03"));
+                Assert.Equal("HAN\tLINGDUI\t2033-03-03", Site.Sql("select Xing, Ming, Validity from TeamLeader where TeamLeaderCode = '" + leader + "'"));
+                Assert.Equal("修改出行人（领队）领队名称：韩领队", Site.Sql("select OperatorContent from TeamOperateRecord where TeamNum = '" + team + "' order by Id desc limit 1"));
+
+                // 导出：领队在前，编号连续；护照的儿童按生日、身份证的按证件号
+                var sheet = site.Get("/TeamTicket/PrintTravel?teamNum=" + team);
+                Assert.Contains("<Data ss:Type=\"String\">" + team + "（" + productName + "）</Data>", sheet);
+                Assert.Contains("<Cell><Data ss:Type=\"String\">1</Data></Cell>\n\t<Cell><Data ss:Type=\"String\">韩领队</Data></Cell>", sheet);
+                Assert.Contains("<Data ss:Type=\"String\">2033-03-03</Data></Cell>", sheet);
+                Assert.Contains("<Cell><Data ss:Type=\"String\">3</Data></Cell>\n\t<Cell><Data ss:Type=\"String\">魏二</Data></Cell>", sheet);
+                Assert.Equal(2, Regex.Matches(sheet, ">领队<").Count);
+                Assert.Equal(1, Regex.Matches(sheet, ">CHD<").Count);
+
+                var excel = site.Get("/TeamTicket/CreateExcel?teamNum=" + team + "&visaType=1&hanban=CA1234&remark=" + Uri.EscapeDataString("早班 & 行李"));
+                Assert.Contains("<Data ss:Type=\"String\">CA1234</Data>", excel);
+                Assert.Contains("<Data ss:Type=\"String\">早班 &amp; 行李</Data>", excel);
+                Assert.Contains("<Data ss:Type=\"String\">韩领队</Data></Cell></Row>", excel);
+                Assert.Contains("ss:ExpandedRowCount=\"17\"", excel);
+                Assert.Equal(1, Regex.Matches(excel, ">CHD<").Count);
             }
         }
     }
