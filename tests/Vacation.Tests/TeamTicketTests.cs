@@ -166,5 +166,53 @@ namespace Vacation.Tests
                 Assert.Equal(1, Regex.Matches(excel, ">CHD<").Count);
             }
         }
+
+        [Fact]
+        public void TheTravellerRollGroupsTravellersByCustomerWithTheLeadersLastAndTheGroundHandlerIsKeptOncePerTeam()
+        {
+            using (var site = Site.SignedIn())
+            {
+                Assert.Contains("/TeamTicket/ModifyTraveller?visaType=1", site.Get("/Home/Default"));
+                var product = TeamOperationTests.OnLineProduct(site, Site.Unique("出行人"), "2031-11-01", "2031-11-01");
+                var member = TeamOperationTests.MemberOrder(site, product, "2031-11-01", "杨一", "杨一,1");
+                var customer = Site.Unique("大客户");
+                var big = BigCustomerOrder(site, product, "2031-11-01", customer);
+                var team = TeamOf(member);
+                Assert.Equal(team, TeamOf(big));
+                AddLeader(site, team, "朱领队");
+                AddLeader(site, team, "秦领队");
+
+                // 出境名单：姓、名写拼音；收客单位只写在每组的第一行，领队在最后
+                var page = site.Get("/TeamTicket/ModifyTraveller?code=" + team + "&visaType=3");
+                Assert.Contains("<p id=\"counts\">旅客 3 人，领队 2 人，共 5 人</p>", page);
+                Assert.Contains("<tr><td>" + customer + "</td><td>1</td><td>马大</td><td></td><td>mada</td><td>男</td><td>MA</td><td>DA</td></tr>", page);
+                Assert.Contains("<tr><td></td><td>2</td><td>马小</td><td>CHD</td>", page);
+                Assert.Contains("<tr><td>散客</td><td>3</td><td>杨一</td><td></td>", page);
+                Assert.Contains("<tr><td>示例旅行社领队</td><td>4</td><td>朱领队</td>", page);
+                Assert.Contains("<tr><td></td><td>5</td><td>秦领队</td>", page);
+                Assert.Contains("/TeamTicket/PrintTravelRoll?teamNum=" + team + "&amp;Ischina=1", page);
+                Assert.Contains("<td>杨一</td><td></td><td>yangyi</td><td>男</td><td>杨</td><td>一</td>", site.Get("/TeamTicket/ModifyTraveller?code=" + team + "&visaType=1"));
+                Assert.Contains("<p id=\"counts\">旅客 3 人，领队 2 人，共 5 人</p>", site.Get("/TeamTicket/ModifyTraveller?code=" + team + "&isPrint=1"));
+
+                var sheet = site.Get("/TeamTicket/PrintTravelRoll?teamNum=" + team + "&Ischina=1");
+                Assert.Contains("<Data ss:Type=\"String\">" + customer + "</Data></Cell>\n\t<Cell><Data ss:Type=\"String\">1</Data>", sheet);
+                Assert.Contains("<Data ss:Type=\"String\"></Data></Cell>\n\t<Cell><Data ss:Type=\"String\">2</Data></Cell>\n\t<Cell><Data ss:Type=\"String\">马小</Data></Cell>\n\t<Cell><Data ss:Type=\"String\">CHD</Data>", sheet);
+                Assert.Contains("<Data ss:Type=\"String\">散客</Data></Cell>\n\t<Cell><Data ss:Type=\"String\">3</Data>", sheet);
+                Assert.Contains("<Data ss:Type=\"String\">示例旅行社领队</Data></Cell>\n\t<Cell><Data ss:Type=\"String\">4</Data>", sheet);
+                Assert.Equal(1, Regex.Matches(sheet, ">示例旅行社领队<").Count);
+
+                // 机票名单：身份证的儿童按证件号的出生年份
+                Assert.Equal(1, Regex.Matches(site.Get("/TeamTicket/PrintTravel?teamNum=" + team), ">CHD<").Count);
+
+                // 地接：第一次新建，再存只改航班号与备注
+                page = site.Post("/TeamTicket/Tour_Manager", Site.Form("TeamGroupModel.TramNum", team, "TourServiceModel.FilgthNumber", "MU5101", "TourServiceModel.Remark", "接机"));
+                Assert.Contains("<p id=\"tour\">航班号：MU5101；备注：接机（", page);
+                Assert.Contains("<p id=\"counts\">领队 2 人，旅客 3 人，共 5 人</p>", page);
+                page = site.Post("/TeamTicket/Tour_Manager", Site.Form("TeamGroupModel.TramNum", team, "TourServiceModel.FilgthNumber", "MU5103", "TourServiceModel.Remark", "改为下午接机"));
+                Assert.Contains("航班号：MU5103；备注：改为下午接机", page);
+                Assert.Equal("1\tMU5103\t改为下午接机\t" + AdminLoginId, Site.Sql("select count(*), max(FilgthNumber), max(Remark), max(CreatedBy) from TourService where TeamNum = '" + team + "'"));
+                Assert.Contains("value=\"MU5103\"", site.Get("/TeamTicket/SerachTravel?code=" + team + "&istours=1"));
+            }
+        }
     }
 }

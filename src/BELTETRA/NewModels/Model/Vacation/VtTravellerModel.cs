@@ -28,7 +28,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public DateTime? Validity { get; set; }
         /// <summary>儿童标记：CHD 或空（不存储）</summary>
         public string IsChild { get; set; }
-        /// <summary>收客单位：订单的分销商（不存储）</summary>
+        /// <summary>收客单位：订单的客户（不存储）</summary>
         public string SupplierName { get; set; }
         /// <summary>1 领队 0 旅客（不存储）</summary>
         public int? IsLeader { get; set; }

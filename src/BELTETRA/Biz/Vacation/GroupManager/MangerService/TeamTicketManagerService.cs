@@ -102,7 +102,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         }
 
         internal static readonly string TravellerSql = TeamOPManagerService.TravellerSql.Replace(" from ",
-            ", t.Validity, coalesce(o.DistributorsName, '散客') as SupplierName, case when t.PersonType = 2 then 'CHD' else '' end as IsChild, 0 as IsLeader from ");
+            ", t.Validity, case when o.DistributorCode is null then '散客' else o.DistributorsName end as SupplierName, case when t.PersonType = 2 then 'CHD' else '' end as IsChild, 0 as IsLeader from ");
 
         /// <summary>
         /// 团的旅客（未取消订单的出行人），带证件有效期；spell 为 1 时姓、名写拼音
@@ -116,7 +116,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         }
 
         /// <summary>
-        /// 出行人报表的旅客：按收客单位（订单的分销商，散客）排，儿童标 CHD
+        /// 出行人报表的旅客：按收客单位（订单的客户，会员订单为散客）排，儿童标 CHD
         /// </summary>
         public List<VtTravellerModel> GetListsByTeamCode(string code, string pinYinPath, int isChina)
         {
