@@ -9,7 +9,9 @@
 名单 <select name="visaType"><option value="1">国内</option><option value="3"<%= Model.IsChina == 1 ? " selected=\"selected\"" : "" %>>出境</option></select> <input type="submit" value="查询" /></p></form>
 <p>线路 <%: Model.TeamGroupModel.ProductCode %> <%: Model.TeamGroupModel.ProductName %>，出团日期 <%: BELTETRA.Core.Tools.Convertor.ToDateFormat(Model.TeamGroupModel.LeaveDate) %></p>
 <% Html.RenderPartial("/Views/Group/TeamTicket/RollRows.ascx", Model); %>
+<% if (!string.IsNullOrEmpty(team)) { %>
 <p><a href="/TeamTicket/ModifyTraveller?code=<%= team %>&amp;isPrint=1">打印</a>
 <a href="/TeamTicket/PrintTravelRoll?teamNum=<%= team %>&amp;Ischina=<%: Model.IsChina %>">导出 Excel</a></p>
+<% } %>
 </body>
 </html>

@@ -7,6 +7,7 @@
 <h1>机票名单 <%: Model.TeamGroupModel.TramNum %></h1>
 <% Html.RenderPartial("/Views/Group/TeamTicket/TicketHead.ascx", Model); %>
 <% Html.RenderPartial("/Views/Group/TeamTicket/TicketRows.ascx", Model, new ViewDataDictionary { { "Edit", true } }); %>
+<% if (!string.IsNullOrEmpty(team)) { %>
 <p><a href="/TeamTicket/PrintTravel?teamNum=<%= team %>">导出机票名单</a>
 <a href="/TeamTicket/SerachTravel?code=<%= team %>&amp;isPrint=1">打印</a>
 <a href="/TeamTicket/SerachTravel?code=<%= team %>&amp;istours=1">地接</a>
@@ -17,5 +18,6 @@
 <input type="hidden" name="visaType" value="<%: Session["IsChina"] %>" />
 <p>航空公司名单：航班 <input type="text" name="hanban" /> 备注 <input type="text" name="remark" /> <input type="submit" value="生成 Excel" /></p>
 </form>
+<% } %>
 </body>
 </html>
