@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Web.Mvc;
 using BELTETRA.Biz.Vacation.ManagerService;
 using BELTETRA.Core;
+using BELTETRA.Core.Tools;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Web.MVC.Controllers;
 

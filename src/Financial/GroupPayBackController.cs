@@ -11,15 +11,10 @@ using BELTETRA.Model.System;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Biz.Vacation.FinancialManager;
 using BELTETRA.Core;
-using BELTETRA.Core.ConfigModel;
 using BELTETRA.Core.Tools;
 using BELTETRA.Biz.Vacation.GroupManager.MangerService;
 using BELTETRA.Biz.Vacation.GroupManager;
-using BELTETRA.NewModels.Model.Vacation.Essemble;
-using BELTETRA.NewModels.QModel.Vacation.FinancialQModel.MangerService;
 using BELTETRA.Biz.Vacation.FinancialManager.MangerService;
-using BELTETRA.NewModels.Model.Vacation.Floor;
-using BELTETRA.NewModels.Model.Vacation.Financial;
 
 namespace Vacation.Controllers.Financial
 {

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.Mvc;
 using BELTETRA.Core.Web;
 using BELTETRA.NewModels.Model.Comm;
-using BELTETRA.NewModels.QModel.Comm;
 
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
@@ -13,16 +12,11 @@ using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Core;
 using BELTETRA.Core.Tools;
 using BELTETRA.NewModels.QModel.Vacation.FinancialQModel;
-using BELTETRA.NewModels.Model.Vacation.FinancialModel;
 using BELTETRA.Web.MVC.Controllers;
 using BELTETRA.Biz.Vacation.FinancialManager.MangerService;
 using BELTETRA.Biz.Vacation.GroupManager.MangerService;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Biz.Vacation.FinancialManager;
-using BELTETRA.NewModels.QModel.Comm.CommTaskQModel;
-using BELTETRA.Biz.Comm.MangerService;
-using BELTETRA.NewModels.Model.XJSYS;
-using BELTETRA.NewModels.QModel.XJSYS;
 
 namespace Vacation.Controllers.Financial
 {
@@ -175,7 +169,7 @@ namespace Vacation.Controllers.Financial
                 }
                 var sum = rmodel.ResourceCheckList.Sum(a => a.TotalPayable);
                 if (sum != null)
-                    rmodel.VtOrdersModel.TotalPayable = sum.Value;
+                    rmodel.VtOrdersModel.TotalPayable = sum;
                 else
                     rmodel.VtOrdersModel.TotalPayable = 0;
 

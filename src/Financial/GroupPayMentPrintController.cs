@@ -1,5 +1,4 @@
 using BELTETRA.Core.Tools;
-using BELTETRA.Model.Enum.Vacation;
 using BELTETRA.NewModels.Model.Vacation;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using BELTETRA.Model.System;
 using BELTETRA.Core;
 using BELTETRA.Core.Tools;
-using Vacation.AppCode;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation.FinancialQModel;
 using BELTETRA.Biz.Vacation.FinancialManager.MangerService;

@@ -11,6 +11,7 @@ using BELTETRA.Core.Web;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core;
 using BELTETRA.Biz.Vacation.FinancialManager;
+using BELTETRA.Biz.Vacation.FinancialManager.MangerService;
 using BELTETRA.Biz.Vacation.GroupManager.MangerService;
 using BELTETRA.NewModels;
 using BELTETRA.Biz.Vacation;

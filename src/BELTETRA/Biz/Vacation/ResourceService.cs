@@ -179,5 +179,10 @@ namespace BELTETRA.Biz.Vacation
         {
             return string.IsNullOrWhiteSpace(value) ? null : value.Trim();
         }
+
+        public HotResourcesModel GetHotResourcesByCode(HotResourcesModel model)
+        {
+            return GetHotResourcesByCode(model, null);
+        }
     }
 }

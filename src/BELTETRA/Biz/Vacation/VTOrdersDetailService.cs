@@ -28,5 +28,26 @@ namespace BELTETRA.Biz.Vacation
             using (var db = DBTools.Open())
                 return db.Query<VtOrdersDetailModel>("select *, Amount as TotalAccounts from VtOrdersDetail where OrdersCode = @code and PriceName = '保险' and IsAvlid = 1", new { code }).ToList();
         }
+
+        public IList<VtOrdersDetailModel> GetListByOrdersCode(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtOrdersDetailModel>("select * from VtOrdersDetail where OrdersCode = @code order by DetailId", new { code }).ToList();
+        }
+
+        public VtOrdersDetailModel GetVtOrdersDetailByOrderDetailCode(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<VtOrdersDetailModel>("select * from VtOrdersDetail where OrderDetailCode = @code", new { code });
+        }
+
+        /// <summary>
+        /// 记下明细的供应商扣减（返还）款
+        /// </summary>
+        public int UpdateTotalPocket(VtOrdersDetailModel model)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtOrdersDetail set TotalPocket = @TotalPocket where DetailId = @DetailId", new { model.TotalPocket, model.DetailId });
+        }
     }
 }

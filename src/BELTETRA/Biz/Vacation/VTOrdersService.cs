@@ -67,5 +67,13 @@ namespace BELTETRA.Biz.Vacation
                 return db.Execute("update VtOrders set TotalPaid = @totalPaid, PayState = @payState where OrdersCode = @code", new { code, totalPaid, payState });
         }
 
+        /// <summary>
+        /// 记下订单的供应商扣减（返还）款
+        /// </summary>
+        public int UpdateTotalPocket(VtOrdersModel model)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtOrders set TotalPocket = @TotalPocket where OrdersCode = @OrdersCode", new { model.TotalPocket, model.OrdersCode });
+        }
     }
 }

@@ -53,5 +53,91 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
         }
 
         internal const string InsertSql = "insert into VtResourceCheck (ResourceCheckCode, OrdersCode, TeamNum, ResourcesCode, ResourcesName, ResourcesType, SupplierCode, SupplierName, IsFixed, AdultManNum, OldManNum, ChildNum, TotalPayable, TotalPrice, TotalPocket, IsGetMoney, CreateDate) values (@ResourceCheckCode, @OrdersCode, @TeamNum, @ResourcesCode, @ResourcesName, @ResourcesType, @SupplierCode, @SupplierName, @IsFixed, @AdultManNum, @OldManNum, @ChildNum, @TotalPayable, @TotalPrice, @TotalPocket, @IsGetMoney, @CreateDate)";
+
+        /// <summary>
+        /// 团款请款的条件：供应商（名称、有效）、合同结算方式（0 全部）、团号、请款状态（-1 全部），计调为产品的计调（产品未指定计调时人人可见）
+        /// </summary>
+        private const string CheckFrom = " from VtResourceCheck c join TeamGroup g on g.TramNum = c.TeamNum left join HotInformation h on h.InformationCode = g.ProductCode left join HotResources r on r.ResourcesCode = c.ResourcesCode left join CrmSupplier s on s.SupplierCode = c.SupplierCode"
+            + " where c.CheckState <> 2 and (@TeamNum is null or c.TeamNum = @TeamNum) and (@SupplierName is null or c.SupplierName like concat('%', @SupplierName, '%')) and (@IsAvlid = -1 or s.IsAvlid = @IsAvlid)"
+            + " and (@SettledType = 0 or coalesce((select ct.SettledType from CommContract ct where ct.DistributorsCode = c.SupplierCode order by ct.State = 0 desc, ct.CreateDate desc limit 1), 4) = @SettledType)"
+            + " and (@IsGetMoney = -1 or c.IsGetMoney = @IsGetMoney) and (h.ProductManagerId is null or h.ProductManagerId = @managerId)";
+
+        private const string GroupSelect = "select t.*, (select d.OrderDetailCode from VtOrdersDetail d where d.OrdersCode = t.OrdersCode and d.OrderDetailLevel = 1 order by d.DetailId limit 1) as OrdersDetailCode from (select c.TeamNum, c.ResourcesCode, max(c.ResourcesName) as ResourcesName, max(c.ResourcesType) as ResourcesType, max(c.SupplierCode) as SupplierCode, max(c.SupplierName) as SupplierName,"
+            + " sum(c.TotalPayable) as TotalPayable, sum(coalesce(c.TotalPrice, c.TotalPayable)) as TotalPrice, sum(c.AdultManNum + c.OldManNum) as AdultManNum, sum(c.ChildNum) as ChildNum, min(c.IsGetMoney) as IsGetMoney,"
+            + " max(r.Currency) as Currency, max(h.ProductType) as ProductType, min(c.OrdersCode) as OrdersCode" + CheckFrom + " group by c.TeamNum, c.ResourcesCode) t";
+
+        private static object CheckArgs(CrmSupplierModel supplier, CommContractModel contract, VtResourceCheckModel check, Guid managerId)
+        {
+            return new
+            {
+                TeamNum = check == null || string.IsNullOrWhiteSpace(check.TeamNum) ? null : check.TeamNum.Trim(),
+                IsGetMoney = check == null ? -1 : check.IsGetMoney,
+                SupplierName = supplier == null || string.IsNullOrWhiteSpace(supplier.SupplierName) ? null : supplier.SupplierName.Trim(),
+                IsAvlid = supplier == null ? -1 : supplier.IsAvlid,
+                SettledType = contract == null ? 0 : contract.SettledType,
+                managerId
+            };
+        }
+
+        /// <summary>
+        /// 团款请款：按团、资源合计的成本，分页
+        /// </summary>
+        public PagedList<VtResourceCheckModel> GetCheckListGroup(CrmSupplierModel supplier, CommContractModel contract, VtResourceCheckModel check, int pagedIndex, int pagedSize, Guid managerId)
+        {
+            return DBTools.QueryPaged<VtResourceCheckModel>(GroupSelect, CheckArgs(supplier, contract, check, managerId), "TeamNum, ResourcesCode", pagedIndex, pagedSize < 1 ? 10 : pagedSize);
+        }
+
+        /// <summary>
+        /// 团款请款：按团、资源合计的全部成本；合计金额与人数记在条件 check 上
+        /// </summary>
+        public List<VtResourceCheckModel> GetCheckListGroupNoPage(CrmSupplierModel supplier, CommContractModel contract, VtResourceCheckModel check, Guid managerId)
+        {
+            List<VtResourceCheckModel> list;
+            using (var db = DBTools.Open())
+                list = db.Query<VtResourceCheckModel>(GroupSelect + " order by TeamNum, ResourcesCode", CheckArgs(supplier, contract, check, managerId)).ToList();
+            if (check != null)
+            {
+                check.SumAcount = list.Sum(m => m.TotalPrice ?? 0);
+                check.SumAdultsNumber = list.Sum(m => m.AdultManNum);
+                check.SumChildrenNumber = list.Sum(m => m.ChildNum);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 团款请款：条件下的每一条成本
+        /// </summary>
+        public List<VtResourceCheckModel> GetCheckListNoPage(CrmSupplierModel supplier, CommContractModel contract, VtResourceCheckModel check, Guid managerId)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtResourceCheckModel>("select c.*" + CheckFrom + " order by c.Id", CheckArgs(supplier, contract, check, managerId)).ToList();
+        }
+
+        /// <summary>
+        /// 团的某一资源的成本（请款单据此结算）
+        /// </summary>
+        public List<VtResourceCheckModel> GetResourceCheckVisaByTeamNum(string teamNum, string resourceCode)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtResourceCheckModel>("select * from VtResourceCheck where TeamNum = @teamNum and ResourcesCode = @resourceCode and CheckState <> 2 order by Id", new { teamNum, resourceCode }).ToList();
+        }
+
+        /// <summary>
+        /// 请款单结算的成本（带资源币种）
+        /// </summary>
+        public List<VtResourceCheckModel> GetCheckListGroupNoPageByResourceDrawCode(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtResourceCheckModel>("select c.*, r.Currency from VtResourceBalanceDetail d join VtResourceCheck c on c.ResourceCheckCode = d.ResourceCheckCode left join HotResources r on r.ResourcesCode = c.ResourcesCode where d.ResourceDrawCode = @code order by c.Id", new { code }).ToList();
+        }
+
+        /// <summary>
+        /// 记下请款状态、结算额、扣减与付款状态
+        /// </summary>
+        public int UpdateVtResourceById(VtResourceCheckModel model)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtResourceCheck set IsGetMoney = @IsGetMoney, TotalPrice = @TotalPrice, TotalPocket = @TotalPocket, BalanceState = @BalanceState where Id = @Id", model);
+        }
     }
 }

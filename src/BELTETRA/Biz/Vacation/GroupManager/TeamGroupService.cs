@@ -36,5 +36,11 @@ namespace BELTETRA.Biz.Vacation.GroupManager
             return DBTools.QueryPaged<TeamGroupModel>("select g.* from TeamGroup g where (@TramNum is null or g.TramNum = @TramNum) and (@ProductCode is null or g.ProductCode = @ProductCode)",
                 new { model.TramNum, model.ProductCode }, "LeaveDate, TramNum", pagedIndex, pagedSize);
         }
+
+        public TeamGroupModel GetTourInfoByTreamNum(string tramNum)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<TeamGroupModel>("select * from TeamGroup where TramNum = @tramNum", new { tramNum });
+        }
     }
 }

@@ -30,5 +30,17 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string DistributorsName { get; set; }
         public SysDictionary RecTypeValue { get; set; }
         public SysDictionary CurrencyValue { get; set; }
+
+        /// <summary>结算方式：字典 SettledType</summary>
+        public int SettledType { get; set; }
+        public SysDictionary SettledType_Value { get; set; }
+        /// <summary>对账邮箱</summary>
+        public string RecName { get; set; }
+        /// <summary>开户银行</summary>
+        public string BankAccount { get; set; }
+        /// <summary>结算户名</summary>
+        public string SettledAccount { get; set; }
+        /// <summary>结算账号</summary>
+        public string SettledNum { get; set; }
     }
 }

@@ -24,5 +24,9 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string SupplierName { get; set; }
         /// <summary>联系人类型名称（查询时带出）</summary>
         public string LinkManTypeValue { get; set; }
+
+        /// <summary>电话、手机（即 Phone、Mobile）</summary>
+        public string LinkManTel { get; set; }
+        public string LinkManPhone { get; set; }
     }
 }

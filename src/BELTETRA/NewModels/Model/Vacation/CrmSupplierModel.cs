@@ -20,5 +20,11 @@ namespace BELTETRA.NewModels.Model.Vacation
         public int SelIsAvlid { get; set; }
         public Guid CreateBy { get; set; }
         public DateTime CreateDate { get; set; }
+
+        public string SupplierEName { get; set; }
+        /// <summary>负责人</summary>
+        public string ChargerName { get; set; }
+        public string MobilePhone { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary SupplierTypeValue { get; set; }
     }
 }

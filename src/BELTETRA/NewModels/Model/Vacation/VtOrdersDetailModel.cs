@@ -35,5 +35,8 @@ namespace BELTETRA.NewModels.Model.Vacation
 
         public string ProductName { get; set; }
         public int Headcount { get; set; }
+
+        /// <summary>供应商扣减（返还）款</summary>
+        public decimal? TotalPocket { get; set; }
     }
 }

@@ -87,5 +87,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string DistributorName { get; set; }
         /// <summary>人数（成人+儿童+老人，团队订单列表读出）</summary>
         public string PeopleCount { get; set; }
+
+        /// <summary>供应商扣减（返还）款</summary>
+        public decimal? TotalPocket { get; set; }
     }
 }

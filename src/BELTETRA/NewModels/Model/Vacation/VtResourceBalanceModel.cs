@@ -38,5 +38,27 @@ namespace BELTETRA.NewModels.Model.Vacation
         public SysDictionary CurrencyValue { get; set; }
         /// <summary>资源名称（不存储）</summary>
         public string ResourceName { get; set; }
+
+        /// <summary>付款方式：供应商合同的结算方式（字典 SettledType，不存储）</summary>
+        public int PayType { get; set; }
+        public int Id { get; set; }
+        /// <summary>付款人</summary>
+        public Guid? ChargerId { get; set; }
+        /// <summary>查询结果（不存储）</summary>
+        public BELTETRA.Core.PagedList<VtResourceBalanceModel> ResourceBalanceList { get; set; }
+        /// <summary>以下不存储：显示用</summary>
+        public string CreateByName { get; set; }
+        public SysDictionary DrawstateValue { get; set; }
+        public SysDictionary BalancetypeValue { get; set; }
+        public SysDictionary FinancingtypeValue { get; set; }
+        public SysDictionary FundtypeValue { get; set; }
+        public string ProductName { get; set; }
+        /// <summary>领款人</summary>
+        public string EmployeeName { get; set; }
+        /// <summary>金额大写</summary>
+        public string DrawMoneyBig { get; set; }
+        public SysDictionary SettleValue { get; set; }
+        public string AccountNum { get; set; }
+        public string BackAccount { get; set; }
     }
 }

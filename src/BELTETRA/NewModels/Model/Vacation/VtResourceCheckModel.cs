@@ -34,5 +34,20 @@ namespace BELTETRA.NewModels.Model.Vacation
         /// <summary>0 待核对 1 已核对 2 订单取消</summary>
         public int CheckState { get; set; }
         public DateTime CreateDate { get; set; }
+
+        /// <summary>付款状态：0 未付 1 部分付款 2 全部支付</summary>
+        public int BalanceState { get; set; }
+        /// <summary>以下不存储：资源的币种、汇率，订单的产品类型与明细，显示用文字</summary>
+        public int? Currency { get; set; }
+        public decimal ExchangeRate { get; set; }
+        public int? ProductType { get; set; }
+        public string OrdersDetailCode { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary ResourcesTypeValue { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary CurrencyValue { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary IsGetMoneyValue { get; set; }
+        /// <summary>查询条件下的合计（不存储）</summary>
+        public decimal? SumAcount { get; set; }
+        public int SumAdultsNumber { get; set; }
+        public int SumChildrenNumber { get; set; }
     }
 }

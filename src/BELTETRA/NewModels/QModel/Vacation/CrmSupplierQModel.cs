@@ -25,5 +25,7 @@ namespace BELTETRA.NewModels.QModel.Vacation
         public List<HotInformationOperateHistoryModel> RecordList { get; set; }
         public PagedList<HotResourcesModel> RelationResourcesList { get; set; }
         public PagedSetting PagedSetting { get; set; }
+
+        public CommContractModel ContractModel { get; set; }
     }
 }

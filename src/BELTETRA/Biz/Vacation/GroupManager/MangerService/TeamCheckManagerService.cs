@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BELTETRA.Biz.Vacation.FinancialManager;
+using BELTETRA.Biz.Vacation.FinancialManager.MangerService;
 using BELTETRA.Core;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
 using BELTETRA.NewModels.Model.Vacation;
 using Dapper;
+using BELTETRA.NewModels.QModel.Vacation.GroupQModel;
 
 namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
 {
@@ -164,6 +166,42 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
             model.OperateDate = DateTime.Now;
             using (var db = DBTools.Open())
                 return db.Execute("insert into TeamOperateRecord (TeamNum, OpState, OperatorContent, OperatorId, OperateDate) values (@TeamNum, @OpState, @OperatorContent, @OperatorId, @OperateDate)", model);
+        }
+
+        /// <summary>
+        /// 单团核算：团、团的成本与收支合计
+        /// </summary>
+        public TeamCheckQModel GetTeamCheck(string teamNum, string dictPath)
+        {
+            var model = new TeamCheckQModel();
+            using (var db = DBTools.Open())
+            {
+                model.TeamGroupModel = db.QueryFirstOrDefault<TeamGroupModel>("select * from TeamGroup where TramNum = @teamNum", new { teamNum });
+                model.ResourceList = db.Query<VtResourceCheckModel>("select * from VtResourceCheck where TeamNum = @teamNum and CheckState <> 2 order by Id", new { teamNum }).ToList();
+                model.TeamTotalAccounts = db.ExecuteScalar<decimal>("select coalesce(sum(TotalAccounts), 0) from VtOrders where TeamNum = @teamNum", new { teamNum });
+                model.TeamTotalPaid = db.ExecuteScalar<decimal>("select coalesce(sum(TotalPaid), 0) from VtOrders where TeamNum = @teamNum", new { teamNum });
+            }
+            model.TeamTotalPayable = model.ResourceList.Sum(m => m.TotalPayable);
+            model.TeamTotalPocket = model.ResourceList.Sum(m => m.TotalPocket ?? 0);
+            return model;
+        }
+
+        public TeamCheckModel ExitTeamCheck(string teamNum)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<TeamCheckModel>("select * from TeamCheck where TeamNum = @teamNum", new { teamNum });
+        }
+
+        public int AddTeamCheck(TeamCheckQModel model)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("insert into TeamCheck (CheckCode, TeamNum, CreateDate) values (@CheckCode, @TeamNum, now())", new { CheckCode = DBTools.GetSeqNo("TC"), TeamNum = model.TeamGroupModel.TramNum });
+        }
+
+        public List<TeamCheckRemarksModel> GetTeamCheckRemarks(string checkCode, string dictPath)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<TeamCheckRemarksModel>("select * from TeamCheckRemarks where CheckCode = @checkCode order by CreateDate", new { checkCode }).ToList();
         }
     }
 }

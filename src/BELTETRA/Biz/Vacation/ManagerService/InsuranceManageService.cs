@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using System.Linq;
+using BELTETRA.Core;
+using BELTETRA.NewModels.Model.Vacation;
+using BELTETRA.NewModels.QModel.Vacation;
+using Dapper;
+
+namespace BELTETRA.Biz.Vacation.ManagerService
+{
+    /// <summary>
+    /// 保险：已成团（未出发）、已出团的团，团里游客的保险与保单号
+    /// </summary>
+    public class InsuranceManageService
+    {
+        public PagedList<TeamGroupModel> QueryInsurance(InsuranceQModel qModel, string dictPath)
+        {
+            var tramNum = string.IsNullOrEmpty(qModel.TramNum) ? null : qModel.TramNum;
+            return DBTools.QueryPaged<TeamGroupModel>("select g.*, (select count(*) from VtOrdersTraveller t join VtOrders o on o.OrdersCode = t.OrdersCode where o.TeamNum = g.TramNum) as PeopleCount from TeamGroup g where (@tramNum is null or g.TramNum = @tramNum) and (@TramState <> 1 or g.LeaveDate >= curdate()) and (@TramState <> 2 or g.LeaveDate < curdate())",
+                new { tramNum, qModel.TramState }, "LeaveDate, TramNum", qModel.PagedSetting.PagedIndex, qModel.PagedSetting.PagedSize);
+        }
+
+        /// <summary>
+        /// 团的游客与其保险（可按保险筛选，"-1" 或空为全部）
+        /// </summary>
+        public List<VtTravellerInsuranceModel> QueryTravellerInsurances(string teamNum, string dictPath, string subjoinProductCode, int tramState)
+        {
+            var code = string.IsNullOrEmpty(subjoinProductCode) || subjoinProductCode == "-1" ? null : subjoinProductCode;
+            using (var db = DBTools.Open())
+                return db.Query<VtTravellerInsuranceModel>("select t.TravellerId, t.OrdersCode, t.Name, t.CertifyNo, i.SubjoinProductCode, i.InsuranceNo, h.InformationName as SubjoinProductName from VtOrdersTraveller t join VtOrders o on o.OrdersCode = t.OrdersCode left join VtTravellerInsurance i on i.TravellerId = t.TravellerId left join HotInformation h on h.InformationCode = i.SubjoinProductCode where o.TeamNum = @teamNum and (@code is null or i.SubjoinProductCode = @code) order by t.TravellerId",
+                    new { teamNum, code }).ToList();
+        }
+
+        /// <summary>
+        /// 保存游客的保险与保单号，返回保存的行数
+        /// </summary>
+        public int UpdateTravellerInsurance(InsuranceQModel qModel)
+        {
+            int count = 0;
+            using (var db = DBTools.Open())
+                foreach (var m in qModel.TravellerInsuranceList)
+                {
+                    if (string.IsNullOrEmpty(m.SubjoinProductCode) || m.SubjoinProductCode == "-1")
+                        count += db.Execute("delete from VtTravellerInsurance where TravellerId = @TravellerId", m);
+                    else
+                        count += db.Execute("insert into VtTravellerInsurance (TravellerId, OrdersCode, SubjoinProductCode, InsuranceNo) select TravellerId, OrdersCode, @SubjoinProductCode, @InsuranceNo from VtOrdersTraveller where TravellerId = @TravellerId on duplicate key update SubjoinProductCode = @SubjoinProductCode, InsuranceNo = @InsuranceNo", m);
+                }
+            return count;
+        }
+
+        /// <summary>
+        /// 附加产品（ProductType 4 起）
+        /// </summary>
+        public IList<HotSubjoinProductModel> GetSubproductList()
+        {
+            using (var db = DBTools.Open())
+                return db.Query<HotSubjoinProductModel>("select InformationCode as SubjoinProductCode, InformationName as SubjoinProductName from HotInformation where ProductType >= 4 order by InformationCode").ToList();
+        }
+    }
+}
