@@ -32,7 +32,7 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
         /// </summary>
         private const string BalanceSelect = "select * from (select b.*, coalesce((select c.SettledType from CommContract c where c.DistributorsCode = b.SupplierCode order by c.State = 0 desc, c.CreateDate desc limit 1), 4) as PayType from VtResourceBalance b) b";
 
-        private const string BalanceWhere = " where (@FundType = 0 or b.FundType = @FundType) and (@PayType = -1 or b.PayType = @PayType) and (@FinancingType = -1 or b.FinancingType = @FinancingType) and (@DrawState = -1 or b.DrawState = @DrawState) and (@SupplierName is null or b.SupplierName like concat('%', @SupplierName, '%')) and (@TeamNum is null or b.TeamNum = @TeamNum) and (@ResourceDrawCode is null or b.ResourceDrawCode = @ResourceDrawCode)";
+        private const string BalanceWhere = " where (@FundType = 0 or b.FundType = @FundType) and (@DrawState = -1 or b.DrawState = @DrawState) and (@SupplierName is null or b.SupplierName like concat('%', @SupplierName, '%')) and (@TeamNum is null or b.TeamNum = @TeamNum) and (@ResourceDrawCode is null or b.ResourceDrawCode = @ResourceDrawCode)";
 
         private static object BalanceArgs(VtResourceBalanceModel model)
         {
@@ -54,7 +54,7 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
         /// </summary>
         public PagedList<VtResourceBalanceModel> GetResourceBalancePage(VtResourceBalanceModel model, int pagedIndex, int pagedSize)
         {
-            return DBTools.QueryPaged<VtResourceBalanceModel>(BalanceSelect + BalanceWhere, BalanceArgs(model), "ResourceDrawCode desc", pagedIndex, pagedSize < 1 ? 10 : pagedSize);
+            return DBTools.QueryPaged<VtResourceBalanceModel>(BalanceSelect + BalanceWhere + " and (@PayType = -1 or b.PayType = @PayType) and (@FinancingType = -1 or b.FinancingType = @FinancingType)", BalanceArgs(model), "ResourceDrawCode desc", pagedIndex, pagedSize < 1 ? 10 : pagedSize);
         }
 
         /// <summary>
@@ -66,11 +66,11 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
         }
 
         /// <summary>
-        /// 按供应商、资源、结算方式、请款人合计的请款单（打印领款单用）
+        /// 按供应商、资源、结算方式、请款人合计的付款请款单（打印领款单用；付款方式 -1 为全部）
         /// </summary>
         public PagedList<VtResourceBalanceModel> GetResourceBalancePageGroupBy(VtResourceBalanceModel model, int pagedIndex, int pagedSize)
         {
-            return DBTools.QueryPaged<VtResourceBalanceModel>("select b.SupplierCode, b.SupplierName, b.ResourceCode, b.BalanceType, b.CreatedBy, sum(b.DrawMoney) as DrawMoney, max(b.DrawDate) as DrawDate, min(b.DrawState) as DrawState, count(*) as Id from " + BalanceSelect.Substring("select * from ".Length) + BalanceWhere + " group by b.SupplierCode, b.SupplierName, b.ResourceCode, b.BalanceType, b.CreatedBy",
+            return DBTools.QueryPaged<VtResourceBalanceModel>("select b.SupplierCode, b.SupplierName, b.ResourceCode, b.BalanceType, b.CreatedBy, sum(b.DrawMoney) as DrawMoney, max(b.DrawDate) as DrawDate, min(b.DrawState) as DrawState, count(*) as Id from " + BalanceSelect.Substring("select * from ".Length) + BalanceWhere + " and (@PayType = -1 or b.PayType = @PayType) and b.FinancingType = 1 group by b.SupplierCode, b.SupplierName, b.ResourceCode, b.BalanceType, b.CreatedBy",
                 BalanceArgs(model), "SupplierName, SupplierCode, ResourceCode", pagedIndex, pagedSize < 1 ? 10 : pagedSize);
         }
 
