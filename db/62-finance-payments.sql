@@ -28,6 +28,9 @@ alter table CrmSupplierLinkMan
   add column if not exists LinkManTel varchar(50) as (Phone) virtual,
   add column if not exists LinkManPhone varchar(50) as (Mobile) virtual;
 
+-- 资源的币种（付款单读出的名字，即 CurrencyType）
+alter table HotResources add column if not exists Currency int as (CurrencyType) virtual;
+
 -- 产品的计调：团款请款只列其计调的产品（未指定计调的产品人人可见）
 alter table HotInformation add column if not exists ProductManagerId char(36) null;
 

@@ -35,10 +35,13 @@ namespace BELTETRA.Biz.Vacation
                 return db.Query<VtOrdersDetailModel>("select * from VtOrdersDetail where OrdersCode = @code order by DetailId", new { code }).ToList();
         }
 
+        /// <summary>
+        /// 明细编号未记下的明细以 DetailId 为编号（同订单结算）
+        /// </summary>
         public VtOrdersDetailModel GetVtOrdersDetailByOrderDetailCode(string code)
         {
             using (var db = DBTools.Open())
-                return db.QueryFirstOrDefault<VtOrdersDetailModel>("select * from VtOrdersDetail where OrderDetailCode = @code", new { code });
+                return db.QueryFirstOrDefault<VtOrdersDetailModel>("select * from VtOrdersDetail where coalesce(OrderDetailCode, cast(DetailId as char)) = @code", new { code });
         }
 
         /// <summary>

@@ -62,7 +62,7 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
             + " and (@SettledType = 0 or coalesce((select ct.SettledType from CommContract ct where ct.DistributorsCode = c.SupplierCode order by ct.State = 0 desc, ct.CreateDate desc limit 1), 4) = @SettledType)"
             + " and (@IsGetMoney = -1 or c.IsGetMoney = @IsGetMoney) and (h.ProductManagerId is null or h.ProductManagerId = @managerId)";
 
-        private const string GroupSelect = "select t.*, (select d.OrderDetailCode from VtOrdersDetail d where d.OrdersCode = t.OrdersCode and d.OrderDetailLevel = 1 order by d.DetailId limit 1) as OrdersDetailCode from (select c.TeamNum, c.ResourcesCode, max(c.ResourcesName) as ResourcesName, max(c.ResourcesType) as ResourcesType, max(c.SupplierCode) as SupplierCode, max(c.SupplierName) as SupplierName,"
+        private const string GroupSelect = "select t.*, (select coalesce(d.OrderDetailCode, cast(d.DetailId as char)) from VtOrdersDetail d where d.OrdersCode = t.OrdersCode and d.OrderDetailLevel = 1 order by d.DetailId limit 1) as OrdersDetailCode from (select c.TeamNum, c.ResourcesCode, max(c.ResourcesName) as ResourcesName, max(c.ResourcesType) as ResourcesType, max(c.SupplierCode) as SupplierCode, max(c.SupplierName) as SupplierName,"
             + " sum(c.TotalPayable) as TotalPayable, sum(coalesce(c.TotalPrice, c.TotalPayable)) as TotalPrice, sum(c.AdultManNum + c.OldManNum) as AdultManNum, sum(c.ChildNum) as ChildNum, min(c.IsGetMoney) as IsGetMoney,"
             + " max(r.Currency) as Currency, max(h.ProductType) as ProductType, min(c.OrdersCode) as OrdersCode" + CheckFrom + " group by c.TeamNum, c.ResourcesCode) t";
 

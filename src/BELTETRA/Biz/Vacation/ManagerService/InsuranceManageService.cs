@@ -12,11 +12,15 @@ namespace BELTETRA.Biz.Vacation.ManagerService
     /// </summary>
     public class InsuranceManageService
     {
+        /// <summary>
+        /// 团（团号可选）：已成团为未出发的团，已出团为已出发的团。保存后转回查询时分页条件不在地址里，取第一页
+        /// </summary>
         public PagedList<TeamGroupModel> QueryInsurance(InsuranceQModel qModel, string dictPath)
         {
+            var paged = qModel.PagedSetting ?? new PagedSetting();
             var tramNum = string.IsNullOrEmpty(qModel.TramNum) ? null : qModel.TramNum;
             return DBTools.QueryPaged<TeamGroupModel>("select g.*, (select count(*) from VtOrdersTraveller t join VtOrders o on o.OrdersCode = t.OrdersCode where o.TeamNum = g.TramNum) as PeopleCount from TeamGroup g where (@tramNum is null or g.TramNum = @tramNum) and (@TramState <> 1 or g.LeaveDate >= curdate()) and (@TramState <> 2 or g.LeaveDate < curdate())",
-                new { tramNum, qModel.TramState }, "LeaveDate, TramNum", qModel.PagedSetting.PagedIndex, qModel.PagedSetting.PagedSize);
+                new { tramNum, qModel.TramState }, "LeaveDate, TramNum", paged.PagedIndex, paged.PagedSize);
         }
 
         /// <summary>
