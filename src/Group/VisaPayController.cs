@@ -6,6 +6,7 @@ using System.Web.Mvc;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.Core.Tools;
+using BELTETRA.Biz.Vacation.FinancialManager.MangerService;
 using BELTETRA.Biz.Vacation.GroupManager.MangerService;
 using BELTETRA.NewModels.QModel.Vacation.GroupQModel;
 using System.Text;

@@ -55,5 +55,29 @@ namespace BELTETRA.Biz.Vacation
             using (var db = DBTools.Open())
                 return db.ExecuteScalar<decimal?>("select sum(d.Amount) from VtOrdersDetail d join VtOrders o on o.OrdersCode = d.OrdersCode where o.TeamNum = @teamCode and o.OrderState <> 6 and d.PriceName = @priceName and d.IsAvlid = 1", new { teamCode, priceName });
         }
+
+        public IList<VtOrdersDetailModel> GetListByOrdersCode(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtOrdersDetailModel>("select * from VtOrdersDetail where OrdersCode = @code order by DetailId", new { code }).ToList();
+        }
+
+        /// <summary>
+        /// 明细编号未记下的明细以 DetailId 为编号（同订单结算）
+        /// </summary>
+        public VtOrdersDetailModel GetVtOrdersDetailByOrderDetailCode(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.QueryFirstOrDefault<VtOrdersDetailModel>("select * from VtOrdersDetail where coalesce(OrderDetailCode, cast(DetailId as char)) = @code", new { code });
+        }
+
+        /// <summary>
+        /// 记下明细的供应商扣减（返还）款
+        /// </summary>
+        public int UpdateTotalPocket(VtOrdersDetailModel model)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update VtOrdersDetail set TotalPocket = @TotalPocket where DetailId = @DetailId", new { model.TotalPocket, model.DetailId });
+        }
     }
 }

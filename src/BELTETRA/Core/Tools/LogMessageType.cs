@@ -5,6 +5,7 @@ namespace BELTETRA.Core.Tools
         Info,
         Error,
         Fatal,
-        FAIL
+        FAIL,
+        ERROR
     }
 }

@@ -94,5 +94,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         public decimal? AddInvoiceMoney { get; set; }
         public string MinusOrderDetailName { get; set; }
         public decimal? MinusMoney { get; set; }
+
+        /// <summary>供应商扣减（返还）款</summary>
+        public decimal? TotalPocket { get; set; }
     }
 }

@@ -44,6 +44,14 @@ namespace BELTETRA.NewModels.Model.Vacation
         /// <summary>请款人姓名（不存储）</summary>
         public string CreateByName { get; set; }
         /// <summary>付款状态、结算方式、融资类型、资金类型名称（不存储）</summary>
+
+        /// <summary>付款方式：供应商合同的结算方式（字典 SettledType，不存储）</summary>
+        public int PayType { get; set; }
+        public int Id { get; set; }
+        /// <summary>付款人</summary>
+        public Guid? ChargerId { get; set; }
+        /// <summary>查询结果（不存储）</summary>
+        public BELTETRA.Core.PagedList<VtResourceBalanceModel> ResourceBalanceList { get; set; }
         public SysDictionary DrawstateValue { get; set; }
         public SysDictionary BalancetypeValue { get; set; }
         public SysDictionary FinancingtypeValue { get; set; }
@@ -51,5 +59,13 @@ namespace BELTETRA.NewModels.Model.Vacation
         /// <summary>成本的结算总额与扣减（表单带回，不存储）</summary>
         public decimal? TotalPrice { get; set; }
         public decimal? TotalPocket { get; set; }
+        public string ProductName { get; set; }
+        /// <summary>领款人</summary>
+        public string EmployeeName { get; set; }
+        /// <summary>金额大写</summary>
+        public string DrawMoneyBig { get; set; }
+        public SysDictionary SettleValue { get; set; }
+        public string AccountNum { get; set; }
+        public string BackAccount { get; set; }
     }
 }

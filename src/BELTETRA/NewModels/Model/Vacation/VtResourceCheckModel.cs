@@ -43,5 +43,15 @@ namespace BELTETRA.NewModels.Model.Vacation
         /// <summary>资源类型、币种名称（不存储）</summary>
         public BELTETRA.Core.Tools.SysDictionary ResourcesTypeValue { get; set; }
         public BELTETRA.Core.Tools.SysDictionary CurrencyValue { get; set; }
+
+        /// <summary>付款状态：0 未付 1 部分付款 2 全部支付</summary>
+        public int BalanceState { get; set; }
+        public int? ProductType { get; set; }
+        public string OrdersDetailCode { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary IsGetMoneyValue { get; set; }
+        /// <summary>查询条件下的合计（不存储）</summary>
+        public decimal? SumAcount { get; set; }
+        public int SumAdultsNumber { get; set; }
+        public int SumChildrenNumber { get; set; }
     }
 }

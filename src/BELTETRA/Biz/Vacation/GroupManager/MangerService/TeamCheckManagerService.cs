@@ -1,3 +1,4 @@
+using BELTETRA.Biz.Vacation.FinancialManager.MangerService;
 using BELTETRA.NewModels.QModel.Vacation.GroupQModel;
 using System;
 using System.Collections.Generic;
@@ -546,5 +547,6 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
                 return list;
             }
         }
+
     }
 }

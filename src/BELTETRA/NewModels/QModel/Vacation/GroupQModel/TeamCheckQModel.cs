@@ -58,6 +58,8 @@ namespace BELTETRA.NewModels.QModel.Vacation.GroupQModel
         public decimal Total { get; set; }
         public decimal TotalMinsMoney { get; set; }
         /// <summary>团：收入、已收、成本、成本扣减、毛利、毛利率、人均毛利</summary>
+
+        /// <summary>团的收入、已收、成本、扣减合计</summary>
         public decimal TeamTotalAccounts { get; set; }
         public decimal TeamTotalPaid { get; set; }
         public decimal TeamTotalPayable { get; set; }
