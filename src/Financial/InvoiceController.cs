@@ -5,7 +5,6 @@ using BELTETRA.Web.MVC.Controllers;
 using BELTETRA.NewModels.QModel.Vacation;
 using System.Web.Mvc;
 using BELTETRA.Core.Tools;
-using BELTETRA.Core.PaymentPath;
 using BELTETRA.Core.Web;
 using BELTETRA.NewModels.QModel;
 

@@ -129,7 +129,7 @@ namespace Vacation.Controllers.Financial
                     indexRow++;
                 }
                 StringBuilder strb = new StringBuilder();
-                strb.Append(File.ReadAllText(Server.MapPath("~/XMLDocument/ReceivablesReportTemplate.xml")));
+                strb.Append(System.IO.File.ReadAllText(Server.MapPath("~/XMLDocument/ReceivablesReportTemplate.xml")));
 
                 strb.Replace("${TableCollection}", tableCollection);
                 strb.Replace("${TopPayDate}", DateTime.Now.ToString("yyyy-MM-dd"));
@@ -163,7 +163,7 @@ namespace Vacation.Controllers.Financial
 
         public static void ResponseExcel(string fileName, StringBuilder strb)
         {
-            HttpContext Context = HttpContext.Current;
+            HttpContext Context = System.Web.HttpContext.Current;
             // Clearing drops anything already buffered, so the file holds only the sheet XML.
             Context.Response.Clear();
             Context.Response.Buffer = true;

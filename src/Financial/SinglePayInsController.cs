@@ -1,12 +1,9 @@
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Core;
 using BELTETRA.Core.Tools;
-using BELTETRA.Models.Vacation;
-using BELTETRA.NewModels;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Web.MVC.Controllers;
-using BELTETRA.Web.MVC.ModelBinders;
 using System;
 using System.Collections.Generic;
 using System.Linq;

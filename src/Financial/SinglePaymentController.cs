@@ -6,6 +6,7 @@ using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Web.MVC.Controllers;
 using BELTETRA.Biz.Vacation.FinancialManager.MangerService;
+using BELTETRA.Biz.Vacation.ManagerService;
 
 namespace Vacation.Controllers.Financial
 {

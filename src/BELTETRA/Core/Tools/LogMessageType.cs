@@ -4,6 +4,7 @@ namespace BELTETRA.Core.Tools
     {
         Info,
         Error,
-        Fatal
+        Fatal,
+        FAIL
     }
 }

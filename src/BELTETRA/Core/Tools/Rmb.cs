@@ -10,7 +10,7 @@ namespace BELTETRA.Core.Tools
         /// <summary>
         /// 四舍五入到 digits 位小数
         /// </summary>
-        public static decimal ToRound(decimal value, int digits)
+        public static decimal ToRound(this decimal value, int digits)
         {
             return Math.Round(value, digits, MidpointRounding.AwayFromZero);
         }

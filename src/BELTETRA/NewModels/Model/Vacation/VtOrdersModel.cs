@@ -87,5 +87,11 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string DistributorName { get; set; }
         /// <summary>人数（成人+儿童+老人，团队订单列表读出）</summary>
         public string PeopleCount { get; set; }
+    
+        /// <summary>会员姓名（不存储）</summary>
+        public string MemberName { get; set; }
+        public BELTETRA.Core.Tools.SysDictionary OrderSourceName { get; set; }
+        /// <summary>签单员（下单人，不存储）</summary>
+        public string SellersName { get; set; }
     }
 }

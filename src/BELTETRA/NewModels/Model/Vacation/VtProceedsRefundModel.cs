@@ -34,5 +34,16 @@ namespace BELTETRA.NewModels.Model.Vacation
         public decimal? AddSum { get; set; }
         /// <summary>款项属性（PayType）</summary>
         public int? ProceedsRefundType { get; set; }
+    
+        /// <summary>交易号</summary>
+        public string TradeNo { get; set; }
+        /// <summary>收支方式文字（不存储）</summary>
+        public BELTETRA.Core.Tools.SysDictionary TypeValue { get; set; }
+        /// <summary>签单员（订单下单人，不存储）</summary>
+        public string SellersManName { get; set; }
+        /// <summary>加款项：AddSum - ReceiveRefundSum（不存储）</summary>
+        public decimal? jiakuan { get; set; }
+        /// <summary>所属订单（不存储）</summary>
+        public VtOrdersModel VtOrdersModel { get; set; }
     }
 }

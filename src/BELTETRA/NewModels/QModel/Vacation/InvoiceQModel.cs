@@ -30,5 +30,11 @@ namespace BELTETRA.NewModels.QModel.Vacation
         public decimal Amount { get; set; }
         public decimal SumMoney { get; set; }
         public List<InvoiceQModel> InvoiceList { get; set; }
+    
+        /// <summary>财务开票：开票明细行</summary>
+        public PagedList<InvoiceQModel> FakturierungList { get; set; }
+        /// <summary>财务开票：要保存的开票</summary>
+        public BELTETRA.NewModels.Model.Vacation.VtFakturierungModel Fakturierungmodel { get; set; }
+        public string InvoiceCode { get; set; }
     }
 }

@@ -1,0 +1,32 @@
+using System.Linq;
+using BELTETRA.Core;
+using Dapper;
+
+namespace BELTETRA.Biz.Vacation.FinancialManager
+{
+    /// <summary>
+    /// 缴款单中的订单收款
+    /// </summary>
+    public class VTOrdersPayInService
+    {
+        public void DeleteForOrdersPayinCode(string[] ordersPayInCodes)
+        {
+            using (var db = DBTools.Open())
+                db.Execute("delete from VtOrdersPayIn where OrdersPayInCode in @ordersPayInCodes", new { ordersPayInCodes });
+        }
+
+        /// <summary>
+        /// 删除收款所在的行，重算其缴款单
+        /// </summary>
+        public void DeleteForProceedsRefundCode(string[] proceedsRefundCodes)
+        {
+            using (var db = DBTools.Open())
+            {
+                var payInCodes = db.Query<string>("select distinct PayInCode from VtOrdersPayIn where ProceedsRefundCode in @proceedsRefundCodes", new { proceedsRefundCodes }).ToList();
+                db.Execute("delete from VtOrdersPayIn where ProceedsRefundCode in @proceedsRefundCodes", new { proceedsRefundCodes });
+                foreach (var payInCode in payInCodes)
+                    SinglePayInManageService.Refresh(db, payInCode);
+            }
+        }
+    }
+}
