@@ -14,7 +14,7 @@ namespace BELTETRA.Biz.Vacation
     public class SinglePayInManageService
     {
         /// <summary>订单收款行，带订单与收款的字段</summary>
-        public const string LineSelect = "select l.*, l.AddSum - l.ReceiveRefundSum as jiakuan, o.TeamNum, o.DistributorsName as DistributorName, ifnull(o.LinkManName, '') as MemberName,"
+        public const string LineSelect = "select l.*, l.AddSum - l.ReceiveRefundSum as jiakuan, o.TeamNum, o.DistributorsName as DistributorName, case when o.OrderType = 1 then ifnull(o.LinkManName, '') else '' end as MemberName,"
             + " o.LeaveDate, o.ProduceName as ProductName, o.AdultNum + o.ChildNum + o.OldNum as Headcount, o.TotalAccounts, p.Type, p.TradeNo, p.ChargerName, p.IsReceive"
             + " from VtOrdersPayIn l join VtOrders o on o.OrdersCode = l.OrdersCode left join VtProceedsRefund p on p.ProceedsRefundCode = l.ProceedsRefundCode";
 

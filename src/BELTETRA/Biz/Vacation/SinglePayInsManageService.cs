@@ -62,7 +62,7 @@ namespace BELTETRA.Biz.Vacation
             using (var db = DBTools.Open())
             {
                 var list = db.Query<VtProceedsRefundModel, VtOrdersModel, VtProceedsRefundModel>(
-                    "select p.*, p.AddSum - p.ReceiveRefundSum as jiakuan, o.CreateByName as SellersManName, o.*, o.DistributorsName as DistributorName, ifnull(o.LinkManName, '') as MemberName"
+                    "select p.*, p.AddSum - p.ReceiveRefundSum as jiakuan, o.CreateByName as SellersManName, o.*, o.DistributorsName as DistributorName, case when o.OrderType = 1 then ifnull(o.LinkManName, '') else '' end as MemberName"
                     + " from VtProceedsRefund p join VtOrders o on o.OrdersCode = p.OrdersCode"
                     + " where p.IsPay = 1 and p.ProceedsType = 1 and p.AddSum > ifnull(p.ReceiveRefundSum, 0) and p.IsReceive = @IsReceive"
                     + " and (@OrdersCode is null or p.OrdersCode like concat('%', @OrdersCode, '%')) order by p.Id",

@@ -88,7 +88,7 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
             using (var db = DBTools.Open())
                 foreach (var item in list)
                 {
-                    item.VtOrdersModel = db.QueryFirst<VtOrdersModel>("select *, CreateByName as SellersName, DistributorsName as DistributorName, ifnull(LinkManName, '') as MemberName from VtOrders where OrdersCode = @OrdersCode", item);
+                    item.VtOrdersModel = db.QueryFirst<VtOrdersModel>("select *, CreateByName as SellersName, DistributorsName as DistributorName, case when OrderType = 1 then ifnull(LinkManName, '') else '' end as MemberName from VtOrders where OrdersCode = @OrdersCode", item);
                     item.VtOrdersModel.OrderSourceName = xml.GetDictionary("OrderSource", item.VtOrdersModel.OrderSource.ToString()) ?? none;
                     item.TypeValue = (item.Type == null ? null : xml.GetDictionary("FinanceInOutMode", item.Type.ToString())) ?? none;
                 }
