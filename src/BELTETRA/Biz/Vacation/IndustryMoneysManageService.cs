@@ -19,7 +19,7 @@ namespace BELTETRA.Biz.Vacation
         /// </summary>
         public List<VtOrdersPayInModel> GetOrdersPayInListByPayInCode(PayInQModel qModel, string xmlPath)
         {
-            return GetLines(qModel.PayInCode, qModel.state == -1 ? (int?)null : qModel.state);
+            return GetLines(qModel.PayInCode, qModel.state == -1 ? (int?)null : Draft);
         }
 
         /// <summary>

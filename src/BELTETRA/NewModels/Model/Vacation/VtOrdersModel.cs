@@ -94,5 +94,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public decimal? AddInvoiceMoney { get; set; }
         public string MinusOrderDetailName { get; set; }
         public decimal? MinusMoney { get; set; }
+        /// <summary>签单员（下单人，不存储）</summary>
+        public string SellersName { get; set; }
     }
 }
