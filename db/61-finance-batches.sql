@@ -1,6 +1,6 @@
 -- Receipt batches (收款单/进账单): a batch VtPayIn gathers receipts and refunds of VtProceedsRefund as lines VtOrdersPayIn.
 -- PayInType: 1 同业收款单 (PayIn) 2 直客款 (DirectMoneyPayIn, DirectMoneyPayIns) 3 直客单 (DirectSinglePayIn) 4 同业款 (IndustryMoneyPayIn, IndustryMoneyPayIns)
--- PayInState: ContributionsStatus (0 未提交 1 待确认 2 已确认)
+-- PayInState: ContributionsStatus (3 未提交 0 待确认单据 2 待确认收款 1 已确认收款, db/62)
 create table if not exists VtPayIn (
   Id int not null auto_increment primary key,
   PayInCode varchar(50) not null unique,

@@ -97,21 +97,21 @@ namespace Vacation.Tests
 
                 var list = site.Post("/PayIn/SaveOrdersPayIn", Site.Form("PayInCode", code, "VtOrdersPayInModelList[0].Id", Id(cash), "VtOrdersPayInModelList[0].Remark", "首付",
                     "VtOrdersPayInModelList[1].Id", Id(bank), "VtOrdersPayInModelList[1].Remark", ""));
-                Assert.Matches(code + "</td><td>待确认</td><td>1600.00</td>", list);
-                Assert.Equal("1\t1600.00\t1", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
+                Assert.Matches(code + "</td><td>待确认单据</td><td>1600.00</td>", list);
+                Assert.Equal("0\t1600.00\t1", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
                 Assert.Equal("首付", Site.Sql("select Remark from VtOrdersPayIn where ProceedsRefundCode = '" + cash + "'"));
-                // a batch the cashier has confirmed is not put back to 待确认 by saving it again
-                Site.Sql("update VtPayIn set PayInState = 2 where PayInCode = '" + code + "'");
+                // a batch the cashier has confirmed is not put back to 待确认单据 by saving it again
+                Site.Sql("update VtPayIn set PayInState = 1 where PayInCode = '" + code + "'");
                 site.Post("/PayIn/SaveOrdersPayIn", Site.Form("VtOrdersPayInModelList[0].Id", Id(cash)));
-                Assert.Equal("2", Site.Sql("select PayInState from VtPayIn where PayInCode = '" + code + "'"));
-                Assert.Contains(code + "</td><td>已确认</td>", site.Get("/PayIn/SearchPayIn?PayInState=2"));
+                Assert.Equal("1", Site.Sql("select PayInState from VtPayIn where PayInCode = '" + code + "'"));
+                Assert.Contains(code + "</td><td>已确认收款</td>", site.Get("/PayIn/SearchPayIn?PayInState=1"));
 
                 // the next pick starts a new batch
                 var next = site.Post("/PayIn/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", other + "$"));
                 Assert.DoesNotContain(code, next);
                 Assert.NotEqual(code, Batch(other));
                 Assert.DoesNotContain(Batch(other), site.Get("/PayIn/SearchPayIn"));
-                Assert.Contains(Batch(other) + "</td><td>未提交</td>", site.Get("/PayIn/SearchPayIn?PayInState=0"));
+                Assert.Contains(Batch(other) + "</td><td>未提交</td>", site.Get("/PayIn/SearchPayIn?PayInState=3"));
 
                 var detail = site.Get("/PayIn/DetailPayIn?PayInCode=" + code);
                 Assert.Contains("<td>" + cash + "</td><td>" + first + "</td>", detail);
@@ -153,11 +153,11 @@ namespace Vacation.Tests
                 Assert.Contains("<span id=\"total\">800.00</span>", batch);
                 var code = Batch(receipt);
                 site.Post("/DirectMoneyPayIn/SaveOrdersPayIn", Site.Form("VtOrdersPayInModelList[0].Id", Id(receipt)));
-                Assert.Equal("1\t800.00\t2", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
+                Assert.Equal("0\t800.00\t2", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
                 Assert.Contains(code, site.Get("/DirectMoneyPayIn/SearchPayIn"));
                 Assert.DoesNotContain(code, site.Get("/PayIn/SearchPayIn"));
-                Assert.Contains(code, site.Get("/DirectMoneyPayIn/SearchPayIn?PayInState=1"));
-                Assert.DoesNotContain(code, site.Get("/DirectMoneyPayIn/SearchPayIn?PayInState=2"));
+                Assert.Contains(code, site.Get("/DirectMoneyPayIn/SearchPayIn?PayInState=0"));
+                Assert.DoesNotContain(code, site.Get("/DirectMoneyPayIn/SearchPayIn?PayInState=1"));
             }
         }
 
@@ -185,7 +185,7 @@ namespace Vacation.Tests
                 Assert.Contains("<span id=\"total\">3200.00</span>", site.Post("/IndustryMoneyPayIns/NewAddOrdersPayIn", Site.Form("DistributorName", "fenye")));
 
                 site.Post("/IndustryMoneyPayIns/SaveOrdersPayIn", Site.Form());
-                Assert.Equal("1\t3200.00\t4", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
+                Assert.Equal("0\t3200.00\t4", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
                 Assert.Contains(code, site.Get("/IndustryMoneyPayIns/SearchPayIn?PayInCode=" + code));
                 Assert.Contains("<span id=\"total\">3200.00</span>", site.Get("/IndustryMoneyPayIns/DetailPayIn?PayInCode=" + code));
 
@@ -218,7 +218,7 @@ namespace Vacation.Tests
                 Assert.Contains("<span id=\"total\">300.00</span>", rest);
                 Assert.Contains("value=\"" + dropped + "\"", rest);
                 site.Post("/DirectMoneyPayIns/SaveOrdersPayIn", Site.Form());
-                Assert.Equal("1\t300.00\t2", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
+                Assert.Equal("0\t300.00\t2", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
                 Assert.Contains("<td>甲</td>", site.Get("/DirectMoneyPayIns/DetailPayIn?PayInCode=" + code));
                 var xml = site.Get("/DirectMoneyPayIns/ExportPayInExcel?PayInCode=" + code);
                 Assert.Contains("直客款收款单", xml);
@@ -228,7 +228,7 @@ namespace Vacation.Tests
                 var singleCode = Batch(single);
                 Assert.Contains("<span id=\"total\">1000.00</span>", site.Post("/DirectSinglePayIn/DeleteOrdersPayIn", Site.Form("id", Id(wrong))));
                 site.Post("/DirectSinglePayIn/SaveOrdersPayIn", Site.Form("VtOrdersPayInModelList[0].Id", Id(single)));
-                Assert.Equal("1\t1000.00\t3", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + singleCode + "'"));
+                Assert.Equal("0\t1000.00\t3", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + singleCode + "'"));
                 var text = Encoding.GetEncoding("gb2312").GetString(site.Send(new HttpRequestMessage(HttpMethod.Get, Site.BaseUrl + "/DirectSinglePayIn/ExportPayInExcel?PayInCode=" + singleCode)).Content.ReadAsByteArrayAsync().Result);
                 Assert.StartsWith("缴款部门：", text);
                 Assert.Contains(single + "\t" + second + "\t", text);

@@ -13,18 +13,25 @@ namespace BELTETRA.Biz.Vacation
 {
     /// <summary>
     /// 收款单（进账单）：把订单的收退款（VtProceedsRefund）汇成一张收款单（VtPayIn）的分项（VtOrdersPayIn）。
-    /// 收款单种类 PayInType 决定可选订单的来源（OrderSource）。收款单状态 ContributionsStatus：0 未提交 1 待确认 2 已确认
+    /// 收款单种类 PayInType 决定可选订单的来源（OrderSource）与渠道（SingleChannel）。
+    /// 收款单状态 ContributionsStatus：3 未提交 0 待确认单据 2 待确认收款 1 已确认收款（单团缴款确认由 SinglePayInManageService 推进）
     /// </summary>
     public abstract class PayInBatchService
     {
-        private const string LineSql = "select p.*, r.Type, r.ChargerName, o.TeamNum, o.DistributorsName as DistributorName, o.LinkManName as MemberName,"
+        /// <summary>未提交（正在制作）的收款单状态</summary>
+        public const int Draft = 3;
+
+        /// <summary>收款单的渠道（SingleChannel）：直客款、直客单为直客，其余为同业</summary>
+        public const string ChannelSql = "case when PayInType in (2, 3) then 1 else 2 end";
+
+        private const string LineSql = "select p.*, r.Type, r.ChargerName, r.TradeNo, r.IsReceive, o.TeamNum, o.DistributorsName as DistributorName, o.LinkManName as MemberName,"
             + " o.CreateByName as SellersManName, o.ProduceName as ProductName, o.LeaveDate, o.AdultNum + o.ChildNum + o.OldNum as Headcount, o.TotalAccounts, o.OrderSource"
             + " from VtOrdersPayIn p join VtPayIn h on h.PayInCode = p.PayInCode join VtOrders o on o.OrdersCode = p.OrdersCode"
             + " left join VtProceedsRefund r on r.ProceedsRefundCode = p.ProceedsRefundCode";
 
         private const string ProceedsSql = "select r.* from VtProceedsRefund r join VtOrders o on o.OrdersCode = r.OrdersCode"
             + " where r.ProceedsRefundCode is not null and find_in_set(o.OrderSource, @Sources)"
-            + " and not exists (select 1 from VtOrdersPayIn p where p.ProceedsRefundCode = r.ProceedsRefundCode)"
+            + " and not exists (select 1 from VtOrdersPayIn p where p.ProceedsRefundCode = r.ProceedsRefundCode and p.State <> 3)"
             + " and (@OrdersCode is null or o.OrdersCode = @OrdersCode) and (@TeamNum is null or o.TeamNum = @TeamNum)"
             + " and (@DistributorName is null or o.DistributorsName like concat('%', @DistributorName, '%') or o.LinkManName like concat('%', @DistributorName, '%'))";
 
@@ -40,18 +47,24 @@ namespace BELTETRA.Biz.Vacation
         }
 
         /// <summary>
-        /// 收款单：按编号（包含）与状态分页；状态为空时为已提交的全部
+        /// 收款单：按编号（包含）与状态分页；状态为空或 -1 时为已提交的全部
         /// </summary>
         public List<VtPayInModel> QueryPayIn(PayInQModel qModel, string xmlPath)
         {
             qModel = qModel ?? new PayInQModel();
             var paged = qModel.PagedSetting ?? new PagedSetting();
-            var states = new XMLTools(xmlPath).GetDictionaryList("ContributionsStatus");
+            var xml = new XMLTools(xmlPath);
+            var states = xml.GetDictionaryList("ContributionsStatus");
+            var channels = xml.GetDictionaryList("SingleChannel");
             var list = DBTools.QueryPaged<VtPayInModel>(
-                "select * from VtPayIn where PayInType = @PayInType and (@PayInCode is null or PayInCode like concat('%', @PayInCode, '%')) and (@PayInState is null and PayInState > 0 or PayInState = @PayInState)",
-                new { PayInType = _payInType, PayInCode = Blank(qModel.PayInCode), qModel.PayInState }, "Id desc", paged.PagedIndex, paged.PagedSize);
+                "select *, " + ChannelSql + " as ChannelType from VtPayIn where PayInType = @PayInType and (@PayInCode is null or PayInCode like concat('%', @PayInCode, '%'))"
+                + " and ((@PayInState is null or @PayInState = -1) and PayInState <> @Draft or PayInState = @PayInState)",
+                new { PayInType = _payInType, PayInCode = Blank(qModel.PayInCode), qModel.PayInState, Draft }, "Id desc", paged.PagedIndex, paged.PagedSize);
             foreach (var item in list)
+            {
                 item.PayInStateName = states.Where(s => s.Key == item.PayInState.ToString()).Select(s => s.Value).FirstOrDefault();
+                item.ChannelTypeName = channels.Where(s => s.Key == item.ChannelType.ToString()).Select(s => s.Value).FirstOrDefault();
+            }
             return list;
         }
 
@@ -104,7 +117,8 @@ namespace BELTETRA.Biz.Vacation
         }
 
         /// <summary>
-        /// 把收退款加入收款单；payInCode 为空时新开一张（未提交），返回收款单编号。已在收款单中的收退款不再加入
+        /// 把收退款加入收款单；payInCode 为空时新开一张（未提交），返回收款单编号。已在收款单中（未退回）的收退款不再加入；
+        /// 加款为收退款的收入总金额（AddSum）超出实收的部分。加入的收退款记为已缴款
         /// </summary>
         public string AddOrdersPayIn(List<VtProceedsRefundModel> list, string payInCode)
         {
@@ -114,17 +128,19 @@ namespace BELTETRA.Biz.Vacation
                 {
                     payInCode = DBTools.GetSeqNo("PI");
                     var user = (EmployeeModel)GlobalContext.Current.UserInfo;
-                    db.Execute("insert into VtPayIn (PayInCode, PayInType, PayInState, Total, CreateName, CreateDate) values (@payInCode, @PayInType, 0, 0, @Name, now())",
-                        new { payInCode, PayInType = _payInType, user.Name });
+                    db.Execute("insert into VtPayIn (PayInCode, PayInType, PayInState, Total, CreateName, CreateDate) values (@payInCode, @PayInType, @Draft, 0, @Name, now())",
+                        new { payInCode, PayInType = _payInType, Draft, user.Name });
                 }
                 foreach (var item in list)
                 {
                     decimal sign = item.OpType == 2 ? -1 : 1;
-                    decimal money = sign * (item.ReceiveRefundSum ?? 0), addition = sign * (item.AddSum ?? 0);
+                    decimal money = sign * (item.ReceiveRefundSum ?? 0), addition = sign * Math.Max((item.AddSum ?? 0) - (item.ReceiveRefundSum ?? 0), 0);
+                    db.Execute("delete from VtOrdersPayIn where ProceedsRefundCode = @ProceedsRefundCode and State = 3", item);
                     db.Execute("insert into VtOrdersPayIn (PayInCode, ProceedsRefundCode, OrdersCode, ReceiveRefundSum, jiakuan, AddSum, Remark)"
                         + " select @payInCode, @ProceedsRefundCode, @OrdersCode, @money, @addition, @total, @Remark from dual"
                         + " where not exists (select 1 from VtOrdersPayIn where ProceedsRefundCode = @ProceedsRefundCode)",
                         new { payInCode, item.ProceedsRefundCode, item.OrdersCode, money, addition, total = money + addition, item.Remark });
+                    db.Execute("update VtProceedsRefund set IsPay = 1 where ProceedsRefundCode = @ProceedsRefundCode", item);
                 }
             }
             return payInCode;
@@ -158,7 +174,7 @@ namespace BELTETRA.Biz.Vacation
         }
 
         /// <summary>
-        /// 提交收款单：分项备注取提交的分项（VtOrdersPayInModelList，或 VtOrdersPayInList），未提交的收款单转为待确认，合计为分项合计之和
+        /// 提交收款单：分项备注取提交的分项（VtOrdersPayInModelList，或 VtOrdersPayInList），未提交的收款单转为待确认单据，合计为分项合计之和
         /// </summary>
         public int UpdateOrdersPayIn(PayInQModel qModel)
         {
@@ -175,18 +191,21 @@ namespace BELTETRA.Biz.Vacation
                     if (!codes.Contains(code)) codes.Add(code);
                 }
                 if (codes.Count == 0) return 0;
-                return db.Execute("update VtPayIn set PayInState = 1, PayDate = now(), Total = (select coalesce(sum(AddSum), 0) from VtOrdersPayIn p where p.PayInCode = VtPayIn.PayInCode) where PayInCode in @codes and PayInState = 0",
-                    new { codes });
+                return db.Execute("update VtPayIn set PayInState = 0, PayDate = now(), Total = (select coalesce(sum(AddSum), 0) from VtOrdersPayIn p where p.PayInCode = VtPayIn.PayInCode) where PayInCode in @codes and PayInState = @Draft",
+                    new { codes, Draft });
             }
         }
 
         /// <summary>
-        /// 从收款单中删除一个分项
+        /// 从收款单中删除一个分项，其收退款可再缴款
         /// </summary>
         public int DeleteOrdersPayInByid(long id)
         {
             using (var db = DBTools.Open())
+            {
+                db.Execute("update VtProceedsRefund set IsPay = 0 where ProceedsRefundCode = (select ProceedsRefundCode from VtOrdersPayIn where Id = @id)", new { id });
                 return db.Execute("delete from VtOrdersPayIn where Id = @id", new { id });
+            }
         }
 
         /// <summary>

@@ -97,5 +97,7 @@ namespace BELTETRA.NewModels.Model.Vacation
 
         /// <summary>供应商扣减（返还）款</summary>
         public decimal? TotalPocket { get; set; }
+        /// <summary>签单员（下单人，不存储）</summary>
+        public string SellersName { get; set; }
     }
 }

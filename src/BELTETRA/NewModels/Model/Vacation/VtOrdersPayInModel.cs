@@ -3,7 +3,8 @@ using System;
 namespace BELTETRA.NewModels.Model.Vacation
 {
     /// <summary>
-    /// 收款单分项：一笔收退款（ProceedsRefundCode）。ReceiveRefundSum 实收（退款为负），jiakuan 加款，AddSum 合计
+    /// 收款单分项：一笔收退款（ProceedsRefundCode）。ReceiveRefundSum 实收（退款为负），jiakuan 加款，AddSum 合计；
+    /// State 0 待确认 1 单据已确认 2 已收款 3 单据退回
     /// </summary>
     public class VtOrdersPayInModel
     {
@@ -14,6 +15,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public decimal? ReceiveRefundSum { get; set; }
         public decimal? jiakuan { get; set; }
         public decimal? AddSum { get; set; }
+        public int State { get; set; }
         public string Remark { get; set; }
 
         /// <summary>以下取自订单与收退款（不存储）</summary>
@@ -32,6 +34,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string TypeName { get; set; }
         public string TradeNo { get; set; }
         public string ChargerName { get; set; }
+        public int IsReceive { get; set; }
         public VtOrdersDetailModel OrderDetailModel { get; set; }
     }
 }
