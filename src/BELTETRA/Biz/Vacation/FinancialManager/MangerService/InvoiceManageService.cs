@@ -18,8 +18,8 @@ namespace BELTETRA.Biz.Vacation.FinancialManager.MangerService
                 + " ifnull(f.Isopenbill, 0) as IsOpenBill, f.InvoiceCode from VtInvoiceDetail d join VtOrders o on o.OrdersCode = d.OrdersCode"
                 + " left join VtFakturierung f on f.DetailCode = d.DetaiCode"
                 + " where (@OrderCode is null or d.OrdersCode like concat('%', @OrderCode, '%')) and (@IsOpenBill is null or @IsOpenBill = -1 or ifnull(f.Isopenbill, 0) = @IsOpenBill)";
-            var paged = qModel.PagedSetting ?? new PagedSetting();
-            return DBTools.QueryPaged<InvoiceQModel>(sql, new { qModel.OrderCode, qModel.IsOpenBill }, "d.Id desc", paged.PagedIndex, paged.PagedSize);
+            qModel.PagedSetting = qModel.PagedSetting ?? new PagedSetting();
+            return DBTools.QueryPaged<InvoiceQModel>(sql, new { qModel.OrderCode, qModel.IsOpenBill }, "d.Id desc", qModel.PagedSetting.PagedIndex, qModel.PagedSetting.PagedSize);
         }
 
         /// <summary>
