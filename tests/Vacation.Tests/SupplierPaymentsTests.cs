@@ -114,8 +114,8 @@ namespace Vacation.Tests
                 var form = Site.Form("ResourceBalanceModel.SupplierName", "供应商" + name, "ResourceBalanceModel.DrawState", "0", "PagedSetting.PagedIndex", "1", "PagedSetting.PagedSize", "10");
                 var list = site.Post("/GroupPayMentOrder/InitPage", form);
                 Assert.Contains("<td>" + draw + "</td>", list);
-                Assert.Contains("<td>订单请款</td>", list);
-                Assert.Contains("<td>待付款</td>", list);
+                Assert.Contains("<td>资源中转请款</td>", list);
+                Assert.Contains("<td>待付</td>", list);
 
                 var view = site.Get("/GroupPayMentOrder/InitViewPage?code=" + draw + "&back=0");
                 Assert.Contains("订单付款单 " + draw, view);
@@ -129,7 +129,7 @@ namespace Vacation.Tests
                 Assert.Equal("2", Site.Sql("select BalanceState from VtResourceCheck where OrdersCode = '" + order + "'"));
                 Assert.DoesNotContain("<td>" + draw + "</td>", site.Post("/GroupPayMentOrder/InitPage", form));
                 form["ResourceBalanceModel.DrawState"] = "1";
-                Assert.Contains("<td>已付款</td>", site.Post("/GroupPayMentOrder/InitPage", form));
+                Assert.Contains("<td>已付</td>", site.Post("/GroupPayMentOrder/InitPage", form));
             }
         }
 
@@ -165,7 +165,7 @@ namespace Vacation.Tests
                 var draw = RequestInTotal(site, name, 4);
                 var list = site.Post("/GroupPayMentTeam/InitPage", Site.Form("ResourceBalanceModel.TeamNum", team, "ResourceBalanceModel.DrawState", "0", "ResourceBalanceModel.FinancingType", "-1", "PagedSetting.PagedIndex", "1"));
                 Assert.Contains("<td>" + draw + "</td>", list);
-                Assert.Contains("<td>团队请款</td>", list);
+                Assert.Contains("<td>签证请款</td>", list);
 
                 var view = site.Get("/GroupPayMentTeam/InitViewPage?code=" + draw + "&back=0");
                 Assert.Contains("团号：" + team + "　产品：" + name + "　出发日期：2031-08-04", view);

@@ -11,7 +11,7 @@
 <p>团号：<%= Html.Encode(t.TramNum) %>　产品：<%= Html.Encode(t.ProductName) %>　出发日期：<%= t.LeaveDate.HasValue ? t.LeaveDate.Value.ToString("yyyy-MM-dd") : "" %>
 　团收入：<%= Model.TeamTotalAccounts.ToString("0.00") %>　已收：<%= Model.TeamTotalPaid.ToString("0.00") %>　团成本：<%= Model.TeamTotalPayable.ToString("0.00") %>　扣减：<%= Model.TeamTotalPocket.ToString("0.00") %></p>
 <% if (Model.TeamCheckQModel != null) { %><p>单团核算：<%= Html.Encode(Model.TeamCheckQModel.TeamCheckModel.CheckCode) %></p>
-<ul id="remarks"><% foreach (var r in Model.TeamCheckQModel.TeamCheckRemarksList) { %><li><%= Html.Encode(r.Remarks) %></li><% } %></ul><% } %>
+<ul id="remarks"><% foreach (var r in Model.TeamCheckQModel.TeamCheckRemarksList) { %><li><%= r.ApprovalStatusValue == null ? "" : Html.Encode(r.ApprovalStatusValue.Value) %>：<%= Html.Encode(r.Remark) %></li><% } %></ul><% } %>
 <h2>结算的成本</h2>
 <table id="checks" border="1"><tr><th>审核编号</th><th>资源</th><th>资源类型</th><th>币种</th><th>汇率</th><th>应付</th><th>结算总额</th><th>扣减</th><th>付款状态</th></tr>
 <% foreach (var c in Model.ResourceCheckList) { %><tr><td><%= Html.Encode(c.ResourceCheckCode) %></td><td><%= Html.Encode(c.ResourcesName) %></td><td><%= c.ResourcesTypeValue == null ? "" : Html.Encode(c.ResourcesTypeValue.Value) %></td><td><%= c.CurrencyValue == null ? "" : Html.Encode(c.CurrencyValue.Value) %></td><td><%= c.ExchangeRate %></td><td><%= c.TotalPayable.ToString("0.00") %></td><td><%= (c.TotalPrice ?? 0).ToString("0.00") %></td><td><%= (c.TotalPocket ?? 0).ToString("0.00") %></td><td><%= c.BalanceState == 2 ? "全部支付" : c.BalanceState == 1 ? "部分付款" : "未付" %></td></tr><% } %>

@@ -67,12 +67,12 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
         }
 
         /// <summary>
-        /// 团某一签证资源的成本
+        /// 团某一资源的成本（签证请款与团款请款按此记请款明细）
         /// </summary>
         public List<VtResourceCheckModel> GetResourceCheckVisaByTeamNum(string teamNum, string resourceCode)
         {
             using (var db = DBTools.Open())
-                return db.Query<VtResourceCheckModel>(VisaSql + " and ResourcesCode = @resourceCode order by Id", new { teamNum, resourceCode }).ToList();
+                return db.Query<VtResourceCheckModel>("select * from VtResourceCheck where TeamNum = @teamNum and ResourcesCode = @resourceCode order by Id", new { teamNum, resourceCode }).ToList();
         }
 
         /// <summary>
@@ -84,10 +84,13 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
                 return db.Query<VtResourceCheckModel>("select c.*, r.CurrencyType as Currency from VtResourceCheck c left join HotResources r on r.ResourcesCode = c.ResourcesCode where (case when @type = 1 then c.TeamNum else c.OrdersCode end) = @code order by c.Id", new { code, type }).ToList();
         }
 
+        /// <summary>
+        /// 记下结算额、扣减、请款状态、核对状态与付款状态（model 为读出的整行）
+        /// </summary>
         public int UpdateVtResourceById(VtResourceCheckModel model)
         {
             using (var db = DBTools.Open())
-                return db.Execute("update VtResourceCheck set TotalPrice = @TotalPrice, TotalPocket = @TotalPocket, IsGetMoney = @IsGetMoney, CheckState = @CheckState where Id = @Id", new { model.TotalPrice, model.TotalPocket, model.IsGetMoney, model.CheckState, model.Id });
+                return db.Execute("update VtResourceCheck set TotalPrice = @TotalPrice, TotalPocket = @TotalPocket, IsGetMoney = @IsGetMoney, CheckState = @CheckState, BalanceState = @BalanceState where Id = @Id", new { model.TotalPrice, model.TotalPocket, model.IsGetMoney, model.CheckState, model.BalanceState, model.Id });
         }
 
         /// <summary>
