@@ -148,7 +148,7 @@ namespace Vacation.Tests
                     + "insert into HotChannels (ChannelsCode, InformationNum, ChannelsType, ChannelsName) values ('" + p + "c1', '" + p + "', 1, '渠道B2C'), ('" + p + "c2', '" + p + "', 2, '渠道B2B');"
                     + "insert into HotQuota (QuotaCode, InformationNum, ChannelsCode, Dates) values ('" + p + "q1', '" + p + "', '" + p + "c1', '2027-03-07'), ('" + p + "q2', '" + p + "', '" + p + "c1', '2027-03-20'), ('" + p + "q3', '" + p + "', '" + p + "c1', '2027-04-02'), ('" + p + "q4', '" + p + "', '" + p + "c2', '2027-05-01');"
                     + "insert into HotQuotaResources (QuotaCode, ResourcesCode) values ('" + p + "q1', '" + used[0] + "'), ('" + p + "q1', '" + other[0] + "'), ('" + p + "q2', '" + used[0] + "'), ('" + p + "q3', '" + used[0] + "'), ('" + p + "q4', '" + other[0] + "');"
-                    + "insert into TeamGroup (GroupCode, TramNum) values ('" + p + "_270307', 'T1'), ('" + p + "_270320', null);");
+                    + "insert into TeamGroup (GroupCode, TramNum) values ('" + p + "_270307', '" + p + "T1'), ('" + p + "_270320', null);");
 
                 var products = site.Get("/Resource/SearchRelationProduct?ResourcesCode=" + used[0]);
                 Assert.Contains("海岛五日游", products);
