@@ -16,11 +16,6 @@ namespace Vacation.Tests
         private const string AdminLoginId = "00000000-0000-0000-0000-0000000000a1";
         private const string Travellers = "张三,1,1,310101199001011234,13900000001,1,1;李四,2,1,310101199101011234,13900000002,1,0";
 
-        private static string Q(string text)
-        {
-            return Uri.EscapeDataString(text);
-        }
-
         /// <summary>
         /// A product on line with a B2B price for one day, and a customer (同业 or 门店) calling in.
         /// </summary>

@@ -22,11 +22,6 @@ namespace Vacation.Tests
             lock (Numbers) return prefix + Numbers.Next(10000000, 99999999);
         }
 
-        private static string Q(string text)
-        {
-            return Uri.EscapeDataString(text);
-        }
-
         /// <summary>
         /// A product added, given channels (B2C, B2B as asked) and quotas for one day through the product screens,
         /// then audited and put on line; returns its code.
@@ -92,17 +87,17 @@ namespace Vacation.Tests
             foreach (var field in Site.Form("OrganModel.ParentId", Root, "Distributor.Name", name, "Distributor.PayType", "2", "Distributor.Nature", "2", "Distributor.IndustryNature", "2", "Distributor.ClientSource", "1", "Distributor.Phone", NewNumber("021"), "Distributor.CreateBy", AdminLoginId, "OrganModel.CreatedBy", AdminLoginId))
                 content.Add(new StringContent(field.Value, Encoding.UTF8), field.Key);
             site.Post("/" + controller + "/" + action, content);
-            var code = Regex.Match(site.Get("/" + controller + "/" + list + "?Distributor.Name=" + Q(name)), "code=(KH\\d+)\">" + Regex.Escape(name) + "<").Groups[1].Value;
+            var code = Regex.Match(site.Get("/" + controller + "/" + list + "?Distributor.Name=" + Site.Q(name)), "code=(KH\\d+)\">" + Regex.Escape(name) + "<").Groups[1].Value;
             Assert.NotEmpty(code);
             return code;
         }
 
         private static string CheckQuery(string product, string date, int adults, int children, string priceInfo, params string[] more)
         {
-            var query = "?line_id=" + product + "&out_date=" + date + "&user_num=" + adults + "&children_num=" + children + "&old_num=0&tourist_info=" + Q("张三,13900000001")
-                + "&visitor_info=" + Q(Travellers) + "&PriceInfo=" + Q(priceInfo) + "&PayType=1&IsSum=1&totalInsurancePrice=0";
+            var query = "?line_id=" + product + "&out_date=" + date + "&user_num=" + adults + "&children_num=" + children + "&old_num=0&tourist_info=" + Site.Q("张三,13900000001")
+                + "&visitor_info=" + Site.Q(Travellers) + "&PriceInfo=" + Site.Q(priceInfo) + "&PayType=1&IsSum=1&totalInsurancePrice=0";
             for (int i = 0; i < more.Length; i += 2)
-                query += "&" + more[i] + "=" + Q(more[i + 1]);
+                query += "&" + more[i] + "=" + Site.Q(more[i + 1]);
             return query;
         }
 
@@ -130,23 +125,23 @@ namespace Vacation.Tests
                 var dear = OnLineProduct(site, prefix + "甲", "2031-03-01", 2999, 2500);
                 var cheap = OnLineProduct(site, prefix + "乙", "2031-03-01", 1999, 0);
 
-                var page = site.Get("/Booking/SearchResult?HotInformation.Departcity=HZ&HotInformation.InformationName=" + Q(prefix) + "&TravelSort=1");
+                var page = site.Get("/Booking/SearchResult?HotInformation.Departcity=HZ&HotInformation.InformationName=" + Site.Q(prefix) + "&TravelSort=1");
                 Assert.Contains("selected=\"selected\" value=\"HZ\"", page);
                 Assert.Matches(cheap + "[\\s\\S]*1999.00[\\s\\S]*" + dear + "[\\s\\S]*2999.00", page);
                 Assert.Contains("MemberDetailTravel?line_id=" + cheap, page);
                 Assert.Contains("共 2 条", page);
-                Assert.Matches(dear + "[\\s\\S]*" + cheap, site.Get("/Booking/SearchResult?HotInformation.Departcity=HZ&HotInformation.InformationName=" + Q(prefix) + "&TravelSort=2"));
-                Assert.DoesNotContain(dear, site.Get("/Booking/SearchResult?HotInformation.Departcity=HZ&HotInformation.InformationName=" + Q(prefix) + "&TravelWhat=1"));
-                Assert.DoesNotContain(dear, site.Get("/Booking/SearchResult?HotInformation.Departcity=SH&HotInformation.InformationName=" + Q(prefix)));
+                Assert.Matches(dear + "[\\s\\S]*" + cheap, site.Get("/Booking/SearchResult?HotInformation.Departcity=HZ&HotInformation.InformationName=" + Site.Q(prefix) + "&TravelSort=2"));
+                Assert.DoesNotContain(dear, site.Get("/Booking/SearchResult?HotInformation.Departcity=HZ&HotInformation.InformationName=" + Site.Q(prefix) + "&TravelWhat=1"));
+                Assert.DoesNotContain(dear, site.Get("/Booking/SearchResult?HotInformation.Departcity=SH&HotInformation.InformationName=" + Site.Q(prefix)));
 
-                var b2b = site.Ajax("/Booking/SearchCustomerResult?HotInformation.Departcity=&HotInformation.InformationName=" + Q(prefix));
+                var b2b = site.Ajax("/Booking/SearchCustomerResult?HotInformation.Departcity=&HotInformation.InformationName=" + Site.Q(prefix));
                 Assert.DoesNotContain("<form", b2b);
                 Assert.Contains("IndustryDetailTravel?line_id=" + dear, b2b);
                 Assert.Contains("2500.00", b2b);
                 Assert.DoesNotContain(cheap, b2b);
-                Assert.Contains("CustomerDetailTravel?line_id=" + cheap, site.Get("/Booking/ProductResult?HotInformation.Departcity=&HotInformation.InformationName=" + Q(prefix)));
+                Assert.Contains("CustomerDetailTravel?line_id=" + cheap, site.Get("/Booking/ProductResult?HotInformation.Departcity=&HotInformation.InformationName=" + Site.Q(prefix)));
 
-                var second = site.Get("/Booking/SearchResult?HotInformation.Departcity=&HotInformation.InformationName=" + Q(prefix) + "&TravelSort=1&PagedSetting.PagedIndex=2");
+                var second = site.Get("/Booking/SearchResult?HotInformation.Departcity=&HotInformation.InformationName=" + Site.Q(prefix) + "&TravelSort=1&PagedSetting.PagedIndex=2");
                 Assert.Contains("共 2 条，第 2/1 页", second);
                 Assert.DoesNotContain(cheap, second);
             }

@@ -19,11 +19,6 @@ namespace Vacation.Tests
             lock (Numbers) return "139" + Numbers.Next(10000000, 99999999);
         }
 
-        private static string Esc(string value)
-        {
-            return Uri.EscapeDataString(value);
-        }
-
         /// <summary>Registers a member through the screen-pop's form; returns its MemberId.</summary>
         private static string Register(Site site, string name, string mobile, string levelId = "28")
         {
@@ -74,7 +69,7 @@ namespace Vacation.Tests
                 Assert.Contains("<td>wangxiaoming</td>", screen);
                 Assert.Contains("name=\"MemberModel.MemberId\" value=\"" + memberId + "\"", screen);
 
-                var query = site.Get("/CallCenter/CallsScreenQuery?loginMobile1=&Name=" + Esc(name) + "&loginMobile=&Tel=");
+                var query = site.Get("/CallCenter/CallsScreenQuery?loginMobile1=&Name=" + Site.Q(name) + "&loginMobile=&Tel=");
                 Assert.Contains("<td>增加</td><td>活动奖励</td><td>40</td>", query);
                 Assert.Contains("<td>" + order + "</td>", site.Ajax("/CallCenter/SearchOrderList?Query.MemberId=" + memberId));
                 Assert.Contains("<td>活动奖励</td>", site.Ajax("/CallCenter/GetMemPointEventList?Query.AccountId=" + account));
@@ -245,12 +240,12 @@ namespace Vacation.Tests
                     "CrmPhoneSummany.BusinessType", "2", "CrmPhoneSummany.Request", request + "7日")));
                 Assert.Equal("2\t" + request + "7日", Site.Sql("select BusinessType, Request from CrmPhoneSummany where SummanyCode = '" + code + "'"));
 
-                var found = site.Get("/PhoneSummany/SearchPhoneSummany?PhoneSummany.CustomerName=" + Esc(name));
+                var found = site.Get("/PhoneSummany/SearchPhoneSummany?PhoneSummany.CustomerName=" + Site.Q(name));
                 Assert.Contains("<td>" + code + "</td><td>" + name + "</td><td>会员</td>", found);
                 Assert.Contains("<td>预订</td>", found);
-                Assert.DoesNotContain("<td>" + code + "</td>", site.Get("/PhoneSummany/SearchPhoneSummany?PhoneSummany.CustomerName=" + Esc(name) + "&PhoneSummany.BusinessType=1"));
+                Assert.DoesNotContain("<td>" + code + "</td>", site.Get("/PhoneSummany/SearchPhoneSummany?PhoneSummany.CustomerName=" + Site.Q(name) + "&PhoneSummany.BusinessType=1"));
                 var second = AddNote(site, memberId, name, Site.Unique("第二条"));
-                var page2 = site.Ajax("/PhoneSummany/SearchPhoneSummany?PhoneSummany.CustomerName=" + Esc(name) + "&PagedSetting.PagedIndex=2&PagedSetting.PagedSize=1");
+                var page2 = site.Ajax("/PhoneSummany/SearchPhoneSummany?PhoneSummany.CustomerName=" + Site.Q(name) + "&PagedSetting.PagedIndex=2&PagedSetting.PagedSize=1");
                 Assert.Contains("共 2 条", page2);
                 Assert.Contains("<td>" + code + "</td>", page2);
                 Assert.DoesNotContain(second, page2);
@@ -260,7 +255,7 @@ namespace Vacation.Tests
                     "PhoneSummany.BusinessType", "3", "PhoneSummany.Request", "投诉")));
                 Assert.Equal("3\t投诉", Site.Sql("select BusinessType, Request from CrmPhoneSummany where SummanyCode = '" + code + "'"));
 
-                var export = site.Send(new HttpRequestMessage(HttpMethod.Get, Site.BaseUrl + "/PhoneSummany/ExportExcel?PhoneSummany.CustomerName=" + Esc(name)));
+                var export = site.Send(new HttpRequestMessage(HttpMethod.Get, Site.BaseUrl + "/PhoneSummany/ExportExcel?PhoneSummany.CustomerName=" + Site.Q(name)));
                 Assert.Equal("application/ms-excel", export.Content.Headers.ContentType.MediaType);
                 var text = Encoding.GetEncoding("gb2312").GetString(export.Content.ReadAsByteArrayAsync().Result);
                 Assert.StartsWith("编码\t客户姓名\t主呼电话", text);
@@ -350,7 +345,7 @@ namespace Vacation.Tests
                 var id = Site.Sql("select AgentId from CCAgent where EmployeeCode = 'E3002'");
                 Assert.Equal("1", site.Post("/CallCenter/SaveEmployee", Site.Form("CcAgentModel.AgentId", id, "CcAgentModel.EmployeeCode", "E3002", "CcAgentModel.AgentCode", "8803")));
                 Assert.Equal("8803", Site.Sql("select AgentCode from CCAgent where EmployeeCode = 'E3002'"));
-                var found = site.Get("/CallCenter/EmployeeQuery?Employee.Name=" + Esc("同业销售员"));
+                var found = site.Get("/CallCenter/EmployeeQuery?Employee.Name=" + Site.Q("同业销售员"));
                 Assert.Contains("name=\"CcAgentModel.AgentId\" value=\"" + id + "\"", found);
                 Assert.Contains("value=\"8803\"", found);
                 Assert.DoesNotContain("<td>E3001</td>", found);

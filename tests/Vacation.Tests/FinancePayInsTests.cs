@@ -13,33 +13,12 @@ namespace Vacation.Tests
     /// </summary>
     public class FinancePayInsTests
     {
-        private const string Root = "00000000-0000-0000-0000-000000000000";
-        private const string AdminLoginId = "00000000-0000-0000-0000-0000000000a1";
         private const string Travellers = "张三,1,1,310101199001011234,13900000001,1,1;李四,2,1,310101199101011234,13900000002,1,0";
 
         /// <summary>An on-line product with a B2B price of 800 on 2031-07-01 and a customer (同业); returns both codes.</summary>
         private static string[] ProductAndCustomer(Site site)
         {
-            var content = new MultipartFormDataContent();
-            foreach (var field in Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", Site.Unique("财务线"),
-                "Type", "2", "ProductType", "1", "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "无"))
-                content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
-            var code = Regex.Match(site.Post("/Product/SaveProduct", content), "id=\"code\">(CP\\d+)<").Groups[1].Value;
-            site.Post("/Channels/SaveChannels", Site.Form("ChannelsId", "0", "ChannelsCode", "", "InformationNum", code, "ChannelsType", "2", "RewardMoney", "0"));
-            var channel = Site.Sql("select ChannelsCode from HotChannels where InformationNum = '" + code + "' and ChannelsType = 2");
-            site.Post("/Quota/SaveQuotas", Site.Form("InformationCode", code, "QuotaModel.ChannelsCode", channel, "StartDate", "2031-07-01", "EndDate", "2031-07-01",
-                "QuotaModel.BasicQuota", "20", "QuotaModel.AdultSellPrice", "800", "QuotaModel.ChildSellPrice", "400", "QuotaModel.StorePrice", "0"));
-            var act = Site.Form("InformationCode", code, "InformationCodeS", "", "State", "0");
-            site.Post("/ProductManagement/SubmitAudit", act);
-            site.Ajax("/ProductManagement/AuditProduct?InformationCode=" + code);
-            site.Post("/ProductManagement/SetProductOnLine", act);
-
-            var name = Site.Unique("同业");
-            var customer = new MultipartFormDataContent();
-            foreach (var field in Site.Form("OrganModel.ParentId", Root, "Distributor.Name", name, "Distributor.PayType", "2", "Distributor.Nature", "2", "Distributor.IndustryNature", "2", "Distributor.ClientSource", "1", "Distributor.Phone", "0571" + new Random().Next(1000000, 9999999), "Distributor.CreateBy", AdminLoginId, "OrganModel.CreatedBy", AdminLoginId))
-                customer.Add(new StringContent(field.Value, Encoding.UTF8), field.Key);
-            site.Post("/Distributors/AddDistributors", customer);
-            return new[] { code, Site.Sql("select DistributorsCode from CrmDistributors where Name = '" + name + "'") };
+            return new[] { OrderManageTests.Product(site, Site.Unique("财务线")), OrderManageTests.Customer(site, "Distributors", "AddDistributors", Site.Unique("同业")) };
         }
 
         /// <summary>An order of 2 adults at 800 (1600) placed for the customer through booking.</summary>
@@ -73,7 +52,7 @@ namespace Vacation.Tests
         }
 
         /// <summary>The batch line of a receipt.</summary>
-        private static string LineId(string receipt)
+        internal static string LineId(string receipt)
         {
             return Site.Sql("select Id from VtOrdersPayIn where ProceedsRefundCode = '" + receipt + "'");
         }

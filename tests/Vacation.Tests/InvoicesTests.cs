@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net.Http;
-using System.Text;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Vacation.Tests
@@ -12,32 +9,6 @@ namespace Vacation.Tests
     /// </summary>
     public class InvoicesTests
     {
-        private static string Q(string text)
-        {
-            return Uri.EscapeDataString(text);
-        }
-
-        /// <summary>A product on line with a B2C channel and a quota for one day; returns its code.</summary>
-        private static string OnLineProduct(Site site, string name, string date, decimal price)
-        {
-            var content = new MultipartFormDataContent();
-            var form = Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", name,
-                "Type", "2", "ProductType", "1", "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "集合时间：出发前一天通知");
-            foreach (var field in form)
-                content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
-            var code = Regex.Match(site.Post("/Product/SaveProduct", content), "id=\"code\">(CP\\d+)<").Groups[1].Value;
-            site.Post("/Channels/SaveChannels", Site.Form("ChannelsId", "0", "ChannelsCode", "", "InformationNum", code, "ChannelsType", "1", "RewardMoney", "0"));
-            var channelCode = Site.Sql("select ChannelsCode from HotChannels where InformationNum = '" + code + "' and ChannelsType = 1");
-            site.Post("/Quota/SaveQuotas", Site.Form("InformationCode", code, "QuotaModel.ChannelsCode", channelCode, "StartDate", date, "EndDate", date,
-                "QuotaModel.BasicQuota", "20", "QuotaModel.AdultSellPrice", price.ToString(), "QuotaModel.ChildSellPrice", (price / 2).ToString(), "QuotaModel.StorePrice", "0"));
-            var act = Site.Form("InformationCode", code, "InformationCodeS", "", "State", "0");
-            site.Post("/ProductManagement/SubmitAudit", act);
-            site.Ajax("/ProductManagement/AuditProduct?InformationCode=" + code);
-            site.Post("/ProductManagement/SetProductOnLine", act);
-            Assert.Equal("5", Site.Sql("select State from HotInformation where InformationCode = '" + code + "'"));
-            return code;
-        }
-
         /// <summary>A member order for two adults placed through booking (a caller on the call-centre screen); returns its code.</summary>
         private static string MemberOrder(Site site, string product, string date, decimal price, decimal insurance)
         {
@@ -61,7 +32,7 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 Assert.Contains("/B2CInvoice/InvoiceIndex", site.Get("/Home/Default"));
-                var product = OnLineProduct(site, Site.Unique("发票"), "2032-03-01", 1000);
+                var product = BookingTests.OnLineProduct(site, Site.Unique("发票"), "2032-03-01", 1000, 0, 20);
                 var order = MemberOrder(site, product, "2032-03-01", 1000, 60);
 
                 var page = site.Get("/B2CInvoice/InitInvoice?code=" + order);
@@ -90,7 +61,7 @@ namespace Vacation.Tests
         {
             using (var site = Site.SignedIn())
             {
-                var product = OnLineProduct(site, Site.Unique("开票"), "2032-03-02", 500);
+                var product = BookingTests.OnLineProduct(site, Site.Unique("开票"), "2032-03-02", 500, 0, 20);
                 var first = MemberOrder(site, product, "2032-03-02", 500, 0);
                 var second = MemberOrder(site, product, "2032-03-02", 500, 0);
 
@@ -122,7 +93,7 @@ namespace Vacation.Tests
         {
             using (var site = Site.SignedIn())
             {
-                var product = OnLineProduct(site, Site.Unique("可开票"), "2032-03-03", 800);
+                var product = BookingTests.OnLineProduct(site, Site.Unique("可开票"), "2032-03-03", 800, 0, 20);
                 var order = MemberOrder(site, product, "2032-03-03", 800, 50);
                 Assert.Equal("1650.00", Site.Sql("select TotalAccounts from VtOrders where OrdersCode = '" + order + "'"));
                 Assert.Contains("<span id=\"fpMoney\">1600.00</span>", site.Get("/B2CInvoice/InitInvoice?code=" + order));
@@ -168,15 +139,15 @@ namespace Vacation.Tests
                 Assert.Equal(code, SaveAddOn(site, renamed, "5", "BM04", code));
                 Assert.Equal("5\t票务部", Site.Sql("select XmlKey, DepartmentName from SubOrdersDetail where SubOrdersDetailCode = '" + code + "'"));
 
-                var found = site.Get("/SubOrders/SearchSubOrder?SubOrdersName=" + Q(renamed) + "&XmlKey=5&Deparmentcode=BM04&IsValid=");
+                var found = site.Get("/SubOrders/SearchSubOrder?SubOrdersName=" + Site.Q(renamed) + "&XmlKey=5&Deparmentcode=BM04&IsValid=");
                 Assert.Contains("<td>" + code + "</td>", found);
                 Assert.Contains("<td>其他</td>", found);
-                Assert.DoesNotContain(code, site.Get("/SubOrders/SearchSubOrder?SubOrdersName=" + Q(renamed) + "&XmlKey=1&Deparmentcode=&IsValid="));
+                Assert.DoesNotContain(code, site.Get("/SubOrders/SearchSubOrder?SubOrdersName=" + Site.Q(renamed) + "&XmlKey=1&Deparmentcode=&IsValid="));
 
                 site.Get("/SubOrders/IsValid?SubOrdersDetailCode=" + code + "&IsValid=0");
                 Assert.Equal("0", Site.Sql("select IsValid from SubOrdersDetail where SubOrdersDetailCode = '" + code + "'"));
-                Assert.DoesNotContain(code, site.Get("/SubOrders/SearchSubOrder?SubOrdersName=" + Q(renamed) + "&XmlKey=&Deparmentcode=&IsValid=1"));
-                Assert.Contains(code, site.Get("/SubOrders/SearchSubOrder?SubOrdersName=" + Q(renamed) + "&XmlKey=&Deparmentcode=&IsValid=0"));
+                Assert.DoesNotContain(code, site.Get("/SubOrders/SearchSubOrder?SubOrdersName=" + Site.Q(renamed) + "&XmlKey=&Deparmentcode=&IsValid=1"));
+                Assert.Contains(code, site.Get("/SubOrders/SearchSubOrder?SubOrdersName=" + Site.Q(renamed) + "&XmlKey=&Deparmentcode=&IsValid=0"));
             }
         }
 
@@ -185,23 +156,23 @@ namespace Vacation.Tests
         {
             using (var site = Site.SignedIn())
             {
-                var product = OnLineProduct(site, Site.Unique("附加"), "2032-03-04", 600);
+                var product = BookingTests.OnLineProduct(site, Site.Unique("附加"), "2032-03-04", 600, 0, 20);
                 var order = MemberOrder(site, product, "2032-03-04", 600, 0);
                 var name = Site.Unique("接送");
                 var code = SaveAddOn(site, name, "4", "BM01");
                 // an add-on sold on the order: an order detail whose product is the add-on
                 Site.Sql("insert into VtOrdersDetail (OrdersCode, PriceName, UnitPrice, Quantity, Amount, ProductCode, OrderDetailLevel) values ('" + order + "', '" + name + "', 80, 2, 160, '" + code + "', 2)");
 
-                var count = site.Get("/SubOrders/SubOrderCountIndex?type=0&SubOrdersName=" + Q(name) + "&XmlKey=&Deparmentcode=&OrderCode=");
+                var count = site.Get("/SubOrders/SubOrderCountIndex?type=0&SubOrdersName=" + Site.Q(name) + "&XmlKey=&Deparmentcode=&OrderCode=");
                 Assert.Contains("<td>" + order + "</td>", count);
                 Assert.Contains("<td>国内部</td>", count);
                 Assert.Contains("<td>160.00</td>", count);
                 Assert.Contains("<td>2032-03-04</td>", count);
                 Assert.Contains("共 1 条", count);
-                var part = site.Get("/SubOrders/SubOrderCountIndex?type=1&SubOrdersName=" + Q(name) + "&XmlKey=&Deparmentcode=&OrderCode=");
+                var part = site.Get("/SubOrders/SubOrderCountIndex?type=1&SubOrdersName=" + Site.Q(name) + "&XmlKey=&Deparmentcode=&OrderCode=");
                 Assert.DoesNotContain("<html>", part);
                 Assert.Contains("<td>" + order + "</td>", part);
-                Assert.Contains("共 0 条", site.Get("/SubOrders/SubOrderCountIndex?type=0&SubOrdersName=" + Q(name) + "&XmlKey=&Deparmentcode=BM02&OrderCode="));
+                Assert.Contains("共 0 条", site.Get("/SubOrders/SubOrderCountIndex?type=0&SubOrdersName=" + Site.Q(name) + "&XmlKey=&Deparmentcode=BM02&OrderCode="));
 
                 var export = site.Post("/SubOrders/ExportReceivablesDataToExcel", Site.Form("SubOrdersName", name, "XmlKey", "", "Deparmentcode", "", "OrderCode", ""));
                 Assert.Contains("<Data ss:Type=\"String\">附加产品名称</Data>", export);

@@ -14,11 +14,6 @@ namespace Vacation.Tests
     {
         private static readonly Random Numbers = new Random();
 
-        private static string Q(string text)
-        {
-            return Uri.EscapeDataString(text);
-        }
-
         /// <summary>A product on line with a B2C channel and quota for one day; returns its code.</summary>
         private static string OnLineProduct(Site site, string name, string date, decimal price)
         {
@@ -164,9 +159,9 @@ namespace Vacation.Tests
                 var found = site.Get("/HotOrder/SearchOrder?OrdersCode=" + code);
                 Assert.Contains("<td>" + code + "</td><td>" + name + "</td><td>成人 600.00</td><td>2</td>", found);
                 Assert.Contains("<td>新订单</td>", found);
-                Assert.Contains(code, site.Ajax("/HotOrder/SearchOrder?LinkManName=" + Q(person)));
+                Assert.Contains(code, site.Ajax("/HotOrder/SearchOrder?LinkManName=" + Site.Q(person)));
                 Assert.DoesNotContain(code, site.Get("/HotOrder/SearchOrder?OrdersCode=" + code + "&OrderState=5"));
-                Assert.Contains("没有符合条件的订单", site.Get("/HotOrder/SearchOrder?OrdersCode=" + Q("无此订单")));
+                Assert.Contains("没有符合条件的订单", site.Get("/HotOrder/SearchOrder?OrdersCode=" + Site.Q("无此订单")));
 
                 Assert.Contains(code, site.Get("/HotOrder/OrderList?PagedIndex=1"));
                 Assert.Contains(code, site.Post("/HotOrder/SearchOrder", Site.Form("ProduceName", name, "PagedIndex", "1")));
@@ -177,7 +172,7 @@ namespace Vacation.Tests
                 var detail = site.Get("/HotOrder/OrderDetail?OrdersCode=" + code);
                 Assert.Contains(person, detail);
                 Assert.Contains(remark, detail);
-                Assert.Contains("没有此订单", site.Get("/HotOrder/OrderDetail?OrdersCode=" + Q("无此订单")));
+                Assert.Contains("没有此订单", site.Get("/HotOrder/OrderDetail?OrdersCode=" + Site.Q("无此订单")));
             }
         }
     }

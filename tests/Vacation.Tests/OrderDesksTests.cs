@@ -62,7 +62,7 @@ namespace Vacation.Tests
             return code;
         }
 
-        private static string Column(string code, string columns)
+        internal static string Column(string code, string columns)
         {
             return Site.Sql("select " + columns + " from VtOrders where OrdersCode = '" + code + "'");
         }

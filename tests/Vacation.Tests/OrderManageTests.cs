@@ -16,10 +16,10 @@ namespace Vacation.Tests
         private const string Travellers = "张三,1,1,310101199001011234,13900000001,1,1;李四,2,1,310101199101011234,13900000002,1,0";
 
         /// <summary>An on-line product with a B2B price of 800 on 2031-07-01 (as BookingTests makes it).</summary>
-        private static string Product(Site site)
+        internal static string Product(Site site, string name)
         {
             var content = new MultipartFormDataContent();
-            foreach (var field in Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", Site.Unique("同业线"),
+            foreach (var field in Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", name,
                 "Type", "2", "ProductType", "1", "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "无"))
                 content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
             var code = Regex.Match(site.Post("/Product/SaveProduct", content), "id=\"code\">(CP\\d+)<").Groups[1].Value;
@@ -35,7 +35,7 @@ namespace Vacation.Tests
         }
 
         /// <summary>A customer (同业 or 门店) added by the administrator; returns its code.</summary>
-        private static string Customer(Site site, string controller, string action, string name)
+        internal static string Customer(Site site, string controller, string action, string name)
         {
             var content = new MultipartFormDataContent();
             foreach (var field in Site.Form("OrganModel.ParentId", Root, "Distributor.Name", name, "Distributor.PayType", "2", "Distributor.Nature", "2", "Distributor.IndustryNature", "2", "Distributor.ClientSource", "1", "Distributor.Phone", "0571" + new Random().Next(1000000, 9999999), "Distributor.CreateBy", AdminLoginId, "OrganModel.CreatedBy", AdminLoginId))
@@ -57,18 +57,13 @@ namespace Vacation.Tests
             return code;
         }
 
-        private static string Col(string column, string code)
-        {
-            return Site.Sql("select " + column + " from VtOrders where OrdersCode = '" + code + "'");
-        }
-
         [Fact]
         public void OrderManagePageKeepsRemarksInvoiceDeliveryAndShowsTravellersAndLog()
         {
             using (var site = Site.SignedIn())
             {
                 var customer = Customer(site, "Distributors", "AddDistributors", Site.Unique("同业"));
-                var order = Order(site, Product(site), customer, "AddCustomerOrder");
+                var order = Order(site, Product(site, Site.Unique("同业线")), customer, "AddCustomerOrder");
 
                 var page = site.Get("/OrderManage/InitManagePage?code=" + order + "&role=2");
                 Assert.Contains("<span id=\"code\">" + order + "</span>", page);
@@ -96,12 +91,12 @@ namespace Vacation.Tests
                 Assert.Contains("附加产品", site.Get("/OrderManage/InitAddDetailOrder?code=" + order));
 
                 Assert.Equal("ok", site.Post("/OrderManage/CallCheck", Site.Form("code", order)));
-                Assert.Equal("203", Col("OperateState", order));
+                Assert.Equal("203", OrderDesksTests.Column(order, "OperateState"));
                 Assert.Contains("同业跟单已外呼确认。", site.Get("/OrderManage/Paging?OrderModel.OrdersCode=" + order + "&PagedSetting.PagedIndex=1"));
                 Assert.Equal("../B2BSignBillQuery/InitPage", site.Post("/OrderManage/B2BSignBillTeamOpreat", Site.Form("orderCode", order)));
-                Assert.Equal("407", Col("OperateState", order));
+                Assert.Equal("407", OrderDesksTests.Column(order, "OperateState"));
                 site.Post("/OrderManage/B2BSignBillTeamOutTeamOpreat", Site.Form("orderCode", order));
-                Assert.Equal("408", Col("OperateState", order));
+                Assert.Equal("408", OrderDesksTests.Column(order, "OperateState"));
             }
         }
 
@@ -111,7 +106,7 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var customer = Customer(site, "Distributors", "AddDistributors", Site.Unique("同业"));
-                var product = Product(site);
+                var product = Product(site, Site.Unique("同业线"));
                 var first = Order(site, product, customer, "AddCustomerOrder");
                 var second = Order(site, product, customer, "AddCustomerOrder");
 
@@ -121,17 +116,17 @@ namespace Vacation.Tests
                 Assert.Contains("银行转账", verify);
 
                 site.Post("/OrderManage/SaveSum", Site.Form("payType", "2", "financeInOutMode", "2", "sum", "600", "code", first));
-                Assert.Equal("600.00\t2", Col("TotalPaid, PayState", first));
+                Assert.Equal("600.00\t2", OrderDesksTests.Column(first, "TotalPaid, PayState"));
                 Assert.Matches("^11\\d{8}\t1\t600.00\t2\t2$", Site.Sql("select ProceedsRefundCode, ProceedsType, ReceiveRefundSum, Type, ProceedsChannel from VtProceedsRefund where OrdersCode = '" + first + "'"));
                 Assert.Contains("同业签单已确认收取金额：600", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + first + "'"));
                 site.Post("/OrderManage/SaveSum", Site.Form("payType", "2", "financeInOutMode", "1", "sum", "1000", "code", first));
-                Assert.Equal("1600.00\t3", Col("TotalPaid, PayState", first));
+                Assert.Equal("1600.00\t3", OrderDesksTests.Column(first, "TotalPaid, PayState"));
                 Assert.Contains("<span id=\"paid\">1600.00</span>", site.Get("/OrderManage/VerifyReceip?orderCode=" + first));
 
                 // 团外补差价：whatever is entered, the order counts as paid in full
                 Assert.Contains("团外补差价确认收款", site.Get("/OrderManage/OutTeamVerifyReceip?orderCode=" + second));
                 site.Post("/OrderManage/SaveBalanceSum", Site.Form("payType", "2", "financeInOutMode", "1", "sum", "100", "code", second));
-                Assert.Equal("1600.00\t3", Col("TotalPaid, PayState", second));
+                Assert.Equal("1600.00\t3", OrderDesksTests.Column(second, "TotalPaid, PayState"));
                 Assert.Contains("同业签单已确认收取全额。", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + second + "'"));
 
                 // a sum that is not a number is refused and changes nothing
@@ -158,18 +153,18 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var customer = Customer(site, "Distributors", "AddDistributors", Site.Unique("同业"));
-                var product = Product(site);
+                var product = Product(site, Site.Unique("同业线"));
                 var order = Order(site, product, customer, "AddCustomerOrder");
                 var lost = Order(site, product, customer, "AddCustomerOrder");
 
                 // 同业跟单：新订单待处理，领用后交订单管理页（角色 3），外呼确认
                 Assert.Contains(">" + order + "</a>", site.Get("/Merchandiser/InitOrdersQuery"));
                 Assert.Contains("/OrderManage/InitManagePage?code=" + order + "&role=3", Location(site, "/Merchandiser/GetOrder?code=" + order + "&state=201"));
-                Assert.Equal("201", Col("OperateState", order));
+                Assert.Equal("201", OrderDesksTests.Column(order, "OperateState"));
                 Assert.Equal("5D0C2A3B-8E7F-4A61-9B2C-0F1E2D3C4B5A 201", Claim(order));
                 Assert.Contains(">" + order + "</a>", site.Get("/Merchandiser/ProcessingOrders"));
                 site.Get("/Merchandiser/TYSignOK?code=" + order);
-                Assert.Equal("203	5", Col("OperateState, OrderState", order));
+                Assert.Equal("203	5", OrderDesksTests.Column(order, "OperateState, OrderState"));
                 Assert.Equal("", Claim(order));
                 Site.Sql("update VtOrders set OperateState = 203 where OrdersCode = '" + lost + "'");
 
@@ -179,10 +174,10 @@ namespace Vacation.Tests
                 Assert.Equal("CCF6E586-55E5-4C45-924A-202A57969865 501", Claim(order));
                 Assert.Contains("同业资源已领用。", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + order + "'"));
                 Assert.Equal("ok", site.Get("/ResourceCheck/ResourceOk?code=" + order));
-                Assert.Equal("503", Col("OperateState", order));
+                Assert.Equal("503", OrderDesksTests.Column(order, "OperateState"));
                 site.Get("/ResourceCheck/GetOrder?code=" + lost);
                 Assert.Equal("ok", site.Get("/ResourceCheck/ResourceLose?code=" + lost));
-                Assert.Equal("504", Col("OperateState", lost));
+                Assert.Equal("504", OrderDesksTests.Column(lost, "OperateState"));
                 Assert.Contains(">" + lost + "</a>", site.Get("/ResourceCheck/ResourceOkOrders?pageIndex=1"));
                 Assert.Equal("true", site.Get("/ResourceCheck/CreateTeamInform?code=" + lost));
                 Assert.Contains("同业资源制作成团通知书。", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + lost + "'"));
@@ -197,14 +192,14 @@ namespace Vacation.Tests
                 Assert.Contains("<span id=\"code\">" + order + "</span>", manage);
                 Assert.Contains("value=\"签单完成\"", manage);
                 site.Get("/B2BSignBillQuery/SignOK?code=" + order);
-                Assert.Equal("403", Col("OperateState", order));
+                Assert.Equal("403", OrderDesksTests.Column(order, "OperateState"));
                 Assert.DoesNotContain(">" + order + "</a>", site.Get("/B2BSignBillQuery/OutTeamOrders"));
                 site.Post("/OrderManage/B2BSignBillTeamOutTeamOpreat", Site.Form("orderCode", order));
                 Assert.Contains(">" + order + "</a>", site.Get("/B2BSignBillQuery/OutTeamOrders"));
                 Assert.Contains("role=2", Location(site, "/B2BSignBillQuery/GetOrder?code=" + order + "&state=408"));
-                Assert.Equal("404", Col("OperateState", order));
+                Assert.Equal("404", OrderDesksTests.Column(order, "OperateState"));
                 site.Get("/B2BSignBillQuery/SignOK?code=" + order);
-                Assert.Equal("100", Col("OperateState", order));
+                Assert.Equal("100", OrderDesksTests.Column(order, "OperateState"));
                 Assert.Contains(">" + order + "</a>", site.Get("/B2BSignBillQuery/ProcessOkOrders"));
                 var found = site.Post("/B2BSignBillQuery/QueryOrders", Site.Form("OrderModel.OrdersCode", order, "PagedSetting.PagedIndex", "1"));
                 Assert.Contains("共 1 条", found);
@@ -217,8 +212,8 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var customer = Customer(site, "ShopManage", "AddShop", Site.Unique("门店"));
-                var order = Order(site, Product(site), customer, "AddShopOrder");
-                Assert.Equal("4", Col("OrderType", order));
+                var order = Order(site, Product(site, Site.Unique("同业线")), customer, "AddShopOrder");
+                Assert.Equal("4", OrderDesksTests.Column(order, "OrderType"));
 
                 // a new order is not yet the sign desk's: confirmed by phone and its resource confirmed (503), it is
                 Assert.DoesNotContain(">" + order + "</a>", site.Get("/ShopOrderSignQuery/InitPage"));
@@ -243,7 +238,7 @@ namespace Vacation.Tests
             {
                 var name = Site.Unique("同业");
                 var customer = Customer(site, "Distributors", "AddDistributors", name);
-                var product = Product(site);
+                var product = Product(site, Site.Unique("同业线"));
                 var first = Order(site, product, customer, "AddCustomerOrder");
                 var second = Order(site, product, customer, "AddCustomerOrder");
 

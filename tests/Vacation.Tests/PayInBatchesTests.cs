@@ -11,19 +11,12 @@ namespace Vacation.Tests
     /// </summary>
     public class PayInBatchesTests
     {
-        private const string Root = "00000000-0000-0000-0000-000000000000";
-        private const string AdminLoginId = "00000000-0000-0000-0000-0000000000a1";
         private const string Travellers = "张三,1,1,310101199001011234,13900000001,1,1;李四,2,1,310101199101011234,13900000002,1,0";
 
         /// <summary>A 同业 customer with an order of 2 adults at 800 on 2031-07-01, booked through /Booking; returns the order code.</summary>
         private static string IndustryOrder(Site site, string product)
         {
-            var name = Site.Unique("同业");
-            var content = new MultipartFormDataContent();
-            foreach (var field in Site.Form("OrganModel.ParentId", Root, "Distributor.Name", name, "Distributor.PayType", "2", "Distributor.Nature", "2", "Distributor.IndustryNature", "2", "Distributor.ClientSource", "1", "Distributor.Phone", "0571" + new Random().Next(1000000, 9999999), "Distributor.CreateBy", AdminLoginId, "OrganModel.CreatedBy", AdminLoginId))
-                content.Add(new StringContent(field.Value, Encoding.UTF8), field.Key);
-            site.Post("/Distributors/AddDistributors", content);
-            var customer = Site.Sql("select DistributorsCode from CrmDistributors where Name = '" + name + "'");
+            var customer = OrderManageTests.Customer(site, "Distributors", "AddDistributors", Site.Unique("同业"));
             site.Get("/CallCenterDis/InitPage?HotNumber=4009&InNumber=" + Site.Sql("select Phone from CrmDistributors where DistributorsCode = '" + customer + "'"));
             site.Get("/Booking/IBookingOrderCheck?line_id=" + product + "&out_date=2031-07-01&user_num=2&children_num=0&old_num=0&tourist_info=" + Uri.EscapeDataString("张三,13900000001")
                 + "&visitor_info=" + Uri.EscapeDataString(Travellers) + "&PriceInfo=" + Uri.EscapeDataString("800|400|0|1600") + "&PayType=1&IsSum=1&totalInsurancePrice=0&DistributorCode=" + customer);
@@ -57,11 +50,6 @@ namespace Vacation.Tests
             return Site.Sql("select PayInCode from VtOrdersPayIn where ProceedsRefundCode = '" + receipt + "'");
         }
 
-        private static string Id(string receipt)
-        {
-            return Site.Sql("select Id from VtOrdersPayIn where ProceedsRefundCode = '" + receipt + "'");
-        }
-
         [Fact]
         public void ReceiptsArePickedIntoABatchThatIsSavedShownAndExported()
         {
@@ -90,19 +78,19 @@ namespace Vacation.Tests
                 Assert.DoesNotContain("value=\"" + cash + "\"", site.Get("/PayIn/SearchOrdersPayIn?OrdersCode=" + first));
 
                 // a line picked by mistake is deleted and offered again
-                var remaining = site.Post("/PayIn/DeleteOrdersPayIn", Site.Form("id", Id(other)));
+                var remaining = site.Post("/PayIn/DeleteOrdersPayIn", Site.Form("id", FinancePayInsTests.LineId(other)));
                 Assert.Contains("<span id=\"total\">1600.00</span>", remaining);
                 Assert.DoesNotContain(other, remaining);
                 Assert.Contains("value=\"" + other + "\"", site.Get("/PayIn/SearchOrdersPayIn?OrdersCode=" + second));
 
-                var list = site.Post("/PayIn/SaveOrdersPayIn", Site.Form("PayInCode", code, "VtOrdersPayInModelList[0].Id", Id(cash), "VtOrdersPayInModelList[0].Remark", "首付",
-                    "VtOrdersPayInModelList[1].Id", Id(bank), "VtOrdersPayInModelList[1].Remark", ""));
+                var list = site.Post("/PayIn/SaveOrdersPayIn", Site.Form("PayInCode", code, "VtOrdersPayInModelList[0].Id", FinancePayInsTests.LineId(cash), "VtOrdersPayInModelList[0].Remark", "首付",
+                    "VtOrdersPayInModelList[1].Id", FinancePayInsTests.LineId(bank), "VtOrdersPayInModelList[1].Remark", ""));
                 Assert.Matches(code + "</td><td>待确认单据</td><td>1600.00</td>", list);
                 Assert.Equal("0\t1600.00\t1", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
                 Assert.Equal("首付", Site.Sql("select Remark from VtOrdersPayIn where ProceedsRefundCode = '" + cash + "'"));
                 // a batch the cashier has confirmed is not put back to 待确认单据 by saving it again
                 Site.Sql("update VtPayIn set PayInState = 1 where PayInCode = '" + code + "'");
-                site.Post("/PayIn/SaveOrdersPayIn", Site.Form("VtOrdersPayInModelList[0].Id", Id(cash)));
+                site.Post("/PayIn/SaveOrdersPayIn", Site.Form("VtOrdersPayInModelList[0].Id", FinancePayInsTests.LineId(cash)));
                 Assert.Equal("1", Site.Sql("select PayInState from VtPayIn where PayInCode = '" + code + "'"));
                 Assert.Contains(code + "</td><td>已确认收款</td>", site.Get("/PayIn/SearchPayIn?PayInState=1"));
 
@@ -152,7 +140,7 @@ namespace Vacation.Tests
                 var batch = site.Post("/DirectMoneyPayIn/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", receipt + "$RF" + member + "$"));
                 Assert.Contains("<span id=\"total\">800.00</span>", batch);
                 var code = Batch(receipt);
-                site.Post("/DirectMoneyPayIn/SaveOrdersPayIn", Site.Form("VtOrdersPayInModelList[0].Id", Id(receipt)));
+                site.Post("/DirectMoneyPayIn/SaveOrdersPayIn", Site.Form("VtOrdersPayInModelList[0].Id", FinancePayInsTests.LineId(receipt)));
                 Assert.Equal("0\t800.00\t2", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
                 Assert.Contains(code, site.Get("/DirectMoneyPayIn/SearchPayIn"));
                 Assert.DoesNotContain(code, site.Get("/PayIn/SearchPayIn"));
@@ -214,7 +202,7 @@ namespace Vacation.Tests
 
                 site.Post("/DirectMoneyPayIns/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", kept + "$" + dropped + "$", "PayInReamrks", "甲$乙$"));
                 var code = Batch(kept);
-                var rest = site.Post("/DirectMoneyPayIns/DeleteOrdersPayIn", Site.Form("id", Id(dropped)));
+                var rest = site.Post("/DirectMoneyPayIns/DeleteOrdersPayIn", Site.Form("id", FinancePayInsTests.LineId(dropped)));
                 Assert.Contains("<span id=\"total\">300.00</span>", rest);
                 Assert.Contains("value=\"" + dropped + "\"", rest);
                 site.Post("/DirectMoneyPayIns/SaveOrdersPayIn", Site.Form());
@@ -226,8 +214,8 @@ namespace Vacation.Tests
 
                 site.Post("/DirectSinglePayIn/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", single + "$" + wrong + "$"));
                 var singleCode = Batch(single);
-                Assert.Contains("<span id=\"total\">1000.00</span>", site.Post("/DirectSinglePayIn/DeleteOrdersPayIn", Site.Form("id", Id(wrong))));
-                site.Post("/DirectSinglePayIn/SaveOrdersPayIn", Site.Form("VtOrdersPayInModelList[0].Id", Id(single)));
+                Assert.Contains("<span id=\"total\">1000.00</span>", site.Post("/DirectSinglePayIn/DeleteOrdersPayIn", Site.Form("id", FinancePayInsTests.LineId(wrong))));
+                site.Post("/DirectSinglePayIn/SaveOrdersPayIn", Site.Form("VtOrdersPayInModelList[0].Id", FinancePayInsTests.LineId(single)));
                 Assert.Equal("0\t1000.00\t3", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + singleCode + "'"));
                 var text = Encoding.GetEncoding("gb2312").GetString(site.Send(new HttpRequestMessage(HttpMethod.Get, Site.BaseUrl + "/DirectSinglePayIn/ExportPayInExcel?PayInCode=" + singleCode)).Content.ReadAsByteArrayAsync().Result);
                 Assert.StartsWith("缴款部门：", text);
@@ -235,7 +223,7 @@ namespace Vacation.Tests
                 Assert.EndsWith("总计：1000.00元\n", text);
 
                 site.Post("/IndustryMoneyPayIns/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", wrong + "$", "PayInReamrks", " $"));
-                Assert.DoesNotContain(wrong, site.Post("/IndustryMoneyPayIns/DeleteOrdersPayIn", Site.Form("id", Id(wrong))));
+                Assert.DoesNotContain(wrong, site.Post("/IndustryMoneyPayIns/DeleteOrdersPayIn", Site.Form("id", FinancePayInsTests.LineId(wrong))));
                 Assert.Equal("", Batch(wrong));
 
                 // a pick posted without codes shows the error page

@@ -97,6 +97,12 @@ namespace Vacation.Tests
             }
         }
 
+        /// <summary>The text escaped for a query string.</summary>
+        public static string Q(string text)
+        {
+            return Uri.EscapeDataString(text);
+        }
+
         /// <summary>A unique text for test data.</summary>
         public static string Unique(string prefix)
         {

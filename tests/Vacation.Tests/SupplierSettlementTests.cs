@@ -12,22 +12,9 @@ namespace Vacation.Tests
     /// </summary>
     public class SupplierSettlementTests
     {
-        private static string Q(string text)
+        /// <summary>A product on line whose B2C quota (10 at 1000, child 500) on the date carries the resource; returns its code.</summary>
+        internal static string ResourceProduct(Site site, string name, string date, string resource)
         {
-            return Uri.EscapeDataString(text);
-        }
-
-        /// <summary>
-        /// A supplier and a fixed resource of it (底价 成人 300 儿童 200), a product on line whose B2C quota on the date
-        /// carries that resource, and a member order of 2 adults and 1 child placed through booking; returns the order code.
-        /// </summary>
-        private static string SettledOrder(Site site, string name, string date, out string resource)
-        {
-            var supplier = "GYS" + name;
-            Site.Sql("insert into CrmSupplier (SupplierCode, SupplierName, CreateDate) values ('" + supplier + "', '供应商" + name + "', now())");
-            resource = "ZY" + name;
-            Site.Sql("insert into HotResources (ResourcesCode, ResourcesName, Supplier, ResourcesType, IsFixed, CurrencyType, ReservePrice, ChildrenPrice) values ('" + resource + "', '酒店" + name + "', '" + supplier + "', 1, 1, 1, 300, 200)");
-
             var content = new MultipartFormDataContent();
             foreach (var field in Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", name,
                 "Type", "2", "ProductType", "1", "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "无"))
@@ -41,6 +28,21 @@ namespace Vacation.Tests
             site.Post("/ProductManagement/SubmitAudit", act);
             site.Ajax("/ProductManagement/AuditProduct?InformationCode=" + product);
             site.Post("/ProductManagement/SetProductOnLine", act);
+            return product;
+        }
+
+        /// <summary>
+        /// A supplier and a fixed resource of it (底价 成人 300 儿童 200), a product on line whose B2C quota on the date
+        /// carries that resource, and a member order of 2 adults and 1 child placed through booking; returns the order code.
+        /// </summary>
+        private static string SettledOrder(Site site, string name, string date, out string resource)
+        {
+            var supplier = "GYS" + name;
+            Site.Sql("insert into CrmSupplier (SupplierCode, SupplierName, CreateDate) values ('" + supplier + "', '供应商" + name + "', now())");
+            resource = "ZY" + name;
+            Site.Sql("insert into HotResources (ResourcesCode, ResourcesName, Supplier, ResourcesType, IsFixed, CurrencyType, ReservePrice, ChildrenPrice) values ('" + resource + "', '酒店" + name + "', '" + supplier + "', 1, 1, 1, 300, 200)");
+
+            var product = ResourceProduct(site, name, date, resource);
 
             var mobile = "139" + new Random().Next(10000000, 99999999);
             Assert.Equal("注册成功！", site.Post("/CallCenter/SaveMember", Site.Form("MemberModel.MemberId", "0", "MemberModel.CnName", "张三", "MemberModel.Mobile", mobile, "MemberModel.LevelId", "28")));
@@ -52,7 +54,7 @@ namespace Vacation.Tests
             return code;
         }
 
-        private static string Check(string order, string resource)
+        internal static string Check(string order, string resource)
         {
             return Site.Sql("select ResourceCheckCode from VtResourceCheck where OrdersCode = '" + order + "' and ResourcesCode = '" + resource + "'");
         }

@@ -1,6 +1,4 @@
 using System;
-using System.Net.Http;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -23,19 +21,7 @@ namespace Vacation.Tests
             Site.Sql("insert into CrmSupplier (SupplierCode, SupplierName, CreateDate) values ('" + supplier + "', '供应商" + name + "', now())");
             resource = "ZY" + name;
             Site.Sql("insert into HotResources (ResourcesCode, ResourcesName, Supplier, ResourcesType, IsFixed, IsValid, CurrencyType, Exchange_rate, ReservePrice, ChildrenPrice) values ('" + resource + "', '酒店" + name + "', '" + supplier + "', 1, 1, 2, 1, 1, 300, 200)");
-            var content = new MultipartFormDataContent();
-            foreach (var field in Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", name,
-                "Type", "2", "ProductType", "1", "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "无"))
-                content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
-            var product = Regex.Match(site.Post("/Product/SaveProduct", content), "id=\"code\">(CP\\d+)<").Groups[1].Value;
-            site.Post("/Channels/SaveChannels", Site.Form("ChannelsId", "0", "ChannelsCode", "", "InformationNum", product, "ChannelsType", "1", "RewardMoney", "0"));
-            var channel = Site.Sql("select ChannelsCode from HotChannels where InformationNum = '" + product + "' and ChannelsType = 1");
-            site.Post("/Quota/SaveQuotas", Site.Form("InformationCode", product, "QuotaModel.ChannelsCode", channel, "StartDate", date, "EndDate", date, "QuotaModel.BasicQuota", "10",
-                "QuotaModel.AdultSellPrice", "1000", "QuotaModel.ChildSellPrice", "500", "QuotaModel.StorePrice", "0", "SelResources", resource));
-            var act = Site.Form("InformationCode", product, "InformationCodeS", "", "State", "0");
-            site.Post("/ProductManagement/SubmitAudit", act);
-            site.Ajax("/ProductManagement/AuditProduct?InformationCode=" + product);
-            site.Post("/ProductManagement/SetProductOnLine", act);
+            var product = SupplierSettlementTests.ResourceProduct(site, name, date, resource);
             first = Order(site, product, date, "2", "1", "张三,1,1,310101199001011234,13900000001,1,1;李四,2,1,310101199101011234,13900000002,1,0;王小五,1,1,310101201501011234,,2,0", "1000|500|0|2500");
             second = Order(site, product, date, "1", "0", "赵六,1,1,310101198801011234,13900000003,1,0", "1000|500|0|1000");
             var team = Site.Sql("select TeamNum from VtOrders where OrdersCode = '" + first + "'");

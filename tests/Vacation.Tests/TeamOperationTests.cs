@@ -51,7 +51,7 @@ namespace Vacation.Tests
             return code;
         }
 
-        private static string TeamOf(string order)
+        internal static string TeamOf(string order)
         {
             return Site.Sql("select TeamNum from VtOrders where OrdersCode = '" + order + "'");
         }

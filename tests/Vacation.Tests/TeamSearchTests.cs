@@ -11,11 +11,6 @@ namespace Vacation.Tests
     /// </summary>
     public class TeamSearchTests
     {
-        private static string TeamOf(string order)
-        {
-            return Site.Sql("select TeamNum from VtOrders where OrdersCode = '" + order + "'");
-        }
-
         /// <summary>The folder the site's mail settings write messages to (../.data/mail from src).</summary>
         private static string MailFolder()
         {
@@ -34,8 +29,8 @@ namespace Vacation.Tests
                 Assert.Contains("/Insurance/QueryTeam", menu);
                 var name = Site.Unique("团查询");
                 var product = TeamOperationTests.OnLineProduct(site, name, "2032-03-01", "2032-03-02");
-                var team = TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-03-01", "冯一", "冯一,1", "陈二,2"));
-                var other = TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-03-02", "褚三", "褚三,1"));
+                var team = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-03-01", "冯一", "冯一,1", "陈二,2"));
+                var other = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-03-02", "褚三", "褚三,1"));
 
                 Assert.Contains("<h1>团查询（产品）</h1>", site.Get("/TeamSearch/ModifyTeam?isRole=1"));
                 var list = site.Post("/TeamSearch/QueryTeamPage?isRole=1", Site.Form("TeamGroupModel.ProductCode", product, "TeamGroupModel.StateDate", "2032-03-01", "TeamGroupModel.EndDate", "2032-03-01",
@@ -60,7 +55,7 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var product = TeamOperationTests.OnLineProduct(site, Site.Unique("出团查询"), "2032-04-01", "2032-04-01");
-                var team = TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-04-01", "卫一", "卫一,1"));
+                var team = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-04-01", "卫一", "卫一,1"));
                 Assert.DoesNotContain(team, site.Post("/TeamSearch/QueryTeamPage?isRole=3", Site.Form("TeamGroupModel.ProductCode", product)));
                 Assert.Contains(team, site.Post("/TeamSearch/QueryTeamPage", Site.Form("TeamGroupModel.ProductCode", product)));
                 Assert.Contains("<h1>出团团查询</h1>", site.Get("/TeamSearch/ModifyTeam?isRole=3"));
@@ -75,7 +70,7 @@ namespace Vacation.Tests
             {
                 var name = Site.Unique("配额");
                 var product = TeamOperationTests.OnLineProduct(site, name, "2032-05-01", "2032-05-01");
-                var team = TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-05-01", "蒋一", "蒋一,1", "沈二,2", "韩三,1"));
+                var team = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-05-01", "蒋一", "蒋一,1", "沈二,2", "韩三,1"));
                 Site.Sql("update HotQuota set FloatingQuota = 2 where InformationNum = '" + product + "'");
 
                 var page = site.Get("/TeamSearch/ModifySearchTeam");
@@ -100,7 +95,7 @@ namespace Vacation.Tests
                 var day = DateTime.Today.AddDays(20).ToString("yyyy-MM-dd");
                 var product = TeamOperationTests.OnLineProduct(site, name, day, day);
                 var order = TeamOperationTests.MemberOrder(site, product, day, "杨一", "杨一,1", "朱二,2");
-                var team = TeamOf(order);
+                var team = TeamOperationTests.TeamOf(order);
 
                 Assert.Contains("<td>" + product + "</td><td>" + name + "</td><td>杭州</td>\n<td>出境游</td><td>长线</td><td>5</td>",
                     site.Post("/TeamPM/QueryProductPage", Site.Form("HotInformationModel.InformationCode", product, "HotInformationModel.State", "5")));
@@ -126,8 +121,8 @@ namespace Vacation.Tests
             {
                 var name = Site.Unique("不成团");
                 var product = TeamOperationTests.OnLineProduct(site, name, "2032-07-01", "2032-07-02");
-                var team = TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-07-01", "秦一", "秦一,1"));
-                var kept = TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-07-02", "许二", "许二,1"));
+                var team = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-07-01", "秦一", "秦一,1"));
+                var kept = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-07-02", "许二", "许二,1"));
                 var before = DateTime.Now.AddSeconds(-5);
 
                 Assert.Equal("操作成功！", site.Post("/TeamPM/SaveTeamIsLock", Site.Form("teamCode", team, "teamState", "3")));
@@ -160,7 +155,7 @@ namespace Vacation.Tests
             {
                 var product = TeamOperationTests.OnLineProduct(site, Site.Unique("附加成本"), "2032-08-01", "2032-08-01");
                 var order = TeamOperationTests.MemberOrder(site, product, "2032-08-01", "何一", "何一,1");
-                var team = TeamOf(order);
+                var team = TeamOperationTests.TeamOf(order);
                 var resource = Site.Unique("ZY");
                 Site.Sql("insert into HotResources (ResourcesCode, ResourcesName, ResourcesType, IsValid, ReservePrice) values ('" + resource + "', '接机', 2, 2, 80)");
 
@@ -180,7 +175,7 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var product = TeamOperationTests.OnLineProduct(site, Site.Unique("团队保险"), "2032-09-01", "2032-09-01");
-                var team = TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-09-01", "吕一", "吕一,1", "施二,2"));
+                var team = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-09-01", "吕一", "吕一,1", "施二,2"));
                 var list = site.Post("/Insurance/QueryTeam", Site.Form("TeamGroupModel.ProductCode", product, "PagedSetting.PagedIndex", "1"));
                 Assert.Contains("<h1>团队保险</h1>", list);
                 Assert.Contains("<a href=\"/Insurance/QueryTeamModel?teamCode=" + team + "\">" + team + "</a>", list);

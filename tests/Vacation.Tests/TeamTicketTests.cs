@@ -15,11 +15,6 @@ namespace Vacation.Tests
         private const string Root = "00000000-0000-0000-0000-000000000000";
         private const string AdminLoginId = "00000000-0000-0000-0000-0000000000a1";
 
-        private static string TeamOf(string order)
-        {
-            return Site.Sql("select TeamNum from VtOrders where OrdersCode = '" + order + "'");
-        }
-
         /// <summary>A supplier and one of its resources (type: 字典 ResourcesType, 2 交通) added through their screens; returns the resource code.</summary>
         private static string Resource(Site site, string name, string type, string currency, string rate)
         {
@@ -64,7 +59,7 @@ namespace Vacation.Tests
             {
                 Assert.Contains("/TeamTicket/SerachResourceBalance", site.Get("/Home/Default"));
                 var product = TeamOperationTests.OnLineProduct(site, Site.Unique("机票请款"), "2031-09-01", "2031-09-01");
-                var team = TeamOf(TeamOperationTests.MemberOrder(site, product, "2031-09-01", "何一", "何一,1", "吕二,2"));
+                var team = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, product, "2031-09-01", "何一", "何一,1", "吕二,2"));
                 var name = Site.Unique("机位");
                 var ticket = Resource(site, name, "2", "2", "6.5");
 
@@ -88,8 +83,8 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var product = TeamOperationTests.OnLineProduct(site, Site.Unique("机票合计"), "2031-09-03", "2031-09-04");
-                var team = TeamOf(TeamOperationTests.MemberOrder(site, product, "2031-09-03", "孔一", "孔一,1"));
-                var other = TeamOf(TeamOperationTests.MemberOrder(site, product, "2031-09-04", "曹二", "曹二,1"));
+                var team = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, product, "2031-09-03", "孔一", "孔一,1"));
+                var other = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, product, "2031-09-04", "曹二", "曹二,1"));
                 var ticket = Resource(site, Site.Unique("机位"), "2", "2", "6.5");
                 var hotel = Resource(site, Site.Unique("酒店"), "1", "1", "1");
                 site.Post("/TeamTicket/AddResourceBalance", Request(team, ticket, "1000", ""));
@@ -119,7 +114,7 @@ namespace Vacation.Tests
                 var productName = Site.Unique("机票名单");
                 var product = TeamOperationTests.OnLineProduct(site, productName, "2031-10-01", "2031-10-01");
                 var order = TeamOperationTests.MemberOrder(site, product, "2031-10-01", "金一", "金一,1", "魏二,2");
-                var team = TeamOf(order);
+                var team = TeamOperationTests.TeamOf(order);
                 var leader = AddLeader(site, team, "韩领队");
 
                 var page = site.Get("/TeamTicket/SerachTravel?code=" + team + "&isChina=1");
@@ -177,8 +172,8 @@ namespace Vacation.Tests
                 var member = TeamOperationTests.MemberOrder(site, product, "2031-11-01", "杨一", "杨一,1");
                 var customer = Site.Unique("大客户");
                 var big = BigCustomerOrder(site, product, "2031-11-01", customer);
-                var team = TeamOf(member);
-                Assert.Equal(team, TeamOf(big));
+                var team = TeamOperationTests.TeamOf(member);
+                Assert.Equal(team, TeamOperationTests.TeamOf(big));
                 AddLeader(site, team, "朱领队");
                 AddLeader(site, team, "秦领队");
 

@@ -38,16 +38,6 @@ namespace Vacation.Tests
             return product;
         }
 
-        private static string TeamOf(string order)
-        {
-            return Site.Sql("select TeamNum from VtOrders where OrdersCode = '" + order + "'");
-        }
-
-        private static string Check(string order, string resource)
-        {
-            return Site.Sql("select ResourceCheckCode from VtResourceCheck where OrdersCode = '" + order + "' and ResourcesCode = '" + resource + "'");
-        }
-
         [Fact]
         public void VisaCostsOfATeamAreRequestedAndAdjusted()
         {
@@ -59,10 +49,10 @@ namespace Vacation.Tests
                 var first = TeamOperationTests.MemberOrder(site, product, "2031-08-01", "赵一", "赵一,1", "钱二,2");
                 var second = TeamOperationTests.MemberOrder(site, product, "2031-08-01", "孙三", "孙三,1");
                 var other = TeamOperationTests.MemberOrder(site, product, "2031-08-02", "李四", "李四,1");
-                var team = TeamOf(first);
+                var team = TeamOperationTests.TeamOf(first);
 
                 var page = site.Get("/VisaPay/SeachVisa?teamCode=" + team);
-                var check = Check(first, visa);
+                var check = SupplierSettlementTests.Check(first, visa);
                 Assert.Contains("<td id=\"tramNum\">" + team + "</td>", page);
                 Assert.Contains("<td>" + check + "</td><td>" + first + "</td>", page);
                 Assert.Contains("<td>2/0/0</td>\n<td>600.00</td><td>600.00</td>", page);
@@ -87,7 +77,7 @@ namespace Vacation.Tests
 
                 // 成本调整：结算与扣减；按人数重算（成人 300、儿童 200）
                 page = site.Get("/VisaPay/ModifyVisaCost?teamCode=" + team + "&resourceCode=" + visa);
-                var secondCheck = Check(second, visa);
+                var secondCheck = SupplierSettlementTests.Check(second, visa);
                 Assert.Contains("value=\"" + secondCheck + "\"", page);
                 Assert.Equal("保存签证成本调整", site.Post("/VisaPay/SaveVisaCost", Site.Form("VtResourceCheckModel.ResourceCheckCode", secondCheck, "VtResourceCheckModel.TotalPrice", "280", "VtResourceCheckModel.TotalPocket", "20")));
                 Assert.Equal("300.00\t280.00\t20.00", Site.Sql("select TotalPayable, TotalPrice, TotalPocket from VtResourceCheck where ResourceCheckCode = '" + secondCheck + "'"));
@@ -108,7 +98,7 @@ namespace Vacation.Tests
                 var product = VisaProduct(site, visa, "2031-09-01", "2031-09-01");
                 var first = TeamOperationTests.MemberOrder(site, product, "2031-09-01", "周五", "周五,1", "吴六,2");
                 var second = TeamOperationTests.MemberOrder(site, product, "2031-09-01", "郑七", "郑七,1");
-                var team = TeamOf(first);
+                var team = TeamOperationTests.TeamOf(first);
                 site.Get("/VisaPay/SeachVisa?teamCode=" + team);
 
                 Assert.Contains("<option value=\"" + visa + "\">" + name + "</option>", site.Get("/VisaPay/ViewPage?teamcode=" + team));
@@ -146,7 +136,7 @@ namespace Vacation.Tests
                 var first = TeamOperationTests.MemberOrder(site, product, "2031-10-01", "王八", "王八,1", "冯九,2");
                 var second = TeamOperationTests.MemberOrder(site, product, "2031-10-01", "陈十", "陈十,1");
                 var other = TeamOperationTests.MemberOrder(site, product, "2031-10-02", "褚一", "褚一,1");
-                var team = TeamOf(first);
+                var team = TeamOperationTests.TeamOf(first);
                 site.Get("/VisaPay/SeachVisa?teamCode=" + team);
 
                 Assert.Contains("<option value=\"" + urgent + "\">" + urgentName + "</option>", site.Get("/VisaPay/FastModify?teamCode=" + team + "&resourceCode=" + visa));
@@ -181,7 +171,7 @@ namespace Vacation.Tests
                 Assert.Contains("<td>" + second + "</td><td>陈十</td><td>1/0/0</td><td>150.00</td>", page);
                 Assert.Contains("<td>600.00</td><td>1.0000</td>\n<td>现金</td><td>待付</td>", page);
 
-                var check = Check(second, visa);
+                var check = SupplierSettlementTests.Check(second, visa);
                 page = site.Get("/VisaPay/VisaPayModify?teamCode=" + team + "&resourceCode=" + visa + "&totalPrice=500&totalPocket=0&resourceCheckCode=" + check);
                 Assert.Contains("<h1>按订单请款</h1>", page);
                 Assert.Contains("<td>" + second + "</td><td>陈十</td><td>1/0/0</td><td>500.00</td>", page);
