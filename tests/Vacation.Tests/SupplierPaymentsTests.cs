@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net.Http;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -26,19 +24,7 @@ namespace Vacation.Tests
             resource = "ZY" + name;
             Site.Sql("insert into HotResources (ResourcesCode, ResourcesName, Supplier, ResourcesType, IsFixed, CurrencyType, ReservePrice, ChildrenPrice) values ('" + resource + "', '酒店" + name + "', '" + supplier + "', 1, 1, 1, 300, 200)");
 
-            var content = new MultipartFormDataContent();
-            foreach (var field in Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", name,
-                "Type", "2", "ProductType", "1", "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "无"))
-                content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
-            var product = Regex.Match(site.Post("/Product/SaveProduct", content), "id=\"code\">(CP\\d+)<").Groups[1].Value;
-            site.Post("/Channels/SaveChannels", Site.Form("ChannelsId", "0", "ChannelsCode", "", "InformationNum", product, "ChannelsType", "1", "RewardMoney", "0"));
-            var channel = Site.Sql("select ChannelsCode from HotChannels where InformationNum = '" + product + "' and ChannelsType = 1");
-            site.Post("/Quota/SaveQuotas", Site.Form("InformationCode", product, "QuotaModel.ChannelsCode", channel, "StartDate", date, "EndDate", date, "QuotaModel.BasicQuota", "10",
-                "QuotaModel.AdultSellPrice", "1000", "QuotaModel.ChildSellPrice", "500", "QuotaModel.StorePrice", "0", "SelResources", resource));
-            var act = Site.Form("InformationCode", product, "InformationCodeS", "", "State", "0");
-            site.Post("/ProductManagement/SubmitAudit", act);
-            site.Ajax("/ProductManagement/AuditProduct?InformationCode=" + product);
-            site.Post("/ProductManagement/SetProductOnLine", act);
+            var product = SupplierSettlementTests.ResourceProduct(site, name, date, resource);
 
             var mobile = "139" + new Random().Next(10000000, 99999999);
             Assert.Equal("注册成功！", site.Post("/CallCenter/SaveMember", Site.Form("MemberModel.MemberId", "0", "MemberModel.CnName", "张三", "MemberModel.Mobile", mobile, "MemberModel.LevelId", "28")));
