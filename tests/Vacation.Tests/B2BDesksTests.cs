@@ -140,6 +140,7 @@ namespace Vacation.Tests
                 Assert.Contains("value=\"制作成团通知书\"", site.Get(open));
                 Assert.Equal("412", State(codes[0]));
                 Assert.Equal("412", Held(codes[0]));
+                Assert.Equal("同业成团领用", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + codes[0] + "' order by Id desc limit 1"));
                 var index = site.Get("/B2BResource/ResourceIndex");
                 Assert.Contains("/B2BResource/AbandonOrder?action=B2BResource&code=" + codes[0] + "&state=413", Section(index, "DisplsealEvent"));
                 Assert.DoesNotContain(codes[0], Section(index, "ProcessingEvent"));
@@ -246,6 +247,35 @@ namespace Vacation.Tests
                 var found = site.Post("/ShopSign/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", codes[1], "PageIndex", "1"));
                 Assert.Contains("/ShopSign/OpenOrder?action=ShopSign&code=" + codes[1] + "&state=601", found);
                 Assert.Contains("共 0 条", site.Post("/ShopSign/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", b2b, "PageIndex", "1")));
+            }
+        }
+
+        [Fact]
+        public void SignDesksOfferSignOffOnFullyPaidOrdersOnly()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var product = OrderDesksTests.OnLineProduct(site, Site.Unique("签单付清"), "2031-07-06", "1");
+                var member = OrderDesksTests.MemberOrder(site, product, "2031-07-06", Site.Unique("癸"));
+                site.Get("/B2C/OpenOrder?code=" + member + "&state=102&IsNormalProcess=0");
+                site.Get("/B2C/OkOrder?code=" + member);
+                var b2b = Orders(site, false, 1)[0];
+                var shop = Orders(site, true, 1)[0];
+                Site.Sql("update VtOrders set OperateState = 407 where OrdersCode in ('" + b2b + "', '" + shop + "')");
+                var desks = new[] { "/B2CSignOrder/OpenOrder?code=" + member + "&state=301", "/B2BSignOrder/OpenOrder?action=B2BSignOrder&code=" + b2b + "&state=401", "/ShopSign/OpenOrder?action=ShopSign&code=" + shop + "&state=601" };
+                var signOff = new[] { "value=\"处理完成\"", "value=\"处理完成\"", "value=\"确认处理\"" };
+                var codes = new[] { member, b2b, shop };
+                for (var i = 0; i < 3; i++)
+                {
+                    var unpaid = site.Get(desks[i]);
+                    Assert.Contains("value=\"确认收款\"", unpaid);
+                    Assert.DoesNotContain(signOff[i], unpaid);
+                    site.Post("/OrderManage/SaveSum", Site.Form("payType", "2", "financeInOutMode", "1", "sum", Site.Sql("select TotalAccounts from VtOrders where OrdersCode = '" + codes[i] + "'"), "code", codes[i]));
+                    Assert.Equal("2", Site.Sql("select PayState from VtOrders where OrdersCode = '" + codes[i] + "'"));
+                    var paid = site.Get(desks[i].Replace("OpenOrder", "ManageOrder"));
+                    Assert.Contains(signOff[i], paid);
+                    Assert.DoesNotContain("value=\"打印退款单\"", paid);
+                }
             }
         }
     }

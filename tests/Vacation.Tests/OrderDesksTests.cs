@@ -18,7 +18,7 @@ namespace Vacation.Tests
         /// <summary>
         /// A product of the given type on line with a B2C and a B2B quota for one day, through the product screens.
         /// </summary>
-        private static string OnLineProduct(Site site, string name, string date, string productType)
+        internal static string OnLineProduct(Site site, string name, string date, string productType)
         {
             var content = new MultipartFormDataContent();
             var form = Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", name,
@@ -51,7 +51,7 @@ namespace Vacation.Tests
         }
 
         /// <summary>A member order placed through booking: the caller registered and put on the call-centre screen; returns the order code.</summary>
-        private static string MemberOrder(Site site, string product, string date, string linkMan)
+        internal static string MemberOrder(Site site, string product, string date, string linkMan)
         {
             string mobile;
             lock (Numbers) mobile = "139" + Numbers.Next(10000000, 99999999);
@@ -145,7 +145,7 @@ namespace Vacation.Tests
                 var account = Site.Sql("select m.AccountId from VtOrders o join CrmMember m on m.MemberId = o.MemberId where o.OrdersCode = '" + approved + "'");
                 Assert.NotEmpty(account);
                 Site.Sql("update MemAccount set TravelCardBalance = 10 where AccountId = '" + account + "';"
-                    + "update VtOrders set OrderState = 6, OperateState = 105, TotalPaid = 1000 where OrdersCode in ('" + approved + "', '" + refused + "');"
+                    + "update VtOrders set OrderState = 3, OperateState = 105, TotalPaid = 1000 where OrdersCode in ('" + approved + "', '" + refused + "');"
                     + "update VtOrders set UseTravelCardBalance = 50 where OrdersCode = '" + approved + "';"
                     + "insert into VtRequestRefund (OrdersCode, RefundMoney, ProcedureFee, CreateDate) values ('" + approved + "', 900, 100, now()), ('" + refused + "', 900, 100, now());"
                     + "insert into VtResourceCheck (ResourceCheckCode, OrdersCode, ResourcesCode, ResourcesType, CreateDate) values ('" + approved + "R', '" + approved + "', 'ZY1', 4, now()), ('" + refused + "R', '" + refused + "', 'ZY1', 4, now())");
@@ -163,6 +163,7 @@ namespace Vacation.Tests
                 Assert.Equal("60.00", Site.Sql("select TravelCardBalance from MemAccount where AccountId = '" + account + "'"));
                 Assert.Equal("50.00\t60.00", Site.Sql("select UsedCardPrice, AccountBalance from MemTravelCardExpendHistory where OrdersCode = '" + approved + "'"));
                 Assert.Equal("资源审核完毕", LastRecord(approved));
+                Assert.DoesNotContain(approved, site.Post("/OP/CompleteSetPage", Site.Form("PagedIndex", "1")));
 
                 site.Get("/B2CResource/OpenOrder?code=" + refused + "&state=505");
                 site.Get("/B2CResource/ExamineOrder?code=" + refused + "&state=510");
@@ -179,7 +180,7 @@ namespace Vacation.Tests
             {
                 var product = OnLineProduct(site, Site.Unique("清位单"), "2031-07-04", "2");
                 var order = MemberOrder(site, product, "2031-07-04", Site.Unique("庚"));
-                Site.Sql("update VtOrders set OrderState = 6, OperateState = 105 where OrdersCode = '" + order + "'");
+                Site.Sql("update VtOrders set OrderState = 3, OperateState = 105 where OrdersCode = '" + order + "'");
                 Assert.Contains(order, Section(site.Get("/B2CResource/ResourceIndex"), "ClearBit"));
                 Assert.Contains("/B2CResource/ClearBit?code=" + order, site.Get("/B2CResource/OpenOrder?code=" + order + "&state=505"));
                 var index = site.Get("/B2CResource/ClearBit?code=" + order);

@@ -116,17 +116,17 @@ namespace Vacation.Tests
                 Assert.Contains("银行转账", verify);
 
                 site.Post("/OrderManage/SaveSum", Site.Form("payType", "2", "financeInOutMode", "2", "sum", "600", "code", first));
-                Assert.Equal("600.00\t2", OrderDesksTests.Column(first, "TotalPaid, PayState"));
+                Assert.Equal("600.00\t3", OrderDesksTests.Column(first, "TotalPaid, PayState"));
                 Assert.Matches("^11\\d{8}\t1\t600.00\t2\t2$", Site.Sql("select ProceedsRefundCode, ProceedsType, ReceiveRefundSum, Type, ProceedsChannel from VtProceedsRefund where OrdersCode = '" + first + "'"));
                 Assert.Contains("同业签单已确认收取金额：600", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + first + "'"));
                 site.Post("/OrderManage/SaveSum", Site.Form("payType", "2", "financeInOutMode", "1", "sum", "1000", "code", first));
-                Assert.Equal("1600.00\t3", OrderDesksTests.Column(first, "TotalPaid, PayState"));
+                Assert.Equal("1600.00\t2", OrderDesksTests.Column(first, "TotalPaid, PayState"));
                 Assert.Contains("<span id=\"paid\">1600.00</span>", site.Get("/OrderManage/VerifyReceip?orderCode=" + first));
 
                 // 团外补差价：whatever is entered, the order counts as paid in full
                 Assert.Contains("团外补差价确认收款", site.Get("/OrderManage/OutTeamVerifyReceip?orderCode=" + second));
                 site.Post("/OrderManage/SaveBalanceSum", Site.Form("payType", "2", "financeInOutMode", "1", "sum", "100", "code", second));
-                Assert.Equal("1600.00\t3", OrderDesksTests.Column(second, "TotalPaid, PayState"));
+                Assert.Equal("1600.00\t2", OrderDesksTests.Column(second, "TotalPaid, PayState"));
                 Assert.Contains("同业签单已确认收取全额。", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + second + "'"));
 
                 // a sum that is not a number is refused and changes nothing
@@ -250,7 +250,7 @@ namespace Vacation.Tests
                 var one = site.Post("/DistributorsOrders/QueryOrders", Site.Form("Distributors.DistributorsCode", customer, "OrdersCode", second, "OrderState", "0", "PayState", "0"));
                 Assert.Contains("<td>" + second + "</td>", one);
                 Assert.DoesNotContain("<td>" + first + "</td>", one);
-                Assert.Contains("共 0 条", site.Post("/DistributorsOrders/QueryOrders", Site.Form("Distributors.DistributorsCode", customer, "OrderState", "0", "PayState", "3")));
+                Assert.Contains("共 0 条", site.Post("/DistributorsOrders/QueryOrders", Site.Form("Distributors.DistributorsCode", customer, "OrderState", "0", "PayState", "2")));
                 Assert.Contains("共 2 条", site.Post("/DistributorsOrders/OrdersListPaging", Site.Form("Distributors.DistributorsCode", customer, "PagedSetting.PagedIndex", "1")));
 
                 // the administrator added the customer, so its orders are the administrator's as a seller

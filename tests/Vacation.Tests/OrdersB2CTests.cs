@@ -70,8 +70,8 @@ namespace Vacation.Tests
                 // remark, payment
                 var remarks = site.Post("/B2C/InsertRemark?code=" + first, Site.Form("OrdersCode", first, "OperateContent", "客人要求靠窗"));
                 Assert.Contains("客人要求靠窗", remarks);
-                site.Post("/B2C/UpdatePay", Site.Form("OrdersCode", first, "PayType", "2", "FinalPayTime", "2031-07-20 12:00", "IsSum", "0"));
-                Assert.Equal("2\t2031-07-20 12:00:00\t0\t2", Site.Sql("select PayType, FinalPayTime, IsSum, IsOnLinePay from VtOrders where OrdersCode = '" + first + "'"));
+                site.Post("/B2C/UpdatePay", Site.Form("OrdersCode", first, "PayType", "2", "FinalPayTime", "2031-07-20 12:00", "IsSum", "2"));
+                Assert.Equal("2\t2031-07-20 12:00:00\t2\t2", Site.Sql("select PayType, FinalPayTime, IsSum, IsOnLinePay from VtOrders where OrdersCode = '" + first + "'"));
                 var shown = site.Get("/B2C/ShowOrder?code=" + first);
                 Assert.Contains("月结", shown);
                 Assert.Contains("新增的订单备注内容{客人要求靠窗}", shown);
@@ -87,7 +87,7 @@ namespace Vacation.Tests
 
                 // confirm: out of my list into the completed one
                 site.Get("/B2C/OkOrder?code=" + first);
-                Assert.Equal("3\t104", State(first));
+                Assert.Equal("6\t104", State(first));
                 Assert.Equal("104\t0", Site.Sql("select OperatState, OrdersGetState from VtOrdersGet where OrdersCode = '" + first + "'"));
                 index = site.Get("/B2C/OrderIndex");
                 var complete = index.Substring(index.IndexOf("id=\"complete\""));

@@ -8,7 +8,7 @@
 <p>联系人（姓名,手机）<input type="text" name="tourist_info" /></p>
 <p>出行人（每人：姓名,性别1男2女,证件类型,证件号码,手机,类型1成人2儿童3老人,单房1是0否；多人以分号分隔）<br /><textarea name="visitor_info" rows="3" cols="80"></textarea></p>
 <p>价格（成人价|儿童价|单房差|总价）<input type="text" name="PriceInfo" /> 保险费用 <input type="text" name="totalInsurancePrice" value="0" /></p>
-<p>支付方式 <select name="PayType"><option value="1">现付</option><option value="2">月结</option></select> 全款 <select name="IsSum"><option value="1">是</option><option value="0">否</option></select>
+<p>支付方式 <select name="PayType"><option value="1">现付</option><option value="2">月结</option></select> 全款 <select name="IsSum"><option value="1">是</option><option value="2">否</option></select>
 开发票 <select name="IsChoseInvoice"><option value="0">否</option><option value="1">是</option></select> 发票抬头和内容 <input type="text" name="InvoiceInformation" /></p>
 <p>配送地址 <input type="text" name="DistributionInfo" /> 备注 <input type="text" name="Remark" /></p>
 <% if (check == "BookingOrderCheck") { %>

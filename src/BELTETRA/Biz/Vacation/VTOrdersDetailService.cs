@@ -44,7 +44,7 @@ namespace BELTETRA.Biz.Vacation
         public IList<VtOrdersDetailModel> GetTeamOrderDetail(string teamCode, int type)
         {
             using (var db = DBTools.Open())
-                return db.Query<VtOrdersDetailModel>("select d.*, d.Amount as TotalAccounts, cast(d.DetailId as char) as OrderDetailCode, o.ProduceName, o.LinkManName, o.LeaveDate, o.OrderState from VtOrdersDetail d join VtOrders o on o.OrdersCode = d.OrdersCode where o.TeamNum = @teamCode and o.OrderState <> 6 and d.OrderDetailLevel = @type and d.IsAvlid = 1 order by d.OrdersCode, d.DetailId", new { teamCode, type }).ToList();
+                return db.Query<VtOrdersDetailModel>("select d.*, d.Amount as TotalAccounts, cast(d.DetailId as char) as OrderDetailCode, o.ProduceName, o.LinkManName, o.LeaveDate, o.OrderState from VtOrdersDetail d join VtOrders o on o.OrdersCode = d.OrdersCode where o.TeamNum = @teamCode and o.OrderState <> 3 and d.OrderDetailLevel = @type and d.IsAvlid = 1 order by d.OrdersCode, d.DetailId", new { teamCode, type }).ToList();
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace BELTETRA.Biz.Vacation
         public decimal? GetTeamOrderDetailByTeam(string teamCode, string priceName)
         {
             using (var db = DBTools.Open())
-                return db.ExecuteScalar<decimal?>("select sum(d.Amount) from VtOrdersDetail d join VtOrders o on o.OrdersCode = d.OrdersCode where o.TeamNum = @teamCode and o.OrderState <> 6 and d.PriceName = @priceName and d.IsAvlid = 1", new { teamCode, priceName });
+                return db.ExecuteScalar<decimal?>("select sum(d.Amount) from VtOrdersDetail d join VtOrders o on o.OrdersCode = d.OrdersCode where o.TeamNum = @teamCode and o.OrderState <> 3 and d.PriceName = @priceName and d.IsAvlid = 1", new { teamCode, priceName });
         }
 
         public IList<VtOrdersDetailModel> GetListByOrdersCode(string code)

@@ -13,7 +13,7 @@
 <table id="orders" border="1">
 <tr><th>订单号</th><th>联系人</th><th>人数</th><th>应收</th><th>已收</th><th>状态</th></tr>
 <% foreach (var o in Model.OrdersModelList.Concat(Model.OrdersModelListCan)) { %>
-<tr><td><a href="/TeamCheck/GetOrdersDetail?code=<%: Url.Encode(o.OrdersCode) %>"><%: o.OrdersCode %></a></td><td><%: o.LinkManName %></td><td><%: o.PeopleCount %></td><td><%: o.TotalAccounts %></td><td><%: o.TotalPaid %></td><td><%: o.OrderState == 6 ? "已取消" : "有效" %></td></tr>
+<tr><td><a href="/TeamCheck/GetOrdersDetail?code=<%: Url.Encode(o.OrdersCode) %>"><%: o.OrdersCode %></a></td><td><%: o.LinkManName %></td><td><%: o.PeopleCount %></td><td><%: o.TotalAccounts %></td><td><%: o.TotalPaid %></td><td><%: o.OrderState == 3 ? "已取消" : "有效" %></td></tr>
 <% } %>
 </table>
 <p><a href="/TeamCheck/GetOrders?teamCode=<%: Url.Encode(team.TramNum) %>">订单（按分销商、来源）</a>

@@ -15,7 +15,7 @@
 <input type="hidden" name="OrdersCode" value="<%= o.OrdersCode %>" />
 <p>支付方式 <select name="PayType"><% foreach (var i in (List<SelectListItem>)ViewData["PayType"]) { %><option value="<%= i.Value %>"<%= i.Value == o.PayType.ToString() ? " selected" : "" %>><%= Html.Encode(i.Text) %></option><% } %></select>
 最晚付款时间 <input type="text" name="FinalPayTime" value="<%= o.FinalPayTime == DateTime.MinValue ? "" : o.FinalPayTime.ToString("yyyy-MM-dd HH:mm") %>" />
-<select name="IsSum"><option value="1"<%= o.IsSum == 1 ? " selected" : "" %>>全款</option><option value="0"<%= o.IsSum == 0 ? " selected" : "" %>>非全款</option></select>
+<select name="IsSum"><option value="1"<%= o.IsSum == 1 ? " selected" : "" %>>全款</option><option value="2"<%= o.IsSum == 2 ? " selected" : "" %>>非全款</option></select>
 <input type="submit" value="保存" /></p>
 </form>
 <h3>内部备注</h3>

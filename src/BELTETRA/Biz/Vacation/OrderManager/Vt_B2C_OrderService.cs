@@ -110,12 +110,12 @@ namespace BELTETRA.Biz.Vacation.OrderManager
         }
 
         /// <summary>
-        /// OP 已完成：此员工领用过、退款申请已审核的订单
+        /// OP 已完成：此员工以 OP 审核（OP完毕、OP放弃）了退款申请的订单
         /// </summary>
         public PagedList<VtOrdersModel> GetCompleteOPOrdersList(int pagedIndex, int pagedSize, Guid employeeId)
         {
             return DBTools.QueryPaged<VtOrdersModel>("select o.* from VtOrders o where exists (select 1 from VtRequestRefund r where r.OrdersCode = o.OrdersCode and r.PayoutState in (1, 2))"
-                + " and exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetEmployee = @employeeId)"
+                + " and exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetEmployee = @employeeId and g.OperatState in (702, 703))"
                 + " and not exists (select 1 from VtOrdersGet g where g.OrdersCode = o.OrdersCode and g.OrdersGetState = @Current)",
                 new { employeeId, Current = (int)OrderGetState.正常订单 }, "o.CreateDate desc, o.OrdersId desc", pagedIndex, pagedSize);
         }

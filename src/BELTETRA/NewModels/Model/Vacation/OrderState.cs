@@ -7,10 +7,10 @@ namespace BELTETRA.NewModels.Model.Vacation
     {
         新订单 = 1,
         处理中 = 2,
-        出团通知单 = 3,
+        订单取消 = 3,
         已出团 = 4,
         已完成 = 5,
-        订单取消 = 6,
+        出团通知单 = 6,
 
         Cancel = 订单取消
     }

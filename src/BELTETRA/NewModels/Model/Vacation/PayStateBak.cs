@@ -6,8 +6,8 @@ namespace BELTETRA.NewModels.Model.Vacation
     public enum PayStateBak
     {
         未付款 = 1,
-        部分付款 = 2,
-        已付款 = 3,
+        已付款 = 2,
+        部分付款 = 3,
         已出团 = 4
     }
 }

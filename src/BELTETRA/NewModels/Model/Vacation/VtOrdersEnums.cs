@@ -8,8 +8,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         /// <summary>付款状态（PayState）</summary>
         public enum TotalPaid
         {
-            PartPaymentOk = 2,
-            TotalPaymentOk = 3
+            PartPaymentOk = 3,
+            TotalPaymentOk = 2
         }
 
         /// <summary>操作状态（OperateState）</summary>

@@ -339,8 +339,8 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
             {
                 q.TeamGroupModel = db.QueryFirstOrDefault<TeamGroupModel>(TeamSql + " where g.TramNum = @code", new { code }) ?? new TeamGroupModel { TramNum = code };
                 var orders = db.Query<VtOrdersModel>("select o.*, o.DistributorsName as DistributorName, o.LinkManName as MemberName, o.CreateByName as EmployeeName, cast(o.AdultNum + o.ChildNum + o.OldNum as char) as PeopleCount from VtOrders o where o.TeamNum = @code order by o.OrdersId", new { code }).ToList();
-                q.OrdersModelList = orders.Where(o => o.OrderState != 6).ToList();
-                q.OrdersModelListCan = orders.Where(o => o.OrderState == 6).ToList();
+                q.OrdersModelList = orders.Where(o => o.OrderState != (int)OrderState.Cancel).ToList();
+                q.OrdersModelListCan = orders.Where(o => o.OrderState == (int)OrderState.Cancel).ToList();
             }
             foreach (var o in q.OrdersModelList)
                 GetOrderResourceList(o.OrdersCode, dictPath);

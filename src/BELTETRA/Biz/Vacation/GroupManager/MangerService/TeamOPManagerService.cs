@@ -27,8 +27,8 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
                     ?? new FinalPayTimeModel { InformationCode = productCode, ChannelsType = channelsType };
         }
 
-        internal const string TeamSql = "select g.*, (select count(*) from VtOrders o where o.TeamNum = g.TramNum and o.OrderState <> 6) as OrderCount,"
-            + " (select coalesce(sum(o.AdultNum + o.ChildNum + o.OldNum), 0) from VtOrders o where o.TeamNum = g.TramNum and o.OrderState <> 6) as PeopleCount from TeamGroup g";
+        internal const string TeamSql = "select g.*, (select count(*) from VtOrders o where o.TeamNum = g.TramNum and o.OrderState <> 3) as OrderCount,"
+            + " (select coalesce(sum(o.AdultNum + o.ChildNum + o.OldNum), 0) from VtOrders o where o.TeamNum = g.TramNum and o.OrderState <> 3) as PeopleCount from TeamGroup g";
 
         /// <summary>
         /// 团（按团号），带订单数、人数与线路类别；没有时只带团号
