@@ -10,13 +10,13 @@ namespace Vacation.Tests
     public class InvoicesTests
     {
         /// <summary>A member order for two adults placed through booking (a caller on the call-centre screen); returns its code.</summary>
-        private static string MemberOrder(Site site, string product, string date, decimal price, decimal insurance)
+        private static string MemberOrder(Site site, string product, string date, decimal price, decimal insurance, string insuranceAddOn = "")
         {
             site.Get("/CallCenter/CallsScreen?loginMobile1=4008&loginMobile=139" + new Random().Next(10000000, 99999999));
             var total = (2 * price).ToString();
             var code = site.Post("/Booking/AddMemberOrder", Site.Form("line_id", product, "out_date", date, "user_num", "2", "children_num", "0", "old_num", "0",
                 "tourist_info", "张三,13900000001", "visitor_info", "张三,1,1,310101199001011234,13900000001,1,0;李四,2,1,310101199101011234,13900000002,1,0",
-                "PriceInfo", price + "|" + (price / 2) + "|0|" + total, "PayType", "1", "IsSum", "1", "FightRoom", "-1", "TotalInsurancePrice", insurance.ToString(), "IsInvoice", "1")).Trim('"');
+                "PriceInfo", price + "|" + (price / 2) + "|0|" + total, "PayType", "1", "IsSum", "1", "FightRoom", "-1", "TotalInsurancePrice", insurance.ToString(), "insurance", insuranceAddOn, "IsInvoice", "1")).Trim('"');
             Assert.Matches("^DD\\d{8}$", code);
             return code;
         }
@@ -110,7 +110,7 @@ namespace Vacation.Tests
             }
         }
 
-        private static string SaveAddOn(Site site, string name, string type, string department, string edit = "")
+        internal static string SaveAddOn(Site site, string name, string type, string department, string edit = "")
         {
             site.Post("/SubOrders/Save", Site.Form("Edit", edit, "SubOrdersDetailCode", edit, "SubOrdersName", name, "XmlKey", type, "Deparmentcode", department, "TramState", "1"));
             return Site.Sql("select SubOrdersDetailCode from SubOrdersDetail where SubOrdersName = '" + name + "'");
@@ -130,6 +130,7 @@ namespace Vacation.Tests
                 var code = SaveAddOn(site, name, "1", "BM03");
                 Assert.Matches("^FJ\\d{8}$", code);
                 Assert.Equal("1\tBM03\t签证部\t1\t1", Site.Sql("select XmlKey, Deparmentcode, DepartmentName, TramState, IsValid from SubOrdersDetail where SubOrdersDetailCode = '" + code + "'"));
+                Assert.Contains("<td>" + code + "</td><td>" + name + "</td>", site.Get("/OrderManage/InitAddDetailOrder?code="));
                 Assert.Equal("true", site.Post("/SubOrders/Check", Site.Form("SubOrdersName", name)));
                 Assert.Equal("false", site.Post("/SubOrders/Check", Site.Form("SubOrdersName", name + "无")));
 
@@ -146,6 +147,7 @@ namespace Vacation.Tests
 
                 site.Get("/SubOrders/IsValid?SubOrdersDetailCode=" + code + "&IsValid=0");
                 Assert.Equal("0", Site.Sql("select IsValid from SubOrdersDetail where SubOrdersDetailCode = '" + code + "'"));
+                Assert.DoesNotContain(code, site.Get("/OrderManage/InitAddDetailOrder?code="));
                 Assert.DoesNotContain(code, site.Get("/SubOrders/SearchSubOrder?SubOrdersName=" + Site.Q(renamed) + "&XmlKey=&Deparmentcode=&IsValid=1"));
                 Assert.Contains(code, site.Get("/SubOrders/SearchSubOrder?SubOrdersName=" + Site.Q(renamed) + "&XmlKey=&Deparmentcode=&IsValid=0"));
             }
@@ -157,11 +159,11 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var product = BookingTests.OnLineProduct(site, Site.Unique("附加"), "2032-03-04", 600, 0, 20);
-                var order = MemberOrder(site, product, "2032-03-04", 600, 0);
-                var name = Site.Unique("接送");
-                var code = SaveAddOn(site, name, "4", "BM01");
-                // an add-on sold on the order: an order detail whose product is the add-on
-                Site.Sql("insert into VtOrdersDetail (OrdersCode, PriceName, UnitPrice, Quantity, Amount, ProductCode, OrderDetailLevel) values ('" + order + "', '" + name + "', 80, 2, 160, '" + code + "', 2)");
+                var name = Site.Unique("保险");
+                var code = SaveAddOn(site, name, "2", "BM01");
+                // an add-on sold on the order: the insurance chosen on booking
+                var order = MemberOrder(site, product, "2032-03-04", 600, 160, code);
+                Assert.Contains("<option value=\"" + code + "\">" + name + "</option>", site.Get("/Booking/MemberDetailTravel?line_id=" + product));
 
                 var count = site.Get("/SubOrders/SubOrderCountIndex?type=0&SubOrdersName=" + Site.Q(name) + "&XmlKey=&Deparmentcode=&OrderCode=");
                 Assert.Contains("<td>" + order + "</td>", count);

@@ -288,8 +288,8 @@ namespace Vacation.Tests
                 string resource;
                 var order = CostedOrder(site, name, "2031-08-09", 4, out resource);
                 var team = Team(order);
-                var insurance = "BX" + name;
-                Site.Sql("insert into HotInformation (InformationCode, InformationName, ProductType) values ('" + insurance + "', '旅游意外险" + name + "', 5)");
+                var insurance = InvoicesTests.SaveAddOn(site, "旅游意外险" + name, "2", "BM01");
+                var visa = InvoicesTests.SaveAddOn(site, "签证" + name, "1", "BM03");
                 Assert.Contains("/Insurances/SearchInsurance", site.Get("/Home/Default"));
 
                 var teams = site.Post("/Insurances/SearchInsurance", Site.Form("TramNum", team, "TramState", "1", "PagedSetting.PagedIndex", "1"));
@@ -298,6 +298,7 @@ namespace Vacation.Tests
 
                 var edit = site.Get("/Insurances/DetailInsurance?PayoutState=1&TeamNum=" + team + "&TramState=1");
                 Assert.Contains("<option value=\"" + insurance + "\">旅游意外险" + name + "</option>", edit);
+                Assert.DoesNotContain(visa, edit);
                 var ids = Site.Sql("select group_concat(TravellerId order by TravellerId) from VtOrdersTraveller where OrdersCode = '" + order + "'").Split(',');
                 Assert.Equal(3, ids.Length);
                 var form = Site.Form("TramNum", team, "TramState", "1",

@@ -8,7 +8,7 @@
 附加产品类型 <select name="AdditionalProductType"><% foreach (var i in (List<SelectListItem>)ViewData["AdditionalProductType"]) { %><option value="<%= i.Value %>"><%= Html.Encode(i.Text) %></option><% } %></select></p>
 <table border="1" class="subjoin">
 <tr><th>产品编号</th><th>附加产品</th></tr>
-<% foreach (var p in Model.SubjoinProductModelList) { %><tr><td><%= Html.Encode(p.InformationCode) %></td><td><%= Html.Encode(p.InformationName) %></td></tr><% } %>
+<% foreach (var p in Model.SubjoinProductModelList) { %><tr><td><%= Html.Encode(p.SubjoinProductCode) %></td><td><%= Html.Encode(p.SubjoinProductName) %></td></tr><% } %>
 </table>
 </body>
 </html>

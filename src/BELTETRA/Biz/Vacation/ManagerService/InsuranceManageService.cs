@@ -30,7 +30,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         {
             var code = string.IsNullOrEmpty(subjoinProductCode) || subjoinProductCode == "-1" ? null : subjoinProductCode;
             using (var db = DBTools.Open())
-                return db.Query<VtTravellerInsuranceModel>("select t.TravellerId, t.OrdersCode, t.Name, t.CertifyNo, i.SubjoinProductCode, i.InsuranceNo, h.InformationName as SubjoinProductName from VtOrdersTraveller t join VtOrders o on o.OrdersCode = t.OrdersCode left join VtTravellerInsurance i on i.TravellerId = t.TravellerId left join HotInformation h on h.InformationCode = i.SubjoinProductCode where o.TeamNum = @teamNum and (@code is null or i.SubjoinProductCode = @code) order by t.TravellerId",
+                return db.Query<VtTravellerInsuranceModel>("select t.TravellerId, t.OrdersCode, t.Name, t.CertifyNo, i.SubjoinProductCode, i.InsuranceNo, s.SubOrdersName as SubjoinProductName from VtOrdersTraveller t join VtOrders o on o.OrdersCode = t.OrdersCode left join VtTravellerInsurance i on i.TravellerId = t.TravellerId left join SubOrdersDetail s on s.SubOrdersDetailCode = i.SubjoinProductCode where o.TeamNum = @teamNum and (@code is null or i.SubjoinProductCode = @code) order by t.TravellerId",
                     new { teamNum, code }).ToList();
         }
 
@@ -52,12 +52,11 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         }
 
         /// <summary>
-        /// 附加产品（ProductType 4 起）
+        /// 有效的保险类附加产品
         /// </summary>
         public IList<HotSubjoinProductModel> GetSubproductList()
         {
-            using (var db = DBTools.Open())
-                return db.Query<HotSubjoinProductModel>("select InformationCode as SubjoinProductCode, InformationName as SubjoinProductName from HotInformation where ProductType >= 4 order by InformationCode").ToList();
+            return new HotSubjoinProductService().GetHotSubjoinProductModels(1, HotSubjoinProductService.Insurance);
         }
 
         /// <summary>

@@ -88,7 +88,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         }
 
         /// <summary>
-        /// 按价格日历计价：成人、老人按成人价，儿童按儿童价，单房差按页面报价（PriceInfo 第三项），再加保险
+        /// 按价格日历计价：成人、老人按成人价，儿童按儿童价，单房差按页面报价（PriceInfo 第三项），再加保险（其明细的产品为所选的保险附加产品）
         /// </summary>
         private bool AddOrder(OrderBookingQModel model, int orderType, int channelsType, int? memberId, string distributorsCode, string customerName, string pinYinPath, out string result)
         {
@@ -141,7 +141,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                 if (model.old_num > 0) details.Add(new VtOrdersDetailModel { PriceName = "老人", UnitPrice = quota.AdultSellPrice, Quantity = model.old_num });
                 if (model.children_num > 0) details.Add(new VtOrdersDetailModel { PriceName = "儿童", UnitPrice = quota.ChildSellPrice, Quantity = model.children_num });
                 if (singleRooms > 0 && singleRoomPrice > 0) details.Add(new VtOrdersDetailModel { PriceName = "单房差", UnitPrice = singleRoomPrice, Quantity = singleRooms });
-                if (model.TotalInsurancePrice > 0) details.Add(new VtOrdersDetailModel { PriceName = "保险", UnitPrice = model.TotalInsurancePrice, Quantity = 1 });
+                if (model.TotalInsurancePrice > 0 || !string.IsNullOrEmpty(model.insurance)) details.Add(new VtOrdersDetailModel { PriceName = "保险", UnitPrice = model.TotalInsurancePrice, Quantity = 1, ProductCode = model.insurance });
                 decimal total = 0;
                 foreach (var d in details)
                 {
@@ -188,7 +188,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                 foreach (var d in details)
                 {
                     d.OrdersCode = order.OrdersCode;
-                    d.ProductCode = order.InformationCode;
+                    d.ProductCode = d.ProductCode ?? order.InformationCode;
                     db.Execute("insert into VtOrdersDetail (OrdersCode, PriceName, UnitPrice, Quantity, Amount, ProductCode) values (@OrdersCode, @PriceName, @UnitPrice, @Quantity, @Amount, @ProductCode)", d, tran);
                 }
                 foreach (var t in travellers)

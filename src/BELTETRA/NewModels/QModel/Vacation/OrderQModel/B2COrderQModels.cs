@@ -29,6 +29,6 @@ namespace BELTETRA.NewModels.QModel.Vacation.OrderQModel
         public HotResourcesModel ResourcesModel { get; set; }
         public VtResourceCheckModel ResourceCheckModel { get; set; }
 
-        public List<HotInformationModel> SubjoinProductModelList { get; set; } = new List<HotInformationModel>();
+        public List<HotSubjoinProductModel> SubjoinProductModelList { get; set; } = new List<HotSubjoinProductModel>();
     }
 }
