@@ -10,7 +10,7 @@
 <p>价格（成人价|儿童价|单房差|总价）<input type="text" name="PriceInfo" /> 保险费用 <input type="text" name="totalInsurancePrice" value="0" /></p>
 <p>支付方式 <select name="PayType"><option value="1">现付</option><option value="2">月结</option></select> 全款 <select name="IsSum"><option value="1">是</option><option value="2">否</option></select>
 开发票 <select name="IsChoseInvoice"><option value="0">否</option><option value="1">是</option></select> 发票抬头和内容 <input type="text" name="InvoiceInformation" /></p>
-<p>保险 <select name="insurance"><option value="">无</option><% foreach (var i in (IEnumerable<BELTETRA.NewModels.Model.Vacation.HotSubjoinProductModel>)ViewData["insurance"]) { %><option value="<%= Html.Encode(i.SubjoinProductCode) %>"><%= Html.Encode(i.SubjoinProductName) %></option><% } %></select></p>
+<p>保险 <select name="insurance"><option value="">无</option><% foreach (var i in new BELTETRA.Biz.Vacation.ManagerService.InsuranceManageService().GetSubproductList()) { %><option value="<%= Html.Encode(i.SubjoinProductCode) %>"><%= Html.Encode(i.SubjoinProductName) %></option><% } %></select></p>
 <p>配送地址 <input type="text" name="DistributionInfo" /> 备注 <input type="text" name="Remark" /></p>
 <% if (check == "BookingOrderCheck") { %>
 <p>会员积分 <%= Model.MemberPoints %>，等级 <%= Model.MemberLevel %>，旅游卡余额 <span id="balance"><%= Model.TravelCardBalance.ToString("0.00") %></span>

@@ -115,7 +115,6 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.OrderModels = _service.GetMemberOrderByMemberId(vm);
                 //推荐产品
                 qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
-                ViewData["insurance"] = new InsuranceManageService().GetSubproductList();
                 return View(qModel);
             }
             catch (Exception ex)
@@ -142,7 +141,6 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
-                ViewData["insurance"] = new InsuranceManageService().GetSubproductList();
 
                 return View(qModel);
             }
@@ -399,7 +397,6 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays); //推荐产品
-                ViewData["insurance"] = new InsuranceManageService().GetSubproductList();
                 if (qModel.HotInformation.ProductType == 3)
                     qModel.HotInformation.PaymentType = 1;
 
@@ -566,7 +563,6 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
-                ViewData["insurance"] = new InsuranceManageService().GetSubproductList();
                 new ProductBaseInfoService().updateProductAttention(qModel.line_id);
 
                 return View(qModel);
@@ -765,7 +761,6 @@ namespace BELTETRA.Web.Vacation.Controllers
                 if (qModel.HotInformation.ProductType == 3)
                     qModel.HotInformation.PaymentType = 1;
                 qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays); //推荐产品
-                ViewData["insurance"] = new InsuranceManageService().GetSubproductList();
                 new ProductBaseInfoService().updateProductAttention(qModel.line_id);
 
                 return View(qModel);
@@ -928,7 +923,6 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
-                ViewData["insurance"] = new InsuranceManageService().GetSubproductList();
                 new ProductBaseInfoService().updateProductAttention(qModel.line_id);
 
 
