@@ -1,5 +1,5 @@
 #!/bin/bash
-# Starts the site on this machine: MariaDB, the FTP server for uploaded documents,
+# Starts the site on this machine: MariaDB, the FTP server for uploaded documents, the word splitter,
 # fastcgi-mono-server4 and nginx, all on 127.0.0.1. `./start.sh stop` ends them.
 # VACATION_PORT (8080), VACATION_DB_PORT (3306), VACATION_FCGI_PORT (9000) and VACATION_FTP_PORT (2121)
 # set the ports; the site reads them from .data/run/site.config. The data lives under .data/.
@@ -14,7 +14,7 @@ RUN="$DATA/run"
 export MONO_IOMAP=all
 
 stop() {
-  for name in nginx fastcgi ftp mariadb; do
+  for name in nginx fastcgi ftp segmenter mariadb; do
     if [ -f "$RUN/$name.pid" ]; then
       pid="$(cat "$RUN/$name.pid")"
       kill "$pid" 2>/dev/null || true
@@ -63,6 +63,10 @@ fi
 # FTP server for uploaded files (user and password as in Web.config)
 /usr/bin/python3 -m pyftpdlib -i 127.0.0.1 -p "$FTP_PORT" -w -d "$DATA/ftp" -u vacation -P vacation >"$DATA/log/ftp.log" 2>&1 &
 echo $! > "$RUN/ftp.pid"
+
+# Stand-in for the word-splitting program: finishes the tag tasks (stubs/TermSegmenter.py)
+/usr/bin/python3 "$ROOT/stubs/TermSegmenter.py" "$DB_PORT" >"$DATA/log/segmenter.log" 2>&1 &
+echo $! > "$RUN/segmenter.pid"
 
 # fastcgi-mono-server4 and nginx
 fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:"$FCGI_PORT" \

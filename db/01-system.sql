@@ -24,7 +24,9 @@ create table SysFunction (
   FunctionId char(36) not null primary key,
   Name varchar(100) not null,
   Url varchar(200) null,
-  SortNo int not null default 0
+  SortNo int not null default 0,
+  -- 0：只作权限判断的功能，不出现在菜单
+  IsMenu tinyint(1) not null default 1
 );
 
 create table RoleFunction (

@@ -74,6 +74,7 @@ insert into SysFunction (FunctionId, Name, Url, SortNo) values
 ('00000000-0000-0000-0006-000000000004', '产品审核不通过', '/ProductManagement/TestProduct', 604),
 ('00000000-0000-0000-0006-000000000005', '产品上线', '/ProductManagement/SetProductOnLine', 605),
 ('00000000-0000-0000-0006-000000000006', '产品下线', '/ProductManagement/SetProductDownLine', 606);
+update SysFunction set IsMenu = 0 where FunctionId between '00000000-0000-0000-0006-000000000003' and '00000000-0000-0000-0006-000000000006';
 
 insert into RoleFunction (RoleId, FunctionId)
 select '00000000-0000-0000-0000-0000000000f1', FunctionId from SysFunction where FunctionId like '00000000-0000-0000-0006-%';

@@ -51,7 +51,7 @@ namespace BELTETRA.BIZ.Proxy
         {
             using (var db = DBTools.Open())
                 return db.Query<FunctionModel>(
-                    "select distinct f.FunctionId, f.Name, f.Url, f.SortNo from SysFunction f join RoleFunction rf on rf.FunctionId = f.FunctionId join EmployeeRole er on er.RoleId = rf.RoleId where er.EmployeeId = @employeeId order by f.SortNo",
+                    "select distinct f.FunctionId, f.Name, f.Url, f.SortNo, f.IsMenu from SysFunction f join RoleFunction rf on rf.FunctionId = f.FunctionId join EmployeeRole er on er.RoleId = rf.RoleId where er.EmployeeId = @employeeId order by f.SortNo",
                     new { employeeId }).ToList();
         }
 

@@ -203,6 +203,7 @@ namespace Vacation.Tests
                 Assert.Contains(">" + order + "</a>", site.Get("/B2BSignBillQuery/ProcessOkOrders"));
                 var found = site.Post("/B2BSignBillQuery/QueryOrders", Site.Form("OrderModel.OrdersCode", order, "PagedSetting.PagedIndex", "1"));
                 Assert.Contains("共 1 条", found);
+                Assert.Matches("<form method=\"post\" action=\"/B2BSignBillQuery/QueryOrderPaging\"><p>\\n<input type=\"hidden\" name=\"OrderModel.OrdersCode\" value=\"" + order + "\" />[\\s\\S]*<button type=\"submit\" name=\"PagedSetting.PagedIndex\" value=\"1\">1</button>", found);
             }
         }
 

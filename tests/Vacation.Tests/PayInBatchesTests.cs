@@ -67,6 +67,7 @@ namespace Vacation.Tests
                 Assert.Contains("value=\"" + cash + "\"", candidates);
                 Assert.Contains("value=\"" + bank + "\"", candidates);
                 Assert.DoesNotContain(other, candidates);
+                Assert.DoesNotContain("NewAddOrdersPayIn", candidates);
 
                 var batch = site.Post("/PayIn/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", cash + "$" + bank + "$"));
                 var code = Regex.Match(batch, "id=\"payincode\">(PI\\d{8})<").Groups[1].Value;

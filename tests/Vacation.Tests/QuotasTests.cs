@@ -83,6 +83,7 @@ namespace Vacation.Tests
                 Assert.Equal("False", site.Post("/Channels/SearchQuotaByChannel", Site.Form("ChannelsCode", b2c)));
                 AddQuotas(site, product, b2c, "2030-01-01", "2030-01-01");
                 Assert.Equal("True", site.Post("/Channels/SearchQuotaByChannel", Site.Form("ChannelsCode", b2c)));
+                Assert.Matches("onsubmit=\"return deleteChannel\\(this\\)\"[\\s\\S]*function deleteChannel\\(form\\) \\{[^}]*fetch\\(\"/Channels/SearchQuotaByChannel\"", site.Get("/Channels/ModifyChannels?InformationNum=" + product));
                 Assert.Equal("", site.Post("/Channels/DeleteChannel", Site.Form("ChannelsCode", b2b)));
                 Assert.DoesNotContain(b2b, site.Get("/Channels/DetailChannels?InformationNum=" + product));
             }

@@ -19,8 +19,9 @@ namespace Vacation.Tests
         {
             var supplier = "GYS" + name;
             Site.Sql("insert into CrmSupplier (SupplierCode, SupplierName, ChargerName, CreateDate) values ('" + supplier + "', '供应商" + name + "', '赵经理', now());"
-                + "insert into CrmSupplierLinkMan (SupplierLinkManCode, SupplierCode, LinkManName, LinkManType, Phone, Mobile, IsAvlid, CreateDate) values ('LX" + name + "', '" + supplier + "', '钱会计', 2, '0571-1234', '13800000000', 1, now());"
-                + "insert into CommContract (ContractCode, ContractName, DistributorsCode, ContractType, RecType, Currency, StartDate, EndDate, State, CreateDate, SettledType, BankAccount, SettledAccount, SettledNum) values ('HT" + name + "', '合同" + name + "', '" + supplier + "', 1, 2, 1, now(), now(), 0, now(), " + settledType + ", '工商银行', '供应商" + name + "', '6222" + name.GetHashCode().ToString("X8") + "')");
+                + "insert into CrmSupplierLinkMan (SupplierLinkManCode, SupplierCode, LinkManName, LinkManType, Phone, Mobile, IsAvlid, CreateDate) values ('LX" + name + "', '" + supplier + "', '钱会计', 2, '0571-1234', '13800000000', 1, now())");
+            Assert.Contains("添加成功。", site.Post("/Contract/SupplierAddContract", SuppliersTests.Contract(supplier, 1, "合同" + name, 0, "2099-12-31", "a.doc",
+                "Contract.SettledType", settledType.ToString(), "Contract.BankAccount", "工商银行", "Contract.SettledAccount", "供应商" + name, "Contract.SettledNum", Account(name))));
             resource = "ZY" + name;
             Site.Sql("insert into HotResources (ResourcesCode, ResourcesName, Supplier, ResourcesType, IsFixed, CurrencyType, ReservePrice, ChildrenPrice) values ('" + resource + "', '酒店" + name + "', '" + supplier + "', 1, 1, 1, 300, 200)");
 
@@ -35,6 +36,11 @@ namespace Vacation.Tests
             Assert.Matches("^DD\\d{8}$", code);
             site.Get("/Supplier/SettlementCheck?code=" + code);
             return code;
+        }
+
+        private static string Account(string name)
+        {
+            return "6222" + name.Substring(name.Length - 8);
         }
 
         private static string Team(string order)
@@ -244,7 +250,7 @@ namespace Vacation.Tests
                 Assert.Contains("<td>" + draw + "</td>", slip);
                 Assert.Contains("<td id=\"money\">800.00</td><th>金额大写</th><td id=\"moneyBig\">捌佰元整</td>", slip);
                 Assert.Contains("<td>转账</td><th>结算方式</th><td>月结</td>", slip);
-                Assert.Contains("<td>工商银行</td>", slip);
+                Assert.Contains("<th>开户银行</th><td>工商银行</td><th>账号</th><td>" + Account(name) + "</td>", slip);
                 Assert.Contains("<td>酒店" + name + "</td>", slip);
 
                 var list = site.Post("/GroupPayMentPrint/BalanceListGroup", Site.Form("BalanceModel.SupplierName", "供应商" + name, "BalanceModel.PayType", "1", "BalanceModel.DrawState", "0", "pageIndex", "1", "pageSize", "10"));

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -16,11 +17,12 @@ namespace Vacation.Tests
             return Regex.Match(page, "id=\"code\">(GYS\\d+)<").Groups[1].Value;
         }
 
-        private static MultipartFormDataContent Contract(string code, int type, string name, int state, string endDate, string fileName)
+        /// <summary>The contract form's fields; fields adds more (the supplier contract's settlement).</summary>
+        internal static MultipartFormDataContent Contract(string code, int type, string name, int state, string endDate, string fileName, params string[] fields)
         {
             var content = new MultipartFormDataContent();
-            foreach (var field in Site.Form("Contract.DistributorsCode", code, "Contract.ContractType", type.ToString(), "Contract.ContractName", name,
-                "Contract.RecType", "2", "Contract.Currency", "1", "Contract.StartDate", "2020-01-01", "Contract.EndDate", endDate, "Contract.State", state.ToString()))
+            foreach (var field in Site.Form(new[] { "Contract.DistributorsCode", code, "Contract.ContractType", type.ToString(), "Contract.ContractName", name,
+                "Contract.RecType", "2", "Contract.Currency", "1", "Contract.StartDate", "2020-01-01", "Contract.EndDate", endDate, "Contract.State", state.ToString() }.Concat(fields).ToArray()))
                 content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
             if (fileName != null)
                 content.Add(new ByteArrayContent(Encoding.UTF8.GetBytes("合同正文 " + name)), "\"fileUpload\"", "\"" + fileName + "\"");
@@ -208,16 +210,20 @@ namespace Vacation.Tests
             {
                 var code = AddSupplier(site, Site.Unique("供应商"));
                 var name = Site.Unique("合同");
-                site.Post("/Contract/AddContract", Contract(code, 1, name, 0, "2099-12-31", "a.doc"));
+                site.Post("/Contract/AddContract", Contract(code, 1, name, 0, "2099-12-31", "a.doc", "Contract.SettledType", "1", "Contract.BankAccount", "工商银行", "Contract.SettledAccount", "上海某旅行社", "Contract.SettledNum", "6222001"));
                 var contract = ContractCode(site, name);
 
                 var edit = site.Get("/Contract/Edit?code=" + contract);
+                Assert.Contains("<option value=\"1\" selected=\"selected\">月结</option>", edit);
+                Assert.Contains("name=\"Contract.SettledNum\" value=\"6222001\"", edit);
                 Assert.Contains("当前：月结", edit);
                 Assert.Contains("当前：人民币", edit);
                 var renamed = Site.Unique("改名");
                 Assert.Contains("更新成功。", site.Post("/Contract/EditContract", Site.Form("Contract.ContractCode", contract, "Contract.DistributorsCode", code, "Contract.ContractType", "1", "Contract.ContractName", renamed, "Contract.RecType", "3", "Contract.Currency", "2", "Contract.StartDate", "2020-01-01", "Contract.EndDate", "2099-12-31")));
                 Assert.Contains("当前：预付", site.Get("/Contract/EditSupplier?code=" + contract));
-                Assert.Equal("修改成功。", site.Post("/Contract/EditSupplierContract", Site.Form("Contract.ContractCode", contract, "Contract.ContractName", renamed, "Contract.RecType", "1", "Contract.Currency", "1", "Contract.StartDate", "2020-01-01", "Contract.EndDate", "2099-12-31")));
+                Assert.Equal("修改成功。", site.Post("/Contract/EditSupplierContract", Site.Form("Contract.ContractCode", contract, "Contract.ContractName", renamed, "Contract.RecType", "1", "Contract.Currency", "1", "Contract.StartDate", "2020-01-01", "Contract.EndDate", "2099-12-31",
+                    "Contract.SettledType", "3", "Contract.BankAccount", "建设银行", "Contract.SettledAccount", "某旅行社", "Contract.SettledNum", "6227002")));
+                Assert.Equal("3\t建设银行\t某旅行社\t6227002", Site.Sql("select SettledType, BankAccount, SettledAccount, SettledNum from CommContract where ContractCode = '" + contract + "'"));
                 Assert.Contains(renamed, site.Get("/CrmSupplier/SupplierInfo?code=" + code + "&detailTab=1"));
                 Assert.Contains("系统管理员更新了合同。", site.Get("/CrmSupplier/SupplierInfo?code=" + code + "&detailTab=2"));
 

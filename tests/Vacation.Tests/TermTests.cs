@@ -162,17 +162,20 @@ namespace Vacation.Tests
         }
 
         [Fact]
-        public void TagTaskIsUnfinishedUntilTheSegmenterMarksIt()
+        public void TagTaskIsFinishedByTheSegmenterWithTheProductsWordsInTheLibrary()
         {
             using (var site = Site.SignedIn())
             {
-                var product = Site.Unique("P");
-                var tag = site.Post("/Term/AddTermTask", Site.Form("ObjectId", product, "ObjTagId", "1"));
+                var product = Site.Unique("CP");
+                Site.Sql("delete from CommTermWord where Word in ('蜈支洲岛', '南山寺');"
+                    + "insert into HotInformation (InformationCode, InformationName, Features) values ('" + product + "', '三亚蜈支洲岛五日游', '<p>游览南山寺</p>')");
+                var tag = site.Post("/Term/AddTermTask", Site.Form("ObjectId", product, "ObjTagId", "6"));
                 Assert.Matches("^[0-9a-f-]{36}$", tag);
-                Assert.Equal(product, Site.Sql("select ObjectId from CommTermTask where TaskTag = '" + tag + "' and IsFinish = 0"));
-                Assert.Equal("0", site.Post("/Term/IsTermTaskFinish", Site.Form("TaskTag", tag)));
-                Site.Sql("update CommTermTask set IsFinish = 1 where TaskTag = '" + tag + "'");
+                for (int i = 0; i < 60 && site.Post("/Term/IsTermTaskFinish", Site.Form("TaskTag", tag)) == "0"; i++)
+                    System.Threading.Thread.Sleep(500);
                 Assert.Equal("1", site.Post("/Term/IsTermTaskFinish", Site.Form("TaskTag", tag)));
+                Assert.Contains("\"Word\":\"蜈支洲岛\",\"WordCategory\":\"名词\"", site.Post("/Term/GetWordForPage", Site.Form("Word", "蜈支洲岛")));
+                Assert.Contains("\"Word\":\"南山寺\",\"WordCategory\":\"地名\"", site.Post("/Term/GetWordForPage", Site.Form("Word", "南山寺")));
             }
         }
     }

@@ -20,11 +20,20 @@
 <% if (!string.IsNullOrEmpty(c.ChannelsCode)) { %>
 <a href="<%= Url.Action("SearchQuotas", "Quota", new { InformationCode = c.InformationNum, ChannelsCode = c.ChannelsCode }) %>">库存</a>
 <a href="<%= Url.Action("SetQuotaMarketingRule", "MarketingRule", new { InformationCode = c.InformationNum, ChannelsCode = c.ChannelsCode }) %>">营销规则</a>
-<form action="<%= Url.Action("SearchQuotaByChannel") %>" method="post" style="display:inline"><input type="hidden" name="ChannelsCode" value="<%= Html.Encode(c.ChannelsCode) %>" /><input type="submit" value="是否有库存" /></form>
-<form action="<%= Url.Action("DeleteChannel") %>" method="post" style="display:inline"><input type="hidden" name="ChannelsCode" value="<%= Html.Encode(c.ChannelsCode) %>" /><input type="submit" value="删除" /></form>
+<form action="<%= Url.Action("DeleteChannel") %>" method="post" style="display:inline" onsubmit="return deleteChannel(this)"><input type="hidden" name="ChannelsCode" value="<%= Html.Encode(c.ChannelsCode) %>" /><input type="submit" value="删除" /></form>
 <% } %></p>
 <% } %>
 </div>
+<script>
+function deleteChannel(form) {
+    var body = new URLSearchParams(new FormData(form));
+    fetch("<%= Url.Action("SearchQuotaByChannel") %>", { method: "POST", body: body }).then(function (r) { return r.text(); }).then(function (hasQuota) {
+        if (hasQuota == "True") alert("该渠道下有库存，不能删除。");
+        else fetch(form.action, { method: "POST", body: body }).then(function () { location.href = "<%= Url.Action("ModifyChannels", new { InformationNum = Model.InformationNum }) %>"; });
+    });
+    return false;
+}
+</script>
 <form action="<%= Url.Action("CheckChannelsTypeIsExists") %>" method="post"><p>渠道类型是否已有
 <input type="hidden" name="InformationNum" value="<%= Html.Encode(Model.InformationNum) %>" />
 <select name="ChannelsType"><% foreach (var t in types) { %><option value="<%= t.Key %>"><%= Html.Encode(t.Value) %></option><% } %></select>

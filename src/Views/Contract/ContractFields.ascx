@@ -13,6 +13,14 @@
 <p>币种 <select name="Contract.Currency">
 <% foreach (var item in xml.GetDictionaryList("Currency")) { %><option value="<%= item.Key %>"<%= item.Key == c.Currency.ToString() ? " selected=\"selected\"" : "" %>><%= Html.Encode(item.Value) %></option><% } %>
 </select><% if (c.CurrencyValue != null) { %> 当前：<%= Html.Encode(c.CurrencyValue.Value) %><% } %></p>
+<% if (c.ContractType == 1) { %>
+<p>付款方式 <select name="Contract.SettledType">
+<% foreach (var item in xml.GetDictionaryList("SettledType")) { %><option value="<%= item.Key %>"<%= item.Key == (isNew ? "4" : c.SettledType.ToString()) ? " selected=\"selected\"" : "" %>><%= Html.Encode(item.Value) %></option><% } %>
+</select></p>
+<p>开户银行 <input type="text" name="Contract.BankAccount" value="<%= Html.Encode(c.BankAccount) %>" />
+结算户名 <input type="text" name="Contract.SettledAccount" value="<%= Html.Encode(c.SettledAccount) %>" />
+结算账号 <input type="text" name="Contract.SettledNum" value="<%= Html.Encode(c.SettledNum) %>" /></p>
+<% } %>
 <p>开始日期 <input type="text" name="Contract.StartDate" value="<%= isNew ? "" : c.StartDate.ToString("yyyy-MM-dd") %>" placeholder="yyyy-MM-dd" /></p>
 <p>结束日期 <input type="text" name="Contract.EndDate" value="<%= isNew ? "" : c.EndDate.ToString("yyyy-MM-dd") %>" placeholder="yyyy-MM-dd" /></p>
 <% if (isNew) { %>

@@ -11,6 +11,6 @@
 <input type="hidden" name="PagedSetting.PagedIndex" value="1" /><input type="submit" value="查询" /></p>
 </form>
 <p><a href="/Merchandiser/UntreatedOrders">待处理</a> <a href="/Merchandiser/ProcessingOrders">处理中</a></p>
-<% Html.RenderPartial("~/Views/OrderManage/OrderTable.ascx", Model); %>
+<% ViewData["paging"] = "UntreatedOrdersPageing?PagedSetting.PagedIndex"; Html.RenderPartial("~/Views/OrderManage/OrderTable.ascx", Model); %>
 </body>
 </html>

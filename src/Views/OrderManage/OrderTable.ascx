@@ -13,3 +13,7 @@
 <% } %>
 </table>
 <p>第 <%= Model.OrderList.PagedIndex %> / <%= Model.OrderList.PageCount %> 页，共 <%= Model.OrderList.TotalCount %> 条</p>
+<% var paging = ((string)ViewData["paging"] ?? "").Split('?');
+   if (paging.Length == 2) { %><form method="post" action="<%= Url.Action(paging[0]) %>"><p>
+<% foreach (var key in Request.QueryString.AllKeys.Concat(Request.Form.AllKeys).Where(k => k != null && k != paging[1]).Distinct()) { %><input type="hidden" name="<%= Html.Encode(key) %>" value="<%= Html.Encode(Request[key]) %>" /><% } %>
+<% for (int i = 1; i <= Model.OrderList.PageCount; i++) { %><button type="submit" name="<%= paging[1] %>" value="<%= i %>"><%= i %></button> <% } %></p></form><% } %>

@@ -1,2 +1,2 @@
 <%@ Control Language="C#" Inherits="System.Web.Mvc.ViewUserControl<BELTETRA.NewModels.QModel.Vacation.OrderQModel.B2BOrdersQModels>" %>
-<% Html.RenderPartial("~/Views/OrderManage/OrderTable.ascx", Model); %>
+<% ViewData["paging"] = "PagingMerchandiserAffirmOrders?pageIndex"; Html.RenderPartial("~/Views/OrderManage/OrderTable.ascx", Model); %>

@@ -11,6 +11,6 @@
 <input type="hidden" name="PagedSetting.PagedIndex" value="1" /><input type="submit" value="查询" /></p>
 </form>
 <p><a href="/ResourceCheck/InitMerchandiserAffirmOrders">出团确认书</a> <a href="/ResourceCheck/InitToBeOutTeamOrders">待出团</a> <a href="/ResourceCheck/SettlementOrders">待结算</a> <a href="/ResourceCheck/PendingOrder?pageIndex=1">待处理</a> <a href="/ResourceCheck/ResourceOkOrders?pageIndex=1">已处理</a></p>
-<% Html.RenderPartial("~/Views/OrderManage/OrderTable.ascx", Model); %>
+<% ViewData["paging"] = "PagingToBeConfirmOrders?pageIndex"; Html.RenderPartial("~/Views/OrderManage/OrderTable.ascx", Model); %>
 </body>
 </html>

@@ -11,6 +11,6 @@
 <input type="hidden" name="PagedSetting.PagedIndex" value="1" /><input type="submit" value="查询" /></p>
 </form>
 <p><a href="/ShopOrderSignQuery/TeamOrders">待签单</a> <a href="/ShopOrderSignQuery/OutTeamOrders">待复签</a> <a href="/ShopOrderSignQuery/PendingOrders">待处理</a> <a href="/ShopOrderSignQuery/ProcessOkOrders">已处理</a></p>
-<% Html.RenderPartial("~/Views/OrderManage/OrderTable.ascx", Model); %>
+<% ViewData["paging"] = "TeamOrdersPaging?PagedSetting.PagedIndex"; Html.RenderPartial("~/Views/OrderManage/OrderTable.ascx", Model); %>
 </body>
 </html>

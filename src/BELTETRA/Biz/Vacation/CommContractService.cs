@@ -79,7 +79,7 @@ namespace BELTETRA.Biz.Vacation
             {
                 model.CreateDate = db.ExecuteScalar<DateTime>("select now()");
                 model.ContractCode = "HT" + db.ExecuteScalar<long>("select nextval(CommContractSeq)").ToString("000000");
-                db.Execute("insert into CommContract (ContractCode, ContractName, DistributorsCode, ContractType, RecType, Currency, StartDate, EndDate, ContractPath, State, CreateDate) values (@ContractCode, @ContractName, @DistributorsCode, @ContractType, @RecType, @Currency, @StartDate, @EndDate, @ContractPath, @State, @CreateDate)", model);
+                db.Execute("insert into CommContract (ContractCode, ContractName, DistributorsCode, ContractType, RecType, Currency, StartDate, EndDate, ContractPath, State, CreateDate, SettledType, BankAccount, SettledAccount, SettledNum) values (@ContractCode, @ContractName, @DistributorsCode, @ContractType, @RecType, @Currency, @StartDate, @EndDate, @ContractPath, @State, @CreateDate, @SettledType, @BankAccount, @SettledAccount, @SettledNum)", model);
             }
             return model.ContractCode;
         }
@@ -91,7 +91,7 @@ namespace BELTETRA.Biz.Vacation
         {
             using (var db = DBTools.Open())
             {
-                db.Execute("update CommContract set ContractName = @ContractName, RecType = @RecType, Currency = @Currency, StartDate = @StartDate, EndDate = @EndDate where ContractCode = @ContractCode", model);
+                db.Execute("update CommContract set ContractName = @ContractName, RecType = @RecType, Currency = @Currency, StartDate = @StartDate, EndDate = @EndDate, SettledType = @SettledType, BankAccount = @BankAccount, SettledAccount = @SettledAccount, SettledNum = @SettledNum where ContractCode = @ContractCode", model);
                 return db.QueryFirstOrDefault<string>("select DistributorsCode from CommContract where ContractCode = @ContractCode", new { model.ContractCode });
             }
         }

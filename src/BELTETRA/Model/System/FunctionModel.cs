@@ -11,5 +11,7 @@ namespace BELTETRA.Model.System
         public string Name { get; set; }
         public string Url { get; set; }
         public int SortNo { get; set; }
+        /// <summary>false：只作权限判断，不出现在菜单</summary>
+        public bool IsMenu { get; set; }
     }
 }

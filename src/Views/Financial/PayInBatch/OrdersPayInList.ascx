@@ -12,10 +12,12 @@
 </table>
 <p><input type="submit" value="加入收款单" /></p>
 </form>
+<% if (ViewContext.Controller.GetType().GetMethod("NewAddOrdersPayIn") != null) { %>
 <form action="<%= Url.Action("NewAddOrdersPayIn") %>" method="post">
 <input type="hidden" name="OrdersCode" value="<%= Html.Encode(Model.OrdersCode) %>" /><input type="hidden" name="TeamNum" value="<%= Html.Encode(Model.TeamNum) %>" /><input type="hidden" name="DistributorName" value="<%= Html.Encode(Model.DistributorName) %>" />
 <p><input type="submit" value="按查询条件全部加入" /></p>
 </form>
+<% } %>
 <script>
 document.getElementById("pick").onsubmit = function () {
     var codes = "", remarks = "";
