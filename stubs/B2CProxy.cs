@@ -9,12 +9,12 @@ namespace BELTETRA.Biz.VacationProxy
     public class B2CProxy
     {
         /// <summary>
-        /// 订单操作状态 oldState → newState（operatorType 0 为系统）；返回改动的订单数
+        /// 订单操作状态 oldState → newState（operatorType 0 为系统），只改仍在 oldState 的订单；返回改动的订单数
         /// </summary>
         public int UpdateOrdersGet(string ordersCode, int operatorType, int oldState, int newState)
         {
             using (var db = DBTools.Open())
-                return db.Execute("update VtOrders set OperateState = @newState where OrdersCode = @ordersCode", new { ordersCode, newState });
+                return db.Execute("update VtOrders set OperateState = @newState where OrdersCode = @ordersCode and OperateState = @oldState", new { ordersCode, oldState, newState });
         }
     }
 }

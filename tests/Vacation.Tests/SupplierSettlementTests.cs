@@ -85,6 +85,7 @@ namespace Vacation.Tests
                 var name = Site.Unique("审核");
                 string resource;
                 var order = SettledOrder(site, name, "2031-07-02", out resource);
+                Assert.Equal("800.00", Site.Sql("select TotalPayable from VtResourceCheck where OrdersCode = '" + order + "'"));
                 var page = site.Get("/Supplier/SettlementCheck?code=" + order);
                 Assert.Contains("结算审核 " + order, page);
                 Assert.Contains("<td>酒店" + name + "</td>", page);
@@ -170,6 +171,9 @@ namespace Vacation.Tests
                     "ResourceBalance.isFix", "1", "ResourceBalance.BalanceType", "2", "ResourceBalance.DrawMoney", "500"));
                 Assert.Contains("请款合计：500", list);
                 Assert.Equal("1\t500.00\t1\t0", Site.Sql("select isTicket, DrawMoney, FinancingType, DrawState from VtResourceBalance where ResourceCheckCode = '" + check + "'"));
+                // a collection (代收转付) is not a request
+                site.Post("/Supplier/OutResourceBalance", Site.Form("OrderModel.OrdersCode", order, "OrderModel.ResourceCheckCode", check, "OrderModel.ResourcesCode", resource, "OrderModel.SupplierCode", "GYS" + name,
+                    "OrderModel.SupplierName", "供应商" + name, "OrderModel.Exchange_rate", "1", "OrderModel.SettledType", "4", "FinanceInOutMode", "1", "Money", "150"));
                 Assert.Contains("name=\"ResourceBalance.DrawMoney\" value=\"250", site.Get("/Supplier/ModifyResourceBalanceSupply?resourceCode=" + resource + "&totalPrice=760&totalPocket=10&resourceCheckCode=" + check + "&Isfix=1"));
             }
         }

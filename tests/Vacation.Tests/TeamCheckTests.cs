@@ -162,7 +162,7 @@ namespace Vacation.Tests
                 string first, second, resource;
                 var team = Team(site, Site.Unique("成本"), "2031-07-04", out first, out second, out resource);
                 var extra = "FG" + team;
-                Site.Sql("insert into HotResources (ResourcesCode, ResourcesName, Supplier, ResourcesType, IsFixed, IsValid, CurrencyType, Exchange_rate, ReservePrice) values ('" + extra + "', '导游服务" + team + "', null, 4, 2, 2, 1, 1, 150)");
+                Site.Sql("insert into HotResources (ResourcesCode, ResourcesName, Supplier, ResourcesType, IsFixed, IsValid, CurrencyType, Exchange_rate, ReservePrice) values ('" + extra + "', '导游服务" + team + "', null, 4, 2, 2, 2, 6.5, 150)");
                 site.Get("/TeamCheck/ModifyTeamCheck?code=" + team);
                 Assert.Contains("<option value=\"" + extra + "\">", site.Get("/TeamCheck/SearchResourceName?type=4&teamCode=" + team));
                 Assert.Equal("150.00", Cell(site.Get("/TeamCheck/SearchResourceBycode?code=" + extra + "&type=4&teamCode=" + team), "totalPayable"));
@@ -170,17 +170,18 @@ namespace Vacation.Tests
                     "VtResourceCheckModel.AdultManNum", "2", "VtResourceCheckModel.TotalPayable", "300", "VtResourceCheckModel.TotalPrice", "320"));
                 Assert.Contains("导游服务" + team, costs);
                 var page = site.Get("/TeamCheck/ModifyTeamCheck?code=" + team);
-                Assert.Equal("1420.00/0.00", Cell(page, "teamTotalPayable"));
-                Assert.Equal("2080.00", Cell(page, "teamGross"));
+                // the added cost is in USD at 6.5: 320 counts 2080
+                Assert.Equal("3180.00/0.00", Cell(page, "teamTotalPayable"));
+                Assert.Equal("320.00", Cell(page, "teamGross"));
 
                 // fixed costs: one changed, then both at once
                 var fixedCheck = Site.Sql("select ResourceCheckCode from VtResourceCheck where OrdersCode = '" + first + "' and IsFixed = 1");
                 Assert.Contains(fixedCheck, site.Get("/TeamCheck/ModifyResourceFix?teamCode=" + team + "&resourceCode=" + resource));
                 Assert.Contains(fixedCheck, site.Post("/TeamCheck/UpdateResourceFix", Site.Form("VtResourceCheckModel.ResourceCheckCode", fixedCheck, "VtResourceCheckModel.TeamNum", team, "VtResourceCheckModel.TotalPrice", "900", "VtResourceCheckModel.TotalPocket", "100")));
-                Assert.Equal("1520.00/100.00", Cell(site.Get("/TeamCheck/ModifyTeamCheck?code=" + team), "teamTotalPayable"));
+                Assert.Equal("3280.00/100.00", Cell(site.Get("/TeamCheck/ModifyTeamCheck?code=" + team), "teamTotalPayable"));
                 Assert.Contains("（2 项）", site.Get("/TeamCheck/ModifyResourceFixBatch?teamCode=" + team + "&resourceCode=" + resource));
                 site.Post("/TeamCheck/UpdateResourceFixBatch", Site.Form("VtResourceCheckModel.ResourceCheckCode", fixedCheck, "VtResourceCheckModel.TeamNum", team, "VtResourceCheckModel.TotalPrice", "850", "VtResourceCheckModel.TotalPocket", "0"));
-                Assert.Equal("850.00\t0.00", Site.Sql("select TotalPrice, TotalPocket from VtResourceCheck where ResourceCheckCode = '" + fixedCheck + "'"));
+                Assert.Equal("850.00/0.00,850.00/0.00", Site.Sql("select group_concat(concat(TotalPrice, '/', TotalPocket)) from VtResourceCheck where TeamNum = '" + team + "' and ResourcesCode = '" + resource + "'"));
 
                 var extraCheck = Site.Sql("select ResourceCheckCode from VtResourceCheck where TeamNum = '" + team + "' and IsFixed = 2");
                 Assert.DoesNotContain(extraCheck, site.Get("/TeamCheck/DeleteTeamResource?code=" + extraCheck + "&tramNum=" + team));
@@ -211,6 +212,7 @@ namespace Vacation.Tests
                 form = site.Get("/TeamCheck/ModifyResourceBalanceSupply" + query);
                 Assert.Equal("500.00", Cell(form, "payTotalPrice"));
                 Assert.Equal("250.00", Cell(form, "drawMoney"));
+                Assert.Equal("500.00", Cell(site.Get("/TeamCheck/ModifyResourceBalance" + query), "payTotalPrice"));
                 Assert.Equal(draw, Cell(site.Get("/TeamCheck/PaymentRequest?code=" + draw + "&teamCode=" + team), "balanceCode"));
 
                 Assert.Equal("抱歉，此成本已请款，无法删除！", site.Get("/TeamCheck/DeleteTeamResource?code=" + check + "&tramNum=" + team));

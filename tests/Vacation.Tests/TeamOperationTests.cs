@@ -14,12 +14,12 @@ namespace Vacation.Tests
     {
         private static readonly Random Numbers = new Random();
 
-        /// <summary>A product on line with a B2C channel and quota for two days and one day of itinerary; returns its code.</summary>
-        internal static string OnLineProduct(Site site, string name, string from, string to)
+        /// <summary>A product on line (线路类型 productType) with a B2C channel and quota for two days and one day of itinerary; returns its code.</summary>
+        internal static string OnLineProduct(Site site, string name, string from, string to, string productType = "1")
         {
             var content = new MultipartFormDataContent();
             foreach (var field in Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", name,
-                "Type", "2", "ProductType", "1", "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "集合时间：出发前一天通知"))
+                "Type", "2", "ProductType", productType, "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "集合时间：出发前一天通知"))
                 content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
             var code = Regex.Match(site.Post("/Product/SaveProduct", content), "id=\"code\">(CP\\d+)<").Groups[1].Value;
             Site.Sql("insert into HotTravel (TravelCode, InformationNum, Days, Title, Content, Traffic, Diet) values ('" + Site.Unique("T") + "', '" + code + "', 1, '杭州—三亚', '抵达三亚入住酒店', '1', '1,3')");
@@ -117,12 +117,14 @@ namespace Vacation.Tests
                 Assert.Contains("<td>贰仟元整</td>", page);
                 Assert.Contains("<td id=\"debt\">2000.00</td>", page);
 
+                var state = Site.Sql("select OperateState from VtOrders where OrdersCode = '" + order + "'");
                 Assert.Contains("上传的附件不是Word文档", site.Post("/TeamOperation/SaveCreateClustering", Upload(form, "fileUpload", "notice.txt")));
                 Assert.Equal("0", Site.Sql("select count(*) from TeamInGroupNotice where OrdersCode = '" + order + "'"));
                 page = site.Post("/TeamOperation/SaveCreateClustering", Upload(form, "fileUpload", "notice.doc"));
                 Assert.Contains("<p id=\"message\">添加成功!</p>", page);
-                Assert.Contains("<td id=\"state\">407</td>", page);
-                Assert.Equal(team + "\t407", Site.Sql("select n.TeamNum, o.OperateState from TeamInGroupNotice n join VtOrders o on o.OrdersCode = n.OrdersCode where n.OrdersCode = '" + order + "'"));
+                // the order is not in 已解除 (401), so its state stays
+                Assert.Contains("<td id=\"state\">" + state + "</td>", page);
+                Assert.Equal(team + "\t" + state, Site.Sql("select n.TeamNum, o.OperateState from TeamInGroupNotice n join VtOrders o on o.OrdersCode = n.OrdersCode where n.OrdersCode = '" + order + "'"));
                 Assert.Equal("11\t。订单code：" + order + "的成团通知书已制作", Site.Sql("select OpState, OperatorContent from TeamOperateRecord where TeamNum = '" + team + "'"));
                 Assert.Equal("制作成团通知书", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + order + "'"));
                 Assert.Equal("内容 notice.doc", site.Get("/TeamOperation/PrintZTGroup?code=" + order));
@@ -165,7 +167,8 @@ namespace Vacation.Tests
                 var leader = Site.Sql("select TeamLeaderCode from TeamLeader where TeamNum = '" + team + "'");
                 Assert.Equal(name + "\t0\t13800000001", Site.Sql("select LeaderName, Sex, Phone from TeamLeader where TeamLeaderCode = '" + leader + "'"));
 
-                var supplier = Regex.Match(site.Post("/CrmSupplier/AddSupplier", Site.Form("Supplier.SupplierName", Site.Unique("签证社"), "Supplier.SupplierType", "1")), "id=\"code\">(GYS\\d+)<").Groups[1].Value;
+                var supplierName = Site.Unique("签证社");
+                var supplier = Regex.Match(site.Post("/CrmSupplier/AddSupplier", Site.Form("Supplier.SupplierName", supplierName, "Supplier.SupplierType", "1")), "id=\"code\">(GYS\\d+)<").Groups[1].Value;
                 var visaName = Site.Unique("日本签证");
                 site.Post("/Resource/AddResource", Site.Form("HotResources.Supplier", supplier, "HotResources.ResourcesName", visaName, "HotResources.ResourcesType", "1", "HotResources.IsFixed", "1",
                     "HotResources.CurrencyType", "1", "HotResources.Exchange_rate", "1", "HotResources.ReservePrice", "350", "HotResources.ChildrenPrice", "350"));
@@ -173,7 +176,8 @@ namespace Vacation.Tests
                 var visaForm = Site.Form("TeamGroupModel.TramNum", team, "TeamLeaderModel.TeamLeaderCode", leader, "TeamLeaderModel.LeaderName", name, "VtResourceCheck.ResourcesCode", visa);
                 var page = site.Post("/TeamOperation/AddTeamLeaderVisa", visaForm);
                 var check = Site.Sql("select ResourceCheckCode from VtResourceCheck where TeamLeaderCode = '" + leader + "'");
-                Assert.Contains("<td>" + check + "</td><td>" + visaName + "</td>", page);
+                Assert.Contains("<td>" + check + "</td><td>" + visaName + "</td><td>" + supplierName + "</td>", page);
+                Assert.Equal("350.00/0.00", Regex.Match(site.Get("/TeamCheck/ModifyTeamCheck?code=" + team), "id=\"teamTotalPayable\">([^<]*)<").Groups[1].Value);
                 Assert.Equal(team + "\t350.00\t1", Site.Sql("select TeamNum, TotalPayable, AdultManNum from VtResourceCheck where ResourceCheckCode = '" + check + "'"));
                 visaForm["VtResourceCheck.ResourceCheckCode"] = check;
                 Assert.DoesNotContain(visaName, site.Post("/TeamOperation/DeleteTeamLeaderVisa", visaForm));
@@ -203,6 +207,7 @@ namespace Vacation.Tests
                 var names = site.Get("/NameList/VirtualNameList?teamCode=" + team);
                 Assert.Contains("<p id=\"count\">名单 3 人</p>", names);
                 Assert.Contains("<td>陈九</td><td>chenjiu</td>", names);
+                Assert.Contains("<td>陈九</td><td>CHEN</td><td>JIU</td><td>女</td><td></td><td>身份证</td>", site.Get("/TeamOperation/PrintChuJing?teamCode=" + team));
             }
         }
 

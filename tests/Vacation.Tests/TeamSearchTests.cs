@@ -58,6 +58,10 @@ namespace Vacation.Tests
                 var team = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-04-01", "卫一", "卫一,1"));
                 Assert.DoesNotContain(team, site.Post("/TeamSearch/QueryTeamPage?isRole=3", Site.Form("TeamGroupModel.ProductCode", product)));
                 Assert.Contains(team, site.Post("/TeamSearch/QueryTeamPage", Site.Form("TeamGroupModel.ProductCode", product)));
+                // a product of type 5 (外购) made on the product form: its team is listed here and in 外购单团核算
+                var bought = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, TeamOperationTests.OnLineProduct(site, Site.Unique("外购"), "2032-04-02", "2032-04-02", "5"), "2032-04-02", "卫二", "卫二,1"));
+                Assert.Contains(bought, site.Post("/TeamSearch/QueryTeamPage?isRole=3", Site.Form("TeamGroupModel.TramNum", bought)));
+                Assert.Contains(bought, site.Get("/TeamCheck/SerachTeamCheckPageWai?TeamGroupModel.TramNum=" + bought));
                 Assert.Contains("<h1>出团团查询</h1>", site.Get("/TeamSearch/ModifyTeam?isRole=3"));
                 Assert.Contains("<h1>团查询</h1>", site.Get("/TeamSearch/ModifyTeam"));
             }

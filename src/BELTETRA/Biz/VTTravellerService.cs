@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Web.Hosting;
 using BELTETRA.Biz.Vacation.GroupManager.MangerService;
 using BELTETRA.Core;
 using BELTETRA.NewModels.Model.Vacation;
@@ -27,12 +28,15 @@ namespace BELTETRA.Biz
         }
 
         /// <summary>
-        /// 一位出行人，没有时姓名为空
+        /// 一位出行人（带证件类型名与拼音姓、名，如出境名单），没有时姓名为空
         /// </summary>
         public VtTravellerModel QueryTraveller(string code)
         {
             using (var db = DBTools.Open())
-                return db.QueryFirstOrDefault<VtTravellerModel>(TeamOPManagerService.TravellerSql + " where t.TravellerId = @code", new { code }) ?? new VtTravellerModel { TravellerCode = code, TravellerName = "" };
+            {
+                var t = db.QueryFirstOrDefault<VtTravellerModel>(TeamOPManagerService.TravellerSql + " where t.TravellerId = @code", new { code });
+                return t == null ? new VtTravellerModel { TravellerCode = code, TravellerName = "" } : TeamOPManagerService.Fill(new List<VtTravellerModel> { t }, HostingEnvironment.MapPath("~/XMLDocument/Dictionary.xml"), 1)[0];
+            }
         }
     }
 }

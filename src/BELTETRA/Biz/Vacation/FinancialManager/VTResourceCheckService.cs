@@ -52,7 +52,7 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
                 return db.Execute(InsertSql, list.Select(m => { m.CreateDate = DateTime.Now; return m; }));
         }
 
-        internal const string InsertSql = "insert into VtResourceCheck (ResourceCheckCode, OrdersCode, TeamNum, ResourcesCode, ResourcesName, ResourcesType, SupplierCode, SupplierName, IsFixed, AdultManNum, OldManNum, ChildNum, TotalPayable, TotalPrice, TotalPocket, IsGetMoney, CreateDate) values (@ResourceCheckCode, @OrdersCode, @TeamNum, @ResourcesCode, @ResourcesName, @ResourcesType, @SupplierCode, @SupplierName, @IsFixed, @AdultManNum, @OldManNum, @ChildNum, @TotalPayable, @TotalPrice, @TotalPocket, @IsGetMoney, @CreateDate)";
+        internal const string InsertSql = "insert into VtResourceCheck (ResourceCheckCode, OrdersCode, TeamNum, ResourcesCode, ResourcesName, ResourcesType, SupplierCode, SupplierName, IsFixed, AdultManNum, OldManNum, ChildNum, TotalPayable, TotalPrice, TotalPocket, IsGetMoney, Currency, ExchangeRate, CreateDate) values (@ResourceCheckCode, @OrdersCode, @TeamNum, @ResourcesCode, @ResourcesName, @ResourcesType, @SupplierCode, @SupplierName, @IsFixed, @AdultManNum, @OldManNum, @ChildNum, @TotalPayable, @TotalPrice, @TotalPocket, @IsGetMoney, @Currency, @ExchangeRate, @CreateDate)";
     
 
         internal const string VisaSql = "select * from VtResourceCheck where TeamNum = @teamNum and ResourcesType = 5";

@@ -199,6 +199,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                 db.Execute("update HotQuota set UsedQuota = UsedQuota + @persons where QuotaId = @QuotaId", new { persons, quota.QuotaId }, tran);
                 new TeamGroupService().JoinTeam(db, tran, product, order.LeaveDate, order.OrdersCode);
                 tran.Commit();
+                new BELTETRA.Biz.Vacation.GroupManager.MangerService.TeamCheckManagerService().GetOrderResourceList(order.OrdersCode, null);
                 result = order.OrdersCode;
                 return true;
             }

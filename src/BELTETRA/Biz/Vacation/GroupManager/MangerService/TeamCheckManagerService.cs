@@ -41,6 +41,8 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
                             ResourcesType = r.ResourcesType,
                             SupplierCode = r.Supplier,
                             SupplierName = r.SupplierName,
+                            Currency = r.CurrencyType,
+                            ExchangeRate = r.Exchange_rate,
                             IsFixed = 1,
                             AdultManNum = order.AdultNum,
                             OldManNum = order.OldNum,
@@ -65,12 +67,12 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         }
 
         /// <summary>
-        /// 批量改固定成本：与该审核同订单同资源的固定成本
+        /// 批量改固定成本：给了团号时为团里该资源的各项成本，否则为与该审核同订单同资源的固定成本
         /// </summary>
         public int UpdateResourceCheckBatch(VtResourceCheckModel model, string dictPath)
         {
             using (var db = DBTools.Open())
-                return db.Execute("update VtResourceCheck c join VtResourceCheck k on k.OrdersCode = c.OrdersCode and k.ResourcesCode = c.ResourcesCode set c.TotalPrice = @TotalPrice, c.TotalPocket = @TotalPocket where k.ResourceCheckCode = @ResourceCheckCode and c.IsFixed = 1", new { model.TotalPrice, model.TotalPocket, model.ResourceCheckCode });
+                return db.Execute("update VtResourceCheck c join VtResourceCheck k on k.ResourcesCode = c.ResourcesCode and (k.OrdersCode = c.OrdersCode and c.IsFixed = 1 or k.TeamNum = c.TeamNum and k.TeamNum = @TeamNum) set c.TotalPrice = @TotalPrice, c.TotalPocket = @TotalPocket where k.ResourceCheckCode = @ResourceCheckCode", new { model.TotalPrice, model.TotalPocket, model.ResourceCheckCode, model.TeamNum });
         }
 
         public HotResourcesModel GetHotResourcesByCode(string code)
@@ -89,17 +91,20 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         }
 
         /// <summary>
-        /// 资源审核的请款记录
+        /// 资源审核的请款记录；成本编号为空时为该资源的全部请款
         /// </summary>
         public List<VtResourceBalanceModel> SerachResourceBalance(string teamCode, string dictPath, string resourceCode, string resourceCheckCode)
         {
             using (var db = DBTools.Open())
-                return db.Query<VtResourceBalanceModel>("select * from VtResourceBalance where (@teamCode is null or TeamNum = @teamCode) and (@resourceCode is null or ResourceCode = @resourceCode) and ResourceCheckCode = @resourceCheckCode order by ResourceDrawCode", new { teamCode, resourceCode, resourceCheckCode }).ToList();
+                return db.Query<VtResourceBalanceModel>("select * from VtResourceBalance where (@teamCode is null or TeamNum = @teamCode) and (@resourceCode is null or ResourceCode = @resourceCode) and (@resourceCheckCode is null or @resourceCheckCode = '' or ResourceCheckCode = @resourceCheckCode) order by ResourceDrawCode", new { teamCode, resourceCode, resourceCheckCode }).ToList();
         }
 
+        /// <summary>
+        /// 资源审核的请款（不含代收转付的收款）
+        /// </summary>
         public List<VtResourceBalanceModel> SerachResourceBalanceSupply(string teamCode, string dictPath, string resourceCode, string resourceCheckCode)
         {
-            return SerachResourceBalance(teamCode, dictPath, resourceCode, resourceCheckCode);
+            return SerachResourceBalance(teamCode, dictPath, resourceCode, resourceCheckCode).Where(b => b.FinancingType != 2).ToList();
         }
 
         /// <summary>
@@ -140,6 +145,8 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
             model.ResourcesType = res.ResourcesType;
             model.SupplierCode = res.Supplier;
             model.SupplierName = res.SupplierName;
+            model.Currency = res.CurrencyType;
+            model.ExchangeRate = res.Exchange_rate;
             model.IsFixed = 2;
             model.TotalPrice = model.TotalPrice ?? model.TotalPayable;
             new VTResourceCheckService().AddVtResource(new List<VtResourceCheckModel> { model });
@@ -286,14 +293,18 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         }
 
         /// <summary>
-        /// 团的固定成本：团内各订单（未取消）的固定成本，没有时先按库存的资源建
+        /// 团的固定成本：团内各订单（未取消）的固定成本，没有时先按库存的资源建；再加领队的固定成本（签证）
         /// </summary>
         public List<VtResourceCheckModel> GetResourceFixList(string code, string dictPath)
         {
             List<string> orders;
+            List<VtResourceCheckModel> leaders;
             using (var db = DBTools.Open())
+            {
                 orders = db.Query<string>("select OrdersCode from VtOrders where TeamNum = @code and OrderState <> @Cancel order by OrdersId", new { code, Cancel = (int)OrderState.订单取消 }).ToList();
-            return orders.SelectMany(o => GetOrderResourceList(o, dictPath)).Where(r => r.IsFixed == 1).ToList();
+                leaders = db.Query<VtResourceCheckModel>("select * from VtResourceCheck where TeamNum = @code and TeamLeaderCode is not null and IsFixed = 1 order by Id", new { code }).ToList();
+            }
+            return orders.SelectMany(o => GetOrderResourceList(o, dictPath)).Where(r => r.IsFixed == 1).Concat(leaders).ToList();
         }
 
         /// <summary>

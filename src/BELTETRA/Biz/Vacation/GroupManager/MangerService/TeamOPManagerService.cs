@@ -177,13 +177,13 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         }
 
         /// <summary>
-        /// 给领队加一项签证资源：资源名、供应商、单价取自资源（HotResources），一人
+        /// 给领队加一项签证资源：资源名、供应商、币种与汇率、单价取自资源（HotResources），一人
         /// </summary>
         public int AddVtResourceLeaderVisa(TeamOperationQModel qModel)
         {
             using (var db = DBTools.Open())
             {
-                var resource = db.QueryFirstOrDefault<HotResourcesModel>("select * from HotResources where ResourcesCode = @ResourcesCode", new { qModel.VtResourceCheck.ResourcesCode });
+                var resource = new TeamCheckManagerService().GetHotResourcesByCode(qModel.VtResourceCheck.ResourcesCode);
                 if (resource == null) throw new ArgumentException("ResourcesCode");
                 var check = new VtResourceCheckModel
                 {
@@ -195,6 +195,8 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
                     ResourcesType = resource.ResourcesType,
                     SupplierCode = resource.Supplier,
                     SupplierName = resource.SupplierName,
+                    Currency = resource.CurrencyType,
+                    ExchangeRate = resource.Exchange_rate,
                     IsFixed = resource.IsFixed,
                     AdultManNum = 1,
                     TotalPayable = resource.ReservePrice,
@@ -344,7 +346,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
 
         internal const string TeamSearchSql = "select t.*, i.TravelDays, date_add(t.LeaveDate, interval greatest(i.TravelDays - 1, 0) day) as StopDate from (" + TeamSql + ") t left join HotInformation i on i.InformationCode = t.ProductCode"
             + " where (@TramNum is null or t.TramNum like concat('%', @TramNum, '%')) and (@ProductCode is null or t.ProductCode = @ProductCode) and (@ProductName is null or t.ProductName like concat('%', @ProductName, '%'))"
-            + " and (@RouteType = 0 or t.RouteType = @RouteType) and (@TramState is null or t.TramState = @TramState) and (@ProductType is null or i.Type = @ProductType) and (@OrdersNum is null or t.OrderCount >= @OrdersNum)"
+            + " and (@RouteType = 0 or t.RouteType = @RouteType) and (@TramState is null or t.TramState = @TramState) and (@ProductType is null or i.ProductType = @ProductType) and (@OrdersNum is null or t.OrderCount >= @OrdersNum)"
             + " and (@StateDate is null or t.LeaveDate >= @StateDate) and (@EndDate is null or t.LeaveDate <= @EndDate)"
             + " and (@BackStateDate is null or date_add(t.LeaveDate, interval greatest(i.TravelDays - 1, 0) day) >= @BackStateDate) and (@BackEndDate is null or date_add(t.LeaveDate, interval greatest(i.TravelDays - 1, 0) day) <= @BackEndDate)"
             + " and (@PManageUserName is null or i.CreateByName = @PManageUserName)";
