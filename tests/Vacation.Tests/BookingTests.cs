@@ -205,19 +205,29 @@ namespace Vacation.Tests
                 var product = OnLineProduct(site, Site.Unique("会员单"), "2031-05-01", 1000, 900);
                 var mobile = NewNumber("139");
                 var memberId = Member(site, "张三", mobile);
+                var account = AccountOf(memberId);
+                site.Post("/CallCenter/AddMemberPointsEvent", Site.Form("MemAccountModel.AccountId", account, "HisMemberPointsEventModel.Points", "300", "HisMemberPointsEventModel.EventSource", "2"));
+                site.Post("/CallCenter/AddTravelCardExpendHistory", Site.Form("MemTravelCardExpendHistoryModel.AccountId", account, "MemTravelCardExpendHistoryModel.Mobile", mobile, "MemTravelCardExpendHistoryModel.UsedCardPrice", "379.50", "MemTravelCardExpendHistoryModel.ProductType", "7"));
                 CallingMember(site, mobile);
 
-                var check = site.Get("/Booking/BookingOrderCheck" + CheckQuery(product, "2031-05-01", 2, 1, "1000|500|300|2800", "usePoints", "100", "userTravelCardBalance", "50", "travelCardBanlance", "150"));
+                var check = site.Get("/Booking/BookingOrderCheck" + CheckQuery(product, "2031-05-01", 2, 1, "1000|500|300|2800", "usePoints", "100", "userTravelCardBalance", "50", "travelCardBanlance", "379.50"));
                 Assert.Contains("<td id=\"singleroom\">1</td>", check);
                 Assert.Contains("<td id=\"total\">2800.00</td>", check);
                 Assert.Contains("<td>100</td>", check);
-                Assert.Contains("50.00（余额 150.00）", check);
+                Assert.Contains("50.00（余额 379.50）", check);
                 Assert.Contains("action=\"/Booking/AddMemberOrder\"", check);
+                Assert.Contains("name=\"UseTravelCardBance\" value=\"50\"", check);
 
-                var code = site.Post("/Booking/AddMemberOrder", Order(product, "2031-05-01", 2, 1, "1000|500|300|2800", "UseMemberPoints", "100")).Trim('"');
+                Assert.Equal("\"积分不足，账户还有 300 积分\"", site.Post("/Booking/AddMemberOrder", Order(product, "2031-05-01", 2, 1, "1000|500|300|2800", "UseMemberPoints", "301")));
+                Assert.Equal("\"旅游卡余额不足，余额 379.50\"", site.Post("/Booking/AddMemberOrder", Order(product, "2031-05-01", 2, 1, "1000|500|300|2800", "UseTravelCardBance", "379.51")));
+                var code = site.Post("/Booking/AddMemberOrder", Order(product, "2031-05-01", 2, 1, "1000|500|300|2800", "UseMemberPoints", "100", "UseTravelCardBance", "50")).Trim('"');
                 Assert.Matches("^DD\\d{8}$", code);
-                Assert.Equal("1\t" + memberId + "\t张三\t13900000001\t2\t1\t1\t2800.00\t100",
-                    Site.Sql("select OrderType, MemberId, LinkManName, LinkManMobile, AdultNum, ChildNum, SingleRoomNum, TotalAccounts, UsePoints from VtOrders where OrdersCode = '" + code + "'"));
+                Assert.Equal("1\t" + memberId + "\t张三\t13900000001\t2\t1\t1\t2800.00\t100\t50.00",
+                    Site.Sql("select OrderType, MemberId, LinkManName, LinkManMobile, AdultNum, ChildNum, SingleRoomNum, TotalAccounts, UsePoints, UseTravelCardBalance from VtOrders where OrdersCode = '" + code + "'"));
+                Assert.Equal("200\t100\t329.50", Site.Sql("select Points, ConsumePoints, TravelCardBalance from MemAccount where AccountId = '" + account + "'"));
+                Assert.Contains("<td>扣减</td><td>订单抵扣</td><td>100</td><td>" + code + "</td>", site.Ajax("/CallCenter/GetMemPointEventList?Query.AccountId=" + account));
+                Assert.Contains("<td>国内游</td><td>-50.00</td><td>329.50</td><td>订单支付</td>", site.Ajax("/CallCenter/GetMemTravelCardExpendHistoryList?Query.AccountId=" + account));
+                Assert.Equal(code + "\t" + mobile, Site.Sql("select OrdersCode, Mobile from MemTravelCardExpendHistory where UsedCardPrice < 0 and AccountId = '" + account + "'"));
                 Assert.Equal("成人\t1000.00\t2\t2000.00\n儿童\t500.00\t1\t500.00\n单房差\t300.00\t1\t300.00",
                     Site.Sql("select PriceName, UnitPrice, Quantity, Amount from VtOrdersDetail where OrdersCode = '" + code + "' order by DetailId"));
                 Assert.Equal("张三\tzhangsan\t1\n李四\tlisi\t0\n王小五\twangxiaowu\t0",
@@ -279,8 +289,7 @@ namespace Vacation.Tests
                 var mobile = NewNumber("139");
                 var account = AccountOf(Member(site, "钱一", mobile));
                 site.Post("/CallCenter/AddMem_Passenger", Site.Form("MemPassengerModel.AccountId", account, "MemPassengerModel.Name", "钱一",
-                    "MemPassengerModel.Mobile", mobile, "MemPassengerModel.CardNum", "310101198502031234"));
-                Site.Sql("update Mem_Passenger set Sex = 1, Birthday = '1985-02-03', CertifyType = 1, CertifyNo = '310101198502031234' where AccountId = '" + account + "'");
+                    "MemPassengerModel.Mobile", mobile, "MemPassengerModel.CardNum", "310101198502031234", "MemPassengerModel.Birthday", "1985-02-03"));
                 Site.Sql("update MemAccount set TravelCardBalance = 88.80 where AccountId = '" + account + "'");
                 var travellers = site.Post("/Booking/GetMembertraveller", Site.Form("id", account));
                 Assert.Contains("\"Name\":\"钱一\"", travellers);

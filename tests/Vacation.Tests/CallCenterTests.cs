@@ -69,6 +69,19 @@ namespace Vacation.Tests
                 Assert.Contains("<td>wangxiaoming</td>", screen);
                 Assert.Contains("name=\"MemberModel.MemberId\" value=\"" + memberId + "\"", screen);
 
+                // the panels' links load their pages into the panels, as the screen's script asks for them
+                var note = AddNote(site, memberId, name, Site.Unique("咨询"));
+                screen = site.Get("/CallCenter/CallsScreen?loginMobile1=4008&loginMobile=" + mobile);
+                var links = Regex.Matches(screen, "<a class=\"page\" href=\"([^\"]+)\"");
+                Assert.Equal(5, links.Count);
+                foreach (Match link in links)
+                {
+                    var panel = site.Ajax(link.Groups[1].Value.Replace("&amp;", "&"));
+                    Assert.StartsWith("<table id=", panel.Trim());
+                    Assert.Contains(link.Groups[1].Value, panel);
+                }
+                Assert.Contains("<td>" + note + "</td>", site.Ajax(links[0].Groups[1].Value.Replace("&amp;", "&")));
+
                 var query = site.Get("/CallCenter/CallsScreenQuery?loginMobile1=&Name=" + Site.Q(name) + "&loginMobile=&Tel=");
                 Assert.Contains("<td>增加</td><td>活动奖励</td><td>40</td>", query);
                 Assert.Contains("<td>" + order + "</td>", site.Ajax("/CallCenter/SearchOrderList?Query.MemberId=" + memberId));
@@ -160,14 +173,23 @@ namespace Vacation.Tests
                 var account = AccountOf(mobile);
                 Assert.Contains("name=\"MemPassengerModel.AccountId\" value=\"" + account + "\"", site.Get("/CallCenter/ToAddMemPassenger?AccountId=" + account + "&Mobile=" + mobile));
                 site.Post("/CallCenter/AddMem_Passenger", Site.Form("MemPassengerModel.AccountId", account, "MemPassengerModel.Name", "王小明",
-                    "MemPassengerModel.Mobile", "13700000001", "MemPassengerModel.CardNum", "310101199001011234"));
+                    "MemPassengerModel.Mobile", "13700000001", "MemPassengerModel.CardNum", "310101199001011234", "MemPassengerModel.Sex", "1", "MemPassengerModel.Birthday", "1990-01-01",
+                    "MemPassengerModel.CertifyType", "2", "MemPassengerModel.CertifyNo", "E1234567", "MemPassengerModel.HuZhaoCard", "E1234567", "MemPassengerModel.Tel", "021-55550001",
+                    "MemPassengerModel.Email", "wxm@example.com", "MemPassengerModel.Address", "上海市人民路1号"));
                 var id = Site.Sql("select PassengerId from Mem_Passenger where AccountId = '" + account + "'");
+                Assert.Equal("[{\"Id\":" + id + ",\"AccountId\":\"" + account + "\",\"Name\":\"王小明\",\"PinYinName\":\"wangxiaoming\",\"Sex\":1,\"Birthday\":\"1990-01-01\",\"IDCard\":\"310101199001011234\","
+                    + "\"HuZhaoCard\":\"E1234567\",\"CertifyType\":2,\"CertifyNo\":\"E1234567\",\"Mobile\":\"13700000001\",\"Tel\":\"021-55550001\",\"Email\":\"wxm@example.com\",\"Address\":\"上海市人民路1号\"}]",
+                    site.Post("/Booking/GetMembertraveller", Site.Form("id", account)));
 
                 var form = site.Get("/CallCenter/ToModifyMemPassenger?pId=" + id + "&Mobile=" + mobile);
                 Assert.Contains("value=\"310101199001011234\"", form);
+                Assert.Contains("<option value=\"2\" selected=\"selected\">护照</option>", form);
+                Assert.Contains("value=\"1990-01-01\"", form);
                 site.Post("/CallCenter/ModifyMem_Passenger", Site.Form("MemPassengerModel.PassengerId", id, "MemPassengerModel.AccountId", account,
-                    "MemPassengerModel.Name", "李四", "MemPassengerModel.Mobile", "13700000002", "MemPassengerModel.CardNum", "310101199001011234"));
-                Assert.Equal("李四\tlisi\t13700000002\t310101199001011234\t系统管理员", Site.Sql("select Name, PinYin, Mobile, CardNum, ModifiedBy from Mem_Passenger where PassengerId = " + id));
+                    "MemPassengerModel.Name", "李四", "MemPassengerModel.Mobile", "13700000002", "MemPassengerModel.CardNum", "310101199001011234", "MemPassengerModel.Sex", "2",
+                    "MemPassengerModel.Birthday", "1991-02-03", "MemPassengerModel.CertifyType", "1", "MemPassengerModel.Address", "杭州"));
+                Assert.Equal("李四\tlisi\t13700000002\t310101199001011234\t系统管理员\t2\t1991-02-03 00:00:00\t1\tNULL\t杭州",
+                    Site.Sql("select Name, PinYin, Mobile, CardNum, ModifiedBy, Sex, Birthday, CertifyType, CertifyNo, Address from Mem_Passenger where PassengerId = " + id));
                 Assert.Contains("<td>李四</td>", site.Ajax("/CallCenter/SearchMemPassenger?Query.AccountId=" + account + "&MemberModel.Mobile=" + mobile));
 
                 site.Post("/CallCenter/DeleteMem_Passenger", Site.Form("pid", id));
@@ -236,6 +258,7 @@ namespace Vacation.Tests
                 Assert.Contains("<td>" + code + "</td>", site.Ajax("/CallCenter/SearchPhoneSummany?Query.MemberId=" + memberId + "&Query.Type=0"));
 
                 Assert.Contains(">" + request + "</textarea>", site.Get("/CallCenter/GetPhoneSummanyBySummanyCode?CrmPhoneSummany.SummanyCode=" + code));
+                Assert.Contains("src=\"" + Site.BaseUrl + "/upload/record/" + code + ".mp3\"", site.Get("/PhoneSummany/jPlayer?Title=" + code));
                 Assert.Equal("success", site.Post("/CallCenter/ModifyPhoneSummany", Site.Form("CrmPhoneSummany.SummanyCode", code, "CrmPhoneSummany.CustomerName", name,
                     "CrmPhoneSummany.BusinessType", "2", "CrmPhoneSummany.Request", request + "7日")));
                 Assert.Equal("2\t" + request + "7日", Site.Sql("select BusinessType, Request from CrmPhoneSummany where SummanyCode = '" + code + "'"));

@@ -34,13 +34,13 @@
 <a href="<%= Url.Action("ToAddMemPassenger", new { AccountId = member.AccountId, Mobile = member.Mobile }) %>">添加联系人</a></p>
 
 <h2>电话小结</h2>
-<% Html.RenderPartial("PhoneSummaryList", Model); %>
+<div class="panel"><% Html.RenderPartial("PhoneSummaryList", Model); %></div>
 <h2>历史订单</h2>
-<% Html.RenderPartial("OldOrderList", Model); %>
+<div class="panel"><% Html.RenderPartial("OldOrderList", Model); %></div>
 <h2>联系人</h2>
-<% Html.RenderPartial("MemPassengerList", Model); %>
+<div class="panel"><% Html.RenderPartial("MemPassengerList", Model); %></div>
 <h2>积分</h2>
-<% Html.RenderPartial("MemPointsEventList", Model); %>
+<div class="panel"><% Html.RenderPartial("MemPointsEventList", Model); %></div>
 <form action="<%= Url.Action("AddMemberPointsEvent") %>" method="post">
 <input type="hidden" name="MemAccountModel.AccountId" value="<%= Html.Encode(member.AccountId) %>" />
 <p>增加积分 <input type="text" name="HisMemberPointsEventModel.Points" /> 来源 <%= Html.DropDownList("HisMemberPointsEventModel.EventSource", (List<SelectListItem>)ViewData["AddPointEventSource"]) %>
@@ -52,7 +52,7 @@
 备注 <input type="text" name="HisMemberPointsEventModel.Remark" /> <input type="submit" value="扣减" /></p>
 </form>
 <h2>旅游卡</h2>
-<% Html.RenderPartial("MemTravelCardExpendHistoryList", Model); %>
+<div class="panel"><% Html.RenderPartial("MemTravelCardExpendHistoryList", Model); %></div>
 <form action="<%= Url.Action("AddTravelCardExpendHistory") %>" method="post">
 <input type="hidden" name="MemTravelCardExpendHistoryModel.AccountId" value="<%= Html.Encode(member.AccountId) %>" />
 <input type="hidden" name="MemTravelCardExpendHistoryModel.Mobile" value="<%= Html.Encode(member.Mobile) %>" />
@@ -60,6 +60,16 @@
 金额（消费填负数） <input type="text" name="MemTravelCardExpendHistoryModel.UsedCardPrice" />
 备注 <input type="text" name="MemTravelCardExpendHistoryModel.Remark" /> <input type="submit" value="扣款" /></p>
 </form>
+<script>
+document.addEventListener("click", function (e) {
+    var link = e.target.closest(".panel a.page");
+    if (!link) return;
+    e.preventDefault();
+    fetch(link.href, { headers: { "X-Requested-With": "XMLHttpRequest" } }).then(function (r) { return r.text(); }).then(function (html) {
+        link.closest(".panel").innerHTML = html;
+    });
+});
+</script>
 <% } %>
 </body>
 </html>

@@ -8,4 +8,4 @@
 <form action="<%= Url.Action("DeleteMem_Passenger", "CallCenter") %>" method="post" style="display:inline"><input type="hidden" name="pid" value="<%= item.PassengerId %>" /><input type="submit" value="删除" /></form></td></tr>
 <% } %>
 </table>
-<p>共 <%= list.TotalCount %> 条<% for (int i = 1; i <= list.PageCount; i++) { %> <a href="<%= Url.Action("SearchMemPassenger", "CallCenter", new System.Web.Routing.RouteValueDictionary { { "Query.AccountId", Model.MemberModel == null ? "" : Model.MemberModel.AccountId }, { "MemberModel.Mobile", mobile }, { "PagedSetting.PagedIndex", i }, { "PagedSetting.PagedSize", list.PagedSize } }) %>"><%= i %></a><% } %></p>
+<p>共 <%= list.TotalCount %> 条<% for (int i = 1; i <= list.PageCount; i++) { %> <a class="page" href="<%= Url.Action("SearchMemPassenger", "CallCenter", new System.Web.Routing.RouteValueDictionary { { "Query.AccountId", Model.MemberModel == null ? "" : Model.MemberModel.AccountId }, { "MemberModel.Mobile", mobile }, { "PagedSetting.PagedIndex", i }, { "PagedSetting.PagedSize", list.PagedSize } }) %>"><%= i %></a><% } %></p>

@@ -6,5 +6,5 @@
 <tr><td><%= item.ExpendDate.ToString("yyyy-MM-dd HH:mm") %></td><td><%= Html.Encode(item.ProductTypeName) %></td><td><%= item.UsedCardPrice.ToString("0.00") %></td><td><%= string.Format("{0:0.00}", item.AccountBalance) %></td><td><%= Html.Encode(item.Remark) %></td></tr>
 <% } %>
 </table>
-<p><a href="<%= Url.Action("GetMemTravelCardExpendHistoryList", "CallCenter", new System.Web.Routing.RouteValueDictionary { { "Query.AccountId", Model.MemberModel == null ? "" : Model.MemberModel.AccountId } }) %>">旅游卡明细</a>
-共 <%= list.TotalCount %> 条<% for (int i = 1; i <= list.PageCount; i++) { %> <a href="<%= Url.Action("GetMemTravelCardExpendHistoryList", "CallCenter", new System.Web.Routing.RouteValueDictionary { { "Query.AccountId", Model.MemberModel == null ? "" : Model.MemberModel.AccountId }, { "PagedSetting.PagedIndex", i } }) %>"><%= i %></a><% } %></p>
+<p><a class="page" href="<%= Url.Action("GetMemTravelCardExpendHistoryList", "CallCenter", new System.Web.Routing.RouteValueDictionary { { "Query.AccountId", Model.MemberModel == null ? "" : Model.MemberModel.AccountId } }) %>">旅游卡明细</a>
+共 <%= list.TotalCount %> 条<% for (int i = 1; i <= list.PageCount; i++) { %> <a class="page" href="<%= Url.Action("GetMemTravelCardExpendHistoryList", "CallCenter", new System.Web.Routing.RouteValueDictionary { { "Query.AccountId", Model.MemberModel == null ? "" : Model.MemberModel.AccountId }, { "PagedSetting.PagedIndex", i } }) %>"><%= i %></a><% } %></p>

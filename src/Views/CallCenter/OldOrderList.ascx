@@ -6,4 +6,4 @@
 <tr><td><%= Html.Encode(item.OrdersCode) %></td><td><%= Html.Encode(item.ProduceName) %></td><td><%= item.TotalAccounts.ToString("0.00") %></td><td><%= item.CreateDate.ToString("yyyy-MM-dd HH:mm") %></td></tr>
 <% } %>
 </table>
-<p>共 <%= list.TotalCount %> 条<% for (int i = 1; i <= list.PageCount; i++) { %> <a href="<%= Url.Action("SearchOrderList", "CallCenter", new System.Web.Routing.RouteValueDictionary { { "Query.MemberId", Model.MemberModel == null ? "" : Model.MemberModel.MemberId.ToString() }, { "PagedSetting.PagedIndex", i }, { "PagedSetting.PagedSize", list.PagedSize } }) %>"><%= i %></a><% } %></p>
+<p>共 <%= list.TotalCount %> 条<% for (int i = 1; i <= list.PageCount; i++) { %> <a class="page" href="<%= Url.Action("SearchOrderList", "CallCenter", new System.Web.Routing.RouteValueDictionary { { "Query.MemberId", Model.MemberModel == null ? "" : Model.MemberModel.MemberId.ToString() }, { "PagedSetting.PagedIndex", i }, { "PagedSetting.PagedSize", list.PagedSize } }) %>"><%= i %></a><% } %></p>

@@ -10,4 +10,4 @@
 <td><a href="<%= Url.Action("GetPhoneSummanyBySummanyCode", "CallCenter", new System.Web.Routing.RouteValueDictionary { { "CrmPhoneSummany.SummanyCode", item.SummanyCode } }) %>">查看</a></td></tr>
 <% } %>
 </table>
-<p>共 <%= list.TotalCount %> 条<% for (int i = 1; i <= list.PageCount; i++) { %> <a href="<%= Url.Action("SearchPhoneSummany", "CallCenter", new System.Web.Routing.RouteValueDictionary { { "Query.MemberId", code }, { "PagedSetting.PagedIndex", i }, { "PagedSetting.PagedSize", list.PagedSize } }) %>"><%= i %></a><% } %></p>
+<p>共 <%= list.TotalCount %> 条<% for (int i = 1; i <= list.PageCount; i++) { %> <a class="page" href="<%= Url.Action("SearchPhoneSummany", "CallCenter", new System.Web.Routing.RouteValueDictionary { { "Query.MemberId", code }, { "PagedSetting.PagedIndex", i }, { "PagedSetting.PagedSize", list.PagedSize } }) %>"><%= i %></a><% } %></p>

@@ -6,7 +6,7 @@
 <tr><td><%= Html.Encode(item.SummanyCode) %></td><td><%= Html.Encode(item.CustomerName) %></td><td><%= Html.Encode(item.TypeName) %></td><td><%= Html.Encode(item.LordsCall) %></td><td><%= Html.Encode(item.CalledNumber) %></td>
 <td><%= item.StartTime == null ? "" : item.StartTime.Value.ToString("yyyy-MM-dd HH:mm") %></td><td><%= item.TalkTime %></td><td><%= Html.Encode(item.strBusinessTypeName) %></td>
 <td><%= Html.Encode(item.Request) %></td><td><%= Html.Encode(item.StaffName) %></td>
-<td><a href="<%= Url.Action("GetPhoneSummanyBySummanyCode", new System.Web.Routing.RouteValueDictionary { { "PhoneSummany.SummanyCode", item.SummanyCode }, { "phonePageId", list.PagedIndex } }) %>">查看</a></td></tr>
+<td><a href="<%= Url.Action("GetPhoneSummanyBySummanyCode", new System.Web.Routing.RouteValueDictionary { { "PhoneSummany.SummanyCode", item.SummanyCode }, { "phonePageId", list.PagedIndex } }) %>">查看</a> <a href="<%= Url.Action("jPlayer", new { Title = item.SummanyCode }) %>">录音</a></td></tr>
 <% } %>
 </table>
 <% var query = new System.Web.Routing.RouteValueDictionary();

@@ -173,14 +173,16 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         {
             model.PinYin = new XMLTools(pinYinPath).ConvertPinYin(model.Name);
             using (var db = DBTools.Open())
-                return db.Execute("insert into Mem_Passenger (AccountId, Name, PinYin, Mobile, CardNum, ModifiedBy) values (@AccountId, @Name, @PinYin, @Mobile, @CardNum, @ModifiedBy)", model);
+                return db.Execute("insert into Mem_Passenger (AccountId, Name, PinYin, Mobile, CardNum, Sex, Birthday, CertifyType, CertifyNo, HuZhaoCard, Tel, Email, Address, ModifiedBy)" +
+                    " values (@AccountId, @Name, @PinYin, @Mobile, @CardNum, @Sex, @Birthday, @CertifyType, @CertifyNo, @HuZhaoCard, @Tel, @Email, @Address, @ModifiedBy)", model);
         }
 
         public int ModifyMemPassenge(Mem_PassengerModel model, string pinYinPath)
         {
             model.PinYin = new XMLTools(pinYinPath).ConvertPinYin(model.Name);
             using (var db = DBTools.Open())
-                return db.Execute("update Mem_Passenger set Name = @Name, PinYin = @PinYin, Mobile = @Mobile, CardNum = @CardNum, ModifiedBy = @ModifiedBy where PassengerId = @PassengerId", model);
+                return db.Execute("update Mem_Passenger set Name = @Name, PinYin = @PinYin, Mobile = @Mobile, CardNum = @CardNum, Sex = @Sex, Birthday = @Birthday, CertifyType = @CertifyType, CertifyNo = @CertifyNo," +
+                    " HuZhaoCard = @HuZhaoCard, Tel = @Tel, Email = @Email, Address = @Address, ModifiedBy = @ModifiedBy where PassengerId = @PassengerId", model);
         }
 
         public int DeleteMemPassenge(int passengerId)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using BELTETRA.Biz.Vacation.GroupManager;
 using BELTETRA.Core;
 using BELTETRA.Core.Tools;
@@ -183,6 +184,8 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                     CreateByName = user == null ? null : user.Name,
                     CreateDate = DateTime.Now
                 };
+                result = memberId == null ? null : TakeFromAccount(db, tran, order, user);
+                if (result != null) return false;
                 db.Execute("insert into VtOrders (OrdersCode, OrderType, MemberId, DistributorCode, DistributorsName, InformationCode, ProduceName, ChannelsCode, LeaveDate, AdultNum, ChildNum, OldNum, SingleRoomNum, FightRoom, TotalAccounts, InsurancePrice, UsePoints, UseTravelCardBalance, PayType, IsSum, IsInvoice, InvoiceInfo, DistributionInfo, LinkManName, LinkManMobile, Remark, OrderState, OrderSource, ProductType, CreateByName, CreateDate)"
                     + " values (@OrdersCode, @OrderType, @MemberId, @DistributorCode, @DistributorsName, @InformationCode, @ProduceName, @ChannelsCode, @LeaveDate, @AdultNum, @ChildNum, @OldNum, @SingleRoomNum, @FightRoom, @TotalAccounts, @InsurancePrice, @UsePoints, @UseTravelCardBalance, @PayType, @IsSum, @IsInvoice, @InvoiceInfo, @DistributionInfo, @LinkManName, @LinkManMobile, @Remark, @OrderState, @OrderSource, @ProductType, @CreateByName, @CreateDate)", order, tran);
                 foreach (var d in details)
@@ -202,6 +205,28 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                 result = order.OrdersCode;
                 return true;
             }
+        }
+
+        /// <summary>
+        /// 订单所用积分与旅游卡从会员账户扣去，记入积分收支（订单抵扣）与旅游卡收支；不够时返回原因
+        /// </summary>
+        private static string TakeFromAccount(IDbConnection db, IDbTransaction tran, VtOrdersModel order, BELTETRA.Model.System.LoginModel user)
+        {
+            if (order.UsePoints < 0 || order.UseTravelCardBalance < 0) return "积分和旅游卡金额不能为负";
+            if (order.UsePoints == 0 && order.UseTravelCardBalance == 0) return null;
+            var account = db.QueryFirstOrDefault<BELTETRA.Model.Member.AccountModel>("select a.* from CrmMember m join MemAccount a on a.AccountId = m.AccountId where m.MemberId = @MemberId for update", order, tran);
+            if (account == null) return "会员没有账户";
+            if (account.Points < order.UsePoints) return "积分不足，账户还有 " + account.Points + " 积分";
+            if (account.TravelCardBalance < order.UseTravelCardBalance) return "旅游卡余额不足，余额 " + account.TravelCardBalance.ToString("0.00");
+            var row = new { account.AccountId, order.UsePoints, order.UseTravelCardBalance, order.OrdersCode, Balance = account.TravelCardBalance - order.UseTravelCardBalance,
+                ProductType = order.ProductType >= 1 && order.ProductType <= 3 ? order.ProductType : 8, By = user == null ? null : user.Name, LoginId = user == null ? (Guid?)null : user.LoginId, Now = DateTime.Now };
+            db.Execute("update MemAccount set Points = Points - @UsePoints, ConsumePoints = ConsumePoints + @UsePoints, TravelCardBalance = @Balance where AccountId = @AccountId", row, tran);
+            if (order.UsePoints > 0)
+                db.Execute("insert into HisMemberPointsEvent (AccountId, EventType, EventSource, Points, Amount, Remark, CreatedDate, CreatedBy) values (@AccountId, 2, '2', @UsePoints, @UsePoints, @OrdersCode, @Now, @By)", row, tran);
+            if (order.UseTravelCardBalance > 0)
+                db.Execute("insert into MemTravelCardExpendHistory (AccountId, Mobile, ProductType, UsedCardPrice, AccountBalance, OrdersCode, Remark, ExpendDate, OperateBy, OperateDate)"
+                    + " select @AccountId, Mobile, @ProductType, -@UseTravelCardBalance, @Balance, @OrdersCode, '订单支付', @Now, @LoginId, @Now from CrmMember where AccountId = @AccountId", row, tran);
+            return null;
         }
     }
 }
