@@ -107,6 +107,7 @@ create table VtProceedsRefund (
 create table VtRequestRefund (
   Id int not null auto_increment primary key,
   OrdersCode varchar(50) not null,
+  RefundType int not null default 1,
   RefundMoney decimal(18,2) not null default 0,
   Reason varchar(500) null,
   PayoutState int not null default 0,

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -19,11 +20,11 @@ namespace Vacation.Tests
         /// <summary>
         /// A product on line with a B2B price for one day, and a customer (同业 or 门店) calling in.
         /// </summary>
-        private static string Product(Site site, string date)
+        private static string Product(Site site, string date, string productType = "1")
         {
             var content = new MultipartFormDataContent();
             foreach (var field in Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", Site.Unique("同业台线路"),
-                "Type", "2", "ProductType", "1", "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "出发前一天通知"))
+                "Type", "2", "ProductType", productType, "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "出发前一天通知"))
                 content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
             var code = Regex.Match(site.Post("/Product/SaveProduct", content), "id=\"code\">(CP\\d+)<").Groups[1].Value;
             site.Post("/Channels/SaveChannels", Site.Form("ChannelsId", "0", "ChannelsCode", "", "InformationNum", code, "ChannelsType", "2", "RewardMoney", "0"));
@@ -52,10 +53,10 @@ namespace Vacation.Tests
         }
 
         /// <summary>Orders placed through booking by a 同业 customer (shop: false) or a 门店 (shop: true).</summary>
-        private static string[] Orders(Site site, bool shop, int count)
+        private static string[] Orders(Site site, bool shop, int count, string productType = "1")
         {
             var date = "2031-08-0" + (shop ? "2" : "1");
-            var product = Product(site, date);
+            var product = Product(site, date, productType);
             if (shop) CallingCustomer(site, "ShopManage", "AddShop", Site.Unique("门店"));
             else CallingCustomer(site, "Distributors", "AddDistributors", Site.Unique("同业"));
             var codes = new string[count];
@@ -132,7 +133,7 @@ namespace Vacation.Tests
         {
             using (var site = Site.SignedIn())
             {
-                var codes = Orders(site, false, 3);
+                var codes = Orders(site, false, 2).Concat(Orders(site, false, 1, "2")).ToArray();
                 foreach (var code in codes)
                     site.Get("/B2B/TYSignOK?code=" + code);
                 var open = "/B2BResource/OpenOrder?action=B2BResource&code=" + codes[0] + "&state=412";
@@ -153,10 +154,20 @@ namespace Vacation.Tests
                 Assert.Contains("共 1 条", found);
                 Assert.Contains(open, found);
 
-                // a paid order cancelled goes to refund approval (507), an unpaid one to clearing (513)
-                Site.Sql("update VtOrders set OperateState = 105, TotalPaid = 500 where OrdersCode = '" + codes[1] + "'");
-                Site.Sql("insert into VtRequestRefund (OrdersCode, RefundMoney, Reason, CreateDate) values ('" + codes[1] + "', 500, '客人取消', now())");
-                Site.Sql("update VtOrders set OperateState = 105 where OrdersCode = '" + codes[2] + "'");
+                // a paid order cancelled on the follow-up page with a refund requested goes to refund approval (507),
+                // an unpaid one (not a group tour) cancelled on the 同业跟单 desk to clearing (513)
+                site.Post("/OrderManage/SaveSum", Site.Form("code", codes[1], "sum", "500", "financeInOutMode", "2"));
+                var cancel = "/B2CSubPage/CancelOrder?code=" + codes[1] + "&state=204&url=%2fB2B%2fManageOrder%3faction%3dB2B%26code%3d" + codes[1];
+                Assert.Contains(cancel, site.Get("/B2B/ManageOrder?code=" + codes[1]));
+                Assert.Contains("window.parent.location.href = '/B2B/ManageOrder?action=B2B", site.Post(cancel, Site.Form("cancelType", "1", "reason", "客人取消")));
+                var refund = "/B2CSubPage/RequestRefundment?code=" + codes[1] + "&url=/B2B/OrderIndex";
+                Assert.Contains(refund, site.Get("/B2B/ManageOrder?code=" + codes[1]));
+                site.Post(refund, Site.Form("RefundType", "2", "RefundMoney", "500", "ProcedureFee", "0", "Reason", "客人取消"));
+                Assert.Equal("204\t3\t500.00\t0", Site.Sql("select o.OperateState, o.OrderState, r.RefundMoney, r.PayoutState from VtOrders o join VtRequestRefund r on r.OrdersCode = o.OrdersCode where o.OrdersCode = '" + codes[1] + "'"));
+                site.Get("/Merchandiser/GetOrder?code=" + codes[2] + "&state=201");
+                cancel = "/B2CSubPage/CancelOrder?code=" + codes[2] + "&state=204&url=/Merchandiser/InitOrdersQuery";
+                Assert.Contains(cancel, site.Get("/Merchandiser/ManageOrder?actionName=Merchandiser&code=" + codes[2]));
+                site.Post(cancel, Site.Form("cancelType", "3", "reason", "不去了"));
                 var waiting = Section(site.Get("/B2BResource/ResourceIndex"), "SettlementEvent");
                 Assert.Contains("/B2BResource/OpenOrder?action=B2BResource&code=" + codes[1] + "&state=507", waiting);
                 Assert.Contains("/B2BResource/OpenOrder?action=B2BResource&code=" + codes[2] + "&state=513", waiting);
@@ -165,6 +176,16 @@ namespace Vacation.Tests
                 Assert.Contains(codes[1], Section(site.Get("/B2BResource/ExamineOrder?code=" + codes[1] + "&state=509"), "CompleteEvent"));
                 Assert.Equal("509\t0.00\t1", Site.Sql("select o.OperateState, o.TotalAccounts, r.PayoutState from VtOrders o join VtRequestRefund r on r.OrdersCode = o.OrdersCode where o.OrdersCode = '" + codes[1] + "'"));
                 Assert.Equal("", Held(codes[1]));
+                // the 同业 sign desk then prints the refund bill and completes the cancellation
+                var sign = site.Get("/B2BSignOrder/OpenOrder?action=B2BSignOrder&code=" + codes[1] + "&state=206");
+                Assert.Contains("/B2CSubPage/PrintRefundBill?code=" + codes[1], sign);
+                var bill = site.Get("/B2CSubPage/RefundBill?code=" + codes[1]);
+                Assert.Contains("<td>" + codes[1] + "</td>", bill);
+                Assert.Contains("<td id=\"refund\">500.00</td>", bill);
+                Assert.Contains("<td>客人取消</td><th>审核</th><td>审核通过</td>", bill);
+                Assert.Contains(codes[1], Section(site.Get("/B2CSubPage/PrintRefundBill?code=" + codes[1]), "CompleteEvent"));
+                Assert.Equal("100\t3", Site.Sql("select OperateState, OrderState from VtOrders where OrdersCode = '" + codes[1] + "'"));
+                Assert.Equal("取消完成", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + codes[1] + "' order by Id desc limit 1"));
 
                 Assert.Contains("/B2BResource/ClearBit?code=" + codes[2], site.Get("/B2BResource/OpenOrder?action=B2BResource&code=" + codes[2] + "&state=513"));
                 Assert.Contains("<h1>同业资源操作</h1>", site.Get("/B2BResource/ClearBit?code=" + codes[2]));
@@ -211,6 +232,32 @@ namespace Vacation.Tests
                 var found = site.Post("/B2BSignOrder/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", codes[1], "PageIndex", "1"));
                 Assert.Contains("共 1 条", found);
                 Assert.Contains("/B2BSignOrder/OpenOrder?action=B2BSignOrder&code=" + codes[1] + "&state=401", found);
+            }
+        }
+
+        [Fact]
+        public void SubPagesDownloadTheNoticesAndShowTheItineraryAndDeliveries()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var code = Orders(site, false, 1)[0];
+                var team = Site.Sql("select TeamNum from VtOrders where OrdersCode = '" + code + "'");
+                var form = Site.Form("OrdersModel.OrdersCode", code, "OrdersModel.TeamNum", team, "ProductCode", Site.Sql("select InformationCode from VtOrders where OrdersCode = '" + code + "'"), "LeaveDate", "2031-08-01", "Debt", "1600");
+                site.Post("/TeamOperation/SaveCreateClustering", TeamOperationTests.Upload(form, "fileUpload", "notice.doc"));
+                Assert.Contains("/B2BSubPage/PrintZTGroup?code=" + code, site.Get("/B2BSignOrder/OpenOrder?action=B2BSignOrder&code=" + code + "&state=401"));
+                Assert.Equal("内容 notice.doc", site.Get("/B2BSubPage/PrintZTGroup?code=" + code));
+                site.Post("/TeamOperation/SaveTours", TeamOperationTests.Upload(form, "fileUploadTours", "tour.doc", "fileUploadBill", "bill.docx"));
+                var manage = site.Get("/B2BSignOrder/OpenOrder?action=B2BSignOrder&code=" + code + "&state=404");
+                Assert.Contains("/B2CSubPage/PrintOutGroup?code=" + code, manage);
+                Assert.Equal("内容 tour.doc", site.Get("/B2CSubPage/PrintOutGroup?code=" + code));
+                Assert.Equal("内容 bill.docx", site.Get("/B2CSubPage/BalanceBilling?code=" + code));
+
+                var voucher = site.Get(Regex.Match(manage, "/B2CSubPage/DownSingleTrip\\?[^']*").Value);
+                Assert.Contains("<tr><th>订单号</th><td>" + code + "</td><th>团号</th><td>" + team + "</td></tr>", voucher);
+                Assert.Contains("<tr><th>结算价</th><td>1600.00（壹仟陆佰元整）</td>", voucher);
+
+                site.Post("/B2CSubPage/DistributionList?code=" + code, Site.Form("Consignee", "王五", "Mobile", "13900000009", "Address", "杭州市西湖区1号"));
+                Assert.Contains("<tr><td>王五</td><td>13900000009</td><td>杭州市西湖区1号</td></tr>", site.Get("/B2CSubPage/DistributionList?code=" + code));
             }
         }
 
@@ -270,6 +317,7 @@ namespace Vacation.Tests
                     var unpaid = site.Get(desks[i]);
                     Assert.Contains("value=\"确认收款\"", unpaid);
                     Assert.DoesNotContain(signOff[i], unpaid);
+                    Assert.Contains("<form method=\"post\" action=\"/OrderManage/SaveSum\">", site.Get("/B2CSubPage/SignReceivables?code=" + codes[i]));
                     site.Post("/OrderManage/SaveSum", Site.Form("payType", "2", "financeInOutMode", "1", "sum", Site.Sql("select TotalAccounts from VtOrders where OrdersCode = '" + codes[i] + "'"), "code", codes[i]));
                     Assert.Equal("2", Site.Sql("select PayState from VtOrders where OrdersCode = '" + codes[i] + "'"));
                     var paid = site.Get(desks[i].Replace("OpenOrder", "ManageOrder"));

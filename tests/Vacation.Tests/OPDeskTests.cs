@@ -47,12 +47,17 @@ namespace Vacation.Tests
             return new[] { code, Site.Sql("select AccountId from CrmMember where Mobile = '" + mobile + "'") };
         }
 
-        /// <summary>The order paid, with a refund request (fee) and the cancel-order amount to refund.</summary>
-        private static void RequestRefund(string code, decimal paid, decimal refund, decimal fee)
+        /// <summary>The order paid through the receipt dialog, then cancelled and its refund (fee) requested through the follow-up page's dialogs.</summary>
+        private static void RequestRefund(Site site, string code, decimal paid, decimal refund, decimal fee)
         {
-            Site.Sql("update VtOrders set TotalPaid = " + paid + " where OrdersCode = '" + code + "';"
-                + "insert into VtRequestRefund (OrdersCode, RefundMoney, Reason, ProcedureFee, CreateDate) values ('" + code + "', " + refund + ", '行程取消', " + fee + ", now());"
-                + "insert into VtProceedsRefund (OrdersCode, ProceedsType, ExpenditureType, ReceiveRefundSum, OperateDate) values ('" + code + "', 2, 11, " + refund + ", now())");
+            site.Post("/OrderManage/SaveSum", Site.Form("code", code, "sum", paid.ToString(), "financeInOutMode", "2"));
+            var cancel = "/B2CSubPage/CancelOrder?code=" + code + "&state=105&url=/B2C/ManageOrder?code=" + code;
+            Assert.Contains(cancel, site.Get("/B2C/ManageOrder?code=" + code));
+            Assert.Contains("<option value=\"1\">客人取消</option>", site.Get(cancel));
+            Assert.Contains("window.parent.location.href = '/B2C/ManageOrder?code=" + code + "'", site.Post(cancel, Site.Form("cancelType", "1", "reason", "行程有变")));
+            var request = "/B2CSubPage/RequestRefundment?code=" + code + "&url=/B2C/OrderIndex";
+            Assert.Contains(request, site.Get("/B2C/ManageOrder?code=" + code));
+            site.Post(request, Site.Form("RefundType", "2", "RefundMoney", refund.ToString(), "ProcedureFee", fee.ToString(), "Reason", "行程取消"));
         }
 
         private static string Section(string page, string title)
@@ -73,9 +78,12 @@ namespace Vacation.Tests
                 var code = order[0];
                 Site.Sql("update MemAccount set TravelCardBalance = 100 where AccountId = '" + order[1] + "'");
                 // paid 1000, refund 980, fee 50: 20 of the fee is covered, 30 is taken from the refund
-                RequestRefund(code, 1000, 980, 50);
+                RequestRefund(site, code, 1000, 980, 50);
 
-                Assert.Contains(code, Section(site.Get("/OP/OPOrderIndex"), "待处理订单"));
+                Assert.Equal("3\t106\t1\t行程有变", Site.Sql("select o.OrderState, o.OperateState, c.CancelType, c.Reason from VtOrders o join VtCancelOrder c on c.OrdersCode = o.OrdersCode where o.OrdersCode = '" + code + "'"));
+                Assert.Equal("2\t980.00\t50.00\t0", Site.Sql("select RefundType, RefundMoney, ProcedureFee, PayoutState from VtRequestRefund where OrdersCode = '" + code + "'"));
+                Assert.Equal("发起退款请求{部分退款 980.00，手续费 50.00}", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + code + "' order by Id desc limit 1"));
+                Assert.Contains("/OP/OpenOrder?code=" + code + "&state=701", Section(site.Get("/OP/OPOrderIndex"), "待处理订单"));
                 Assert.Contains(code, site.Post("/OP/SearchOrder", Site.Form("OrdersCode", code, "PagedIndex", "1")));
 
                 var manage = site.Get("/OP/OpenOrder?code=" + code + "&state=701");
@@ -109,9 +117,9 @@ namespace Vacation.Tests
                 var free = MemberOrder(site, product, "2031-09-02", 400, Site.Unique("免费"));
                 var refused = MemberOrder(site, product, "2031-09-02", 400, Site.Unique("拒绝"));
                 // paid 800, refund 600, fee 100: the 200 kept covers the fee, all 600 goes back
-                RequestRefund(covered[0], 800, 600, 100);
-                RequestRefund(free[0], 800, 800, 0);
-                RequestRefund(refused[0], 800, 700, 20);
+                RequestRefund(site, covered[0], 800, 600, 100);
+                RequestRefund(site, free[0], 800, 800, 0);
+                RequestRefund(site, refused[0], 800, 700, 20);
 
                 foreach (var o in new[] { covered, free })
                 {

@@ -144,10 +144,14 @@ namespace Vacation.Tests
                 var refused = MemberOrder(site, product, "2031-07-03", Site.Unique("己"));
                 var account = Site.Sql("select m.AccountId from VtOrders o join CrmMember m on m.MemberId = o.MemberId where o.OrdersCode = '" + approved + "'");
                 Assert.NotEmpty(account);
+                foreach (var order in new[] { approved, refused })
+                {
+                    site.Post("/OrderManage/SaveSum", Site.Form("code", order, "sum", "1000", "financeInOutMode", "1"));
+                    site.Post("/B2CSubPage/CancelOrder?code=" + order + "&state=105&url=/B2C/ManageOrder?code=" + order, Site.Form("cancelType", "1", "reason", "客人取消"));
+                    site.Post("/B2CSubPage/RequestRefundment?code=" + order + "&url=/B2C/OrderIndex", Site.Form("RefundType", "2", "RefundMoney", "900", "ProcedureFee", "100", "Reason", "客人取消"));
+                }
                 Site.Sql("update MemAccount set TravelCardBalance = 10 where AccountId = '" + account + "';"
-                    + "update VtOrders set OrderState = 3, OperateState = 105, TotalPaid = 1000 where OrdersCode in ('" + approved + "', '" + refused + "');"
                     + "update VtOrders set UseTravelCardBalance = 50 where OrdersCode = '" + approved + "';"
-                    + "insert into VtRequestRefund (OrdersCode, RefundMoney, ProcedureFee, CreateDate) values ('" + approved + "', 900, 100, now()), ('" + refused + "', 900, 100, now());"
                     + "insert into VtResourceCheck (ResourceCheckCode, OrdersCode, ResourcesCode, ResourcesType, CreateDate) values ('" + approved + "R', '" + approved + "', 'ZY1', 4, now()), ('" + refused + "R', '" + refused + "', 'ZY1', 4, now())");
 
                 Assert.Contains("/B2CResource/OpenOrder?code=" + approved + "&state=505", Section(site.Get("/B2CResource/ResourceIndex"), "ProcessingOrdersList"));
@@ -180,7 +184,10 @@ namespace Vacation.Tests
             {
                 var product = OnLineProduct(site, Site.Unique("清位单"), "2031-07-04", "2");
                 var order = MemberOrder(site, product, "2031-07-04", Site.Unique("庚"));
-                Site.Sql("update VtOrders set OrderState = 3, OperateState = 105 where OrdersCode = '" + order + "'");
+                Assert.Contains("/B2CSubPage/CancelOrder?code=" + order + "&state=105&url=/B2C/OrderIndex", site.Get("/B2C/ManageOrder?code=" + order));
+                Assert.Contains("window.parent.location.href = '/B2C/OrderIndex'", site.Post("/B2CSubPage/CancelOrder?code=" + order + "&state=105&url=/B2C/OrderIndex", Site.Form("cancelType", "2", "reason", "资源不足")));
+                Assert.Equal("3\t105", Column(order, "OrderState, OperateState"));
+                Assert.DoesNotContain("发起退款", site.Get("/B2C/ManageOrder?code=" + order));
                 Assert.Contains(order, Section(site.Get("/B2CResource/ResourceIndex"), "ClearBit"));
                 Assert.Contains("/B2CResource/ClearBit?code=" + order, site.Get("/B2CResource/OpenOrder?code=" + order + "&state=505"));
                 var index = site.Get("/B2CResource/ClearBit?code=" + order);

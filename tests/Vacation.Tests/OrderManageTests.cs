@@ -16,11 +16,11 @@ namespace Vacation.Tests
         private const string Travellers = "张三,1,1,310101199001011234,13900000001,1,1;李四,2,1,310101199101011234,13900000002,1,0";
 
         /// <summary>An on-line product with a B2B price of 800 on 2031-07-01 (as BookingTests makes it).</summary>
-        internal static string Product(Site site, string name)
+        internal static string Product(Site site, string name, string productType = "1")
         {
             var content = new MultipartFormDataContent();
             foreach (var field in Site.Form("InformationId", "0", "InformationCode", "", "CreateByName", "系统管理员", "CurrentOperatorType", "0", "InformationName", name,
-                "Type", "2", "ProductType", "1", "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "无"))
+                "Type", "2", "ProductType", productType, "Departcity", "HZ", "Urgency", "1", "TopicsTags", "海岛游", "TravelDays", "5", "Features", "无"))
                 content.Add(new StringContent(field.Value, Encoding.UTF8), "\"" + field.Key + "\"");
             var code = Regex.Match(site.Post("/Product/SaveProduct", content), "id=\"code\">(CP\\d+)<").Groups[1].Value;
             site.Post("/Channels/SaveChannels", Site.Form("ChannelsId", "0", "ChannelsCode", "", "InformationNum", code, "ChannelsType", "2", "RewardMoney", "0"));
@@ -153,7 +153,7 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var customer = Customer(site, "Distributors", "AddDistributors", Site.Unique("同业"));
-                var product = Product(site, Site.Unique("同业线"));
+                var product = Product(site, Site.Unique("同业线"), "2");
                 var order = Order(site, product, customer, "AddCustomerOrder");
                 var lost = Order(site, product, customer, "AddCustomerOrder");
 
@@ -173,8 +173,14 @@ namespace Vacation.Tests
                 Assert.Contains("role=11", Location(site, "/ResourceCheck/GetOrder?code=" + order));
                 Assert.Equal("CCF6E586-55E5-4C45-924A-202A57969865 501", Claim(order));
                 Assert.Contains("同业资源已领用。", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + order + "'"));
-                Assert.Equal("ok", site.Get("/ResourceCheck/ResourceOk?code=" + order));
+                var dialog = "/B2CSubPage/OKResourceDialog?code=" + order + "&Url=/ResourceCheck/InitOrdersQuery";
+                var manage = site.Get("/ResourceCheck/ManageOrder?actionName=ResourceCheck&code=" + order);
+                Assert.Contains(dialog, manage);
+                Assert.Contains("id=\"ResourceLose\"", manage);
+                Assert.Contains("JqueryDialog.BindOrder('" + order + "', '" + product + "', '2031-07-01')", manage);
+                Assert.Contains("window.parent.location.href = '/ResourceCheck/InitOrdersQuery'", site.Post(dialog, Site.Form()));
                 Assert.Equal("503", OrderDesksTests.Column(order, "OperateState"));
+                Assert.Equal("同业资源已确认资源存在。", Site.Sql("select OperateContent from VtOrdersRecord where OrdersCode = '" + order + "' order by Id desc limit 1"));
                 site.Get("/ResourceCheck/GetOrder?code=" + lost);
                 Assert.Equal("ok", site.Get("/ResourceCheck/ResourceLose?code=" + lost));
                 Assert.Equal("504", OrderDesksTests.Column(lost, "OperateState"));
@@ -188,7 +194,7 @@ namespace Vacation.Tests
                 Assert.Contains("role=1", Location(site, "/B2BSignBillQuery/GetOrder?code=" + order + "&state=503"));
                 Assert.Equal("FE64ED99-9740-4D5E-A4A0-CBD1ABF1BE78 401", Claim(order));
                 Assert.Contains(">" + order + "</a>", site.Get("/B2BSignBillQuery/PendingOrders"));
-                var manage = site.Get("/B2BSignBillQuery/ManageOrder?actionName=B2BSignBillQuery&code=" + order);
+                manage = site.Get("/B2BSignBillQuery/ManageOrder?actionName=B2BSignBillQuery&code=" + order);
                 Assert.Contains("<span id=\"code\">" + order + "</span>", manage);
                 Assert.Contains("value=\"签单完成\"", manage);
                 site.Get("/B2BSignBillQuery/SignOK?code=" + order);

@@ -56,7 +56,7 @@ namespace Vacation.Tests
             return Site.Sql("select TeamNum from VtOrders where OrdersCode = '" + order + "'");
         }
 
-        private static MultipartFormDataContent Upload(Dictionary<string, string> form, params string[] files)
+        internal static MultipartFormDataContent Upload(Dictionary<string, string> form, params string[] files)
         {
             var content = new MultipartFormDataContent();
             foreach (var field in form)

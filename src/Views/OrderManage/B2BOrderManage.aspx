@@ -15,6 +15,8 @@
 <tr><th>付款状态</th><td id="paystate"><%= o.PayState %></td><th>操作状态</th><td id="operatestate"><%= o.OperateState %></td></tr>
 </table>
 <p><%= ViewData["ShowButton"] %></p>
+<script type="text/javascript" src="/Scripts/JqueryDialog.js"></script>
+<script type="text/javascript">JqueryDialog.BindOrder('<%= HttpUtility.JavaScriptStringEncode(o.OrdersCode) %>', '<%= HttpUtility.JavaScriptStringEncode(o.InformationCode) %>', '<%= o.LeaveDate.ToString("yyyy-MM-dd") %>');</script>
 <p><a href="/OrderManage/VerifyReceip?orderCode=<%= code %>">确认收款</a>
 <a href="/OrderManage/OutTeamVerifyReceip?orderCode=<%= code %>">团外补差价确认收款</a>
 <a href="/OrderManage/InitAddDetailOrder?code=<%= code %>">补单</a></p>

@@ -10,6 +10,8 @@
 </table>
 <p id="ShowButton"><%= ViewData["ShowButton"] %></p>
 <p id="ShowBtn"><%= ViewData["ShowBtn"] %></p>
+<script type="text/javascript" src="/Scripts/JqueryDialog.js"></script>
+<script type="text/javascript">JqueryDialog.BindOrder('<%= HttpUtility.JavaScriptStringEncode(o.OrdersCode) %>', '<%= HttpUtility.JavaScriptStringEncode(o.InformationCode) %>', '<%= o.LeaveDate.ToString("yyyy-MM-dd") %>');</script>
 <h3>出行人</h3>
 <table border="1"><tr><th>姓名</th><th>证件号</th><th>手机</th></tr>
 <% foreach (var t in Model.TravellerList) { %><tr><td><%= Html.Encode(t.Name) %></td><td><%= Html.Encode(t.CertifyNo) %></td><td><%= Html.Encode(t.Mobile) %></td></tr><% } %>

@@ -7,6 +7,7 @@
 <h1>订单处理</h1>
 <% Html.RenderPartial("/Views/Order/B2C/OrderInfo.ascx", Model); %>
 <p id="buttons"><%= ViewData["ShowBtn"] %></p>
+<script type="text/javascript" src="/Scripts/JqueryDialog.js"></script>
 <p><a href="/B2C/OkOrder?code=<%= o.OrdersCode %>">处理完成（外呼确认）</a>
 <a href="/B2C/AbandonOrder?code=<%= o.OrdersCode %>&amp;action=B2C&amp;state=<%= (int)BELTETRA.NewModels.Model.Vacation.OperateState.跟单放弃 %>">放弃领用</a>
 <a href="/B2C/OrderIndex">返回列表</a></p>

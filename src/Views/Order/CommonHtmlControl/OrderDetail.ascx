@@ -1,6 +1,6 @@
 <%@ Control Language="C#" Inherits="System.Web.Mvc.ViewUserControl<BELTETRA.NewModels.QModel.Vacation.OrderQModel.B2COrderQModels>" %>
 <% var o = Model.OrderModel; %>
-<script>var JqueryDialog = { Open: function (button, title, url) { location.href = url; } };</script>
+<script type="text/javascript" src="/Scripts/JqueryDialog.js"></script>
 <table class="order" border="1">
 <tr><th>订单号</th><td id="OrdersCode"><%= Html.Encode(o.OrdersCode) %></td><th>产品</th><td><%= Html.Encode(o.ProduceName) %></td></tr>
 <tr><th>出发日期</th><td><%= o.LeaveDate.ToString("yyyy-MM-dd") %></td><th>人数</th><td>成人 <%= o.AdultNum %> 儿童 <%= o.ChildNum %> 老人 <%= o.OldNum %></td></tr>

@@ -25,6 +25,15 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
         }
 
         /// <summary>
+        /// 新的退款申请，待审核（PayoutState 0）
+        /// </summary>
+        public int Insert(VtRequestRefundModel model)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("insert into VtRequestRefund (OrdersCode, RefundType, RefundMoney, ProcedureFee, Reason, PayoutState, CreateDate) values (@OrdersCode, @RefundType, @RefundMoney, @ProcedureFee, @Reason, 0, now())", model);
+        }
+
+        /// <summary>
         /// 审核结果：PayoutState 1 通过 2 不通过
         /// </summary>
         public int UpdatePayoutState(VtRequestRefundModel model)

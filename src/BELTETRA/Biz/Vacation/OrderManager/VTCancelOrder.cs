@@ -16,5 +16,14 @@ namespace BELTETRA.Biz.Vacation.OrderManager
             using (var db = DBTools.Open())
                 return db.ExecuteScalar<int>("select count(*) from VtCancelOrder where OrdersCode = @code", new { code }) > 0;
         }
+
+        /// <summary>
+        /// 记下订单的取消申请（CancelType 取消类型）
+        /// </summary>
+        public int Insert(string code, int cancelType, string reason)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("insert into VtCancelOrder (OrdersCode, CancelType, Reason, CreateDate) values (@code, @cancelType, @reason, now())", new { code, cancelType, reason });
+        }
     }
 }

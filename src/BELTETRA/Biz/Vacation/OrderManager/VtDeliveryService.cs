@@ -9,6 +9,12 @@ namespace BELTETRA.Biz.Vacation.OrderManager
     /// </summary>
     public class VtDeliveryService
     {
+        public System.Collections.Generic.List<VtDeliveryModel> GetListByOrderCode(string code)
+        {
+            using (var db = DBTools.Open())
+                return db.Query<VtDeliveryModel>("select * from VtDelivery where OrdersCode = @code order by Id", new { code }).AsList();
+        }
+
         public VtDeliveryModel GetModelByOrderCode(string code)
         {
             using (var db = DBTools.Open())

@@ -37,8 +37,8 @@ namespace BELTETRA.Biz.Vacation.OrderManager
             model.OperateName = model.ChargerName;
             model.OperateDate = model.ProceedsRefundDate;
             using (var db = DBTools.Open())
-                return db.Execute("insert into VtProceedsRefund (OrdersCode, ProceedsType, Money, OperateName, OperateDate, ProceedsRefundCode, OrdersDetailCode, OpType, ChargerId, ChargerName, Type, ProceedsChannel, IsPay, IsReceive, ReceiveRefundSum, ProceedsRefundDate, AddSum, ProceedsRefundType)"
-                    + " values (@OrdersCode, @ProceedsType, @Money, @OperateName, @OperateDate, @ProceedsRefundCode, @OrdersDetailCode, @OpType, @ChargerId, @ChargerName, @Type, @ProceedsChannel, @IsPay, @IsReceive, @ReceiveRefundSum, @ProceedsRefundDate, @AddSum, @ProceedsRefundType)", model);
+                return db.Execute("insert into VtProceedsRefund (OrdersCode, ProceedsType, Money, OperateName, OperateDate, ProceedsRefundCode, OrdersDetailCode, OpType, ChargerId, ChargerName, Type, ProceedsChannel, IsPay, IsReceive, ReceiveRefundSum, ProceedsRefundDate, AddSum, ProceedsRefundType, ExpenditureType)"
+                    + " values (@OrdersCode, @ProceedsType, @Money, @OperateName, @OperateDate, @ProceedsRefundCode, @OrdersDetailCode, @OpType, @ChargerId, @ChargerName, @Type, @ProceedsChannel, @IsPay, @IsReceive, @ReceiveRefundSum, @ProceedsRefundDate, @AddSum, @ProceedsRefundType, @ExpenditureType)", model);
         }
     }
 }

@@ -18,6 +18,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         退款复审 = 110,
         退款损失审核 = 111,
         同业订单已确认 = 203,
+        同业订单取消 = 204,
         签单领用 = 301,
         签单放弃 = 302,
         签单复核 = 304,

@@ -34,6 +34,8 @@ namespace BELTETRA.NewModels.Model.Vacation
         public decimal? AddSum { get; set; }
         /// <summary>款项属性（PayType）</summary>
         public int? ProceedsRefundType { get; set; }
+        /// <summary>费用类型（ModifyOrderExpenditureType）</summary>
+        public int ExpenditureType { get; set; }
     
         /// <summary>交易号</summary>
         public string TradeNo { get; set; }

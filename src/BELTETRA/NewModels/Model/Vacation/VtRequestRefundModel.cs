@@ -15,5 +15,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public DateTime CreateDate { get; set; }
         /// <summary>退票手续费</summary>
         public decimal? ProcedureFee { get; set; }
+        /// <summary>退款类型（RefundType）</summary>
+        public int RefundType { get; set; }
     }
 }
