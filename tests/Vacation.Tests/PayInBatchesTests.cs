@@ -205,7 +205,7 @@ namespace Vacation.Tests
                 var code = Batch(kept);
                 var rest = site.Post("/DirectMoneyPayIns/DeleteOrdersPayIn", Site.Form("id", FinancePayInsTests.LineId(dropped)));
                 Assert.Contains("<span id=\"total\">300.00</span>", rest);
-                Assert.Contains("value=\"" + dropped + "\"", rest);
+                Assert.Contains("value=\"" + dropped + "\"", site.Get("/DirectMoneyPayIns/SearchOrdersPayIn?OrdersCode=" + first));
                 site.Post("/DirectMoneyPayIns/SaveOrdersPayIn", Site.Form());
                 Assert.Equal("0\t300.00\t2", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
                 Assert.Contains("<td>甲</td>", site.Get("/DirectMoneyPayIns/DetailPayIn?PayInCode=" + code));
