@@ -48,7 +48,7 @@ namespace Vacation.Tests
         }
 
         /// <summary>The order paid through the receipt dialog, then cancelled and its refund (fee) requested through the follow-up page's dialogs.</summary>
-        private static void RequestRefund(Site site, string code, decimal paid, decimal refund, decimal fee)
+        internal static void RequestRefund(Site site, string code, decimal paid, decimal refund, decimal fee)
         {
             site.Post("/OrderManage/SaveSum", Site.Form("code", code, "sum", paid.ToString(), "financeInOutMode", "2"));
             var cancel = "/B2CSubPage/CancelOrder?code=" + code + "&state=105&url=/B2C/ManageOrder?code=" + code;

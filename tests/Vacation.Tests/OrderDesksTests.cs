@@ -145,11 +145,7 @@ namespace Vacation.Tests
                 var account = Site.Sql("select m.AccountId from VtOrders o join CrmMember m on m.MemberId = o.MemberId where o.OrdersCode = '" + approved + "'");
                 Assert.NotEmpty(account);
                 foreach (var order in new[] { approved, refused })
-                {
-                    site.Post("/OrderManage/SaveSum", Site.Form("code", order, "sum", "1000", "financeInOutMode", "1"));
-                    site.Post("/B2CSubPage/CancelOrder?code=" + order + "&state=105&url=/B2C/ManageOrder?code=" + order, Site.Form("cancelType", "1", "reason", "客人取消"));
-                    site.Post("/B2CSubPage/RequestRefundment?code=" + order + "&url=/B2C/OrderIndex", Site.Form("RefundType", "2", "RefundMoney", "900", "ProcedureFee", "100", "Reason", "客人取消"));
-                }
+                    OPDeskTests.RequestRefund(site, order, 1000, 900, 100);
                 Site.Sql("update MemAccount set TravelCardBalance = 10 where AccountId = '" + account + "';"
                     + "update VtOrders set UseTravelCardBalance = 50 where OrdersCode = '" + approved + "';"
                     + "insert into VtResourceCheck (ResourceCheckCode, OrdersCode, ResourcesCode, ResourcesType, CreateDate) values ('" + approved + "R', '" + approved + "', 'ZY1', 4, now()), ('" + refused + "R', '" + refused + "', 'ZY1', 4, now())");
