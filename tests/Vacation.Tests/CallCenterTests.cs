@@ -110,9 +110,21 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var mobile = NewMobile();
-                var memberId = Register(site, "赵六", mobile);
-                Assert.Equal("赵六\t28\t2", Site.Sql("select Name, LevelId, MemSource from CrmMember where MemberId = " + memberId));
+                var name = Site.Unique("赵六");
+                var memberId = Register(site, name, mobile);
+                Assert.Equal(name + "\t28\t2", Site.Sql("select Name, LevelId, MemSource from CrmMember where MemberId = " + memberId));
                 Assert.Equal("0\t0\t0.00", Account(AccountOf(mobile), "Points, TotalPoints, TravelCardBalance"));
+
+                // the CRM member search finds the member, by name and with no condition, and its 详情 opens
+                var memCode = Site.Sql("select MemCode from CrmMember where MemberId = " + memberId);
+                var found = site.Get("/CrmMember/GetCrmMemberInfo?Name=" + Site.Q(name));
+                Assert.Contains("<td>" + memCode + "</td>", found);
+                Assert.Contains("<td>普通会员</td>", found);
+                Assert.Contains("<td>" + memCode + "</td>", site.Get("/CrmMember/GetCrmMemberInfo"));
+                var detail = site.Get(Regex.Match(found, "href=\"(/CrmMember/InitCrmMemberDetail[^\"]+)\">详情").Groups[1].Value.Replace("&amp;", "&"));
+                Assert.Contains("<td>" + mobile + "</td><th>邮箱</th>", detail);
+                Assert.Contains("<th>客户编号</th><td>HY" + memCode.Substring(1) + "</td><th>客户名称</th><td>" + name + "</td>", detail);
+                Assert.Contains("<th>添加人</th><td>系统管理员</td>", detail);
 
                 var newMobile = NewMobile();
                 var renamed = Site.Unique("赵六六");

@@ -127,9 +127,15 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                 model.MemCode = "M" + db.ExecuteScalar<long>("select nextval(CrmMemberSeq)", transaction: tran).ToString("000000");
                 model.AccountId = "A" + db.ExecuteScalar<long>("select nextval(MemAccountSeq)", transaction: tran).ToString("000000");
                 db.Execute("insert into MemAccount (AccountId) values (@AccountId)", model, tran);
-                db.Execute("insert into CrmMember (MemCode, Name, Mobile, Tel, Email, LoginName, LevelId, AccountId, State, IsValid, MemSource, RegisterDate, CreatedBy)" +
-                    " values (@MemCode, @CnName, @Mobile, @Tel, @Email, @LoginName, @LevelId, @AccountId, 1, 1, 2, @now, @CreatedBy)",
-                    new { model.MemCode, model.CnName, model.Mobile, model.Tel, model.Email, model.LoginName, model.LevelId, model.AccountId, model.CreatedBy, now = DateTime.Now }, tran);
+                var distributorsCode = "HY" + model.MemCode.Substring(1);
+                var now = DateTime.Now;
+                db.Execute("insert into CrmMember (MemCode, DistributorsCode, Name, Mobile, Tel, Email, LoginName, LevelId, LevelCode, AccountId, State, IsValid, MemSource, RegisterDate, CreatedBy)" +
+                    " values (@MemCode, @distributorsCode, @CnName, @Mobile, @Tel, @Email, @LoginName, @LevelId, '1', @AccountId, 1, 1, 2, @now, @CreatedBy)",
+                    new { model.MemCode, distributorsCode, model.CnName, model.Mobile, model.Tel, model.Email, model.LoginName, model.LevelId, model.AccountId, model.CreatedBy, now }, tran);
+                // 会员的客户资料，与 db/11-crmmember.sql 中会员的一样
+                db.Execute("insert into CrmDistributors (DistributorsCode, OrganId, Name, Channel, Nature, PayType, ChargerName, Phone, State, IsAvlid, Blacklist, CreateBy, CreateDate)" +
+                    " values (@distributorsCode, @organId, coalesce(@CnName, ''), 0, 1, 1, @CnName, @Mobile, 2, 1, 1, @createBy, @now)",
+                    new { distributorsCode, organId = Guid.NewGuid(), model.CnName, model.Mobile, createBy = BELTETRA.Core.Web.GlobalContext.Current.UserInfo.LoginId, now }, tran);
                 model.MemberId = db.ExecuteScalar<int>("select MemberId from CrmMember where MemCode = @MemCode", model, tran);
                 tran.Commit();
             }
