@@ -87,6 +87,8 @@ http {
   uwsgi_temp_path $RUN/uwsgi;
   scgi_temp_path $RUN/scgi;
   client_max_body_size 20m;
+  charset utf-8;
+  charset_types text/xml text/plain text/css application/javascript application/json;
   server {
     listen 127.0.0.1:$PORT;
     root $ROOT/src;

@@ -74,7 +74,9 @@ namespace Vacation.Tests
                 Assert.Equal(code, Batch(cash));
                 Assert.Contains("<span id=\"total\">1600.00</span>", batch);
                 // the session keeps the batch: the next pick goes into it
-                Assert.Contains("<span id=\"total\">3200.00</span>", site.Post("/PayIn/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", other + "$")));
+                var added = site.Send(new HttpRequestMessage(HttpMethod.Post, Site.BaseUrl + "/PayIn/AddOrdersPayIn") { Content = new FormUrlEncodedContent(Site.Form("ProceedsRefundCodes", other + "$")) });
+                Assert.Equal("utf-8", added.Content.Headers.ContentType.CharSet);
+                Assert.Contains("<span id=\"total\">3200.00</span>", added.Content.ReadAsStringAsync().Result);
                 Assert.Equal(code, Batch(other));
                 Assert.DoesNotContain("value=\"" + cash + "\"", site.Get("/PayIn/SearchOrdersPayIn?OrdersCode=" + first));
 
