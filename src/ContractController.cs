@@ -86,7 +86,7 @@ namespace Vacation.Controllers
         private string SaveFile(HttpPostedFileBase wordUpload) {
             string temp = wordUpload.FileName;
             string type = temp.Split('.')[wordUpload.FileName.Split('.').Length - 1];
-            if (type.ToLower() == "exe" || type.ToLower() == "msi" || type.ToLower() == "scr" || type.ToLower() == "bat" || type.ToLower() == "com" || type.ToLower() == "pif")
+            if (Array.IndexOf(new[] { "doc", "docx", "xls", "xlsx", "pdf", "txt", "jpg", "jpeg", "png", "rar", "zip" }, type.ToLower()) < 0)
             {
                 return null;
             }

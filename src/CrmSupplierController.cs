@@ -102,6 +102,7 @@ namespace Vacation.Controllers
         public ActionResult AddSupplier(CrmSupplierQModel model)
         {
             model.Supplier.CreateBy = GlobalContext.Current.UserInfo.LoginId;
+            string supplierCode = null;
             try
             {
                 // Every newly added supplier is stored with IsAvlid 2.
@@ -116,7 +117,7 @@ namespace Vacation.Controllers
                 {
                     model.Supplier.Fax = null;
                 }
-                string supplierCode = _service.AddSupplier(model.Supplier);
+                supplierCode = _service.AddSupplier(model.Supplier);
 
                 // The history entry is written after the insert so it can use the new supplier
                 // code. The current user must be an EmployeeModel for this cast.
@@ -131,8 +132,9 @@ namespace Vacation.Controllers
             catch (Exception ex)
             {
                 ex.WriteLog(ex.Message);
-                // On failure, the user goes back to the supplier home page with the error message.
-                ViewData["Message"] = "添加失败。"; return InitSupplier();
+                // On failure, the user goes back to the supplier home page with the error message;
+                // a supplier already stored is reported as added, so it is not added again.
+                ViewData["Message"] = supplierCode == null ? "添加失败。" : "添加成功。"; return InitSupplier();
             }
         }
 

@@ -84,8 +84,7 @@ namespace Vacation.Controllers.Distributors
         static string SaveFile(HttpPostedFileBase wordUpload)
         {
             var fileExt = wordUpload.FileName.Split('.')[wordUpload.FileName.Split('.').Length - 1];//文件后缀名
-            if (fileExt.ToLower() == "exe" || fileExt.ToLower() == "msi" || fileExt.ToLower() == "scr" ||
-                fileExt.ToLower() == "bat" || fileExt.ToLower() == "com" || fileExt.ToLower() == "pif")
+            if (Array.IndexOf(new[] { "doc", "docx", "xls", "xlsx", "pdf", "txt", "jpg", "jpeg", "png", "rar", "zip" }, fileExt.ToLower()) < 0)
             {
                 return null;
             }
@@ -313,6 +312,11 @@ namespace Vacation.Controllers.Distributors
                     if (file.FileName != "") //如果上传文件存在
                     {
                         model.Distributor.ContractPath = SaveFile(file);
+                        if (model.Distributor.ContractPath == null)
+                        {
+                            ViewData["Message"] = "添加客户失败。合同附件类型不允许或上传失败。";
+                            return this.BigCustomer();
+                        }
                     }
                 }
                 model.Distributor.Channel = Channel;
@@ -427,6 +431,11 @@ namespace Vacation.Controllers.Distributors
                     if (file.FileName != "") //如果上传文件存在
                     {
                         model.ContractPath = SaveFile(file);
+                        if (model.ContractPath == null)
+                        {
+                            ViewData["message"] = "修改失败。合同附件类型不允许或上传失败。";
+                            return BigCustomerInfo(model.DistributorsCode);
+                        }
                     }
                 }
 

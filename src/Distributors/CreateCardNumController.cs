@@ -32,7 +32,7 @@ namespace Vacation.Controllers.Distributors
         public static string GetMd5HashHex(string input)
         {
             var md5 = new MD5CryptoServiceProvider();
-            var bytes = md5.ComputeHash(Encoding.Default.GetBytes(input), 0, input.Length);
+            var bytes = md5.ComputeHash(Encoding.Default.GetBytes(input));
             // HexEscape turns each byte into "%XX", e.g. 0x0A becomes "%0A", so stripping "%"
             // leaves two hex digits per byte.
             string results = bytes.Aggregate("", (current, t) => current + Uri.HexEscape((char)t));

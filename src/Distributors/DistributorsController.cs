@@ -75,11 +75,10 @@ namespace Vacation.Controllers.Distributors
             string ext = sourceFilePath.Split('.')[wordUpload.FileName.Split('.').Length - 1];
 
             string bindpath = string.Empty;
-            //判断上传的附件类型，不可为可执行文件
-            if (ext.ToLower() == "exe" || ext.ToLower() == "msi" || ext.ToLower() == "scr" || ext.ToLower() == "bat" ||
-                ext.ToLower() == "com" || ext.ToLower() == "pif")
+            //判断上传的附件类型，只可为文档、图片或压缩包
+            if (Array.IndexOf(new[] { "doc", "docx", "xls", "xlsx", "pdf", "txt", "jpg", "jpeg", "png", "rar", "zip" }, ext.ToLower()) < 0)
             {
-                //不能上传可执行文件
+                //不能上传其他类型的文件
                 return null;
             }
             string filename = string.Empty;
@@ -318,6 +317,11 @@ namespace Vacation.Controllers.Distributors
                     if (file.FileName != "")
                     {
                         model.Distributor.ContractPath = SaveFile(file);
+                        if (model.Distributor.ContractPath == null)
+                        {
+                            ViewData["Message"] = "添加客户失败。合同附件类型不允许或上传失败。";
+                            return Distributors();
+                        }
                     }
 
                 model.Distributor.Channel = Channel;
@@ -455,6 +459,11 @@ namespace Vacation.Controllers.Distributors
                     if (file.FileName != "")
                     {
                         model.ContractPath = SaveFile(file);
+                        if (model.ContractPath == null)
+                        {
+                            ViewData["message"] = "修改失败。合同附件类型不允许或上传失败。";
+                            return DistributorsInfo(model.DistributorsCode);
+                        }
                     }
 
                 _service.Update(model);

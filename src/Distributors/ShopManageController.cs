@@ -61,16 +61,13 @@ namespace Vacation.Controllers.Distributors
         [ExceptionFilterEx]
         private static string SaveFile(HttpPostedFileBase wordUpload)
         {
-            //判断文件格式是否为Exe  
+            //判断文件格式是否为允许上传的文档  
             string fileName1 = wordUpload.FileName;
             string name;
             String[] name1 = fileName1.Split('.');
 
             name = name1[wordUpload.FileName.Split('.').Length-1];
-            if (String.Equals(name.ToLower(), "exe") || String.Equals(name.ToLower(), "msi")
-                || String.Equals(name.ToLower(), "scr") || String.Equals(name.ToLower(), "bat")
-                || String.Equals(name.ToLower(), "com") || String.Equals(name.ToLower(), "pif")
-                )   //文件格式为EXE则进行不上传操作
+            if (Array.IndexOf(new[] { "doc", "docx", "xls", "xlsx", "pdf", "txt", "jpg", "jpeg", "png", "rar", "zip" }, name.ToLower()) < 0)   //文件格式不在其中则进行不上传操作
             {
                 return null;
 
@@ -200,6 +197,11 @@ namespace Vacation.Controllers.Distributors
                     if (file.FileName != "")
                     {
                         model.Distributor.ContractPath = SaveFile(file);
+                        if (model.Distributor.ContractPath == null)
+                        {
+                            ViewData["Message"] = "添加客户失败。合同附件类型不允许或上传失败。";
+                            return Shop();
+                        }
                     }
                 }
 
@@ -291,6 +293,11 @@ namespace Vacation.Controllers.Distributors
                     if (file.FileName != "")
                     {
                         model.ContractPath = SaveFile(file);
+                        if (model.ContractPath == null)
+                        {
+                            ViewData["message"] = "修改失败。合同附件类型不允许或上传失败。";
+                            return ShopInfo(model.DistributorsCode);
+                        }
                     }
                 }
 

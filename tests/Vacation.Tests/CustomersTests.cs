@@ -66,15 +66,23 @@ namespace Vacation.Tests
         }
 
         [Fact]
-        public void ExecutableUploadsAreRefused()
+        public void UploadsOtherThanDocumentsAreRefusedAndNothingIsSaved()
         {
             using (var site = Site.SignedIn())
             {
-                var name = Site.Unique("同业");
-                Assert.Contains("添加客户成功。", AddDistributor(site, name, fileName: "setup.EXE"));
-                var detail = site.Get("/Distributors/DistributorsInfo?code=" + CodeOf(site, "Distributors", "QueryList", name));
-                Assert.DoesNotContain("id=\"contract\"", detail);
-                Assert.Equal("", Site.Sql("select ifnull(ContractPath, '') from CrmDistributors where Name = '" + name + "'"));
+                foreach (var add in new[] { "Distributors/AddDistributors", "BigCustomerManage/AddBigCustomer", "ShopManage/AddShop" })
+                {
+                    var name = Site.Unique("客户");
+                    Func<string, string> post = file => site.Post("/" + add, Multipart(file, "x", "OrganModel.ParentId", Root, "Distributor.Name", name,
+                        "Distributor.Nature", "2", "Distributor.IndustryNature", "2", "Distributor.ClientSource", "1"));
+                    Assert.Contains("添加客户失败。合同附件类型不允许", post("page.html"));
+                    Assert.Contains("添加客户失败。合同附件类型不允许", post("setup.EXE"));
+                    Assert.Equal("0", Site.Sql("select count(*) from CrmDistributors where Name = '" + name + "'"));
+                    post("a.txt");
+                    var code = Site.Sql("select DistributorsCode from CrmDistributors where Name = '" + name + "'");
+                    Assert.Contains("修改失败。合同附件类型不允许", site.Post("/" + add.Split('/')[0] + "/Update", Multipart("page.html", "x", "DistributorsCode", code, "Name", name)));
+                    Assert.EndsWith("_a.txt", Site.Sql("select ContractPath from CrmDistributors where Name = '" + name + "'"));
+                }
             }
         }
 

@@ -187,13 +187,14 @@ namespace Vacation.Tests
         }
 
         [Fact]
-        public void ContractAddRefusesExecutablesARepeatedNameCheckAndASecondValidContract()
+        public void ContractAddRefusesOtherThanDocumentsARepeatedNameCheckAndASecondValidContract()
         {
             using (var site = Site.SignedIn())
             {
                 var code = AddSupplier(site, Site.Unique("供应商"));
                 var name = Site.Unique("合同");
                 Assert.Contains("添加失败。上传的附件不是Word文档。", site.Post("/Contract/AddContract", Contract(code, 1, name, 0, "2099-12-31", "setup.exe")));
+                Assert.Contains("添加失败。上传的附件不是Word文档。", site.Post("/Contract/AddContract", Contract(code, 1, name, 0, "2099-12-31", "page.html")));
                 Assert.Contains("不允许上传", site.Post("/Contract/SupplierAddContract", Contract(code, 1, name, 0, "2099-12-31", "run.BAT")));
                 Assert.Equal("false", site.Post("/Contract/IsRepeat", Site.Form("value", name)));
 
