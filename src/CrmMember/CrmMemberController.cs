@@ -636,7 +636,7 @@ namespace Vacation.Controllers.CrmMember
         {
             string filestr = wordUpload.FileName;
             var extension = filestr.Split('.')[wordUpload.FileName.Split('.').Length - 1];
-            if (extension.ToLower() == "exe" || extension.ToLower() == "msi" || extension.ToLower() == "scr" || extension.ToLower() == "bat" || extension.ToLower() == "com" || extension.ToLower() == "pif")
+            if (Array.IndexOf(new[] { "doc", "docx", "xls", "xlsx", "pdf", "txt", "jpg", "jpeg", "png", "rar", "zip" }, extension.ToLower()) < 0)
             {
                 return null;
             }
