@@ -79,7 +79,7 @@ namespace Vacation.Controllers
         /// <returns></returns>
         public string Related(string code, string topicsCode)
         {
-            if (code == null && topicsCode != null)
+            if (code == null)
             {
                 return "";
             }

@@ -63,6 +63,8 @@ namespace Vacation.Controllers
         /// <returns></returns>
         public ActionResult SaveHotRecommend(HotRecommendQModel qModel)
         {
+            if (BELTETRA.Core.Web.GlobalContext.Current.LoginUserFunctions.Where(function => !function.Url.IsNullOrEmpty() && function.Url.Equals("/HotRecommend/SearchHotRecommend")).Count() == 0)
+                return RedirectToAction("NoAuthorityAccess", "Error");
             if (qModel.HotRecommendModuleModel.RecommendModuleId != 0)
                 _service.UpdateHotREcommendModule(qModel.HotRecommendModuleModel);
             else
@@ -78,6 +80,8 @@ namespace Vacation.Controllers
         /// <returns></returns>
         public ActionResult DeteleHtRecommend(string code, string hotCode)
         {
+            if (BELTETRA.Core.Web.GlobalContext.Current.LoginUserFunctions.Where(function => !function.Url.IsNullOrEmpty() && function.Url.Equals("/HotRecommend/SearchHotRecommend")).Count() == 0)
+                return RedirectToAction("NoAuthorityAccess", "Error");
             if (!hotCode.IsNullOrEmpty())
                 _service.DeteleHotRecommendModule(Convert.ToInt32(code), hotCode);
             return SearchHotRecommend();

@@ -99,7 +99,8 @@ namespace Vacation.Controllers
         public void SetOnLine(string code, string state)
         {
             int intstate;
-            if (int.TryParse(state, out intstate))
+            if (int.TryParse(state, out intstate) && (intstate == 5 || intstate == 6)
+                && GlobalContext.Current.LoginUserFunctions.Where(a => !a.Url.IsNullOrEmpty() && a.Url.Contains(intstate == 5 ? "/ProductManagement/SetProductOnLine" : "/ProductManagement/SetProductDownLine")).Count() > 0)
             {
                 intstate =  int.Parse(state);//不知道为什么在控制器中Ajax调用不能修改bool为true，在后台中用true判断=》1能够修改，故用int类型进行判断
                 _service.SetState(new HotInformationModel() { InformationCode = code, State = intstate });

@@ -106,6 +106,7 @@ namespace Vacation.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
             try

@@ -287,6 +287,7 @@ namespace Vacation.Tests
                 Assert.Contains("无权访问", site.Get("/Product/AddProduct"));
                 Assert.Contains("无权访问", Act(site, "AuditProduct", code));
                 Assert.Contains("无权访问", Act(site, "SetProductOnLine", code));
+                site.Post("/ProductManagement/SetOnLine", Site.Form("code", code, "state", "5"));
                 Assert.Equal("12", Site.Sql("select State from HotInformation where InformationCode = '" + code + "'"));
             }
         }

@@ -59,6 +59,12 @@ namespace Vacation.Tests
                 var renamed = Site.Unique("改名");
                 var list = site.Post("/HotRecommend/SaveHotRecommend", Site.Form("HotRecommendModuleModel.RecommendModuleId", id, "HotRecommendModuleModel.RecommendModuleCode", code, "HotRecommendModuleModel.RecommendModuleName", renamed));
                 Assert.Contains("<td>" + code + "</td>\n<td>" + renamed + "</td>", list);
+                using (var seller = new Site())
+                {
+                    seller.Post("/User/Login", Site.Form("Logincode", "tyseller", "Password", "admin123"));
+                    seller.Post("/HotRecommend/SaveHotRecommend", Site.Form("HotRecommendModuleModel.RecommendModuleId", id, "HotRecommendModuleModel.RecommendModuleCode", code, "HotRecommendModuleModel.RecommendModuleName", name));
+                    seller.Post("/HotRecommend/DeteleHtRecommend", Site.Form("code", id, "hotCode", code));
+                }
                 Assert.Equal(renamed, Site.Sql("select RecommendModuleName from HotRecommendModule where RecommendModuleCode = '" + code + "'"));
 
                 AddToBlock(site, code, "SH", AddProduct(Site.Unique("产品"), "SH"), 0);

@@ -58,7 +58,10 @@ namespace Vacation.Tests
                 Assert.Contains("<td>禁用</td>", site.Post("/Resource/UpdateIsAvlid?id=" + added[1] + "&isValid=3", Site.Form()));
                 Assert.Equal("3", Site.Sql("select IsValid from HotResources where ResourcesCode = '" + added[0] + "'"));
 
-                site.Post("/Resource/Delete?id=" + added[1], Site.Form());
+                site.Get("/Resource/Delete/" + added[1]);
+                Assert.Equal("1", Site.Sql("select count(*) from HotResources where ResourcesCode = '" + added[0] + "'"));
+                var token = Regex.Match(Search(site, name, "0"), "__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+                site.Post("/Resource/Delete?id=" + added[1], Site.Form("__RequestVerificationToken", token));
                 Assert.DoesNotContain(added[0], Search(site, name, "0"));
                 Assert.Equal("0", Site.Sql("select count(*) from HotResources where ResourcesCode = '" + added[0] + "'"));
             }

@@ -24,7 +24,7 @@
 <td><a href="<%= Url.Action("ModifyResource", "Resource", new { Rescode = item.ResourcesCode }) %>">修改</a>
 <a href="<%= Url.Action("SearchRelationProduct", "Resource", new { ResourcesCode = item.ResourcesCode }) %>">使用情况</a>
 <form action="<%= Url.Action("UpdateIsAvlid", "Resource", new { id = item.ResourcesId, isValid = item.IsValid == 3 ? 2 : 3 }) %>" method="post" style="display:inline"><input type="submit" value="<%= item.IsValid == 3 ? "启用" : "禁用" %>" /></form>
-<form action="<%= Url.Action("Delete", "Resource", new { id = item.ResourcesId }) %>" method="post" style="display:inline"><input type="submit" value="删除" /></form></td>
+<form action="<%= Url.Action("Delete", "Resource", new { id = item.ResourcesId }) %>" method="post" style="display:inline"><%= Html.AntiForgeryToken() %><input type="submit" value="删除" /></form></td>
 </tr>
 <% } %>
 </table>
