@@ -223,9 +223,9 @@ namespace Vacation.Controllers
                 {
                     var model=GetQModel(teamCode);
                     GetGuideTours(teamCode, model.TeamGroupModel.ProductCode);
-                    ViewData.Add("URL", "onclick=\"JqueryDialog.Open($(\"#group\"),'港澳名单打印', '/TeamOperation/ToGangAo?teamCode=" + teamCode + "', 700, 600);\"");
+                    ViewData.Add("URL", "onclick=\"JqueryDialog.Open($(\"#group\"),'港澳名单打印', '/TeamOperation/ToGangAo?teamCode=" + Url.Encode(teamCode) + "', 700, 600);\"");
                     if (model.TeamGroupModel.RouteType == 3 || model.TeamGroupModel.RouteType == 4)
-                        ViewData["URL"] = "onclick=\"JqueryDialog.Open($('#group'),'出境名单打印', '/TeamOperation/ToChuJing?teamCode=" + teamCode + "', 700,600);\"";
+                        ViewData["URL"] = "onclick=\"JqueryDialog.Open($('#group'),'出境名单打印', '/TeamOperation/ToChuJing?teamCode=" + Url.Encode(teamCode) + "', 700,600);\"";
                     return View("../Group/TeamOperation/TeamOperation", model);
                 }
             }
@@ -288,10 +288,10 @@ namespace Vacation.Controllers
             Hashtable ht = new Hashtable();
             TeamOperationQModel qModel = GetQModel(teamCode);
 
-            if ((Session["OrderCode"] != null && Session["OrderCode"].ToString() != qModel.TravellerList[0].OrdersCode) || Session["chkList"] == null)
+            if ((Session["OrderCode"] != null && Session["OrderCode"].ToString() != (qModel.TravellerList.Select(a => a.OrdersCode).FirstOrDefault() ?? "")) || Session["chkList"] == null)
             {
                 Session["chkList"] = qModel.TravellerList;
-                Session["OrderCode"] = qModel.TravellerList[0].OrdersCode;
+                Session["OrderCode"] = qModel.TravellerList.Select(a => a.OrdersCode).FirstOrDefault() ?? "";
             }
             //重新获取有可能修改过的Traveller
             List<VtTravellerModel> travel = Session["chkList"] as List<VtTravellerModel>;
@@ -321,10 +321,10 @@ namespace Vacation.Controllers
             ht.Add("LeaveDate", model.LeaveDate.Value.Year + "年" + model.LeaveDate.Value.Month + "月" + model.LeaveDate.Value.Day + "日");//出发时间
             TeamOperationQModel qModel = GetQModel(teamCode);
 
-            if ((Session["OrderCode"] != null && Session["OrderCode"].ToString() != qModel.TravellerList[0].OrdersCode) || Session["chkList"] == null)
+            if ((Session["OrderCode"] != null && Session["OrderCode"].ToString() != (qModel.TravellerList.Select(a => a.OrdersCode).FirstOrDefault() ?? "")) || Session["chkList"] == null)
             {
                 Session["chkList"] = qModel.TravellerList;
-                Session["OrderCode"] = qModel.TravellerList[0].OrdersCode;
+                Session["OrderCode"] = qModel.TravellerList.Select(a => a.OrdersCode).FirstOrDefault() ?? "";
             }
             //重新获取有可能修改过的Traveller
             List<VtTravellerModel> travel = Session["chkList"] as List<VtTravellerModel>;
@@ -1116,7 +1116,7 @@ namespace Vacation.Controllers
         public string GetPageguide(string productCode,bool isOut)
         {
             Uri url = System.Web.HttpContext.Current.Request.Url;
-            string host = url.Host;
+            string host = System.Web.HttpContext.Current.Request.ServerVariables["LOCAL_ADDR"];
             int port = url.Port;
             string uri = "http://" + host;
             if (port != 80)

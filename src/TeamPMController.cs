@@ -230,12 +230,13 @@ namespace Vacation.Controllers
             {
 
                 ex.WriteLog("是否成团处理", BELTETRA.Core.Tools.LogMessageType.Error);
+                return Content("操作失败！");
             }
 
             return Content("操作成功！");
         }
 
-        public void SendMail(string teamnum, string product, int? routeType)
+        private void SendMail(string teamnum, string product, int? routeType)
         {
             try
             {
@@ -248,7 +249,7 @@ namespace Vacation.Controllers
                 if (routeType == 4)
                     sendAddress = "longline@travel.example,followup@travel.example,sales@travel.example,accounts@travel.example";
 
-                mailBody = string.Format(@"各位同事 大家好！<br /><br />团号：{0}  线路名称：{1}的团<br /><br />产品经理{2}已做了不成团操作。<br />", teamnum, product, GlobalContext.Current.UserInfo.Name);
+                mailBody = string.Format(@"各位同事 大家好！<br /><br />团号：{0}  线路名称：{1}的团<br /><br />产品经理{2}已做了不成团操作。<br />", HttpUtility.HtmlEncode(teamnum), HttpUtility.HtmlEncode(product), HttpUtility.HtmlEncode(GlobalContext.Current.UserInfo.Name));
 
                 BELTETRA.Message.SendMail.SendMailnew(sendAddress, mailBody, null, "不成团通知！");
             }
@@ -272,7 +273,7 @@ namespace Vacation.Controllers
             catch (Exception ex)
             {
                 ex.WriteLog("外拼", BELTETRA.Core.Tools.LogMessageType.Error);
-                result = Content("操作成功！");
+                result = Content("操作失败！");
             }
             return result;
 

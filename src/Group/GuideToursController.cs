@@ -85,7 +85,7 @@ namespace Vacation.Controllers.Group
         public string GetPage(string productCode)
         {
             Uri url = System.Web.HttpContext.Current.Request.Url;
-            string host = url.Host;
+            string host = System.Web.HttpContext.Current.Request.ServerVariables["LOCAL_ADDR"];
             int port = url.Port;
             string urls = "http://" + host;
             if (port != 80) urls = urls + ":" + port;
@@ -241,7 +241,7 @@ namespace Vacation.Controllers.Group
             FileInfo[] files = dir.GetFiles();
             foreach (FileInfo f in files)
             {
-                if (f.Name.Substring(0, 2) == "20")
+                if (f.Name.Substring(0, 2) == "20" && Array.Exists(files, a => a.Name == fileName.Replace(".aspx", "") + ".aspx"))
                 {
                     if (Convert.ToInt64(f.Name.Replace(".aspx","")) < (Convert.ToInt64(fileName.Replace(".aspx","")) - 100000))
                     {
@@ -252,6 +252,7 @@ namespace Vacation.Controllers.Group
             return View("../Group/GuideTours/" + fileName.Replace(".aspx", ""));
         }
 
+        [NonAction]
         public void ResponseExcel(string fileName, string filePath)
         {
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -236,6 +237,38 @@ namespace Vacation.Tests
                 Assert.Contains("<p>第一天 集合于萧山机场</p>", saved);
                 Assert.Contains("/GuideTours/" + team + ".html", site.Get("/TeamOperation/QueryTeamModel?teamCode=" + team));
                 Assert.Contains("<p>第一天 集合于萧山机场</p>", site.Get("/GuideTours/" + team + ".html"));
+
+                // reached by a name the server does not know, the page is still made from the site itself
+                foreach (var path in new[] { "/TeamOperation/QueryTeamModel?teamCode=" + team, "/GuideTours/GetGuideTours?teamCode=" + team + "&productCode=" + product })
+                {
+                    Site.Sql("delete from GuideTours where TeamCode = '" + team + "'");
+                    var request = new HttpRequestMessage(HttpMethod.Get, Site.BaseUrl + path);
+                    request.Headers.Host = "vacation.example";
+                    Assert.True(site.Send(request).IsSuccessStatusCode);
+                    Assert.Contains("杭州—三亚", Site.Sql("select GuideTours from GuideTours where TeamCode = '" + team + "'"));
+                }
+
+                // the file download and the clean-up of numbered pages answer no request of their own
+                var views = Path.Combine(TeamSearchTests.MailFolder(), "..", "..", "src", "Views", "Group", "GuideTours");
+                Assert.DoesNotContain("GuideTuous", site.Get("/GuideTours/ResponseExcel?fileName=a.xls&filePath=" + Site.Q(Path.Combine(views, "Traveller.aspx"))));
+                var numbered = Path.Combine(views, "20000101000000.aspx");
+                File.WriteAllText(numbered, "");
+                site.Send(new HttpRequestMessage(HttpMethod.Get, Site.BaseUrl + "/GuideTours/ModifyTraveller?fileName=99999999999999.aspx"));
+                Assert.True(File.Exists(numbered));
+                File.Delete(numbered);
+            }
+        }
+
+        [Fact]
+        public void NameListsOfATeamWhoseOrdersAreAllCancelledCountNobody()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var order = MemberOrder(site, OnLineProduct(site, Site.Unique("空团"), "2031-09-01", "2031-09-01"), "2031-09-01", "韩一", "韩一,1");
+                Site.Sql("update VtOrders set OrderState = 3 where OrdersCode = '" + order + "'");
+                foreach (var list in new[] { "ToGangAo", "ToChuJing" })
+                    using (var fresh = Site.SignedIn())
+                        Assert.Contains("<p id=\"counts\">共 0 人，男 0 人，女 0 人</p>", fresh.Get("/TeamOperation/" + list + "?teamCode=" + TeamOf(order)));
             }
         }
     }

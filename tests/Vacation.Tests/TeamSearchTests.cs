@@ -12,7 +12,7 @@ namespace Vacation.Tests
     public class TeamSearchTests
     {
         /// <summary>The folder the site's mail settings write messages to (../.data/mail from src).</summary>
-        private static string MailFolder()
+        internal static string MailFolder()
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (dir != null && !File.Exists(Path.Combine(dir.FullName, "start.sh"))) dir = dir.Parent;
@@ -112,6 +112,7 @@ namespace Vacation.Tests
                 Assert.Contains("<td id=\"tramState\">未处理</td>", page);
                 Assert.Contains("<td>" + order + "</td>", page);
 
+                Assert.Equal("操作失败！", site.Post("/TeamPM/SaveLoading", Site.Form("teamCode", team, "remark", new string('拼', 1001))));
                 Assert.Contains("<td>" + order + "</td>", site.Post("/TeamPM/SaveLoading", Site.Form("teamCode", team, "remark", "与别团拼团")));
                 Assert.Equal("2\t与别团拼团", Site.Sql("select TramState, Remark from TeamGroup where TramNum = '" + team + "'"));
                 Assert.Equal("2\t外拼处理", Site.Sql("select OpState, OperatorContent from TeamOperateRecord where TeamNum = '" + team + "'"));
@@ -142,6 +143,11 @@ namespace Vacation.Tests
                 Assert.NotNull(mail);
                 Assert.Contains("To: domestic@travel.example, followup@travel.example", mail);
                 Assert.Contains("Subject: =?utf-8?Q?=E4=B8=8D=E6=88=90=E5=9B=A2=E9=80=9A=E7=9F=A5=EF=BC=81?=", mail);
+
+                // the notice goes out by the 不成团 step only, not by a request of its own
+                var marker = Site.Unique("TD");
+                site.Get("/TeamPM/SendMail?teamnum=" + marker + "&product=" + Site.Q(name) + "&routeType=1");
+                Assert.DoesNotContain(Directory.GetFiles(MailFolder(), "*.eml").Select(f => File.ReadAllText(f, Encoding.UTF8)), m => m.Contains(marker) || DecodedContains(m, marker));
             }
         }
 
