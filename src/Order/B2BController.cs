@@ -351,9 +351,7 @@ namespace Vacation.Controllers.Order
                                 "<a href='/" + actionName + "/AbandonOrder?action=" + actionName + "&code=" + code + "&state=410' " + abandonConfirm + ">" + abandon + "</a>";
                     if (new[] { 603, 410 }.Contains(state))
                         return "<a href=\"/" + actionName + "/OpenOrder?action=" + actionName + "&code=" + code + "&state=409\">" + pickUp + "</a>";
-                    // Unlike the neighbouring held-state rules, this one does not check isExist,
-                    // so any employee sees these links for state 604.
-                    if (new[] { 604 }.Contains(state))
+                    if (new[] { 604 }.Contains(state) && isExist)
                         return "<a href=\"/" + actionName + "/ManageOrder?action=" + actionName + "&code=" + code + "\">" + goOnManage + "</a>" +
                                 "<a href='/" + actionName + "/AbandonOrder?action=" + actionName + "&code=" + code + "&state=410' " + abandonConfirm + ">" + abandon + "</a>";
                     if (new[] { 512 }.Contains(state) && isExist)

@@ -150,9 +150,10 @@ namespace Vacation.Controllers.Order
             VtRequestRefundModel request = _SerRequestRefund.GetModel(code);
             ////如果是确认退款完成，审核状态修改为成功，否则为失败
             request.PayoutState = state == 509 ? 1 : 2;
-            // The order's total accounts are set to zero before the payout state is saved,
-            // whichever way the refund went.
-            _orderService.SetTotalAccounts(code, 0);
+            // On approval the order's total accounts are set to zero before the payout state is
+            // saved; a rejected refund leaves them as they are.
+            if (state == 509)
+                _orderService.SetTotalAccounts(code, 0);
             _SerRequestRefund.UpdatePayoutState(request);
             //更新ResourceCheck
             VTResourceCheckService serConfirm = new VTResourceCheckService();
@@ -172,9 +173,8 @@ namespace Vacation.Controllers.Order
             //添加订单日志
             InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", state.ToString()).Value);
          
-            // ResourceIndex is rendered directly and no redirect is sent, so the browser keeps the
-            // ExamineOrder URL and a refresh sends the request again.
-            return ResourceIndex();
+            // The browser is sent on to ResourceIndex, so a refresh does not send the request again.
+            return Redirect("/B2BResource/ResourceIndex");
         }      
         /// <summary>
         ///  提交普通操作

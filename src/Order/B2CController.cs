@@ -549,15 +549,16 @@ namespace Vacation.Controllers.Order
         {
             var _Model = GetModel();
             VtOrdersModel _OrderModel = _Model.OrderModel;
+            string urlCode = System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.UrlEncode(code));
             string backUrl = "/B2C/OrderIndex";
             if (!_OrderModel.TotalPaid.Value.Equals(0)) //订单实付款
             {
-                backUrl = "/B2C/ManageOrder?code=" + code;
+                backUrl = "/B2C/ManageOrder?code=" + urlCode;
             }
-            var OkOrder = "<input type=\"button\" class=\"btn_2\" value=\"处理完成\" style=\"color:Green;\" onclick=\"if(confirm('确认要提交外呼确认吗？'))location.href='/" + Action + "/OkOrder?code=" + code + "';\" />";
-            var CancelOrder = "<input type=\"button\" id=\"btnCancel\" class=\"btn_2\" value=\"取消订单\" style=\"color:Red;\" onclick=\"JqueryDialog.Open(this,'取消订单', '/B2CSubPage/CancelOrder?code=" + code + "&state=105&url=" + backUrl + "', 500, 160);\"/>";
-            string RequestRefund = "<input type=\"button\" class=\"btn_3\" value=\"发起退款\" style=\"display:\"; onclick=\"JqueryDialog.Open(this,'发起退款请求', '/B2CSubPage/RequestRefundment?code=" + code + "&url=/B2C/OrderIndex', 500, 250);\"/>";//发起退款请求
-            string PrintOutGroup = "<input type=\"button\" class=\"btn_3\" value=\"打印出团通知书\" onclick=\"location.href='/B2CSubPage/PrintOutGroup?code=" + code + "';\"/>"; //打印出团通知书
+            var OkOrder = "<input type=\"button\" class=\"btn_2\" value=\"处理完成\" style=\"color:Green;\" onclick=\"if(confirm('确认要提交外呼确认吗？'))location.href='/" + Action + "/OkOrder?code=" + urlCode + "';\" />";
+            var CancelOrder = "<input type=\"button\" id=\"btnCancel\" class=\"btn_2\" value=\"取消订单\" style=\"color:Red;\" onclick=\"JqueryDialog.Open(this,'取消订单', '/B2CSubPage/CancelOrder?code=" + urlCode + "&state=105&url=" + backUrl + "', 500, 160);\"/>";
+            string RequestRefund = "<input type=\"button\" class=\"btn_3\" value=\"发起退款\" style=\"display:\"; onclick=\"JqueryDialog.Open(this,'发起退款请求', '/B2CSubPage/RequestRefundment?code=" + urlCode + "&url=/B2C/OrderIndex', 500, 250);\"/>";//发起退款请求
+            string PrintOutGroup = "<input type=\"button\" class=\"btn_3\" value=\"打印出团通知书\" onclick=\"location.href='/B2CSubPage/PrintOutGroup?code=" + urlCode + "';\"/>"; //打印出团通知书
 
             var _cancelmodel = _SerCancel.IsExist(code);//取消申请
             if (!_cancelmodel) ViewData["ShowBtn"] = CancelOrder;

@@ -187,7 +187,7 @@ namespace Vacation.Controllers.Order
                     VtInvoiceModel invoiceModel = new VtInvoiceModel();
                     invoiceModel.InvoiceCode = DBTools.GetSeqNo("11");
                     invoiceModel.InvoiceDate = DateTime.Now;
-                    invoiceModel.SumMoney = model.Amount; //总共开票金额
+                    invoiceModel.SumMoney = _SubMoney; //本订单开票金额
                     invoiceModel.CreateBy = (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId;
 
                     VtFakturierungModel fandtModel = new VtFakturierungModel();
@@ -206,7 +206,7 @@ namespace Vacation.Controllers.Order
                     VtInvoiceModel invoiceModel = new VtInvoiceModel();
                     invoiceModel.InvoiceCode = DBTools.GetSeqNo("11");
                     invoiceModel.InvoiceDate = DateTime.Now;
-                    invoiceModel.SumMoney = model.Amount; //总共开票金额
+                    invoiceModel.SumMoney = Strqq2.Sum(a => InvoiceDetail.GetInvoiceDetailByCode(a.Split('_')[1]).Amount); //本订单开票金额
                     invoiceModel.CreateBy = (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId;
                     InvoiceDetail.AddInvoice(invoiceModel);
                     foreach (var myStr in Strqq2)

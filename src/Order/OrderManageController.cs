@@ -266,7 +266,7 @@ namespace Vacation.Controllers.Order
             catch (Exception e)
             {
                 e.WriteLog(LogMessageType.Error);
-                return "<script type=\"text/javascript\">window.parent.JqueryDialog.SubmitCompleted('', true, true);window.parent.location = window.parent.location;</script>";
+                return "<script type=\"text/javascript\">window.parent.JqueryDialog.SubmitCompleted('保存失败', false, false);</script>";
             }
         }
 
@@ -330,7 +330,7 @@ namespace Vacation.Controllers.Order
             catch (Exception e)
             {
                 e.WriteLog(LogMessageType.Error);
-                return "<script type=\"text/javascript\">window.parent.JqueryDialog.SubmitCompleted('', true, true);window.parent.location = window.parent.location;</script>";
+                return "<script type=\"text/javascript\">window.parent.JqueryDialog.SubmitCompleted('保存失败', false, false);</script>";
             }
         }
         #endregion

@@ -158,16 +158,16 @@ namespace Vacation.Controllers.Order
                     {
                         // Each row is one worksheet row of an XML spreadsheet, and the 12 cells
                         // must stay in the same order as the header columns in
-                        // SubOrdersCountTemplate.xml. Field values are concatenated in as they
-                        // are, with no XML escaping.
+                        // SubOrdersCountTemplate.xml. Text values are XML-escaped as they are
+                        // concatenated in.
                         strCell += "<Row>";
                         // The order code is written as a Number cell, so a non-numeric value here
                         // would not parse as a number when the file is opened.
                         strCell += "<Cell ><Data ss:Type=\"Number\">" + item.OrderCode + "</Data></Cell>";
-                        strCell += "<Cell><Data ss:Type=\"String\">" + item.TeamNum + "</Data></Cell>";//排期团号
-                        strCell += "<Cell><Data ss:Type=\"String\">" + item.Name + "</Data></Cell>";//操作员
-                        strCell += "<Cell><Data ss:Type=\"String\">" + item.DepartmentName + "</Data></Cell>";//部门
-                        strCell += "<Cell><Data ss:Type=\"String\">" + item.SubOrdersName + "</Data></Cell>";//附加产品名称
+                        strCell += "<Cell><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(item.TeamNum) + "</Data></Cell>";//排期团号
+                        strCell += "<Cell><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(item.Name) + "</Data></Cell>";//操作员
+                        strCell += "<Cell><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(item.DepartmentName) + "</Data></Cell>";//部门
+                        strCell += "<Cell><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(item.SubOrdersName) + "</Data></Cell>";//附加产品名称
                         strCell += "<Cell><Data ss:Type=\"Number\">" + item.TotalAccounts + "</Data></Cell>";//总金额
                         strCell += "<Cell><Data ss:Type=\"String\">" + item.LeaveDate + "</Data></Cell>";//出团时间
                         strCell += "<Cell><Data ss:Type=\"String\">" + item.CreateDate + "</Data></Cell>";//成交时间
@@ -175,8 +175,8 @@ namespace Vacation.Controllers.Order
                         // GetNode is called on every row, so an OrderSource with no entry under
                         // "OrderSource" would end up in the catch block and stop the export.
                         strCell += "<Cell><Data ss:Type=\"String\">" + Dictionary.GetNode("OrderSource", item.OrderSource.ToString()).Value + "</Data></Cell>";//来源
-                        strCell += "<Cell><Data ss:Type=\"String\">" + item.CustormerName + "</Data></Cell>";//客户名称
-                        strCell += "<Cell><Data ss:Type=\"String\">" + item.ProductName + "</Data></Cell>";//产品名称
+                        strCell += "<Cell><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(item.CustormerName) + "</Data></Cell>";//客户名称
+                        strCell += "<Cell><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(item.ProductName) + "</Data></Cell>";//产品名称
 
                         strCell += "</Row>";
                         k++;

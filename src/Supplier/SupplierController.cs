@@ -283,6 +283,8 @@ namespace Vacation.Controllers.Supplier
                 _model.ResourcesModel = _session.GetHotResourcesByCode(code);
                 if (_model.ResourcesModel != null)
                     _model.ResourcesModel.CurrencyName = _xmlTools.GetDictionary("ResourcesCurrencyType", _model.ResourcesModel.Currency.ToString());
+                else
+                    _model.ResourcesModel = new HotResourcesModel() { ResourcesType = type };
 
                 IList<SysDictionary> list = _session.GetResourcesList(type);
                 List<SelectListItem> li = new List<SelectListItem>();

@@ -173,7 +173,13 @@ namespace Vacation.Tests
                 Assert.Contains("/B2BResource/OpenOrder?action=B2BResource&code=" + codes[2] + "&state=513", waiting);
 
                 Assert.Contains("/B2BResource/ExamineOrder?code=" + codes[1] + "&state=509", site.Get("/B2BResource/OpenOrder?action=B2BResource&code=" + codes[1] + "&state=507"));
-                Assert.Contains(codes[1], Section(site.Get("/B2BResource/ExamineOrder?code=" + codes[1] + "&state=509"), "CompleteEvent"));
+                // a rejected refund leaves the order's accounts as they are
+                site.Get("/B2BResource/ExamineOrder?code=" + codes[1] + "&state=510");
+                Assert.Equal("510\t1600.00\t2", Site.Sql("select o.OperateState, o.TotalAccounts, r.PayoutState from VtOrders o join VtRequestRefund r on r.OrdersCode = o.OrdersCode where o.OrdersCode = '" + codes[1] + "'"));
+                // the approval is answered with the desk's own address, so refreshing the page does not approve again
+                var examined = site.Send(new HttpRequestMessage(HttpMethod.Get, Site.BaseUrl + "/B2BResource/ExamineOrder?code=" + codes[1] + "&state=509"));
+                Assert.Equal("/B2BResource/ResourceIndex", examined.RequestMessage.RequestUri.AbsolutePath);
+                Assert.Contains(codes[1], Section(examined.Content.ReadAsStringAsync().Result, "CompleteEvent"));
                 Assert.Equal("509\t0.00\t1", Site.Sql("select o.OperateState, o.TotalAccounts, r.PayoutState from VtOrders o join VtRequestRefund r on r.OrdersCode = o.OrdersCode where o.OrdersCode = '" + codes[1] + "'"));
                 Assert.Equal("", Held(codes[1]));
                 // the 同业 sign desk then prints the refund bill and completes the cancellation
@@ -288,6 +294,9 @@ namespace Vacation.Tests
                 Site.Sql("update VtOrders set OperateState = 408 where OrdersCode = '" + codes[0] + "'");
                 site.Get("/ShopSign/OpenOrder?action=ShopSign&code=" + codes[0] + "&state=604");
                 Assert.Equal("604", Held(codes[0]));
+                // held by another employee, the 同业资源 desk offers no continue or abandon
+                Site.Sql("update VtOrdersGet set OrdersGetEmployee = uuid() where OrdersCode = '" + codes[0] + "' and OrdersGetState = 1");
+                Assert.DoesNotContain("/B2BResource/ManageOrder?action=B2BResource&code=" + codes[0], site.Post("/B2BResource/SearchB2BOrder", Site.Form("OrderModel.OrdersCode", codes[0], "PageIndex", "1")));
                 site.Get("/B2BSubPage/SignOK?code=" + codes[0]);
                 Assert.Equal("100", State(codes[0]));
 

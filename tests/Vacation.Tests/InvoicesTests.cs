@@ -71,6 +71,7 @@ namespace Vacation.Tests
                 // the amount fills the first order up to its maximum, the rest goes to the next
                 Assert.Equal(first + "\t1000.00\t1\n" + second + "\t500.00\t1",
                     Site.Sql("select d.OrdersCode, d.Amount, f.Isopenbill from VtInvoiceDetail d join VtFakturierung f on f.DetailCode = d.DetaiCode where d.OrdersCode in ('" + first + "', '" + second + "') order by d.OrdersCode"));
+                Assert.Equal("1000.00\n500.00", Site.Sql("select i.SumMoney from VtInvoice i join VtFakturierung f on f.InvoiceCode = i.InvoiceCode join VtInvoiceDetail d on d.DetaiCode = f.DetailCode where d.OrdersCode in ('" + first + "', '" + second + "') order by d.OrdersCode"));
                 Assert.Contains("某公司 / 旅游费 / 500.00 / 已开票", Search(site, second, "1"));
                 Assert.Contains("共 0 条", Search(site, second, "0"));
 
@@ -176,9 +177,10 @@ namespace Vacation.Tests
                 Assert.Contains("<td>" + order + "</td>", part);
                 Assert.Contains("共 0 条", site.Get("/SubOrders/SubOrderCountIndex?type=0&SubOrdersName=" + Site.Q(name) + "&XmlKey=&Deparmentcode=BM02&OrderCode="));
 
+                SaveAddOn(site, name + "&意外", "2", "BM01", code);
                 var export = site.Post("/SubOrders/ExportReceivablesDataToExcel", Site.Form("SubOrdersName", name, "XmlKey", "", "Deparmentcode", "", "OrderCode", ""));
                 Assert.Contains("<Data ss:Type=\"String\">附加产品名称</Data>", export);
-                Assert.Contains("<Data ss:Type=\"String\">" + name + "</Data>", export);
+                Assert.Contains("<Data ss:Type=\"String\">" + name + "&amp;意外</Data>", export);
                 Assert.Contains("<Data ss:Type=\"Number\">160.00</Data>", export);
                 Assert.Contains("<Data ss:Type=\"String\">线路</Data>", export);
             }

@@ -132,6 +132,10 @@ namespace Vacation.Tests
                 // a sum that is not a number is refused and changes nothing
                 Assert.Throws<InvalidOperationException>(() => site.Post("/OrderManage/SaveSum", Site.Form("payType", "2", "financeInOutMode", "1", "sum", "abc", "code", second)));
                 Assert.Equal("1", Site.Sql("select count(*) from VtProceedsRefund where OrdersCode = '" + second + "'"));
+
+                // a receipt that cannot be saved (no such order) is reported, not shown as saved
+                Assert.Contains("保存失败", site.Post("/OrderManage/SaveSum", Site.Form("payType", "2", "financeInOutMode", "1", "sum", "100", "code", "DD00000000")));
+                Assert.Contains("保存失败", site.Post("/OrderManage/SaveBalanceSum", Site.Form("payType", "2", "financeInOutMode", "1", "sum", "100", "code", "DD00000000")));
             }
         }
 
@@ -162,7 +166,9 @@ namespace Vacation.Tests
                 Assert.Contains("/OrderManage/InitManagePage?code=" + order + "&role=3", Location(site, "/Merchandiser/GetOrder?code=" + order + "&state=201"));
                 Assert.Equal("201", OrderDesksTests.Column(order, "OperateState"));
                 Assert.Equal("5D0C2A3B-8E7F-4A61-9B2C-0F1E2D3C4B5A 201", Claim(order));
-                Assert.Contains(">" + order + "</a>", site.Get("/Merchandiser/ProcessingOrders"));
+                var processing = site.Get("/Merchandiser/ProcessingOrders");
+                Assert.Contains(">" + order + "</a>", processing);
+                Assert.Contains("/Merchandiser/AbandonOrder?actionName=Merchandiser&code=" + order + "&state=202", processing);
                 site.Get("/Merchandiser/TYSignOK?code=" + order);
                 Assert.Equal("203	5", OrderDesksTests.Column(order, "OperateState, OrderState"));
                 Assert.Equal("", Claim(order));

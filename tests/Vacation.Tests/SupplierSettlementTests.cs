@@ -191,6 +191,7 @@ namespace Vacation.Tests
 
                 Assert.Contains("<option value=\"" + extra + "\">门票" + name + "</option>", site.Get("/Supplier/SearchResourceName?type=3&orderCode=" + order));
                 Assert.Contains("value=\"60.00\"", site.Get("/Supplier/SearchResourceBycode?code=" + extra + "&type=3&orderCode=" + order));
+                Assert.Contains("<option value=\"" + extra + "\">", site.Get("/Supplier/SearchResourceBycode?code=&type=3&orderCode=" + order));
                 var list = site.Post("/Supplier/AddTeamResource", Site.Form("OrderModel.OrdersCode", order, "ResourceCheckModel.OrdersCode", order, "ResourceCheckModel.ResourcesCode", extra,
                     "ResourceCheckModel.AdultManNum", "2", "ResourceCheckModel.TotalPayable", "120"));
                 Assert.Contains("<td>门票" + name + "</td>", list);

@@ -318,7 +318,7 @@ namespace Vacation.Controllers.Order.B2B
                     }
                     break;
                 case "Merchandiser":
-                    if (!new[] { 504, 401, 404, 501, 505, 507 }.Contains(state))
+                    if (!new[] { 504, 401, 404, 501, 505, 507, 201, 403 }.Contains(state))
                     {
                         return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=201\">" + img1 + "</a>";
                     }
