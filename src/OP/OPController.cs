@@ -175,7 +175,7 @@ namespace Vacation.Controllers.OP
                 }
                 new VTResourceCheckService().UpdateByOrderCode(code);   //取消订单时候 修改核对表数据
             }
-            return OPOrderIndex();
+            return Redirect("/OP/OPOrderIndex");
         }
 
         /// <summary>

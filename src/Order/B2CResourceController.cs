@@ -323,7 +323,7 @@ namespace Vacation.Controllers.Order
             _SerMainOrder.UpdateOrderOperateState(code, state);
             InsertOrdersRecord(code, (int)OperUserType.System, BELTETRA.Core.Dictionary.GetNode("OperateState", state.ToString()).Value);
 
-            return ResourceIndex();
+            return Redirect("/B2CResource/ResourceIndex");
         }
         #endregion
 
