@@ -379,7 +379,7 @@ namespace Vacation.Controllers.Group
                         if (rowspan > 1)
                         {
                             sb.Append("<Row ss:AutoFitHeight=\"0\">\n");
-                            sb.Append("\t<Cell ss:MergeDown=\"" + (rowspan - 1) + "\"><Data  ss:Type=\"String\">" + model.ProductName + "</Data></Cell>\n");
+                            sb.Append("\t<Cell ss:MergeDown=\"" + (rowspan - 1) + "\"><Data  ss:Type=\"String\">" + System.Security.SecurityElement.Escape(model.ProductName) + "</Data></Cell>\n");
                             sb.Append("\t<Cell ss:MergeDown=\"" + (rowspan - 1) + "\"><Data ss:Type=\"String\">" + model.TramNum + "</Data></Cell>\n");
                             sb.Append("\t<Cell ss:MergeDown=\"" + (rowspan - 1) + "\"><Data  ss:Type=\"String\">" + BELTETRA.Core.Tools.Convertor.ToDateFormat(model.LeaveDate) + "</Data></Cell>\n");
                             sb.Append("\t<Cell ss:MergeDown=\"" + (rowspan - 1) + "\"><Data  ss:Type=\"String\">" + BELTETRA.Core.Tools.Convertor.ToDateFormat(model.StopDate) + "</Data></Cell>\n");
@@ -406,7 +406,7 @@ namespace Vacation.Controllers.Group
                             foreach (HotChannelsModel hmodel in model.HotChannels)
                             {
                                 i = 1;
-                                sb.Append("\t<Cell><Data ss:Type=\"String\">" + hmodel.ChannelsName + "</Data></Cell>\n");
+                                sb.Append("\t<Cell><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(hmodel.ChannelsName) + "</Data></Cell>\n");
                                 sb.Append("\t<Cell><Data ss:Type=\"String\">" + hmodel.HotQuotaModel.BasicQuota + "</Data></Cell>\n");
                                 sb.Append("\t<Cell><Data ss:Type=\"String\">" + hmodel.HotQuotaModel.FloatingQuota + "</Data></Cell>\n");
                                 sb.Append("\t<Cell><Data ss:Type=\"String\">" + hmodel.HotQuotaModel.UsedQuota + "</Data></Cell>\n");
@@ -427,7 +427,7 @@ namespace Vacation.Controllers.Group
                                     // Later channel rows start at column 9, because the eight
                                     // merged group columns to their left already occupy those
                                     // cells.
-                                    sb.Append("\t<Cell ss:Index=\"9\"><Data ss:Type=\"String\">" + hmodel.ChannelsName + "</Data></Cell>\n");
+                                    sb.Append("\t<Cell ss:Index=\"9\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(hmodel.ChannelsName) + "</Data></Cell>\n");
                                     sb.Append("\t<Cell><Data ss:Type=\"String\">" + hmodel.HotQuotaModel.BasicQuota + "</Data></Cell>\n");
                                     sb.Append("\t<Cell><Data ss:Type=\"String\">" + hmodel.HotQuotaModel.FloatingQuota + "</Data></Cell>\n");
                                     sb.Append("\t<Cell><Data ss:Type=\"String\">" + hmodel.HotQuotaModel.UsedQuota + "</Data></Cell>\n");
@@ -440,7 +440,7 @@ namespace Vacation.Controllers.Group
                         else
                         {
                             sb.Append("<Row ss:AutoFitHeight=\"0\">\n");
-                            sb.Append("\t<Cell><Data  ss:Type=\"String\">" + model.ProductName + "</Data></Cell>\n");
+                            sb.Append("\t<Cell><Data  ss:Type=\"String\">" + System.Security.SecurityElement.Escape(model.ProductName) + "</Data></Cell>\n");
                             sb.Append("\t<Cell><Data  ss:Type=\"String\">" + model.TramNum + "</Data></Cell>\n");
                             sb.Append("\t<Cell><Data  ss:Type=\"String\">" + BELTETRA.Core.Tools.Convertor.ToDateFormat(model.LeaveDate) + "</Data></Cell>\n");
                             sb.Append("\t<Cell><Data  ss:Type=\"String\">" + BELTETRA.Core.Tools.Convertor.ToDateFormat(model.StopDate) + "</Data></Cell>\n");
@@ -459,7 +459,7 @@ namespace Vacation.Controllers.Group
                             sb.Append("\t<Cell><Data ss:Type=\"String\">" + AvailableQuota + "</Data></Cell>\n");
                             foreach (HotChannelsModel hmodel in model.HotChannels)
                             {
-                                sb.Append("\t<Cell><Data ss:Type=\"String\">" + hmodel.ChannelsName + "</Data></Cell>\n");
+                                sb.Append("\t<Cell><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(hmodel.ChannelsName) + "</Data></Cell>\n");
                                 sb.Append("\t<Cell><Data ss:Type=\"String\">" + hmodel.HotQuotaModel.BasicQuota + "</Data></Cell>\n");
                                 sb.Append("\t<Cell><Data ss:Type=\"String\">" + hmodel.HotQuotaModel.FloatingQuota + "</Data></Cell>\n");
                                 sb.Append("\t<Cell><Data ss:Type=\"String\">" + hmodel.HotQuotaModel.UsedQuota + "</Data></Cell>\n");

@@ -72,7 +72,7 @@ namespace Vacation.Tests
         {
             using (var site = Site.SignedIn())
             {
-                var name = Site.Unique("配额");
+                var name = Site.Unique("配额") + "&亲子";
                 var product = TeamOperationTests.OnLineProduct(site, name, "2032-05-01", "2032-05-01");
                 var team = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, product, "2032-05-01", "蒋一", "蒋一,1", "沈二,2", "韩三,1"));
                 Site.Sql("update HotQuota set FloatingQuota = 2 where InformationNum = '" + product + "'");
@@ -87,6 +87,7 @@ namespace Vacation.Tests
                 var excel = site.Get("/TeamSearch/SearchTeamPageExcel?ProductCode=" + product);
                 Assert.Contains("<Data  ss:Type=\"String\">" + team + "</Data>", excel);
                 Assert.Contains("<Cell><Data ss:Type=\"String\">22</Data></Cell>\n\t<Cell><Data ss:Type=\"String\">3</Data></Cell>\n\t<Cell><Data ss:Type=\"String\">19</Data></Cell>", excel);
+                Assert.Contains("&amp;亲子</Data>", excel);
             }
         }
 
