@@ -327,8 +327,8 @@ namespace Vacation.Controllers.Group
                 ViewData["ResourcesNameList"] = selectListItem;
                 InitDateResources();
                 if (qModel.VtResourceCheckModel == null) qModel.VtResourceCheckModel = new VtResourceCheckModel();
-                qModel.VtResourceCheckModel.TotalPayable = qModel.ResourcesModel.ReservePrice;
-                if (type == 18)
+                if (qModel.ResourcesModel != null) qModel.VtResourceCheckModel.TotalPayable = qModel.ResourcesModel.ReservePrice;
+                if (type == 18 && qModel.ResourcesModel != null)
                 {
                     VTOrdersDetailService service = new VTOrdersDetailService();
                     decimal? ptips = service.GetTeamOrderDetailByTeam(teamCode, "小费");
@@ -1142,6 +1142,7 @@ namespace Vacation.Controllers.Group
                         OperatorContent = "制作单团核算"
                     });
                     _session.AddTeamCheck(model);
+                    model.TeamCheckModel = _session.ExitTeamCheck(code);
                 }
                 model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamCheck/TeamCheckFinance", model);
@@ -1223,13 +1224,13 @@ namespace Vacation.Controllers.Group
                         revenue = revenue + "<Row ss:AutoFitHeight=\"0\"><Cell ss:StyleID=\"s120\"><Data ss:Type=\"Number\">" + s + "</Data></Cell>";
                         revenue = revenue + "<Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">" + orderSourceName + "</Data></Cell>";
                         revenue = revenue + "<Cell ss:StyleID=\"s121\"/><Cell ss:StyleID=\"s121\"/><Cell ss:StyleID=\"s121\"/><Cell ss:StyleID=\"s121\"/><Cell ss:StyleID=\"s121\"/><Cell ss:StyleID=\"s121\"/><Cell ss:StyleID=\"s121\"/><Cell ss:StyleID=\"s121\"/><Cell ss:StyleID=\"s121\"/><Cell ss:StyleID=\"s121\"/><Cell ss:StyleID=\"s121\"/>";
-                        revenue = revenue + "<Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">" + dealerName + "</Data></Cell>";
-                        revenue = revenue + "<Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">" + employeeName + "</Data></Cell>";
+                        revenue = revenue + "<Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(dealerName) + "</Data></Cell>";
+                        revenue = revenue + "<Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(employeeName) + "</Data></Cell>";
                         revenue = revenue + "<Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">" + ele.PeopleCount + "</Data></Cell>";
                         revenue = revenue + "<Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">" + totalAccounts + "</Data></Cell>";
                         revenue = revenue + "<Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">" + AddInvoiceMoney + "</Data></Cell>";
                         revenue = revenue + "<Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">" + TotalMoney + "</Data></Cell>";
-                        revenue = revenue + "<Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">" + ele.MinusOrderDetailName + "</Data></Cell>";
+                        revenue = revenue + "<Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(ele.MinusOrderDetailName) + "</Data></Cell>";
                         revenue = revenue + "<Cell ss:StyleID=\"s121\"><Data ss:Type=\"String\">" + ele.MinusMoney + "</Data></Cell></Row>";
                     }
                 }
@@ -1267,7 +1268,7 @@ namespace Vacation.Controllers.Group
                         cost = cost + "<Cell ss:MergeAcross=\"1\" ss:StyleID=\"m99315096\"><Data ss:Type=\"Number\">" + j + "</Data></Cell>";
                         cost = cost + "<Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\">";
                         cost = cost + "<Data ss:Type=\"String\">" + ResourcesTypeValue + "</Data></Cell>";
-                        cost = cost + "<Cell ss:StyleID=\"s155\"><Data ss:Type=\"String\">" + _model.SupplierName + "</Data></Cell>";
+                        cost = cost + "<Cell ss:StyleID=\"s155\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(_model.SupplierName) + "</Data></Cell>";
                         cost = cost + "<Cell ss:StyleID=\"s155\"><Data ss:Type=\"String\">" + Currency + "</Data></Cell>";
                         cost = cost + "<Cell ss:StyleID=\"s155\"><Data ss:Type=\"String\">" + string.Format("{0:f}", _model.ExchangeRate) + "</Data></Cell>";
                         cost = cost + "<Cell ss:StyleID=\"s155\"><Data ss:Type=\"String\">" + conversionPriceForeign + "</Data></Cell>";
@@ -1295,7 +1296,7 @@ namespace Vacation.Controllers.Group
                         cost = cost + "<Cell ss:MergeAcross=\"1\" ss:StyleID=\"m99315096\"><Data ss:Type=\"Number\">" + j + "</Data></Cell>";
                         cost = cost + "<Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/><Cell ss:StyleID=\"s155\"/>";
                         cost = cost + "<Cell ss:StyleID=\"s155\"><Data ss:Type=\"String\">" + ResourcesTypeValue + "</Data></Cell>";
-                        cost = cost + "<Cell ss:StyleID=\"s155\"><Data ss:Type=\"String\">" + _model.SupplierName + "</Data></Cell>";
+                        cost = cost + "<Cell ss:StyleID=\"s155\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(_model.SupplierName) + "</Data></Cell>";
                         cost = cost + "<Cell ss:StyleID=\"s155\"><Data ss:Type=\"String\">" + Currency + "</Data></Cell>";
                         cost = cost + "<Cell ss:StyleID=\"s155\"><Data ss:Type=\"String\">" + string.Format("{0:f}", _model.ExchangeRate) + "</Data></Cell>";
                         cost = cost + "<Cell ss:StyleID=\"s155\"><Data ss:Type=\"String\">" + conversionPriceForeign + "</Data></Cell>";
@@ -1310,11 +1311,11 @@ namespace Vacation.Controllers.Group
                 StringBuilder strbBuilder = new StringBuilder(strb);
 
                 strbBuilder.Replace("${TramNumTitle}", qmodel.TeamGroupModel.TramNum);
-                strbBuilder.Replace("${ProductTitle}", qmodel.TeamGroupModel.ProductName);
+                strbBuilder.Replace("${ProductTitle}", System.Security.SecurityElement.Escape(qmodel.TeamGroupModel.ProductName));
                 strbBuilder.Replace("${DepartmentValue}", qmodel.TeamGroupModel.DepartmentValue == null ? "" : qmodel.TeamGroupModel.DepartmentValue.Value);
                 strbBuilder.Replace("${CheckCode}", qmodel.TeamCheckModel == null ? "" : qmodel.TeamCheckModel.CheckCode);
 
-                strbBuilder.Replace("${ProductName}",qmodel.TeamGroupModel.ProductName);
+                strbBuilder.Replace("${ProductName}",System.Security.SecurityElement.Escape(qmodel.TeamGroupModel.ProductName));
                 strbBuilder.Replace("${TramNum}", qmodel.TeamGroupModel.TramNum);
                 strbBuilder.Replace("${LeaveDate}", Convertor.ToDateFormat(qmodel.TeamGroupModel.LeaveDate));
                 strbBuilder.Replace("${TravelDays}", qmodel.TeamGroupModel.TravelDays.ToString());
@@ -1326,7 +1327,7 @@ namespace Vacation.Controllers.Group
                 foreach (TeamLeaderModel t in qmodel.TeamLeaderList)
                 {
                     i = i + 1;
-                    leaderNameList = leaderNameList + t.LeaderName;
+                    leaderNameList = leaderNameList + System.Security.SecurityElement.Escape(t.LeaderName);
                     if (i < qmodel.leader_num && i != 0)
                     {
                         leaderNameList = leaderNameList + "、";
@@ -1352,8 +1353,8 @@ namespace Vacation.Controllers.Group
                 strbBuilder.Replace("${revenueTotal}", revenueTot);
                 strbBuilder.Replace("${cost}", cost);
                 strbBuilder.Replace("${MakeDate}", Convertor.ToDateFormat(qmodel.TeamCheckModel.CreatedDate));
-                strbBuilder.Replace("${CreatedByName}", qmodel.TeamCheckModel.CreatedByName);
-                strbBuilder.Replace("${CheckName}", qmodel.TeamGroupModel.CheckName);
+                strbBuilder.Replace("${CreatedByName}", System.Security.SecurityElement.Escape(qmodel.TeamCheckModel.CreatedByName));
+                strbBuilder.Replace("${CheckName}", System.Security.SecurityElement.Escape(qmodel.TeamGroupModel.CheckName));
                 strbBuilder.Replace("${BuiltDate}", Convertor.ToDateFormat(qmodel.TeamGroupModel.ClusteringOperDate));
 
                 

@@ -166,6 +166,7 @@ namespace Vacation.Tests
                 site.Get("/TeamCheck/ModifyTeamCheck?code=" + team);
                 Assert.Contains("<option value=\"" + extra + "\">", site.Get("/TeamCheck/SearchResourceName?type=4&teamCode=" + team));
                 Assert.Equal("150.00", Cell(site.Get("/TeamCheck/SearchResourceBycode?code=" + extra + "&type=4&teamCode=" + team), "totalPayable"));
+                Assert.DoesNotContain("id=\"resource\"", site.Get("/TeamCheck/SearchResourceBycode?code=&type=4&teamCode=" + team));
                 var costs = site.Post("/TeamCheck/AddTeamResource", Site.Form("TeamGroupModel.TramNum", team, "VtResourceCheckModel.OrdersCode", first, "VtResourceCheckModel.ResourcesCode", extra,
                     "VtResourceCheckModel.AdultManNum", "2", "VtResourceCheckModel.TotalPayable", "300", "VtResourceCheckModel.TotalPrice", "320"));
                 Assert.Contains("导游服务" + team, costs);
@@ -217,6 +218,18 @@ namespace Vacation.Tests
 
                 Assert.Equal("抱歉，此成本已请款，无法删除！", site.Get("/TeamCheck/DeleteTeamResource?code=" + check + "&tramNum=" + team));
                 Assert.Equal("1", Site.Sql("select count(*) from VtResourceCheck where ResourceCheckCode = '" + check + "'"));
+            }
+        }
+
+        [Fact]
+        public void FinanceOpensATeamNotYetAccountedAndExportsItsNamesIntact()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var product = TeamOperationTests.OnLineProduct(site, Site.Unique("财务"), "2031-07-07", "2031-07-07");
+                var team = TeamOperationTests.TeamOf(TeamOperationTests.MemberOrder(site, product, "2031-07-07", "张&李", "张三,1"));
+                Assert.Matches("^TC\\d{8}$", Cell(site.Get("/TeamCheck/ModifyTeamCheckByFinance?code=" + team), "checkCode"));
+                Assert.Contains("<Data ss:Type=\"String\">张&amp;李</Data>", site.Get("/TeamCheck/CreateExcelceshi?teamCode=" + team));
             }
         }
 
