@@ -31,13 +31,14 @@ namespace Vacation.Controllers.Group
         /// <returns></returns>
         public ActionResult VirtualNameList(string teamCode)
         {
-            if (Session["chkList"] == null)//判断session是否为空
+            if (Session["chkList"] == null || (Session["chkTeam"] as string) != teamCode)//判断session是否为空或是别的团的名单
             {
                 TeamOperationQModel qModel = GetQModel(teamCode);//得到QModel，qModel内集成了产品和订单基本信息
 
                 qModel.TravellerList = _session.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);//得到团队订单的虚拟名单信息
 
                 Session["chkList"] = qModel.TravellerList;//session赋值
+                Session["chkTeam"] = teamCode;
             }
             List<VtTravellerModel> chkList = (Session["chkList"] as List<VtTravellerModel>);//将session中的值付给List<VtTravellerModel> chkList
 

@@ -212,6 +212,21 @@ namespace Vacation.Tests
         }
 
         [Fact]
+        public void EachTeamsVirtualNameListIsReadFromItsOwnTravellers()
+        {
+            using (var site = Site.SignedIn())
+            {
+                var product = OnLineProduct(site, Site.Unique("名单"), "2031-07-01", "2031-07-02");
+                var first = TeamOf(MemberOrder(site, product, "2031-07-01", "蒋一", "蒋一,1"));
+                var second = TeamOf(MemberOrder(site, product, "2031-07-02", "沈二", "沈二,1", "韩三,2"));
+                Assert.Contains("<td>蒋一</td>", site.Get("/NameList/VirtualNameList?teamCode=" + first));
+                var names = site.Get("/NameList/VirtualNameList?teamCode=" + second);
+                Assert.Contains("<p id=\"count\">名单 2 人</p>", names);
+                Assert.DoesNotContain("蒋一", names);
+            }
+        }
+
+        [Fact]
         public void GuideItineraryIsMadeFromTheProductEditedAndSavedAsAPage()
         {
             using (var site = Site.SignedIn())
