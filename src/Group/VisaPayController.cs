@@ -376,10 +376,9 @@ namespace Vacation.Controllers.Group
                 Html.Append("<td width=\"10%\" align=\"right\">");
                 Html.Append("请款金额：");
                 Html.Append("</td>");
-                // The amount offered for the request is the full payable total, not the unpaid
-                // remainder. The hidden DrawMoney input carries the same formatted value back to
-                // InsertBalance.
-                Html.Append("<td width=\"40%\">￥" + BELTETRA.Core.Utility.ShowMoney(totalPrie) + "<input type='hidden' id='DrawMoney' value='" + BELTETRA.Core.Utility.ShowMoney(totalPrie) + "'></input> ");
+                // The amount offered for the request is the unpaid remainder. The hidden DrawMoney
+                // input carries the same formatted value back to InsertBalance.
+                Html.Append("<td width=\"40%\">￥" + BELTETRA.Core.Utility.ShowMoney(totalPay) + "<input type='hidden' id='DrawMoney' value='" + BELTETRA.Core.Utility.ShowMoney(totalPay) + "'></input> ");
                 Html.Append("</td>");
                 Html.Append("</tr>");
 
@@ -492,33 +491,38 @@ namespace Vacation.Controllers.Group
                         model.ExchangeRate = 1;
                     // The balance row goes in first, because the detail rows below copy its
                     // ResourceDrawCode to link each check record to this request.
-                    balanceservice.Insert(model);
-                    var resourcecheck = checkservice.GetResourceCheckVisaByTeamNum(TramNum, ResourceCode);
-                    foreach (VtResourceCheckModel a in resourcecheck)
+                    using (var scope = new System.Transactions.TransactionScope())
                     {
-                        VtResourceCheckModel checkmodel = a;
-                        VtResourceBalanceDetailModel detailmodel = new VtResourceBalanceDetailModel();
-                        detailmodel.ResourceDrawCode = model.ResourceDrawCode;
-                        detailmodel.ResourceCheckCode = checkmodel.ResourceCheckCode;
-                        detailmodel.OrdersCode = checkmodel.OrdersCode;
-                        checkdetailservice.Insert(detailmodel);
-                    }
-                    // The check records are fetched again rather than reusing the list above. Each
-                    // is marked IsGetMoney = 2 only after all detail rows are written, so a
-                    // failure part-way leaves no check marked as requested without its link.
-                    var resourcecheckback = checkservice.GetResourceCheckVisaByTeamNum(TramNum, ResourceCode);
-                    foreach (VtResourceCheckModel a in resourcecheckback)
-                    {
-                        VtResourceCheckModel checkmodel = a;
-                        checkmodel.IsGetMoney = 2;
-                        checkservice.UpdateVtResourceById(checkmodel);
+                        balanceservice.Insert(model);
+                        var resourcecheck = checkservice.GetResourceCheckVisaByTeamNum(TramNum, ResourceCode);
+                        foreach (VtResourceCheckModel a in resourcecheck)
+                        {
+                            VtResourceCheckModel checkmodel = a;
+                            VtResourceBalanceDetailModel detailmodel = new VtResourceBalanceDetailModel();
+                            detailmodel.ResourceDrawCode = model.ResourceDrawCode;
+                            detailmodel.ResourceCheckCode = checkmodel.ResourceCheckCode;
+                            detailmodel.OrdersCode = checkmodel.OrdersCode;
+                            checkdetailservice.Insert(detailmodel);
+                        }
+                        // The check records are fetched again rather than reusing the list above. Each
+                        // is marked IsGetMoney = 2 only after all detail rows are written, so a
+                        // failure part-way leaves no check marked as requested without its link.
+                        var resourcecheckback = checkservice.GetResourceCheckVisaByTeamNum(TramNum, ResourceCode);
+                        foreach (VtResourceCheckModel a in resourcecheckback)
+                        {
+                            VtResourceCheckModel checkmodel = a;
+                            checkmodel.IsGetMoney = 2;
+                            checkservice.UpdateVtResourceById(checkmodel);
+                        }
+                        scope.Complete();
                     }
                     return "请款成功！";
                 }
                 return "请款记录已存在！";
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ex.WriteLog("签证请款", LogMessageType.Error);
                 return "请款失败";
             }
         }

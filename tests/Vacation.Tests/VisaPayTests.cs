@@ -121,6 +121,9 @@ namespace Vacation.Tests
                 Assert.Equal("1", Site.Sql("select count(*) from VtResourceBalance where TeamNum = '" + team + "'"));
                 Assert.DoesNotContain("btn_Save", site.Get("/VisaPay/GetPayInfo?" + query));
                 Assert.Contains("<td>" + draw + "</td><td>签证社" + name + "</td><td>1200.00</td><td>1.0000</td>\n<td>转账</td><td>付款</td>\n<td>签证请款</td><td>待付</td><td>系统管理员</td>", site.Get("/VisaPay/GetPayOutList?" + query));
+                // 请款金额是未付的部分：总应付 1200 减已付 100
+                site.Post("/VisaPay/SaveVisaCost", Site.Form("VtResourceCheckModel.ResourceCheckCode", SupplierSettlementTests.Check(second, visa), "VtResourceCheckModel.TotalPrice", "400", "VtResourceCheckModel.TotalPocket", "100"));
+                Assert.Contains("<input type='hidden' id='DrawMoney' value='1100.00'>", site.Get("/VisaPay/GetPayInfo?" + query));
             }
         }
 
