@@ -644,9 +644,9 @@ namespace Vacation.Controllers.Group
             }
             catch (Exception ex)
             {
-                // Exceptions are only logged here, not rethrown. The ThreadAbortException from
-                // ResponseExcel is raised again by the runtime anyway.
+                // Exceptions are logged and rethrown, so a failed export is not an empty answer.
                 ex.WriteLog(LogMessageType.Error);
+                throw;
             }
         }
 
