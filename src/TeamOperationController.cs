@@ -257,10 +257,11 @@ namespace Vacation.Controllers
         public ActionResult PrintChuJing(string teamCode)
         {
             TeamOperationQModel qModel = new TeamOperationQModel();
-            if (Session["chkList"] == null)
+            if (Session["chkList"] == null || (Session["chkTeam"] as string) != teamCode)
             {
                 qModel.TravellerList = _session.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);
                 Session["chkList"] = qModel.TravellerList;
+                Session["chkTeam"] = teamCode;
             }
             else
             {
@@ -292,6 +293,7 @@ namespace Vacation.Controllers
             {
                 Session["chkList"] = qModel.TravellerList;
                 Session["OrderCode"] = qModel.TravellerList.Select(a => a.OrdersCode).FirstOrDefault() ?? "";
+                Session["chkTeam"] = teamCode;
             }
             //重新获取有可能修改过的Traveller
             List<VtTravellerModel> travel = Session["chkList"] as List<VtTravellerModel>;
@@ -325,6 +327,7 @@ namespace Vacation.Controllers
             {
                 Session["chkList"] = qModel.TravellerList;
                 Session["OrderCode"] = qModel.TravellerList.Select(a => a.OrdersCode).FirstOrDefault() ?? "";
+                Session["chkTeam"] = teamCode;
             }
             //重新获取有可能修改过的Traveller
             List<VtTravellerModel> travel = Session["chkList"] as List<VtTravellerModel>;
