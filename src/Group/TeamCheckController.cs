@@ -1166,6 +1166,7 @@ namespace Vacation.Controllers.Group
                 if (model.TeamCheckModel == null)
                 {
                     _session.AddTeamCheck(model);
+                    model.TeamCheckModel = _session.ExitTeamCheck(code);
                 }
                 _session.UpdatePrint(code);
                 return View("../Group/TeamCheck/TeamCheckFinPrint", model);
