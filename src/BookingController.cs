@@ -288,7 +288,7 @@ namespace Vacation.Controllers
         public ActionResult GetMembertraveller(string id)
         {
             PassengerModel passengerModel = new PassengerModel();
-            passengerModel.AccountId = id;
+            passengerModel.AccountId = id == (Session["OnLineMember"] as MemberModel)?.AccountId ? id : null;
             List<PassengerModel> model = new List<PassengerModel>();
             model = _service.GetMemberPassengers(passengerModel);
             return Json(model);

@@ -295,6 +295,9 @@ namespace Vacation.Tests
                 Assert.Contains("\"Name\":\"钱一\"", travellers);
                 Assert.Contains("\"Birthday\":\"1985-02-03\"", travellers);
                 Assert.Equal("[]", site.Post("/Booking/GetMembertraveller", Site.Form("id", "0")));
+                // once another caller is on the line, the member's travellers are not given out
+                site.Get("/CallCenter/CallsScreen?loginMobile1=4008&loginMobile=" + NewNumber("139"));
+                Assert.Equal("[]", site.Post("/Booking/GetMembertraveller", Site.Form("id", account)));
 
                 CallingMember(site, mobile);
                 Assert.Equal("88.80", site.Post("/Booking/GetTravelCardBalance", Site.Form()));

@@ -172,6 +172,11 @@ namespace Vacation.Tests
                 Register(site, "直客", direct, "28");
                 Assert.Equal("0", Site.Sql("select count(*) from SmsMessage where Mobile = '" + general + "'"));
                 Assert.Contains("欢迎您加入悦行假期", Site.Sql("select Content from SmsMessage where Mobile = '" + direct + "'"));
+                // each new member gets its own password, stored on the member
+                var other = NewMobile();
+                Register(site, "直客二", other, "28");
+                Assert.NotEqual(Site.Sql("select Content from SmsMessage where Mobile = '" + direct + "'"), Site.Sql("select Content from SmsMessage where Mobile = '" + other + "'"));
+                Assert.NotEqual("NULL", Site.Sql("select Password from CrmMember where Mobile = '" + other + "'"));
             }
         }
 
@@ -296,6 +301,13 @@ namespace Vacation.Tests
                 Assert.StartsWith("编码\t客户姓名\t主呼电话", text);
                 Assert.Contains(code + "\t" + name + "\t" + mobile + "\t4008", text);
                 Assert.Contains("\t投诉\t", text);
+
+                // an unknown caller rings next: its call note takes its number; the screen reloaded by name takes the member again
+                var stranger = NewMobile();
+                site.Get("/CallCenter/CallsScreen?loginMobile1=4008&loginMobile=" + stranger);
+                Assert.Contains("来电 " + stranger + "　客户 匿名", site.Get("/CallCenter/ModifyPhoneSummary"));
+                site.Get("/CallCenter/CallsScreenQuery?loginMobile1=4008&Name=" + Site.Q(name) + "&loginMobile=&Tel=");
+                Assert.Contains("name=\"CrmPhoneSummany.CustomerNum\" value=\"" + memberId + "\"", site.Get("/CallCenter/ModifyPhoneSummary"));
             }
         }
 
@@ -305,7 +317,7 @@ namespace Vacation.Tests
             using (var site = Site.SignedIn())
             {
                 var name = Site.Unique("远航");
-                var phone = "021" + NewMobile().Substring(3);
+                var phone = "0571" + NewMobile().Substring(3); // a landline with its area code
                 var form = new MultipartFormDataContent();
                 foreach (var field in Site.Form("OrganModel.ParentId", "00000000-0000-0000-0000-000000000000", "Distributor.Name", name, "Distributor.Nature", "2",
                     "Distributor.PayType", "2", "Distributor.Phone", phone, "Distributor.CreateBy", "00000000-0000-0000-0003-0000000000b1"))

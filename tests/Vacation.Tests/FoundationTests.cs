@@ -39,9 +39,13 @@ namespace Vacation.Tests
             {
                 Assert.Equal("N", site.Post("/User/ValidOldPassword", Site.Form("oldPassword", "wrong")));
                 Assert.Equal("Y", site.Post("/User/ValidOldPassword", Site.Form("oldPassword", " " + Site.AdminPassword + " ")));
-                Assert.Equal("Y", site.Post("/User/SaveLoginPassword", Site.Form("password", "changed456")));
+                var token = Regex.Match(site.Get("/User/ModifyPassword"), "__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)").Groups[1].Value;
+                Assert.NotEqual("Y", site.Get("/User/SaveLoginPassword?oldPassword=" + Site.AdminPassword + "&password=changed456"));
+                Assert.Equal("N", site.Post("/User/SaveLoginPassword", Site.Form("__RequestVerificationToken", token, "oldPassword", "wrong", "password", "changed456")));
+                Assert.Equal("Y", site.Post("/User/SaveLoginPassword", Site.Form("__RequestVerificationToken", token, "oldPassword", Site.AdminPassword, "password", "changed456")));
                 try
                 {
+                    Assert.Equal("Y", site.Post("/User/ValidOldPassword", Site.Form("oldPassword", "changed456")));
                     Assert.Contains("密码修改成功", site.Get("/User/ModifyPasswordResult?data=Y"));
                     using (var other = new Site())
                     {
@@ -51,7 +55,7 @@ namespace Vacation.Tests
                 }
                 finally
                 {
-                    site.Post("/User/SaveLoginPassword", Site.Form("password", Site.AdminPassword));
+                    site.Post("/User/SaveLoginPassword", Site.Form("__RequestVerificationToken", token, "oldPassword", "changed456", "password", Site.AdminPassword));
                 }
                 Assert.Contains("密码修改失败", site.Get("/User/ModifyPasswordResult?data=N"));
             }

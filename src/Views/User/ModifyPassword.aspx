@@ -4,7 +4,7 @@
 <head><meta charset="utf-8" /><title>修改密码</title></head>
 <body>
 <h1>修改密码</h1>
-<form id="pwd" onsubmit="return save();">
+<form id="pwd" onsubmit="return save();"><%= Html.AntiForgeryToken() %>
 <p><label>原密码 <input type="password" id="oldPassword" /></label></p>
 <p><label>新密码 <input type="password" id="password" /></label></p>
 <p><label>确认新密码 <input type="password" id="password2" /></label></p>
@@ -24,7 +24,8 @@ function save() {
   if (p === "" || p !== document.getElementById("password2").value) { msg.innerHTML = "两次输入的新密码不一致"; return false; }
   post("<%= Url.Action("ValidOldPassword") %>", "oldPassword=" + encodeURIComponent(document.getElementById("oldPassword").value), function (r) {
     if (r !== "Y") { msg.innerHTML = "原密码错误"; return; }
-    post("<%= Url.Action("SaveLoginPassword") %>", "password=" + encodeURIComponent(p), function (s) {
+    post("<%= Url.Action("SaveLoginPassword") %>", "oldPassword=" + encodeURIComponent(document.getElementById("oldPassword").value) + "&password=" + encodeURIComponent(p)
+      + "&__RequestVerificationToken=" + encodeURIComponent(document.getElementsByName("__RequestVerificationToken")[0].value), function (s) {
       location.href = "<%= Url.Action("ModifyPasswordResult") %>?data=" + encodeURIComponent(s);
     });
   });

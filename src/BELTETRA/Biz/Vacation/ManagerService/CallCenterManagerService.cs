@@ -150,6 +150,15 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         }
 
         /// <summary>
+        /// 会员的登录密码，与 CRM 会员的一样加密存放
+        /// </summary>
+        public int UpdateMemberPassword(int memberId, string password)
+        {
+            using (var db = DBTools.Open())
+                return db.Execute("update CrmMember set Password = @password where MemberId = @memberId", new { password = Security.ToEncrypt(password), memberId });
+        }
+
+        /// <summary>
         /// 姓名包含 CnName 的会员（Key 会员 Id，Value 姓名）
         /// </summary>
         public IList<SysDictionary> GetMembersByName(DistributorsQModel model)

@@ -352,7 +352,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         public ActionResult GetMembertraveller(string id)
         {
             PassengerModel modelId = new PassengerModel();
-            modelId.AccountId = id;
+            modelId.AccountId = id == (Session["OnLineMember"] as MemberModel)?.AccountId ? id : null;
             List<PassengerModel> list = new List<PassengerModel>();
             list = _service.GetMemberPassengers(modelId);
             List<PassengerComm> listmodel = new List<PassengerComm>();

@@ -56,6 +56,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                         mobileModel.Mobile = loginMobile;
                         strType = "0"; //稍加修改后，由于还没有更新验证手机长途，这里取0就可以了
                     }
+                    else mobileModel.Tel = loginMobile;
                 }
                 else
                 {
@@ -107,8 +108,6 @@ namespace BELTETRA.Web.Vacation.Controllers
                             model.VtOrdersModel = new VtOrdersModel() { MemberId = model.MemberModel.MemberId };
                             model.VtOrdersList = _service.GetMemberOrderByMemberId(model, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                         }
-                        Session["MemberCall"] = membercall;
-
                     }
                 }
                 else
@@ -117,6 +116,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                     model.MemberModel = mobileModel;
                     Session["OnLineMember"] = mobileModel;
                 }
+                Session["MemberCall"] = membercall;
 
                 return View("CallsScreen", model);
             }
@@ -186,6 +186,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                             model.MemPointEventList = _service.GetMemPointEventByAccount(model, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                             model.MemTravelCardExpendHistoryList = _service.GetMemTravelCardExpendHistoryList(model, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                         }
+                        Session["MemberCall"] = membercall;
                     }
                 }
                 else
@@ -433,7 +434,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                     if (_service.AddMember(model.MemberModel) > 0)
                     {
                         this.AssignmentSession(model.MemberModel); //将注册后的数据放进session
-                        SentMsg(model.MemberModel.LevelName, model.MemberModel.Mobile);
+                        SentMsg(model.MemberModel.LevelName, model.MemberModel.Mobile, model.MemberModel.MemberId);
                         return Content("注册成功！");
                     }
                 }
@@ -462,7 +463,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                     MemberModel member = _service.GetMember(model.MemberModel.MemberId.ToString());
                     if (member.LevelId != model.MemberModel.LevelId)
                     {
-                        SentMsg(model.MemberModel.LevelName, model.MemberModel.Mobile);
+                        SentMsg(model.MemberModel.LevelName, model.MemberModel.Mobile, model.MemberModel.MemberId);
                     }
                     if (model.MemberModel.Email == null) model.MemberModel.Email = ""; //10.18 处理邮箱，手机为空情况
                     if (model.MemberModel.Mobile == null) model.MemberModel.Mobile = "";
@@ -1243,13 +1244,16 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// </summary>
         /// <param name="leavelName">会员级别全名</param>
         /// <param name="mobile">手机号码</param>
-        private void SentMsg(string leavelName, string mobile)
+        /// <param name="memberId">会员Id，新生成的密码存到该会员</param>
+        private void SentMsg(string leavelName, string mobile, int memberId)
         {
             if (leavelName != "一般用户") //不等于1 即不是一般用户
             {
                 if (mobile != null)
                 {
-                    string msg = "尊敬的用户，欢迎您加入悦行假期，您的密码为123456，请登录travel.example修改并妥善保管。【悦行假期】";
+                    string password = System.Web.Security.Membership.GeneratePassword(8, 0);
+                    _service.UpdateMemberPassword(memberId, password);
+                    string msg = "尊敬的用户，欢迎您加入悦行假期，您的密码为" + password + "，请登录travel.example修改并妥善保管。【悦行假期】";
                     SmsClient.SendMessage(mobile, msg);
                 }
             }

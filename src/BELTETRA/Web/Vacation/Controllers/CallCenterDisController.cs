@@ -41,10 +41,11 @@ namespace BELTETRA.Web.Vacation.Controllers
                     distributorsModel = crmDistributorsService1.GetModeInfo("", InNumber, "", "", "");
                     checkType = "0";
                 }
+                else distributorsModel = crmDistributorsService1.GetModeInfo("", "", InNumber, "", "");
             }
             else if (regex.IsMatch(InNumber))
             {
-                distributorsModel = crmDistributorsService1.GetModeInfo("", "", InNumber, "", "");
+                distributorsModel = crmDistributorsService1.GetModeInfo("", InNumber, "", "", "");
                 checkType = "1";
             }
             else

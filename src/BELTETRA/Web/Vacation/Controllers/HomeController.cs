@@ -44,7 +44,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             {
                 leftMark = "11";
                 CallCenterQModel qModel = new CallCenterQModel();
-                qModel.AgentLsit = AgentList;
+                lock (AgentList) qModel.AgentLsit = AgentList.ToList();
                 if (Request.IsAjaxRequest())
                     return View("../CallCenter/AgentList", qModel);
                 else
@@ -84,7 +84,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             try
             {
                 CallCenterQModel qModel = new CallCenterQModel();
-                qModel.AgentLsit = AgentList;
+                lock (AgentList) qModel.AgentLsit = AgentList.ToList();
                 return View("../CallCenter/CallCenterAgentList", qModel);
             }
             catch (Exception ex)
@@ -103,7 +103,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             try
             {
                 CallCenterQModel qModel = new CallCenterQModel();
-                qModel.AgentLsit = AgentList;
+                lock (AgentList) qModel.AgentLsit = AgentList.ToList();
                 return View("../CallCenter/AgentList", qModel);
             }
             catch (Exception ex)
@@ -124,6 +124,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             InfoModel.GcName = qModel.CallCenterModel.GcName;
             InfoModel.GcState = qModel.CallCenterModel.GcState;   
             bool isexist = false;
+            lock (AgentList)
             if (!InfoModel.GcCode.IsNullOrEmpty())
             {
                 for (int i =0; i < AgentList.Count(); i++)

@@ -110,13 +110,18 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <summary>
         /// 保存系统登录名密码
         /// </summary>
+        /// <param name="oldPassword"></param>
         /// <param name="password"></param>
         /// <returns></returns>
-        public string SaveLoginPassword(string password)
+        [HttpPost]
+        [ValidateAntiForgeryToken]
+        public string SaveLoginPassword(string oldPassword, string password)
         {
+            if (ValidOldPassword(oldPassword) != "Y") return "N";
             var userProxy = new BELTETRAProxy();
 
             userProxy.ModifyLoginPassword(password, GlobalContext.Current.UserInfo.LoginId);
+            GlobalContext.Current.UserInfo.Password = Security.ToEncrypt(password);
             return "Y";
         }
 
