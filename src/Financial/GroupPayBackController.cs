@@ -174,11 +174,12 @@ namespace Vacation.Controllers.Financial
                     qmodel.LinkManList = linkmanService.GetLinkManBySupplierCode(resourceBalance.SupplierCode, 1, 10);
 
                     qmodel.ContractModel = contractService.GetCommContractbyDCode(resourceBalance.SupplierCode);
+                    if (qmodel.ContractModel == null) qmodel.ContractModel = new CommContractModel();
 
                     qmodel.Supplier.SupplierTypeValue = xmlHelper.GetDictionary("SupplierType", qmodel.Supplier.SupplierType.ToString());
-                    qmodel.ContractModel.RecTypeValue = xmlHelper.GetDictionary("SupplierType", qmodel.ContractModel.RecType.ToString());
-                    qmodel.ContractModel.SettledType_Value = xmlHelper.GetDictionary("SupplierType", qmodel.ContractModel.SettledType.ToString());
-                    qmodel.ContractModel.CurrencyValue = xmlHelper.GetDictionary("SupplierType", qmodel.ContractModel.Currency.ToString());
+                    qmodel.ContractModel.RecTypeValue = xmlHelper.GetDictionary("RecType", qmodel.ContractModel.RecType.ToString());
+                    qmodel.ContractModel.SettledType_Value = xmlHelper.GetDictionary("SettledType", qmodel.ContractModel.SettledType.ToString());
+                    qmodel.ContractModel.CurrencyValue = xmlHelper.GetDictionary("Currency", qmodel.ContractModel.Currency.ToString());
                     return View("/Views/Financial/GroupPayBack/BalanceView.aspx", qmodel);
                 }
                 else
@@ -213,11 +214,12 @@ namespace Vacation.Controllers.Financial
                     qmodel.LinkManList = linkmanService.GetLinkManBySupplierCode(resourceBalance.SupplierCode, 1, 10);
 
                     qmodel.ContractModel = contractService.GetCommContractbyDCode(resourceBalance.SupplierCode);
+                    if (qmodel.ContractModel == null) qmodel.ContractModel = new CommContractModel();
 
                     qmodel.Supplier.SupplierTypeValue = xmlHelper.GetDictionary("SupplierType", qmodel.Supplier.SupplierType.ToString());
-                    qmodel.ContractModel.RecTypeValue = xmlHelper.GetDictionary("SupplierType", qmodel.ContractModel.RecType.ToString());
-                    qmodel.ContractModel.SettledType_Value = xmlHelper.GetDictionary("SupplierType", qmodel.ContractModel.SettledType.ToString());
-                    qmodel.ContractModel.CurrencyValue = xmlHelper.GetDictionary("SupplierType", qmodel.ContractModel.Currency.ToString());
+                    qmodel.ContractModel.RecTypeValue = xmlHelper.GetDictionary("RecType", qmodel.ContractModel.RecType.ToString());
+                    qmodel.ContractModel.SettledType_Value = xmlHelper.GetDictionary("SettledType", qmodel.ContractModel.SettledType.ToString());
+                    qmodel.ContractModel.CurrencyValue = xmlHelper.GetDictionary("Currency", qmodel.ContractModel.Currency.ToString());
                     return View("/Views/Financial/GroupPayBack/BalanceViewTeam.aspx", qmodel);
                 }
             }
@@ -250,7 +252,6 @@ namespace Vacation.Controllers.Financial
                 resourceBalance.ChargerId = GlobalContext.Current.UserInfo.EmployeeId;
                 resourceBalance.BalanceDate = DateTime.Now;
                 resourceBalance.DrawState = 1;
-                resourceBalanceService.Update(resourceBalance);
 
                 //团应收
                 if (resourceBalance.FundType == 1)
@@ -267,8 +268,8 @@ namespace Vacation.Controllers.Financial
                             restourceCheck.TotalPocket = restourceCheck.TotalPayable;
                             restourceCheck.BalanceState = 2;
                         }
-                        //判断付了多少钱
-                        var dkje = resourceBalanceService.GetPaybackList(resourceBalance.OrdersDetailCode).Select((a) => a.DrawMoney).Sum();
+                        //判断付了多少钱（本单付款后才记为已付，在此加上）
+                        var dkje = resourceBalanceService.GetPaybackList(resourceBalance.OrdersDetailCode).Select((a) => a.DrawMoney).Sum() + resourceBalance.DrawMoney;
                         if (restourceCheck.TotalPayable == dkje)
                         {
                             //更改对账支付标识
@@ -280,9 +281,9 @@ namespace Vacation.Controllers.Financial
                         }
                         resourcecheckService.UpdateVtResourceById(restourceCheck);
 
-                        //修改团号应收
+                        //修改团号应收（整单只减一次，在最后一行）
                         VtOrdersModel ordersModel = orderService.GetOrdersByCode(resourceBalance.OrdersCode);
-                        if (ordersModel != null)
+                        if (ordersModel != null && tem == resourceBalanceDetailList.Last())
                         {
                             if (ordersModel.TotalPocket != null)
                             {
@@ -293,7 +294,7 @@ namespace Vacation.Controllers.Financial
 
                         //修改数量应收
                         VtOrdersDetailModel ordersDetailModel = orderdetailService.GetVtOrdersDetailByOrderDetailCode(resourceBalance.OrdersDetailCode);
-                        if (ordersDetailModel != null)
+                        if (ordersDetailModel != null && tem == resourceBalanceDetailList.Last())
                         {
                             if (ordersDetailModel.TotalPocket != null)
                             {
@@ -327,9 +328,9 @@ namespace Vacation.Controllers.Financial
 
                         #region 修改团应付团总数
 
-                        //修改团号应收
+                        //修改团号应收（每单只减一次，在该单最后一行）
                         VtOrdersModel ordersModel = orderService.GetOrdersByCode(restourceCheck.OrdersCode);
-                        if (ordersModel != null)
+                        if (ordersModel != null && tem == resourceBalanceDetailList.Last(d => d.OrdersCode == tem.OrdersCode))
                         {
                             if (ordersModel.TotalPocket != null)
                             {
@@ -340,7 +341,7 @@ namespace Vacation.Controllers.Financial
 
                         //修改数量应收
                         VtOrdersDetailModel ordersDetailModel = orderdetailService.GetVtOrdersDetailByOrderDetailCode(restourceCheck.OrdersDetailCode);
-                        if (ordersDetailModel != null)
+                        if (ordersDetailModel != null && tem == resourceBalanceDetailList.Last(d => d.OrdersCode == tem.OrdersCode))
                         {
                             if (ordersDetailModel.TotalPocket != null)
                             {
@@ -352,6 +353,7 @@ namespace Vacation.Controllers.Financial
                     }
                 }
 
+                resourceBalanceService.Update(resourceBalance);
                 return "付款成功！";
             }
             catch (Exception)

@@ -316,8 +316,6 @@ namespace Vacation.Controllers.Financial
                     itemmodel.BalanceDate = DateTime.Now;
                     itemmodel.DrawState = 1;
                     
-                    resourceBalanceService.Update(itemmodel);
-
                     var detaillist = resourceBalancedetailService.GetList(code);
 
                     foreach (var item in detaillist)
@@ -330,6 +328,8 @@ namespace Vacation.Controllers.Financial
                         }
                         resourcecheckService.UpdateVtResourceById(checkmodel);
                     }
+
+                    resourceBalanceService.Update(itemmodel);
                     return "付款成功！";
                 }
                 else
@@ -364,7 +364,6 @@ namespace Vacation.Controllers.Financial
                             itemmodel.BalanceDate = DateTime.Now;
                             itemmodel.DrawState = 1;
 
-                            resourceBalanceService.Update(itemmodel);
                             if (itemmodel.FundType == 1)
                             {
                                 var detaillist = resourceBalancedetailService.GetList(item);
@@ -397,10 +396,11 @@ namespace Vacation.Controllers.Financial
                                     resourcecheckService.UpdateVtResourceById(checkmodel);
                                 }
                             }
+                            resourceBalanceService.Update(itemmodel);
                         }
                         else
                         {
-                            return "付款成功！";
+                            continue;
                         }
                     }
                 }

@@ -177,6 +177,7 @@ namespace Vacation.Controllers.Financial
                 rmodel.Supplier = supplierService.GetModelByCode(model.SupplierCode);//供应商
                 rmodel.LinkManList = linkmanService.GetLinkManBySupplierCode(model.SupplierCode, 1, 10);//联系人
                 rmodel.ContractModel = contractService.GetCommContractbyDCode(model.SupplierCode);//供应商合同信息
+                if (rmodel.ContractModel == null) { rmodel.ContractModel = new CommContractModel(); }
 
                 //格式化数据字典内容
                 rmodel.Supplier.SupplierTypeValue = tool.GetDictionary("SupplierType", rmodel.Supplier.SupplierType.ToString());
@@ -208,7 +209,6 @@ namespace Vacation.Controllers.Financial
                     resourcebalance.ChargerId = GlobalContext.Current.UserInfo.EmployeeId;//编制人
                     resourcebalance.BalanceDate = DateTime.Now;//付款管理的时间
                     resourcebalance.DrawState = 1;
-                    resourceBalanceService.Update(resourcebalance);
                     //===更改账款的支付情况====
                     IList<VtResourceBalanceDetailModel> payList = resourceBalancedetailService.GetList(code);
                     foreach (var modle in payList)
@@ -216,11 +216,13 @@ namespace Vacation.Controllers.Financial
                         VtResourceCheckModel checkModel = resourcecheckService.GetResourceCheck(modle.ResourceCheckCode);
                         if (checkModel.TotalPayable != null)
                         {
-                            checkModel.TotalPocket = checkModel.TotalPocket + drawMoney;
+                            //多个账款时各付其应付
+                            checkModel.TotalPocket = payList.Count == 1 ? (checkModel.TotalPocket ?? 0) + drawMoney : checkModel.TotalPayable;
                             checkModel.BalanceState = 2;//修改账款的支付状态
                         }
                         resourcecheckService.UpdateVtResourceById(checkModel);
                     }
+                    resourceBalanceService.Update(resourcebalance);
 
 
                     return "付款成功！";

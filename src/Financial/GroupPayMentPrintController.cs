@@ -56,7 +56,7 @@ namespace Vacation.Controllers.Financial
                 // the search form.
                 if (Request.IsAjaxRequest())
                 {
-                    return View("/Views/Financial/GroupPayMentPrint/BalancePrintList..ascx", model);
+                    return View("/Views/Financial/GroupPayMentPrint/BalancePrintList.ascx", model);
                 }
                 return View("/Views/Financial/GroupPayMentPrint/BalancePrint.aspx", model);
             }
@@ -94,7 +94,7 @@ namespace Vacation.Controllers.Financial
                 }
                 if (Request.IsAjaxRequest())
                 {
-                    return View("/Views/Financial/GroupPayMentPrint/BalancePrintList..ascx", model);
+                    return View("/Views/Financial/GroupPayMentPrint/BalancePrintList.ascx", model);
                 }
                 return View("/Views/Financial/GroupPayMentPrint/BalancePrint.aspx", model);
             }

@@ -178,8 +178,8 @@ namespace Vacation.Controllers.Financial
 
         /// <summary>
         /// Raises payment requests for every charge that matches the posted filters, not just the
-        /// current page. One payable entry is inserted per charge, and then the charges are marked
-        /// as requested.
+        /// current page. One payable entry is inserted per charge that has none yet, and then the
+        /// charges are marked as requested; a failed insert stops it with the failure message.
         /// </summary>
         public string PayTotal(GroupPayMentSupplyModel model, string JieSuanType, string ExchangeRate)
         {
@@ -220,8 +220,9 @@ namespace Vacation.Controllers.Financial
                     var detail = balanceservice.GetPayoutListTeam(TeamNum, ResourceCode);  
                     // InsertBalance binds its arguments by position, so the order here decides
                     // which model field each value reaches. It catches its own errors and returns
-                    // a message string.
-                    InsertBalance(TeamNum, ResourceCode, DrawMoney , JieSuanType, ExchangeRate , OrderSource,BalanceType,payExchangeRate,FundType);
+                    // a message string. A team and resource that already have an entry get no other.
+                    if (detail.Count == 0 && InsertBalance(TeamNum, ResourceCode, DrawMoney , JieSuanType, ExchangeRate , OrderSource,BalanceType,payExchangeRate,FundType) != "请款成功！")
+                        return "请款失败！";
                 }
 
                 // The charges to update are re-read with GetCheckListNoPage, a different query

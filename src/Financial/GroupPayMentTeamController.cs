@@ -233,6 +233,8 @@ namespace Vacation.Controllers.Financial
                 // Only the first 10 contacts of the supplier are loaded.
                 qmodel.LinkManList = linkmanService.GetLinkManBySupplierCode(model.SupplierCode,1,10);//供应商联系人
                 qmodel.ContractModel = contractService.GetCommContractbyDCode(model.SupplierCode);//合同
+                if (qmodel.ContractModel == null)
+                    qmodel.ContractModel = new CommContractModel();
                 // Supplier and contract display values are filled from their codes. Both are
                 // looked up by the supplier code.
                 qmodel.Supplier.SupplierTypeValue = xmltools.GetDictionary("SupplierType", qmodel.Supplier.SupplierType.ToString());//供应商类型
@@ -270,11 +272,9 @@ namespace Vacation.Controllers.Financial
                     model.ChargerId = ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId;
                     model.BalanceDate = DateTime.Now;
                     model.DrawState = 1;
-                    // The settlement is saved before its resource checks are walked. If a later
-                    // check update throws, the catch returns the failure text while the settlement
-                    // already reads as paid, and a retry skips the checks because DrawState is no
-                    // longer 0.
-                    resourceBalanceService.Update(model);
+                    // The settlement is saved as paid only after its resource checks are walked. If
+                    // a check update throws, the catch returns the failure text while the settlement
+                    // still reads as unpaid, so a retry walks the checks again.
                     var resourcebalancedetail = resourceBalancedetailService.GetList(code);
                     foreach (var op in resourcebalancedetail)
                     {
@@ -290,6 +290,7 @@ namespace Vacation.Controllers.Financial
                         }
                         resourcecheckService.UpdateVtResourceById(checkmodel);
                     }
+                    resourceBalanceService.Update(model);
                 }
                 else
                 {

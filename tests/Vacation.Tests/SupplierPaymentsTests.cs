@@ -49,10 +49,10 @@ namespace Vacation.Tests
         }
 
         /// <summary>The team payment requests of a supplier's costs, requested in total from the group charges page.</summary>
-        private static string RequestInTotal(Site site, string name, int settledType)
+        private static string RequestInTotal(Site site, string name, int settledType, string jieSuanType = "2", string isGetMoney = "0", string answer = "请款成功！")
         {
-            Assert.Equal("请款成功！", site.Post("/GroupPayMentSupply/PayTotal", Site.Form("CrmSupplierModel.SupplierName", "供应商" + name, "CrmSupplierModel.IsAvlid", "-1",
-                "CommContractModel.SettledType", settledType.ToString(), "VtResourceCheckModel.TeamNum", "", "VtResourceCheckModel.IsGetMoney", "0", "JieSuanType", "2", "ExchangeRate", "1")));
+            Assert.Equal(answer, site.Post("/GroupPayMentSupply/PayTotal", Site.Form("CrmSupplierModel.SupplierName", "供应商" + name, "CrmSupplierModel.IsAvlid", "-1",
+                "CommContractModel.SettledType", settledType.ToString(), "VtResourceCheckModel.TeamNum", "", "VtResourceCheckModel.IsGetMoney", isGetMoney, "JieSuanType", jieSuanType, "ExchangeRate", "1")));
             return Site.Sql("select ResourceDrawCode from VtResourceBalance where SupplierCode = 'GYS" + name + "' order by ResourceDrawCode");
         }
 
@@ -63,6 +63,15 @@ namespace Vacation.Tests
             site.Post("/Supplier/ResourceBalance", Site.Form("OrderModel.OrdersCode", order, "OrderModel.ResourceCheckCode", check, "OrderModel.ResourcesCode", resource,
                 "OrderModel.SupplierCode", "GYS" + name, "OrderModel.SupplierName", "供应商" + name, "OrderModel.Exchange_rate", "1", "FinanceInOutMode", "2", "Money", "800"));
             return Site.Sql("select ResourceDrawCode from VtResourceBalance where OrdersCode = '" + order + "' and FinancingType = 1");
+        }
+
+        /// <summary>A request with a row whose cost is gone fails to pay and stays unpaid; the row is then dropped.</summary>
+        private static void FailsOnAMissingCheck(Site site, string payAction, string draw)
+        {
+            Site.Sql("insert into VtResourceBalanceDetail (ResourceDrawCode, ResourceCheckCode) values ('" + draw + "', 'NO" + draw + "')");
+            Assert.Equal("付款失败！", site.Post(payAction, Site.Form("code", draw)));
+            Assert.Equal("0", Site.Sql("select DrawState from VtResourceBalance where ResourceDrawCode = '" + draw + "'"));
+            Site.Sql("delete from VtResourceBalanceDetail where ResourceCheckCode = 'NO" + draw + "'");
         }
 
         [Fact]
@@ -84,9 +93,12 @@ namespace Vacation.Tests
                 Assert.Contains("<td>酒店" + name + "</td>", page);
                 Assert.Contains("<td>未请款</td>", page);
                 Assert.Contains("本次请款总额：800.00 人民币　成人 2　儿童 1", page);
+                Assert.Equal("", RequestInTotal(site, name, 1, "", "0", "请款失败！"));
+                Assert.Contains("<td>" + team + "</td>", list("0"));
 
                 var draw = RequestInTotal(site, name, 1);
                 Assert.Matches("^18\\d{8}$", draw);
+                Assert.Equal(draw, RequestInTotal(site, name, 1, "2", "-1"));
                 Assert.Equal("2\t1\t" + team + "\t" + resource + "\t2\t800.00\t0", Site.Sql("select FundType, FinancingType, TeamNum, ResourceCode, BalanceType, DrawMoney, DrawState from VtResourceBalance where ResourceDrawCode = '" + draw + "'"));
                 Assert.Equal("2\t1", Site.Sql("select IsGetMoney, (select count(*) from VtResourceBalanceDetail d where d.ResourceDrawCode = '" + draw + "' and d.ResourceCheckCode = c.ResourceCheckCode) from VtResourceCheck c where OrdersCode = '" + order + "'"));
                 Assert.DoesNotContain("<td>" + team + "</td>", list("0"));
@@ -115,10 +127,14 @@ namespace Vacation.Tests
                 Assert.Contains("<td>酒店" + name + "</td>", view);
                 Assert.Contains("结算方式：单团结算", view);
                 Assert.Contains("<td>钱会计</td><td>0571-1234</td><td>13800000000</td>", view);
+                Site.Sql("delete from CommContract where DistributorsCode = 'GYS" + name + "'");
+                Assert.Contains("订单付款单 " + draw, site.Get("/GroupPayMentOrder/InitViewPage?code=" + draw + "&back=0"));
 
+                Site.Sql("insert into VtResourceCheck (ResourceCheckCode, OrdersCode, ResourcesCode, TotalPayable, CreateDate) values ('JC" + draw + "', '" + order + "', '" + resource + "', 100, now());"
+                    + "insert into VtResourceBalanceDetail (ResourceDrawCode, OrdersCode, ResourceCheckCode) values ('" + draw + "', '" + order + "', 'JC" + draw + "')");
                 Assert.Equal("付款成功！", site.Post("/GroupPayMentOrder/PayAction", Site.Form("code", draw, "drawMoney", "800")));
                 Assert.Equal("1\t1", Site.Sql("select DrawState, ChargerId is not null from VtResourceBalance where ResourceDrawCode = '" + draw + "'"));
-                Assert.Equal("2", Site.Sql("select BalanceState from VtResourceCheck where OrdersCode = '" + order + "'"));
+                Assert.Equal("800.00 2,100.00 2", Site.Sql("select group_concat(concat(TotalPocket, ' ', BalanceState) order by Id) from VtResourceCheck where OrdersCode = '" + order + "'"));
                 Assert.DoesNotContain("<td>" + draw + "</td>", site.Post("/GroupPayMentOrder/InitPage", form));
                 form["ResourceBalanceModel.DrawState"] = "1";
                 Assert.Contains("<td>已付</td>", site.Post("/GroupPayMentOrder/InitPage", form));
@@ -139,7 +155,7 @@ namespace Vacation.Tests
                 Site.Sql("update VtResourceCheck set BalanceState = 0 where OrdersCode = '" + order + "'");
                 Assert.Equal("付款成功！", site.Post("/GroupPayMentTeam/PayAction", Site.Form("code", draw)));
                 Assert.Equal(paid, Site.Sql("select BalanceDate from VtResourceBalance where ResourceDrawCode = '" + draw + "'"));
-                Assert.Equal("0", Site.Sql("select BalanceState from VtResourceCheck where OrdersCode = '" + order + "'"));
+                Assert.Equal("800.00\t0", Site.Sql("select TotalPocket, BalanceState from VtResourceCheck where OrdersCode = '" + order + "'"));
                 Assert.Equal("付款失败！", site.Post("/GroupPayMentOrder/PayAction", Site.Form("code", "18999999999", "drawMoney", "1")));
                 Assert.Equal("付款失败！", site.Post("/GroupPayMentMonth/PayAction", Site.Form("code", "18999999999")));
             }
@@ -168,6 +184,7 @@ namespace Vacation.Tests
                 site.Get("/GroupPayMentTeam/InitViewPage?code=" + draw + "&back=0");
                 Assert.Equal("1", Site.Sql("select count(*) from TeamCheck where TeamNum = '" + team + "'"));
 
+                FailsOnAMissingCheck(site, "/GroupPayMentTeam/PayAction", draw);
                 Assert.Equal("付款成功！", site.Post("/GroupPayMentTeam/PayAction", Site.Form("code", draw)));
                 Assert.Equal("1", Site.Sql("select DrawState from VtResourceBalance where ResourceDrawCode = '" + draw + "'"));
                 Assert.Equal("800.00\t2", Site.Sql("select TotalPocket, BalanceState from VtResourceCheck where OrdersCode = '" + order + "'"));
@@ -203,7 +220,7 @@ namespace Vacation.Tests
 
                 Assert.Equal("付款成功！", site.Post("/GroupPayMentMonth/PayAction", Site.Form("code", draw)));
                 Assert.Equal("1\t0", Site.Sql("select (select DrawState from VtResourceBalance where ResourceDrawCode = '" + draw + "'), (select DrawState from VtResourceBalance where ResourceDrawCode = '" + draw2 + "')"));
-                Assert.Equal("付款成功！", site.Post("/GroupPayMentMonth/PayActionList", Site.Form("code", draw2 + ",")));
+                Assert.Equal("付款成功！", site.Post("/GroupPayMentMonth/PayActionList", Site.Form("code", draw + "," + draw2 + ",")));
                 Assert.Equal("1\t800.00\t2", Site.Sql("select b.DrawState, c.TotalPocket, c.BalanceState from VtResourceBalance b join VtResourceCheck c on c.OrdersCode = '" + order2 + "' where b.ResourceDrawCode = '" + draw2 + "'"));
             }
         }
@@ -217,20 +234,34 @@ namespace Vacation.Tests
                 string resource;
                 var order = CostedOrder(site, name, "2031-08-07", 4, out resource);
                 var check = Site.Sql("select ResourceCheckCode from VtResourceCheck where OrdersCode = '" + order + "'");
-                site.Post("/Supplier/OutResourceBalance", Site.Form("OrderModel.OrdersCode", order, "OrderModel.ResourceCheckCode", check, "OrderModel.ResourcesCode", resource,
-                    "OrderModel.SupplierCode", "GYS" + name, "OrderModel.SupplierName", "供应商" + name, "OrderModel.Exchange_rate", "1", "OrderModel.SettledType", "4", "FinanceInOutMode", "1", "Money", "150"));
-                var draw = Site.Sql("select ResourceDrawCode from VtResourceBalance where OrdersCode = '" + order + "' and FinancingType = 2");
+                Func<string, string> payBack = money =>
+                {
+                    site.Post("/Supplier/OutResourceBalance", Site.Form("OrderModel.OrdersCode", order, "OrderModel.ResourceCheckCode", check, "OrderModel.ResourcesCode", resource,
+                        "OrderModel.SupplierCode", "GYS" + name, "OrderModel.SupplierName", "供应商" + name, "OrderModel.Exchange_rate", "1", "OrderModel.SettledType", "4", "FinanceInOutMode", "1", "Money", money));
+                    var code = Site.Sql("select max(ResourceDrawCode) from VtResourceBalance where OrdersCode = '" + order + "' and FinancingType = 2");
+                    Site.Sql("insert into VtResourceBalanceDetail (ResourceDrawCode, OrdersCode, ResourceCheckCode) values ('" + code + "', '" + order + "', '" + check + "')");
+                    return code;
+                };
+                var draw = payBack("150");
                 var list = site.Post("/GroupPayBack/InitPage", Site.Form("ResourceBalanceModel.SupplierName", "供应商" + name, "ResourceBalanceModel.DrawState", "0", "PagedSetting.PagedIndex", "1"));
                 Assert.Contains("<td>" + draw + "</td>", list);
                 Assert.Contains("<td>收款</td>", list);
                 var view = site.Get("/GroupPayBack/InitViewPage?code=" + draw);
                 Assert.Contains("供应商退款单 " + draw, view);
                 Assert.Contains("订单：" + order, view);
+                Assert.Contains("对账方式：月结　结算方式：单团结算　币种：人民币", view);
 
+                FailsOnAMissingCheck(site, "/GroupPayBack/PayAction", draw);
                 Assert.Equal("付款成功！", site.Post("/GroupPayBack/PayAction", Site.Form("code", draw)));
                 Assert.Equal("1", Site.Sql("select DrawState from VtResourceBalance where ResourceDrawCode = '" + draw + "'"));
                 Assert.Equal("-150.00\t-150.00", Site.Sql("select o.TotalPocket, d.TotalPocket from VtOrders o join VtOrdersDetail d on d.OrdersCode = o.OrdersCode and d.OrderDetailLevel = 1 where o.OrdersCode = '" + order + "' order by d.DetailId limit 1"));
-                Assert.Equal("150.00\t2", Site.Sql("select c.TotalPocket, c.BalanceState from VtResourceBalanceDetail d join VtResourceCheck c on c.ResourceCheckCode = d.ResourceCheckCode where d.ResourceDrawCode = '" + draw + "'"));
+                Assert.Equal("150.00\t2", Site.Sql("select c.TotalPocket, c.BalanceState from VtResourceBalanceDetail d join VtResourceCheck c on c.ResourceCheckCode = d.ResourceCheckCode where d.ResourceDrawCode = '" + draw + "' and c.ResourceCheckCode <> '" + check + "'"));
+
+                var team = payBack("50");
+                Site.Sql("update VtResourceBalance set FundType = 2 where ResourceDrawCode = '" + team + "'");
+                Assert.Contains("对账方式：月结　结算方式：单团结算　币种：人民币", site.Get("/GroupPayBack/InitViewPage?code=" + team));
+                Assert.Equal("付款成功！", site.Post("/GroupPayBack/PayAction", Site.Form("code", team)));
+                Assert.Equal("-200.00", Site.Sql("select TotalPocket from VtOrders where OrdersCode = '" + order + "'"));
             }
         }
 
@@ -241,10 +272,10 @@ namespace Vacation.Tests
             {
                 var name = Site.Unique("打印");
                 string resource;
-                var order = CostedOrder(site, name, "2031-08-08", 1, out resource);
+                CostedOrder(site, name, "2031-08-08", 1, out resource);
                 var draw = RequestInTotal(site, name, 1);
-                Site.Sql("update VtResourceCheck set IsGetMoney = 0 where OrdersCode = '" + order + "'");
-                RequestInTotal(site, name, 1);
+                Site.Sql("insert into VtResourceBalance (ResourceDrawCode, TeamNum, SupplierCode, SupplierName, BalanceType, BalanceDate, DrawMoney, CreatedBy, DrawDate, ResourceCode)"
+                    + " select concat(ResourceDrawCode, 'B'), TeamNum, SupplierCode, SupplierName, BalanceType, BalanceDate, DrawMoney, CreatedBy, DrawDate, ResourceCode from VtResourceBalance where ResourceDrawCode = '" + draw + "'");
 
                 var slip = site.Get("/GroupPayMentPrint/Print?ResourceDrawCode=" + draw);
                 Assert.Contains("<td>" + draw + "</td>", slip);

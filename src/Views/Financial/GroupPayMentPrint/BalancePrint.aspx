@@ -13,5 +13,5 @@
 <input type="submit" value="查询" />
 </form>
 <form action="<%= Url.Action("Print", "GroupPayMentPrint") %>" method="get">请款单号 <input type="text" name="ResourceDrawCode" /><input type="submit" value="打印付款单" /></form>
-<div id="printList"><% Html.RenderPartial("/Views/Financial/GroupPayMentPrint/BalancePrintList..ascx", Model); %></div>
+<div id="printList"><% Html.RenderPartial("/Views/Financial/GroupPayMentPrint/BalancePrintList.ascx", Model); %></div>
 </body></html>
