@@ -261,16 +261,16 @@ namespace Vacation.Controllers.Financial
                     ROW_STR += "<Cell ss:StyleID=\"s71\"><Data ss:Type=\"String\">" + i + "</Data></Cell>";
                     ROW_STR += "<Cell ss:StyleID=\"s72\"><Data ss:Type=\"String\">" + item.OrdersCode + "</Data></Cell>";
                     ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"String\">" + item.TeamNum + "</Data></Cell>";
-                    ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"String\">" + item.OrderDetailModel.ProductName + "</Data></Cell>";
+                    ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(item.OrderDetailModel.ProductName) + "</Data></Cell>";
                     ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"String\">" + item.strOrderSourceName + "</Data></Cell>";
-                    ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"String\">" + item.SellersManName + "</Data></Cell>";
-                    ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"String\">" + item.MemberName + "</Data></Cell>";
+                    ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(item.SellersManName) + "</Data></Cell>";
+                    ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(item.MemberName) + "</Data></Cell>";
                 ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"String\">" + item.TypeName + "</Data></Cell>";
-                    ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"String\">" + item.TradeNo + "</Data></Cell>";
+                    ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(item.TradeNo) + "</Data></Cell>";
                     ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"Number\">" + item.ReceiveRefundSum + "</Data></Cell>";
                     ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"Number\">" + item.jiakuan + "</Data></Cell>";
                     ROW_STR += "<Cell ss:StyleID=\"s73\"><Data ss:Type=\"Number\">" + item.AddSum + "</Data></Cell>";
-                    ROW_STR += "<Cell ss:StyleID=\"s74\"><Data ss:Type=\"String\">" + item.Remark + "</Data></Cell>";
+                    ROW_STR += "<Cell ss:StyleID=\"s74\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(item.Remark) + "</Data></Cell>";
 
                     ROW_STR += "</Row>";
                     i++;

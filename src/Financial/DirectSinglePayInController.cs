@@ -175,10 +175,10 @@ namespace Vacation.Controllers.Financial
             columnNames.Add("OrdersCode", "订单编号");
             columnNames.Add("TeamNum", "团号");
             columnNames.Add("MemberName", "客户名称");
-            columnNames.Add("LeaveDate", "支付方式");
-            columnNames.Add("ProductName", "支付凭证编号");
-            columnNames.Add("Headcount", "应收款");
-            columnNames.Add("TotalAccounts", "加款");
+            columnNames.Add("LeaveDate", "出行日期");
+            columnNames.Add("ProductName", "旅游线路");
+            columnNames.Add("Headcount", "总人数");
+            columnNames.Add("TotalAccounts", "总应收金额");
             columnNames.Add("ReceiveRefundSum", "本次缴款金额");
             columnNames.Add("ChargerName", "签单员");
             columnNames.Add("Remark", "备注");

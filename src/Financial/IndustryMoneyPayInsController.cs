@@ -316,17 +316,17 @@ namespace Vacation.Controllers.Financial
                     pay.OrdersCode + "</Data></Cell>" +
                     "<Cell ss:StyleID=\"s75\"><Data ss:Type=\"String\">" + pay.TeamNum +
                     "</Data></Cell>" +
-                    "<Cell ss:StyleID=\"s117\"><Data ss:Type=\"String\">" + pay.OrderDetailModel.ProductName +
+                    "<Cell ss:StyleID=\"s117\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(pay.OrderDetailModel.ProductName) +
                     "</Data></Cell>" +
                      "<Cell ss:StyleID=\"s75\"><Data ss:Type=\"String\">" + pay.strOrderSourceName +
                     "</Data></Cell>" +
-                    "<Cell ss:StyleID=\"s75\"><Data ss:Type=\"String\">" + pay.SellersManName +
+                    "<Cell ss:StyleID=\"s75\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(pay.SellersManName) +
                     "</Data></Cell>" +
-                   "<Cell ss:StyleID=\"s75\"><Data ss:Type=\"String\">" + pay.DistributorName +
+                   "<Cell ss:StyleID=\"s75\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(pay.DistributorName) +
                     "</Data></Cell>" +
                     "<Cell ss:StyleID=\"s75\"><Data ss:Type=\"String\">" + pay.TypeName +
                     "</Data></Cell>" +
-                    "<Cell ss:StyleID=\"s75\"><Data ss:Type=\"String\">" + pay.TradeNo +
+                    "<Cell ss:StyleID=\"s75\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(pay.TradeNo) +
                     "</Data></Cell>" +
                     "<Cell ss:StyleID=\"s75\"><Data ss:Type=\"Number\">" +
                     pay.ReceiveRefundSum + "</Data></Cell>" +
@@ -335,7 +335,7 @@ namespace Vacation.Controllers.Financial
                     "<Cell ss:StyleID=\"s75\"><Data ss:Type=\"Number\">" +
                     pay.AddSum + "</Data></Cell>" +
                     "<Cell ss:StyleID=\"s76\"><Data ss:Type=\"String\">" +
-                    pay.Remark + "</Data></Cell></Row>";
+                    System.Security.SecurityElement.Escape(pay.Remark) + "</Data></Cell></Row>";
                     i += 1;
                 }
 

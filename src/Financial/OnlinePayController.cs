@@ -56,7 +56,7 @@ namespace Vacation.Controllers.Financial
         public ActionResult SearchCommon(OnlinePayQModel qModel)
         {
             xmlPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
-            
+            InitData();
             OnlinePayQModel model = qModel;
             string name = "OnlineConfirmingList.ascx";
             string pagename = "OnlinePayIndex.aspx";

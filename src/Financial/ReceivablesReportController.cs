@@ -120,9 +120,8 @@ namespace Vacation.Controllers.Financial
                     tableCollection = tableCollection + @"<Cell ss:StyleID=""s74""><Data ss:Type=""String"">" + XmlText(item.TradeNo) + @"</Data></Cell>";
                     tableCollection = tableCollection + @"<Cell ss:StyleID=""s74""><Data ss:Type=""Number"">" + item.ReceiveRefundSum + @"</Data></Cell>";
                     // The middle column is AddSum minus ReceiveRefundSum; for example, 500 and 300
-                    // give 200. If either value is null, .Value throws, and the catch below ends
-                    // the export.
-                    tableCollection = tableCollection + @"<Cell ss:StyleID=""s74""><Data ss:Type=""Number"">" + (item.AddSum.Value - item.ReceiveRefundSum.Value)  + @"</Data></Cell>";
+                    // give 200. If either value is null the cell stays empty, as on the page.
+                    tableCollection = tableCollection + @"<Cell ss:StyleID=""s74""><Data ss:Type=""Number"">" + (item.AddSum - item.ReceiveRefundSum)  + @"</Data></Cell>";
                     tableCollection = tableCollection + @"<Cell ss:StyleID=""s74""><Data ss:Type=""Number"">" + item.AddSum + @"</Data></Cell>";
                     tableCollection = tableCollection + @"<Cell ss:StyleID=""s75""><Data ss:Type=""String"">" + XmlText(item.Remark) + @"</Data></Cell>";
                     tableCollection += @"</Row>";
@@ -147,10 +146,11 @@ namespace Vacation.Controllers.Financial
             }
             catch (Exception ex)
             {
-                // A failure is only logged. No file is sent, and the caller gets no error.
+                // A failure is logged and thrown again, so the caller gets the error instead of
+                // an empty answer.
                 ex.WriteLog();
 
-                return;
+                throw;
             }
         }
 
@@ -175,7 +175,7 @@ namespace Vacation.Controllers.Financial
             Context.Response.ContentType = "application/ms-excel";
             Context.Response.Write(strb.ToString());
             // Response.End stops the request by raising ThreadAbortException. The catch in ExExcel
-            // catches and logs it, and the runtime rethrows it after the catch.
+            // catches, logs and rethrows it.
             Context.Response.End();
         }
     }

@@ -359,13 +359,13 @@ namespace Vacation.Controllers.Financial
                     strbrow += "<Cell ss:StyleID=\"s63\"><Data ss:Type=\"String\">" + index + "</Data></Cell>";
                     strbrow += "<Cell ss:StyleID=\"s64\"><Data ss:Type=\"String\">" + rpo.OrdersCode + "</Data></Cell>";
                     strbrow += "<Cell ss:StyleID=\"s64\"><Data ss:Type=\"String\">" + rpo.TeamNum + "</Data></Cell>";
-                    strbrow += "<Cell ss:StyleID=\"s64\"><Data ss:Type=\"String\">" + (rpo.MemberName == "" ? rpo.DistributorName : rpo.MemberName) + "</Data></Cell>";
+                    strbrow += "<Cell ss:StyleID=\"s64\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(rpo.MemberName == "" ? rpo.DistributorName : rpo.MemberName) + "</Data></Cell>";
                     strbrow += "<Cell ss:StyleID=\"s64\"><Data ss:Type=\"String\">" + rpo.TypeName + "</Data></Cell>";
-                    strbrow += "<Cell ss:StyleID=\"s64\"><Data ss:Type=\"String\">" + rpo.TradeNo + "</Data></Cell>";
+                    strbrow += "<Cell ss:StyleID=\"s64\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(rpo.TradeNo) + "</Data></Cell>";
                     strbrow += "<Cell ss:StyleID=\"s64\"><Data ss:Type=\"Number\">" + rpo.ReceiveRefundSum + "</Data></Cell>";
                     strbrow += "<Cell ss:StyleID=\"s64\"><Data ss:Type=\"Number\">" + rpo.jiakuan + "</Data></Cell>";
                     strbrow += "<Cell ss:StyleID=\"s64\"><Data ss:Type=\"Number\">" + rpo.AddSum + "</Data></Cell>";
-                    strbrow += "<Cell ss:StyleID=\"s65\"><Data ss:Type=\"String\">" + rpo.Remark + "</Data></Cell>";
+                    strbrow += "<Cell ss:StyleID=\"s65\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(rpo.Remark) + "</Data></Cell>";
                     strbrow += "</Row>";
                     index++;
                 }
@@ -430,14 +430,14 @@ namespace Vacation.Controllers.Financial
                     strbrow += "<Cell ss:StyleID=\"s70\"><Data ss:Type=\"String\">" + index + "</Data></Cell>";
                     strbrow += "<Cell ss:StyleID=\"s71\"><Data ss:Type=\"String\">" + rpo.OrdersCode + "</Data></Cell>";
                     strbrow += "<Cell ss:StyleID=\"s71\"><Data ss:Type=\"String\">" + rpo.VtOrdersModel.TeamNum + "</Data></Cell>";
-                    strbrow += "<Cell ss:StyleID=\"s71\"><Data ss:Type=\"String\">" + (rpo.VtOrdersModel.DistributorName != null ? rpo.VtOrdersModel.DistributorName : rpo.VtOrdersModel.MemberName) + "</Data></Cell>";
+                    strbrow += "<Cell ss:StyleID=\"s71\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(rpo.VtOrdersModel.DistributorName != null ? rpo.VtOrdersModel.DistributorName : rpo.VtOrdersModel.MemberName) + "</Data></Cell>";
                     strbrow += "<Cell ss:StyleID=\"s71\"><Data ss:Type=\"String\">" + (rpo.TypeValue != null ? rpo.TypeValue.Value : "") + "</Data></Cell>";
-                    strbrow += "<Cell ss:StyleID=\"s71\"><Data ss:Type=\"String\">" + rpo.TradeNo + "</Data></Cell>";
-                    strbrow += "<Cell ss:StyleID=\"s71\"><Data ss:Type=\"String\">" + rpo.SellersManName + "</Data></Cell>";
+                    strbrow += "<Cell ss:StyleID=\"s71\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(rpo.TradeNo) + "</Data></Cell>";
+                    strbrow += "<Cell ss:StyleID=\"s71\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(rpo.SellersManName) + "</Data></Cell>";
                     strbrow += "<Cell ss:StyleID=\"s71\"><Data ss:Type=\"Number\">" + rpo.ReceiveRefundSum + "</Data></Cell>";
                     strbrow += "<Cell ss:StyleID=\"s71\"><Data ss:Type=\"Number\">" + rpo.jiakuan + "</Data></Cell>";
                     strbrow += "<Cell ss:StyleID=\"s71\"><Data ss:Type=\"Number\">" + rpo.AddSum + "</Data></Cell>";
-                    strbrow += "<Cell ss:StyleID=\"s72\"><Data ss:Type=\"String\">" + rpo.Remark + "</Data></Cell>";
+                    strbrow += "<Cell ss:StyleID=\"s72\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(rpo.Remark) + "</Data></Cell>";
                     strbrow += "</Row>";
                     index++;
                 }

@@ -16,9 +16,9 @@ namespace Vacation.Tests
         private const string Travellers = "张三,1,1,310101199001011234,13900000001,1,1;李四,2,1,310101199101011234,13900000002,1,0";
 
         /// <summary>An on-line product with a B2B price of 800 on 2031-07-01 and a customer (同业); returns both codes.</summary>
-        private static string[] ProductAndCustomer(Site site)
+        private static string[] ProductAndCustomer(Site site, string customer = "同业")
         {
-            return new[] { OrderManageTests.Product(site, Site.Unique("财务线")), OrderManageTests.Customer(site, "Distributors", "AddDistributors", Site.Unique("同业")) };
+            return new[] { OrderManageTests.Product(site, Site.Unique("财务线")), OrderManageTests.Customer(site, "Distributors", "AddDistributors", Site.Unique(customer)) };
         }
 
         /// <summary>An order of 2 adults at 800 (1600) placed for the customer through booking.</summary>
@@ -139,7 +139,7 @@ namespace Vacation.Tests
         {
             using (var site = Site.SignedIn())
             {
-                var pc = ProductAndCustomer(site);
+                var pc = ProductAndCustomer(site, "山水&国旅");
                 var r1 = Receipt(site, Order(site, pc), "2", "600", "650");
                 var r2 = Receipt(site, Order(site, pc), "1", "1000", "1000");
                 var batch = Batch(site, r1, r2);
@@ -162,6 +162,7 @@ namespace Vacation.Tests
                 Assert.Contains("<Data ss:Type=\"Number\">600.00</Data></Cell><Cell ss:StyleID=\"s64\"><Data ss:Type=\"Number\">50.00</Data></Cell><Cell ss:StyleID=\"s64\"><Data ss:Type=\"Number\">650.00</Data>", export);
                 Assert.Contains("<Data ss:Type=\"Number\">600.00</Data></Cell><Cell ss:Index=\"8\"><Data ss:Type=\"Number\">50.00</Data></Cell><Cell ss:Index=\"9\"><Data ss:Type=\"Number\">650.00</Data>", export);
                 Assert.Contains("ss:ExpandedRowCount=\"8\"", export);
+                Assert.Contains(">山水&amp;国旅", export);
             }
         }
 
@@ -170,7 +171,7 @@ namespace Vacation.Tests
         {
             using (var site = Site.SignedIn())
             {
-                var pc = ProductAndCustomer(site);
+                var pc = ProductAndCustomer(site, "山水&国旅");
                 var order = Order(site, pc);
                 var added = Receipt(site, order, "2", "600", "680");
                 var rejected = Receipt(site, Order(site, pc), "1", "300", "320");
@@ -196,6 +197,7 @@ namespace Vacation.Tests
                 var export = site.Get("/SinglePayIns/NewExportPayInExcel?IsReceive=1");
                 Assert.Contains("<Worksheet ss:Name=\"加款审核\">", export);
                 Assert.Contains("<Data ss:Type=\"String\">" + order + "</Data>", export);
+                Assert.Contains(">山水&amp;国旅", export);
                 Assert.Contains("<Data ss:Type=\"String\">系统管理员</Data></Cell><Cell ss:StyleID=\"s71\"><Data ss:Type=\"Number\">600.00</Data></Cell><Cell ss:StyleID=\"s71\"><Data ss:Type=\"Number\">80.00</Data>", export);
             }
         }
@@ -250,6 +252,7 @@ namespace Vacation.Tests
                 Assert.Equal("1\n1\n1", Site.Sql("select IsArrive from PayNewOrderNo where OrdersCode = '" + order + "' order by Id"));
                 var confirmed = site.Get("/OnlinePay/SearchCommon?QueryIsArrive=1&OrdersCode=" + order);
                 Assert.Contains("<td>" + trade2 + "</td><td>财付通</td><td>600.00</td>", confirmed);
+                Assert.Contains("<option value=\"1\">支付宝</option>", confirmed);
                 Assert.DoesNotContain("<td>" + trade2 + "</td>", site.Get("/OnlinePay/SearchCommon?QueryIsArrive=0&OrdersCode=" + order));
             }
         }
@@ -310,6 +313,11 @@ namespace Vacation.Tests
                 Assert.Contains("<Data ss:Type=\"String\">" + second + "</Data>", export);
                 Assert.Contains("<Cell ss:Index=\"10\"><Data ss:Type=\"Number\">1600.00</Data></Cell><Cell ss:Index=\"11\"><Data ss:Type=\"Number\">50.00</Data></Cell><Cell ss:Index=\"12\"><Data ss:Type=\"Number\">1650.00</Data>", export);
                 Assert.Contains("ss:ExpandedRowCount=\"9\"", export);
+
+                // 未填附加金额的收款也导出，加款项与收入总金额空着
+                var plain = Receipt(site, first, "2", "100", "");
+                Site.Sql("update VtProceedsRefund set IsReceive = 1, ProceedsRefundDate = '" + day + " 12:00' where ProceedsRefundCode = '" + plain + "'");
+                Assert.Contains("<Data ss:Type=\"Number\">100.00</Data></Cell><Cell ss:StyleID=\"s74\"><Data ss:Type=\"Number\"></Data>", site.Get("/ReceivablesReport/ExportReceivablesDataToExcel?" + query));
             }
         }
     }

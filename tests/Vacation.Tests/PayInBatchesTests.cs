@@ -165,10 +165,10 @@ namespace Vacation.Tests
                 var late = Receipt(site, second, "2", "1600");
 
                 Assert.Contains("value=\"" + cash + "\"", site.Get("/IndustryMoneyPayIns/SearchOrdersPayIn?OrdersCode=" + first));
-                var batch = site.Post("/IndustryMoneyPayIns/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", cash + "$" + bank + "$", "PayInReamrks", "现付$转账$"));
+                var batch = site.Post("/IndustryMoneyPayIns/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", cash + "$" + bank + "$", "PayInReamrks", "现付$转账&汇款$"));
                 Assert.Contains("value=\"现付\"", batch);
                 var code = Batch(cash);
-                Assert.Equal("转账", Site.Sql("select Remark from VtOrdersPayIn where ProceedsRefundCode = '" + bank + "'"));
+                Assert.Equal("转账&汇款", Site.Sql("select Remark from VtOrdersPayIn where ProceedsRefundCode = '" + bank + "'"));
 
                 // 按查询条件全部加入
                 Assert.Contains("<span id=\"total\">3200.00</span>", site.Post("/IndustryMoneyPayIns/NewAddOrdersPayIn", Site.Form("OrdersCode", second)));
@@ -182,6 +182,7 @@ namespace Vacation.Tests
 
                 var xml = site.Get("/IndustryMoneyPayIns/ExportPayInExcel?PayInCode=" + code);
                 Assert.Contains("<Data ss:Type=\"String\">" + code + "</Data>", xml);
+                Assert.Contains(">转账&amp;汇款</Data>", xml);
                 Assert.Contains("<Data ss:Type=\"String\">现金</Data></Cell><Cell><Data ss:Type=\"Number\">600.00</Data>", xml);
                 Assert.Contains("<Data ss:Type=\"String\">银行转账</Data></Cell><Cell><Data ss:Type=\"Number\">2600.00</Data>", xml);
                 Assert.Contains("<Row ss:Index=\"15\">", xml);
@@ -203,16 +204,17 @@ namespace Vacation.Tests
                 var single = Receipt(site, second, "1", "1000");
                 var wrong = Receipt(site, second, "2", "50");
 
-                site.Post("/DirectMoneyPayIns/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", kept + "$" + dropped + "$", "PayInReamrks", "甲$乙$"));
+                site.Post("/DirectMoneyPayIns/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", kept + "$" + dropped + "$", "PayInReamrks", "定金&尾款$乙$"));
                 var code = Batch(kept);
                 var rest = site.Post("/DirectMoneyPayIns/DeleteOrdersPayIn", Site.Form("id", FinancePayInsTests.LineId(dropped)));
                 Assert.Contains("<span id=\"total\">300.00</span>", rest);
                 Assert.Contains("value=\"" + dropped + "\"", site.Get("/DirectMoneyPayIns/SearchOrdersPayIn?OrdersCode=" + first));
                 site.Post("/DirectMoneyPayIns/SaveOrdersPayIn", Site.Form());
                 Assert.Equal("0\t300.00\t2", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + code + "'"));
-                Assert.Contains("<td>甲</td>", site.Get("/DirectMoneyPayIns/DetailPayIn?PayInCode=" + code));
+                Assert.Contains("<td>定金&amp;尾款</td>", site.Get("/DirectMoneyPayIns/DetailPayIn?PayInCode=" + code));
                 var xml = site.Get("/DirectMoneyPayIns/ExportPayInExcel?PayInCode=" + code);
                 Assert.Contains("直客款收款单", xml);
+                Assert.Contains(">定金&amp;尾款</Data>", xml);
                 Assert.Contains("<Data ss:Type=\"String\">现金</Data></Cell><Cell><Data ss:Type=\"Number\">300.00</Data>", xml);
 
                 site.Post("/DirectSinglePayIn/AddOrdersPayIn", Site.Form("ProceedsRefundCodes", single + "$" + wrong + "$"));
@@ -222,6 +224,7 @@ namespace Vacation.Tests
                 Assert.Equal("0\t1000.00\t3", Site.Sql("select PayInState, Total, PayInType from VtPayIn where PayInCode = '" + singleCode + "'"));
                 var text = Encoding.GetEncoding("gb2312").GetString(site.Send(new HttpRequestMessage(HttpMethod.Get, Site.BaseUrl + "/DirectSinglePayIn/ExportPayInExcel?PayInCode=" + singleCode)).Content.ReadAsByteArrayAsync().Result);
                 Assert.StartsWith("缴款部门：", text);
+                Assert.Contains("\n编号\t订单编号\t团号\t客户名称\t出行日期\t旅游线路\t总人数\t总应收金额\t本次缴款金额\t", text);
                 Assert.Contains(single + "\t" + second + "\t", text);
                 Assert.EndsWith("总计：1000.00元\n", text);
 
