@@ -289,7 +289,7 @@ namespace Vacation.Controllers.Distributors
                 model.DistributorList = new PagedList<CrmDistributorsModel>();
                 while (parentId != Guid.Empty)
                 {
-                    var crmDistributors = _service.GetParentDistributroByParentId(parentId);
+                    var crmDistributors = _service.GetParentDistributorByParentId(parentId);
                     if (crmDistributors == null)
                         break;
                     model.DistributorList.Add(crmDistributors);
@@ -379,7 +379,7 @@ namespace Vacation.Controllers.Distributors
                 model.ParentDistributorList = new List<CrmDistributorsModel>();
                 while (parentId.HasValue && parentId != Guid.Empty)
                 {
-                    var crmDistributors = _service.GetParentDistributroByParentId((Guid)parentId);
+                    var crmDistributors = _service.GetParentDistributorByParentId((Guid)parentId);
                     if (crmDistributors == null)
                         break;
                     model.ParentDistributorList.Add(crmDistributors);

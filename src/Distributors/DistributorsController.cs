@@ -237,7 +237,7 @@ namespace Vacation.Controllers.Distributors
                 model.DistributorList = new PagedList<CrmDistributorsModel>();
                 while (parentId != new Guid())
                 {
-                    var model1 = _service.GetParentDistributroByParentId(parentId);
+                    var model1 = _service.GetParentDistributorByParentId(parentId);
                     if (model1 == null) break;
                     model.DistributorList.Add(model1);
                     parentId = model1.ParentId.HasValue ? model1.ParentId.Value : new Guid();
@@ -359,7 +359,7 @@ namespace Vacation.Controllers.Distributors
                         model.Distributor.CreateBy = GlobalContext.Current.UserInfo.LoginId;
                         model.OrganModel.LinkMan = GlobalContext.Current.UserInfo.LoginId;
                     }
-                    var length = ToTrimZero(_service.GetOrgenModelById(model.OrganModel.ParentId).OrganNum).Length;
+                    var length = ToTrimZero(_service.GetOrganModelById(model.OrganModel.ParentId).OrganNum).Length;
 
                     if (length <= 6)
                     {
@@ -504,7 +504,7 @@ namespace Vacation.Controllers.Distributors
                 model.ParentDistributorList = new List<CrmDistributorsModel>();
                 while (parentId.HasValue && parentId != new Guid())
                 {
-                    var model1 = _service.GetParentDistributroByParentId(parentId.Value);
+                    var model1 = _service.GetParentDistributorByParentId(parentId.Value);
                     if (model1 == null) break;
                     model.ParentDistributorList.Add(model1);
                     parentId = model1.ParentId;
@@ -662,7 +662,7 @@ namespace Vacation.Controllers.Distributors
                 model.OrganModel.ParentId = parentId;                
                 while (parentId != new Guid())
                 {
-                    var model1 = _service.GetParentDistributroByParentId(parentId);
+                    var model1 = _service.GetParentDistributorByParentId(parentId);
                     if (model1 == null) break;
                     model.DistributorList.Add(model1);
                     parentId = model1.OrganModel.ParentId;
@@ -795,7 +795,7 @@ namespace Vacation.Controllers.Distributors
                 model.ParentDistributorList = new List<CrmDistributorsModel>();
                 while (parentId.HasValue && parentId != new Guid())
                 {
-                    var model1 = _service.GetParentDistributroByParentId(parentId.Value);
+                    var model1 = _service.GetParentDistributorByParentId(parentId.Value);
                     if (model1 == null) break;
                     model.ParentDistributorList.Add(model1);
                     parentId = model1.ParentId;

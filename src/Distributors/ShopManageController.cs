@@ -175,7 +175,7 @@ namespace Vacation.Controllers.Distributors
                 _V.DistributorList = new BELTETRA.Core.PagedList<CrmDistributorsModel>();
                 while (parentId != Guid.Empty)
                 {
-                    var model = _service.GetParentDistributroByParentId(parentId);
+                    var model = _service.GetParentDistributorByParentId(parentId);
                     if(model == null)
                         break;
                     _V.DistributorList.Add(model);
@@ -253,7 +253,7 @@ namespace Vacation.Controllers.Distributors
                 _V.ParentDistributorList = new List<CrmDistributorsModel>();
                 while (parentId != Guid.Empty)
                 {
-                    var model = _service.GetParentDistributroByParentId(parentId.Value);
+                    var model = _service.GetParentDistributorByParentId(parentId.Value);
                     if(model == null)
                         break;
                     _V.ParentDistributorList.Add(model);

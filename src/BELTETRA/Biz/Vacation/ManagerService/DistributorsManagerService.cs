@@ -76,7 +76,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         /// <summary>
         /// 机构为 parentId 的客户，没有时为 null
         /// </summary>
-        public CrmDistributorsModel GetParentDistributroByParentId(Guid parentId)
+        public CrmDistributorsModel GetParentDistributorByParentId(Guid parentId)
         {
             return QueryOne("d.OrganId = @parentId", new { parentId });
         }
@@ -90,7 +90,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                 return db.ExecuteScalar<string>("select DistributorsCode from CrmDistributors where OrganId = @parentId", new { parentId });
         }
 
-        public OrganModel GetOrgenModelById(Guid organId)
+        public OrganModel GetOrganModelById(Guid organId)
         {
             using (var db = DBTools.Open())
                 return db.QueryFirstOrDefault<OrganModel>("select * from Organ where OrganId = @organId", new { organId });
