@@ -146,7 +146,7 @@ namespace Vacation.Controllers
                         {
                             CrmSupplierService suppliservice = new CrmSupplierService();
                            
-                            suppliservice.UpdareAvlid(model.Contract.DistributorsCode, model.Contract.State == 0 ? 0 : 3); 
+                            suppliservice.UpdateAvlid(model.Contract.DistributorsCode, model.Contract.State == 0 ? 0 : 3); 
 
                             ViewData["message"] = "添加成功。1";
                         }
@@ -249,7 +249,7 @@ namespace Vacation.Controllers
             if (model.ContractType == 1)
             {
                 CrmSupplierService suppliservice = new CrmSupplierService();
-                suppliservice.UpdareAvlid(model.DistributorsCode, model.State == 0 ? 0 : model.State == 3 ? 2 : 3);  
+                suppliservice.UpdateAvlid(model.DistributorsCode, model.State == 0 ? 0 : model.State == 3 ? 2 : 3);  
             }
 
                 
@@ -271,7 +271,7 @@ namespace Vacation.Controllers
                 model.State = (value == 0) ? 1 : 0;
                 model = _service.SetState(model);
                 CrmSupplierService suppliservice = new CrmSupplierService();
-                suppliservice.UpdareAvlid(model.DistributorsCode, model.State == 0 ? 0 : model.State == 3 ? 2 : 3);  
+                suppliservice.UpdateAvlid(model.DistributorsCode, model.State == 0 ? 0 : model.State == 3 ? 2 : 3);  
                 WriteLog(model.DistributorsCode, string.Format("{0}更新了合同的有效性。", ((EmployeeModel)(GlobalContext.Current.UserInfo)).Name));
                 return "更新成功。";
             }
@@ -294,7 +294,7 @@ namespace Vacation.Controllers
                 model.State = (value == 0) ? 1 : 0;
                 model = _service.SetState(model);
                 CrmSupplierService suppliservice = new CrmSupplierService();
-                suppliservice.UpdareAvlid(model.DistributorsCode, model.State == 0 ? 0 : model.State == 3 ? 2 : 3);
+                suppliservice.UpdateAvlid(model.DistributorsCode, model.State == 0 ? 0 : model.State == 3 ? 2 : 3);
                 return "更新成功。";
             }
         }
@@ -366,7 +366,7 @@ namespace Vacation.Controllers
                         _service.AddContract(model.Contract);
                         WriteLog(model.Contract.DistributorsCode, string.Format("{0}添加了一份合同。", ((EmployeeModel)(GlobalContext.Current.UserInfo)).Name));
                         CrmSupplierService suppliservice = new CrmSupplierService();
-                        suppliservice.UpdareAvlid(model.Contract.DistributorsCode,model.Contract.State==0?0:3);
+                        suppliservice.UpdateAvlid(model.Contract.DistributorsCode,model.Contract.State==0?0:3);
                         ViewData["message"] = "添加成功。";
                         return SupplierInitAddContract(model.Contract.DistributorsCode);
                     }

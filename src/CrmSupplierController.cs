@@ -193,7 +193,7 @@ namespace Vacation.Controllers
             {
                 // The new status is the reverse of the posted one: posted 0 becomes 1, and any
                 // other value becomes 0.
-                _service.UpdareAvlid(model.SupplierCode, qmodel.Supplier.IsAvlid == 0 ? 1 : 0);  
+                _service.UpdateAvlid(model.SupplierCode, qmodel.Supplier.IsAvlid == 0 ? 1 : 0);  
                 WriteLog(qmodel.Supplier.SupplierCode, string.Format("{0}将供应商{1}设置为了{2}", ((BELTETRA.Model.System.EmployeeModel)GlobalContext.Current.UserInfo).Name, qmodel.Supplier.SupplierName, qmodel.Supplier.IsAvlid != 0 ? "有效" : "无效"));
                 // Restore the list's status filter from SelIsAvlid before paging, so the list
                 // comes back with the same filter as before the toggle.

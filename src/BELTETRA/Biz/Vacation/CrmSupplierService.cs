@@ -85,7 +85,7 @@ namespace BELTETRA.Biz.Vacation
         /// <summary>
         /// 设置有效性
         /// </summary>
-        public int UpdareAvlid(string code, int isAvlid)
+        public int UpdateAvlid(string code, int isAvlid)
         {
             using (var db = DBTools.Open())
                 return db.Execute("update CrmSupplier set IsAvlid = @isAvlid where SupplierCode = @code", new { code, isAvlid });
