@@ -106,9 +106,9 @@ namespace Vacation.Controllers
         }
 
         private string GetSupplierName(string code) {
-            CrmSupplierService suppliservice = new CrmSupplierService();
+            CrmSupplierService supplierService = new CrmSupplierService();
 
-            return suppliservice.GetModelByCode(code).SupplierName;
+            return supplierService.GetModelByCode(code).SupplierName;
         }
         public ActionResult AddContract(CommContractQModel model)
         {
@@ -144,9 +144,9 @@ namespace Vacation.Controllers
                         WriteLog(model.Contract.DistributorsCode, string.Format("{0}添加了一份合同。", ((EmployeeModel)(GlobalContext.Current.UserInfo)).Name));
                         if (model.Contract.ContractType == 1)
                         {
-                            CrmSupplierService suppliservice = new CrmSupplierService();
+                            CrmSupplierService supplierService = new CrmSupplierService();
                            
-                            suppliservice.UpdateAvlid(model.Contract.DistributorsCode, model.Contract.State == 0 ? 0 : 3); 
+                            supplierService.UpdateAvlid(model.Contract.DistributorsCode, model.Contract.State == 0 ? 0 : 3); 
 
                             ViewData["message"] = "添加成功。1";
                         }
@@ -248,8 +248,8 @@ namespace Vacation.Controllers
 
             if (model.ContractType == 1)
             {
-                CrmSupplierService suppliservice = new CrmSupplierService();
-                suppliservice.UpdateAvlid(model.DistributorsCode, model.State == 0 ? 0 : model.State == 3 ? 2 : 3);  
+                CrmSupplierService supplierService = new CrmSupplierService();
+                supplierService.UpdateAvlid(model.DistributorsCode, model.State == 0 ? 0 : model.State == 3 ? 2 : 3);  
             }
 
                 
@@ -270,8 +270,8 @@ namespace Vacation.Controllers
                 CommContractModel model = _service.GetModelByCode(new CommContractModel { ContractCode = code });
                 model.State = (value == 0) ? 1 : 0;
                 model = _service.SetState(model);
-                CrmSupplierService suppliservice = new CrmSupplierService();
-                suppliservice.UpdateAvlid(model.DistributorsCode, model.State == 0 ? 0 : model.State == 3 ? 2 : 3);  
+                CrmSupplierService supplierService = new CrmSupplierService();
+                supplierService.UpdateAvlid(model.DistributorsCode, model.State == 0 ? 0 : model.State == 3 ? 2 : 3);  
                 WriteLog(model.DistributorsCode, string.Format("{0}更新了合同的有效性。", ((EmployeeModel)(GlobalContext.Current.UserInfo)).Name));
                 return "更新成功。";
             }
@@ -293,8 +293,8 @@ namespace Vacation.Controllers
                 }
                 model.State = (value == 0) ? 1 : 0;
                 model = _service.SetState(model);
-                CrmSupplierService suppliservice = new CrmSupplierService();
-                suppliservice.UpdateAvlid(model.DistributorsCode, model.State == 0 ? 0 : model.State == 3 ? 2 : 3);
+                CrmSupplierService supplierService = new CrmSupplierService();
+                supplierService.UpdateAvlid(model.DistributorsCode, model.State == 0 ? 0 : model.State == 3 ? 2 : 3);
                 return "更新成功。";
             }
         }
@@ -365,8 +365,8 @@ namespace Vacation.Controllers
                     {
                         _service.AddContract(model.Contract);
                         WriteLog(model.Contract.DistributorsCode, string.Format("{0}添加了一份合同。", ((EmployeeModel)(GlobalContext.Current.UserInfo)).Name));
-                        CrmSupplierService suppliservice = new CrmSupplierService();
-                        suppliservice.UpdateAvlid(model.Contract.DistributorsCode,model.Contract.State==0?0:3);
+                        CrmSupplierService supplierService = new CrmSupplierService();
+                        supplierService.UpdateAvlid(model.Contract.DistributorsCode,model.Contract.State==0?0:3);
                         ViewData["message"] = "添加成功。";
                         return SupplierInitAddContract(model.Contract.DistributorsCode);
                     }
