@@ -256,7 +256,7 @@ namespace Vacation.Controllers
                 // the update runs.
                 var supplierLinkManModel =
                     _service.GetModelByCode(model.SupplierLinkManCode);
-                _service.UpdateLinMan(model);
+                _service.UpdateLinkMan(model);
                 ViewData["message"] = "修改成功。";
                 WriteLog(model.SupplierCode,
                     string.Format("{0}更新了一名联系人。",
@@ -286,7 +286,7 @@ namespace Vacation.Controllers
                   // in the database, not the one in the posted form.
                   var supplierLinkManModel =
                       _service.GetModelByCode(model.SupplierLinkManCode);
-                _service.UpdateLinMan(model);
+                _service.UpdateLinkMan(model);
                 WriteLog(supplierLinkManModel.SupplierCode,
                     string.Format("{0}更新了一名联系人。",
                         ((EmployeeModel)GlobalContext.Current.UserInfo).Name));

@@ -68,7 +68,7 @@ namespace BELTETRA.Biz.Vacation
             return model.SupplierLinkManCode;
         }
 
-        public int UpdateLinMan(CrmSupplierLinkManModel model)
+        public int UpdateLinkMan(CrmSupplierLinkManModel model)
         {
             using (var db = DBTools.Open())
                 return db.Execute("update CrmSupplierLinkMan set LinkManName = @LinkManName, LinkManType = @LinkManType, Phone = @Phone, Mobile = @Mobile, Email = @Email, IsAvlid = @IsAvlid where SupplierLinkManCode = @SupplierLinkManCode", model);
