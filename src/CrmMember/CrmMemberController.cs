@@ -323,7 +323,7 @@ namespace Vacation.Controllers.CrmMember
         #endregion
         #region 编辑会员
         #region 初始化职业类型
-        private void InitPrefessionData()
+        private void InitProfessionData()
         {
 
             var payTypeList = new List<SelectListItem>();
@@ -364,7 +364,7 @@ namespace Vacation.Controllers.CrmMember
         #region 打开初始化修改明细页面
         public ActionResult InitEditCrmMemberDistributor(string membercode, string code)
         {
-            InitPrefessionData();
+            InitProfessionData();
             DistributorsManagerService service = new DistributorsManagerService();
             CrmMemberQModel qmodel = new CrmMemberQModel
             {

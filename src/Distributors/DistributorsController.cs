@@ -110,7 +110,7 @@ namespace Vacation.Controllers.Distributors
         {
             if (Channel == 1)
             {
-                InitPrefessionData();
+                InitProfessionData();
                 var list1 = (List<System.Web.Mvc.SelectListItem>)ViewData["Nature"];
                 list1.Add(new SelectListItem
                 {
@@ -211,7 +211,7 @@ namespace Vacation.Controllers.Distributors
         {
             if (Channel == 1)
             {
-                InitPrefessionData();
+                InitProfessionData();
             }
             if (Channel == 2)
             {
@@ -278,7 +278,7 @@ namespace Vacation.Controllers.Distributors
         }
 
         [ExceptionFilterEx()]
-        private void InitPrefessionData()
+        private void InitProfessionData()
         {
             //nature
             var xs = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
@@ -430,7 +430,7 @@ namespace Vacation.Controllers.Distributors
         {
             if (Channel == 1)
             {
-                InitPrefessionData();
+                InitProfessionData();
             }
             if (Channel == 2)
             {
@@ -644,7 +644,7 @@ namespace Vacation.Controllers.Distributors
         [ExceptionFilterEx()]
         public ActionResult InitAddDetail(Guid parentId, string organNum)
         {
-            InitPrefessionData();
+            InitProfessionData();
             var model = new DistributorsQModel
             {
                 Distributor =
