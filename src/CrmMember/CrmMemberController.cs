@@ -451,7 +451,7 @@ namespace Vacation.Controllers.CrmMember
         {
             try
             {
-                _service.UpdateEmployee(model.CrmMember, "");
+                _service.UpdateCrmMember(model.CrmMember, "");
                 ViewData["UpdateMemberMessage"] = "会员信息修改成功！";
             }
             catch (Exception ex)

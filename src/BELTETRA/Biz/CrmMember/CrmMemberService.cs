@@ -50,7 +50,7 @@ namespace BELTETRA.Biz.CrmMember
         /// <summary>
         /// 修改会员个人信息；password 为空时不改密码
         /// </summary>
-        public int UpdateEmployee(CrmMemberModel model, string password)
+        public int UpdateCrmMember(CrmMemberModel model, string password)
         {
             using (var db = DBTools.Open())
                 return db.Execute(
