@@ -246,12 +246,12 @@ namespace Vacation.Controllers.CrmMember
         public ActionResult InitCrmMemberDetail(string membercode,string code)
         {
             DistributorsManagerService service = new DistributorsManagerService();
-            CrmMemberIntegralService intergralservice = new CrmMemberIntegralService();
+            CrmMemberIntegralService integralService = new CrmMemberIntegralService();
             CrmMemberQModel qmodel = new CrmMemberQModel
             {
                 CrmMember = _service.GetCrmMemberByMemberCode(membercode),
                 CrmDistributorsInfo = service.GetModelByCode(code),
-                CrmMemberIntegralList = intergralservice.GetMemberIntegralByMemCode(membercode)
+                CrmMemberIntegralList = integralService.GetMemberIntegralByMemCode(membercode)
             };
             XMLTools xml = new XMLTools(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml"));
             qmodel.CrmDistributorsInfo.IsAvlidValue = xml.GetDictionary("IsAvlid", qmodel.CrmDistributorsInfo.IsAvlid.ToString()).Value;
@@ -617,7 +617,7 @@ namespace Vacation.Controllers.CrmMember
                     qmodel.CrmMemberConsultInfo.RepposterDate = DateTime.Now;
                     qmodel.CrmMemberConsultInfo.RepposterId = GlobalContext.Current.UserInfo.EmployeeId;
                     qmodel.CrmMemberConsultInfo.RepposterName = GlobalContext.Current.UserInfo.Name;
-                    CrmMemberConsultService service = new CrmMemberConsultService(); ;
+                    CrmMemberConsultService service = new CrmMemberConsultService();
                     service.UpdateCrmMemberReplayConsult(qmodel.CrmMemberConsultInfo);
 
                     ViewData["message"] = "修改成功";
