@@ -38,8 +38,7 @@ namespace Vacation.Controllers.CrmMember
             List<SysDictionary> distributors = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic in datas)
             {
-                SysDictionary q = dic;
-                distributors.Add(q);
+                distributors.Add(dic);
             }
             ViewData["State"] = distributors.Select(temp => new SelectListItem
             {
@@ -52,8 +51,7 @@ namespace Vacation.Controllers.CrmMember
             List<SysDictionary> distributors2 = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic2 in datas2)
             {
-                SysDictionary q = dic2;
-                distributors2.Add(q);
+                distributors2.Add(dic2);
             }
             ViewData["CrmMemSource"] = distributors2.Select(temp => new SelectListItem
             {
@@ -472,8 +470,7 @@ namespace Vacation.Controllers.CrmMember
             List<SysDictionary> distributors = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic in datas)
             {
-                SysDictionary q = dic;
-                distributors.Add(q);
+                distributors.Add(dic);
             }
             ViewData["ConsultState"] = distributors.Select(temp => new SelectListItem
             {
@@ -485,8 +482,7 @@ namespace Vacation.Controllers.CrmMember
             List<SysDictionary> distributors2 = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic2 in datas2)
             {
-                SysDictionary q = dic2;
-                distributors2.Add(q);
+                distributors2.Add(dic2);
             }
             ViewData["CrmLineType"] = distributors2.Select(temp => new SelectListItem
             {

@@ -45,8 +45,7 @@ namespace Vacation.Controllers.Distributors
             get
             {
                 //渠道暂时控制度假
-                var _channel = 1;
-                return _channel;
+                return 1;
             }
         }
         /// <summary>
@@ -261,8 +260,7 @@ namespace Vacation.Controllers.Distributors
             var state = new List<SysDictionary> { new SysDictionary { Key = "", Value = "--请选择--" }, };
             foreach (var temp in list)
             {
-                var st = temp;
-                state.Add(st);
+                state.Add(temp);
             }
 
             ViewData["State"] = state.Select(temp => new SelectListItem { Value = temp.Key, Text = temp.Value }).ToList();
@@ -271,8 +269,7 @@ namespace Vacation.Controllers.Distributors
             var nature = new List<SysDictionary>();
             foreach (var temp in channel)
             {
-                var st = temp;
-                nature.Add(st);
+                nature.Add(temp);
             }
             ViewData["Channel"] = nature.Select(temp => new SelectListItem { Value = temp.Key, Text = temp.Value }).ToList();
         }
@@ -722,8 +719,7 @@ namespace Vacation.Controllers.Distributors
 
                 }
             }
-            var returnData = View("ShowDistributorsInfo", model);
-            return returnData;
+            return View("ShowDistributorsInfo", model);
 
         }
 

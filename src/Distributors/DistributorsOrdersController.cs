@@ -202,9 +202,7 @@ namespace Vacation.Controllers.Distributors
 
             // The FileStream is disposed by the FileStreamResult after the response is written,
             // and the temp file stays on disk until the next export.
-            var fileResult = File(new System.IO.FileStream(path, System.IO.FileMode.Open), "application/ms-excel", ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId + ".xls");
-
-            return fileResult;
+            return File(new System.IO.FileStream(path, System.IO.FileMode.Open), "application/ms-excel", ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId + ".xls");
         }
     }
 }

@@ -194,11 +194,8 @@ namespace Vacation.Controllers.Distributors
                 cmd.Parameters.Add(new OleDbParameter("@9", Rmb.ToCurrency(list.Sum(a => a.TotalPaid))));
                 cmd.ExecuteNonQuery();
             }
-            var result =
-                File(new FileStream(uploadfile, FileMode.Open), "application/ms-excel",
+            return File(new FileStream(uploadfile, FileMode.Open), "application/ms-excel",
                      GlobalContext.Current.UserInfo.EmployeeId + ".xls");
-
-            return result;
         }
 
         [ExceptionFilterEx]
