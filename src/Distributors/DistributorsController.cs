@@ -736,7 +736,6 @@ namespace Vacation.Controllers.Distributors
                 model.Distributor.CreateBy = GlobalContext.Current.UserInfo.LoginId;
             }
             model.IsBoss = IsBoss;
-            model.Distributor.Channel = model.Distributor.Channel;
             model.DistributorList = _service.QueryAllListByCondition(model.Distributor, model.PagedSetting.PagedIndex, 10);
 
             if (model.DistributorList.Count > 0)
