@@ -46,14 +46,14 @@ namespace Vacation.Controllers
             // This uses HttpContext.Current because the controller's own Server property is not
             // yet available inside the constructor.
             XMLTools xmlTools = new XMLTools(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml"));
-            var payOutTypeListDic = xmlTools.GetDictionaryList("SupplierType");
-            List<SelectListItem> payOutTypeList = (from temp in payOutTypeListDic
+            var supplierTypeDic = xmlTools.GetDictionaryList("SupplierType");
+            List<SelectListItem> supplierTypeList = (from temp in supplierTypeDic
                                                    select new SelectListItem()
                                                    {
                                                        Value = temp.Key,
                                                        Text = temp.Value
                                                    }).ToList();
-            ViewData["SupplierType"] = payOutTypeList;
+            ViewData["SupplierType"] = supplierTypeList;
 
         }
 

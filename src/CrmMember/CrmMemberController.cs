@@ -35,12 +35,12 @@ namespace Vacation.Controllers.CrmMember
         {
             XMLTools xml = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
             IList<SysDictionary> datas = xml.GetDictionaryList("CrmMemberState");
-            List<SysDictionary> distributors = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
+            List<SysDictionary> states = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic in datas)
             {
-                distributors.Add(dic);
+                states.Add(dic);
             }
-            ViewData["State"] = distributors.Select(temp => new SelectListItem
+            ViewData["State"] = states.Select(temp => new SelectListItem
             {
                 Value = temp.Key.ToString(),
                 Text = temp.Value
@@ -48,12 +48,12 @@ namespace Vacation.Controllers.CrmMember
 
 
             IList<SysDictionary> datas2 = xml.GetDictionaryList("CrmMemSource");
-            List<SysDictionary> distributors2 = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
+            List<SysDictionary> sources = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic2 in datas2)
             {
-                distributors2.Add(dic2);
+                sources.Add(dic2);
             }
-            ViewData["CrmMemSource"] = distributors2.Select(temp => new SelectListItem
+            ViewData["CrmMemSource"] = sources.Select(temp => new SelectListItem
             {
                 Value = temp.Key.ToString(),
                 Text = temp.Value
@@ -333,12 +333,12 @@ namespace Vacation.Controllers.CrmMember
 
             XMLTools xml = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
             IList<SysDictionary> datas = xml.GetDictionaryList("AuditState");
-            List<SysDictionary> distributors = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
+            List<SysDictionary> states = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic in datas)
             {
-                distributors.Add(dic);
+                states.Add(dic);
             }
-            ViewData["State"] = distributors.Select(temp => new SelectListItem
+            ViewData["State"] = states.Select(temp => new SelectListItem
             {
                 Value = temp.Key.ToString(),
                 Text = temp.Value
@@ -467,24 +467,24 @@ namespace Vacation.Controllers.CrmMember
         {
             XMLTools xml = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
             IList<SysDictionary> datas = xml.GetDictionaryList("ConsultState");
-            List<SysDictionary> distributors = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
+            List<SysDictionary> consultStates = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic in datas)
             {
-                distributors.Add(dic);
+                consultStates.Add(dic);
             }
-            ViewData["ConsultState"] = distributors.Select(temp => new SelectListItem
+            ViewData["ConsultState"] = consultStates.Select(temp => new SelectListItem
             {
                 Value = temp.Key.ToString(),
                 Text = temp.Value
             }).ToList();
 
             IList<SysDictionary> datas2 = xml.GetDictionaryList("CrmLineType");
-            List<SysDictionary> distributors2 = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
+            List<SysDictionary> lineTypes = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic2 in datas2)
             {
-                distributors2.Add(dic2);
+                lineTypes.Add(dic2);
             }
-            ViewData["CrmLineType"] = distributors2.Select(temp => new SelectListItem
+            ViewData["CrmLineType"] = lineTypes.Select(temp => new SelectListItem
             {
                 Value = temp.Key.ToString(),
                 Text = temp.Value

@@ -266,12 +266,12 @@ namespace Vacation.Controllers.Distributors
             ViewData["State"] = state.Select(temp => new SelectListItem { Value = temp.Key, Text = temp.Value }).ToList();
 
             var channel = xm.GetDictionaryList("Channel");
-            var nature = new List<SysDictionary>();
+            var channels = new List<SysDictionary>();
             foreach (var temp in channel)
             {
-                nature.Add(temp);
+                channels.Add(temp);
             }
-            ViewData["Channel"] = nature.Select(temp => new SelectListItem { Value = temp.Key, Text = temp.Value }).ToList();
+            ViewData["Channel"] = channels.Select(temp => new SelectListItem { Value = temp.Key, Text = temp.Value }).ToList();
         }
 
         [ExceptionFilterEx()]
