@@ -110,42 +110,42 @@ namespace Vacation.Controllers.Distributors
             if (Channel == 1)
             {
                 InitProfessionData();
-                var list1 = (List<System.Web.Mvc.SelectListItem>)ViewData["Nature"];
-                list1.Add(new SelectListItem
+                var natureList = (List<System.Web.Mvc.SelectListItem>)ViewData["Nature"];
+                natureList.Add(new SelectListItem
                 {
                     Selected = true,
                     Text = "-- 请选择 --",
                     Value = ""
                 });
-                ViewData["Nature"] = list1;
-                var list2 = (List<System.Web.Mvc.SelectListItem>)ViewData["CreateBy"];
-                list2.Add(new SelectListItem
+                ViewData["Nature"] = natureList;
+                var createByList = (List<System.Web.Mvc.SelectListItem>)ViewData["CreateBy"];
+                createByList.Add(new SelectListItem
                 {
                     Selected = true,
                     Text = "-- 请选择 --",
                     Value = ""
                 });
-                ViewData["CreateBy"] = list2;
+                ViewData["CreateBy"] = createByList;
             }
             if (Channel == 2)
             {
                 InitBig();
-                var list1 = (List<System.Web.Mvc.SelectListItem>)ViewData["IndustryNature"];
-                list1.Add(new SelectListItem
+                var industryNatureList = (List<System.Web.Mvc.SelectListItem>)ViewData["IndustryNature"];
+                industryNatureList.Add(new SelectListItem
                 {
                     Selected = true,
                     Text = "-- 请选择 --",
                     Value = ""
                 });
-                ViewData["IndustryNature"] = list1;
-                var list2 = (List<System.Web.Mvc.SelectListItem>)ViewData["ClientSource"];
-                list2.Add(new SelectListItem
+                ViewData["IndustryNature"] = industryNatureList;
+                var clientSourceList = (List<System.Web.Mvc.SelectListItem>)ViewData["ClientSource"];
+                clientSourceList.Add(new SelectListItem
                 {
                     Selected = true,
                     Text = "-- 请选择 --",
                     Value = ""
                 });
-                ViewData["ClientSource"] = list2;
+                ViewData["ClientSource"] = clientSourceList;
             }
 
             InitData();
@@ -236,10 +236,10 @@ namespace Vacation.Controllers.Distributors
                 model.DistributorList = new PagedList<CrmDistributorsModel>();
                 while (parentId != new Guid())
                 {
-                    var model1 = _service.GetParentDistributorByParentId(parentId);
-                    if (model1 == null) break;
-                    model.DistributorList.Add(model1);
-                    parentId = model1.ParentId.HasValue ? model1.ParentId.Value : new Guid();
+                    var parent = _service.GetParentDistributorByParentId(parentId);
+                    if (parent == null) break;
+                    model.DistributorList.Add(parent);
+                    parentId = parent.ParentId.HasValue ? parent.ParentId.Value : new Guid();
                 }
             }            
             return View("AddDistributor", model);
@@ -501,10 +501,10 @@ namespace Vacation.Controllers.Distributors
                 model.ParentDistributorList = new List<CrmDistributorsModel>();
                 while (parentId.HasValue && parentId != new Guid())
                 {
-                    var model1 = _service.GetParentDistributorByParentId(parentId.Value);
-                    if (model1 == null) break;
-                    model.ParentDistributorList.Add(model1);
-                    parentId = model1.ParentId;
+                    var parent = _service.GetParentDistributorByParentId(parentId.Value);
+                    if (parent == null) break;
+                    model.ParentDistributorList.Add(parent);
+                    parentId = parent.ParentId;
                 }
             }
 
@@ -659,10 +659,10 @@ namespace Vacation.Controllers.Distributors
                 model.OrganModel.ParentId = parentId;                
                 while (parentId != new Guid())
                 {
-                    var model1 = _service.GetParentDistributorByParentId(parentId);
-                    if (model1 == null) break;
-                    model.DistributorList.Add(model1);
-                    parentId = model1.OrganModel.ParentId;
+                    var parent = _service.GetParentDistributorByParentId(parentId);
+                    if (parent == null) break;
+                    model.DistributorList.Add(parent);
+                    parentId = parent.OrganModel.ParentId;
                 }
             }            
             return View("AddDetail", model);
@@ -685,14 +685,14 @@ namespace Vacation.Controllers.Distributors
             InitData();
             InitBig();
             ViewData["CreateBy"] = new SellersOrdersService().GetSellersByEmployeeId(Guid.Parse(entryStr)).Select(temp => new SelectListItem { Value = temp.LoginId.ToString(), Text = temp.Name }).ToList();
-            var list2 = (List<System.Web.Mvc.SelectListItem>)ViewData["CreateBy"];
-            list2.Add(new SelectListItem
+            var createByList = (List<System.Web.Mvc.SelectListItem>)ViewData["CreateBy"];
+            createByList.Add(new SelectListItem
             {
                 Selected = true,
                 Text = "-- 请选择 --",
                 Value = ""
             });
-            ViewData["CreateBy"] = list2;
+            ViewData["CreateBy"] = createByList;
             var model = new DistributorsQModel
             {
                 DistributorList = _service.QueryAllListByCondition(new CrmDistributorsModel()
@@ -790,10 +790,10 @@ namespace Vacation.Controllers.Distributors
                 model.ParentDistributorList = new List<CrmDistributorsModel>();
                 while (parentId.HasValue && parentId != new Guid())
                 {
-                    var model1 = _service.GetParentDistributorByParentId(parentId.Value);
-                    if (model1 == null) break;
-                    model.ParentDistributorList.Add(model1);
-                    parentId = model1.ParentId;
+                    var parent = _service.GetParentDistributorByParentId(parentId.Value);
+                    if (parent == null) break;
+                    model.ParentDistributorList.Add(parent);
+                    parentId = parent.ParentId;
                 }
             }
 
