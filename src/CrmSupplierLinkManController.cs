@@ -44,7 +44,7 @@ namespace Vacation.Controllers
         /// </summary>
         private void WriteLog(string code, string remark)
         {
-            var HotInformationOperateHistoryService =
+            var historyService =
                 new HotInformationOperateHistoryService();
             var hotInformationOperateHistoryModel =
                 new HotInformationOperateHistoryModel();
@@ -52,7 +52,7 @@ namespace Vacation.Controllers
             hotInformationOperateHistoryModel.Pstate = 0;
             hotInformationOperateHistoryModel.Type = 3;
             hotInformationOperateHistoryModel.Remarks = remark; //操作记录
-            HotInformationOperateHistoryService.AddOperateHistory(hotInformationOperateHistoryModel);
+            historyService.AddOperateHistory(hotInformationOperateHistoryModel);
         }
 
         /// <summary>
@@ -61,8 +61,8 @@ namespace Vacation.Controllers
         /// </summary>
         private string GetSupplierName(string code)
         {
-            CrmSupplierService _service = new CrmSupplierService();
-            return _service.GetModelByCode(code).SupplierName;
+            CrmSupplierService supplierService = new CrmSupplierService();
+            return supplierService.GetModelByCode(code).SupplierName;
         }
 
         #endregion

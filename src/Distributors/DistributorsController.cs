@@ -94,8 +94,8 @@ namespace Vacation.Controllers.Distributors
         private static bool SaveFilesByFtp(HttpPostedFileBase fileUpload, ref string filename)
         {
             filename = string.Format("{0:yyyy-MM-dd HHmmss}", DateTime.Now) + "_" + System.IO.Path.GetFileName(fileUpload.FileName);
-            FtpClient FtpClient = new FtpClient("documents");
-            return FtpClient.UploadDocument(fileUpload.InputStream, filename);
+            FtpClient ftpClient = new FtpClient("documents");
+            return ftpClient.UploadDocument(fileUpload.InputStream, filename);
         }
         #endregion
 
