@@ -62,12 +62,12 @@ namespace Vacation.Controllers.Distributors
         private static string SaveFile(HttpPostedFileBase wordUpload)
         {
             //判断文件格式是否为允许上传的文档  
-            string fileName1 = wordUpload.FileName;
-            string name;
-            String[] name1 = fileName1.Split('.');
+            string uploadName = wordUpload.FileName;
+            string extension;
+            String[] nameParts = uploadName.Split('.');
 
-            name = name1[wordUpload.FileName.Split('.').Length-1];
-            if (Array.IndexOf(new[] { "doc", "docx", "xls", "xlsx", "pdf", "txt", "jpg", "jpeg", "png", "rar", "zip" }, name.ToLower()) < 0)   //文件格式不在其中则进行不上传操作
+            extension = nameParts[wordUpload.FileName.Split('.').Length-1];
+            if (Array.IndexOf(new[] { "doc", "docx", "xls", "xlsx", "pdf", "txt", "jpg", "jpeg", "png", "rar", "zip" }, extension.ToLower()) < 0)   //文件格式不在其中则进行不上传操作
             {
                 return null;
 
@@ -114,7 +114,7 @@ namespace Vacation.Controllers.Distributors
         public ActionResult Shop()
         {
             InitData();
-            var _V = new DistributorsQModel {
+            var qmodel = new DistributorsQModel {
                 DistributorList = _service.QueryListByCondition(new CrmDistributorsModel {
                     OrganModel = new VacationOrganModel(),
                     Channel = Channel
@@ -124,17 +124,17 @@ namespace Vacation.Controllers.Distributors
                 }
             };
 
-            if (_V.DistributorList.Count > 0)
+            if (qmodel.DistributorList.Count > 0)
             {
                 var _Dictionary = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                foreach (var temp in _V.DistributorList)
+                foreach (var temp in qmodel.DistributorList)
                 {
                     temp.StateName = _Dictionary.GetDictionary("AuditState", temp.State.ToString()).Value;
                     temp.IsAvlidValue = _Dictionary.GetDictionary("IsAvlid", temp.IsAvlid.ToString()).Value;
                 }
             }
 
-            return View("Shop", _V);
+            return View("Shop", qmodel);
         }
 
         [ExceptionFilterEx]
@@ -160,7 +160,7 @@ namespace Vacation.Controllers.Distributors
         public ActionResult InitAddShop(Guid parentId)
         {
             InitData();
-            var _V = new DistributorsQModel
+            var qmodel = new DistributorsQModel
             {
                 Distributor = new CrmDistributorsModel
                 {
@@ -171,19 +171,19 @@ namespace Vacation.Controllers.Distributors
             };
             if(parentId != Guid.Empty)
             {
-                _V.OrganModel = new OrganModel { ParentId = parentId };
-                _V.DistributorList = new BELTETRA.Core.PagedList<CrmDistributorsModel>();
+                qmodel.OrganModel = new OrganModel { ParentId = parentId };
+                qmodel.DistributorList = new BELTETRA.Core.PagedList<CrmDistributorsModel>();
                 while (parentId != Guid.Empty)
                 {
                     var model = _service.GetParentDistributorByParentId(parentId);
                     if(model == null)
                         break;
-                    _V.DistributorList.Add(model);
+                    qmodel.DistributorList.Add(model);
                     parentId = model.ParentId == null ? Guid.Empty : model.ParentId.Value;
                 }
             }
 
-            return View("AddShop", _V);
+            return View("AddShop", qmodel);
         }
 
         [ExceptionFilterEx]
@@ -239,39 +239,39 @@ namespace Vacation.Controllers.Distributors
         {
             var _Dictionary = new XMLTools(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml"));
 
-            var _V = new DistributorsQModel {
+            var qmodel = new DistributorsQModel {
                 Distributor = _service.GetModelByCode(code)
             };
-            _V.Distributor.StateName = _Dictionary.GetDictionary("AuditState", _V.Distributor.State.ToString()).Value;
-            _V.Distributor.IsAvlidValue = _Dictionary.GetDictionary("IsAvlid", _V.Distributor.IsAvlid.ToString()).Value;
-            _V.DistributorList = _service.GetCrmDistributorsModelList(_V.Distributor.OrganModel.OrganId, 1, 10);
-            _V.IsBoss = IsBoss ? 3 : 0;
+            qmodel.Distributor.StateName = _Dictionary.GetDictionary("AuditState", qmodel.Distributor.State.ToString()).Value;
+            qmodel.Distributor.IsAvlidValue = _Dictionary.GetDictionary("IsAvlid", qmodel.Distributor.IsAvlid.ToString()).Value;
+            qmodel.DistributorList = _service.GetCrmDistributorsModelList(qmodel.Distributor.OrganModel.OrganId, 1, 10);
+            qmodel.IsBoss = IsBoss ? 3 : 0;
 
-            var parentId = _V.Distributor.ParentId;
+            var parentId = qmodel.Distributor.ParentId;
             if(parentId != null && parentId != default(Guid))
             {
-                _V.ParentDistributorList = new List<CrmDistributorsModel>();
+                qmodel.ParentDistributorList = new List<CrmDistributorsModel>();
                 while (parentId != Guid.Empty)
                 {
                     var model = _service.GetParentDistributorByParentId(parentId.Value);
                     if(model == null)
                         break;
-                    _V.ParentDistributorList.Add(model);
+                    qmodel.ParentDistributorList.Add(model);
                     parentId = model.ParentId == null ? Guid.Empty : model.ParentId.Value;
                 }
             }
 
-            if (_V.DistributorList.Count > 0)
+            if (qmodel.DistributorList.Count > 0)
             {
-                foreach (var temp in _V.DistributorList)
+                foreach (var temp in qmodel.DistributorList)
                 {
                     temp.StateName = _Dictionary.GetDictionary("AuditState", temp.State.ToString()).Value;
                     temp.IsAvlidValue = _Dictionary.GetDictionary("IsAvlid", temp.IsAvlid.ToString()).Value;
                 }
             }
 
-            _V.Distributor.Channel = Channel;
-            return View("ShopInfo", _V);
+            qmodel.Distributor.Channel = Channel;
+            return View("ShopInfo", qmodel);
         }
 
         [ExceptionFilterEx]
