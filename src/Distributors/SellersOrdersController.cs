@@ -53,9 +53,9 @@ namespace Vacation.Controllers.Distributors
         {
             var employeeId = ((EmployeeModel)(GlobalContext.Current.UserInfo)).EmployeeId;
             var result = _soService.GetSellersByEmployeeId(employeeId);
-            var dists = new List<SelectListItem>() { new SelectListItem() { Text = "--请选择--", Value = "0", Selected = true } };
-            dists.AddRange(result.Select(model => new SelectListItem() { Text = model.Name, Value = model.LoginId.ToString() }));
-            ViewData["Sellers"] = dists;
+            var sellerItems = new List<SelectListItem>() { new SelectListItem() { Text = "--请选择--", Value = "0", Selected = true } };
+            sellerItems.AddRange(result.Select(model => new SelectListItem() { Text = model.Name, Value = model.LoginId.ToString() }));
+            ViewData["Sellers"] = sellerItems;
 
             var resList = _soService.GetSellerDepartment(GlobalContext.Current.UserInfo.EmployeeId);
             resList = resList.OrderBy(a => a.OrganName).ToList();
@@ -204,14 +204,14 @@ namespace Vacation.Controllers.Distributors
             var xml = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
             var ds = xml.GetDictionaryList("PayState");
             ds = ds.Where(a => a.Key != "3" && a.Key != "5").ToList();
-            var sysDics = new List<SelectListItem>() { new SelectListItem { Text = "--请选择--", Value = "0" } };
-            sysDics.AddRange(ds.Select(s => new SelectListItem { Text = s.Value, Value = s.Key }));
-            ViewData["PayState"] = sysDics;
+            var payStateItems = new List<SelectListItem>() { new SelectListItem { Text = "--请选择--", Value = "0" } };
+            payStateItems.AddRange(ds.Select(s => new SelectListItem { Text = s.Value, Value = s.Key }));
+            ViewData["PayState"] = payStateItems;
 
             var os = xml.GetDictionaryList("OrderState");
-            var sysDic = new List<SelectListItem>() { new SelectListItem { Text = "--请选择--", Value = "0" } };
-            sysDic.AddRange(os.Select(s => new SelectListItem { Text = s.Value, Value = s.Key }));
-            ViewData["OrderState"] = sysDic;
+            var orderStateItems = new List<SelectListItem>() { new SelectListItem { Text = "--请选择--", Value = "0" } };
+            orderStateItems.AddRange(os.Select(s => new SelectListItem { Text = s.Value, Value = s.Key }));
+            ViewData["OrderState"] = orderStateItems;
         }
     }
 }
