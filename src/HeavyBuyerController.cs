@@ -39,7 +39,7 @@ namespace Vacation.Controllers
                  new CrmDistributorsModel()
                 {
                     OrganModel = new VacationOrganModel(),
-                    Channel = 2
+                    Channel = (int)DistributorChannel.Vacation
                 }, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, 1, 10)
             };
             if (data.DistributorList.Count > 0)
@@ -65,7 +65,7 @@ namespace Vacation.Controllers
             {
                 model.Distributor.CreateBy = ((EmployeeModel)GlobalContext.Current.UserInfo).LoginId;
             }
-            model.Distributor.Channel = 2;
+            model.Distributor.Channel = (int)DistributorChannel.Vacation;
             model.DistributorList = _service.QueryListByCondition(model.Distributor, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, 1, 10);
             if (model.DistributorList.Count > 0)
             {
