@@ -44,7 +44,7 @@ namespace Vacation.Controllers
         /// </summary>
         private void WriteLog(string code, string remark)
         {
-            var HotInformationOperateHistoryService =
+            var historyService =
                 new HotInformationOperateHistoryService();
             var hotInformationOperateHistoryModel =
                 new HotInformationOperateHistoryModel();
@@ -52,7 +52,7 @@ namespace Vacation.Controllers
             hotInformationOperateHistoryModel.Pstate = 0;
             hotInformationOperateHistoryModel.Type = 3;
             hotInformationOperateHistoryModel.Remarks = remark; //操作记录
-            HotInformationOperateHistoryService.AddOperateHistory(hotInformationOperateHistoryModel);
+            historyService.AddOperateHistory(hotInformationOperateHistoryModel);
         }
 
         /// <summary>
@@ -61,8 +61,8 @@ namespace Vacation.Controllers
         /// </summary>
         private string GetSupplierName(string code)
         {
-            CrmSupplierService _service = new CrmSupplierService();
-            return _service.GetModelByCode(code).SupplierName;
+            CrmSupplierService supplierService = new CrmSupplierService();
+            return supplierService.GetModelByCode(code).SupplierName;
         }
 
         #endregion
@@ -256,7 +256,7 @@ namespace Vacation.Controllers
                 // the update runs.
                 var supplierLinkManModel =
                     _service.GetModelByCode(model.SupplierLinkManCode);
-                _service.UpdateLinMan(model);
+                _service.UpdateLinkMan(model);
                 ViewData["message"] = "修改成功。";
                 WriteLog(model.SupplierCode,
                     string.Format("{0}更新了一名联系人。",
@@ -286,7 +286,7 @@ namespace Vacation.Controllers
                   // in the database, not the one in the posted form.
                   var supplierLinkManModel =
                       _service.GetModelByCode(model.SupplierLinkManCode);
-                _service.UpdateLinMan(model);
+                _service.UpdateLinkMan(model);
                 WriteLog(supplierLinkManModel.SupplierCode,
                     string.Format("{0}更新了一名联系人。",
                         ((EmployeeModel)GlobalContext.Current.UserInfo).Name));

@@ -35,13 +35,12 @@ namespace Vacation.Controllers.CrmMember
         {
             XMLTools xml = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
             IList<SysDictionary> datas = xml.GetDictionaryList("CrmMemberState");
-            List<SysDictionary> distributors = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
+            List<SysDictionary> states = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic in datas)
             {
-                SysDictionary q = dic;
-                distributors.Add(q);
+                states.Add(dic);
             }
-            ViewData["State"] = distributors.Select(temp => new SelectListItem
+            ViewData["State"] = states.Select(temp => new SelectListItem
             {
                 Value = temp.Key.ToString(),
                 Text = temp.Value
@@ -49,13 +48,12 @@ namespace Vacation.Controllers.CrmMember
 
 
             IList<SysDictionary> datas2 = xml.GetDictionaryList("CrmMemSource");
-            List<SysDictionary> distributors2 = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
+            List<SysDictionary> sources = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic2 in datas2)
             {
-                SysDictionary q = dic2;
-                distributors2.Add(q);
+                sources.Add(dic2);
             }
-            ViewData["CrmMemSource"] = distributors2.Select(temp => new SelectListItem
+            ViewData["CrmMemSource"] = sources.Select(temp => new SelectListItem
             {
                 Value = temp.Key.ToString(),
                 Text = temp.Value
@@ -246,12 +244,12 @@ namespace Vacation.Controllers.CrmMember
         public ActionResult InitCrmMemberDetail(string membercode,string code)
         {
             DistributorsManagerService service = new DistributorsManagerService();
-            CrmMemberIntegralService intergralservice = new CrmMemberIntegralService();
+            CrmMemberIntegralService integralService = new CrmMemberIntegralService();
             CrmMemberQModel qmodel = new CrmMemberQModel
             {
                 CrmMember = _service.GetCrmMemberByMemberCode(membercode),
                 CrmDistributorsInfo = service.GetModelByCode(code),
-                CrmMemberIntegralList = intergralservice.GetMemberIntegralByMemCode(membercode)
+                CrmMemberIntegralList = integralService.GetMemberIntegralByMemCode(membercode)
             };
             XMLTools xml = new XMLTools(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml"));
             qmodel.CrmDistributorsInfo.IsAvlidValue = xml.GetDictionary("IsAvlid", qmodel.CrmDistributorsInfo.IsAvlid.ToString()).Value;
@@ -323,7 +321,7 @@ namespace Vacation.Controllers.CrmMember
         #endregion
         #region 编辑会员
         #region 初始化职业类型
-        private void InitPrefessionData()
+        private void InitProfessionData()
         {
 
             var payTypeList = new List<SelectListItem>();
@@ -335,12 +333,12 @@ namespace Vacation.Controllers.CrmMember
 
             XMLTools xml = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
             IList<SysDictionary> datas = xml.GetDictionaryList("AuditState");
-            List<SysDictionary> distributors = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
+            List<SysDictionary> states = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic in datas)
             {
-                distributors.Add(dic);
+                states.Add(dic);
             }
-            ViewData["State"] = distributors.Select(temp => new SelectListItem
+            ViewData["State"] = states.Select(temp => new SelectListItem
             {
                 Value = temp.Key.ToString(),
                 Text = temp.Value
@@ -364,7 +362,7 @@ namespace Vacation.Controllers.CrmMember
         #region 打开初始化修改明细页面
         public ActionResult InitEditCrmMemberDistributor(string membercode, string code)
         {
-            InitPrefessionData();
+            InitProfessionData();
             DistributorsManagerService service = new DistributorsManagerService();
             CrmMemberQModel qmodel = new CrmMemberQModel
             {
@@ -451,7 +449,7 @@ namespace Vacation.Controllers.CrmMember
         {
             try
             {
-                _service.UpdateEmployee(model.CrmMember, "");
+                _service.UpdateCrmMember(model.CrmMember, "");
                 ViewData["UpdateMemberMessage"] = "会员信息修改成功！";
             }
             catch (Exception ex)
@@ -469,26 +467,24 @@ namespace Vacation.Controllers.CrmMember
         {
             XMLTools xml = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
             IList<SysDictionary> datas = xml.GetDictionaryList("ConsultState");
-            List<SysDictionary> distributors = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
+            List<SysDictionary> consultStates = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic in datas)
             {
-                SysDictionary q = dic;
-                distributors.Add(q);
+                consultStates.Add(dic);
             }
-            ViewData["ConsultState"] = distributors.Select(temp => new SelectListItem
+            ViewData["ConsultState"] = consultStates.Select(temp => new SelectListItem
             {
                 Value = temp.Key.ToString(),
                 Text = temp.Value
             }).ToList();
 
             IList<SysDictionary> datas2 = xml.GetDictionaryList("CrmLineType");
-            List<SysDictionary> distributors2 = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
+            List<SysDictionary> lineTypes = new List<SysDictionary>() { new SysDictionary() { Key = "", Value = "--请选择--" } };
             foreach (SysDictionary dic2 in datas2)
             {
-                SysDictionary q = dic2;
-                distributors2.Add(q);
+                lineTypes.Add(dic2);
             }
-            ViewData["CrmLineType"] = distributors2.Select(temp => new SelectListItem
+            ViewData["CrmLineType"] = lineTypes.Select(temp => new SelectListItem
             {
                 Value = temp.Key.ToString(),
                 Text = temp.Value
@@ -617,7 +613,7 @@ namespace Vacation.Controllers.CrmMember
                     qmodel.CrmMemberConsultInfo.RepposterDate = DateTime.Now;
                     qmodel.CrmMemberConsultInfo.RepposterId = GlobalContext.Current.UserInfo.EmployeeId;
                     qmodel.CrmMemberConsultInfo.RepposterName = GlobalContext.Current.UserInfo.Name;
-                    CrmMemberConsultService service = new CrmMemberConsultService(); ;
+                    CrmMemberConsultService service = new CrmMemberConsultService();
                     service.UpdateCrmMemberReplayConsult(qmodel.CrmMemberConsultInfo);
 
                     ViewData["message"] = "修改成功";

@@ -45,8 +45,7 @@ namespace Vacation.Controllers.Distributors
             get
             {
                 //渠道暂时控制度假
-                var _channel = 1;
-                return _channel;
+                return 1;
             }
         }
         /// <summary>
@@ -95,8 +94,8 @@ namespace Vacation.Controllers.Distributors
         private static bool SaveFilesByFtp(HttpPostedFileBase fileUpload, ref string filename)
         {
             filename = string.Format("{0:yyyy-MM-dd HHmmss}", DateTime.Now) + "_" + System.IO.Path.GetFileName(fileUpload.FileName);
-            FtpClient FtpClient = new FtpClient("documents");
-            return FtpClient.UploadDocument(fileUpload.InputStream, filename);
+            FtpClient ftpClient = new FtpClient("documents");
+            return ftpClient.UploadDocument(fileUpload.InputStream, filename);
         }
         #endregion
 
@@ -110,43 +109,43 @@ namespace Vacation.Controllers.Distributors
         {
             if (Channel == 1)
             {
-                InitPrefessionData();
-                var list1 = (List<System.Web.Mvc.SelectListItem>)ViewData["Nature"];
-                list1.Add(new SelectListItem
+                InitProfessionData();
+                var natureList = (List<System.Web.Mvc.SelectListItem>)ViewData["Nature"];
+                natureList.Add(new SelectListItem
                 {
                     Selected = true,
                     Text = "-- 请选择 --",
                     Value = ""
                 });
-                ViewData["Nature"] = list1;
-                var list2 = (List<System.Web.Mvc.SelectListItem>)ViewData["CreateBy"];
-                list2.Add(new SelectListItem
+                ViewData["Nature"] = natureList;
+                var createByList = (List<System.Web.Mvc.SelectListItem>)ViewData["CreateBy"];
+                createByList.Add(new SelectListItem
                 {
                     Selected = true,
                     Text = "-- 请选择 --",
                     Value = ""
                 });
-                ViewData["CreateBy"] = list2;
+                ViewData["CreateBy"] = createByList;
             }
             if (Channel == 2)
             {
                 InitBig();
-                var list1 = (List<System.Web.Mvc.SelectListItem>)ViewData["IndustryNature"];
-                list1.Add(new SelectListItem
+                var industryNatureList = (List<System.Web.Mvc.SelectListItem>)ViewData["IndustryNature"];
+                industryNatureList.Add(new SelectListItem
                 {
                     Selected = true,
                     Text = "-- 请选择 --",
                     Value = ""
                 });
-                ViewData["IndustryNature"] = list1;
-                var list2 = (List<System.Web.Mvc.SelectListItem>)ViewData["ClientSource"];
-                list2.Add(new SelectListItem
+                ViewData["IndustryNature"] = industryNatureList;
+                var clientSourceList = (List<System.Web.Mvc.SelectListItem>)ViewData["ClientSource"];
+                clientSourceList.Add(new SelectListItem
                 {
                     Selected = true,
                     Text = "-- 请选择 --",
                     Value = ""
                 });
-                ViewData["ClientSource"] = list2;
+                ViewData["ClientSource"] = clientSourceList;
             }
 
             InitData();
@@ -211,7 +210,7 @@ namespace Vacation.Controllers.Distributors
         {
             if (Channel == 1)
             {
-                InitPrefessionData();
+                InitProfessionData();
             }
             if (Channel == 2)
             {
@@ -237,10 +236,10 @@ namespace Vacation.Controllers.Distributors
                 model.DistributorList = new PagedList<CrmDistributorsModel>();
                 while (parentId != new Guid())
                 {
-                    var model1 = _service.GetParentDistributroByParentId(parentId);
-                    if (model1 == null) break;
-                    model.DistributorList.Add(model1);
-                    parentId = model1.ParentId.HasValue ? model1.ParentId.Value : new Guid();
+                    var parent = _service.GetParentDistributorByParentId(parentId);
+                    if (parent == null) break;
+                    model.DistributorList.Add(parent);
+                    parentId = parent.ParentId.HasValue ? parent.ParentId.Value : new Guid();
                 }
             }            
             return View("AddDistributor", model);
@@ -261,24 +260,22 @@ namespace Vacation.Controllers.Distributors
             var state = new List<SysDictionary> { new SysDictionary { Key = "", Value = "--请选择--" }, };
             foreach (var temp in list)
             {
-                var st = temp;
-                state.Add(st);
+                state.Add(temp);
             }
 
             ViewData["State"] = state.Select(temp => new SelectListItem { Value = temp.Key, Text = temp.Value }).ToList();
 
             var channel = xm.GetDictionaryList("Channel");
-            var nature = new List<SysDictionary>();
+            var channels = new List<SysDictionary>();
             foreach (var temp in channel)
             {
-                var st = temp;
-                nature.Add(st);
+                channels.Add(temp);
             }
-            ViewData["Channel"] = nature.Select(temp => new SelectListItem { Value = temp.Key, Text = temp.Value }).ToList();
+            ViewData["Channel"] = channels.Select(temp => new SelectListItem { Value = temp.Key, Text = temp.Value }).ToList();
         }
 
         [ExceptionFilterEx()]
-        private void InitPrefessionData()
+        private void InitProfessionData()
         {
             //nature
             var xs = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
@@ -359,7 +356,7 @@ namespace Vacation.Controllers.Distributors
                         model.Distributor.CreateBy = GlobalContext.Current.UserInfo.LoginId;
                         model.OrganModel.LinkMan = GlobalContext.Current.UserInfo.LoginId;
                     }
-                    var length = ToTrimZero(_service.GetOrgenModelById(model.OrganModel.ParentId).OrganNum).Length;
+                    var length = ToTrimZero(_service.GetOrganModelById(model.OrganModel.ParentId).OrganNum).Length;
 
                     if (length <= 6)
                     {
@@ -430,7 +427,7 @@ namespace Vacation.Controllers.Distributors
         {
             if (Channel == 1)
             {
-                InitPrefessionData();
+                InitProfessionData();
             }
             if (Channel == 2)
             {
@@ -504,10 +501,10 @@ namespace Vacation.Controllers.Distributors
                 model.ParentDistributorList = new List<CrmDistributorsModel>();
                 while (parentId.HasValue && parentId != new Guid())
                 {
-                    var model1 = _service.GetParentDistributroByParentId(parentId.Value);
-                    if (model1 == null) break;
-                    model.ParentDistributorList.Add(model1);
-                    parentId = model1.ParentId;
+                    var parent = _service.GetParentDistributorByParentId(parentId.Value);
+                    if (parent == null) break;
+                    model.ParentDistributorList.Add(parent);
+                    parentId = parent.ParentId;
                 }
             }
 
@@ -644,7 +641,7 @@ namespace Vacation.Controllers.Distributors
         [ExceptionFilterEx()]
         public ActionResult InitAddDetail(Guid parentId, string organNum)
         {
-            InitPrefessionData();
+            InitProfessionData();
             var model = new DistributorsQModel
             {
                 Distributor =
@@ -662,10 +659,10 @@ namespace Vacation.Controllers.Distributors
                 model.OrganModel.ParentId = parentId;                
                 while (parentId != new Guid())
                 {
-                    var model1 = _service.GetParentDistributroByParentId(parentId);
-                    if (model1 == null) break;
-                    model.DistributorList.Add(model1);
-                    parentId = model1.OrganModel.ParentId;
+                    var parent = _service.GetParentDistributorByParentId(parentId);
+                    if (parent == null) break;
+                    model.DistributorList.Add(parent);
+                    parentId = parent.OrganModel.ParentId;
                 }
             }            
             return View("AddDetail", model);
@@ -688,14 +685,14 @@ namespace Vacation.Controllers.Distributors
             InitData();
             InitBig();
             ViewData["CreateBy"] = new SellersOrdersService().GetSellersByEmployeeId(Guid.Parse(entryStr)).Select(temp => new SelectListItem { Value = temp.LoginId.ToString(), Text = temp.Name }).ToList();
-            var list2 = (List<System.Web.Mvc.SelectListItem>)ViewData["CreateBy"];
-            list2.Add(new SelectListItem
+            var createByList = (List<System.Web.Mvc.SelectListItem>)ViewData["CreateBy"];
+            createByList.Add(new SelectListItem
             {
                 Selected = true,
                 Text = "-- 请选择 --",
                 Value = ""
             });
-            ViewData["CreateBy"] = list2;
+            ViewData["CreateBy"] = createByList;
             var model = new DistributorsQModel
             {
                 DistributorList = _service.QueryAllListByCondition(new CrmDistributorsModel()
@@ -722,8 +719,7 @@ namespace Vacation.Controllers.Distributors
 
                 }
             }
-            var returnData = View("ShowDistributorsInfo", model);
-            return returnData;
+            return View("ShowDistributorsInfo", model);
 
         }
 
@@ -740,7 +736,6 @@ namespace Vacation.Controllers.Distributors
                 model.Distributor.CreateBy = GlobalContext.Current.UserInfo.LoginId;
             }
             model.IsBoss = IsBoss;
-            model.Distributor.Channel = model.Distributor.Channel;
             model.DistributorList = _service.QueryAllListByCondition(model.Distributor, model.PagedSetting.PagedIndex, 10);
 
             if (model.DistributorList.Count > 0)
@@ -795,10 +790,10 @@ namespace Vacation.Controllers.Distributors
                 model.ParentDistributorList = new List<CrmDistributorsModel>();
                 while (parentId.HasValue && parentId != new Guid())
                 {
-                    var model1 = _service.GetParentDistributroByParentId(parentId.Value);
-                    if (model1 == null) break;
-                    model.ParentDistributorList.Add(model1);
-                    parentId = model1.ParentId;
+                    var parent = _service.GetParentDistributorByParentId(parentId.Value);
+                    if (parent == null) break;
+                    model.ParentDistributorList.Add(parent);
+                    parentId = parent.ParentId;
                 }
             }
 
