@@ -66,7 +66,7 @@ namespace Vacation.Controllers
             if (BELTETRA.Core.Web.GlobalContext.Current.LoginUserFunctions.Where(function => !function.Url.IsNullOrEmpty() && function.Url.Equals("/HotRecommend/SearchHotRecommend")).Count() == 0)
                 return RedirectToAction("NoAuthorityAccess", "Error");
             if (qModel.HotRecommendModuleModel.RecommendModuleId != 0)
-                _service.UpdateHotREcommendModule(qModel.HotRecommendModuleModel);
+                _service.UpdateHotRecommendModule(qModel.HotRecommendModuleModel);
             else
                 _service.AddHotRecommendModule(qModel.HotRecommendModuleModel);
             return SearchHotRecommend();
@@ -83,7 +83,7 @@ namespace Vacation.Controllers
             if (BELTETRA.Core.Web.GlobalContext.Current.LoginUserFunctions.Where(function => !function.Url.IsNullOrEmpty() && function.Url.Equals("/HotRecommend/SearchHotRecommend")).Count() == 0)
                 return RedirectToAction("NoAuthorityAccess", "Error");
             if (!hotCode.IsNullOrEmpty())
-                _service.DeteleHotRecommendModule(Convert.ToInt32(code), hotCode);
+                _service.DeleteHotRecommendModule(Convert.ToInt32(code), hotCode);
             return SearchHotRecommend();
         }
 

@@ -179,7 +179,7 @@ namespace Vacation.Controllers
         }
         public void SaveSeckillQuotas(VtSeckillQuotaQModel model)
         {
-            _vtSeckillQuotaService.AddBatchSeckilQuota(model);
+            _vtSeckillQuotaService.AddBatchSeckillQuota(model);
         }
         public void SaveSeckillQuota(VtSeckillQuotaModel model)
         {

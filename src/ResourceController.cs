@@ -111,7 +111,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                _service.DeleteResoure(id);
+                _service.DeleteResource(id);
                 return RedirectToAction("SearchResources");
             }
             catch (Exception e) {

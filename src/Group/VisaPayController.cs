@@ -655,7 +655,7 @@ namespace Vacation.Controllers.Group
                 // seeded from the resource's reserve price.
                 if (model.ResourcesModel != null)
                     model.ResourcesModel.CurrencyName = _xmlTool.GetDictionary("ResourcesCurrencyType", model.ResourcesModel.Currency.ToString());
-                var resources = new ResourceService().GetResourcesLisAll(5);
+                var resources = new ResourceService().GetResourcesListAll(5);
                 List<SelectListItem> resourcecheckvisit = new List<SelectListItem>();
                 SelectListItem item = new SelectListItem() { Value = "", Text = "--请选择--" };
                 resourcecheckvisit.Add(item);
@@ -691,7 +691,7 @@ namespace Vacation.Controllers.Group
                 // this controller.
                 model.ResourcesModel.ResourcesType = 5;
 
-                var resources = new ResourceService().GetResourcesLisAll(5);
+                var resources = new ResourceService().GetResourcesListAll(5);
                 List<SelectListItem> resourcecheckvisit = new List<SelectListItem>();
                 SelectListItem item = new SelectListItem() { Value = "", Text = "--请选择--" };
                 resourcecheckvisit.Add(item);

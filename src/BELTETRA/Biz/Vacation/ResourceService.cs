@@ -69,7 +69,7 @@ namespace BELTETRA.Biz.Vacation
                 return db.Execute("update HotResources set ResourcesName = @ResourcesName, Supplier = @Supplier, ResourcesType = @ResourcesType, IsFixed = @IsFixed, CurrencyType = @CurrencyType, Exchange_rate = @Exchange_rate, ReservePrice = @ReservePrice, ChildrenPrice = @ChildrenPrice, OldManPrice = @OldManPrice, Deposit = @Deposit where ResourcesCode = @ResourcesCode", model);
         }
 
-        public int DeleteResoure(int id)
+        public int DeleteResource(int id)
         {
             using (var db = DBTools.Open())
                 return db.Execute("delete from HotResources where ResourcesId = @id", new { id });
@@ -190,7 +190,7 @@ namespace BELTETRA.Biz.Vacation
         /// <summary>
         /// 某一类型的启用资源（编号、名称）
         /// </summary>
-        public List<SysDictionary> GetResourcesLisAll(int type)
+        public List<SysDictionary> GetResourcesListAll(int type)
         {
             using (var db = DBTools.Open())
                 return db.Query<SysDictionary>("select ResourcesCode as `Key`, ResourcesName as Value from HotResources where ResourcesType = @type and IsValid = 2 order by ResourcesName", new { type }).ToList();

@@ -64,7 +64,7 @@ namespace BELTETRA.Biz.Vacation.ActivitiesManager
         /// <summary>
         /// 选中的每道库存按同一设置加入活动
         /// </summary>
-        public void AddBatchSeckilQuota(VtSeckillQuotaQModel model)
+        public void AddBatchSeckillQuota(VtSeckillQuotaQModel model)
         {
             using (var db = DBTools.Open())
                 foreach (var quotaCode in model.QuotaCodes)

@@ -40,7 +40,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
             return model.RecommendModuleCode;
         }
 
-        public int UpdateHotREcommendModule(HotRecommendModuleModel model)
+        public int UpdateHotRecommendModule(HotRecommendModuleModel model)
         {
             using (var db = DBTools.Open())
                 return db.Execute("update HotRecommendModule set RecommendModuleName = @RecommendModuleName, Remarks = @Remarks where RecommendModuleId = @RecommendModuleId", model);
@@ -49,7 +49,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         /// <summary>
         /// 删除板块及板块中的产品
         /// </summary>
-        public int DeteleHotRecommendModule(int id, string code)
+        public int DeleteHotRecommendModule(int id, string code)
         {
             using (var db = DBTools.Open())
             using (var tran = db.BeginTransaction())
