@@ -621,7 +621,7 @@ namespace Vacation.Controllers
             //文件名
             filename = string.Format("{0:yyyy-MM-dd HHmmss}", DateTime.Now) + "_" + Path.GetFileName(fileUpload.FileName);
             FtpClient fc = new FtpClient("images");
-            fc.UploadFile(Tools.ImageTools.GreateMiniImage(fileUpload.InputStream, 370, 260, "HW"), modPath, filename);
+            fc.UploadFile(Tools.ImageTools.CreateMiniImage(fileUpload.InputStream, 370, 260, "HW"), modPath, filename);
         }
     }
 }

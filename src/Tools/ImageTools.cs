@@ -13,7 +13,7 @@ namespace Vacation.Tools
         /// <summary>
         /// 生成缩略图（JPEG）。mode：HW 指定宽高（可能变形），W 指定宽、高按比例，H 指定高、宽按比例
         /// </summary>
-        public static Stream GreateMiniImage(Stream source, int width, int height, string mode)
+        public static Stream CreateMiniImage(Stream source, int width, int height, string mode)
         {
             using (var original = Image.FromStream(source))
             {
