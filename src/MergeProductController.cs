@@ -118,7 +118,7 @@ namespace Vacation.Controllers
             {
                 // isValid is passed to the service unchanged; this action does not restrict which
                 // values it may take.
-                mergeProductService.ModifyResourceValid(id, isValid);
+                mergeProductService.ModifyMergeProductValid(id, isValid);
                 return RedirectToAction("SearchMergeProduct");
             }
             catch (Exception ex)

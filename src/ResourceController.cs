@@ -327,7 +327,7 @@ namespace Vacation.Controllers
         /// <returns></returns>
         public ActionResult AutoComplete(string q)
         {
-            var items = _service.GetDistributorList((q ?? string.Empty).Trim());
+            var items = _service.GetSupplierList((q ?? string.Empty).Trim());
             int num = 0;
             string[] listRow = new string[items.Count];
             IList<LabelValueBean> lv = new List<LabelValueBean>();

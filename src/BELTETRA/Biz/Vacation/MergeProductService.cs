@@ -57,7 +57,7 @@ namespace BELTETRA.Biz.Vacation
                 return db.Execute("update HotMergeProduct set MergeProName = @MergeProName, Departcity = @Departcity, InformationCodes = @InformationCodes, Description = @Description, IsValid = @IsValid where MergeProCode = @MergeProCode", model);
         }
 
-        public int ModifyResourceValid(long id, int isValid)
+        public int ModifyMergeProductValid(long id, int isValid)
         {
             using (var db = DBTools.Open())
                 return db.Execute("update HotMergeProduct set IsValid = @isValid where Id = @id", new { id, isValid });

@@ -96,7 +96,7 @@ namespace BELTETRA.Biz.Vacation
         /// <summary>
         /// 名称包含 name 的前 10 个供应商
         /// </summary>
-        public List<CrmSupplierModel> GetDistributorList(string name)
+        public List<CrmSupplierModel> GetSupplierList(string name)
         {
             using (var db = DBTools.Open())
                 return db.Query<CrmSupplierModel>("select * from CrmSupplier where SupplierName like concat('%', @name, '%') order by SupplierName limit 10", new { name }).ToList();
