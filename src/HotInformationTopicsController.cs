@@ -83,9 +83,9 @@ namespace Vacation.Controllers
             {
                 return "";
             }
-            string[] zu = code.Split('$');
+            string[] codes = code.Split('$');
             HotInformationTopicsQModel model = new HotInformationTopicsQModel();
-            foreach (string item in zu)
+            foreach (string item in codes)
             {
                 if (item != "")
                 {

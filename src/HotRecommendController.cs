@@ -133,16 +133,16 @@ namespace Vacation.Controllers
         {
             try
             {
-                int LoCationIndex = count;
+                int locationIndex = count;
                 string[] moduleId = chkOp.Split('|');
                 foreach (var item in moduleId)
                 {
-                    LoCationIndex++;
+                    locationIndex++;
                     if (item == "")
                     {
                         continue;
                     }
-                    HotProductRecommendModuleModel model = new HotProductRecommendModuleModel() { ProductCode = item, LocationIndex = LoCationIndex, RecommendModuleCode = code, Departcity = departcityValue };
+                    HotProductRecommendModuleModel model = new HotProductRecommendModuleModel() { ProductCode = item, LocationIndex = locationIndex, RecommendModuleCode = code, Departcity = departcityValue };
                     if (_service.CheckExist(model))
                         return Content("False");
                 }
@@ -240,11 +240,11 @@ namespace Vacation.Controllers
             List<SelectListItem> items = new List<SelectListItem>();
             #region 出发地
             SelectListItem item = new SelectListItem() { Value = "", Text = "--请选择--" };
-            var citys = xmlTool.GetDictionaryList("Departcity");
+            var cities = xmlTool.GetDictionaryList("Departcity");
             items.Add(item);
-            foreach (var coun in citys)
+            foreach (var city in cities)
             {
-                item = new SelectListItem() { Value = coun.Key, Text = coun.Value };
+                item = new SelectListItem() { Value = city.Key, Text = city.Value };
                 items.Add(item);
             }
             ViewData["DepartcityList"] = items;

@@ -159,16 +159,16 @@ namespace Vacation.Controllers
         {
             try
             {
-                string[] str = Request.QueryString["value"].Split(',');
-                string number = "N";
-                if (!string.IsNullOrEmpty(str[0]) && !string.IsNullOrEmpty(str[1]))
+                string[] values = Request.QueryString["value"].Split(',');
+                string result = "N";
+                if (!string.IsNullOrEmpty(values[0]) && !string.IsNullOrEmpty(values[1]))
                 {
-                    if (_service.CheckDataIsExists(str[0], str[1]))
+                    if (_service.CheckDataIsExists(values[0], values[1]))
                     {
-                        number = "Y";
+                        result = "Y";
                     }
                 }
-                return Content(number);
+                return Content(result);
             }
             catch (Exception ex)
             {

@@ -70,9 +70,9 @@ namespace Vacation.Controllers
 
             try
             {
-                HotMergeProductModel HotMergeProductModel = mergeProductService.GetMergeProductByProCode(ProCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                HotMergeProductModel model = mergeProductService.GetMergeProductByProCode(ProCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
 
-                return View("Edit", HotMergeProductModel);
+                return View("Edit", model);
             }
             catch (Exception ex)
             {

@@ -198,7 +198,7 @@ namespace Vacation.Controllers
             {
                 // Product info is read by the posted InformationNum before the model is replaced,
                 // so the state check below uses the product named in the request.
-                HotInformationModel model1 = hotQuotaManagerService.GetProductBaseInfoByCode(new HotInformationModel { InformationCode = model.InformationNum });
+                HotInformationModel product = hotQuotaManagerService.GetProductBaseInfoByCode(new HotInformationModel { InformationCode = model.InformationNum });
                 // The update runs before the quota is read back, so the view shows the stored
                 // values rather than the posted ones.
                 hotQuotaManagerService.UpdateQuota(model);
@@ -208,7 +208,7 @@ namespace Vacation.Controllers
                 TeamGroupModel tgModel = hotQuotaManagerService.GetTeamGroupByCode(model.InformationNum + "_" + model.Dates.ToString("yyMMdd"));
                 // Same team rule as the month lists: state 5 or 6 and a non-empty TramNum on the
                 // group keyed by product code and yyMMdd date.
-                model.IsTeam = (model1.State == 6 || model1.State == 5) && !System.StringExtensions.IsNullOrEmpty(tgModel.TramNum);
+                model.IsTeam = (product.State == 6 || product.State == 5) && !System.StringExtensions.IsNullOrEmpty(tgModel.TramNum);
                 return View("QuotaDetailInfo", model);
             }
             catch (Exception ex)
@@ -227,12 +227,12 @@ namespace Vacation.Controllers
         {
             try
             {
-                HotInformationModel model1 = hotQuotaManagerService.GetProductBaseInfoByCode(new HotInformationModel { InformationCode = model.InformationNum });
+                HotInformationModel product = hotQuotaManagerService.GetProductBaseInfoByCode(new HotInformationModel { InformationCode = model.InformationNum });
                 // The posted model only carries the keys for the lookup; everything shown in the
                 // edit page comes from the stored quota.
                 model = hotQuotaManagerService.GetQuotaInfo(model);
                 TeamGroupModel tgModel = hotQuotaManagerService.GetTeamGroupByCode(model.InformationNum + "_" + model.Dates.ToString("yyMMdd"));
-                model.IsTeam = (model1.State == 6 || model1.State == 5) && !System.StringExtensions.IsNullOrEmpty(tgModel.TramNum); 
+                model.IsTeam = (product.State == 6 || product.State == 5) && !System.StringExtensions.IsNullOrEmpty(tgModel.TramNum); 
                 return View("ModifyQuotaInfo", model);
             }
             catch (Exception ex)

@@ -210,8 +210,8 @@ namespace Vacation.Controllers
             {
                 foreach (var item in model.QuotaModels)
                 {
-                    var tean = _service.GetTeamGroupByCode(qmodel.InformationCode + "_" + item.Dates.ToString("yyMMdd"));
-                    item.IsTeam = ((model.ProductModel.State == 5 || model.ProductModel.State == 6) && !tean.TramNum.IsNullOrEmpty()) ? true : false;
+                    var team = _service.GetTeamGroupByCode(qmodel.InformationCode + "_" + item.Dates.ToString("yyMMdd"));
+                    item.IsTeam = ((model.ProductModel.State == 5 || model.ProductModel.State == 6) && !team.TramNum.IsNullOrEmpty()) ? true : false;
                 }
             }
             return View("RelationQuotaList", model);
