@@ -175,7 +175,7 @@ namespace Vacation.Controllers
                         // the team group has a non-empty TramNum; tgModel.TramNum is read without
                         // a null check on tgModel, so a lookup that returns null ends in the catch
                         // and the error page.
-                        m.IsTeam = (model.ProductModel.State == 5 || model.ProductModel.State == 6) && !System.StringExtensions.IsNullOrEmpty(tgModel.TramNum);
+                        m.IsTeam = (model.ProductModel.State == 5 || model.ProductModel.State == 6) && !string.IsNullOrEmpty(tgModel.TramNum);
                     }
                 }
                 return View("QuotaList", model);
@@ -208,7 +208,7 @@ namespace Vacation.Controllers
                 TeamGroupModel tgModel = hotQuotaManagerService.GetTeamGroupByCode(model.InformationNum + "_" + model.Dates.ToString("yyMMdd"));
                 // Same team rule as the month lists: state 5 or 6 and a non-empty TramNum on the
                 // group keyed by product code and yyMMdd date.
-                model.IsTeam = (product.State == 6 || product.State == 5) && !System.StringExtensions.IsNullOrEmpty(tgModel.TramNum);
+                model.IsTeam = (product.State == 6 || product.State == 5) && !string.IsNullOrEmpty(tgModel.TramNum);
                 return View("QuotaDetailInfo", model);
             }
             catch (Exception ex)
@@ -232,7 +232,7 @@ namespace Vacation.Controllers
                 // edit page comes from the stored quota.
                 model = hotQuotaManagerService.GetQuotaInfo(model);
                 TeamGroupModel tgModel = hotQuotaManagerService.GetTeamGroupByCode(model.InformationNum + "_" + model.Dates.ToString("yyMMdd"));
-                model.IsTeam = (product.State == 6 || product.State == 5) && !System.StringExtensions.IsNullOrEmpty(tgModel.TramNum); 
+                model.IsTeam = (product.State == 6 || product.State == 5) && !string.IsNullOrEmpty(tgModel.TramNum); 
                 return View("ModifyQuotaInfo", model);
             }
             catch (Exception ex)
@@ -348,7 +348,7 @@ namespace Vacation.Controllers
                 {
                     QuotaCode = formValues.QuotaCode,
                     SelResources = formValues.SelResources,
-                    SelQuotaResources = System.StringExtensions.IsNullOrEmpty(formValues.QuotaCode) ? hotQuotaManagerService.SearchAddQuotaResourceList(formValues, Server.MapPath("~/XMLDocument/Dictionary.xml")) : hotQuotaManagerService.SearchQuotaResourceList(formValues, Server.MapPath("~/XMLDocument/Dictionary.xml"))
+                    SelQuotaResources = string.IsNullOrEmpty(formValues.QuotaCode) ? hotQuotaManagerService.SearchAddQuotaResourceList(formValues, Server.MapPath("~/XMLDocument/Dictionary.xml")) : hotQuotaManagerService.SearchQuotaResourceList(formValues, Server.MapPath("~/XMLDocument/Dictionary.xml"))
                 };
                 return View("QuotaResourcesList", model);
             }
@@ -369,7 +369,7 @@ namespace Vacation.Controllers
                 {
                     QuotaCode = formValues.QuotaCode,
                     SelResources = formValues.SelResources,
-                    SelQuotaResources = System.StringExtensions.IsNullOrEmpty(formValues.QuotaCode) ? hotQuotaManagerService.SearchAddQuotaResourceList(formValues, Server.MapPath("~/XMLDocument/Dictionary.xml")) : hotQuotaManagerService.SearchQuotaResourceList(formValues, Server.MapPath("~/XMLDocument/Dictionary.xml"))
+                    SelQuotaResources = string.IsNullOrEmpty(formValues.QuotaCode) ? hotQuotaManagerService.SearchAddQuotaResourceList(formValues, Server.MapPath("~/XMLDocument/Dictionary.xml")) : hotQuotaManagerService.SearchQuotaResourceList(formValues, Server.MapPath("~/XMLDocument/Dictionary.xml"))
                 };
                 return View("MQuotaResourcesList", model);
             }
@@ -463,7 +463,7 @@ namespace Vacation.Controllers
                     foreach (HotQuotaModel m in model.QuotaModels)
                     {
                         tgModel = hotQuotaManagerService.GetTeamGroupByCode(model.InformationCode + "_" + m.Dates.ToString("yyMMdd"));
-                        m.IsTeam = (model.ProductModel.State == 5 || model.ProductModel.State == 6) && !System.StringExtensions.IsNullOrEmpty(tgModel.TramNum);
+                        m.IsTeam = (model.ProductModel.State == 5 || model.ProductModel.State == 6) && !string.IsNullOrEmpty(tgModel.TramNum);
                     }
                 }
                 return View("QuotaDetailsList", model);
