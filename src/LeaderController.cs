@@ -148,7 +148,7 @@ namespace Vacation.Controllers
                 ex.WriteLog(LogMessageType.Error);
                 return RedirectToAction("SearchLeader");
             }
-            return RedirectToAction("RefreshSearch"); ;
+            return RedirectToAction("RefreshSearch");
         }
 
         /// <summary>

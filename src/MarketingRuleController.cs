@@ -119,8 +119,7 @@ namespace Vacation.Controllers
         /// <returns></returns>
         public string CheckIsValidQuotaMarketingRule(HotInformationMarketingQModel qmodel)
         {
-            string ruleType = marketingRuleService.CheckIsValidQuotaMarketingRule(qmodel);
-            return ruleType;
+            return marketingRuleService.CheckIsValidQuotaMarketingRule(qmodel);
         }
 
         /// <summary>

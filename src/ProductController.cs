@@ -580,7 +580,7 @@ namespace Vacation.Controllers
                 string filename = fileUpload.FileName;
                 filename = string.Format("{0:yyyy-MM-dd HHmmss}", DateTime.Now) + "_" + Path.GetFileName(filename);
                 FtpClient fc = new FtpClient("videos");
-                bool upload = fc.UploadFile(fileUpload.InputStream, modPath, filename);
+                fc.UploadFile(fileUpload.InputStream, modPath, filename);
                 //上传产品视频视频
                 savedPath = Configs.vacationPictureUrl + "/upload/videos" + modPath + "/" + filename;
             }
