@@ -27,7 +27,7 @@ namespace Vacation.Controllers
         { 
             InitData();
             ResourceQModel model = new ResourceQModel() {HotResources=qModel.HotResources, HotResourcesList = _service.QueryResources(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")) };
-            if (qModel.HotResources == null) model.HotResources=new HotResourcesModel { IsFixed = 2};//默认查询非固定产品
+            if (qModel.HotResources == null) model.HotResources=new HotResourcesModel { IsFixed = (int)YesOrNo.No};//默认查询非固定产品
             if (Request.IsAjaxRequest()) return PartialView("ResourceList",model);
             else return View("Resource",model);
         }
@@ -37,7 +37,7 @@ namespace Vacation.Controllers
         /// </summary>
         /// <returns></returns>
         public ActionResult RefreshSearch() {
-            ResourceQModel model = new ResourceQModel() { HotResources = new HotResourcesModel { IsFixed = 2 } };//默认查询非固定产品
+            ResourceQModel model = new ResourceQModel() { HotResources = new HotResourcesModel { IsFixed = (int)YesOrNo.No } };//默认查询非固定产品
             model.HotResourcesList = _service.QueryResources(model, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             InitData();
             if (Request.IsAjaxRequest()) return PartialView("ResourceList", model);
