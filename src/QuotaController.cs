@@ -527,7 +527,7 @@ namespace Vacation.Controllers
             {
                 // Deletion runs before the redirect is built; if it throws, nothing after it runs
                 // and the user lands on the error page.
-                hotQuotaManagerService.BathDeleteQuota(formValues);
+                hotQuotaManagerService.BatchDeleteQuota(formValues);
                 HotQuotaQModel model = new HotQuotaQModel
                 {
                     InformationCode = formValues.InformationCode,
@@ -623,7 +623,7 @@ namespace Vacation.Controllers
         public void BathSaveQuotaResources(HotQuotaQModel formValues)
         {
             // No result is returned and exceptions are not caught here, unlike the view actions.
-            hotQuotaManagerService.BathSaveQuotaResources(formValues);
+            hotQuotaManagerService.BatchSaveQuotaResources(formValues);
         }
 
         /// <summary>

@@ -119,7 +119,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         /// <summary>
         /// 删除选中的库存及其资源
         /// </summary>
-        public void BathDeleteQuota(HotQuotaQModel model)
+        public void BatchDeleteQuota(HotQuotaQModel model)
         {
             if (model.SelQuotas == null || model.SelQuotas.Length == 0)
                 return;
@@ -218,7 +218,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         /// <summary>
         /// 选中库存的资源改为选中的资源
         /// </summary>
-        public void BathSaveQuotaResources(HotQuotaQModel model)
+        public void BatchSaveQuotaResources(HotQuotaQModel model)
         {
             if (model.SelQuotas == null || model.SelQuotas.Length == 0)
                 return;
