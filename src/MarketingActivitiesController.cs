@@ -19,7 +19,7 @@ namespace Vacation.Controllers
     public class MarketingActivitiesController : BaseController
     {
         #region 变量
-        public const string skillUrl = "/Views/MarketingActivities/SecKill/";
+        public const string secKillUrl = "/Views/MarketingActivities/SecKill/";
         private SubOrdersService subOrdersService = new SubOrdersService();
          
         VtMarketingService _vtMarketingService=new VtMarketingService();
@@ -88,7 +88,7 @@ namespace Vacation.Controllers
                                                                                   MarketCode =
                                                                                       model.MarketCode
                                                                               }, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-            return View(skillUrl + "AddSecKillRule.ascx", model);
+            return View(secKillUrl + "AddSecKillRule.ascx", model);
         }
         /// <summary>
         /// 秒杀名额查询
@@ -101,11 +101,11 @@ namespace Vacation.Controllers
             qModel.SeckillQuotaPagedList = _vtSeckillQuotaService.SearchSeckillQuotaPagedList(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             if (Request.IsAjaxRequest())
             {
-                return PartialView(skillUrl + "SeckillTourList.ascx", qModel);
+                return PartialView(secKillUrl + "SeckillTourList.ascx", qModel);
             }
             else
             {
-                return View(skillUrl + "SearchSecKillTours.aspx", qModel);
+                return View(secKillUrl + "SearchSecKillTours.aspx", qModel);
             }
         }
         /// <summary>
@@ -122,22 +122,22 @@ namespace Vacation.Controllers
             {
                 qModel.QuotaModels =
                 _vtSeckillQuotaService.SearchQuotaPagedList(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                return View(skillUrl + "QuotaList.ascx", qModel);
+                return View(secKillUrl + "QuotaList.ascx", qModel);
             }
             else
             {
                 
-            return View(skillUrl + "SearchQuotas.aspx", qModel);
+            return View(secKillUrl + "SearchQuotas.aspx", qModel);
             }
         }
         public ActionResult AddSeckillQuota(VtSeckillQuotaQModel model)
         {
-            return View(skillUrl + "AddSeckillQuota.ascx", model);
+            return View(secKillUrl + "AddSeckillQuota.ascx", model);
         }
         public ActionResult ModifySeckillQuota(long id)
         {
             VtSeckillQuotaModel model = _vtSeckillQuotaService.GetSeckillQuotaById(id);
-            return View(skillUrl + "ModifySeckillQuota.ascx",model);
+            return View(secKillUrl + "ModifySeckillQuota.ascx",model);
         }
         #endregion
         #region ajax方法
@@ -218,8 +218,8 @@ namespace Vacation.Controllers
             List<SelectListItem> selectList = new List<SelectListItem> { new SelectListItem { Text = "-- 请选择 --", Value = "" } };
             foreach (SysDictionary sysDictionary in model)
             {
-                var typeList = new SelectListItem { Text = sysDictionary.Value, Value = sysDictionary.Key };
-                selectList.Add(typeList);
+                var item = new SelectListItem { Text = sysDictionary.Value, Value = sysDictionary.Key };
+                selectList.Add(item);
             }
             return selectList;
         }
@@ -229,12 +229,12 @@ namespace Vacation.Controllers
             List<SelectListItem> selectList = new List<SelectListItem> { new SelectListItem { Text = "-- 请选择 --", Value = "" } };
             foreach (var subOrdersDetailModel in list)
             {
-                var typeList = new SelectListItem
+                var item = new SelectListItem
                 {
                     Text = subOrdersDetailModel.SubOrdersName,
                     Value = subOrdersDetailModel.XmlKey == null ? "" : subOrdersDetailModel.XmlKey.ToString()
                 };
-                selectList.Add(typeList);
+                selectList.Add(item);
             }
             return selectList;
         }
