@@ -70,9 +70,9 @@ namespace Vacation.Controllers
 
             try
             {
-                HotMergeProductModel HotMergeProductModel = mergeProductService.GetMergeProductByProCode(ProCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                HotMergeProductModel model = mergeProductService.GetMergeProductByProCode(ProCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
 
-                return View("Edit", HotMergeProductModel);
+                return View("Edit", model);
             }
             catch (Exception ex)
             {
@@ -118,7 +118,7 @@ namespace Vacation.Controllers
             {
                 // isValid is passed to the service unchanged; this action does not restrict which
                 // values it may take.
-                mergeProductService.ModifyResourceValid(id, isValid);
+                mergeProductService.ModifyMergeProductValid(id, isValid);
                 return RedirectToAction("SearchMergeProduct");
             }
             catch (Exception ex)

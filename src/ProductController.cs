@@ -580,7 +580,7 @@ namespace Vacation.Controllers
                 string filename = fileUpload.FileName;
                 filename = string.Format("{0:yyyy-MM-dd HHmmss}", DateTime.Now) + "_" + Path.GetFileName(filename);
                 FtpClient fc = new FtpClient("videos");
-                bool upload = fc.UploadFile(fileUpload.InputStream, modPath, filename);
+                fc.UploadFile(fileUpload.InputStream, modPath, filename);
                 //上传产品视频视频
                 savedPath = Configs.vacationPictureUrl + "/upload/videos" + modPath + "/" + filename;
             }
@@ -621,7 +621,7 @@ namespace Vacation.Controllers
             //文件名
             filename = string.Format("{0:yyyy-MM-dd HHmmss}", DateTime.Now) + "_" + Path.GetFileName(fileUpload.FileName);
             FtpClient fc = new FtpClient("images");
-            fc.UploadFile(Tools.ImageTools.GreateMiniImage(fileUpload.InputStream, 370, 260, "HW"), modPath, filename);
+            fc.UploadFile(Tools.ImageTools.CreateMiniImage(fileUpload.InputStream, 370, 260, "HW"), modPath, filename);
         }
     }
 }

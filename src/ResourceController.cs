@@ -27,7 +27,7 @@ namespace Vacation.Controllers
         { 
             InitData();
             ResourceQModel model = new ResourceQModel() {HotResources=qModel.HotResources, HotResourcesList = _service.QueryResources(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")) };
-            if (qModel.HotResources == null) model.HotResources=new HotResourcesModel { IsFixed = 2};//默认查询非固定产品
+            if (qModel.HotResources == null) model.HotResources=new HotResourcesModel { IsFixed = (int)YesOrNo.No};//默认查询非固定产品
             if (Request.IsAjaxRequest()) return PartialView("ResourceList",model);
             else return View("Resource",model);
         }
@@ -37,7 +37,7 @@ namespace Vacation.Controllers
         /// </summary>
         /// <returns></returns>
         public ActionResult RefreshSearch() {
-            ResourceQModel model = new ResourceQModel() { HotResources = new HotResourcesModel { IsFixed = 2 } };//默认查询非固定产品
+            ResourceQModel model = new ResourceQModel() { HotResources = new HotResourcesModel { IsFixed = (int)YesOrNo.No } };//默认查询非固定产品
             model.HotResourcesList = _service.QueryResources(model, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             InitData();
             if (Request.IsAjaxRequest()) return PartialView("ResourceList", model);
@@ -111,7 +111,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                _service.DeleteResoure(id);
+                _service.DeleteResource(id);
                 return RedirectToAction("SearchResources");
             }
             catch (Exception e) {
@@ -210,8 +210,8 @@ namespace Vacation.Controllers
             {
                 foreach (var item in model.QuotaModels)
                 {
-                    var tean = _service.GetTeamGroupByCode(qmodel.InformationCode + "_" + item.Dates.ToString("yyMMdd"));
-                    item.IsTeam = ((model.ProductModel.State == 5 || model.ProductModel.State == 6) && !tean.TramNum.IsNullOrEmpty()) ? true : false;
+                    var team = _service.GetTeamGroupByCode(qmodel.InformationCode + "_" + item.Dates.ToString("yyMMdd"));
+                    item.IsTeam = ((model.ProductModel.State == 5 || model.ProductModel.State == 6) && !team.TramNum.IsNullOrEmpty()) ? true : false;
                 }
             }
             return View("RelationQuotaList", model);
@@ -327,7 +327,7 @@ namespace Vacation.Controllers
         /// <returns></returns>
         public ActionResult AutoComplete(string q)
         {
-            var items = _service.GetDistributorList((q ?? string.Empty).Trim());
+            var items = _service.GetSupplierList((q ?? string.Empty).Trim());
             int num = 0;
             string[] listRow = new string[items.Count];
             IList<LabelValueBean> lv = new List<LabelValueBean>();
