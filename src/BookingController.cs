@@ -167,8 +167,7 @@ namespace Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetOneTour(string date, string productCode, int channelsType)
         {
-            HotQuotaModel model = new HotQuotaModel();
-            model = _service.GetOneTour(date, productCode, channelsType);
+            HotQuotaModel model = _service.GetOneTour(date, productCode, channelsType);
             model.PlanDate = model.Dates.ToString("yyyy-MM-dd");
             return Json(model);
         }
@@ -182,8 +181,7 @@ namespace Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetOneTourB2B(string date, string productCode, int channelsType)
         {
-            HotQuotaModel model = new HotQuotaModel();
-            model = _service.GetOneTour(date, productCode, channelsType);
+            HotQuotaModel model = _service.GetOneTour(date, productCode, channelsType);
             if (model != null)
             {
                 model.PlanDate = model.Dates.ToString("yyyy-MM-dd");
@@ -289,8 +287,7 @@ namespace Vacation.Controllers
         {
             PassengerModel passengerModel = new PassengerModel();
             passengerModel.AccountId = id == (Session["OnLineMember"] as MemberModel)?.AccountId ? id : null;
-            List<PassengerModel> model = new List<PassengerModel>();
-            model = _service.GetMemberPassengers(passengerModel);
+            List<PassengerModel> model = _service.GetMemberPassengers(passengerModel);
             return Json(model);
         }
 
@@ -780,8 +777,7 @@ namespace Vacation.Controllers
         [Login]
         public ActionResult GetCustomerInfo(string info)
         {
-            List<CrmDistributorsModel> model = new List<CrmDistributorsModel>();
-            model = _service.GetParentDistributroByInfo(info);
+            List<CrmDistributorsModel> model = _service.GetParentDistributroByInfo(info);
             return Json(model);
         }
         /// <summary>
@@ -793,8 +789,7 @@ namespace Vacation.Controllers
         [Login]
         public ActionResult GetEmployeeInfo(string info,string guid)
         {
-            List<EmployeeModel> model = new List<EmployeeModel>();
-            model = _service.GetEmployees(info, guid);
+            List<EmployeeModel> model = _service.GetEmployees(info, guid);
             return Json(model);
         }
         #endregion

@@ -34,11 +34,10 @@ namespace Vacation.Controllers
             InitData();
             try
             {
-                InsuranceQModel model = qModel;
-                model.TeamGroupList = _service.QueryInsurance(qModel, xmlPath);
+                qModel.TeamGroupList = _service.QueryInsurance(qModel, xmlPath);
 
-                if (Request.IsAjaxRequest()) return PartialView("InsuranceList", model);
-                return View("Insurance", model);
+                if (Request.IsAjaxRequest()) return PartialView("InsuranceList", qModel);
+                return View("Insurance", qModel);
             }
             catch (System.Exception ex)
             {
@@ -127,7 +126,7 @@ namespace Vacation.Controllers
             {
                 if (qModel.TravellerInsuranceList.Count > 0)
                 {
-                    int count = _service.UpdateTravellerInsurance(qModel);
+                    _service.UpdateTravellerInsurance(qModel);
                 }
 
                 return RedirectToAction("SearchInsurance", qModel);
@@ -163,7 +162,6 @@ namespace Vacation.Controllers
         {
             List<SelectListItem> insList = new List<SelectListItem>();
             SelectListItem item = new SelectListItem();
-            item = new SelectListItem();
             item.Value = "-1";
             item.Text = "--请选择--";
             insList.Add(item);

@@ -166,14 +166,14 @@ namespace BELTETRA.Web.Vacation.Controllers
 
             NewDateCollection dt = new NewDateCollection();
 
-            dt.LastYear = curr_tm.AddMonths(0 - 1).Year;
-            dt.Year = curr_tm.AddMonths(0 + 0).Year;
-            dt.NextYear = curr_tm.AddMonths(0 + 1).Year;
+            dt.LastYear = curr_tm.AddMonths(-1).Year;
+            dt.Year = curr_tm.AddMonths(0).Year;
+            dt.NextYear = curr_tm.AddMonths(1).Year;
 
-            dt.LastMouth = curr_tm.AddMonths(0 - 1).Month;
-            dt.Mouth = curr_tm.AddMonths(0 + 0).Month;
-            dt.NextMouth = curr_tm.AddMonths(0 + 1).Month;
-            dt.list = pd.GetMouth(curr_tm.AddMonths(0 + 0));
+            dt.LastMouth = curr_tm.AddMonths(-1).Month;
+            dt.Mouth = curr_tm.AddMonths(0).Month;
+            dt.NextMouth = curr_tm.AddMonths(1).Month;
+            dt.list = pd.GetMouth(curr_tm.AddMonths(0));
 
             list.Add(dt);
             list = _service.GetPriceByDate(list, channelsType, productCode);
@@ -191,9 +191,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetOneTour(string date, string productCode, int channelsType)
         {
-            HotQuotaModel qModer = new HotQuotaModel();
-
-            qModer = _service.GetOneTour(date, productCode, channelsType);
+            HotQuotaModel qModer = _service.GetOneTour(date, productCode, channelsType);
             if (qModer != null) qModer.PlanDate = qModer.Dates.ToString("yyyy-MM-dd");
 
 
@@ -207,9 +205,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetOneTourB2B(string date, string productCode, int channelsType)
         {
-            HotQuotaModel qModer = new HotQuotaModel();
-
-            qModer = _service.GetOneTour(date, productCode, channelsType);
+            HotQuotaModel qModer = _service.GetOneTour(date, productCode, channelsType);
             if (qModer != null)
             {
                 qModer.PlanDate = qModer.Dates.ToString("yyyy-MM-dd");
@@ -353,8 +349,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         {
             PassengerModel modelId = new PassengerModel();
             modelId.AccountId = id == (Session["OnLineMember"] as MemberModel)?.AccountId ? id : null;
-            List<PassengerModel> list = new List<PassengerModel>();
-            list = _service.GetMemberPassengers(modelId);
+            List<PassengerModel> list = _service.GetMemberPassengers(modelId);
             List<PassengerComm> listmodel = new List<PassengerComm>();
             foreach (PassengerModel model in list)
             {
@@ -885,8 +880,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetCustomerInfo(string info)
         {
-            List<CrmDistributorsModel> list = new List<CrmDistributorsModel>();
-            list = _service.GetParentDistributroByInfo(info);
+            List<CrmDistributorsModel> list = _service.GetParentDistributroByInfo(info);
             return Json(list);
         }
 
@@ -896,8 +890,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// </summary>
         public ActionResult GetEmployeeInfo(string info, string guid)
         {
-            List<EmployeeModel> list = new List<EmployeeModel>();
-            list = _service.GetEmployees(info, guid);
+            List<EmployeeModel> list = _service.GetEmployees(info, guid);
             return Json(list);
         }
 

@@ -440,9 +440,9 @@ namespace BELTETRA.Web.Vacation.Controllers
                 }
                 else
                 {
-                    object flag = false;
+                    bool flag = false;
                     if (model.MemberModel.Mobile != model.MemberModel.PostCode) flag = _service.CheckDataIsExists(model.MemberModel.Mobile, "mobile");
-                    if ((bool)flag) return Content("手机号码已经存在，请重新填写！");
+                    if (flag) return Content("手机号码已经存在，请重新填写！");
                     //添加昵称验证
                     bool flagCheck = false;
                     if (!string.IsNullOrEmpty(model.MemberModel.LoginName))

@@ -23,12 +23,10 @@ namespace BELTETRA.Web.Vacation.Controllers
         public ActionResult InitPage(string HotNumber, string InNumber)
         {
 
-            CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
             EmployeeService employeeService = new EmployeeService();
             CommAreaService commAreaService = new CommAreaService();
-            CrmDistributorsService crmDistributorsService1 = new CrmDistributorsService();
+            CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
             CrmDistributorsModel distributorsModel = new CrmDistributorsModel();
-            CallCenterQModel qModel = new CallCenterQModel();
             Regex regex = new Regex(@"^(13[0-9]|15[0-9]|18[0-9])\d{8}$");
             string checkType = "0";
 
@@ -38,19 +36,19 @@ namespace BELTETRA.Web.Vacation.Controllers
                 if (regex.IsMatch(phoneCode))
                 {
                     InNumber = InNumber.Substring(1);
-                    distributorsModel = crmDistributorsService1.GetModeInfo("", InNumber, "", "", "");
+                    distributorsModel = crmDistributorsService.GetModeInfo("", InNumber, "", "", "");
                     checkType = "0";
                 }
-                else distributorsModel = crmDistributorsService1.GetModeInfo("", "", InNumber, "", "");
+                else distributorsModel = crmDistributorsService.GetModeInfo("", "", InNumber, "", "");
             }
             else if (regex.IsMatch(InNumber))
             {
-                distributorsModel = crmDistributorsService1.GetModeInfo("", InNumber, "", "", "");
+                distributorsModel = crmDistributorsService.GetModeInfo("", InNumber, "", "", "");
                 checkType = "1";
             }
             else
             {
-                distributorsModel = crmDistributorsService1.GetModeInfo("", "", InNumber, "", "");
+                distributorsModel = crmDistributorsService.GetModeInfo("", "", InNumber, "", "");
                 checkType = "1";
             }
             //存值
@@ -133,12 +131,11 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult Query(string DistributorsCode, string MobilePhone, string TelPhone, string OrganName, string employeeID, int pageIndex, int pageSize)
         {
-            CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
             EmployeeService employeeService = new EmployeeService();
             CommAreaService commAreaService = new CommAreaService();
-            CrmDistributorsService crmDistributorsService1 = new CrmDistributorsService();
+            CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
             string[] strModel = new string[] { "00000", "匿名", MobilePhone.ToTrim(), "1", "", "1" };
-            CrmDistributorsModel distributorsModel = crmDistributorsService1.GetModeInfo(DistributorsCode, MobilePhone, TelPhone, OrganName, employeeID);
+            CrmDistributorsModel distributorsModel = crmDistributorsService.GetModeInfo(DistributorsCode, MobilePhone, TelPhone, OrganName, employeeID);
 
             //存值
             if (distributorsModel != null)
@@ -208,13 +205,10 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult QueryPage(string DistributorsCode, string MobilePhone, string TelPhone, string OrganName, int pageIndex, int pageSize)
         {
-            CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
-            EmployeeService employeeService = new EmployeeService();
             CommAreaService commAreaService = new CommAreaService();
-            CrmDistributorsService crmDistributorsService1 = new CrmDistributorsService();
-            CallCenterQModel qModel = new CallCenterQModel();
+            CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
             string[] strModel = new string[] { "00000", "匿名", MobilePhone.ToTrim(), "1", "", "1" };
-            CrmDistributorsModel distributorsModel = crmDistributorsService1.GetModeInfo(DistributorsCode, MobilePhone, TelPhone, OrganName, "");
+            CrmDistributorsModel distributorsModel = crmDistributorsService.GetModeInfo(DistributorsCode, MobilePhone, TelPhone, OrganName, "");
 
             //存值
             if (distributorsModel != null)
@@ -336,8 +330,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             intItemList.Add(intItemListAll);
             foreach (BELTETRA.Core.Tools.SysDictionary sd in intdt)
             {
-                BELTETRA.Core.Tools.SysDictionary model = sd;
-                SelectListItem SelectItem = new SelectListItem { Value = model.Key, Text = model.Value };
+                SelectListItem SelectItem = new SelectListItem { Value = sd.Key, Text = sd.Value };
                 intItemList.Add(SelectItem);
             }
             ViewData["InternationLine"] = intItemList;
@@ -349,8 +342,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             System.Collections.Generic.IList<BELTETRA.Core.Tools.SysDictionary> inldt = xml.GetDictionaryList("InlandLine");
             foreach (BELTETRA.Core.Tools.SysDictionary sd in inldt)
             {
-                BELTETRA.Core.Tools.SysDictionary model = sd;
-                SelectListItem SelectItem = new SelectListItem { Value = model.Key, Text = model.Value };
+                SelectListItem SelectItem = new SelectListItem { Value = sd.Key, Text = sd.Value };
                 inlItemList.Add(SelectItem);
             }
             ViewData["InlandLine"] = inlItemList;
@@ -362,8 +354,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             System.Collections.Generic.IList<BELTETRA.Core.Tools.SysDictionary> freedt = xml.GetDictionaryList("FreeWalker");
             foreach (BELTETRA.Core.Tools.SysDictionary sd in freedt)
             {
-                BELTETRA.Core.Tools.SysDictionary model = sd;
-                SelectListItem SelectItem = new SelectListItem { Value = model.Key, Text = model.Value };
+                SelectListItem SelectItem = new SelectListItem { Value = sd.Key, Text = sd.Value };
                 freeItemList.Add(SelectItem);
             }
             ViewData["FreeWalker"] = freeItemList;
@@ -375,8 +366,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             System.Collections.Generic.IList<BELTETRA.Core.Tools.SysDictionary> infdt = xml.GetDictionaryList("InforSource");
             foreach (BELTETRA.Core.Tools.SysDictionary sd in infdt)
             {
-                BELTETRA.Core.Tools.SysDictionary model = sd;
-                SelectListItem SelectItem = new SelectListItem { Value = model.Key, Text = model.Value };
+                SelectListItem SelectItem = new SelectListItem { Value = sd.Key, Text = sd.Value };
                 infItemList.Add(SelectItem);
             }
             ViewData["InforSource"] = infItemList;
@@ -388,8 +378,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             System.Collections.Generic.IList<BELTETRA.Core.Tools.SysDictionary> customerdt = xml.GetDictionaryList("CustomerType");
             foreach (BELTETRA.Core.Tools.SysDictionary sd in customerdt)
             {
-                BELTETRA.Core.Tools.SysDictionary model = sd;
-                SelectListItem SelectItem = new SelectListItem { Value = model.Key, Text = model.Value };
+                SelectListItem SelectItem = new SelectListItem { Value = sd.Key, Text = sd.Value };
                 customerItemList.Add(SelectItem);
             }
             ViewData["CustomerType"] = customerItemList;
