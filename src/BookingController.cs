@@ -95,7 +95,7 @@ namespace Vacation.Controllers
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
 
                 qModel.OrderModels = _service.GetMemberOrderByMemberId(orderModel);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 return View(qModel);
             }
             catch (Exception ex)
@@ -123,7 +123,7 @@ namespace Vacation.Controllers
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 return View(qModel);
             }
             catch (Exception ex)
@@ -315,7 +315,7 @@ namespace Vacation.Controllers
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
 
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 ProductBaseInfoService productServices = new BELTETRA.Biz.Vacation.ProductBaseInfoService();
                 VacationMemberService VacHishService = new BELTETRA.Biz.Common.VacationMemberService();
                 AccountModel memberModel = VacHishService.GetMemberAccount(orderModel.MemberId.Value);                
@@ -468,7 +468,7 @@ namespace Vacation.Controllers
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
 
                 ProductBaseInfoService productServices = new BELTETRA.Biz.Vacation.ProductBaseInfoService();
                 productServices.updateProductAttention(qModel.line_id);//增加点击量
@@ -669,7 +669,7 @@ namespace Vacation.Controllers
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
 
                 ProductBaseInfoService productServices = new BELTETRA.Biz.Vacation.ProductBaseInfoService();
                 productServices.updateProductAttention(qModel.line_id);//增加点击量
@@ -777,7 +777,7 @@ namespace Vacation.Controllers
         [Login]
         public ActionResult GetCustomerInfo(string info)
         {
-            List<CrmDistributorsModel> model = _service.GetParentDistributroByInfo(info);
+            List<CrmDistributorsModel> model = _service.GetParentDistributorByInfo(info);
             return Json(model);
         }
         /// <summary>
@@ -815,7 +815,7 @@ namespace Vacation.Controllers
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
 
                 ProductBaseInfoService productServices = new BELTETRA.Biz.Vacation.ProductBaseInfoService();
                 productServices.updateProductAttention(qModel.line_id);//增加点击量

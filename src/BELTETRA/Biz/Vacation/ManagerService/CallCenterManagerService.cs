@@ -105,7 +105,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
             return CheckDataIsExists(email, "email");
         }
 
-        public bool CheckLoginNameIsExits(string loginName)
+        public bool CheckLoginNameIsExists(string loginName)
         {
             return CheckDataIsExists(loginName, "loginname");
         }
@@ -172,7 +172,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
 
         #region 联系人
 
-        public PagedList<Mem_PassengerModel> GetMemPassengeList(CallCenterQModel model)
+        public PagedList<Mem_PassengerModel> GetMemPassengerList(CallCenterQModel model)
         {
             return DBTools.QueryPaged<Mem_PassengerModel>("select * from Mem_Passenger where AccountId = @AccountId", new { model.MemberModel.AccountId },
                 "PassengerId", model.PagedSetting.PagedIndex, model.PagedSetting.PagedSize);
@@ -184,7 +184,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                 return db.QueryFirstOrDefault<Mem_PassengerModel>("select * from Mem_Passenger where PassengerId = @passengerId", new { passengerId });
         }
 
-        public int AddMemPassenge(Mem_PassengerModel model, string pinYinPath)
+        public int AddMemPassenger(Mem_PassengerModel model, string pinYinPath)
         {
             model.PinYin = new XMLTools(pinYinPath).ConvertPinYin(model.Name);
             using (var db = DBTools.Open())
@@ -192,7 +192,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                     " values (@AccountId, @Name, @PinYin, @Mobile, @CardNum, @Sex, @Birthday, @CertifyType, @CertifyNo, @HuZhaoCard, @Tel, @Email, @Address, @ModifiedBy)", model);
         }
 
-        public int ModifyMemPassenge(Mem_PassengerModel model, string pinYinPath)
+        public int ModifyMemPassenger(Mem_PassengerModel model, string pinYinPath)
         {
             model.PinYin = new XMLTools(pinYinPath).ConvertPinYin(model.Name);
             using (var db = DBTools.Open())
@@ -200,7 +200,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
                     " HuZhaoCard = @HuZhaoCard, Tel = @Tel, Email = @Email, Address = @Address, ModifiedBy = @ModifiedBy where PassengerId = @PassengerId", model);
         }
 
-        public int DeleteMemPassenge(int passengerId)
+        public int DeleteMemPassenger(int passengerId)
         {
             using (var db = DBTools.Open())
                 return db.Execute("delete from Mem_Passenger where PassengerId = @passengerId", new { passengerId });
@@ -343,7 +343,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
             return model.LeavingCode;
         }
 
-        public PagedList<CcLeavingReportModel> GetLeavingLsit(CallCenterQModel model, string dictPath)
+        public PagedList<CcLeavingReportModel> GetLeavingList(CallCenterQModel model, string dictPath)
         {
             var list = DBTools.QueryPaged<CcLeavingReportModel>(LeavingSql, LeavingCondition(model.LeavingReportModel), "LeavingDate desc, LeavingCode desc",
                 model.PagedSetting.PagedIndex, model.PagedSetting.PagedSize);

@@ -46,7 +46,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         /// <summary>
         /// 推荐产品：该渠道类型下同一线路类型的在线产品，行程天数相近的在前
         /// </summary>
-        public List<HotInformationModel> GetHotSujoinProductList(int count, int channelsType, int productType, int travelDays)
+        public List<HotInformationModel> GetHotSubjoinProductList(int count, int channelsType, int productType, int travelDays)
         {
             using (var db = DBTools.Open())
                 return db.Query<HotInformationModel>("select i.*, " + MinPriceSql + " MinPrice from HotInformation i join HotChannels c on c.InformationNum = i.InformationCode and c.ChannelsType = @channelsType where i.State = 5 and i.ProductType = @productType order by abs(i.TravelDays - @travelDays), i.Attention desc limit @count",
@@ -133,7 +133,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         /// <summary>
         /// 按编号或名称查找大客户
         /// </summary>
-        public List<CrmDistributorsModel> GetParentDistributroByInfo(string info)
+        public List<CrmDistributorsModel> GetParentDistributorByInfo(string info)
         {
             using (var db = DBTools.Open())
                 return db.Query<CrmDistributorsModel>("select d.*, o.OrganName from CrmDistributors d left join Organ o on o.OrganId = d.OrganId where d.Channel = 2 and (d.DistributorsCode like @info or d.Name like @info) order by d.DistributorsCode",

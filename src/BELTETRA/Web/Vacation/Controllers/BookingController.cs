@@ -114,7 +114,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.OrderModels = _service.GetMemberOrderByMemberId(vm);
                 //推荐产品
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 return View(qModel);
             }
             catch (Exception ex)
@@ -140,7 +140,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.ChannelsType = 2;
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
 
                 return View(qModel);
             }
@@ -391,7 +391,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 vm.MemberId = ((MemberModel)Session["OnLineMember"]).MemberId;
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays); //推荐产品
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays); //推荐产品
                 if (qModel.HotInformation.ProductType == 3)
                     qModel.HotInformation.PaymentType = 1;
 
@@ -557,7 +557,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.DistributorsModel = (CrmDistributorsModel)Session["OnLineDistributor"];
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 new ProductBaseInfoService().updateProductAttention(qModel.line_id);
 
                 return View(qModel);
@@ -755,7 +755,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 if (qModel.HotInformation.ProductType == 3)
                     qModel.HotInformation.PaymentType = 1;
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays); //推荐产品
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays); //推荐产品
                 new ProductBaseInfoService().updateProductAttention(qModel.line_id);
 
                 return View(qModel);
@@ -880,7 +880,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetCustomerInfo(string info)
         {
-            List<CrmDistributorsModel> list = _service.GetParentDistributroByInfo(info);
+            List<CrmDistributorsModel> list = _service.GetParentDistributorByInfo(info);
             return Json(list);
         }
 
@@ -915,7 +915,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.DistributorsModel = (CrmDistributorsModel)Session["OnLineDistributor"];
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 new ProductBaseInfoService().updateProductAttention(qModel.line_id);
 
 

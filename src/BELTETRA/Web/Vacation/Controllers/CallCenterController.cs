@@ -96,7 +96,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                             membercall[1] = model.MemberModel.CnName;
                             model.PagedSetting.PagedSize = 5;
                             //加载联系人
-                            model.MemPassengerList = _service.GetMemPassengeList(model);
+                            model.MemPassengerList = _service.GetMemPassengerList(model);
                             //加载相关联系人
                             model.CrmPhoneSummany = new CrmPhoneSummanyModel()
                             {
@@ -168,7 +168,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                             membercall[1] = model.MemberModel.CnName;
                             model.PagedSetting.PagedSize = 5;
                             //加载联系人
-                            model.MemPassengerList = _service.GetMemPassengeList(model);
+                            model.MemPassengerList = _service.GetMemPassengerList(model);
                             //加载相关联系人
                             model.CrmPhoneSummany = new CrmPhoneSummanyModel()
                             {
@@ -276,7 +276,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             };
             CallCenterQModel newmodel = new CallCenterQModel()
             {
-                MemPassengerList = _service.GetMemPassengeList(qModel),
+                MemPassengerList = _service.GetMemPassengerList(qModel),
                 MemberModel = qModel.MemberModel
             };
             if (Request.IsAjaxRequest()) return PartialView("MemPassengerList", newmodel);
@@ -453,7 +453,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                         }
                         else
                         {
-                            flagCheck = _service.CheckLoginNameIsExits(model.MemberModel.LoginName);
+                            flagCheck = _service.CheckLoginNameIsExists(model.MemberModel.LoginName);
                         }
                     }
                     if (flagCheck)
@@ -527,7 +527,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         public void AddMem_Passenger(CallCenterQModel qModel)
         {
             //加载联系人
-            _service.AddMemPassenge(qModel.MemPassengerModel, Server.MapPath("~/XMLDocument/PinYin.XML"));
+            _service.AddMemPassenger(qModel.MemPassengerModel, Server.MapPath("~/XMLDocument/PinYin.XML"));
         }
 
         /// <summary>
@@ -537,7 +537,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         {
             string name = ((EmployeeModel)GlobalContext.Current.UserInfo).Name;
             qModel.MemPassengerModel.ModifiedBy = name;
-            _service.ModifyMemPassenge(qModel.MemPassengerModel, Server.MapPath("~/XMLDocument/PinYin.XML"));
+            _service.ModifyMemPassenger(qModel.MemPassengerModel, Server.MapPath("~/XMLDocument/PinYin.XML"));
         }
         /// <summary>
         /// 删除联系人
@@ -546,7 +546,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         {
             if (!string.IsNullOrEmpty(pid))
             {
-                _service.DeleteMemPassenge(Convert.ToInt32(pid));
+                _service.DeleteMemPassenger(Convert.ToInt32(pid));
             }
 
         }
@@ -780,7 +780,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             }
             CallCenterQModel model = new CallCenterQModel()
             {
-                LeavingReportList = _service.GetLeavingLsit(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                LeavingReportList = _service.GetLeavingList(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")),
 
             };
             if (Request.IsAjaxRequest()) return PartialView("LeavingList", model);
@@ -796,7 +796,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             qModel.LeavingReportModel = new CcLeavingReportModel();
             qModel.PagedSetting.PagedSize = 10;
             qModel.PagedSetting.PagedIndex = 1;
-            var leavingeports = _service.GetLeavingLsit(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")); ;
+            var leavingeports = _service.GetLeavingList(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")); ;
             CallCenterQModel model = new CallCenterQModel()
             {
                 LeavingReportList = leavingeports
@@ -960,7 +960,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             {
                 string userName = Request.QueryString["value"];
                 string strResult = "N";
-                if (_service.CheckLoginNameIsExits(userName))
+                if (_service.CheckLoginNameIsExists(userName))
                 {
                     strResult = "Y";
                 }
