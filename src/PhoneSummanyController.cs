@@ -36,7 +36,7 @@ namespace Vacation.Controllers
         public ActionResult SearchPhoneSummany(PhoneSummanyQModel qModel)
         {
             InitData();
-            PhoneSummanyDate();
+            PhoneSummanyData();
 
             var model = new PhoneSummanyQModel
             {
@@ -175,7 +175,7 @@ namespace Vacation.Controllers
         public ActionResult GetPhoneSummanyBySummanyCode(PhoneSummanyQModel qModel)
         {
             InitData();
-            PhoneSummanyDate();
+            PhoneSummanyData();
 
             var model = new PhoneSummanyQModel
             {
@@ -197,7 +197,7 @@ namespace Vacation.Controllers
         /// <summary>
         /// 页面初始化数据
         /// </summary>
-        private void PhoneSummanyDate()
+        private void PhoneSummanyData()
         {
             string path = Server.MapPath("~/XMLDocument/Dictionary.xml");
             XMLTools tools = new XMLTools(path);

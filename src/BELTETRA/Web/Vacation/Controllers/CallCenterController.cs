@@ -630,7 +630,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         public ActionResult GetPhoneSummanyBySummanyCode(CallCenterQModel qModel)
         {
             InitDataPhoneSummany();
-            PhoneSummanyDate();
+            PhoneSummanyData();
             CallCenterQModel newQModel = new CallCenterQModel()
             {
                 CrmPhoneSummany = _service.GetPhoneSummanyBySummanyCode(qModel.CrmPhoneSummany.SummanyCode),
@@ -696,7 +696,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 return Content("false");//会员信息为空
             }
             InitData("ModifyPhoneSummary");
-            PhoneSummanyDate();
+            PhoneSummanyData();
             return View("PhoneSummany");
         }
         /// <summary>
@@ -1070,7 +1070,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             }
         }
 
-        private void PhoneSummanyDate()
+        private void PhoneSummanyData()
         {
             string filePath = Server.MapPath("~/XMLDocument/Dictionary.xml");
             XMLTools tool = new XMLTools(filePath);

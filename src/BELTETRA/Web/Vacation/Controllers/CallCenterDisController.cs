@@ -298,7 +298,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         public ActionResult GetPhoneSummanyBySummanyCode(PhoneSummanyQModel qModel)
         {
             InitData();
-            PhoneSummanyDate();
+            PhoneSummanyData();
             PhoneSummanyService phoneSummanyService = new PhoneSummanyService();
             PhoneSummanyQModel model = new PhoneSummanyQModel() { PhoneSummany = phoneSummanyService.GetPhoneSummanyBySummanyCode(qModel.PhoneSummany.SummanyCode), phonePageId = qModel.phonePageId };
             return View("ModifyPhoneSummany", model);
@@ -319,7 +319,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             ViewData["TypeName"] = BELTETRA.Core.Dictionary.FindDictionary("PhoneSummanyType");
             ViewData["CustomerType"] = BELTETRA.Core.Dictionary.FindDictionary("CustomerType");
         }
-        private void PhoneSummanyDate()
+        private void PhoneSummanyData()
         {
             string fileName = Server.MapPath("~/XMLDocument/Dictionary.xml");
             BELTETRA.Core.Tools.XMLTools xml = new BELTETRA.Core.Tools.XMLTools(fileName);
