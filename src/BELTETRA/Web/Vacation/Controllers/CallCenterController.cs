@@ -219,19 +219,19 @@ namespace BELTETRA.Web.Vacation.Controllers
                 Type = qModel.Query.Type
             };
             qModel.CrmPhoneSummany = crmModel;
-            CallCenterQModel sumanyModel = new CallCenterQModel()
+            CallCenterQModel summanyModel = new CallCenterQModel()
             {
                 CrmPhoneSummanyList = _service.GetPhoneSummanyLsit(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")),
                 MemberModel = model,
                 PhoneSummanyPageid = qModel.PhoneSummanyPageid
 
             };
-            if (model.MemberId == 0) sumanyModel.DistributorsModel = new CrmDistributorsModel()
+            if (model.MemberId == 0) summanyModel.DistributorsModel = new CrmDistributorsModel()
             {
                 DistributorsCode = qModel.Query.MemberId
             };
-            if (Request.IsAjaxRequest()) return PartialView("PhoneSummaryList", sumanyModel);
-            else return View("CallsScreen", sumanyModel);
+            if (Request.IsAjaxRequest()) return PartialView("PhoneSummaryList", summanyModel);
+            else return View("CallsScreen", summanyModel);
         }
 
 
@@ -434,7 +434,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                     if (_service.AddMember(model.MemberModel) > 0)
                     {
                         this.AssignmentSession(model.MemberModel); //将注册后的数据放进session
-                        SentMsg(model.MemberModel.LevelName, model.MemberModel.Mobile, model.MemberModel.MemberId);
+                        SendMsg(model.MemberModel.LevelName, model.MemberModel.Mobile, model.MemberModel.MemberId);
                         return Content("注册成功！");
                     }
                 }
@@ -463,7 +463,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                     MemberModel member = _service.GetMember(model.MemberModel.MemberId.ToString());
                     if (member.LevelId != model.MemberModel.LevelId)
                     {
-                        SentMsg(model.MemberModel.LevelName, model.MemberModel.Mobile, model.MemberModel.MemberId);
+                        SendMsg(model.MemberModel.LevelName, model.MemberModel.Mobile, model.MemberModel.MemberId);
                     }
                     if (model.MemberModel.Email == null) model.MemberModel.Email = ""; //10.18 处理邮箱，手机为空情况
                     if (model.MemberModel.Mobile == null) model.MemberModel.Mobile = "";
@@ -796,10 +796,10 @@ namespace BELTETRA.Web.Vacation.Controllers
             qModel.LeavingReportModel = new CcLeavingReportModel();
             qModel.PagedSetting.PagedSize = 10;
             qModel.PagedSetting.PagedIndex = 1;
-            var leavingeports = _service.GetLeavingList(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")); ;
+            var leavingReports = _service.GetLeavingList(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             CallCenterQModel model = new CallCenterQModel()
             {
-                LeavingReportList = leavingeports
+                LeavingReportList = leavingReports
             };
             InitData("Leaving");
             return View("LeavingCenter", model);
@@ -1035,9 +1035,9 @@ namespace BELTETRA.Web.Vacation.Controllers
             {
                 //处理类型
                 List<SelectListItem> BusinessTypelist = new List<SelectListItem>();
-                var BusinessTypelist1 = tool.GetDictionaryList("BusinessTypeCall");
+                var businessTypes = tool.GetDictionaryList("BusinessTypeCall");
                 BusinessTypelist.Add(item);
-                foreach (var dictionary in BusinessTypelist1)
+                foreach (var dictionary in businessTypes)
                 {
                     item = new SelectListItem()
                     {
@@ -1049,14 +1049,14 @@ namespace BELTETRA.Web.Vacation.Controllers
                 ViewData["BusinessTypeList"] = BusinessTypelist;
                 //产品类型
                 List<SelectListItem> ProductTypelist = new List<SelectListItem>();
-                var ProductTypelist1 = tool.GetDictionaryList("ProductTypeCall");
+                var productTypes = tool.GetDictionaryList("ProductTypeCall");
                 item = new SelectListItem()
                 {
                     Value = "",
                     Text = "--请选择--"
                 };
                 ProductTypelist.Add(item);
-                foreach (var dictionary in ProductTypelist1)
+                foreach (var dictionary in productTypes)
                 {
                     item = new SelectListItem()
                     {
@@ -1074,97 +1074,97 @@ namespace BELTETRA.Web.Vacation.Controllers
         {
             string filePath = Server.MapPath("~/XMLDocument/Dictionary.xml");
             XMLTools tool = new XMLTools(filePath);
-            List<SelectListItem> list = new List<SelectListItem>();
+            List<SelectListItem> internationLineList = new List<SelectListItem>();
             SelectListItem item = new SelectListItem()
             {
                 Value = "",
                 Text = "--请选择--"
             };
-            var dataLit = tool.GetDictionaryList("InternationLine");
-            list.Add(item);
-            foreach (var dictionary in dataLit)
+            var internationLines = tool.GetDictionaryList("InternationLine");
+            internationLineList.Add(item);
+            foreach (var dictionary in internationLines)
             {
                 item = new SelectListItem()
                 {
                     Value = dictionary.Key,
                     Text = dictionary.Value
                 };
-                list.Add(item);
+                internationLineList.Add(item);
             }
-            ViewData["InternationLine"] = list;
+            ViewData["InternationLine"] = internationLineList;
             item = new SelectListItem()
             {
                 Value = "",
                 Text = "--请选择--"
             };
-            List<SelectListItem> list1 = new List<SelectListItem>();
-            list1.Add(item);
-            var dataLit1 = tool.GetDictionaryList("InlandLine");
-            foreach (var dictionary in dataLit1)
+            List<SelectListItem> inlandLineList = new List<SelectListItem>();
+            inlandLineList.Add(item);
+            var inlandLines = tool.GetDictionaryList("InlandLine");
+            foreach (var dictionary in inlandLines)
             {
                 item = new SelectListItem()
                 {
                     Value = dictionary.Key,
                     Text = dictionary.Value
                 };
-                list1.Add(item);
+                inlandLineList.Add(item);
             }
-            ViewData["InlandLine"] = list1;
+            ViewData["InlandLine"] = inlandLineList;
             item = new SelectListItem()
             {
                 Value = "",
                 Text = "--请选择--"
             };
-            List<SelectListItem> list4 = new List<SelectListItem>();
-            list4.Add(item);
-            var dataLit4 = tool.GetDictionaryList("FreeWalker");
-            foreach (var dictionary in dataLit4)
+            List<SelectListItem> freeWalkerList = new List<SelectListItem>();
+            freeWalkerList.Add(item);
+            var freeWalkers = tool.GetDictionaryList("FreeWalker");
+            foreach (var dictionary in freeWalkers)
             {
                 item = new SelectListItem()
                 {
                     Value = dictionary.Key,
                     Text = dictionary.Value
                 };
-                list4.Add(item);
+                freeWalkerList.Add(item);
             }
-            ViewData["FreeWalker"] = list4;
+            ViewData["FreeWalker"] = freeWalkerList;
 
             item = new SelectListItem()
             {
                 Value = "",
                 Text = "--请选择--"
             };
-            List<SelectListItem> list2 = new List<SelectListItem>();
-            list2.Add(item);
-            var dataLit2 = tool.GetDictionaryList("InforSource");
-            foreach (var dictionary in dataLit2)
+            List<SelectListItem> inforSourceList = new List<SelectListItem>();
+            inforSourceList.Add(item);
+            var inforSources = tool.GetDictionaryList("InforSource");
+            foreach (var dictionary in inforSources)
             {
                 item = new SelectListItem()
                 {
                     Value = dictionary.Key,
                     Text = dictionary.Value
                 };
-                list2.Add(item);
+                inforSourceList.Add(item);
             }
-            ViewData["InforSource"] = list2;
+            ViewData["InforSource"] = inforSourceList;
             item = new SelectListItem()
             {
                 Value = "",
                 Text = "--请选择--"
             };
-            List<SelectListItem> list3 = new List<SelectListItem>();
-            list3.Add(item);
-            var dataLit3 = tool.GetDictionaryList("CustomerType");
-            foreach (var dictionary in dataLit3)
+            List<SelectListItem> customerTypeList = new List<SelectListItem>();
+            customerTypeList.Add(item);
+            var customerTypes = tool.GetDictionaryList("CustomerType");
+            foreach (var dictionary in customerTypes)
             {
                 item = new SelectListItem()
                 {
                     Value = dictionary.Key,
                     Text = dictionary.Value
                 };
-                list3.Add(item);
+                customerTypeList.Add(item);
             }
-            ViewData["CustomerType"] = list3;
+            ViewData["CustomerType"] = customerTypeList;
         }
         /// <summary>
         /// 权限分离时加载客户类型
@@ -1242,12 +1242,12 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <summary>
         /// 前台注册会员成功后发送短信（一般用户注册时应500010）
         /// </summary>
-        /// <param name="leavelName">会员级别全名</param>
+        /// <param name="levelName">会员级别全名</param>
         /// <param name="mobile">手机号码</param>
         /// <param name="memberId">会员Id，新生成的密码存到该会员</param>
-        private void SentMsg(string leavelName, string mobile, int memberId)
+        private void SendMsg(string levelName, string mobile, int memberId)
         {
-            if (leavelName != "一般用户") //不等于1 即不是一般用户
+            if (levelName != "一般用户") //不等于1 即不是一般用户
             {
                 if (mobile != null)
                 {
