@@ -22,7 +22,7 @@ namespace BELTETRA.NewModels.QModel.Vacation
             MemTravelCardExpendHistoryList = new PagedList<MemTravelCardExpendHistoryModel>();
             LeavingReportModel = new CcLeavingReportModel();
             LeavingReportList = new PagedList<CcLeavingReportModel>();
-            LeaveingReportIlist = new List<CcLeavingReportModel>();
+            LeavingReportIList = new List<CcLeavingReportModel>();
             AgentList = new PagedList<CCAgentModel>();
         }
 
@@ -56,7 +56,7 @@ namespace BELTETRA.NewModels.QModel.Vacation
 
         public CcLeavingReportModel LeavingReportModel { get; set; }
         public PagedList<CcLeavingReportModel> LeavingReportList { get; set; }
-        public List<CcLeavingReportModel> LeaveingReportIlist { get; set; }
+        public List<CcLeavingReportModel> LeavingReportIList { get; set; }
 
         public CCAgentModel CcAgentModel { get; set; }
         public BELTETRA.Model.System.EmployeeModel Employee { get; set; }

@@ -826,17 +826,17 @@ namespace BELTETRA.Web.Vacation.Controllers
             qModel.LeavingReportModel = leavingModel;
             CallCenterQModel model = new CallCenterQModel()
             {
-                LeaveingReportIlist = _service.GetListForExcel(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                LeavingReportIList = _service.GetListForExcel(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")),
             };
             string header = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Leaving.xml"));
             StringBuilder strbHeader = new StringBuilder();
             strbHeader.Append(header);
-            string tableStart = "<Table ss:ExpandedColumnCount=\"14\" ss:ExpandedRowCount=\"" + (3 + model.LeaveingReportIlist.Count) + "\" x:FullColumns=\"1\"   x:FullRows=\"1\" ss:DefaultColumnWidth=\"54\" ss:DefaultRowHeight=\"14.25\">";
+            string tableStart = "<Table ss:ExpandedColumnCount=\"14\" ss:ExpandedRowCount=\"" + (3 + model.LeavingReportIList.Count) + "\" x:FullColumns=\"1\"   x:FullRows=\"1\" ss:DefaultColumnWidth=\"54\" ss:DefaultRowHeight=\"14.25\">";
             strbHeader.Replace("${TableStart}", tableStart);
 
-            if (model.LeaveingReportIlist != null)
+            if (model.LeavingReportIList != null)
             {
-                foreach (CcLeavingReportModel data in model.LeaveingReportIlist)
+                foreach (CcLeavingReportModel data in model.LeavingReportIList)
                 {
                     sb.Append("<Row ss:AutoFitHeight=\"0\">\n");
                     sb.Append("\t<Cell ss:Index=\"2\"><Data ss:Type=\"String\">" + data.LeavingCode + "</Data></Cell>\n");
