@@ -317,11 +317,11 @@ namespace Vacation.Controllers
 
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 ProductBaseInfoService productServices = new BELTETRA.Biz.Vacation.ProductBaseInfoService();
-                VacationMemberService VacHishService = new BELTETRA.Biz.Common.VacationMemberService();
-                AccountModel memberModel = VacHishService.GetMemberAccount(orderModel.MemberId.Value);                
+                VacationMemberService memberService = new BELTETRA.Biz.Common.VacationMemberService();
+                AccountModel account = memberService.GetMemberAccount(orderModel.MemberId.Value);                
                 //获取会员积分和等级
-                qModel.MemberPoints = memberModel.Points;
-                qModel.MemberLevel = memberModel.LevelId;
+                qModel.MemberPoints = account.Points;
+                qModel.MemberLevel = account.LevelId;
                 productServices.updateProductAttention(qModel.line_id);//增加点击量
                 return View(qModel);
             }

@@ -41,17 +41,17 @@ namespace BELTETRA.Web.Vacation.Controllers
             
             var Dictionary = new XMLTools(xmlPath);
             List<SelectListItem> DepartcityList = new List<SelectListItem>();
-            SelectListItem item2 = new SelectListItem();
-            item2.Value = "";
-            item2.Text = "--请选择--";
-            var list2 = Dictionary.GetDictionaryList("Departcity");
-            DepartcityList.Add(item2);
-            foreach (var item in list2)
+            SelectListItem listItem = new SelectListItem();
+            listItem.Value = "";
+            listItem.Text = "--请选择--";
+            var departcities = Dictionary.GetDictionaryList("Departcity");
+            DepartcityList.Add(listItem);
+            foreach (var item in departcities)
             {
-                item2 = new SelectListItem();
-                item2.Value = item.Key;
-                item2.Text = item.Value;
-                DepartcityList.Add(item2);
+                listItem = new SelectListItem();
+                listItem.Value = item.Key;
+                listItem.Text = item.Value;
+                DepartcityList.Add(listItem);
             }
             ViewData["DepartcityList"] = DepartcityList;
 
@@ -60,10 +60,10 @@ namespace BELTETRA.Web.Vacation.Controllers
             productTypeList.Add(new SelectListItem { Value = "", Text = "--请选择--" });
             foreach (var item in productTypelist)
             {
-                item2 = new SelectListItem();
-                item2.Value = item.Key;
-                item2.Text = item.Value;
-                productTypeList.Add(item2);
+                listItem = new SelectListItem();
+                listItem.Value = item.Key;
+                listItem.Text = item.Value;
+                productTypeList.Add(listItem);
             }
             ViewData["ProductTypeList"] = productTypeList;
 
@@ -72,10 +72,10 @@ namespace BELTETRA.Web.Vacation.Controllers
             topicsTagsList.Add(new SelectListItem { Value = "", Text = "--请选择--" });
             foreach (var item in motifList)
             {
-                item2 = new SelectListItem();
-                item2.Value = item.TagName;
-                item2.Text = item.TagName;
-                topicsTagsList.Add(item2);
+                listItem = new SelectListItem();
+                listItem.Value = item.TagName;
+                listItem.Text = item.TagName;
+                topicsTagsList.Add(listItem);
             }
             ViewData["TopicsTagsList"] = topicsTagsList;
 
@@ -84,10 +84,10 @@ namespace BELTETRA.Web.Vacation.Controllers
             lineClassList.Add(new SelectListItem { Value = "", Text = "--请选择--" });
             foreach (var item in lineClassModel)
             {
-                item2 = new SelectListItem();
-                item2.Value = item.Key;
-                item2.Text = item.Value;
-                lineClassList.Add(item2);
+                listItem = new SelectListItem();
+                listItem.Value = item.Key;
+                listItem.Text = item.Value;
+                lineClassList.Add(listItem);
             }
             ViewData["LineClassList"] = lineClassList;
         }
@@ -191,11 +191,11 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetOneTour(string date, string productCode, int channelsType)
         {
-            HotQuotaModel qModer = _service.GetOneTour(date, productCode, channelsType);
-            if (qModer != null) qModer.PlanDate = qModer.Dates.ToString("yyyy-MM-dd");
+            HotQuotaModel quota = _service.GetOneTour(date, productCode, channelsType);
+            if (quota != null) quota.PlanDate = quota.Dates.ToString("yyyy-MM-dd");
 
 
-            return Json(qModer);
+            return Json(quota);
         }
 
         /// <summary>
@@ -205,13 +205,13 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetOneTourB2B(string date, string productCode, int channelsType)
         {
-            HotQuotaModel qModer = _service.GetOneTour(date, productCode, channelsType);
-            if (qModer != null)
+            HotQuotaModel quota = _service.GetOneTour(date, productCode, channelsType);
+            if (quota != null)
             {
-                qModer.PlanDate = qModer.Dates.ToString("yyyy-MM-dd");
+                quota.PlanDate = quota.Dates.ToString("yyyy-MM-dd");
             }
 
-            return Json(qModer);
+            return Json(quota);
         }
 
 
@@ -347,9 +347,9 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetMembertraveller(string id)
         {
-            PassengerModel modelId = new PassengerModel();
-            modelId.AccountId = id == (Session["OnLineMember"] as MemberModel)?.AccountId ? id : null;
-            List<PassengerModel> list = _service.GetMemberPassengers(modelId);
+            PassengerModel passengerModel = new PassengerModel();
+            passengerModel.AccountId = id == (Session["OnLineMember"] as MemberModel)?.AccountId ? id : null;
+            List<PassengerModel> list = _service.GetMemberPassengers(passengerModel);
             List<PassengerComm> listmodel = new List<PassengerComm>();
             foreach (PassengerModel model in list)
             {
