@@ -56,7 +56,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 Session["InNumber"] = InNumber.ToTrim();
 
             //分销主接口                    
-            string[] strModel = new string[] { "00000", "匿名", InNumber.ToTrim(), "1", HotNumber, checkType };
+            string[] membercall = new string[] { "00000", "匿名", InNumber.ToTrim(), "1", HotNumber, checkType };
 
             if (distributorsModel != null)
             {
@@ -87,9 +87,9 @@ namespace BELTETRA.Web.Vacation.Controllers
 
                 Session["OnlineDistributor"] = distributorsModel;
 
-                strModel[0] = distributorsModel.DistributorsCode;
-                strModel[1] = distributorsModel.OrganName;
-                Session["MemberCall"] = strModel;
+                membercall[0] = distributorsModel.DistributorsCode;
+                membercall[1] = distributorsModel.OrganName;
+                Session["MemberCall"] = membercall;
 
             }
             else
@@ -102,7 +102,7 @@ namespace BELTETRA.Web.Vacation.Controllers
 
                 ViewData["DistributorsModel"] = ssModel;
                 Session["OnlineDistributor"] = distributorsModel;
-                Session["MemberCall"] = strModel;
+                Session["MemberCall"] = membercall;
             }
             //订单信息                       
             if (distributorsModel != null)
@@ -134,7 +134,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             EmployeeService employeeService = new EmployeeService();
             CommAreaService commAreaService = new CommAreaService();
             CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
-            string[] strModel = new string[] { "00000", "匿名", MobilePhone.ToTrim(), "1", "", "1" };
+            string[] membercall = new string[] { "00000", "匿名", MobilePhone.ToTrim(), "1", "", "1" };
             CrmDistributorsModel distributorsModel = crmDistributorsService.GetModeInfo(DistributorsCode, MobilePhone, TelPhone, OrganName, employeeID);
 
             //存值
@@ -167,8 +167,8 @@ namespace BELTETRA.Web.Vacation.Controllers
 
                 Session["OnlineDistributor"] = distributorsModel;
 
-                strModel[0] = distributorsModel.DistributorsCode;
-                strModel[1] = distributorsModel.OrganName;
+                membercall[0] = distributorsModel.DistributorsCode;
+                membercall[1] = distributorsModel.OrganName;
             }
             else
             {
@@ -207,7 +207,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         {
             CommAreaService commAreaService = new CommAreaService();
             CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
-            string[] strModel = new string[] { "00000", "匿名", MobilePhone.ToTrim(), "1", "", "1" };
+            string[] membercall = new string[] { "00000", "匿名", MobilePhone.ToTrim(), "1", "", "1" };
             CrmDistributorsModel distributorsModel = crmDistributorsService.GetModeInfo(DistributorsCode, MobilePhone, TelPhone, OrganName, "");
 
             //存值
@@ -238,8 +238,8 @@ namespace BELTETRA.Web.Vacation.Controllers
 
                 Session["OnlineDistributor"] = distributorsModel;
 
-                strModel[0] = distributorsModel.DistributorsCode;
-                strModel[1] = distributorsModel.OrganName;
+                membercall[0] = distributorsModel.DistributorsCode;
+                membercall[1] = distributorsModel.OrganName;
             }
             else
             {
