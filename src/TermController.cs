@@ -32,18 +32,18 @@ namespace Vacation.Controllers
         [ExceptionFilterEx]
         public ActionResult IsTermTaskFinish(string TaskTag)
         {
-            string jude = "0";
+            string result = "0";
 
             if (_service.IsTermTaskFinish(TaskTag))
             {
-                jude = "1";
+                result = "1";
             }
             else
             {
-                jude = "0";
+                result = "0";
             }
 
-            return Content(jude);
+            return Content(result);
         }
 
         /// <summary>
@@ -87,9 +87,9 @@ namespace Vacation.Controllers
             List<CommTermModel> list = new List<CommTermModel>();
             int count = 1;
 
-            string[] termArry = termList.Split(',');
+            string[] termArray = termList.Split(',');
 
-            foreach (string item in termArry)
+            foreach (string item in termArray)
             {
                 CommTermModel temp = new CommTermModel();
                 temp.TermName = item;
@@ -132,9 +132,9 @@ namespace Vacation.Controllers
             model.ParentObj = ParentObj;
             List<long> list = new List<long>();
 
-            string[] termArry = idList.Split(',');
+            string[] termArray = idList.Split(',');
 
-            foreach (string item in termArry)
+            foreach (string item in termArray)
             {
                 list.Add(Convert.ToInt64(item));
             }
@@ -243,9 +243,9 @@ namespace Vacation.Controllers
 
             List<long> list = new List<long>();
 
-            string[] termArry = idList.Split(',');
+            string[] termArray = idList.Split(',');
 
-            foreach (string item in termArry)
+            foreach (string item in termArray)
             {
                 list.Add(Convert.ToInt64(item));
             }
