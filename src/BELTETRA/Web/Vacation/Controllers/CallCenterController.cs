@@ -881,10 +881,10 @@ namespace BELTETRA.Web.Vacation.Controllers
             SelectListItem emptyItem = new SelectListItem() { Text = "-- 请选择 --", Value = "" };
             srList.Add(emptyItem);
 
-            srList.AddRange(sItem.Select(leve => new SelectListItem
+            srList.AddRange(sItem.Select(level => new SelectListItem
             {
-                Value = leve.Key,
-                Text = leve.Value,
+                Value = level.Key,
+                Text = level.Value,
             }));
             return srList;
         }
@@ -916,11 +916,11 @@ namespace BELTETRA.Web.Vacation.Controllers
         {
             try
             {
-                string[] type = Request.QueryString["value"].Split(',');
+                string[] valueAndType = Request.QueryString["value"].Split(',');
                 string strResult = "N";
-                if (!type[0].IsNullOrEmpty() && !type[1].IsNullOrEmpty())
+                if (!valueAndType[0].IsNullOrEmpty() && !valueAndType[1].IsNullOrEmpty())
                 {
-                    if (_service.CheckDataIsExists(type[0], type[1]))
+                    if (_service.CheckDataIsExists(valueAndType[0], valueAndType[1]))
                     {
                         strResult = "Y";
                     }
@@ -940,9 +940,9 @@ namespace BELTETRA.Web.Vacation.Controllers
         {
             try
             {
-                string type = Request.QueryString["value"];
+                string email = Request.QueryString["value"];
                 string strResult = "N";
-                if (_service.CheckEmailIsExists(type))
+                if (_service.CheckEmailIsExists(email))
                 {
                     strResult = "Y";
                 }
