@@ -129,11 +129,9 @@ namespace Vacation.Controllers
 
             foreach (T d in objList)
             {
-                foreach (PropertyInfo dd in ps)
+                foreach (PropertyInfo property in ps)
                 {
-                    p = dd;
-
-                    info.Append(p.GetValue(d, null)).Append("\t");
+                    info.Append(property.GetValue(d, null)).Append("\t");
                 }
 
                 info.Append("\n");
