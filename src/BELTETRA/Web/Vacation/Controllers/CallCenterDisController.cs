@@ -94,13 +94,13 @@ namespace BELTETRA.Web.Vacation.Controllers
             }
             else
             {
-                CrmDistributorsModel ssModel = new CrmDistributorsModel();
+                CrmDistributorsModel callerModel = new CrmDistributorsModel();
                 if (InNumber.Length == 11)
-                    ssModel.MobilePhone = InNumber;
+                    callerModel.MobilePhone = InNumber;
                 else
-                    ssModel.TelPhone = InNumber;
+                    callerModel.TelPhone = InNumber;
 
-                ViewData["DistributorsModel"] = ssModel;
+                ViewData["DistributorsModel"] = callerModel;
                 Session["OnlineDistributor"] = distributorsModel;
                 Session["MemberCall"] = membercall;
             }
@@ -172,10 +172,10 @@ namespace BELTETRA.Web.Vacation.Controllers
             }
             else
             {
-                CrmDistributorsModel ssModel = new CrmDistributorsModel();
-                ssModel.MobilePhone = MobilePhone;
-                ssModel.TelPhone = TelPhone;
-                ViewData["DistributorsModel"] = ssModel;
+                CrmDistributorsModel callerModel = new CrmDistributorsModel();
+                callerModel.MobilePhone = MobilePhone;
+                callerModel.TelPhone = TelPhone;
+                ViewData["DistributorsModel"] = callerModel;
                 Session["OnlineDistributor"] = distributorsModel;
             }
             //订单信息                       
@@ -243,10 +243,10 @@ namespace BELTETRA.Web.Vacation.Controllers
             }
             else
             {
-                CrmDistributorsModel ssModel = new CrmDistributorsModel();
-                ssModel.MobilePhone = MobilePhone;
-                ssModel.TelPhone = TelPhone;
-                ViewData["DistributorsModel"] = ssModel;
+                CrmDistributorsModel callerModel = new CrmDistributorsModel();
+                callerModel.MobilePhone = MobilePhone;
+                callerModel.TelPhone = TelPhone;
+                ViewData["DistributorsModel"] = callerModel;
                 Session["OnlineDistributor"] = distributorsModel;
             }
             //订单信息                     
