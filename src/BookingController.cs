@@ -95,7 +95,7 @@ namespace Vacation.Controllers
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
 
                 qModel.OrderModels = _service.GetMemberOrderByMemberId(orderModel);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 return View(qModel);
             }
             catch (Exception ex)
@@ -123,7 +123,7 @@ namespace Vacation.Controllers
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 return View(qModel);
             }
             catch (Exception ex)
@@ -167,8 +167,7 @@ namespace Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetOneTour(string date, string productCode, int channelsType)
         {
-            HotQuotaModel model = new HotQuotaModel();
-            model = _service.GetOneTour(date, productCode, channelsType);
+            HotQuotaModel model = _service.GetOneTour(date, productCode, channelsType);
             model.PlanDate = model.Dates.ToString("yyyy-MM-dd");
             return Json(model);
         }
@@ -182,8 +181,7 @@ namespace Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetOneTourB2B(string date, string productCode, int channelsType)
         {
-            HotQuotaModel model = new HotQuotaModel();
-            model = _service.GetOneTour(date, productCode, channelsType);
+            HotQuotaModel model = _service.GetOneTour(date, productCode, channelsType);
             if (model != null)
             {
                 model.PlanDate = model.Dates.ToString("yyyy-MM-dd");
@@ -289,8 +287,7 @@ namespace Vacation.Controllers
         {
             PassengerModel passengerModel = new PassengerModel();
             passengerModel.AccountId = id == (Session["OnLineMember"] as MemberModel)?.AccountId ? id : null;
-            List<PassengerModel> model = new List<PassengerModel>();
-            model = _service.GetMemberPassengers(passengerModel);
+            List<PassengerModel> model = _service.GetMemberPassengers(passengerModel);
             return Json(model);
         }
 
@@ -318,13 +315,13 @@ namespace Vacation.Controllers
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
 
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 ProductBaseInfoService productServices = new BELTETRA.Biz.Vacation.ProductBaseInfoService();
-                VacationMemberService VacHishService = new BELTETRA.Biz.Common.VacationMemberService();
-                AccountModel memberModel = VacHishService.GetMemberAccount(orderModel.MemberId.Value);                
+                VacationMemberService memberService = new BELTETRA.Biz.Common.VacationMemberService();
+                AccountModel account = memberService.GetMemberAccount(orderModel.MemberId.Value);                
                 //获取会员积分和等级
-                qModel.MemberPoints = memberModel.Points;
-                qModel.MemberLevel = memberModel.LevelId;
+                qModel.MemberPoints = account.Points;
+                qModel.MemberLevel = account.LevelId;
                 productServices.updateProductAttention(qModel.line_id);//增加点击量
                 return View(qModel);
             }
@@ -471,7 +468,7 @@ namespace Vacation.Controllers
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
 
                 ProductBaseInfoService productServices = new BELTETRA.Biz.Vacation.ProductBaseInfoService();
                 productServices.updateProductAttention(qModel.line_id);//增加点击量
@@ -672,7 +669,7 @@ namespace Vacation.Controllers
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
 
                 ProductBaseInfoService productServices = new BELTETRA.Biz.Vacation.ProductBaseInfoService();
                 productServices.updateProductAttention(qModel.line_id);//增加点击量
@@ -780,8 +777,7 @@ namespace Vacation.Controllers
         [Login]
         public ActionResult GetCustomerInfo(string info)
         {
-            List<CrmDistributorsModel> model = new List<CrmDistributorsModel>();
-            model = _service.GetParentDistributroByInfo(info);
+            List<CrmDistributorsModel> model = _service.GetParentDistributorByInfo(info);
             return Json(model);
         }
         /// <summary>
@@ -793,8 +789,7 @@ namespace Vacation.Controllers
         [Login]
         public ActionResult GetEmployeeInfo(string info,string guid)
         {
-            List<EmployeeModel> model = new List<EmployeeModel>();
-            model = _service.GetEmployees(info, guid);
+            List<EmployeeModel> model = _service.GetEmployees(info, guid);
             return Json(model);
         }
         #endregion
@@ -820,7 +815,7 @@ namespace Vacation.Controllers
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
 
                 ProductBaseInfoService productServices = new BELTETRA.Biz.Vacation.ProductBaseInfoService();
                 productServices.updateProductAttention(qModel.line_id);//增加点击量

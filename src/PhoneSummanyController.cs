@@ -36,7 +36,7 @@ namespace Vacation.Controllers
         public ActionResult SearchPhoneSummany(PhoneSummanyQModel qModel)
         {
             InitData();
-            PhoneSummanyDate();
+            PhoneSummanyData();
 
             var model = new PhoneSummanyQModel
             {
@@ -129,11 +129,9 @@ namespace Vacation.Controllers
 
             foreach (T d in objList)
             {
-                foreach (PropertyInfo dd in ps)
+                foreach (PropertyInfo property in ps)
                 {
-                    p = dd;
-
-                    info.Append(p.GetValue(d, null)).Append("\t");
+                    info.Append(property.GetValue(d, null)).Append("\t");
                 }
 
                 info.Append("\n");
@@ -175,7 +173,7 @@ namespace Vacation.Controllers
         public ActionResult GetPhoneSummanyBySummanyCode(PhoneSummanyQModel qModel)
         {
             InitData();
-            PhoneSummanyDate();
+            PhoneSummanyData();
 
             var model = new PhoneSummanyQModel
             {
@@ -197,7 +195,7 @@ namespace Vacation.Controllers
         /// <summary>
         /// 页面初始化数据
         /// </summary>
-        private void PhoneSummanyDate()
+        private void PhoneSummanyData()
         {
             string path = Server.MapPath("~/XMLDocument/Dictionary.xml");
             XMLTools tools = new XMLTools(path);

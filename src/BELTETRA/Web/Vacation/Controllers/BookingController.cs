@@ -41,17 +41,17 @@ namespace BELTETRA.Web.Vacation.Controllers
             
             var Dictionary = new XMLTools(xmlPath);
             List<SelectListItem> DepartcityList = new List<SelectListItem>();
-            SelectListItem item2 = new SelectListItem();
-            item2.Value = "";
-            item2.Text = "--请选择--";
-            var list2 = Dictionary.GetDictionaryList("Departcity");
-            DepartcityList.Add(item2);
-            foreach (var item in list2)
+            SelectListItem listItem = new SelectListItem();
+            listItem.Value = "";
+            listItem.Text = "--请选择--";
+            var departcities = Dictionary.GetDictionaryList("Departcity");
+            DepartcityList.Add(listItem);
+            foreach (var item in departcities)
             {
-                item2 = new SelectListItem();
-                item2.Value = item.Key;
-                item2.Text = item.Value;
-                DepartcityList.Add(item2);
+                listItem = new SelectListItem();
+                listItem.Value = item.Key;
+                listItem.Text = item.Value;
+                DepartcityList.Add(listItem);
             }
             ViewData["DepartcityList"] = DepartcityList;
 
@@ -60,10 +60,10 @@ namespace BELTETRA.Web.Vacation.Controllers
             productTypeList.Add(new SelectListItem { Value = "", Text = "--请选择--" });
             foreach (var item in productTypelist)
             {
-                item2 = new SelectListItem();
-                item2.Value = item.Key;
-                item2.Text = item.Value;
-                productTypeList.Add(item2);
+                listItem = new SelectListItem();
+                listItem.Value = item.Key;
+                listItem.Text = item.Value;
+                productTypeList.Add(listItem);
             }
             ViewData["ProductTypeList"] = productTypeList;
 
@@ -72,10 +72,10 @@ namespace BELTETRA.Web.Vacation.Controllers
             topicsTagsList.Add(new SelectListItem { Value = "", Text = "--请选择--" });
             foreach (var item in motifList)
             {
-                item2 = new SelectListItem();
-                item2.Value = item.TagName;
-                item2.Text = item.TagName;
-                topicsTagsList.Add(item2);
+                listItem = new SelectListItem();
+                listItem.Value = item.TagName;
+                listItem.Text = item.TagName;
+                topicsTagsList.Add(listItem);
             }
             ViewData["TopicsTagsList"] = topicsTagsList;
 
@@ -84,10 +84,10 @@ namespace BELTETRA.Web.Vacation.Controllers
             lineClassList.Add(new SelectListItem { Value = "", Text = "--请选择--" });
             foreach (var item in lineClassModel)
             {
-                item2 = new SelectListItem();
-                item2.Value = item.Key;
-                item2.Text = item.Value;
-                lineClassList.Add(item2);
+                listItem = new SelectListItem();
+                listItem.Value = item.Key;
+                listItem.Text = item.Value;
+                lineClassList.Add(listItem);
             }
             ViewData["LineClassList"] = lineClassList;
         }
@@ -114,7 +114,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.OrderModels = _service.GetMemberOrderByMemberId(vm);
                 //推荐产品
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 return View(qModel);
             }
             catch (Exception ex)
@@ -140,7 +140,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.ChannelsType = 2;
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
 
                 return View(qModel);
             }
@@ -166,14 +166,14 @@ namespace BELTETRA.Web.Vacation.Controllers
 
             NewDateCollection dt = new NewDateCollection();
 
-            dt.LastYear = curr_tm.AddMonths(0 - 1).Year;
-            dt.Year = curr_tm.AddMonths(0 + 0).Year;
-            dt.NextYear = curr_tm.AddMonths(0 + 1).Year;
+            dt.LastYear = curr_tm.AddMonths(-1).Year;
+            dt.Year = curr_tm.AddMonths(0).Year;
+            dt.NextYear = curr_tm.AddMonths(1).Year;
 
-            dt.LastMouth = curr_tm.AddMonths(0 - 1).Month;
-            dt.Mouth = curr_tm.AddMonths(0 + 0).Month;
-            dt.NextMouth = curr_tm.AddMonths(0 + 1).Month;
-            dt.list = pd.GetMouth(curr_tm.AddMonths(0 + 0));
+            dt.LastMouth = curr_tm.AddMonths(-1).Month;
+            dt.Mouth = curr_tm.AddMonths(0).Month;
+            dt.NextMouth = curr_tm.AddMonths(1).Month;
+            dt.list = pd.GetMouth(curr_tm.AddMonths(0));
 
             list.Add(dt);
             list = _service.GetPriceByDate(list, channelsType, productCode);
@@ -191,13 +191,11 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetOneTour(string date, string productCode, int channelsType)
         {
-            HotQuotaModel qModer = new HotQuotaModel();
-
-            qModer = _service.GetOneTour(date, productCode, channelsType);
-            if (qModer != null) qModer.PlanDate = qModer.Dates.ToString("yyyy-MM-dd");
+            HotQuotaModel quota = _service.GetOneTour(date, productCode, channelsType);
+            if (quota != null) quota.PlanDate = quota.Dates.ToString("yyyy-MM-dd");
 
 
-            return Json(qModer);
+            return Json(quota);
         }
 
         /// <summary>
@@ -207,15 +205,13 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetOneTourB2B(string date, string productCode, int channelsType)
         {
-            HotQuotaModel qModer = new HotQuotaModel();
-
-            qModer = _service.GetOneTour(date, productCode, channelsType);
-            if (qModer != null)
+            HotQuotaModel quota = _service.GetOneTour(date, productCode, channelsType);
+            if (quota != null)
             {
-                qModer.PlanDate = qModer.Dates.ToString("yyyy-MM-dd");
+                quota.PlanDate = quota.Dates.ToString("yyyy-MM-dd");
             }
 
-            return Json(qModer);
+            return Json(quota);
         }
 
 
@@ -351,10 +347,9 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetMembertraveller(string id)
         {
-            PassengerModel modelId = new PassengerModel();
-            modelId.AccountId = id == (Session["OnLineMember"] as MemberModel)?.AccountId ? id : null;
-            List<PassengerModel> list = new List<PassengerModel>();
-            list = _service.GetMemberPassengers(modelId);
+            PassengerModel passengerModel = new PassengerModel();
+            passengerModel.AccountId = id == (Session["OnLineMember"] as MemberModel)?.AccountId ? id : null;
+            List<PassengerModel> list = _service.GetMemberPassengers(passengerModel);
             List<PassengerComm> listmodel = new List<PassengerComm>();
             foreach (PassengerModel model in list)
             {
@@ -396,7 +391,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 vm.MemberId = ((MemberModel)Session["OnLineMember"]).MemberId;
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays); //推荐产品
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays); //推荐产品
                 if (qModel.HotInformation.ProductType == 3)
                     qModel.HotInformation.PaymentType = 1;
 
@@ -562,7 +557,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.DistributorsModel = (CrmDistributorsModel)Session["OnLineDistributor"];
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 new ProductBaseInfoService().updateProductAttention(qModel.line_id);
 
                 return View(qModel);
@@ -760,7 +755,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 if (qModel.HotInformation.ProductType == 3)
                     qModel.HotInformation.PaymentType = 1;
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays); //推荐产品
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays); //推荐产品
                 new ProductBaseInfoService().updateProductAttention(qModel.line_id);
 
                 return View(qModel);
@@ -885,8 +880,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetCustomerInfo(string info)
         {
-            List<CrmDistributorsModel> list = new List<CrmDistributorsModel>();
-            list = _service.GetParentDistributroByInfo(info);
+            List<CrmDistributorsModel> list = _service.GetParentDistributorByInfo(info);
             return Json(list);
         }
 
@@ -896,8 +890,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// </summary>
         public ActionResult GetEmployeeInfo(string info, string guid)
         {
-            List<EmployeeModel> list = new List<EmployeeModel>();
-            list = _service.GetEmployees(info, guid);
+            List<EmployeeModel> list = _service.GetEmployees(info, guid);
             return Json(list);
         }
 
@@ -922,7 +915,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.DistributorsModel = (CrmDistributorsModel)Session["OnLineDistributor"];
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
-                qModel.HotSubjoinProductModels = _service.GetHotSujoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
+                qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 new ProductBaseInfoService().updateProductAttention(qModel.line_id);
 
 

@@ -96,7 +96,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                             membercall[1] = model.MemberModel.CnName;
                             model.PagedSetting.PagedSize = 5;
                             //加载联系人
-                            model.MemPassengerList = _service.GetMemPassengeList(model);
+                            model.MemPassengerList = _service.GetMemPassengerList(model);
                             //加载相关联系人
                             model.CrmPhoneSummany = new CrmPhoneSummanyModel()
                             {
@@ -168,7 +168,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                             membercall[1] = model.MemberModel.CnName;
                             model.PagedSetting.PagedSize = 5;
                             //加载联系人
-                            model.MemPassengerList = _service.GetMemPassengeList(model);
+                            model.MemPassengerList = _service.GetMemPassengerList(model);
                             //加载相关联系人
                             model.CrmPhoneSummany = new CrmPhoneSummanyModel()
                             {
@@ -219,19 +219,19 @@ namespace BELTETRA.Web.Vacation.Controllers
                 Type = qModel.Query.Type
             };
             qModel.CrmPhoneSummany = crmModel;
-            CallCenterQModel sumanyModel = new CallCenterQModel()
+            CallCenterQModel summanyModel = new CallCenterQModel()
             {
                 CrmPhoneSummanyList = _service.GetPhoneSummanyLsit(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")),
                 MemberModel = model,
                 PhoneSummanyPageid = qModel.PhoneSummanyPageid
 
             };
-            if (model.MemberId == 0) sumanyModel.DistributorsModel = new CrmDistributorsModel()
+            if (model.MemberId == 0) summanyModel.DistributorsModel = new CrmDistributorsModel()
             {
                 DistributorsCode = qModel.Query.MemberId
             };
-            if (Request.IsAjaxRequest()) return PartialView("PhoneSummaryList", sumanyModel);
-            else return View("CallsScreen", sumanyModel);
+            if (Request.IsAjaxRequest()) return PartialView("PhoneSummaryList", summanyModel);
+            else return View("CallsScreen", summanyModel);
         }
 
 
@@ -276,7 +276,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             };
             CallCenterQModel newmodel = new CallCenterQModel()
             {
-                MemPassengerList = _service.GetMemPassengeList(qModel),
+                MemPassengerList = _service.GetMemPassengerList(qModel),
                 MemberModel = qModel.MemberModel
             };
             if (Request.IsAjaxRequest()) return PartialView("MemPassengerList", newmodel);
@@ -434,15 +434,15 @@ namespace BELTETRA.Web.Vacation.Controllers
                     if (_service.AddMember(model.MemberModel) > 0)
                     {
                         this.AssignmentSession(model.MemberModel); //将注册后的数据放进session
-                        SentMsg(model.MemberModel.LevelName, model.MemberModel.Mobile, model.MemberModel.MemberId);
+                        SendMsg(model.MemberModel.LevelName, model.MemberModel.Mobile, model.MemberModel.MemberId);
                         return Content("注册成功！");
                     }
                 }
                 else
                 {
-                    object flag = false;
+                    bool flag = false;
                     if (model.MemberModel.Mobile != model.MemberModel.PostCode) flag = _service.CheckDataIsExists(model.MemberModel.Mobile, "mobile");
-                    if ((bool)flag) return Content("手机号码已经存在，请重新填写！");
+                    if (flag) return Content("手机号码已经存在，请重新填写！");
                     //添加昵称验证
                     bool flagCheck = false;
                     if (!string.IsNullOrEmpty(model.MemberModel.LoginName))
@@ -453,7 +453,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                         }
                         else
                         {
-                            flagCheck = _service.CheckLoginNameIsExits(model.MemberModel.LoginName);
+                            flagCheck = _service.CheckLoginNameIsExists(model.MemberModel.LoginName);
                         }
                     }
                     if (flagCheck)
@@ -463,7 +463,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                     MemberModel member = _service.GetMember(model.MemberModel.MemberId.ToString());
                     if (member.LevelId != model.MemberModel.LevelId)
                     {
-                        SentMsg(model.MemberModel.LevelName, model.MemberModel.Mobile, model.MemberModel.MemberId);
+                        SendMsg(model.MemberModel.LevelName, model.MemberModel.Mobile, model.MemberModel.MemberId);
                     }
                     if (model.MemberModel.Email == null) model.MemberModel.Email = ""; //10.18 处理邮箱，手机为空情况
                     if (model.MemberModel.Mobile == null) model.MemberModel.Mobile = "";
@@ -527,7 +527,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         public void AddMem_Passenger(CallCenterQModel qModel)
         {
             //加载联系人
-            _service.AddMemPassenge(qModel.MemPassengerModel, Server.MapPath("~/XMLDocument/PinYin.XML"));
+            _service.AddMemPassenger(qModel.MemPassengerModel, Server.MapPath("~/XMLDocument/PinYin.XML"));
         }
 
         /// <summary>
@@ -537,7 +537,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         {
             string name = ((EmployeeModel)GlobalContext.Current.UserInfo).Name;
             qModel.MemPassengerModel.ModifiedBy = name;
-            _service.ModifyMemPassenge(qModel.MemPassengerModel, Server.MapPath("~/XMLDocument/PinYin.XML"));
+            _service.ModifyMemPassenger(qModel.MemPassengerModel, Server.MapPath("~/XMLDocument/PinYin.XML"));
         }
         /// <summary>
         /// 删除联系人
@@ -546,7 +546,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         {
             if (!string.IsNullOrEmpty(pid))
             {
-                _service.DeleteMemPassenge(Convert.ToInt32(pid));
+                _service.DeleteMemPassenger(Convert.ToInt32(pid));
             }
 
         }
@@ -630,7 +630,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         public ActionResult GetPhoneSummanyBySummanyCode(CallCenterQModel qModel)
         {
             InitDataPhoneSummany();
-            PhoneSummanyDate();
+            PhoneSummanyData();
             CallCenterQModel newQModel = new CallCenterQModel()
             {
                 CrmPhoneSummany = _service.GetPhoneSummanyBySummanyCode(qModel.CrmPhoneSummany.SummanyCode),
@@ -696,7 +696,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 return Content("false");//会员信息为空
             }
             InitData("ModifyPhoneSummary");
-            PhoneSummanyDate();
+            PhoneSummanyData();
             return View("PhoneSummany");
         }
         /// <summary>
@@ -780,7 +780,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             }
             CallCenterQModel model = new CallCenterQModel()
             {
-                LeavingReportList = _service.GetLeavingLsit(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                LeavingReportList = _service.GetLeavingList(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")),
 
             };
             if (Request.IsAjaxRequest()) return PartialView("LeavingList", model);
@@ -796,10 +796,10 @@ namespace BELTETRA.Web.Vacation.Controllers
             qModel.LeavingReportModel = new CcLeavingReportModel();
             qModel.PagedSetting.PagedSize = 10;
             qModel.PagedSetting.PagedIndex = 1;
-            var leavingeports = _service.GetLeavingLsit(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")); ;
+            var leavingReports = _service.GetLeavingList(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             CallCenterQModel model = new CallCenterQModel()
             {
-                LeavingReportList = leavingeports
+                LeavingReportList = leavingReports
             };
             InitData("Leaving");
             return View("LeavingCenter", model);
@@ -826,17 +826,17 @@ namespace BELTETRA.Web.Vacation.Controllers
             qModel.LeavingReportModel = leavingModel;
             CallCenterQModel model = new CallCenterQModel()
             {
-                LeaveingReportIlist = _service.GetListForExcel(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                LeavingReportIList = _service.GetListForExcel(qModel, Server.MapPath("~/XMLDocument/Dictionary.xml")),
             };
             string header = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Leaving.xml"));
             StringBuilder strbHeader = new StringBuilder();
             strbHeader.Append(header);
-            string tableStart = "<Table ss:ExpandedColumnCount=\"14\" ss:ExpandedRowCount=\"" + (3 + model.LeaveingReportIlist.Count) + "\" x:FullColumns=\"1\"   x:FullRows=\"1\" ss:DefaultColumnWidth=\"54\" ss:DefaultRowHeight=\"14.25\">";
+            string tableStart = "<Table ss:ExpandedColumnCount=\"14\" ss:ExpandedRowCount=\"" + (3 + model.LeavingReportIList.Count) + "\" x:FullColumns=\"1\"   x:FullRows=\"1\" ss:DefaultColumnWidth=\"54\" ss:DefaultRowHeight=\"14.25\">";
             strbHeader.Replace("${TableStart}", tableStart);
 
-            if (model.LeaveingReportIlist != null)
+            if (model.LeavingReportIList != null)
             {
-                foreach (CcLeavingReportModel data in model.LeaveingReportIlist)
+                foreach (CcLeavingReportModel data in model.LeavingReportIList)
                 {
                     sb.Append("<Row ss:AutoFitHeight=\"0\">\n");
                     sb.Append("\t<Cell ss:Index=\"2\"><Data ss:Type=\"String\">" + data.LeavingCode + "</Data></Cell>\n");
@@ -881,10 +881,10 @@ namespace BELTETRA.Web.Vacation.Controllers
             SelectListItem emptyItem = new SelectListItem() { Text = "-- 请选择 --", Value = "" };
             srList.Add(emptyItem);
 
-            srList.AddRange(sItem.Select(leve => new SelectListItem
+            srList.AddRange(sItem.Select(level => new SelectListItem
             {
-                Value = leve.Key,
-                Text = leve.Value,
+                Value = level.Key,
+                Text = level.Value,
             }));
             return srList;
         }
@@ -916,11 +916,11 @@ namespace BELTETRA.Web.Vacation.Controllers
         {
             try
             {
-                string[] type = Request.QueryString["value"].Split(',');
+                string[] valueAndType = Request.QueryString["value"].Split(',');
                 string strResult = "N";
-                if (!type[0].IsNullOrEmpty() && !type[1].IsNullOrEmpty())
+                if (!valueAndType[0].IsNullOrEmpty() && !valueAndType[1].IsNullOrEmpty())
                 {
-                    if (_service.CheckDataIsExists(type[0], type[1]))
+                    if (_service.CheckDataIsExists(valueAndType[0], valueAndType[1]))
                     {
                         strResult = "Y";
                     }
@@ -940,9 +940,9 @@ namespace BELTETRA.Web.Vacation.Controllers
         {
             try
             {
-                string type = Request.QueryString["value"];
+                string email = Request.QueryString["value"];
                 string strResult = "N";
-                if (_service.CheckEmailIsExists(type))
+                if (_service.CheckEmailIsExists(email))
                 {
                     strResult = "Y";
                 }
@@ -960,7 +960,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             {
                 string userName = Request.QueryString["value"];
                 string strResult = "N";
-                if (_service.CheckLoginNameIsExits(userName))
+                if (_service.CheckLoginNameIsExists(userName))
                 {
                     strResult = "Y";
                 }
@@ -1035,9 +1035,9 @@ namespace BELTETRA.Web.Vacation.Controllers
             {
                 //处理类型
                 List<SelectListItem> BusinessTypelist = new List<SelectListItem>();
-                var BusinessTypelist1 = tool.GetDictionaryList("BusinessTypeCall");
+                var businessTypes = tool.GetDictionaryList("BusinessTypeCall");
                 BusinessTypelist.Add(item);
-                foreach (var dictionary in BusinessTypelist1)
+                foreach (var dictionary in businessTypes)
                 {
                     item = new SelectListItem()
                     {
@@ -1049,14 +1049,14 @@ namespace BELTETRA.Web.Vacation.Controllers
                 ViewData["BusinessTypeList"] = BusinessTypelist;
                 //产品类型
                 List<SelectListItem> ProductTypelist = new List<SelectListItem>();
-                var ProductTypelist1 = tool.GetDictionaryList("ProductTypeCall");
+                var productTypes = tool.GetDictionaryList("ProductTypeCall");
                 item = new SelectListItem()
                 {
                     Value = "",
                     Text = "--请选择--"
                 };
                 ProductTypelist.Add(item);
-                foreach (var dictionary in ProductTypelist1)
+                foreach (var dictionary in productTypes)
                 {
                     item = new SelectListItem()
                     {
@@ -1070,101 +1070,101 @@ namespace BELTETRA.Web.Vacation.Controllers
             }
         }
 
-        private void PhoneSummanyDate()
+        private void PhoneSummanyData()
         {
             string filePath = Server.MapPath("~/XMLDocument/Dictionary.xml");
             XMLTools tool = new XMLTools(filePath);
-            List<SelectListItem> list = new List<SelectListItem>();
+            List<SelectListItem> internationLineList = new List<SelectListItem>();
             SelectListItem item = new SelectListItem()
             {
                 Value = "",
                 Text = "--请选择--"
             };
-            var dataLit = tool.GetDictionaryList("InternationLine");
-            list.Add(item);
-            foreach (var dictionary in dataLit)
+            var internationLines = tool.GetDictionaryList("InternationLine");
+            internationLineList.Add(item);
+            foreach (var dictionary in internationLines)
             {
                 item = new SelectListItem()
                 {
                     Value = dictionary.Key,
                     Text = dictionary.Value
                 };
-                list.Add(item);
+                internationLineList.Add(item);
             }
-            ViewData["InternationLine"] = list;
+            ViewData["InternationLine"] = internationLineList;
             item = new SelectListItem()
             {
                 Value = "",
                 Text = "--请选择--"
             };
-            List<SelectListItem> list1 = new List<SelectListItem>();
-            list1.Add(item);
-            var dataLit1 = tool.GetDictionaryList("InlandLine");
-            foreach (var dictionary in dataLit1)
+            List<SelectListItem> inlandLineList = new List<SelectListItem>();
+            inlandLineList.Add(item);
+            var inlandLines = tool.GetDictionaryList("InlandLine");
+            foreach (var dictionary in inlandLines)
             {
                 item = new SelectListItem()
                 {
                     Value = dictionary.Key,
                     Text = dictionary.Value
                 };
-                list1.Add(item);
+                inlandLineList.Add(item);
             }
-            ViewData["InlandLine"] = list1;
+            ViewData["InlandLine"] = inlandLineList;
             item = new SelectListItem()
             {
                 Value = "",
                 Text = "--请选择--"
             };
-            List<SelectListItem> list4 = new List<SelectListItem>();
-            list4.Add(item);
-            var dataLit4 = tool.GetDictionaryList("FreeWalker");
-            foreach (var dictionary in dataLit4)
+            List<SelectListItem> freeWalkerList = new List<SelectListItem>();
+            freeWalkerList.Add(item);
+            var freeWalkers = tool.GetDictionaryList("FreeWalker");
+            foreach (var dictionary in freeWalkers)
             {
                 item = new SelectListItem()
                 {
                     Value = dictionary.Key,
                     Text = dictionary.Value
                 };
-                list4.Add(item);
+                freeWalkerList.Add(item);
             }
-            ViewData["FreeWalker"] = list4;
+            ViewData["FreeWalker"] = freeWalkerList;
 
             item = new SelectListItem()
             {
                 Value = "",
                 Text = "--请选择--"
             };
-            List<SelectListItem> list2 = new List<SelectListItem>();
-            list2.Add(item);
-            var dataLit2 = tool.GetDictionaryList("InforSource");
-            foreach (var dictionary in dataLit2)
+            List<SelectListItem> inforSourceList = new List<SelectListItem>();
+            inforSourceList.Add(item);
+            var inforSources = tool.GetDictionaryList("InforSource");
+            foreach (var dictionary in inforSources)
             {
                 item = new SelectListItem()
                 {
                     Value = dictionary.Key,
                     Text = dictionary.Value
                 };
-                list2.Add(item);
+                inforSourceList.Add(item);
             }
-            ViewData["InforSource"] = list2;
+            ViewData["InforSource"] = inforSourceList;
             item = new SelectListItem()
             {
                 Value = "",
                 Text = "--请选择--"
             };
-            List<SelectListItem> list3 = new List<SelectListItem>();
-            list3.Add(item);
-            var dataLit3 = tool.GetDictionaryList("CustomerType");
-            foreach (var dictionary in dataLit3)
+            List<SelectListItem> customerTypeList = new List<SelectListItem>();
+            customerTypeList.Add(item);
+            var customerTypes = tool.GetDictionaryList("CustomerType");
+            foreach (var dictionary in customerTypes)
             {
                 item = new SelectListItem()
                 {
                     Value = dictionary.Key,
                     Text = dictionary.Value
                 };
-                list3.Add(item);
+                customerTypeList.Add(item);
             }
-            ViewData["CustomerType"] = list3;
+            ViewData["CustomerType"] = customerTypeList;
         }
         /// <summary>
         /// 权限分离时加载客户类型
@@ -1242,12 +1242,12 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <summary>
         /// 前台注册会员成功后发送短信（一般用户注册时应500010）
         /// </summary>
-        /// <param name="leavelName">会员级别全名</param>
+        /// <param name="levelName">会员级别全名</param>
         /// <param name="mobile">手机号码</param>
         /// <param name="memberId">会员Id，新生成的密码存到该会员</param>
-        private void SentMsg(string leavelName, string mobile, int memberId)
+        private void SendMsg(string levelName, string mobile, int memberId)
         {
-            if (leavelName != "一般用户") //不等于1 即不是一般用户
+            if (levelName != "一般用户") //不等于1 即不是一般用户
             {
                 if (mobile != null)
                 {

@@ -23,12 +23,10 @@ namespace BELTETRA.Web.Vacation.Controllers
         public ActionResult InitPage(string HotNumber, string InNumber)
         {
 
-            CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
             EmployeeService employeeService = new EmployeeService();
             CommAreaService commAreaService = new CommAreaService();
-            CrmDistributorsService crmDistributorsService1 = new CrmDistributorsService();
+            CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
             CrmDistributorsModel distributorsModel = new CrmDistributorsModel();
-            CallCenterQModel qModel = new CallCenterQModel();
             Regex regex = new Regex(@"^(13[0-9]|15[0-9]|18[0-9])\d{8}$");
             string checkType = "0";
 
@@ -38,19 +36,19 @@ namespace BELTETRA.Web.Vacation.Controllers
                 if (regex.IsMatch(phoneCode))
                 {
                     InNumber = InNumber.Substring(1);
-                    distributorsModel = crmDistributorsService1.GetModeInfo("", InNumber, "", "", "");
+                    distributorsModel = crmDistributorsService.GetModeInfo("", InNumber, "", "", "");
                     checkType = "0";
                 }
-                else distributorsModel = crmDistributorsService1.GetModeInfo("", "", InNumber, "", "");
+                else distributorsModel = crmDistributorsService.GetModeInfo("", "", InNumber, "", "");
             }
             else if (regex.IsMatch(InNumber))
             {
-                distributorsModel = crmDistributorsService1.GetModeInfo("", InNumber, "", "", "");
+                distributorsModel = crmDistributorsService.GetModeInfo("", InNumber, "", "", "");
                 checkType = "1";
             }
             else
             {
-                distributorsModel = crmDistributorsService1.GetModeInfo("", "", InNumber, "", "");
+                distributorsModel = crmDistributorsService.GetModeInfo("", "", InNumber, "", "");
                 checkType = "1";
             }
             //存值
@@ -58,7 +56,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 Session["InNumber"] = InNumber.ToTrim();
 
             //分销主接口                    
-            string[] strModel = new string[] { "00000", "匿名", InNumber.ToTrim(), "1", HotNumber, checkType };
+            string[] membercall = new string[] { "00000", "匿名", InNumber.ToTrim(), "1", HotNumber, checkType };
 
             if (distributorsModel != null)
             {
@@ -89,22 +87,22 @@ namespace BELTETRA.Web.Vacation.Controllers
 
                 Session["OnlineDistributor"] = distributorsModel;
 
-                strModel[0] = distributorsModel.DistributorsCode;
-                strModel[1] = distributorsModel.OrganName;
-                Session["MemberCall"] = strModel;
+                membercall[0] = distributorsModel.DistributorsCode;
+                membercall[1] = distributorsModel.OrganName;
+                Session["MemberCall"] = membercall;
 
             }
             else
             {
-                CrmDistributorsModel ssModel = new CrmDistributorsModel();
+                CrmDistributorsModel callerModel = new CrmDistributorsModel();
                 if (InNumber.Length == 11)
-                    ssModel.MobilePhone = InNumber;
+                    callerModel.MobilePhone = InNumber;
                 else
-                    ssModel.TelPhone = InNumber;
+                    callerModel.TelPhone = InNumber;
 
-                ViewData["DistributorsModel"] = ssModel;
+                ViewData["DistributorsModel"] = callerModel;
                 Session["OnlineDistributor"] = distributorsModel;
-                Session["MemberCall"] = strModel;
+                Session["MemberCall"] = membercall;
             }
             //订单信息                       
             if (distributorsModel != null)
@@ -133,12 +131,11 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult Query(string DistributorsCode, string MobilePhone, string TelPhone, string OrganName, string employeeID, int pageIndex, int pageSize)
         {
-            CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
             EmployeeService employeeService = new EmployeeService();
             CommAreaService commAreaService = new CommAreaService();
-            CrmDistributorsService crmDistributorsService1 = new CrmDistributorsService();
-            string[] strModel = new string[] { "00000", "匿名", MobilePhone.ToTrim(), "1", "", "1" };
-            CrmDistributorsModel distributorsModel = crmDistributorsService1.GetModeInfo(DistributorsCode, MobilePhone, TelPhone, OrganName, employeeID);
+            CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
+            string[] membercall = new string[] { "00000", "匿名", MobilePhone.ToTrim(), "1", "", "1" };
+            CrmDistributorsModel distributorsModel = crmDistributorsService.GetModeInfo(DistributorsCode, MobilePhone, TelPhone, OrganName, employeeID);
 
             //存值
             if (distributorsModel != null)
@@ -170,15 +167,15 @@ namespace BELTETRA.Web.Vacation.Controllers
 
                 Session["OnlineDistributor"] = distributorsModel;
 
-                strModel[0] = distributorsModel.DistributorsCode;
-                strModel[1] = distributorsModel.OrganName;
+                membercall[0] = distributorsModel.DistributorsCode;
+                membercall[1] = distributorsModel.OrganName;
             }
             else
             {
-                CrmDistributorsModel ssModel = new CrmDistributorsModel();
-                ssModel.MobilePhone = MobilePhone;
-                ssModel.TelPhone = TelPhone;
-                ViewData["DistributorsModel"] = ssModel;
+                CrmDistributorsModel callerModel = new CrmDistributorsModel();
+                callerModel.MobilePhone = MobilePhone;
+                callerModel.TelPhone = TelPhone;
+                ViewData["DistributorsModel"] = callerModel;
                 Session["OnlineDistributor"] = distributorsModel;
             }
             //订单信息                       
@@ -208,13 +205,10 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult QueryPage(string DistributorsCode, string MobilePhone, string TelPhone, string OrganName, int pageIndex, int pageSize)
         {
-            CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
-            EmployeeService employeeService = new EmployeeService();
             CommAreaService commAreaService = new CommAreaService();
-            CrmDistributorsService crmDistributorsService1 = new CrmDistributorsService();
-            CallCenterQModel qModel = new CallCenterQModel();
-            string[] strModel = new string[] { "00000", "匿名", MobilePhone.ToTrim(), "1", "", "1" };
-            CrmDistributorsModel distributorsModel = crmDistributorsService1.GetModeInfo(DistributorsCode, MobilePhone, TelPhone, OrganName, "");
+            CrmDistributorsService crmDistributorsService = new CrmDistributorsService();
+            string[] membercall = new string[] { "00000", "匿名", MobilePhone.ToTrim(), "1", "", "1" };
+            CrmDistributorsModel distributorsModel = crmDistributorsService.GetModeInfo(DistributorsCode, MobilePhone, TelPhone, OrganName, "");
 
             //存值
             if (distributorsModel != null)
@@ -244,15 +238,15 @@ namespace BELTETRA.Web.Vacation.Controllers
 
                 Session["OnlineDistributor"] = distributorsModel;
 
-                strModel[0] = distributorsModel.DistributorsCode;
-                strModel[1] = distributorsModel.OrganName;
+                membercall[0] = distributorsModel.DistributorsCode;
+                membercall[1] = distributorsModel.OrganName;
             }
             else
             {
-                CrmDistributorsModel ssModel = new CrmDistributorsModel();
-                ssModel.MobilePhone = MobilePhone;
-                ssModel.TelPhone = TelPhone;
-                ViewData["DistributorsModel"] = ssModel;
+                CrmDistributorsModel callerModel = new CrmDistributorsModel();
+                callerModel.MobilePhone = MobilePhone;
+                callerModel.TelPhone = TelPhone;
+                ViewData["DistributorsModel"] = callerModel;
                 Session["OnlineDistributor"] = distributorsModel;
             }
             //订单信息                     
@@ -304,7 +298,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         public ActionResult GetPhoneSummanyBySummanyCode(PhoneSummanyQModel qModel)
         {
             InitData();
-            PhoneSummanyDate();
+            PhoneSummanyData();
             PhoneSummanyService phoneSummanyService = new PhoneSummanyService();
             PhoneSummanyQModel model = new PhoneSummanyQModel() { PhoneSummany = phoneSummanyService.GetPhoneSummanyBySummanyCode(qModel.PhoneSummany.SummanyCode), phonePageId = qModel.phonePageId };
             return View("ModifyPhoneSummany", model);
@@ -325,7 +319,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             ViewData["TypeName"] = BELTETRA.Core.Dictionary.FindDictionary("PhoneSummanyType");
             ViewData["CustomerType"] = BELTETRA.Core.Dictionary.FindDictionary("CustomerType");
         }
-        private void PhoneSummanyDate()
+        private void PhoneSummanyData()
         {
             string fileName = Server.MapPath("~/XMLDocument/Dictionary.xml");
             BELTETRA.Core.Tools.XMLTools xml = new BELTETRA.Core.Tools.XMLTools(fileName);
@@ -336,8 +330,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             intItemList.Add(intItemListAll);
             foreach (BELTETRA.Core.Tools.SysDictionary sd in intdt)
             {
-                BELTETRA.Core.Tools.SysDictionary model = sd;
-                SelectListItem SelectItem = new SelectListItem { Value = model.Key, Text = model.Value };
+                SelectListItem SelectItem = new SelectListItem { Value = sd.Key, Text = sd.Value };
                 intItemList.Add(SelectItem);
             }
             ViewData["InternationLine"] = intItemList;
@@ -349,8 +342,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             System.Collections.Generic.IList<BELTETRA.Core.Tools.SysDictionary> inldt = xml.GetDictionaryList("InlandLine");
             foreach (BELTETRA.Core.Tools.SysDictionary sd in inldt)
             {
-                BELTETRA.Core.Tools.SysDictionary model = sd;
-                SelectListItem SelectItem = new SelectListItem { Value = model.Key, Text = model.Value };
+                SelectListItem SelectItem = new SelectListItem { Value = sd.Key, Text = sd.Value };
                 inlItemList.Add(SelectItem);
             }
             ViewData["InlandLine"] = inlItemList;
@@ -362,8 +354,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             System.Collections.Generic.IList<BELTETRA.Core.Tools.SysDictionary> freedt = xml.GetDictionaryList("FreeWalker");
             foreach (BELTETRA.Core.Tools.SysDictionary sd in freedt)
             {
-                BELTETRA.Core.Tools.SysDictionary model = sd;
-                SelectListItem SelectItem = new SelectListItem { Value = model.Key, Text = model.Value };
+                SelectListItem SelectItem = new SelectListItem { Value = sd.Key, Text = sd.Value };
                 freeItemList.Add(SelectItem);
             }
             ViewData["FreeWalker"] = freeItemList;
@@ -375,8 +366,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             System.Collections.Generic.IList<BELTETRA.Core.Tools.SysDictionary> infdt = xml.GetDictionaryList("InforSource");
             foreach (BELTETRA.Core.Tools.SysDictionary sd in infdt)
             {
-                BELTETRA.Core.Tools.SysDictionary model = sd;
-                SelectListItem SelectItem = new SelectListItem { Value = model.Key, Text = model.Value };
+                SelectListItem SelectItem = new SelectListItem { Value = sd.Key, Text = sd.Value };
                 infItemList.Add(SelectItem);
             }
             ViewData["InforSource"] = infItemList;
@@ -388,8 +378,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             System.Collections.Generic.IList<BELTETRA.Core.Tools.SysDictionary> customerdt = xml.GetDictionaryList("CustomerType");
             foreach (BELTETRA.Core.Tools.SysDictionary sd in customerdt)
             {
-                BELTETRA.Core.Tools.SysDictionary model = sd;
-                SelectListItem SelectItem = new SelectListItem { Value = model.Key, Text = model.Value };
+                SelectListItem SelectItem = new SelectListItem { Value = sd.Key, Text = sd.Value };
                 customerItemList.Add(SelectItem);
             }
             ViewData["CustomerType"] = customerItemList;
