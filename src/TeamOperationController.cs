@@ -273,11 +273,10 @@ namespace Vacation.Controllers
         }
         public TeamOperationQModel GetVtTravellerModelList(string teamCode)
         {
-            var model = new TeamOperationQModel()
+            return new TeamOperationQModel()
             {
                 TravellerList = _session.GetTraveller1(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml")),
             };
-            return model;
         }
         /// <summary>
         /// 去港澳名单的Session值
@@ -671,7 +670,7 @@ namespace Vacation.Controllers
                     try
                     {
                         attach.FileName = attach.FilePath.Split('/')[attach.FilePath.Split('/').Length - 1];
-                        var result_1 = _session.AddTeaInGroupNotice(attach);
+                        _session.AddTeaInGroupNotice(attach);
                         _session.AddTeamOperateRecord(new TeamOperateRecordModel()
                         {
                             TeamNum = qmodel.OrdersModel.TeamNum,
@@ -771,7 +770,7 @@ namespace Vacation.Controllers
                         {
                             attach.OrdersCode = qmodel.OrdersModel.OrdersCode;
                             attach.FileName = attach.FilePath.Split('/')[attach.FilePath.Split('/').Length - 1];
-                            var result_1 = _session.AddTeaOutGroupNotice(attach);
+                            _session.AddTeaOutGroupNotice(attach);
                             _session.AddTeamOperateRecord(new TeamOperateRecordModel()
                                         {
                                             TeamNum = qmodel.OrdersModel.TeamNum,
@@ -814,7 +813,7 @@ namespace Vacation.Controllers
                             attach.OrdersCode = qmodel.OrdersModel.OrdersCode;
                             attach.FileName = attach.FilePath.Split('/')[attach.FilePath.Split('/').Length - 1];
                             attach.BalanceFileName = attach.BalanceFilePath.Split('/')[attach.BalanceFilePath.Split('/').Length - 1];
-                            var result_1 = _session.AddTeaOutGroupNotice(attach);
+                            _session.AddTeaOutGroupNotice(attach);
                             _session.AddTeamOperateRecord(new TeamOperateRecordModel()
                             {
                                 TeamNum = qmodel.OrdersModel.TeamNum,
@@ -1131,8 +1130,7 @@ namespace Vacation.Controllers
             System.Net.WebResponse reponse = wr.GetResponse();
             System.IO.Stream stream = reponse.GetResponseStream();
             System.IO.StreamReader sr = new System.IO.StreamReader(stream, System.Text.Encoding.GetEncoding("utf-8"));
-            string str2 = sr.ReadToEnd();
-            return str2;
+            return sr.ReadToEnd();
         }
 
         /// <summary>

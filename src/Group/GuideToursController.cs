@@ -94,8 +94,7 @@ namespace Vacation.Controllers.Group
             WebResponse wResp = myReq.GetResponse();
             System.IO.Stream respStream = wResp.GetResponseStream();
             StreamReader reader = new StreamReader(respStream, Encoding.GetEncoding("utf-8"));
-            string text = reader.ReadToEnd();
-            return text;
+            return reader.ReadToEnd();
         }
         /// <summary>
         /// 单页方法

@@ -120,11 +120,9 @@ namespace Vacation.Controllers.Group
         public void InitOrderCode(IList<VtOrdersModel> ordersModelList, IList<VtOrdersModel> ordersModelListCan)
         {
             IList<VtOrdersModel> li = ordersModelList;
-            li = ordersModelList;
             foreach (VtOrdersModel model in ordersModelListCan)
             {
-                VtOrdersModel _model = model;
-                li.Add(_model);
+                li.Add(model);
             }
             List<SelectListItem> selectListItem = new List<SelectListItem>();
             SelectListItem selectItem = new SelectListItem
@@ -145,8 +143,7 @@ namespace Vacation.Controllers.Group
             ViewData["InitOrderList"] = selectListItem;
             foreach (VtOrdersModel model in ordersModelListCan)
             {
-                VtOrdersModel _model = model;
-                li.Remove(_model);
+                li.Remove(model);
             }
         }
 
@@ -516,7 +513,7 @@ namespace Vacation.Controllers.Group
                     qModel.ResourceBalanceList = _session.SerachResourceBalanceSupply(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
-                    decimal? PayTotalPrice = new decimal(0);
+                    decimal? PayTotalPrice = 0;
                     qModel.ResourceBalance = new VtResourceBalanceModel();
                     qModel.ResourceBalance.isMoney = "";
                     foreach (var ele in qModel.ResourceBalanceList)
@@ -564,7 +561,7 @@ namespace Vacation.Controllers.Group
                     qModel.ResourceBalanceList = _session.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, "");
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
-                    decimal? PayTotalPrice = new decimal(0);
+                    decimal? PayTotalPrice = 0;
                     qModel.ResourceBalance = new VtResourceBalanceModel();
                     qModel.ResourceBalance.isMoney = "";
                     foreach (var ele in qModel.ResourceBalanceList)
@@ -627,7 +624,7 @@ namespace Vacation.Controllers.Group
             {
                 TeamCheckQModel qModel = new TeamCheckQModel();
                 qModel.ResourceBalanceList = _session.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
-                decimal? PayTotalPrice = new decimal(0);
+                decimal? PayTotalPrice = 0;
                 foreach (var ele in qModel.ResourceBalanceList)
                 {
                     PayTotalPrice = PayTotalPrice + ele.DrawMoney;
@@ -704,7 +701,7 @@ namespace Vacation.Controllers.Group
                     qModel.ResourceListTicket = _session.GetResourceCheckTicketModelByOrder(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode);
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
-                    decimal? PayTotalPrice = new decimal(0);
+                    decimal? PayTotalPrice = 0;
                     foreach (var ele in qModel.ResourceBalanceList)
                     {
                         if (ele.DrawState == 0)
@@ -1251,9 +1248,8 @@ namespace Vacation.Controllers.Group
                 var j = 0;
                 if (qmodel.ResourceList != null)
                 {
-                    foreach (VtResourceCheckModel model in qmodel.ResourceList)
+                    foreach (VtResourceCheckModel _model in qmodel.ResourceList)
                     {
-                        VtResourceCheckModel _model = model;
                         j++;
                         var ResourcesTypeValue = _model.ResourcesTypeValue == null ? "" : _model.ResourcesTypeValue.Value;
                         var Currency = _model.CurrencyValue == null ? "" : _model.CurrencyValue.Value;
@@ -1279,9 +1275,8 @@ namespace Vacation.Controllers.Group
                 }
                 if (qmodel.TeamResourceList != null)
                 {
-                    foreach (VtResourceCheckModel model in qmodel.TeamResourceList)
+                    foreach (VtResourceCheckModel _model in qmodel.TeamResourceList)
                     {
-                        VtResourceCheckModel _model = model;
                         j++;
                         var ResourcesTypeValue = _model.ResourcesTypeValue == null ? "" : _model.ResourcesTypeValue.Value;
                         var Currency = _model.CurrencyValue == null ? "" : _model.CurrencyValue.Value;

@@ -156,8 +156,7 @@ namespace Vacation.Controllers.Group
             list.Add(firstItem);
             foreach (SysDictionary item in LineClass)
             {
-                SysDictionary tempItem = item;
-                firstItem = new SelectListItem() { Value = tempItem.Key, Text = tempItem.Value };
+                firstItem = new SelectListItem() { Value = item.Key, Text = item.Value };
                 list.Add(firstItem);
             }
             ViewData["LineClassList"] = list;
@@ -169,8 +168,7 @@ namespace Vacation.Controllers.Group
             list1.Add(firstItem1);
             foreach (SysDictionary item in GetThroughType)
             {
-                SysDictionary tempItem = item;
-                firstItem1 = new SelectListItem() { Value = tempItem.Key, Text = tempItem.Value };
+                firstItem1 = new SelectListItem() { Value = item.Key, Text = item.Value };
                 list1.Add(firstItem1);
             }
             ViewData["TramStateList"] = list1;
@@ -187,8 +185,7 @@ namespace Vacation.Controllers.Group
             list.Add(firstItem);
             foreach (SysDictionary item in LineClass)
             {
-                SysDictionary tempItem = item;
-                firstItem = new SelectListItem() { Value = tempItem.Key, Text = tempItem.Value };
+                firstItem = new SelectListItem() { Value = item.Key, Text = item.Value };
                 list.Add(firstItem);
             }
             ViewData["ApprovalStatusList"] = list;
@@ -206,8 +203,7 @@ namespace Vacation.Controllers.Group
             list.Add(firstItem);
             foreach (SysDictionary item in ProductType)
             {
-                SysDictionary tempItem = item;
-                firstItem = new SelectListItem() { Value = tempItem.Key, Text = tempItem.Value };
+                firstItem = new SelectListItem() { Value = item.Key, Text = item.Value };
                 list.Add(firstItem);
             }
             ViewData["ProductTypeList"] = list;
@@ -370,7 +366,7 @@ namespace Vacation.Controllers.Group
                     int UsedQuota = 0;//已使用配额
                     int AvailableQuota = 0;//可使用配额
                     Int32 i = 0;
-                    foreach (TeamGroupModel model in (List<TeamGroupModel>)tmodel.TeamGroupList)
+                    foreach (TeamGroupModel model in tmodel.TeamGroupList)
                     {
                         // Each group becomes one block of rows, one row per sales channel; the
                         // group-level columns are merged down across them. For 3 channels,

@@ -224,7 +224,7 @@ namespace Vacation.Controllers.Group
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(teamLeaderModel.LeaderName) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(teamLeaderModel.TravellerSpell) + "</Data></Cell>\n";
                     // A Sex of 1 prints female. Any other value, null included, prints male.
-                    row += "\t<Cell><Data ss:Type=\"String\">" + (teamLeaderModel.Sex == 1 && teamLeaderModel.Sex != null ? "女" : "男") + "</Data></Cell>\n";
+                    row += "\t<Cell><Data ss:Type=\"String\">" + (teamLeaderModel.Sex == 1 ? "女" : "男") + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(papersType) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(teamLeaderModel.PapersNum) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + Convertor.ToDateFormat(teamLeaderModel.IssueDate) + "</Data></Cell>\n";
@@ -245,7 +245,7 @@ namespace Vacation.Controllers.Group
                     // A CardType of 1 takes the child flag from the card number. Any other type
                     // uses the birthday: someone born later than today minus 12 years is flagged
                     // "CHD". Without a birthday the flag is blank.
-                    if (vtTravellerModel.CardType == 1 && vtTravellerModel.CardType != null)
+                    if (vtTravellerModel.CardType == 1)
                         vtTravellerModel.IsChild = IsChd(vtTravellerModel.CardNum);
                     else
                     {
@@ -264,7 +264,7 @@ namespace Vacation.Controllers.Group
                     row += "\t<Cell><Data ss:Type=\"String\">" + j + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.TravellerName) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.TravellerSpell) + "</Data></Cell>\n";
-                    row += "\t<Cell><Data ss:Type=\"String\">" + (vtTravellerModel.TravellerSex == 1 && vtTravellerModel.TravellerSex != null ? "女" : "男") + "</Data></Cell>\n";
+                    row += "\t<Cell><Data ss:Type=\"String\">" + (vtTravellerModel.TravellerSex == 1 ? "女" : "男") + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(papersType) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.CardNum) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + Convertor.ToDateFormat(vtTravellerModel.IssueDate) + "</Data></Cell>\n";
@@ -334,7 +334,7 @@ namespace Vacation.Controllers.Group
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + j + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + XmlText(teamLeaderModel.LeaderName) + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + XmlText(teamLeaderModel.TravellerSpell) + "</Data></Cell>\n");
-                table.Append("\t<Cell><Data ss:Type=\"String\">" + (teamLeaderModel.Sex == 1 && teamLeaderModel.Sex != null ? "女" : "男") + "</Data></Cell>\n");
+                table.Append("\t<Cell><Data ss:Type=\"String\">" + (teamLeaderModel.Sex == 1 ? "女" : "男") + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\">领队</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n");
                 table.Append("</Row>\n");
@@ -345,7 +345,7 @@ namespace Vacation.Controllers.Group
             {
                 // The same child rule as in PrintTravel: a CardType of 1 is judged by the card
                 // number, other types by the birthday against a 12-year cutoff.
-                if (vtTravellerModel.CardType == 1 && vtTravellerModel.CardType != null)
+                if (vtTravellerModel.CardType == 1)
                     vtTravellerModel.IsChild = IsChd(vtTravellerModel.CardNum);
                 else
                 {
@@ -361,7 +361,7 @@ namespace Vacation.Controllers.Group
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + j + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.TravellerName) + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.TravellerSpell) + "</Data></Cell>\n");
-                table.Append("\t<Cell><Data ss:Type=\"String\">" + (vtTravellerModel.TravellerSex == 1 && vtTravellerModel.TravellerSex != null ? "女" : "男") + "</Data></Cell>\n");
+                table.Append("\t<Cell><Data ss:Type=\"String\">" + (vtTravellerModel.TravellerSex == 1 ? "女" : "男") + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.IsChild) + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n");
                 table.Append("</Row>\n");
@@ -413,7 +413,7 @@ namespace Vacation.Controllers.Group
             }
             // The age check uses calendar years only. If the parsed year is 10 years before the
             // current one, 10 < 12 gives "CHD", whatever the birth month.
-            if (!(DateTime.Now.Year - year < 12))
+            if (DateTime.Now.Year - year >= 12)
             {
                 return "";
                
@@ -472,15 +472,14 @@ namespace Vacation.Controllers.Group
             {
                 _session.UpdateTravel(qModel.Traveller);
                 string Stracontent = "";
-                Int32 Content = 0;
                 // The log text depends on IsLeader. When it is null, the operation record is still
                 // written, with empty content.
-                if (qModel.Traveller.IsLeader == 1 && qModel.Traveller.IsLeader != null)
+                if (qModel.Traveller.IsLeader == 1)
                 {
                     Stracontent = "修改出行人（领队）领队名称：" + qModel.Traveller.TravellerName;
                     
                 }
-                else if (qModel.Traveller.IsLeader == 0 && qModel.Traveller.IsLeader != null)
+                else if (qModel.Traveller.IsLeader == 0)
                 {
                     Stracontent = "修改出行人Code：" + qModel.Traveller.TravellerCode +"出行人名称："+ qModel.Traveller.TravellerName;
                     
@@ -583,7 +582,7 @@ namespace Vacation.Controllers.Group
                         row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.TravellerName) + "</Data></Cell>\n";
                         row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.IsChild) + "</Data></Cell>\n";
                         row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.TravellerSpell) + "</Data></Cell>\n";
-                        row += "\t<Cell><Data ss:Type=\"String\">" + (travellerModel.TravellerSex == 1 && travellerModel.TravellerSex != null ? "女" : "男") + "</Data></Cell>\n";
+                        row += "\t<Cell><Data ss:Type=\"String\">" + (travellerModel.TravellerSex == 1 ? "女" : "男") + "</Data></Cell>\n";
                         row += "\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n";
                         row += "</Row>\n";
                         j++;
@@ -598,7 +597,7 @@ namespace Vacation.Controllers.Group
                             row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.TravellerName) + "</Data></Cell>\n";
                             row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.IsChild) + "</Data></Cell>\n";
                             row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.TravellerSpell) + "</Data></Cell>\n";
-                            row += "\t<Cell><Data ss:Type=\"String\">" + (travellerModel.TravellerSex == 1 && travellerModel.TravellerSex != null ? "女" : "男") + "</Data></Cell>\n";
+                            row += "\t<Cell><Data ss:Type=\"String\">" + (travellerModel.TravellerSex == 1 ? "女" : "男") + "</Data></Cell>\n";
                             row += "\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n";
                             row += "</Row>\n";
                             j++;
@@ -611,7 +610,7 @@ namespace Vacation.Controllers.Group
                             row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.TravellerName) + "</Data></Cell>\n";
                             row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.IsChild) + "</Data></Cell>\n";
                             row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.TravellerSpell) + "</Data></Cell>\n";
-                            row += "\t<Cell><Data ss:Type=\"String\">" + (travellerModel.TravellerSex == 1 && travellerModel.TravellerSex != null ? "女" : "男") + "</Data></Cell>\n";
+                            row += "\t<Cell><Data ss:Type=\"String\">" + (travellerModel.TravellerSex == 1 ? "女" : "男") + "</Data></Cell>\n";
                             row += "\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n";
                             row += "</Row>\n";
                             j++;
@@ -631,7 +630,7 @@ namespace Vacation.Controllers.Group
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.LeaderName) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.TravellerSpell) + "</Data></Cell>\n";
-                    row += "\t<Cell><Data ss:Type=\"String\">" + (vtTravellerModel.Sex == 1 && vtTravellerModel.Sex != null ? "女" : "男") + "</Data></Cell>\n";
+                    row += "\t<Cell><Data ss:Type=\"String\">" + (vtTravellerModel.Sex == 1 ? "女" : "男") + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n";
                     row += "</Row>\n";
                     tn = "";

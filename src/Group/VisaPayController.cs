@@ -495,9 +495,8 @@ namespace Vacation.Controllers.Group
                     {
                         balanceservice.Insert(model);
                         var resourcecheck = checkservice.GetResourceCheckVisaByTeamNum(TramNum, ResourceCode);
-                        foreach (VtResourceCheckModel a in resourcecheck)
+                        foreach (VtResourceCheckModel checkmodel in resourcecheck)
                         {
-                            VtResourceCheckModel checkmodel = a;
                             VtResourceBalanceDetailModel detailmodel = new VtResourceBalanceDetailModel();
                             detailmodel.ResourceDrawCode = model.ResourceDrawCode;
                             detailmodel.ResourceCheckCode = checkmodel.ResourceCheckCode;
@@ -508,9 +507,8 @@ namespace Vacation.Controllers.Group
                         // is marked IsGetMoney = 2 only after all detail rows are written, so a
                         // failure part-way leaves no check marked as requested without its link.
                         var resourcecheckback = checkservice.GetResourceCheckVisaByTeamNum(TramNum, ResourceCode);
-                        foreach (VtResourceCheckModel a in resourcecheckback)
+                        foreach (VtResourceCheckModel checkmodel in resourcecheckback)
                         {
-                            VtResourceCheckModel checkmodel = a;
                             checkmodel.IsGetMoney = 2;
                             checkservice.UpdateVtResourceById(checkmodel);
                         }
