@@ -275,7 +275,7 @@ namespace Vacation.Controllers
         {
             return new TeamOperationQModel()
             {
-                TravellerList = _session.GetTraveller1(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                TravellerList = _session.GetTravellerByName(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml")),
             };
         }
         /// <summary>
@@ -670,7 +670,7 @@ namespace Vacation.Controllers
                     try
                     {
                         attach.FileName = attach.FilePath.Split('/')[attach.FilePath.Split('/').Length - 1];
-                        _session.AddTeaInGroupNotice(attach);
+                        _session.AddTeamInGroupNotice(attach);
                         _session.AddTeamOperateRecord(new TeamOperateRecordModel()
                         {
                             TeamNum = qmodel.OrdersModel.TeamNum,
@@ -770,7 +770,7 @@ namespace Vacation.Controllers
                         {
                             attach.OrdersCode = qmodel.OrdersModel.OrdersCode;
                             attach.FileName = attach.FilePath.Split('/')[attach.FilePath.Split('/').Length - 1];
-                            _session.AddTeaOutGroupNotice(attach);
+                            _session.AddTeamOutGroupNotice(attach);
                             _session.AddTeamOperateRecord(new TeamOperateRecordModel()
                                         {
                                             TeamNum = qmodel.OrdersModel.TeamNum,
@@ -813,7 +813,7 @@ namespace Vacation.Controllers
                             attach.OrdersCode = qmodel.OrdersModel.OrdersCode;
                             attach.FileName = attach.FilePath.Split('/')[attach.FilePath.Split('/').Length - 1];
                             attach.BalanceFileName = attach.BalanceFilePath.Split('/')[attach.BalanceFilePath.Split('/').Length - 1];
-                            _session.AddTeaOutGroupNotice(attach);
+                            _session.AddTeamOutGroupNotice(attach);
                             _session.AddTeamOperateRecord(new TeamOperateRecordModel()
                             {
                                 TeamNum = qmodel.OrdersModel.TeamNum,

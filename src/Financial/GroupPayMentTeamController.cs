@@ -192,7 +192,7 @@ namespace Vacation.Controllers.Financial
                 // operation record with OpState 10 is logged first, then the record is created and
                 // read back, so CheckCode below comes from a stored row.
                 teamcheck = _teamsession.GetTeamCheck(model.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                teamcheck.TeamCheckModel = _teamsession.ExitTeamCheck(model.TeamNum);
+                teamcheck.TeamCheckModel = _teamsession.ExistTeamCheck(model.TeamNum);
                 if (teamcheck.TeamCheckModel == null)
                 {
                     _teamsession.AddTeamOperateRecord(new TeamOperateRecordModel()
@@ -202,7 +202,7 @@ namespace Vacation.Controllers.Financial
                         OperatorContent = "制作单团核算"
                     });
                     _teamsession.AddTeamCheck(teamcheck);
-                    teamcheck.TeamCheckModel = _teamsession.ExitTeamCheck(model.TeamNum);
+                    teamcheck.TeamCheckModel = _teamsession.ExistTeamCheck(model.TeamNum);
                 }
                 // CheckCode is read from the re-fetched record, which must exist after the create
                 // step above.

@@ -33,11 +33,11 @@ namespace Vacation.Controllers.Group
                 TeamCheckQModel model = new TeamCheckQModel();
                 model = _session.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 Session["IsGathering"] = model.TeamGroupModel.IsGathering;
-                model.TeamCheckModel = _session.ExitTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
                     _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExitTeamCheck(code);
+                    model.TeamCheckModel = _session.ExistTeamCheck(code);
                 }
                 model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 InitOrderCode(model.OrdersModelList, model.OrdersModelListCan);
@@ -58,7 +58,7 @@ namespace Vacation.Controllers.Group
                 InitBackReasons();
                 TeamCheckQModel model = new TeamCheckQModel();
                 model = _session.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                model.TeamCheckModel = _session.ExitTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
                 model.IsCheck = true;
 
                 if (model.TeamGross < 0)
@@ -82,7 +82,7 @@ namespace Vacation.Controllers.Group
                         OperatorContent = "制作单团核算"
                     });
                     _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExitTeamCheck(code);
+                    model.TeamCheckModel = _session.ExistTeamCheck(code);
                 }
                 model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamPM/TeamCheck", model);
@@ -101,11 +101,11 @@ namespace Vacation.Controllers.Group
                 InitDateResources();
                 TeamCheckQModel model = new TeamCheckQModel();
                 model = _session.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                model.TeamCheckModel = _session.ExitTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
                     _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExitTeamCheck(code);
+                    model.TeamCheckModel = _session.ExistTeamCheck(code);
                 }
                 model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamCheck/TeamCheckOp", model);
@@ -156,11 +156,11 @@ namespace Vacation.Controllers.Group
                 TeamCheckQModel model = new TeamCheckQModel();
                 model = _session.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 Session["IsGathering"] = model.TeamGroupModel.IsGathering;
-                model.TeamCheckModel = _session.ExitTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
                     _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExitTeamCheck(code);
+                    model.TeamCheckModel = _session.ExistTeamCheck(code);
                 }
                 model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 ViewData["IsOutGroup"] = "0";
@@ -275,7 +275,7 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                if (_session.ExitResourceBalance(code))
+                if (_session.ExistResourceBalance(code))
                     return Content("抱歉，此成本已请款，无法删除！");
                 _session.DeleteTeamResource(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return SeachTeamResource(tramNum);
@@ -510,7 +510,7 @@ namespace Vacation.Controllers.Group
                         SupplierCode = model.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    qModel.ResourceBalanceList = _session.SerachResourceBalanceSupply(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    qModel.ResourceBalanceList = _session.SearchResourceBalanceSupply(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
                     decimal? PayTotalPrice = 0;
@@ -558,7 +558,7 @@ namespace Vacation.Controllers.Group
                         SupplierCode = model.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    qModel.ResourceBalanceList = _session.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, "");
+                    qModel.ResourceBalanceList = _session.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, "");
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
                     decimal? PayTotalPrice = 0;
@@ -623,7 +623,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 TeamCheckQModel qModel = new TeamCheckQModel();
-                qModel.ResourceBalanceList = _session.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                qModel.ResourceBalanceList = _session.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                 decimal? PayTotalPrice = 0;
                 foreach (var ele in qModel.ResourceBalanceList)
                 {
@@ -697,7 +697,7 @@ namespace Vacation.Controllers.Group
                         SupplierCode = model.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    qModel.ResourceBalanceList = _session.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    qModel.ResourceBalanceList = _session.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     qModel.ResourceListTicket = _session.GetResourceCheckTicketModelByOrder(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode);
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
@@ -834,7 +834,7 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                _session.UpdateTeamGrouState(new TeamGroupModel() { TramNum = code, ApprovalStatus = state,ApprovalStatusAgo = ApprovalStatusAgo }, Server.MapPath("~/XMLDocument/Dictionary.xml"), remark,teamCheckCode,backReasons);
+                _session.UpdateTeamGroupState(new TeamGroupModel() { TramNum = code, ApprovalStatus = state,ApprovalStatusAgo = ApprovalStatusAgo }, Server.MapPath("~/XMLDocument/Dictionary.xml"), remark,teamCheckCode,backReasons);
                 return Json("dd");
             }
             catch (Exception ex)
@@ -1129,7 +1129,7 @@ namespace Vacation.Controllers.Group
                 InitDateResources();
                 TeamCheckQModel model = new TeamCheckQModel();
                 model = _session.GetTeamCheckByFinance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                model.TeamCheckModel = _session.ExitTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
                     _session.AddTeamOperateRecord(new TeamOperateRecordModel()
@@ -1139,7 +1139,7 @@ namespace Vacation.Controllers.Group
                         OperatorContent = "制作单团核算"
                     });
                     _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExitTeamCheck(code);
+                    model.TeamCheckModel = _session.ExistTeamCheck(code);
                 }
                 model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamCheck/TeamCheckFinance", model);
@@ -1159,11 +1159,11 @@ namespace Vacation.Controllers.Group
                 InitDateResources();
                 TeamCheckQModel model = new TeamCheckQModel();
                 model = _session.GetTeamCheckByFinance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                model.TeamCheckModel = _session.ExitTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
                     _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExitTeamCheck(code);
+                    model.TeamCheckModel = _session.ExistTeamCheck(code);
                 }
                 _session.UpdatePrint(code);
                 return View("../Group/TeamCheck/TeamCheckFinPrint", model);
@@ -1195,7 +1195,7 @@ namespace Vacation.Controllers.Group
                 TeamCheckQModel qmodel = new TeamCheckQModel();
                 //获取先关信息 
                 qmodel = _session.GetTeamCheckByFinance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                qmodel.TeamCheckModel = _session.ExitTeamCheck(teamCode);//检查核算是否已做过
+                qmodel.TeamCheckModel = _session.ExistTeamCheck(teamCode);//检查核算是否已做过
                 var revenue = "";
                 if (qmodel.OrdersList != null)
                 {
@@ -1415,7 +1415,7 @@ namespace Vacation.Controllers.Group
                         SupplierCode = model.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    qModel.ResourceBalanceList = _session.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    qModel.ResourceBalanceList = _session.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     qModel.ResourceListTicket = _session.GetResourceCheckTicketModelByOrder(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode);
                     if (qModel.ResourceBalance == null)
                     {

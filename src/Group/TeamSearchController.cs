@@ -219,7 +219,7 @@ namespace Vacation.Controllers.Group
             {
                 TeamSearchQModel tmodel = new TeamSearchQModel()
                 {
-                    TeamHistoryList = _session.SearchTeamHispory(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
+                    TeamHistoryList = _session.SearchTeamHistory(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
                 };
                 return View("../Group/TeamSearch/OperateHistory", tmodel);
             }
@@ -240,7 +240,7 @@ namespace Vacation.Controllers.Group
             {
                 TeamSearchQModel tmodel = new TeamSearchQModel()
                 {
-                    TeamHistoryList = _session.SearchTeamHispory(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
+                    TeamHistoryList = _session.SearchTeamHistory(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
                 };
            
                 return View("../Group/TeamSearch/TeamOperateHistory", tmodel);

@@ -57,7 +57,7 @@ namespace Vacation.Controllers.Group
             {
                 TeamTicketQModel qModel = new TeamTicketQModel()
                 {
-                    ResourceBalanceList = _session.SerachResourceBalance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
+                    ResourceBalanceList = _session.SearchResourceBalance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
                 };
                 // Totals are computed from the list just loaded, so they always match the rows
                 // shown.
@@ -79,7 +79,7 @@ namespace Vacation.Controllers.Group
         /// <returns></returns>
         public ActionResult PaymentRequest(string code, string teamCode)
         {
-            VtResourceBalanceModel qModel = _session.SerachResourceBalanceModel(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), code);
+            VtResourceBalanceModel qModel = _session.SearchResourceBalanceModel(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), code);
             // The resource's currency and name come from a second lookup and are copied onto the
             // balance before display.
             HotResourcesModel hrModel = _session.ResourceBalanceModel(qModel.ResourceCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));

@@ -60,7 +60,7 @@ namespace Vacation.Controllers.Group
                 model.ResourceListTicket = Teamcheckservice.GetOrderVisaByTeamNum(teamCode);
                 model.TeamGroupModel = _session.GetTeamModelInfo(teamCode);
                 //初始化签证请款记录
-                model.ResourceBalanceList = Teamcheckservice.SerachBalanceVisa(new VtResourceBalanceModel
+                model.ResourceBalanceList = Teamcheckservice.SearchBalanceVisa(new VtResourceBalanceModel
                 {
                     TeamNum = teamCode,
                     ResourceType = 5
@@ -85,7 +85,7 @@ namespace Vacation.Controllers.Group
                 TeamCheckQModel model = new TeamCheckQModel();
 
                 //初始化签证请款记录
-                model.ResourceBalanceList = Teamcheckservice.SerachBalanceVisa(new VtResourceBalanceModel
+                model.ResourceBalanceList = Teamcheckservice.SearchBalanceVisa(new VtResourceBalanceModel
                 {
                     TeamNum = teamCode,
                     ResourceType = 5
@@ -122,7 +122,7 @@ namespace Vacation.Controllers.Group
                         SupplierCode = rm.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    model.ResourceBalanceList = Teamcheckservice.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    model.ResourceBalanceList = Teamcheckservice.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     model.VtResourceCheckModel.TotalPrice = totalPrice;
                     model.VtResourceCheckModel.TotalPocket = totalPocket;
 
@@ -547,7 +547,7 @@ namespace Vacation.Controllers.Group
                         SupplierCode = rm.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    model.ResourceBalanceList = Teamcheckservice.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    model.ResourceBalanceList = Teamcheckservice.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     model.VtResourceCheckModel.TotalPrice = totalPrice;
                     model.VtResourceCheckModel.TotalPocket = totalPocket;
 
@@ -599,7 +599,7 @@ namespace Vacation.Controllers.Group
                     };
                     // An empty check code is passed so that balances for the resource are not
                     // narrowed to one check record.
-                    model.ResourceBalanceList = Teamcheckservice.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, "");
+                    model.ResourceBalanceList = Teamcheckservice.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, "");
                     decimal? pntotalPay = 0;
                     model.ResourceBalance = new VtResourceBalanceModel();
                     model.ResourceBalance.isMoney = "";
@@ -653,7 +653,7 @@ namespace Vacation.Controllers.Group
                 // seeded from the resource's reserve price.
                 if (model.ResourcesModel != null)
                     model.ResourcesModel.CurrencyName = _xmlTool.GetDictionary("ResourcesCurrencyType", model.ResourcesModel.Currency.ToString());
-                var resources = new ResourceService().GetResourcesLisAll(5);
+                var resources = new ResourceService().GetResourcesListAll(5);
                 List<SelectListItem> resourcecheckvisit = new List<SelectListItem>();
                 SelectListItem item = new SelectListItem() { Value = "", Text = "--请选择--" };
                 resourcecheckvisit.Add(item);
@@ -689,7 +689,7 @@ namespace Vacation.Controllers.Group
                 // this controller.
                 model.ResourcesModel.ResourcesType = 5;
 
-                var resources = new ResourceService().GetResourcesLisAll(5);
+                var resources = new ResourceService().GetResourcesListAll(5);
                 List<SelectListItem> resourcecheckvisit = new List<SelectListItem>();
                 SelectListItem item = new SelectListItem() { Value = "", Text = "--请选择--" };
                 resourcecheckvisit.Add(item);

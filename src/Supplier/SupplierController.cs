@@ -113,7 +113,7 @@ namespace Vacation.Controllers.Supplier
             {
                 #region 数据源
                 TeamTicketManagerService _session = new TeamTicketManagerService();
-                VtResourceBalanceModel _model = _session.SerachResourceBalanceModel(GetOrderModel.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), o.ResourceDrawCode);
+                VtResourceBalanceModel _model = _session.SearchResourceBalanceModel(GetOrderModel.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), o.ResourceDrawCode);
                 HotResourcesModel resModel = _session.ResourceBalanceModel(_model.ResourceCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 _model.CurrencyValue = resModel.CurrencyName;
                 _model.ResourceName = resModel.ResourcesName;
@@ -195,7 +195,7 @@ namespace Vacation.Controllers.Supplier
                 if (resouModel != null)
                 {
                     qModel.VtResourceCheckModel = new VtResourceCheckModel() { TeamNum = teamCode, ResourcesCode = resouModel.ResourcesCode, ResourcesName = resouModel.ResourcesName, SupplierName = resouModel.SupplierName, SupplierCode = resouModel.Supplier, ResourceCheckCode = resourceCheckCode };
-                    qModel.ResourceBalanceList = _session.SerachResourceBalanceSupply(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    qModel.ResourceBalanceList = _session.SearchResourceBalanceSupply(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
                     decimal? totalMoney = new decimal?(0);
@@ -251,7 +251,7 @@ namespace Vacation.Controllers.Supplier
         {
             try
             {
-                TeamCheckQModel qModel = new TeamCheckQModel() { ResourceBalanceList = _session.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode) };
+                TeamCheckQModel qModel = new TeamCheckQModel() { ResourceBalanceList = _session.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode) };
                 decimal? totalMoney = new decimal?(0);
                 foreach (VtResourceBalanceModel m in qModel.ResourceBalanceList)
                 {
@@ -398,7 +398,7 @@ namespace Vacation.Controllers.Supplier
         {
             try
             {
-                if (_session.ExitResourceBalance(code))
+                if (_session.ExistResourceBalance(code))
                     return Content("抱歉，此成本已请款，无法删除！");
                 _session.DeleteTeamResource(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 _session.AddTeamOperateRecord(new TeamOperateRecordModel() { TeamNum = tramNum, OpState = 16, OperatorContent = "外购删除非固定成本,成本code:" + code });

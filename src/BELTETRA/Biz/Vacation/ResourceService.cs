@@ -190,7 +190,7 @@ namespace BELTETRA.Biz.Vacation
         /// <summary>
         /// 某一类型的启用资源（编号、名称）
         /// </summary>
-        public List<SysDictionary> GetResourcesLisAll(int type)
+        public List<SysDictionary> GetResourcesListAll(int type)
         {
             using (var db = DBTools.Open())
                 return db.Query<SysDictionary>("select ResourcesCode as `Key`, ResourcesName as Value from HotResources where ResourcesType = @type and IsValid = 2 order by ResourcesName", new { type }).ToList();

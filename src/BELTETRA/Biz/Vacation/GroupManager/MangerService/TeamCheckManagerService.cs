@@ -93,7 +93,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         /// <summary>
         /// 资源审核的请款记录；成本编号为空时为该资源的全部请款
         /// </summary>
-        public List<VtResourceBalanceModel> SerachResourceBalance(string teamCode, string dictPath, string resourceCode, string resourceCheckCode)
+        public List<VtResourceBalanceModel> SearchResourceBalance(string teamCode, string dictPath, string resourceCode, string resourceCheckCode)
         {
             using (var db = DBTools.Open())
                 return db.Query<VtResourceBalanceModel>("select * from VtResourceBalance where (@teamCode is null or TeamNum = @teamCode) and (@resourceCode is null or ResourceCode = @resourceCode) and (@resourceCheckCode is null or @resourceCheckCode = '' or ResourceCheckCode = @resourceCheckCode) order by ResourceDrawCode", new { teamCode, resourceCode, resourceCheckCode }).ToList();
@@ -102,9 +102,9 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         /// <summary>
         /// 资源审核的请款（不含代收转付的收款）
         /// </summary>
-        public List<VtResourceBalanceModel> SerachResourceBalanceSupply(string teamCode, string dictPath, string resourceCode, string resourceCheckCode)
+        public List<VtResourceBalanceModel> SearchResourceBalanceSupply(string teamCode, string dictPath, string resourceCode, string resourceCheckCode)
         {
-            return SerachResourceBalance(teamCode, dictPath, resourceCode, resourceCheckCode).Where(b => b.FinancingType != 2).ToList();
+            return SearchResourceBalance(teamCode, dictPath, resourceCode, resourceCheckCode).Where(b => b.FinancingType != 2).ToList();
         }
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         /// <summary>
         /// 资源审核是否已请款
         /// </summary>
-        public bool ExitResourceBalance(string code)
+        public bool ExistResourceBalance(string code)
         {
             using (var db = DBTools.Open())
                 return db.ExecuteScalar<int>("select count(*) from VtResourceBalance where ResourceCheckCode = @code", new { code }) > 0;
@@ -199,7 +199,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         /// <summary>
         /// 团某一类型资源的请款单，带资源名、结算方式与付款状态
         /// </summary>
-        public List<VtResourceBalanceModel> SerachBalanceVisa(VtResourceBalanceModel model, string dictPath)
+        public List<VtResourceBalanceModel> SearchBalanceVisa(VtResourceBalanceModel model, string dictPath)
         {
             List<VtResourceBalanceModel> list;
             using (var db = DBTools.Open())
@@ -409,7 +409,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         /// <summary>
         /// 团的核算，未做过时为空
         /// </summary>
-        public TeamCheckModel ExitTeamCheck(string code)
+        public TeamCheckModel ExistTeamCheck(string code)
         {
             using (var db = DBTools.Open())
                 return db.QueryFirstOrDefault<TeamCheckModel>("select * from TeamCheck where TeamNum = @code", new { code });
@@ -447,7 +447,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         /// <summary>
         /// 改团的审核状态（团仍在改前的状态时），记一条审核记录；审核通过时记审核人
         /// </summary>
-        public int UpdateTeamGrouState(TeamGroupModel model, string dictPath, string remark, string teamCheckCode, int? backReasons)
+        public int UpdateTeamGroupState(TeamGroupModel model, string dictPath, string remark, string teamCheckCode, int? backReasons)
         {
             var user = GlobalContext.Current.UserInfo;
             using (var db = DBTools.Open())

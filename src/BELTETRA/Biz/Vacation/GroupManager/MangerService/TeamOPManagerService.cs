@@ -232,7 +232,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         /// <summary>
         /// 按姓名找出行人（选单户名单）
         /// </summary>
-        public List<VtTravellerModel> GetTraveller1(string name, string dictPath)
+        public List<VtTravellerModel> GetTravellerByName(string name, string dictPath)
         {
             List<VtTravellerModel> list;
             using (var db = DBTools.Open())
@@ -305,7 +305,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         /// <summary>
         /// 记一份成团通知书（FilePath 存图片服务器上的相对路径）
         /// </summary>
-        public int AddTeaInGroupNotice(TeamInGroupNoticeModel model)
+        public int AddTeamInGroupNotice(TeamInGroupNoticeModel model)
         {
             model.FilePath = Relative(model.FilePath);
             using (var db = DBTools.Open())
@@ -318,7 +318,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         /// <summary>
         /// 记一份出团通知书及余款账单（FilePath 存图片服务器上的相对路径）
         /// </summary>
-        public int AddTeaOutGroupNotice(TeamOutGroupNoticeModel model)
+        public int AddTeamOutGroupNotice(TeamOutGroupNoticeModel model)
         {
             model.FilePath = Relative(model.FilePath);
             model.BalanceFilePath = Relative(model.BalanceFilePath);
@@ -403,7 +403,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         /// <summary>
         /// 团的操作历史，新的在前，带操作人姓名
         /// </summary>
-        public List<TeamOperateRecordModel> SearchTeamHispory(string code, string dictPath)
+        public List<TeamOperateRecordModel> SearchTeamHistory(string code, string dictPath)
         {
             using (var db = DBTools.Open())
                 return db.Query<TeamOperateRecordModel>("select r.*, e.Name as OperatorName from TeamOperateRecord r left join Employee e on e.EmployeeId = r.OperatorId where r.TeamNum = @code order by r.OperateDate desc, r.Id desc", new { code }).ToList();

@@ -16,7 +16,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
     /// </summary>
     public class TeamTicketManagerService
     {
-        public VtResourceBalanceModel SerachResourceBalanceModel(string teamCode, string dictPath, string drawCode)
+        public VtResourceBalanceModel SearchResourceBalanceModel(string teamCode, string dictPath, string drawCode)
         {
             using (var db = DBTools.Open())
                 return db.QueryFirstOrDefault<VtResourceBalanceModel>("select * from VtResourceBalance where (@teamCode is null or TeamNum = @teamCode) and ResourceDrawCode = @drawCode", new { teamCode, drawCode });
@@ -58,7 +58,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
         /// <summary>
         /// 团的机票请款（交通资源的请款），带资源名与币种
         /// </summary>
-        public List<VtResourceBalanceModel> SerachResourceBalance(string code, string dictPath)
+        public List<VtResourceBalanceModel> SearchResourceBalance(string code, string dictPath)
         {
             var xml = new XMLTools(dictPath);
             using (var db = DBTools.Open())
