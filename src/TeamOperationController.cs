@@ -80,23 +80,23 @@ namespace Vacation.Controllers
         public ActionResult PrintOutGroup(string code)
         {
             BELTETRA.Biz.Vacation.GroupManager.TeamOutGroupNoticeService tig = new BELTETRA.Biz.Vacation.GroupManager.TeamOutGroupNoticeService();
-            BELTETRA.NewModels.Model.Vacation.TeamOutGroupNoticeModel path = tig.GetPath(code);
+            BELTETRA.NewModels.Model.Vacation.TeamOutGroupNoticeModel notice = tig.GetPath(code);
             System.Net.WebClient wc = new System.Net.WebClient();
-            System.IO.Stream inStream = wc.OpenRead(path.FilePath);
-            return File(inStream, "application/save", Url.Encode(path.FileName));
+            System.IO.Stream inStream = wc.OpenRead(notice.FilePath);
+            return File(inStream, "application/save", Url.Encode(notice.FileName));
         }
 
         public ActionResult BalanceBilling(string code)
         {
             BELTETRA.Biz.Vacation.GroupManager.TeamOutGroupNoticeService tig = new BELTETRA.Biz.Vacation.GroupManager.TeamOutGroupNoticeService();
-            BELTETRA.NewModels.Model.Vacation.TeamOutGroupNoticeModel path = tig.GetPath(code);
-            if (path.BalanceFilePath.IsNullOrEmpty())
+            BELTETRA.NewModels.Model.Vacation.TeamOutGroupNoticeModel notice = tig.GetPath(code);
+            if (notice.BalanceFilePath.IsNullOrEmpty())
             {
                 return Content("此订单无出团余款账单！");
             }
             System.Net.WebClient wc = new System.Net.WebClient();
-            System.IO.Stream inStream = wc.OpenRead(path.BalanceFilePath);
-            return File(inStream, "application/save", Url.Encode(path.BalanceFileName));
+            System.IO.Stream inStream = wc.OpenRead(notice.BalanceFilePath);
+            return File(inStream, "application/save", Url.Encode(notice.BalanceFileName));
         }
         #endregion
         /// <summary>
@@ -469,16 +469,16 @@ namespace Vacation.Controllers
         {
             string XMLPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
             XMLTools xt = new XMLTools(XMLPath);
-            List<SelectListItem> list_1 = new List<SelectListItem>();
-            SelectListItem selectlistitem_1 = new SelectListItem() { Value = "", Text = "--请选择--" };
-            IList<SysDictionary> list_2 = xt.GetDictionaryList("CardType");
-            list_1.Add(selectlistitem_1);
-            foreach (var code in list_2)
+            List<SelectListItem> cardTypeList = new List<SelectListItem>();
+            SelectListItem item = new SelectListItem() { Value = "", Text = "--请选择--" };
+            IList<SysDictionary> cardTypes = xt.GetDictionaryList("CardType");
+            cardTypeList.Add(item);
+            foreach (var code in cardTypes)
             {
-                selectlistitem_1 = new SelectListItem() { Value = code.Key, Text = code.Value };
-                list_1.Add(selectlistitem_1);
+                item = new SelectListItem() { Value = code.Key, Text = code.Value };
+                cardTypeList.Add(item);
             }
-            ViewData["LeaderPapersTypeList"] = list_1;
+            ViewData["LeaderPapersTypeList"] = cardTypeList;
         }
         /// <summary>
         /// 添加团领队
@@ -962,8 +962,8 @@ namespace Vacation.Controllers
                 }
 
 
-                string strNum = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/JinZhongLv.xml"));
-                StringBuilder strb = new StringBuilder(strNum);
+                string template = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/JinZhongLv.xml"));
+                StringBuilder strb = new StringBuilder(template);
                 strb.Replace("${TeamNum}", team.TramNum);
                 strb.Replace("${ProductName}", team.ProductName);
                 strb.Replace("${LeaveDate}", team.LeaveDate == null ? "" : team.LeaveDate.Value.ToString("yyyy-MM-dd"));
@@ -1127,8 +1127,8 @@ namespace Vacation.Controllers
             uri = uri + "/GuideTours/Itinerary/?ProductCode=" + productCode + "&isOut=" + isOut;
             
             System.Net.WebRequest wr = System.Net.WebRequest.Create(uri);
-            System.Net.WebResponse reponse = wr.GetResponse();
-            System.IO.Stream stream = reponse.GetResponseStream();
+            System.Net.WebResponse response = wr.GetResponse();
+            System.IO.Stream stream = response.GetResponseStream();
             System.IO.StreamReader sr = new System.IO.StreamReader(stream, System.Text.Encoding.GetEncoding("utf-8"));
             return sr.ReadToEnd();
         }
@@ -1143,13 +1143,13 @@ namespace Vacation.Controllers
         {
             string serverPath = System.Web.HttpContext.Current.Server.MapPath("~/GuideTours/");
             System.Text.Encoding encoder = System.Text.Encoding.GetEncoding("utf-8");
-            string receiveText = System.Web.HttpContext.Current.Server.MapPath("~/Views/Group/GuideTours/Traveller.aspx");
+            string templatePath = System.Web.HttpContext.Current.Server.MapPath("~/Views/Group/GuideTours/Traveller.aspx");
             System.IO.StreamReader streamreader = null;
             System.IO.StreamWriter streamwriter = null;
             string str = "";
             try
             {
-                streamreader = new System.IO.StreamReader(receiveText, encoder);
+                streamreader = new System.IO.StreamReader(templatePath, encoder);
                 str = streamreader.ReadToEnd();
             }
             catch (System.Exception e)
