@@ -44,14 +44,14 @@ namespace Vacation.Controllers.Group
             this.ValidateRequest = false;
             //获取导游单相关信息，没有则生成新的排团单
             GuideToursModel gd = _GuideService.GetGuideToursModel(new GuideToursModel() { TeamCode = teamCode });
-            string GnameFile = "";
+            string page = "";
 
             //如果为空则生成新的
             if (gd == null)
             {
                 //获取单页
-                GnameFile = GetPage(productCode);
-                gd = new GuideToursModel() { TeamCode = teamCode, GuideTours = GnameFile.Replace("../../images/", "http://www.obnetor.cn/images/") };
+                page = GetPage(productCode);
+                gd = new GuideToursModel() { TeamCode = teamCode, GuideTours = page.Replace("../../images/", "http://www.obnetor.cn/images/") };
                 //往本地写文件
                 WriteFile(gd.GuideTours, teamCode);
                 //插入数据
@@ -133,13 +133,13 @@ namespace Vacation.Controllers.Group
                     {
                         traffic += xml.GetDictionary("Traffic", val).Value;
                     }
-                    string dite = "";
-                    string[] arrayDite = model.Diet.Split(',');
-                    foreach (string val in arrayDite)
+                    string diet = "";
+                    string[] arrayDiet = model.Diet.Split(',');
+                    foreach (string val in arrayDiet)
                     {
-                        dite += xml.GetDictionary("DietType", val).Value;
+                        diet += xml.GetDictionary("DietType", val).Value;
                     }
-                    model.DietVlaue = dite;
+                    model.DietVlaue = diet;
                     model.TrafficValue = traffic;
                 }
                 #endregion
@@ -177,13 +177,13 @@ namespace Vacation.Controllers.Group
             string filePath = System.Web.HttpContext.Current.Server.MapPath("~/GuideTours/");
             Encoding coder = Encoding.GetEncoding("utf-8");
 
-            string FilePath = System.Web.HttpContext.Current.Server.MapPath("~/Views/Group/GuideTours/Traveller.aspx");
+            string templatePath = System.Web.HttpContext.Current.Server.MapPath("~/Views/Group/GuideTours/Traveller.aspx");
             StreamReader sr = null;
             StreamWriter sWriter = null;
             string text = "";
             try
             {
-                sr = new StreamReader(FilePath, coder);
+                sr = new StreamReader(templatePath, coder);
                 text = sr.ReadToEnd();
             }
             catch (Exception e)
