@@ -161,17 +161,17 @@ namespace Vacation.Controllers.Group
             }
             ViewData["LineClassList"] = list;
 
-            List<SelectListItem> list1 = new List<SelectListItem>();
+            List<SelectListItem> stateList = new List<SelectListItem>();
 
-            SelectListItem firstItem1 = new SelectListItem() { Value = "", Text = "--请选择--" };
-            IList<SysDictionary> GetThroughType = xml.GetDictionaryList("IsGroup");
-            list1.Add(firstItem1);
-            foreach (SysDictionary item in GetThroughType)
+            SelectListItem stateItem = new SelectListItem() { Value = "", Text = "--请选择--" };
+            IList<SysDictionary> IsGroup = xml.GetDictionaryList("IsGroup");
+            stateList.Add(stateItem);
+            foreach (SysDictionary item in IsGroup)
             {
-                firstItem1 = new SelectListItem() { Value = item.Key, Text = item.Value };
-                list1.Add(firstItem1);
+                stateItem = new SelectListItem() { Value = item.Key, Text = item.Value };
+                stateList.Add(stateItem);
             }
-            ViewData["TramStateList"] = list1;
+            ViewData["TramStateList"] = stateList;
         }
 
         private void InitDataCheckiSRole()
@@ -181,9 +181,9 @@ namespace Vacation.Controllers.Group
             List<SelectListItem> list = new List<SelectListItem>();
 
             SelectListItem firstItem = new SelectListItem() { Value = "", Text = "--请选择--" };
-            IList<SysDictionary> LineClass = xml.GetDictionaryList("ApprovalStatus");
+            IList<SysDictionary> ApprovalStatus = xml.GetDictionaryList("ApprovalStatus");
             list.Add(firstItem);
-            foreach (SysDictionary item in LineClass)
+            foreach (SysDictionary item in ApprovalStatus)
             {
                 firstItem = new SelectListItem() { Value = item.Key, Text = item.Value };
                 list.Add(firstItem);
