@@ -206,9 +206,9 @@ namespace Vacation.Controllers.Group
                     TravellerList = _session.GetTraveller(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina),
                     TeamGroupModel = _session.GetTeamGroupModel(teamNum)
                 };
-                string xmlpath = System.IO.File.ReadAllText(Server.MapPath("~/XMLDocument/TicketTemplate.xml"));
+                string template = System.IO.File.ReadAllText(Server.MapPath("~/XMLDocument/TicketTemplate.xml"));
                 StringBuilder stb = new StringBuilder();
-                stb.Append(xmlpath);
+                stb.Append(template);
                 stb.Replace("$TeamNum_Product", XmlText(qModel.TeamGroupModel.TramNum + "（" + qModel.TeamGroupModel.ProductName + "）"));
 
                 // j numbers leaders first and then carries on across travellers, so the numbering
@@ -304,9 +304,9 @@ namespace Vacation.Controllers.Group
             List<VtTravellerModel> travellerList = _session.GetTraveller(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina);
             TeamGroupModel teamModel = _session.GetTeamGroupModel(teamNum);
 
-            string xmlpath = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/TO1.xml"));
+            string template = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/TO1.xml"));
             StringBuilder stb = new StringBuilder();
-            stb.Append(xmlpath);
+            stb.Append(template);
             stb.Replace("${TeamNum}", XmlText(teamModel.TramNum));
 
             //领队得到字符串拼接
@@ -471,24 +471,24 @@ namespace Vacation.Controllers.Group
             try
             {
                 _session.UpdateTravel(qModel.Traveller);
-                string Stracontent = "";
+                string operatorContent = "";
                 // The log text depends on IsLeader. When it is null, the operation record is still
                 // written, with empty content.
                 if (qModel.Traveller.IsLeader == 1)
                 {
-                    Stracontent = "修改出行人（领队）领队名称：" + qModel.Traveller.TravellerName;
+                    operatorContent = "修改出行人（领队）领队名称：" + qModel.Traveller.TravellerName;
                     
                 }
                 else if (qModel.Traveller.IsLeader == 0)
                 {
-                    Stracontent = "修改出行人Code：" + qModel.Traveller.TravellerCode +"出行人名称："+ qModel.Traveller.TravellerName;
+                    operatorContent = "修改出行人Code：" + qModel.Traveller.TravellerCode +"出行人名称："+ qModel.Traveller.TravellerName;
                     
                 }
                 _session.AddTeamOperateRecord(new TeamOperateRecordModel
                 {
                     TeamNum = qModel.TeamGroupModel.TramNum,
                     OpState = Convert.ToInt32(OperateTypeEnum.ModifyOperate),
-                    OperatorContent = Stracontent
+                    OperatorContent = operatorContent
                 });
                 // Returns to the read-only list (id = 1) in the visa mode already held in session.
                 return SerachTravel(qModel.TeamGroupModel.TramNum, 1, null, null, Session["IsChina"].ToString());
@@ -562,9 +562,9 @@ namespace Vacation.Controllers.Group
                     TravellerList = _session.GetListsByTeamCode(teamNum, Server.MapPath("~/XMLDocument/PinYin.XML"),Ischina),
                     TeamGroupModel = _session.GetTeamGroupModel(teamNum)
                 };
-                string xmlpath = System.IO.File.ReadAllText(Server.MapPath("~/XMLDocument/TravelRollTemplate.xml"));
+                string template = System.IO.File.ReadAllText(Server.MapPath("~/XMLDocument/TravelRollTemplate.xml"));
                 StringBuilder stb = new StringBuilder();
-                stb.Append(xmlpath);
+                stb.Append(template);
                 stb.Replace("$Product", XmlText(qModel.TeamGroupModel.TramNum + "（" + qModel.TeamGroupModel.ProductName + "）"));
 
                 int j = 1;
@@ -622,15 +622,15 @@ namespace Vacation.Controllers.Group
                 // later leader rows leave that cell empty.
                 string tn = "示例旅行社领队";
                 foreach (
-                    var vtTravellerModel in qModel.TeamLeaderList)
+                    var leaderModel in qModel.TeamLeaderList)
                 {
                     row += "<Row ss:AutoFitHeight=\"0\">\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + tn + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + j + "</Data></Cell>\n";
-                    row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.LeaderName) + "</Data></Cell>\n";
+                    row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(leaderModel.LeaderName) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n";
-                    row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.TravellerSpell) + "</Data></Cell>\n";
-                    row += "\t<Cell><Data ss:Type=\"String\">" + (vtTravellerModel.Sex == 1 ? "女" : "男") + "</Data></Cell>\n";
+                    row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(leaderModel.TravellerSpell) + "</Data></Cell>\n";
+                    row += "\t<Cell><Data ss:Type=\"String\">" + (leaderModel.Sex == 1 ? "女" : "男") + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n";
                     row += "</Row>\n";
                     tn = "";
