@@ -238,13 +238,13 @@ namespace Vacation.Controllers.Group
         {
             var xmlTool = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
             List<SelectListItem> itemTypeList = new List<SelectListItem>();
-            SelectListItem defaultDeg = new SelectListItem() { Value = "", Text = "--请选择--" };
+            SelectListItem defaultItem = new SelectListItem() { Value = "", Text = "--请选择--" };
             IList<SysDictionary> xmlList = xmlTool.GetDictionaryList("SuppliersSettlementType");
-            itemTypeList.Add(defaultDeg);
+            itemTypeList.Add(defaultItem);
             foreach (SysDictionary xmlItem in xmlList)
             {
-                SelectListItem itemRole = new SelectListItem() { Value = xmlItem.Key, Text = xmlItem.Value };
-                itemTypeList.Add(itemRole);
+                SelectListItem item = new SelectListItem() { Value = xmlItem.Key, Text = xmlItem.Value };
+                itemTypeList.Add(item);
             }
             ViewData["FinanceInOutMode"] = itemTypeList;
         }
@@ -253,14 +253,14 @@ namespace Vacation.Controllers.Group
         private void InitData(VisaPayModel qmodel)
         {
 
-            var resourcecheckvist = checkservice.GetResourceCheckVisaByTeamNum(qmodel.TeamGroupModel.TramNum);
+            var resourceChecks = checkservice.GetResourceCheckVisaByTeamNum(qmodel.TeamGroupModel.TramNum);
             // Grouping by ResourcesCode makes each resource appear once in the drop-down, however
             // many check records it has. The "--请选择--" item is created but never added, so the
             // list has no empty choice.
-            var resourcechekddd = resourcecheckvist.GroupBy(a => a.ResourcesCode).Select(g => g).ToList();
+            var resourceGroups = resourceChecks.GroupBy(a => a.ResourcesCode).ToList();
             List<SelectListItem> resourcecheckvisit = new List<SelectListItem>();
             SelectListItem item = new SelectListItem() { Value = "-1", Text = "--请选择--" };
-            foreach (var v in resourcechekddd)
+            foreach (var v in resourceGroups)
             {
                 var resourcecode = v.Key.ToString();
                 var getresource = new HotResourcesModel();
@@ -283,12 +283,12 @@ namespace Vacation.Controllers.Group
         {
             var xmlTool = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
             List<SelectListItem> itemTypeList = new List<SelectListItem>();
-            SelectListItem defaultDeg = new SelectListItem() { Value = "", Text = "--请选择--" };
+            SelectListItem defaultItem = new SelectListItem() { Value = "", Text = "--请选择--" };
             IList<SysDictionary> xmlList = xmlTool.GetDictionaryList("SuppliersSettlementType");
             foreach (SysDictionary xmlItem in xmlList)
             {
-                SelectListItem itemRole = new SelectListItem() { Value = xmlItem.Key, Text = xmlItem.Value };
-                itemTypeList.Add(itemRole);
+                SelectListItem item = new SelectListItem() { Value = xmlItem.Key, Text = xmlItem.Value };
+                itemTypeList.Add(item);
             }
             qmodel.JieSuanType = itemTypeList;
         }
@@ -337,9 +337,9 @@ namespace Vacation.Controllers.Group
                 // Sum over nullable decimals skips nulls and returns 0 for an empty list. When the
                 // resource has no check records, all three totals therefore show as zero, not
                 // blank.
-                decimal? totalPrie = resourcelist.Sum(a => a.TotalPrice);
+                decimal? totalPrice = resourcelist.Sum(a => a.TotalPrice);
                 decimal? totalPocket = resourcelist.Sum(a => a.TotalPocket);
-                decimal? totalPay = totalPrie - totalPocket;
+                decimal? totalPay = totalPrice - totalPocket;
                 // Currency key "1" is used when no check record exists or the first one has no
                 // currency. Only the first record's currency is shown, even if several records
                 // match.
@@ -359,7 +359,7 @@ namespace Vacation.Controllers.Group
                 Html.Append("<td width=\"10%\" align=\"right\">");
                 Html.Append("总应付：");
                 Html.Append("</td>");
-                Html.Append("<td width=\"40%\">￥" + BELTETRA.Core.Utility.ShowMoney(totalPrie));
+                Html.Append("<td width=\"40%\">￥" + BELTETRA.Core.Utility.ShowMoney(totalPrice));
                 Html.Append("</td>");
                 Html.Append("<td width=\"10%\" align=\"right\">");
                 Html.Append("总实付：");
