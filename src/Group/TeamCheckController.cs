@@ -17,11 +17,11 @@ namespace Vacation.Controllers.Group
     public class TeamCheckController : BaseController
     {
         private TeamCheckManagerService _session;
-        private VTOrdersDetailService _sessionOrderDetail;
+        private VTOrdersDetailService _orderDetailService;
         public TeamCheckController()
         {
             _session = new TeamCheckManagerService();
-            _sessionOrderDetail = new VTOrdersDetailService();
+            _orderDetailService = new VTOrdersDetailService();
         }
 
         public ActionResult ModifyTeamCheck(string code)
@@ -1070,7 +1070,7 @@ namespace Vacation.Controllers.Group
 
             XMLTools xml = new XMLTools(path);
 
-            List<SelectListItem> retencionTeam = new List<SelectListItem>();
+            List<SelectListItem> lineClassList = new List<SelectListItem>();
 
             SelectListItem selectItem = new SelectListItem()
             {
@@ -1078,22 +1078,22 @@ namespace Vacation.Controllers.Group
                 Text = "--请选择--"
             };
 
-            IList<SysDictionary> productType = xml.GetDictionaryList("LineClass");
+            IList<SysDictionary> lineClass = xml.GetDictionaryList("LineClass");
 
-            retencionTeam.Add(selectItem);
+            lineClassList.Add(selectItem);
 
-            foreach (var ele in productType)
+            foreach (var ele in lineClass)
             {
                 selectItem = new SelectListItem()
                 {
                     Value = ele.Key,
                     Text = ele.Value
                 };
-                retencionTeam.Add(selectItem);
+                lineClassList.Add(selectItem);
             }
-            ViewData["LineClassList"] = retencionTeam;
+            ViewData["LineClassList"] = lineClassList;
 
-            List<SelectListItem> productTane = new List<SelectListItem>();
+            List<SelectListItem> tramStateList = new List<SelectListItem>();
 
             selectItem = new SelectListItem()
             {
@@ -1103,7 +1103,7 @@ namespace Vacation.Controllers.Group
 
             IList<SysDictionary> pType = xml.GetDictionaryList("IsGroup");
 
-            productTane.Add(selectItem);
+            tramStateList.Add(selectItem);
 
             foreach (var ele in pType)
             {
@@ -1112,9 +1112,9 @@ namespace Vacation.Controllers.Group
                     Value = ele.Key,
                     Text = ele.Value
                 };
-                productTane.Add(selectItem);
+                tramStateList.Add(selectItem);
             }
-            ViewData["TramStateList"] = productTane;
+            ViewData["TramStateList"] = tramStateList;
 
            
         }
@@ -1179,7 +1179,7 @@ namespace Vacation.Controllers.Group
         public ActionResult DeductionOrder(string teamCode,int type)
         {
             TeamCheckQModel model = new TeamCheckQModel();
-            model.VtOrdersDetailTypeList = _sessionOrderDetail.GetTeamOrderDetail(teamCode,type);
+            model.VtOrdersDetailTypeList = _orderDetailService.GetTeamOrderDetail(teamCode,type);
             return View("../Group/TeamCheck/DeductionOrder", model);
 
         }
