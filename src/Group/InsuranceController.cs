@@ -18,14 +18,14 @@ namespace Vacation.Controllers.Group
         #region 部分类定义组成员及构造函数
 
         private const string _currentPageUrl = "/Views/Group/Insurance/";//当前页Url地址
-        private TeamPMMangerService _session;
-        private OrderTravellManagerService _session2;
+        private TeamPMMangerService _teamPMService;
+        private OrderTravellManagerService _orderTravellService;
 
 
         public InsuranceController()
         {
-            _session = new TeamPMMangerService();
-            _session2 = new OrderTravellManagerService();
+            _teamPMService = new TeamPMMangerService();
+            _orderTravellService = new OrderTravellManagerService();
         }
         #endregion
 
@@ -46,7 +46,7 @@ namespace Vacation.Controllers.Group
 
                 // The page size is fixed at 10. PagedIndex comes from the posted PagedSetting, so
                 // PagedSetting must be bound, or this line throws.
-                qmodel.TeamGroupList = this._session.GetTeamList(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
+                qmodel.TeamGroupList = this._teamPMService.GetTeamList(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
                                                              qmodel.PagedSetting.PagedIndex, 10);
                 if (Request.IsAjaxRequest())
                     return View(_currentPageUrl + "TeamList.ascx", qmodel);
@@ -73,7 +73,7 @@ namespace Vacation.Controllers.Group
                 {
                     TeamPMQModel qmodel = new TeamPMQModel
                     {
-                        TeamGroupModel = _session2.GetTeamModel(new TeamGroupModel { TramNum = teamCode }, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                        TeamGroupModel = _orderTravellService.GetTeamModel(new TeamGroupModel { TramNum = teamCode }, Server.MapPath("~/XMLDocument/Dictionary.xml")),
                     };
                     return View(_currentPageUrl + "InsuranceOperation.aspx", qmodel);
                 }
