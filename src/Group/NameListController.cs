@@ -72,22 +72,22 @@ namespace Vacation.Controllers.Group
             string DictionaryPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
             XMLTools xml = new XMLTools(DictionaryPath);
             IList<SysDictionary> SexList = xml.GetDictionaryList("Sex");//定义一个列表用于存储系统维护的人员性别字典
-            List<SelectListItem> sexses = new List<SelectListItem>();//定义一个传给页面绑定数据用的对象
-            SelectListItem seles = new SelectListItem();//定义一个传给页面绑定数据使用的对象
-            foreach (SysDictionary mble in SexList)
+            List<SelectListItem> sexItems = new List<SelectListItem>();//定义一个传给页面绑定数据用的对象
+            SelectListItem sexItem = new SelectListItem();//定义一个传给页面绑定数据使用的对象
+            foreach (SysDictionary sex in SexList)
             {
-                seles = new SelectListItem() { Value = mble.Key, Text = mble.Value };
-                sexses.Add(seles);
+                sexItem = new SelectListItem() { Value = sex.Key, Text = sex.Value };
+                sexItems.Add(sexItem);
             }
-            ViewData["Sex"] = sexses;//赋值
+            ViewData["Sex"] = sexItems;//赋值
 
-            IList<SysDictionary> CRTList = xml.GetDictionaryList("CardType");//获取证件类型
+            IList<SysDictionary> CardTypeList = xml.GetDictionaryList("CardType");//获取证件类型
             List<SelectListItem> cardType = new List<SelectListItem>();
-            SelectListItem cardSles = new SelectListItem();
-            foreach (SysDictionary dit in CRTList)
+            SelectListItem cardItem = new SelectListItem();
+            foreach (SysDictionary dit in CardTypeList)
             {
-                cardSles = new SelectListItem() { Value = dit.Key, Text = dit.Value };
-                cardType.Add(cardSles);
+                cardItem = new SelectListItem() { Value = dit.Key, Text = dit.Value };
+                cardType.Add(cardItem);
             }
             ViewData["CardType"] = cardType;//赋值
         }
