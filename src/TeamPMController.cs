@@ -207,16 +207,16 @@ namespace Vacation.Controllers
             try
             {
                 var teamModel= _session.SaveTeamIsLock(new TeamGroupModel() { TramNum = teamCode, TramState = teamState });
-                string remake = "";
+                string remark = "";
                 int state = 0;  //0 成团 1 不成团
                 if (teamState == 1)
                 {
-                    remake = "成团处理";
+                    remark = "成团处理";
                     state = 0;
                 }
                 if (teamState == 3)
                 {
-                    remake = "不成团处理";
+                    remark = "不成团处理";
                     state = 1;
 
                     //发送邮件
@@ -224,7 +224,7 @@ namespace Vacation.Controllers
 
                 }
 
-                _session.AddTeamOperateRecord(new TeamOperateRecordModel() { TeamNum = teamCode, OpState = state, OperatorContent = remake });
+                _session.AddTeamOperateRecord(new TeamOperateRecordModel() { TeamNum = teamCode, OpState = state, OperatorContent = remark });
             }
             catch (Exception ex)
             {
