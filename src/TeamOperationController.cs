@@ -25,7 +25,7 @@ namespace Vacation.Controllers
     public class TeamOperationController : BELTETRA.Web.MVC.Controllers.BaseController
     {
         #region 私有成员
-        private TeamOPManagerService _session;
+        private TeamOPManagerService _teamOPService;
         private VtMainOrder _SerOrder;
         private VtOrdersRecordService _SerOrderRecord;
         private TeamGroupService _SerGroupService;
@@ -36,7 +36,7 @@ namespace Vacation.Controllers
         #region 私有构造
         public TeamOperationController()
         {
-            _session = new TeamOPManagerService();
+            _teamOPService = new TeamOPManagerService();
             _SerOrder = new VtMainOrder();
             _SerOrderRecord = new VtOrdersRecordService();
             _SerGroupService = new TeamGroupService();
@@ -54,13 +54,13 @@ namespace Vacation.Controllers
         {
             var qmodel =new TeamOperationQModel()
             {
-                TeamGroupModel = _session.GetTeamModel(new TeamGroupModel() { TramNum = teamCode }
+                TeamGroupModel = _teamOPService.GetTeamModel(new TeamGroupModel() { TramNum = teamCode }
                                                       ,Server.MapPath("~/XMLDocument/Dictionary.xml")),
-                OrderListPage = _session.GetTeamOrderList(new TeamGroupModel() { TramNum = teamCode }
+                OrderListPage = _teamOPService.GetTeamOrderList(new TeamGroupModel() { TramNum = teamCode }
                                                       , Server.MapPath("~/XMLDocument/Dictionary.xml"), 1, 5),
-                TeamLeaderList = _session.GetTeamLeaderList(new TeamGroupModel() { TramNum = teamCode }
+                TeamLeaderList = _teamOPService.GetTeamLeaderList(new TeamGroupModel() { TramNum = teamCode }
                                                     , Server.MapPath("~/XMLDocument/Dictionary.xml")),
-                TravellerList=_session.GetTraveller(teamCode,Server.MapPath("~/XMLDocument/Dictionary.xml"),1),
+                TravellerList=_teamOPService.GetTraveller(teamCode,Server.MapPath("~/XMLDocument/Dictionary.xml"),1),
                    
             };
             qmodel.TeamGroupModel.Leader = qmodel.TeamLeaderList.Count.ToString(); 
@@ -122,7 +122,7 @@ namespace Vacation.Controllers
         {
             TeamOperationQModel model = new TeamOperationQModel();
             model.OrdersModel = new VtOrdersModel() { OrdersCode = OrdersCode, LinkManName = Server.UrlDecode(LinkManName), TeamNum = TeamNum, PeopleCount = PeopleCount, TotalAccounts = Convert.ToDecimal(TotalAccounts), FrontMoney = Convert.ToDecimal(FrontMoney), TotalPaid = Convert.ToDecimal(TotalPaid), DistributorName = Server.UrlDecode(DistributorName) };
-            model.HotInformationModel = _session.GetProductInfo(ProductCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            model.HotInformationModel = _teamOPService.GetProductInfo(ProductCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             model.TeamGroupModel = new TeamGroupModel() { TramName = Server.UrlDecode(TramName) };
             model.ProductName = Server.UrlDecode(ProductName);
             model.Debt = Debt;
@@ -245,8 +245,8 @@ namespace Vacation.Controllers
         public ActionResult PrintGangAo(string teamCode)
         {
             var model = GetQModel(teamCode);
-            model.TravellerList = _session.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 0);
-            model.TeamLeaderList = _session.GetTeamLeaderList(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            model.TravellerList = _teamOPService.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 0);
+            model.TeamLeaderList = _teamOPService.GetTeamLeaderList(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             return View("/Views/Group/TeamOperation/PrintGangAo.aspx", model);
         }
         /// <summary>
@@ -259,7 +259,7 @@ namespace Vacation.Controllers
             TeamOperationQModel qModel = new TeamOperationQModel();
             if (Session["chkList"] == null || (Session["chkTeam"] as string) != teamCode)
             {
-                qModel.TravellerList = _session.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);
+                qModel.TravellerList = _teamOPService.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);
                 Session["chkList"] = qModel.TravellerList;
                 Session["chkTeam"] = teamCode;
             }
@@ -267,7 +267,7 @@ namespace Vacation.Controllers
             {
                 //重新获取有可能修改过的Traveller
                 qModel.TravellerList = Session["chkList"] as List<VtTravellerModel>;
-                qModel.TeamLeaderList = _session.GetTeamLeaderList(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                qModel.TeamLeaderList = _teamOPService.GetTeamLeaderList(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             }
             return View("/Views/Group/TeamOperation/PrintChuJing.aspx", qModel);
         }
@@ -275,7 +275,7 @@ namespace Vacation.Controllers
         {
             return new TeamOperationQModel()
             {
-                TravellerList = _session.GetTravellerByName(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                TravellerList = _teamOPService.GetTravellerByName(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml")),
             };
         }
         /// <summary>
@@ -353,9 +353,9 @@ namespace Vacation.Controllers
             try
             {
                 Session["PagedIndexOrder"] = qmodel.PagedSetting.PagedIndex; //团订单数据更新，放到Session中，供新增团订单使用
-                qmodel.OrderListPage = _session.GetTeamOrderList(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
+                qmodel.OrderListPage = _teamOPService.GetTeamOrderList(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
                                                       , Server.MapPath("~/XMLDocument/Dictionary.xml"), qmodel.PagedSetting.PagedIndex, 5);
-                qmodel.TeamGroupModel = _session.GetTeamModel(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
+                qmodel.TeamGroupModel = _teamOPService.GetTeamModel(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
                                                       , Server.MapPath("~/XMLDocument/Dictionary.xml"));
 
                 return View("../Group/TeamOperation/OrderList", qmodel);
@@ -399,9 +399,9 @@ namespace Vacation.Controllers
         {
             try
             {
-                qmodel.OrderListPage = _session.GetTeamOrderList(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
+                qmodel.OrderListPage = _teamOPService.GetTeamOrderList(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
                                                       , Server.MapPath("~/XMLDocument/Dictionary.xml"), qmodel.PagedSetting.PagedIndex, 5);
-                qmodel.TeamGroupModel = _session.GetTeamModel(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
+                qmodel.TeamGroupModel = _teamOPService.GetTeamModel(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
                                                       , Server.MapPath("~/XMLDocument/Dictionary.xml"));
 
                 return View("../Group/TeamOperation/OrderListDetail", qmodel);
@@ -426,7 +426,7 @@ namespace Vacation.Controllers
                 qModel.HotLeaderModel.IsValid = 1; //查找有效领队
                 TeamOperationQModel temp = new TeamOperationQModel()
                 {
-                    HotLeaderList = _session.GetLeaderList(qModel.HotLeaderModel
+                    HotLeaderList = _teamOPService.GetLeaderList(qModel.HotLeaderModel
                                                           , Server.MapPath("~/XMLDocument/Dictionary.xml")
                                                           , qModel.PagedSetting.PagedIndex
                                                           , qModel.PagedSetting.PagedSize)
@@ -450,7 +450,7 @@ namespace Vacation.Controllers
             {
                 TeamOperationQModel temp = new TeamOperationQModel()
                 {
-                    TeamLeaderList = _session.GetTeamLeaderList(new TeamGroupModel() { TramNum = teamCode }
+                    TeamLeaderList = _teamOPService.GetTeamLeaderList(new TeamGroupModel() { TramNum = teamCode }
                                                           , Server.MapPath("~/XMLDocument/Dictionary.xml"))
                 };
                 return View("../Group/TeamOperation/TeamLeaderList", temp);
@@ -488,7 +488,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                _session.AddTeamLeaderInfo(qModel);
+                _teamOPService.AddTeamLeaderInfo(qModel);
                 return Json("success");
             }
             catch (Exception ex)
@@ -506,7 +506,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                _session.UpdateTeamLeader(model);
+                _teamOPService.UpdateTeamLeader(model);
                 return QueryTeamLeader(model.TeamLeaderModel.TeamNum);
             }
             catch (Exception ex)
@@ -527,8 +527,8 @@ namespace Vacation.Controllers
             {
                 InitData();
                 var qmodel = new TeamOperationQModel();
-                qmodel.TeamLeaderModel = _session.GetTeamLeader(code);
-                qmodel.TravellerPassport = _session.GetPassportModel(code);
+                qmodel.TeamLeaderModel = _teamOPService.GetTeamLeader(code);
+                qmodel.TravellerPassport = _teamOPService.GetPassportModel(code);
                 return View("../Group/TeamOperation/TeamLeaderUpdate", qmodel);
             }
             catch (Exception ex)
@@ -545,7 +545,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                _session.DeleteTeamLeader(code);
+                _teamOPService.DeleteTeamLeader(code);
                 return QueryTeamLeader(teamnum);
             }
             catch (Exception ex)
@@ -567,7 +567,7 @@ namespace Vacation.Controllers
             {
                 TeamOperationQModel qModel = new TeamOperationQModel()
                 {
-                    VtResourceCheckVisaList = _session.VtResourceCheckVisa(teamCode, leaderCode),
+                    VtResourceCheckVisaList = _teamOPService.VtResourceCheckVisa(teamCode, leaderCode),
                     TeamLeaderModel = new TeamLeaderModel() { LeaderName = leaderName, TeamLeaderCode = leaderCode, TeamNum = teamCode }
                 };
                 return View("../Group/TeamOperation/TeamLeaderVisaList", qModel);
@@ -588,7 +588,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                _session.AddVtResourceLeaderVisa(qModel);
+                _teamOPService.AddVtResourceLeaderVisa(qModel);
                 return QueryLeaderVisa(qModel.TeamGroupModel.TramNum, qModel.TeamLeaderModel.TeamLeaderCode, qModel.TeamLeaderModel.LeaderName);
             }
             catch (Exception ex)
@@ -606,7 +606,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                _session.DeleteVtResourceLeaderVisa(qModel.VtResourceCheck, qModel.TeamLeaderModel.TeamLeaderCode);
+                _teamOPService.DeleteVtResourceLeaderVisa(qModel.VtResourceCheck, qModel.TeamLeaderModel.TeamLeaderCode);
                 return QueryLeaderVisa(qModel.TeamGroupModel.TramNum, qModel.TeamLeaderModel.TeamLeaderCode, qModel.TeamLeaderModel.LeaderName);
             }
             catch (Exception ex)
@@ -629,15 +629,15 @@ namespace Vacation.Controllers
             {
                 var qmodel = new TeamOperationQModel()
                 {
-                    ProductName = _session.GetProductName(productCode).InformationName,
-                    OrdersModel = _session.GetOrderModel(code, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                    ProductName = _teamOPService.GetProductName(productCode).InformationName,
+                    OrdersModel = _teamOPService.GetOrderModel(code, Server.MapPath("~/XMLDocument/Dictionary.xml")),
                     LeaveDate = leaveDate,
                     MakeDate = DBTools.GetSysDate().ToShortDateString()//制作时间是今天
                 };
                 qmodel.ProductCode = productCode;
                 qmodel.Debt = (qmodel.OrdersModel.TotalAccounts - (qmodel.OrdersModel.TotalPaid ?? 0)).ToString(); //尾款
                 qmodel.TotalAccounts = Rmb.ToCmycurD(qmodel.OrdersModel.TotalAccounts); //结算价格的大写
-                qmodel.TeamGroupModel = _session.GetTeamModelInfo(qmodel.OrdersModel.TeamNum);
+                qmodel.TeamGroupModel = _teamOPService.GetTeamModelInfo(qmodel.OrdersModel.TeamNum);
                 
                 return View("../Group/TeamOperation/CreateClustering", qmodel);
             }
@@ -670,8 +670,8 @@ namespace Vacation.Controllers
                     try
                     {
                         attach.FileName = attach.FilePath.Split('/')[attach.FilePath.Split('/').Length - 1];
-                        _session.AddTeamInGroupNotice(attach);
-                        _session.AddTeamOperateRecord(new TeamOperateRecordModel()
+                        _teamOPService.AddTeamInGroupNotice(attach);
+                        _teamOPService.AddTeamOperateRecord(new TeamOperateRecordModel()
                         {
                             TeamNum = qmodel.OrdersModel.TeamNum,
                             OpState = (int)TeamState.DocumentStatus.ChengTuanTongZhi,
@@ -706,14 +706,14 @@ namespace Vacation.Controllers
             {
                 var qmodel = new TeamOperationQModel()
                 {
-                    OrdersModel = _session.GetOrderModel(code, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                    OrdersModel = _teamOPService.GetOrderModel(code, Server.MapPath("~/XMLDocument/Dictionary.xml")),
                     LeaveDate = leaveDate,
                     MakeDate = DBTools.GetSysDate().ToShortDateString()//制作时间是今天
                 };
-                HotInformationModel model = _session.GetProductName(productCode);
+                HotInformationModel model = _teamOPService.GetProductName(productCode);
                 qmodel.ProductName = model.InformationName;
                 qmodel.AdvanceDays = model.AdvanceDays;
-                qmodel.TeamGroupModel = _session.GetTeamModelInfo(qmodel.OrdersModel.TeamNum);
+                qmodel.TeamGroupModel = _teamOPService.GetTeamModelInfo(qmodel.OrdersModel.TeamNum);
                 qmodel.ProductCode = productCode;
                 
                 qmodel.Debt = (qmodel.OrdersModel.TotalAccounts - (qmodel.OrdersModel.TotalPaid ?? 0)).ToString();
@@ -770,8 +770,8 @@ namespace Vacation.Controllers
                         {
                             attach.OrdersCode = qmodel.OrdersModel.OrdersCode;
                             attach.FileName = attach.FilePath.Split('/')[attach.FilePath.Split('/').Length - 1];
-                            _session.AddTeamOutGroupNotice(attach);
-                            _session.AddTeamOperateRecord(new TeamOperateRecordModel()
+                            _teamOPService.AddTeamOutGroupNotice(attach);
+                            _teamOPService.AddTeamOperateRecord(new TeamOperateRecordModel()
                                         {
                                             TeamNum = qmodel.OrdersModel.TeamNum,
                                             OpState = (int)TeamState.DocumentStatus.ChuTuanTongZhi,
@@ -813,8 +813,8 @@ namespace Vacation.Controllers
                             attach.OrdersCode = qmodel.OrdersModel.OrdersCode;
                             attach.FileName = attach.FilePath.Split('/')[attach.FilePath.Split('/').Length - 1];
                             attach.BalanceFileName = attach.BalanceFilePath.Split('/')[attach.BalanceFilePath.Split('/').Length - 1];
-                            _session.AddTeamOutGroupNotice(attach);
-                            _session.AddTeamOperateRecord(new TeamOperateRecordModel()
+                            _teamOPService.AddTeamOutGroupNotice(attach);
+                            _teamOPService.AddTeamOperateRecord(new TeamOperateRecordModel()
                             {
                                 TeamNum = qmodel.OrdersModel.TeamNum,
                                 OpState = (int)TeamState.DocumentStatus.ChuTuanTongZhiYuKuan,
@@ -887,12 +887,12 @@ namespace Vacation.Controllers
                 {
                     num = 1;
                 }
-                TeamGroupModel team = _session.GetTeamModel(new TeamGroupModel() { TramNum = teamCode }
+                TeamGroupModel team = _teamOPService.GetTeamModel(new TeamGroupModel() { TramNum = teamCode }
                                                       , Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                IList<TeamLeaderModel> teamLeaderList = _session.GetTeamLeaderList(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                List<VtTravellerModel> travellerList = _session.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), num);
-                IList<BELTETRA.NewModels.Model.Vacation.HotTravelModel> travelList = _session.SearchTravels(team.ProductCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                HotInformationModel hotInfoModel = _session.GetProductInfo(team.ProductCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                IList<TeamLeaderModel> teamLeaderList = _teamOPService.GetTeamLeaderList(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                List<VtTravellerModel> travellerList = _teamOPService.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), num);
+                IList<BELTETRA.NewModels.Model.Vacation.HotTravelModel> travelList = _teamOPService.SearchTravels(team.ProductCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                HotInformationModel hotInfoModel = _teamOPService.GetProductInfo(team.ProductCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 string strTravelContent = "";
                 foreach(BELTETRA.NewModels.Model.Vacation.HotTravelModel travelModel in travelList)
                 {

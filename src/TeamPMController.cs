@@ -19,13 +19,13 @@ namespace Vacation.Controllers
     public class TeamPMController : BaseController
     {
         // GET: /TeamPM/
-        TeamPMMangerService _session;
-        TeamCheckManagerService _sessionManager;
+        TeamPMMangerService _teamPMService;
+        TeamCheckManagerService _teamCheckService;
 
         public TeamPMController()
         {
-            _session = new TeamPMMangerService();
-            _sessionManager = new TeamCheckManagerService();
+            _teamPMService = new TeamPMMangerService();
+            _teamCheckService = new TeamCheckManagerService();
 
         }
 
@@ -39,7 +39,7 @@ namespace Vacation.Controllers
             {
                 qmodel.HotInformationModel = new HotInformationModel();
                 qmodel.HotInformationModel.State = 5;
-                qmodel.InfoList = _session.GetProductinfo(qmodel.HotInformationModel, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1, 10);
+                qmodel.InfoList = _teamPMService.GetProductinfo(qmodel.HotInformationModel, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1, 10);
 
                 return View("../Group/TeamPM/ProductSearch", qmodel);
             }
@@ -57,7 +57,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                qmodel.InfoList = _session.GetProductinfo(qmodel.HotInformationModel, Server.MapPath("~/XMLDocument/Dictionary.xml"), qmodel.PagedSetting.PagedIndex, 10);
+                qmodel.InfoList = _teamPMService.GetProductinfo(qmodel.HotInformationModel, Server.MapPath("~/XMLDocument/Dictionary.xml"), qmodel.PagedSetting.PagedIndex, 10);
 
                 return View("../Group/TeamPM/ProductList", qmodel);
             }
@@ -91,7 +91,7 @@ namespace Vacation.Controllers
                     qmodel.TeamGroupModel = new TeamGroupModel();
                     qmodel.TeamGroupModel.ProductCode = productCode;
                 }
-                qmodel.TeamGroupList = _session.GetTeamList(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"), qmodel.PagedSetting.PagedIndex, 10);
+                qmodel.TeamGroupList = _teamPMService.GetTeamList(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"), qmodel.PagedSetting.PagedIndex, 10);
                 qmodel.TeamGroupModel.ProductName = productName;
                 if (qmodel.TeamGroupList.Count > 0)
                 {
@@ -121,7 +121,7 @@ namespace Vacation.Controllers
                     qmodel.TeamGroupModel.ProductCode = productCode;
                     qmodel.TeamGroupModel.ProductName = productName;
                 }
-                qmodel.TeamGroupList = _session.GetTeamList(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"), qmodel.PagedSetting.PagedIndex, 10);
+                qmodel.TeamGroupList = _teamPMService.GetTeamList(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"), qmodel.PagedSetting.PagedIndex, 10);
 
                 return View("../Group/TeamPM/TeamList", qmodel);
             }
@@ -153,7 +153,7 @@ namespace Vacation.Controllers
                 dcollection.list = scheduleBuild.GetMouth(date.AddMonths(i));
                 tlist.Add(dcollection);
             }
-            tlist = _session.GetPriceByDate(tlist, id);
+            tlist = _teamPMService.GetPriceByDate(tlist, id);
 
             TeamPMQModel hpmqmodel = new TeamPMQModel();
             hpmqmodel.ProductCode = id;
@@ -169,8 +169,8 @@ namespace Vacation.Controllers
                 if (teamCode != null)
                 {
                     TeamPMQModel qmodel = new TeamPMQModel();
-                    qmodel.TeamGroupModel = _session.GetTeamModel(new TeamGroupModel() { TramNum = teamCode }, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                    qmodel.OrderListPage = _session.GetTeamOrderListPro(new TeamGroupModel() { TramNum = teamCode }, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1, 5);
+                    qmodel.TeamGroupModel = _teamPMService.GetTeamModel(new TeamGroupModel() { TramNum = teamCode }, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                    qmodel.OrderListPage = _teamPMService.GetTeamOrderListPro(new TeamGroupModel() { TramNum = teamCode }, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1, 5);
                     return View("../Group/TeamPM/TeamOperation", qmodel);
                 }
             }
@@ -191,7 +191,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                qmodel.OrderListPage = _session.GetTeamOrderListPro(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }, Server.MapPath("~/XMLDocument/Dictionary.xml"), qmodel.PagedSetting.PagedIndex, qmodel.PagedSetting.PagedSize);
+                qmodel.OrderListPage = _teamPMService.GetTeamOrderListPro(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }, Server.MapPath("~/XMLDocument/Dictionary.xml"), qmodel.PagedSetting.PagedIndex, qmodel.PagedSetting.PagedSize);
                 return View("../Group/TeamPM/OrderLsit", qmodel);
             }
             catch (Exception ex)
@@ -206,7 +206,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                var teamModel= _session.SaveTeamIsLock(new TeamGroupModel() { TramNum = teamCode, TramState = teamState });
+                var teamModel= _teamPMService.SaveTeamIsLock(new TeamGroupModel() { TramNum = teamCode, TramState = teamState });
                 string remark = "";
                 int state = 0;  //0 成团 1 不成团
                 if (teamState == 1)
@@ -224,7 +224,7 @@ namespace Vacation.Controllers
 
                 }
 
-                _session.AddTeamOperateRecord(new TeamOperateRecordModel() { TeamNum = teamCode, OpState = state, OperatorContent = remark });
+                _teamPMService.AddTeamOperateRecord(new TeamOperateRecordModel() { TeamNum = teamCode, OpState = state, OperatorContent = remark });
             }
             catch (Exception ex)
             {
@@ -266,8 +266,8 @@ namespace Vacation.Controllers
             ActionResult result;
             try
             {
-                _session.AddLoading(new TeamGroupModel() { TramNum = teamCode, Remark = remark });
-                _session.AddTeamOperateRecord(new TeamOperateRecordModel() { TeamNum = teamCode, OpState = 2, OperatorContent = "外拼处理" });
+                _teamPMService.AddLoading(new TeamGroupModel() { TramNum = teamCode, Remark = remark });
+                _teamPMService.AddTeamOperateRecord(new TeamOperateRecordModel() { TeamNum = teamCode, OpState = 2, OperatorContent = "外拼处理" });
                 result = QueryTeamOrderPage(new TeamPMQModel() { TeamGroupModel = new TeamGroupModel() { TramNum = teamCode } });
             }
             catch (Exception ex)
@@ -287,7 +287,7 @@ namespace Vacation.Controllers
             try
             {
                 model = new TeamCheckQModel();
-                model.ResourceList = _sessionManager.GetResourceFixList(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.ResourceList = _teamCheckService.GetResourceFixList(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 model.VtResourceCheckModel = new VtResourceCheckModel();
                 model.VtResourceCheckModel = model.ResourceList.Where(a => a.ResourcesType == 8).FirstOrDefault();
                 ac = View("../Group/TeamPM/TeamOrderSubCAdd", model);
@@ -303,7 +303,7 @@ namespace Vacation.Controllers
         //添加单条团成本
         public ActionResult AddTeamResource(TeamCheckQModel model)
         {
-            _sessionManager.AddTeamResource(model.VtResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            _teamCheckService.AddTeamResource(model.VtResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             return SeachTeamResource(model.TeamGroupModel.TramNum);
         }
         //查询非固定成本
@@ -312,7 +312,7 @@ namespace Vacation.Controllers
             try
             {
                 TeamCheckQModel model = new TeamCheckQModel();
-                model.TeamResourceList = _sessionManager.GetTeamResourceList(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamResourceList = _teamCheckService.GetTeamResourceList(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamPM/TeamOrderSubCList", model);
             }
             catch (Exception ex)
@@ -327,7 +327,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                _sessionManager.DeleteTeamResource(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                _teamCheckService.DeleteTeamResource(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return SeachTeamResource(tramNum);
             }
             catch (Exception ex)

@@ -18,11 +18,11 @@ namespace Vacation.Controllers.Group
         /// <summary>
         /// 团队操作
         /// </summary>
-        public TeamOPManagerService _session;
+        public TeamOPManagerService _teamOPService;
 
         public NameListController()
         {
-            _session = new TeamOPManagerService();
+            _teamOPService = new TeamOPManagerService();
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace Vacation.Controllers.Group
             {
                 TeamOperationQModel qModel = GetQModel(teamCode);//得到QModel，qModel内集成了产品和订单基本信息
 
-                qModel.TravellerList = _session.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);//得到团队订单的虚拟名单信息
+                qModel.TravellerList = _teamOPService.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);//得到团队订单的虚拟名单信息
 
                 Session["chkList"] = qModel.TravellerList;//session赋值
                 Session["chkTeam"] = teamCode;

@@ -20,13 +20,13 @@ namespace Vacation.Controllers.Group
     /// </summary>
     public class TeamSearchController:BaseController
     {
-        private TeamOPManagerService _session;
+        private TeamOPManagerService _teamOPService;
 
 
         public TeamSearchController()
         {
 
-            _session = new TeamOPManagerService();
+            _teamOPService = new TeamOPManagerService();
 
         }
 
@@ -60,7 +60,7 @@ namespace Vacation.Controllers.Group
                        tgm.ProductType = 1;
                 }
                 TeamSearchQModel q = new TeamSearchQModel();
-                q.TeamGroupList = _session.GetTeamList(tgm, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1, 10);
+                q.TeamGroupList = _teamOPService.GetTeamList(tgm, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1, 10);
                 if (isRole == 1)
                 {
                     return View("../Group/TeamSearch/TeamProSearch", q);
@@ -111,7 +111,7 @@ namespace Vacation.Controllers.Group
                 }
                 TeamSearchQModel tmodel = new TeamSearchQModel()
                 {
-                    TeamGroupList = _session.GetTeamList(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
+                    TeamGroupList = _teamOPService.GetTeamList(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
                                                             qmodel.PagedSetting.PagedIndex, qmodel.PagedSetting.PagedSize)
                 };
 
@@ -219,7 +219,7 @@ namespace Vacation.Controllers.Group
             {
                 TeamSearchQModel tmodel = new TeamSearchQModel()
                 {
-                    TeamHistoryList = _session.SearchTeamHistory(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
+                    TeamHistoryList = _teamOPService.SearchTeamHistory(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
                 };
                 return View("../Group/TeamSearch/OperateHistory", tmodel);
             }
@@ -240,7 +240,7 @@ namespace Vacation.Controllers.Group
             {
                 TeamSearchQModel tmodel = new TeamSearchQModel()
                 {
-                    TeamHistoryList = _session.SearchTeamHistory(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
+                    TeamHistoryList = _teamOPService.SearchTeamHistory(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
                 };
            
                 return View("../Group/TeamSearch/TeamOperateHistory", tmodel);
@@ -274,7 +274,7 @@ namespace Vacation.Controllers.Group
 
                 TeamSearchQModel q = new TeamSearchQModel()
                     {
-                        TeamGroupList = _session.GetTeamListNew(tgm, Server.MapPath("~/XMLDocument/Dictionary.xml"),1,10),
+                        TeamGroupList = _teamOPService.GetTeamListNew(tgm, Server.MapPath("~/XMLDocument/Dictionary.xml"),1,10),
                          TeamGroupModel = new TeamGroupModel()
                          {
                              PManageUserName = ((EmployeeModel)GlobalContext.Current.UserInfo).Name
@@ -304,7 +304,7 @@ namespace Vacation.Controllers.Group
                 if (qmodel.TeamGroupModel == null) qmodel.TeamGroupModel = new TeamGroupModel();
                 TeamSearchQModel tmodel = new TeamSearchQModel()
                 {
-                    TeamGroupList = _session.GetTeamListNew(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
+                    TeamGroupList = _teamOPService.GetTeamListNew(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
                                                             qmodel.PagedSetting.PagedIndex, qmodel.PagedSetting.PagedSize)
                 };
 
@@ -345,7 +345,7 @@ namespace Vacation.Controllers.Group
 
                 TeamSearchQModel tmodel = new TeamSearchQModel()
                 {
-                    TeamGroupList = _session.GetTeamListNew(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
+                    TeamGroupList = _teamOPService.GetTeamListNew(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
                                                             null, null)
                 };
                 string temp = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/GroupHotChannels.xml"));

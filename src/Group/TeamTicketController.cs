@@ -17,10 +17,10 @@ namespace Vacation.Controllers.Group
 {
     public class TeamTicketController : BaseController
     {
-        private TeamTicketManagerService _session;
+        private TeamTicketManagerService _teamTicketService;
         public TeamTicketController()
         {
-            _session = new TeamTicketManagerService();
+            _teamTicketService = new TeamTicketManagerService();
         }
 
         #region 请款
@@ -34,7 +34,7 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                _session.AddResourceBalance(qModel.ResourceBalance);
+                _teamTicketService.AddResourceBalance(qModel.ResourceBalance);
                 // After saving, the refreshed payment list for the same team is shown, so TeamNum
                 // must be set on the submitted balance.
                 return SerachResourceBalance(qModel.ResourceBalance.TeamNum);
@@ -57,11 +57,11 @@ namespace Vacation.Controllers.Group
             {
                 TeamTicketQModel qModel = new TeamTicketQModel()
                 {
-                    ResourceBalanceList = _session.SearchResourceBalance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
+                    ResourceBalanceList = _teamTicketService.SearchResourceBalance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
                 };
                 // Totals are computed from the list just loaded, so they always match the rows
                 // shown.
-                qModel.VtResourceCheckModel = _session.GetPapTotalPrice(qModel.ResourceBalanceList);
+                qModel.VtResourceCheckModel = _teamTicketService.GetPapTotalPrice(qModel.ResourceBalanceList);
                 return View("../Group/TeamTicket/PayoutList", qModel);
             }
             catch (Exception ex)
@@ -79,10 +79,10 @@ namespace Vacation.Controllers.Group
         /// <returns></returns>
         public ActionResult PaymentRequest(string code, string teamCode)
         {
-            VtResourceBalanceModel qModel = _session.SearchResourceBalanceModel(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), code);
+            VtResourceBalanceModel qModel = _teamTicketService.SearchResourceBalanceModel(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), code);
             // The resource's currency and name come from a second lookup and are copied onto the
             // balance before display.
-            HotResourcesModel hrModel = _session.ResourceBalanceModel(qModel.ResourceCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            HotResourcesModel hrModel = _teamTicketService.ResourceBalanceModel(qModel.ResourceCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             qModel.CurrencyValue = hrModel.CurrencyName;
             qModel.ResourceName = hrModel.ResourcesName;
             TeamTicketQModel ticketQModel = new TeamTicketQModel();
@@ -165,10 +165,10 @@ namespace Vacation.Controllers.Group
                 Session["IsChina"] = isChina;
                 TeamTicketQModel qModel = new TeamTicketQModel()
                 {
-                    TeamLeaderList = _session.GetTeamLeaderList(code, Server.MapPath("~/XMLDocument/Dictionary.xml")),
-                    TravellerList = _session.GetTraveller(code, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina),
-                    TeamGroupModel = _session.GetTeamGroupModel(code),
-                    TourServiceModel = _session.GetTourByTeamNum(code)
+                    TeamLeaderList = _teamTicketService.GetTeamLeaderList(code, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                    TravellerList = _teamTicketService.GetTraveller(code, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina),
+                    TeamGroupModel = _teamTicketService.GetTeamGroupModel(code),
+                    TourServiceModel = _teamTicketService.GetTourByTeamNum(code)
                 };
                 if (isPrint != null)
                 {
@@ -202,9 +202,9 @@ namespace Vacation.Controllers.Group
             {
                 TeamTicketQModel qModel = new TeamTicketQModel()
                 {
-                    TeamLeaderList = _session.GetTeamLeaderList(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml")),
-                    TravellerList = _session.GetTraveller(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina),
-                    TeamGroupModel = _session.GetTeamGroupModel(teamNum)
+                    TeamLeaderList = _teamTicketService.GetTeamLeaderList(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                    TravellerList = _teamTicketService.GetTraveller(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina),
+                    TeamGroupModel = _teamTicketService.GetTeamGroupModel(teamNum)
                 };
                 string template = System.IO.File.ReadAllText(Server.MapPath("~/XMLDocument/TicketTemplate.xml"));
                 StringBuilder stb = new StringBuilder();
@@ -300,9 +300,9 @@ namespace Vacation.Controllers.Group
             {
                 tChina = 1;
             }
-            IList<TeamLeaderModel> leaderList = _session.GetTeamLeaderList(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-            List<VtTravellerModel> travellerList = _session.GetTraveller(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina);
-            TeamGroupModel teamModel = _session.GetTeamGroupModel(teamNum);
+            IList<TeamLeaderModel> leaderList = _teamTicketService.GetTeamLeaderList(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            List<VtTravellerModel> travellerList = _teamTicketService.GetTraveller(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina);
+            TeamGroupModel teamModel = _teamTicketService.GetTeamGroupModel(teamNum);
 
             string template = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/TO1.xml"));
             StringBuilder stb = new StringBuilder();
@@ -448,7 +448,7 @@ namespace Vacation.Controllers.Group
                 InitDateCardType();
                 TeamTicketQModel qModel = new TeamTicketQModel()
                 {
-                    Traveller = _session.GetTraveller(code, isLeader)
+                    Traveller = _teamTicketService.GetTraveller(code, isLeader)
                 };
                 return View("../Group/TeamTicket/UpdateTraveller", qModel);
             }
@@ -470,7 +470,7 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                _session.UpdateTravel(qModel.Traveller);
+                _teamTicketService.UpdateTravel(qModel.Traveller);
                 string operatorContent = "";
                 // The log text depends on IsLeader. When it is null, the operation record is still
                 // written, with empty content.
@@ -484,7 +484,7 @@ namespace Vacation.Controllers.Group
                     operatorContent = "修改出行人Code：" + qModel.Traveller.TravellerCode +"出行人名称："+ qModel.Traveller.TravellerName;
                     
                 }
-                _session.AddTeamOperateRecord(new TeamOperateRecordModel
+                _teamTicketService.AddTeamOperateRecord(new TeamOperateRecordModel
                 {
                     TeamNum = qModel.TeamGroupModel.TramNum,
                     OpState = Convert.ToInt32(OperateTypeEnum.ModifyOperate),
@@ -531,9 +531,9 @@ namespace Vacation.Controllers.Group
                 TeamTicketQModel qModel = new TeamTicketQModel()
                 {
                     IsChina=IsChina,
-                    TeamLeaderList = _session.GetTeamLeaderListTravel(code, Server.MapPath("~/XMLDocument/PinYin.XML")),
-                    TravellerList = _session.GetListsByTeamCode(code, Server.MapPath("~/XMLDocument/PinYin.XML"), IsChina),
-                    TeamGroupModel = _session.GetTeamGroupModel(code)
+                    TeamLeaderList = _teamTicketService.GetTeamLeaderListTravel(code, Server.MapPath("~/XMLDocument/PinYin.XML")),
+                    TravellerList = _teamTicketService.GetListsByTeamCode(code, Server.MapPath("~/XMLDocument/PinYin.XML"), IsChina),
+                    TeamGroupModel = _teamTicketService.GetTeamGroupModel(code)
                 };
                 if (isPrint!=null)
                 {
@@ -558,9 +558,9 @@ namespace Vacation.Controllers.Group
             {
                 TeamTicketQModel qModel = new TeamTicketQModel()
                 {
-                    TeamLeaderList = _session.GetTeamLeaderListTravel(teamNum, Server.MapPath("~/XMLDocument/PinYin.XML")),
-                    TravellerList = _session.GetListsByTeamCode(teamNum, Server.MapPath("~/XMLDocument/PinYin.XML"),Ischina),
-                    TeamGroupModel = _session.GetTeamGroupModel(teamNum)
+                    TeamLeaderList = _teamTicketService.GetTeamLeaderListTravel(teamNum, Server.MapPath("~/XMLDocument/PinYin.XML")),
+                    TravellerList = _teamTicketService.GetListsByTeamCode(teamNum, Server.MapPath("~/XMLDocument/PinYin.XML"),Ischina),
+                    TeamGroupModel = _teamTicketService.GetTeamGroupModel(teamNum)
                 };
                 string template = System.IO.File.ReadAllText(Server.MapPath("~/XMLDocument/TravelRollTemplate.xml"));
                 StringBuilder stb = new StringBuilder();
@@ -665,13 +665,13 @@ namespace Vacation.Controllers.Group
                 // One tour-service record per team: an existing one has only its remark and flight
                 // number overwritten, otherwise a new one is created with the current user and
                 // time.
-                TourServiceModel model = _session.GetTourByTeamNum(qModel.TeamGroupModel.TramNum);
+                TourServiceModel model = _teamTicketService.GetTourByTeamNum(qModel.TeamGroupModel.TramNum);
                 Guid userId = GlobalContext.Current.UserInfo.LoginId;
                 if (model != null)
                 {
                     model.Remark = qModel.TourServiceModel.Remark;
                     model.FilgthNumber = qModel.TourServiceModel.FilgthNumber;
-                    _session.ModifyTour(model);
+                    _teamTicketService.ModifyTour(model);
                 }
                 else
                 {
@@ -681,7 +681,7 @@ namespace Vacation.Controllers.Group
                     newCreateModel.FilgthNumber = qModel.TourServiceModel.FilgthNumber;
                     newCreateModel.CreatedBy = userId;
                     newCreateModel.CreatedDate = DateTime.Now;
-                    _session.AddTour(newCreateModel);
+                    _teamTicketService.AddTour(newCreateModel);
                 }
                 // Reopens the tour-service list (istours = 1) for the same team, in the session's
                 // visa mode.

@@ -20,7 +20,7 @@ namespace Vacation.Controllers.Group
 
 
 
-        TeamOPManagerService _session;
+        TeamOPManagerService _teamOPService;
 
 
         VTTravellerVisaService _visaservice;
@@ -40,7 +40,7 @@ namespace Vacation.Controllers.Group
 
         public VisaPayController()
         {
-            _session = new TeamOPManagerService();
+            _teamOPService = new TeamOPManagerService();
             _visaservice = new VTTravellerVisaService();
             resourceservice = new ResourceService();
             checkservice = new BELTETRA.Biz.Vacation.FinancialManager.VTResourceCheckService();
@@ -58,7 +58,7 @@ namespace Vacation.Controllers.Group
             {
                 TeamCheckQModel model = new TeamCheckQModel();
                 model.ResourceListTicket = Teamcheckservice.GetOrderVisaByTeamNum(teamCode);
-                model.TeamGroupModel = _session.GetTeamModelInfo(teamCode);
+                model.TeamGroupModel = _teamOPService.GetTeamModelInfo(teamCode);
                 //初始化签证请款记录
                 model.ResourceBalanceList = Teamcheckservice.SearchBalanceVisa(new VtResourceBalanceModel
                 {
@@ -305,7 +305,7 @@ namespace Vacation.Controllers.Group
                 InitData(qmodel);
                 // If the team lookup finds nothing, the model keeps the bare TeamGroupModel
                 // holding only the team number, so the page still renders.
-                var rtmodel = _session.GetTeamModel(model, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                var rtmodel = _teamOPService.GetTeamModel(model, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 if (rtmodel != null)
                 {
                     qmodel.TeamGroupModel = rtmodel;
