@@ -25,7 +25,7 @@ namespace Vacation.Controllers
     public class TeamOperationController : BELTETRA.Web.MVC.Controllers.BaseController
     {
         #region 私有成员
-        private TeamOPManagerService _session;
+        private TeamOPManagerService _teamOPService;
         private VtMainOrder _SerOrder;
         private VtOrdersRecordService _SerOrderRecord;
         private TeamGroupService _SerGroupService;
@@ -36,7 +36,7 @@ namespace Vacation.Controllers
         #region 私有构造
         public TeamOperationController()
         {
-            _session = new TeamOPManagerService();
+            _teamOPService = new TeamOPManagerService();
             _SerOrder = new VtMainOrder();
             _SerOrderRecord = new VtOrdersRecordService();
             _SerGroupService = new TeamGroupService();
@@ -54,13 +54,13 @@ namespace Vacation.Controllers
         {
             var qmodel =new TeamOperationQModel()
             {
-                TeamGroupModel = _session.GetTeamModel(new TeamGroupModel() { TramNum = teamCode }
+                TeamGroupModel = _teamOPService.GetTeamModel(new TeamGroupModel() { TramNum = teamCode }
                                                       ,Server.MapPath("~/XMLDocument/Dictionary.xml")),
-                OrderListPage = _session.GetTeamOrderList(new TeamGroupModel() { TramNum = teamCode }
+                OrderListPage = _teamOPService.GetTeamOrderList(new TeamGroupModel() { TramNum = teamCode }
                                                       , Server.MapPath("~/XMLDocument/Dictionary.xml"), 1, 5),
-                TeamLeaderList = _session.GetTeamLeaderList(new TeamGroupModel() { TramNum = teamCode }
+                TeamLeaderList = _teamOPService.GetTeamLeaderList(new TeamGroupModel() { TramNum = teamCode }
                                                     , Server.MapPath("~/XMLDocument/Dictionary.xml")),
-                TravellerList=_session.GetTraveller(teamCode,Server.MapPath("~/XMLDocument/Dictionary.xml"),1),
+                TravellerList=_teamOPService.GetTraveller(teamCode,Server.MapPath("~/XMLDocument/Dictionary.xml"),1),
                    
             };
             qmodel.TeamGroupModel.Leader = qmodel.TeamLeaderList.Count.ToString(); 
@@ -80,23 +80,23 @@ namespace Vacation.Controllers
         public ActionResult PrintOutGroup(string code)
         {
             BELTETRA.Biz.Vacation.GroupManager.TeamOutGroupNoticeService tig = new BELTETRA.Biz.Vacation.GroupManager.TeamOutGroupNoticeService();
-            BELTETRA.NewModels.Model.Vacation.TeamOutGroupNoticeModel path = tig.GetPath(code);
+            BELTETRA.NewModels.Model.Vacation.TeamOutGroupNoticeModel notice = tig.GetPath(code);
             System.Net.WebClient wc = new System.Net.WebClient();
-            System.IO.Stream inStream = wc.OpenRead(path.FilePath);
-            return File(inStream, "application/save", Url.Encode(path.FileName));
+            System.IO.Stream inStream = wc.OpenRead(notice.FilePath);
+            return File(inStream, "application/save", Url.Encode(notice.FileName));
         }
 
         public ActionResult BalanceBilling(string code)
         {
             BELTETRA.Biz.Vacation.GroupManager.TeamOutGroupNoticeService tig = new BELTETRA.Biz.Vacation.GroupManager.TeamOutGroupNoticeService();
-            BELTETRA.NewModels.Model.Vacation.TeamOutGroupNoticeModel path = tig.GetPath(code);
-            if (path.BalanceFilePath.IsNullOrEmpty())
+            BELTETRA.NewModels.Model.Vacation.TeamOutGroupNoticeModel notice = tig.GetPath(code);
+            if (notice.BalanceFilePath.IsNullOrEmpty())
             {
                 return Content("此订单无出团余款账单！");
             }
             System.Net.WebClient wc = new System.Net.WebClient();
-            System.IO.Stream inStream = wc.OpenRead(path.BalanceFilePath);
-            return File(inStream, "application/save", Url.Encode(path.BalanceFileName));
+            System.IO.Stream inStream = wc.OpenRead(notice.BalanceFilePath);
+            return File(inStream, "application/save", Url.Encode(notice.BalanceFileName));
         }
         #endregion
         /// <summary>
@@ -122,7 +122,7 @@ namespace Vacation.Controllers
         {
             TeamOperationQModel model = new TeamOperationQModel();
             model.OrdersModel = new VtOrdersModel() { OrdersCode = OrdersCode, LinkManName = Server.UrlDecode(LinkManName), TeamNum = TeamNum, PeopleCount = PeopleCount, TotalAccounts = Convert.ToDecimal(TotalAccounts), FrontMoney = Convert.ToDecimal(FrontMoney), TotalPaid = Convert.ToDecimal(TotalPaid), DistributorName = Server.UrlDecode(DistributorName) };
-            model.HotInformationModel = _session.GetProductInfo(ProductCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            model.HotInformationModel = _teamOPService.GetProductInfo(ProductCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             model.TeamGroupModel = new TeamGroupModel() { TramName = Server.UrlDecode(TramName) };
             model.ProductName = Server.UrlDecode(ProductName);
             model.Debt = Debt;
@@ -245,8 +245,8 @@ namespace Vacation.Controllers
         public ActionResult PrintGangAo(string teamCode)
         {
             var model = GetQModel(teamCode);
-            model.TravellerList = _session.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 0);
-            model.TeamLeaderList = _session.GetTeamLeaderList(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            model.TravellerList = _teamOPService.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 0);
+            model.TeamLeaderList = _teamOPService.GetTeamLeaderList(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             return View("/Views/Group/TeamOperation/PrintGangAo.aspx", model);
         }
         /// <summary>
@@ -259,7 +259,7 @@ namespace Vacation.Controllers
             TeamOperationQModel qModel = new TeamOperationQModel();
             if (Session["chkList"] == null || (Session["chkTeam"] as string) != teamCode)
             {
-                qModel.TravellerList = _session.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);
+                qModel.TravellerList = _teamOPService.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);
                 Session["chkList"] = qModel.TravellerList;
                 Session["chkTeam"] = teamCode;
             }
@@ -267,17 +267,16 @@ namespace Vacation.Controllers
             {
                 //重新获取有可能修改过的Traveller
                 qModel.TravellerList = Session["chkList"] as List<VtTravellerModel>;
-                qModel.TeamLeaderList = _session.GetTeamLeaderList(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                qModel.TeamLeaderList = _teamOPService.GetTeamLeaderList(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             }
             return View("/Views/Group/TeamOperation/PrintChuJing.aspx", qModel);
         }
         public TeamOperationQModel GetVtTravellerModelList(string teamCode)
         {
-            var model = new TeamOperationQModel()
+            return new TeamOperationQModel()
             {
-                TravellerList = _session.GetTraveller1(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                TravellerList = _teamOPService.GetTravellerByName(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml")),
             };
-            return model;
         }
         /// <summary>
         /// 去港澳名单的Session值
@@ -354,9 +353,9 @@ namespace Vacation.Controllers
             try
             {
                 Session["PagedIndexOrder"] = qmodel.PagedSetting.PagedIndex; //团订单数据更新，放到Session中，供新增团订单使用
-                qmodel.OrderListPage = _session.GetTeamOrderList(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
+                qmodel.OrderListPage = _teamOPService.GetTeamOrderList(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
                                                       , Server.MapPath("~/XMLDocument/Dictionary.xml"), qmodel.PagedSetting.PagedIndex, 5);
-                qmodel.TeamGroupModel = _session.GetTeamModel(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
+                qmodel.TeamGroupModel = _teamOPService.GetTeamModel(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
                                                       , Server.MapPath("~/XMLDocument/Dictionary.xml"));
 
                 return View("../Group/TeamOperation/OrderList", qmodel);
@@ -400,9 +399,9 @@ namespace Vacation.Controllers
         {
             try
             {
-                qmodel.OrderListPage = _session.GetTeamOrderList(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
+                qmodel.OrderListPage = _teamOPService.GetTeamOrderList(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
                                                       , Server.MapPath("~/XMLDocument/Dictionary.xml"), qmodel.PagedSetting.PagedIndex, 5);
-                qmodel.TeamGroupModel = _session.GetTeamModel(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
+                qmodel.TeamGroupModel = _teamOPService.GetTeamModel(new TeamGroupModel() { TramNum = qmodel.TeamGroupModel.TramNum }
                                                       , Server.MapPath("~/XMLDocument/Dictionary.xml"));
 
                 return View("../Group/TeamOperation/OrderListDetail", qmodel);
@@ -427,7 +426,7 @@ namespace Vacation.Controllers
                 qModel.HotLeaderModel.IsValid = 1; //查找有效领队
                 TeamOperationQModel temp = new TeamOperationQModel()
                 {
-                    HotLeaderList = _session.GetLeaderList(qModel.HotLeaderModel
+                    HotLeaderList = _teamOPService.GetLeaderList(qModel.HotLeaderModel
                                                           , Server.MapPath("~/XMLDocument/Dictionary.xml")
                                                           , qModel.PagedSetting.PagedIndex
                                                           , qModel.PagedSetting.PagedSize)
@@ -451,7 +450,7 @@ namespace Vacation.Controllers
             {
                 TeamOperationQModel temp = new TeamOperationQModel()
                 {
-                    TeamLeaderList = _session.GetTeamLeaderList(new TeamGroupModel() { TramNum = teamCode }
+                    TeamLeaderList = _teamOPService.GetTeamLeaderList(new TeamGroupModel() { TramNum = teamCode }
                                                           , Server.MapPath("~/XMLDocument/Dictionary.xml"))
                 };
                 return View("../Group/TeamOperation/TeamLeaderList", temp);
@@ -470,16 +469,16 @@ namespace Vacation.Controllers
         {
             string XMLPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
             XMLTools xt = new XMLTools(XMLPath);
-            List<SelectListItem> list_1 = new List<SelectListItem>();
-            SelectListItem selectlistitem_1 = new SelectListItem() { Value = "", Text = "--请选择--" };
-            IList<SysDictionary> list_2 = xt.GetDictionaryList("CardType");
-            list_1.Add(selectlistitem_1);
-            foreach (var code in list_2)
+            List<SelectListItem> cardTypeList = new List<SelectListItem>();
+            SelectListItem item = new SelectListItem() { Value = "", Text = "--请选择--" };
+            IList<SysDictionary> cardTypes = xt.GetDictionaryList("CardType");
+            cardTypeList.Add(item);
+            foreach (var code in cardTypes)
             {
-                selectlistitem_1 = new SelectListItem() { Value = code.Key, Text = code.Value };
-                list_1.Add(selectlistitem_1);
+                item = new SelectListItem() { Value = code.Key, Text = code.Value };
+                cardTypeList.Add(item);
             }
-            ViewData["LeaderPapersTypeList"] = list_1;
+            ViewData["LeaderPapersTypeList"] = cardTypeList;
         }
         /// <summary>
         /// 添加团领队
@@ -489,7 +488,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                _session.AddTeamLeaderInfo(qModel);
+                _teamOPService.AddTeamLeaderInfo(qModel);
                 return Json("success");
             }
             catch (Exception ex)
@@ -507,7 +506,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                _session.UpdateTeamLeader(model);
+                _teamOPService.UpdateTeamLeader(model);
                 return QueryTeamLeader(model.TeamLeaderModel.TeamNum);
             }
             catch (Exception ex)
@@ -528,8 +527,8 @@ namespace Vacation.Controllers
             {
                 InitData();
                 var qmodel = new TeamOperationQModel();
-                qmodel.TeamLeaderModel = _session.GetTeamLeader(code);
-                qmodel.TravellerPassport = _session.GetPassportModel(code);
+                qmodel.TeamLeaderModel = _teamOPService.GetTeamLeader(code);
+                qmodel.TravellerPassport = _teamOPService.GetPassportModel(code);
                 return View("../Group/TeamOperation/TeamLeaderUpdate", qmodel);
             }
             catch (Exception ex)
@@ -546,7 +545,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                _session.DeleteTeamLeader(code);
+                _teamOPService.DeleteTeamLeader(code);
                 return QueryTeamLeader(teamnum);
             }
             catch (Exception ex)
@@ -568,7 +567,7 @@ namespace Vacation.Controllers
             {
                 TeamOperationQModel qModel = new TeamOperationQModel()
                 {
-                    VtResourceCheckVisaList = _session.VtResourceCheckVisa(teamCode, leaderCode),
+                    VtResourceCheckVisaList = _teamOPService.VtResourceCheckVisa(teamCode, leaderCode),
                     TeamLeaderModel = new TeamLeaderModel() { LeaderName = leaderName, TeamLeaderCode = leaderCode, TeamNum = teamCode }
                 };
                 return View("../Group/TeamOperation/TeamLeaderVisaList", qModel);
@@ -589,7 +588,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                _session.AddVtResourceLeaderVisa(qModel);
+                _teamOPService.AddVtResourceLeaderVisa(qModel);
                 return QueryLeaderVisa(qModel.TeamGroupModel.TramNum, qModel.TeamLeaderModel.TeamLeaderCode, qModel.TeamLeaderModel.LeaderName);
             }
             catch (Exception ex)
@@ -607,7 +606,7 @@ namespace Vacation.Controllers
         {
             try
             {
-                _session.DeleteVtResourceLeaderVisa(qModel.VtResourceCheck, qModel.TeamLeaderModel.TeamLeaderCode);
+                _teamOPService.DeleteVtResourceLeaderVisa(qModel.VtResourceCheck, qModel.TeamLeaderModel.TeamLeaderCode);
                 return QueryLeaderVisa(qModel.TeamGroupModel.TramNum, qModel.TeamLeaderModel.TeamLeaderCode, qModel.TeamLeaderModel.LeaderName);
             }
             catch (Exception ex)
@@ -630,15 +629,15 @@ namespace Vacation.Controllers
             {
                 var qmodel = new TeamOperationQModel()
                 {
-                    ProductName = _session.GetProductName(productCode).InformationName,
-                    OrdersModel = _session.GetOrderModel(code, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                    ProductName = _teamOPService.GetProductName(productCode).InformationName,
+                    OrdersModel = _teamOPService.GetOrderModel(code, Server.MapPath("~/XMLDocument/Dictionary.xml")),
                     LeaveDate = leaveDate,
                     MakeDate = DBTools.GetSysDate().ToShortDateString()//制作时间是今天
                 };
                 qmodel.ProductCode = productCode;
                 qmodel.Debt = (qmodel.OrdersModel.TotalAccounts - (qmodel.OrdersModel.TotalPaid ?? 0)).ToString(); //尾款
                 qmodel.TotalAccounts = Rmb.ToCmycurD(qmodel.OrdersModel.TotalAccounts); //结算价格的大写
-                qmodel.TeamGroupModel = _session.GetTeamModelInfo(qmodel.OrdersModel.TeamNum);
+                qmodel.TeamGroupModel = _teamOPService.GetTeamModelInfo(qmodel.OrdersModel.TeamNum);
                 
                 return View("../Group/TeamOperation/CreateClustering", qmodel);
             }
@@ -671,8 +670,8 @@ namespace Vacation.Controllers
                     try
                     {
                         attach.FileName = attach.FilePath.Split('/')[attach.FilePath.Split('/').Length - 1];
-                        var result_1 = _session.AddTeaInGroupNotice(attach);
-                        _session.AddTeamOperateRecord(new TeamOperateRecordModel()
+                        _teamOPService.AddTeamInGroupNotice(attach);
+                        _teamOPService.AddTeamOperateRecord(new TeamOperateRecordModel()
                         {
                             TeamNum = qmodel.OrdersModel.TeamNum,
                             OpState = (int)TeamState.DocumentStatus.ChengTuanTongZhi,
@@ -707,14 +706,14 @@ namespace Vacation.Controllers
             {
                 var qmodel = new TeamOperationQModel()
                 {
-                    OrdersModel = _session.GetOrderModel(code, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                    OrdersModel = _teamOPService.GetOrderModel(code, Server.MapPath("~/XMLDocument/Dictionary.xml")),
                     LeaveDate = leaveDate,
                     MakeDate = DBTools.GetSysDate().ToShortDateString()//制作时间是今天
                 };
-                HotInformationModel model = _session.GetProductName(productCode);
+                HotInformationModel model = _teamOPService.GetProductName(productCode);
                 qmodel.ProductName = model.InformationName;
                 qmodel.AdvanceDays = model.AdvanceDays;
-                qmodel.TeamGroupModel = _session.GetTeamModelInfo(qmodel.OrdersModel.TeamNum);
+                qmodel.TeamGroupModel = _teamOPService.GetTeamModelInfo(qmodel.OrdersModel.TeamNum);
                 qmodel.ProductCode = productCode;
                 
                 qmodel.Debt = (qmodel.OrdersModel.TotalAccounts - (qmodel.OrdersModel.TotalPaid ?? 0)).ToString();
@@ -771,8 +770,8 @@ namespace Vacation.Controllers
                         {
                             attach.OrdersCode = qmodel.OrdersModel.OrdersCode;
                             attach.FileName = attach.FilePath.Split('/')[attach.FilePath.Split('/').Length - 1];
-                            var result_1 = _session.AddTeaOutGroupNotice(attach);
-                            _session.AddTeamOperateRecord(new TeamOperateRecordModel()
+                            _teamOPService.AddTeamOutGroupNotice(attach);
+                            _teamOPService.AddTeamOperateRecord(new TeamOperateRecordModel()
                                         {
                                             TeamNum = qmodel.OrdersModel.TeamNum,
                                             OpState = (int)TeamState.DocumentStatus.ChuTuanTongZhi,
@@ -814,8 +813,8 @@ namespace Vacation.Controllers
                             attach.OrdersCode = qmodel.OrdersModel.OrdersCode;
                             attach.FileName = attach.FilePath.Split('/')[attach.FilePath.Split('/').Length - 1];
                             attach.BalanceFileName = attach.BalanceFilePath.Split('/')[attach.BalanceFilePath.Split('/').Length - 1];
-                            var result_1 = _session.AddTeaOutGroupNotice(attach);
-                            _session.AddTeamOperateRecord(new TeamOperateRecordModel()
+                            _teamOPService.AddTeamOutGroupNotice(attach);
+                            _teamOPService.AddTeamOperateRecord(new TeamOperateRecordModel()
                             {
                                 TeamNum = qmodel.OrdersModel.TeamNum,
                                 OpState = (int)TeamState.DocumentStatus.ChuTuanTongZhiYuKuan,
@@ -888,12 +887,12 @@ namespace Vacation.Controllers
                 {
                     num = 1;
                 }
-                TeamGroupModel team = _session.GetTeamModel(new TeamGroupModel() { TramNum = teamCode }
+                TeamGroupModel team = _teamOPService.GetTeamModel(new TeamGroupModel() { TramNum = teamCode }
                                                       , Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                IList<TeamLeaderModel> teamLeaderList = _session.GetTeamLeaderList(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                List<VtTravellerModel> travellerList = _session.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), num);
-                IList<BELTETRA.NewModels.Model.Vacation.HotTravelModel> travelList = _session.SearchTravels(team.ProductCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                HotInformationModel hotInfoModel = _session.GetProductInfo(team.ProductCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                IList<TeamLeaderModel> teamLeaderList = _teamOPService.GetTeamLeaderList(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                List<VtTravellerModel> travellerList = _teamOPService.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), num);
+                IList<BELTETRA.NewModels.Model.Vacation.HotTravelModel> travelList = _teamOPService.SearchTravels(team.ProductCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                HotInformationModel hotInfoModel = _teamOPService.GetProductInfo(team.ProductCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 string strTravelContent = "";
                 foreach(BELTETRA.NewModels.Model.Vacation.HotTravelModel travelModel in travelList)
                 {
@@ -963,8 +962,8 @@ namespace Vacation.Controllers
                 }
 
 
-                string strNum = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/JinZhongLv.xml"));
-                StringBuilder strb = new StringBuilder(strNum);
+                string template = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/JinZhongLv.xml"));
+                StringBuilder strb = new StringBuilder(template);
                 strb.Replace("${TeamNum}", team.TramNum);
                 strb.Replace("${ProductName}", team.ProductName);
                 strb.Replace("${LeaveDate}", team.LeaveDate == null ? "" : team.LeaveDate.Value.ToString("yyyy-MM-dd"));
@@ -1128,11 +1127,10 @@ namespace Vacation.Controllers
             uri = uri + "/GuideTours/Itinerary/?ProductCode=" + productCode + "&isOut=" + isOut;
             
             System.Net.WebRequest wr = System.Net.WebRequest.Create(uri);
-            System.Net.WebResponse reponse = wr.GetResponse();
-            System.IO.Stream stream = reponse.GetResponseStream();
+            System.Net.WebResponse response = wr.GetResponse();
+            System.IO.Stream stream = response.GetResponseStream();
             System.IO.StreamReader sr = new System.IO.StreamReader(stream, System.Text.Encoding.GetEncoding("utf-8"));
-            string str2 = sr.ReadToEnd();
-            return str2;
+            return sr.ReadToEnd();
         }
 
         /// <summary>
@@ -1145,13 +1143,13 @@ namespace Vacation.Controllers
         {
             string serverPath = System.Web.HttpContext.Current.Server.MapPath("~/GuideTours/");
             System.Text.Encoding encoder = System.Text.Encoding.GetEncoding("utf-8");
-            string receiveText = System.Web.HttpContext.Current.Server.MapPath("~/Views/Group/GuideTours/Traveller.aspx");
+            string templatePath = System.Web.HttpContext.Current.Server.MapPath("~/Views/Group/GuideTours/Traveller.aspx");
             System.IO.StreamReader streamreader = null;
             System.IO.StreamWriter streamwriter = null;
             string str = "";
             try
             {
-                streamreader = new System.IO.StreamReader(receiveText, encoder);
+                streamreader = new System.IO.StreamReader(templatePath, encoder);
                 str = streamreader.ReadToEnd();
             }
             catch (System.Exception e)

@@ -18,11 +18,11 @@ namespace Vacation.Controllers.Group
         /// <summary>
         /// 团队操作
         /// </summary>
-        public TeamOPManagerService _session;
+        public TeamOPManagerService _teamOPService;
 
         public NameListController()
         {
-            _session = new TeamOPManagerService();
+            _teamOPService = new TeamOPManagerService();
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace Vacation.Controllers.Group
             {
                 TeamOperationQModel qModel = GetQModel(teamCode);//得到QModel，qModel内集成了产品和订单基本信息
 
-                qModel.TravellerList = _session.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);//得到团队订单的虚拟名单信息
+                qModel.TravellerList = _teamOPService.GetTraveller(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);//得到团队订单的虚拟名单信息
 
                 Session["chkList"] = qModel.TravellerList;//session赋值
                 Session["chkTeam"] = teamCode;
@@ -72,22 +72,22 @@ namespace Vacation.Controllers.Group
             string DictionaryPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
             XMLTools xml = new XMLTools(DictionaryPath);
             IList<SysDictionary> SexList = xml.GetDictionaryList("Sex");//定义一个列表用于存储系统维护的人员性别字典
-            List<SelectListItem> sexses = new List<SelectListItem>();//定义一个传给页面绑定数据用的对象
-            SelectListItem seles = new SelectListItem();//定义一个传给页面绑定数据使用的对象
-            foreach (SysDictionary mble in SexList)
+            List<SelectListItem> sexItems = new List<SelectListItem>();//定义一个传给页面绑定数据用的对象
+            SelectListItem sexItem = new SelectListItem();//定义一个传给页面绑定数据使用的对象
+            foreach (SysDictionary sex in SexList)
             {
-                seles = new SelectListItem() { Value = mble.Key, Text = mble.Value };
-                sexses.Add(seles);
+                sexItem = new SelectListItem() { Value = sex.Key, Text = sex.Value };
+                sexItems.Add(sexItem);
             }
-            ViewData["Sex"] = sexses;//赋值
+            ViewData["Sex"] = sexItems;//赋值
 
-            IList<SysDictionary> CRTList = xml.GetDictionaryList("CardType");//获取证件类型
+            IList<SysDictionary> CardTypeList = xml.GetDictionaryList("CardType");//获取证件类型
             List<SelectListItem> cardType = new List<SelectListItem>();
-            SelectListItem cardSles = new SelectListItem();
-            foreach (SysDictionary dit in CRTList)
+            SelectListItem cardItem = new SelectListItem();
+            foreach (SysDictionary dit in CardTypeList)
             {
-                cardSles = new SelectListItem() { Value = dit.Key, Text = dit.Value };
-                cardType.Add(cardSles);
+                cardItem = new SelectListItem() { Value = dit.Key, Text = dit.Value };
+                cardType.Add(cardItem);
             }
             ViewData["CardType"] = cardType;//赋值
         }

@@ -17,11 +17,11 @@ namespace Vacation.Controllers.Group
     public class TeamCheckController : BaseController
     {
         private TeamCheckManagerService _session;
-        private VTOrdersDetailService _sessionOrderDetail;
+        private VTOrdersDetailService _orderDetailService;
         public TeamCheckController()
         {
             _session = new TeamCheckManagerService();
-            _sessionOrderDetail = new VTOrdersDetailService();
+            _orderDetailService = new VTOrdersDetailService();
         }
 
         public ActionResult ModifyTeamCheck(string code)
@@ -33,11 +33,11 @@ namespace Vacation.Controllers.Group
                 TeamCheckQModel model = new TeamCheckQModel();
                 model = _session.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 Session["IsGathering"] = model.TeamGroupModel.IsGathering;
-                model.TeamCheckModel = _session.ExitTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
                     _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExitTeamCheck(code);
+                    model.TeamCheckModel = _session.ExistTeamCheck(code);
                 }
                 model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 InitOrderCode(model.OrdersModelList, model.OrdersModelListCan);
@@ -58,7 +58,7 @@ namespace Vacation.Controllers.Group
                 InitBackReasons();
                 TeamCheckQModel model = new TeamCheckQModel();
                 model = _session.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                model.TeamCheckModel = _session.ExitTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
                 model.IsCheck = true;
 
                 if (model.TeamGross < 0)
@@ -82,7 +82,7 @@ namespace Vacation.Controllers.Group
                         OperatorContent = "制作单团核算"
                     });
                     _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExitTeamCheck(code);
+                    model.TeamCheckModel = _session.ExistTeamCheck(code);
                 }
                 model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamPM/TeamCheck", model);
@@ -101,11 +101,11 @@ namespace Vacation.Controllers.Group
                 InitDateResources();
                 TeamCheckQModel model = new TeamCheckQModel();
                 model = _session.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                model.TeamCheckModel = _session.ExitTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
                     _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExitTeamCheck(code);
+                    model.TeamCheckModel = _session.ExistTeamCheck(code);
                 }
                 model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamCheck/TeamCheckOp", model);
@@ -120,11 +120,9 @@ namespace Vacation.Controllers.Group
         public void InitOrderCode(IList<VtOrdersModel> ordersModelList, IList<VtOrdersModel> ordersModelListCan)
         {
             IList<VtOrdersModel> li = ordersModelList;
-            li = ordersModelList;
             foreach (VtOrdersModel model in ordersModelListCan)
             {
-                VtOrdersModel _model = model;
-                li.Add(_model);
+                li.Add(model);
             }
             List<SelectListItem> selectListItem = new List<SelectListItem>();
             SelectListItem selectItem = new SelectListItem
@@ -145,8 +143,7 @@ namespace Vacation.Controllers.Group
             ViewData["InitOrderList"] = selectListItem;
             foreach (VtOrdersModel model in ordersModelListCan)
             {
-                VtOrdersModel _model = model;
-                li.Remove(_model);
+                li.Remove(model);
             }
         }
 
@@ -159,11 +156,11 @@ namespace Vacation.Controllers.Group
                 TeamCheckQModel model = new TeamCheckQModel();
                 model = _session.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 Session["IsGathering"] = model.TeamGroupModel.IsGathering;
-                model.TeamCheckModel = _session.ExitTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
                     _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExitTeamCheck(code);
+                    model.TeamCheckModel = _session.ExistTeamCheck(code);
                 }
                 model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 ViewData["IsOutGroup"] = "0";
@@ -278,7 +275,7 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                if (_session.ExitResourceBalance(code))
+                if (_session.ExistResourceBalance(code))
                     return Content("抱歉，此成本已请款，无法删除！");
                 _session.DeleteTeamResource(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return SeachTeamResource(tramNum);
@@ -513,10 +510,10 @@ namespace Vacation.Controllers.Group
                         SupplierCode = model.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    qModel.ResourceBalanceList = _session.SerachResourceBalanceSupply(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    qModel.ResourceBalanceList = _session.SearchResourceBalanceSupply(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
-                    decimal? PayTotalPrice = new decimal(0);
+                    decimal? PayTotalPrice = 0;
                     qModel.ResourceBalance = new VtResourceBalanceModel();
                     qModel.ResourceBalance.isMoney = "";
                     foreach (var ele in qModel.ResourceBalanceList)
@@ -561,10 +558,10 @@ namespace Vacation.Controllers.Group
                         SupplierCode = model.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    qModel.ResourceBalanceList = _session.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, "");
+                    qModel.ResourceBalanceList = _session.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, "");
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
-                    decimal? PayTotalPrice = new decimal(0);
+                    decimal? PayTotalPrice = 0;
                     qModel.ResourceBalance = new VtResourceBalanceModel();
                     qModel.ResourceBalance.isMoney = "";
                     foreach (var ele in qModel.ResourceBalanceList)
@@ -626,8 +623,8 @@ namespace Vacation.Controllers.Group
             try
             {
                 TeamCheckQModel qModel = new TeamCheckQModel();
-                qModel.ResourceBalanceList = _session.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
-                decimal? PayTotalPrice = new decimal(0);
+                qModel.ResourceBalanceList = _session.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                decimal? PayTotalPrice = 0;
                 foreach (var ele in qModel.ResourceBalanceList)
                 {
                     PayTotalPrice = PayTotalPrice + ele.DrawMoney;
@@ -700,11 +697,11 @@ namespace Vacation.Controllers.Group
                         SupplierCode = model.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    qModel.ResourceBalanceList = _session.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    qModel.ResourceBalanceList = _session.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     qModel.ResourceListTicket = _session.GetResourceCheckTicketModelByOrder(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode);
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
-                    decimal? PayTotalPrice = new decimal(0);
+                    decimal? PayTotalPrice = 0;
                     foreach (var ele in qModel.ResourceBalanceList)
                     {
                         if (ele.DrawState == 0)
@@ -837,7 +834,7 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                _session.UpdateTeamGrouState(new TeamGroupModel() { TramNum = code, ApprovalStatus = state,ApprovalStatusAgo = ApprovalStatusAgo }, Server.MapPath("~/XMLDocument/Dictionary.xml"), remark,teamCheckCode,backReasons);
+                _session.UpdateTeamGroupState(new TeamGroupModel() { TramNum = code, ApprovalStatus = state,ApprovalStatusAgo = ApprovalStatusAgo }, Server.MapPath("~/XMLDocument/Dictionary.xml"), remark,teamCheckCode,backReasons);
                 return Json("dd");
             }
             catch (Exception ex)
@@ -1073,7 +1070,7 @@ namespace Vacation.Controllers.Group
 
             XMLTools xml = new XMLTools(path);
 
-            List<SelectListItem> retencionTeam = new List<SelectListItem>();
+            List<SelectListItem> lineClassList = new List<SelectListItem>();
 
             SelectListItem selectItem = new SelectListItem()
             {
@@ -1081,22 +1078,22 @@ namespace Vacation.Controllers.Group
                 Text = "--请选择--"
             };
 
-            IList<SysDictionary> productType = xml.GetDictionaryList("LineClass");
+            IList<SysDictionary> lineClass = xml.GetDictionaryList("LineClass");
 
-            retencionTeam.Add(selectItem);
+            lineClassList.Add(selectItem);
 
-            foreach (var ele in productType)
+            foreach (var ele in lineClass)
             {
                 selectItem = new SelectListItem()
                 {
                     Value = ele.Key,
                     Text = ele.Value
                 };
-                retencionTeam.Add(selectItem);
+                lineClassList.Add(selectItem);
             }
-            ViewData["LineClassList"] = retencionTeam;
+            ViewData["LineClassList"] = lineClassList;
 
-            List<SelectListItem> productTane = new List<SelectListItem>();
+            List<SelectListItem> tramStateList = new List<SelectListItem>();
 
             selectItem = new SelectListItem()
             {
@@ -1106,7 +1103,7 @@ namespace Vacation.Controllers.Group
 
             IList<SysDictionary> pType = xml.GetDictionaryList("IsGroup");
 
-            productTane.Add(selectItem);
+            tramStateList.Add(selectItem);
 
             foreach (var ele in pType)
             {
@@ -1115,9 +1112,9 @@ namespace Vacation.Controllers.Group
                     Value = ele.Key,
                     Text = ele.Value
                 };
-                productTane.Add(selectItem);
+                tramStateList.Add(selectItem);
             }
-            ViewData["TramStateList"] = productTane;
+            ViewData["TramStateList"] = tramStateList;
 
            
         }
@@ -1132,7 +1129,7 @@ namespace Vacation.Controllers.Group
                 InitDateResources();
                 TeamCheckQModel model = new TeamCheckQModel();
                 model = _session.GetTeamCheckByFinance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                model.TeamCheckModel = _session.ExitTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
                     _session.AddTeamOperateRecord(new TeamOperateRecordModel()
@@ -1142,7 +1139,7 @@ namespace Vacation.Controllers.Group
                         OperatorContent = "制作单团核算"
                     });
                     _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExitTeamCheck(code);
+                    model.TeamCheckModel = _session.ExistTeamCheck(code);
                 }
                 model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamCheck/TeamCheckFinance", model);
@@ -1162,11 +1159,11 @@ namespace Vacation.Controllers.Group
                 InitDateResources();
                 TeamCheckQModel model = new TeamCheckQModel();
                 model = _session.GetTeamCheckByFinance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                model.TeamCheckModel = _session.ExitTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
                     _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExitTeamCheck(code);
+                    model.TeamCheckModel = _session.ExistTeamCheck(code);
                 }
                 _session.UpdatePrint(code);
                 return View("../Group/TeamCheck/TeamCheckFinPrint", model);
@@ -1182,7 +1179,7 @@ namespace Vacation.Controllers.Group
         public ActionResult DeductionOrder(string teamCode,int type)
         {
             TeamCheckQModel model = new TeamCheckQModel();
-            model.VtOrdersDetailTypeList = _sessionOrderDetail.GetTeamOrderDetail(teamCode,type);
+            model.VtOrdersDetailTypeList = _orderDetailService.GetTeamOrderDetail(teamCode,type);
             return View("../Group/TeamCheck/DeductionOrder", model);
 
         }
@@ -1198,7 +1195,7 @@ namespace Vacation.Controllers.Group
                 TeamCheckQModel qmodel = new TeamCheckQModel();
                 //获取先关信息 
                 qmodel = _session.GetTeamCheckByFinance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                qmodel.TeamCheckModel = _session.ExitTeamCheck(teamCode);//检查核算是否已做过
+                qmodel.TeamCheckModel = _session.ExistTeamCheck(teamCode);//检查核算是否已做过
                 var revenue = "";
                 if (qmodel.OrdersList != null)
                 {
@@ -1251,9 +1248,8 @@ namespace Vacation.Controllers.Group
                 var j = 0;
                 if (qmodel.ResourceList != null)
                 {
-                    foreach (VtResourceCheckModel model in qmodel.ResourceList)
+                    foreach (VtResourceCheckModel _model in qmodel.ResourceList)
                     {
-                        VtResourceCheckModel _model = model;
                         j++;
                         var ResourcesTypeValue = _model.ResourcesTypeValue == null ? "" : _model.ResourcesTypeValue.Value;
                         var Currency = _model.CurrencyValue == null ? "" : _model.CurrencyValue.Value;
@@ -1279,9 +1275,8 @@ namespace Vacation.Controllers.Group
                 }
                 if (qmodel.TeamResourceList != null)
                 {
-                    foreach (VtResourceCheckModel model in qmodel.TeamResourceList)
+                    foreach (VtResourceCheckModel _model in qmodel.TeamResourceList)
                     {
-                        VtResourceCheckModel _model = model;
                         j++;
                         var ResourcesTypeValue = _model.ResourcesTypeValue == null ? "" : _model.ResourcesTypeValue.Value;
                         var Currency = _model.CurrencyValue == null ? "" : _model.CurrencyValue.Value;
@@ -1420,7 +1415,7 @@ namespace Vacation.Controllers.Group
                         SupplierCode = model.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    qModel.ResourceBalanceList = _session.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    qModel.ResourceBalanceList = _session.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     qModel.ResourceListTicket = _session.GetResourceCheckTicketModelByOrder(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode);
                     if (qModel.ResourceBalance == null)
                     {

@@ -20,13 +20,13 @@ namespace Vacation.Controllers.Group
     /// </summary>
     public class TeamSearchController:BaseController
     {
-        private TeamOPManagerService _session;
+        private TeamOPManagerService _teamOPService;
 
 
         public TeamSearchController()
         {
 
-            _session = new TeamOPManagerService();
+            _teamOPService = new TeamOPManagerService();
 
         }
 
@@ -60,7 +60,7 @@ namespace Vacation.Controllers.Group
                        tgm.ProductType = 1;
                 }
                 TeamSearchQModel q = new TeamSearchQModel();
-                q.TeamGroupList = _session.GetTeamList(tgm, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1, 10);
+                q.TeamGroupList = _teamOPService.GetTeamList(tgm, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1, 10);
                 if (isRole == 1)
                 {
                     return View("../Group/TeamSearch/TeamProSearch", q);
@@ -111,7 +111,7 @@ namespace Vacation.Controllers.Group
                 }
                 TeamSearchQModel tmodel = new TeamSearchQModel()
                 {
-                    TeamGroupList = _session.GetTeamList(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
+                    TeamGroupList = _teamOPService.GetTeamList(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
                                                             qmodel.PagedSetting.PagedIndex, qmodel.PagedSetting.PagedSize)
                 };
 
@@ -156,24 +156,22 @@ namespace Vacation.Controllers.Group
             list.Add(firstItem);
             foreach (SysDictionary item in LineClass)
             {
-                SysDictionary tempItem = item;
-                firstItem = new SelectListItem() { Value = tempItem.Key, Text = tempItem.Value };
+                firstItem = new SelectListItem() { Value = item.Key, Text = item.Value };
                 list.Add(firstItem);
             }
             ViewData["LineClassList"] = list;
 
-            List<SelectListItem> list1 = new List<SelectListItem>();
+            List<SelectListItem> stateList = new List<SelectListItem>();
 
-            SelectListItem firstItem1 = new SelectListItem() { Value = "", Text = "--请选择--" };
-            IList<SysDictionary> GetThroughType = xml.GetDictionaryList("IsGroup");
-            list1.Add(firstItem1);
-            foreach (SysDictionary item in GetThroughType)
+            SelectListItem stateItem = new SelectListItem() { Value = "", Text = "--请选择--" };
+            IList<SysDictionary> IsGroup = xml.GetDictionaryList("IsGroup");
+            stateList.Add(stateItem);
+            foreach (SysDictionary item in IsGroup)
             {
-                SysDictionary tempItem = item;
-                firstItem1 = new SelectListItem() { Value = tempItem.Key, Text = tempItem.Value };
-                list1.Add(firstItem1);
+                stateItem = new SelectListItem() { Value = item.Key, Text = item.Value };
+                stateList.Add(stateItem);
             }
-            ViewData["TramStateList"] = list1;
+            ViewData["TramStateList"] = stateList;
         }
 
         private void InitDataCheckiSRole()
@@ -183,12 +181,11 @@ namespace Vacation.Controllers.Group
             List<SelectListItem> list = new List<SelectListItem>();
 
             SelectListItem firstItem = new SelectListItem() { Value = "", Text = "--请选择--" };
-            IList<SysDictionary> LineClass = xml.GetDictionaryList("ApprovalStatus");
+            IList<SysDictionary> ApprovalStatus = xml.GetDictionaryList("ApprovalStatus");
             list.Add(firstItem);
-            foreach (SysDictionary item in LineClass)
+            foreach (SysDictionary item in ApprovalStatus)
             {
-                SysDictionary tempItem = item;
-                firstItem = new SelectListItem() { Value = tempItem.Key, Text = tempItem.Value };
+                firstItem = new SelectListItem() { Value = item.Key, Text = item.Value };
                 list.Add(firstItem);
             }
             ViewData["ApprovalStatusList"] = list;
@@ -206,8 +203,7 @@ namespace Vacation.Controllers.Group
             list.Add(firstItem);
             foreach (SysDictionary item in ProductType)
             {
-                SysDictionary tempItem = item;
-                firstItem = new SelectListItem() { Value = tempItem.Key, Text = tempItem.Value };
+                firstItem = new SelectListItem() { Value = item.Key, Text = item.Value };
                 list.Add(firstItem);
             }
             ViewData["ProductTypeList"] = list;
@@ -223,7 +219,7 @@ namespace Vacation.Controllers.Group
             {
                 TeamSearchQModel tmodel = new TeamSearchQModel()
                 {
-                    TeamHistoryList = _session.SearchTeamHispory(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
+                    TeamHistoryList = _teamOPService.SearchTeamHistory(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
                 };
                 return View("../Group/TeamSearch/OperateHistory", tmodel);
             }
@@ -244,7 +240,7 @@ namespace Vacation.Controllers.Group
             {
                 TeamSearchQModel tmodel = new TeamSearchQModel()
                 {
-                    TeamHistoryList = _session.SearchTeamHispory(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
+                    TeamHistoryList = _teamOPService.SearchTeamHistory(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
                 };
            
                 return View("../Group/TeamSearch/TeamOperateHistory", tmodel);
@@ -278,7 +274,7 @@ namespace Vacation.Controllers.Group
 
                 TeamSearchQModel q = new TeamSearchQModel()
                     {
-                        TeamGroupList = _session.GetTeamListNew(tgm, Server.MapPath("~/XMLDocument/Dictionary.xml"),1,10),
+                        TeamGroupList = _teamOPService.GetTeamListNew(tgm, Server.MapPath("~/XMLDocument/Dictionary.xml"),1,10),
                          TeamGroupModel = new TeamGroupModel()
                          {
                              PManageUserName = ((EmployeeModel)GlobalContext.Current.UserInfo).Name
@@ -308,7 +304,7 @@ namespace Vacation.Controllers.Group
                 if (qmodel.TeamGroupModel == null) qmodel.TeamGroupModel = new TeamGroupModel();
                 TeamSearchQModel tmodel = new TeamSearchQModel()
                 {
-                    TeamGroupList = _session.GetTeamListNew(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
+                    TeamGroupList = _teamOPService.GetTeamListNew(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
                                                             qmodel.PagedSetting.PagedIndex, qmodel.PagedSetting.PagedSize)
                 };
 
@@ -349,7 +345,7 @@ namespace Vacation.Controllers.Group
 
                 TeamSearchQModel tmodel = new TeamSearchQModel()
                 {
-                    TeamGroupList = _session.GetTeamListNew(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
+                    TeamGroupList = _teamOPService.GetTeamListNew(qmodel.TeamGroupModel, Server.MapPath("~/XMLDocument/Dictionary.xml"),
                                                             null, null)
                 };
                 string temp = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/GroupHotChannels.xml"));
@@ -370,7 +366,7 @@ namespace Vacation.Controllers.Group
                     int UsedQuota = 0;//已使用配额
                     int AvailableQuota = 0;//可使用配额
                     Int32 i = 0;
-                    foreach (TeamGroupModel model in (List<TeamGroupModel>)tmodel.TeamGroupList)
+                    foreach (TeamGroupModel model in tmodel.TeamGroupList)
                     {
                         // Each group becomes one block of rows, one row per sales channel; the
                         // group-level columns are merged down across them. For 3 channels,

@@ -17,10 +17,10 @@ namespace Vacation.Controllers.Group
 {
     public class TeamTicketController : BaseController
     {
-        private TeamTicketManagerService _session;
+        private TeamTicketManagerService _teamTicketService;
         public TeamTicketController()
         {
-            _session = new TeamTicketManagerService();
+            _teamTicketService = new TeamTicketManagerService();
         }
 
         #region 请款
@@ -34,7 +34,7 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                _session.AddResourceBalance(qModel.ResourceBalance);
+                _teamTicketService.AddResourceBalance(qModel.ResourceBalance);
                 // After saving, the refreshed payment list for the same team is shown, so TeamNum
                 // must be set on the submitted balance.
                 return SerachResourceBalance(qModel.ResourceBalance.TeamNum);
@@ -57,11 +57,11 @@ namespace Vacation.Controllers.Group
             {
                 TeamTicketQModel qModel = new TeamTicketQModel()
                 {
-                    ResourceBalanceList = _session.SerachResourceBalance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
+                    ResourceBalanceList = _teamTicketService.SearchResourceBalance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"))
                 };
                 // Totals are computed from the list just loaded, so they always match the rows
                 // shown.
-                qModel.VtResourceCheckModel = _session.GetPapTotalPrice(qModel.ResourceBalanceList);
+                qModel.VtResourceCheckModel = _teamTicketService.GetPapTotalPrice(qModel.ResourceBalanceList);
                 return View("../Group/TeamTicket/PayoutList", qModel);
             }
             catch (Exception ex)
@@ -79,10 +79,10 @@ namespace Vacation.Controllers.Group
         /// <returns></returns>
         public ActionResult PaymentRequest(string code, string teamCode)
         {
-            VtResourceBalanceModel qModel = _session.SerachResourceBalanceModel(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), code);
+            VtResourceBalanceModel qModel = _teamTicketService.SearchResourceBalanceModel(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), code);
             // The resource's currency and name come from a second lookup and are copied onto the
             // balance before display.
-            HotResourcesModel hrModel = _session.ResourceBalanceModel(qModel.ResourceCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            HotResourcesModel hrModel = _teamTicketService.ResourceBalanceModel(qModel.ResourceCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             qModel.CurrencyValue = hrModel.CurrencyName;
             qModel.ResourceName = hrModel.ResourcesName;
             TeamTicketQModel ticketQModel = new TeamTicketQModel();
@@ -165,10 +165,10 @@ namespace Vacation.Controllers.Group
                 Session["IsChina"] = isChina;
                 TeamTicketQModel qModel = new TeamTicketQModel()
                 {
-                    TeamLeaderList = _session.GetTeamLeaderList(code, Server.MapPath("~/XMLDocument/Dictionary.xml")),
-                    TravellerList = _session.GetTraveller(code, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina),
-                    TeamGroupModel = _session.GetTeamGroupModel(code),
-                    TourServiceModel = _session.GetTourByTeamNum(code)
+                    TeamLeaderList = _teamTicketService.GetTeamLeaderList(code, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                    TravellerList = _teamTicketService.GetTraveller(code, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina),
+                    TeamGroupModel = _teamTicketService.GetTeamGroupModel(code),
+                    TourServiceModel = _teamTicketService.GetTourByTeamNum(code)
                 };
                 if (isPrint != null)
                 {
@@ -202,13 +202,13 @@ namespace Vacation.Controllers.Group
             {
                 TeamTicketQModel qModel = new TeamTicketQModel()
                 {
-                    TeamLeaderList = _session.GetTeamLeaderList(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml")),
-                    TravellerList = _session.GetTraveller(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina),
-                    TeamGroupModel = _session.GetTeamGroupModel(teamNum)
+                    TeamLeaderList = _teamTicketService.GetTeamLeaderList(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml")),
+                    TravellerList = _teamTicketService.GetTraveller(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina),
+                    TeamGroupModel = _teamTicketService.GetTeamGroupModel(teamNum)
                 };
-                string xmlpath = System.IO.File.ReadAllText(Server.MapPath("~/XMLDocument/TicketTemplate.xml"));
+                string template = System.IO.File.ReadAllText(Server.MapPath("~/XMLDocument/TicketTemplate.xml"));
                 StringBuilder stb = new StringBuilder();
-                stb.Append(xmlpath);
+                stb.Append(template);
                 stb.Replace("$TeamNum_Product", XmlText(qModel.TeamGroupModel.TramNum + "（" + qModel.TeamGroupModel.ProductName + "）"));
 
                 // j numbers leaders first and then carries on across travellers, so the numbering
@@ -224,7 +224,7 @@ namespace Vacation.Controllers.Group
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(teamLeaderModel.LeaderName) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(teamLeaderModel.TravellerSpell) + "</Data></Cell>\n";
                     // A Sex of 1 prints female. Any other value, null included, prints male.
-                    row += "\t<Cell><Data ss:Type=\"String\">" + (teamLeaderModel.Sex == 1 && teamLeaderModel.Sex != null ? "女" : "男") + "</Data></Cell>\n";
+                    row += "\t<Cell><Data ss:Type=\"String\">" + (teamLeaderModel.Sex == 1 ? "女" : "男") + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(papersType) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(teamLeaderModel.PapersNum) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + Convertor.ToDateFormat(teamLeaderModel.IssueDate) + "</Data></Cell>\n";
@@ -245,7 +245,7 @@ namespace Vacation.Controllers.Group
                     // A CardType of 1 takes the child flag from the card number. Any other type
                     // uses the birthday: someone born later than today minus 12 years is flagged
                     // "CHD". Without a birthday the flag is blank.
-                    if (vtTravellerModel.CardType == 1 && vtTravellerModel.CardType != null)
+                    if (vtTravellerModel.CardType == 1)
                         vtTravellerModel.IsChild = IsChd(vtTravellerModel.CardNum);
                     else
                     {
@@ -264,7 +264,7 @@ namespace Vacation.Controllers.Group
                     row += "\t<Cell><Data ss:Type=\"String\">" + j + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.TravellerName) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.TravellerSpell) + "</Data></Cell>\n";
-                    row += "\t<Cell><Data ss:Type=\"String\">" + (vtTravellerModel.TravellerSex == 1 && vtTravellerModel.TravellerSex != null ? "女" : "男") + "</Data></Cell>\n";
+                    row += "\t<Cell><Data ss:Type=\"String\">" + (vtTravellerModel.TravellerSex == 1 ? "女" : "男") + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(papersType) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.CardNum) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + Convertor.ToDateFormat(vtTravellerModel.IssueDate) + "</Data></Cell>\n";
@@ -300,13 +300,13 @@ namespace Vacation.Controllers.Group
             {
                 tChina = 1;
             }
-            IList<TeamLeaderModel> leaderList = _session.GetTeamLeaderList(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-            List<VtTravellerModel> travellerList = _session.GetTraveller(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina);
-            TeamGroupModel teamModel = _session.GetTeamGroupModel(teamNum);
+            IList<TeamLeaderModel> leaderList = _teamTicketService.GetTeamLeaderList(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            List<VtTravellerModel> travellerList = _teamTicketService.GetTraveller(teamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), tChina);
+            TeamGroupModel teamModel = _teamTicketService.GetTeamGroupModel(teamNum);
 
-            string xmlpath = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/TO1.xml"));
+            string template = System.IO.File.ReadAllText(System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/TO1.xml"));
             StringBuilder stb = new StringBuilder();
-            stb.Append(xmlpath);
+            stb.Append(template);
             stb.Replace("${TeamNum}", XmlText(teamModel.TramNum));
 
             //领队得到字符串拼接
@@ -334,7 +334,7 @@ namespace Vacation.Controllers.Group
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + j + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + XmlText(teamLeaderModel.LeaderName) + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + XmlText(teamLeaderModel.TravellerSpell) + "</Data></Cell>\n");
-                table.Append("\t<Cell><Data ss:Type=\"String\">" + (teamLeaderModel.Sex == 1 && teamLeaderModel.Sex != null ? "女" : "男") + "</Data></Cell>\n");
+                table.Append("\t<Cell><Data ss:Type=\"String\">" + (teamLeaderModel.Sex == 1 ? "女" : "男") + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\">领队</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n");
                 table.Append("</Row>\n");
@@ -345,7 +345,7 @@ namespace Vacation.Controllers.Group
             {
                 // The same child rule as in PrintTravel: a CardType of 1 is judged by the card
                 // number, other types by the birthday against a 12-year cutoff.
-                if (vtTravellerModel.CardType == 1 && vtTravellerModel.CardType != null)
+                if (vtTravellerModel.CardType == 1)
                     vtTravellerModel.IsChild = IsChd(vtTravellerModel.CardNum);
                 else
                 {
@@ -361,7 +361,7 @@ namespace Vacation.Controllers.Group
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + j + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.TravellerName) + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.TravellerSpell) + "</Data></Cell>\n");
-                table.Append("\t<Cell><Data ss:Type=\"String\">" + (vtTravellerModel.TravellerSex == 1 && vtTravellerModel.TravellerSex != null ? "女" : "男") + "</Data></Cell>\n");
+                table.Append("\t<Cell><Data ss:Type=\"String\">" + (vtTravellerModel.TravellerSex == 1 ? "女" : "男") + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.IsChild) + "</Data></Cell>\n");
                 table.Append("\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n");
                 table.Append("</Row>\n");
@@ -413,7 +413,7 @@ namespace Vacation.Controllers.Group
             }
             // The age check uses calendar years only. If the parsed year is 10 years before the
             // current one, 10 < 12 gives "CHD", whatever the birth month.
-            if (!(DateTime.Now.Year - year < 12))
+            if (DateTime.Now.Year - year >= 12)
             {
                 return "";
                
@@ -448,7 +448,7 @@ namespace Vacation.Controllers.Group
                 InitDateCardType();
                 TeamTicketQModel qModel = new TeamTicketQModel()
                 {
-                    Traveller = _session.GetTraveller(code, isLeader)
+                    Traveller = _teamTicketService.GetTraveller(code, isLeader)
                 };
                 return View("../Group/TeamTicket/UpdateTraveller", qModel);
             }
@@ -470,26 +470,25 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                _session.UpdateTravel(qModel.Traveller);
-                string Stracontent = "";
-                Int32 Content = 0;
+                _teamTicketService.UpdateTravel(qModel.Traveller);
+                string operatorContent = "";
                 // The log text depends on IsLeader. When it is null, the operation record is still
                 // written, with empty content.
-                if (qModel.Traveller.IsLeader == 1 && qModel.Traveller.IsLeader != null)
+                if (qModel.Traveller.IsLeader == 1)
                 {
-                    Stracontent = "修改出行人（领队）领队名称：" + qModel.Traveller.TravellerName;
+                    operatorContent = "修改出行人（领队）领队名称：" + qModel.Traveller.TravellerName;
                     
                 }
-                else if (qModel.Traveller.IsLeader == 0 && qModel.Traveller.IsLeader != null)
+                else if (qModel.Traveller.IsLeader == 0)
                 {
-                    Stracontent = "修改出行人Code：" + qModel.Traveller.TravellerCode +"出行人名称："+ qModel.Traveller.TravellerName;
+                    operatorContent = "修改出行人Code：" + qModel.Traveller.TravellerCode +"出行人名称："+ qModel.Traveller.TravellerName;
                     
                 }
-                _session.AddTeamOperateRecord(new TeamOperateRecordModel
+                _teamTicketService.AddTeamOperateRecord(new TeamOperateRecordModel
                 {
                     TeamNum = qModel.TeamGroupModel.TramNum,
                     OpState = Convert.ToInt32(OperateTypeEnum.ModifyOperate),
-                    OperatorContent = Stracontent
+                    OperatorContent = operatorContent
                 });
                 // Returns to the read-only list (id = 1) in the visa mode already held in session.
                 return SerachTravel(qModel.TeamGroupModel.TramNum, 1, null, null, Session["IsChina"].ToString());
@@ -532,9 +531,9 @@ namespace Vacation.Controllers.Group
                 TeamTicketQModel qModel = new TeamTicketQModel()
                 {
                     IsChina=IsChina,
-                    TeamLeaderList = _session.GetTeamLeaderListTravel(code, Server.MapPath("~/XMLDocument/PinYin.XML")),
-                    TravellerList = _session.GetListsByTeamCode(code, Server.MapPath("~/XMLDocument/PinYin.XML"), IsChina),
-                    TeamGroupModel = _session.GetTeamGroupModel(code)
+                    TeamLeaderList = _teamTicketService.GetTeamLeaderListTravel(code, Server.MapPath("~/XMLDocument/PinYin.XML")),
+                    TravellerList = _teamTicketService.GetListsByTeamCode(code, Server.MapPath("~/XMLDocument/PinYin.XML"), IsChina),
+                    TeamGroupModel = _teamTicketService.GetTeamGroupModel(code)
                 };
                 if (isPrint!=null)
                 {
@@ -559,13 +558,13 @@ namespace Vacation.Controllers.Group
             {
                 TeamTicketQModel qModel = new TeamTicketQModel()
                 {
-                    TeamLeaderList = _session.GetTeamLeaderListTravel(teamNum, Server.MapPath("~/XMLDocument/PinYin.XML")),
-                    TravellerList = _session.GetListsByTeamCode(teamNum, Server.MapPath("~/XMLDocument/PinYin.XML"),Ischina),
-                    TeamGroupModel = _session.GetTeamGroupModel(teamNum)
+                    TeamLeaderList = _teamTicketService.GetTeamLeaderListTravel(teamNum, Server.MapPath("~/XMLDocument/PinYin.XML")),
+                    TravellerList = _teamTicketService.GetListsByTeamCode(teamNum, Server.MapPath("~/XMLDocument/PinYin.XML"),Ischina),
+                    TeamGroupModel = _teamTicketService.GetTeamGroupModel(teamNum)
                 };
-                string xmlpath = System.IO.File.ReadAllText(Server.MapPath("~/XMLDocument/TravelRollTemplate.xml"));
+                string template = System.IO.File.ReadAllText(Server.MapPath("~/XMLDocument/TravelRollTemplate.xml"));
                 StringBuilder stb = new StringBuilder();
-                stb.Append(xmlpath);
+                stb.Append(template);
                 stb.Replace("$Product", XmlText(qModel.TeamGroupModel.TramNum + "（" + qModel.TeamGroupModel.ProductName + "）"));
 
                 int j = 1;
@@ -583,7 +582,7 @@ namespace Vacation.Controllers.Group
                         row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.TravellerName) + "</Data></Cell>\n";
                         row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.IsChild) + "</Data></Cell>\n";
                         row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.TravellerSpell) + "</Data></Cell>\n";
-                        row += "\t<Cell><Data ss:Type=\"String\">" + (travellerModel.TravellerSex == 1 && travellerModel.TravellerSex != null ? "女" : "男") + "</Data></Cell>\n";
+                        row += "\t<Cell><Data ss:Type=\"String\">" + (travellerModel.TravellerSex == 1 ? "女" : "男") + "</Data></Cell>\n";
                         row += "\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n";
                         row += "</Row>\n";
                         j++;
@@ -598,7 +597,7 @@ namespace Vacation.Controllers.Group
                             row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.TravellerName) + "</Data></Cell>\n";
                             row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.IsChild) + "</Data></Cell>\n";
                             row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.TravellerSpell) + "</Data></Cell>\n";
-                            row += "\t<Cell><Data ss:Type=\"String\">" + (travellerModel.TravellerSex == 1 && travellerModel.TravellerSex != null ? "女" : "男") + "</Data></Cell>\n";
+                            row += "\t<Cell><Data ss:Type=\"String\">" + (travellerModel.TravellerSex == 1 ? "女" : "男") + "</Data></Cell>\n";
                             row += "\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n";
                             row += "</Row>\n";
                             j++;
@@ -611,7 +610,7 @@ namespace Vacation.Controllers.Group
                             row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.TravellerName) + "</Data></Cell>\n";
                             row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.IsChild) + "</Data></Cell>\n";
                             row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(travellerModel.TravellerSpell) + "</Data></Cell>\n";
-                            row += "\t<Cell><Data ss:Type=\"String\">" + (travellerModel.TravellerSex == 1 && travellerModel.TravellerSex != null ? "女" : "男") + "</Data></Cell>\n";
+                            row += "\t<Cell><Data ss:Type=\"String\">" + (travellerModel.TravellerSex == 1 ? "女" : "男") + "</Data></Cell>\n";
                             row += "\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n";
                             row += "</Row>\n";
                             j++;
@@ -623,15 +622,15 @@ namespace Vacation.Controllers.Group
                 // later leader rows leave that cell empty.
                 string tn = "示例旅行社领队";
                 foreach (
-                    var vtTravellerModel in qModel.TeamLeaderList)
+                    var leaderModel in qModel.TeamLeaderList)
                 {
                     row += "<Row ss:AutoFitHeight=\"0\">\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + tn + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\">" + j + "</Data></Cell>\n";
-                    row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.LeaderName) + "</Data></Cell>\n";
+                    row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(leaderModel.LeaderName) + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n";
-                    row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(vtTravellerModel.TravellerSpell) + "</Data></Cell>\n";
-                    row += "\t<Cell><Data ss:Type=\"String\">" + (vtTravellerModel.Sex == 1 && vtTravellerModel.Sex != null ? "女" : "男") + "</Data></Cell>\n";
+                    row += "\t<Cell><Data ss:Type=\"String\">" + XmlText(leaderModel.TravellerSpell) + "</Data></Cell>\n";
+                    row += "\t<Cell><Data ss:Type=\"String\">" + (leaderModel.Sex == 1 ? "女" : "男") + "</Data></Cell>\n";
                     row += "\t<Cell><Data ss:Type=\"String\"></Data></Cell>\n";
                     row += "</Row>\n";
                     tn = "";
@@ -666,13 +665,13 @@ namespace Vacation.Controllers.Group
                 // One tour-service record per team: an existing one has only its remark and flight
                 // number overwritten, otherwise a new one is created with the current user and
                 // time.
-                TourServiceModel model = _session.GetTourByTeamNum(qModel.TeamGroupModel.TramNum);
+                TourServiceModel model = _teamTicketService.GetTourByTeamNum(qModel.TeamGroupModel.TramNum);
                 Guid userId = GlobalContext.Current.UserInfo.LoginId;
                 if (model != null)
                 {
                     model.Remark = qModel.TourServiceModel.Remark;
                     model.FilgthNumber = qModel.TourServiceModel.FilgthNumber;
-                    _session.ModifyTour(model);
+                    _teamTicketService.ModifyTour(model);
                 }
                 else
                 {
@@ -682,7 +681,7 @@ namespace Vacation.Controllers.Group
                     newCreateModel.FilgthNumber = qModel.TourServiceModel.FilgthNumber;
                     newCreateModel.CreatedBy = userId;
                     newCreateModel.CreatedDate = DateTime.Now;
-                    _session.AddTour(newCreateModel);
+                    _teamTicketService.AddTour(newCreateModel);
                 }
                 // Reopens the tour-service list (istours = 1) for the same team, in the session's
                 // visa mode.

@@ -20,7 +20,7 @@ namespace Vacation.Controllers.Group
 
 
 
-        TeamOPManagerService _session;
+        TeamOPManagerService _teamOPService;
 
 
         VTTravellerVisaService _visaservice;
@@ -40,7 +40,7 @@ namespace Vacation.Controllers.Group
 
         public VisaPayController()
         {
-            _session = new TeamOPManagerService();
+            _teamOPService = new TeamOPManagerService();
             _visaservice = new VTTravellerVisaService();
             resourceservice = new ResourceService();
             checkservice = new BELTETRA.Biz.Vacation.FinancialManager.VTResourceCheckService();
@@ -58,9 +58,9 @@ namespace Vacation.Controllers.Group
             {
                 TeamCheckQModel model = new TeamCheckQModel();
                 model.ResourceListTicket = Teamcheckservice.GetOrderVisaByTeamNum(teamCode);
-                model.TeamGroupModel = _session.GetTeamModelInfo(teamCode);
+                model.TeamGroupModel = _teamOPService.GetTeamModelInfo(teamCode);
                 //初始化签证请款记录
-                model.ResourceBalanceList = Teamcheckservice.SerachBalanceVisa(new VtResourceBalanceModel
+                model.ResourceBalanceList = Teamcheckservice.SearchBalanceVisa(new VtResourceBalanceModel
                 {
                     TeamNum = teamCode,
                     ResourceType = 5
@@ -85,7 +85,7 @@ namespace Vacation.Controllers.Group
                 TeamCheckQModel model = new TeamCheckQModel();
 
                 //初始化签证请款记录
-                model.ResourceBalanceList = Teamcheckservice.SerachBalanceVisa(new VtResourceBalanceModel
+                model.ResourceBalanceList = Teamcheckservice.SearchBalanceVisa(new VtResourceBalanceModel
                 {
                     TeamNum = teamCode,
                     ResourceType = 5
@@ -122,7 +122,7 @@ namespace Vacation.Controllers.Group
                         SupplierCode = rm.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    model.ResourceBalanceList = Teamcheckservice.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    model.ResourceBalanceList = Teamcheckservice.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     model.VtResourceCheckModel.TotalPrice = totalPrice;
                     model.VtResourceCheckModel.TotalPocket = totalPocket;
 
@@ -238,13 +238,13 @@ namespace Vacation.Controllers.Group
         {
             var xmlTool = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
             List<SelectListItem> itemTypeList = new List<SelectListItem>();
-            SelectListItem defaultDeg = new SelectListItem() { Value = "", Text = "--请选择--" };
+            SelectListItem defaultItem = new SelectListItem() { Value = "", Text = "--请选择--" };
             IList<SysDictionary> xmlList = xmlTool.GetDictionaryList("SuppliersSettlementType");
-            itemTypeList.Add(defaultDeg);
+            itemTypeList.Add(defaultItem);
             foreach (SysDictionary xmlItem in xmlList)
             {
-                SelectListItem itemRole = new SelectListItem() { Value = xmlItem.Key, Text = xmlItem.Value };
-                itemTypeList.Add(itemRole);
+                SelectListItem item = new SelectListItem() { Value = xmlItem.Key, Text = xmlItem.Value };
+                itemTypeList.Add(item);
             }
             ViewData["FinanceInOutMode"] = itemTypeList;
         }
@@ -253,14 +253,14 @@ namespace Vacation.Controllers.Group
         private void InitData(VisaPayModel qmodel)
         {
 
-            var resourcecheckvist = checkservice.GetResourceCheckVisaByTeamNum(qmodel.TeamGroupModel.TramNum);
+            var resourceChecks = checkservice.GetResourceCheckVisaByTeamNum(qmodel.TeamGroupModel.TramNum);
             // Grouping by ResourcesCode makes each resource appear once in the drop-down, however
             // many check records it has. The "--请选择--" item is created but never added, so the
             // list has no empty choice.
-            var resourcechekddd = resourcecheckvist.GroupBy(a => a.ResourcesCode).Select(g => g).ToList();
+            var resourceGroups = resourceChecks.GroupBy(a => a.ResourcesCode).ToList();
             List<SelectListItem> resourcecheckvisit = new List<SelectListItem>();
             SelectListItem item = new SelectListItem() { Value = "-1", Text = "--请选择--" };
-            foreach (var v in resourcechekddd)
+            foreach (var v in resourceGroups)
             {
                 var resourcecode = v.Key.ToString();
                 var getresource = new HotResourcesModel();
@@ -283,12 +283,12 @@ namespace Vacation.Controllers.Group
         {
             var xmlTool = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
             List<SelectListItem> itemTypeList = new List<SelectListItem>();
-            SelectListItem defaultDeg = new SelectListItem() { Value = "", Text = "--请选择--" };
+            SelectListItem defaultItem = new SelectListItem() { Value = "", Text = "--请选择--" };
             IList<SysDictionary> xmlList = xmlTool.GetDictionaryList("SuppliersSettlementType");
             foreach (SysDictionary xmlItem in xmlList)
             {
-                SelectListItem itemRole = new SelectListItem() { Value = xmlItem.Key, Text = xmlItem.Value };
-                itemTypeList.Add(itemRole);
+                SelectListItem item = new SelectListItem() { Value = xmlItem.Key, Text = xmlItem.Value };
+                itemTypeList.Add(item);
             }
             qmodel.JieSuanType = itemTypeList;
         }
@@ -305,7 +305,7 @@ namespace Vacation.Controllers.Group
                 InitData(qmodel);
                 // If the team lookup finds nothing, the model keeps the bare TeamGroupModel
                 // holding only the team number, so the page still renders.
-                var rtmodel = _session.GetTeamModel(model, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                var rtmodel = _teamOPService.GetTeamModel(model, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 if (rtmodel != null)
                 {
                     qmodel.TeamGroupModel = rtmodel;
@@ -337,9 +337,9 @@ namespace Vacation.Controllers.Group
                 // Sum over nullable decimals skips nulls and returns 0 for an empty list. When the
                 // resource has no check records, all three totals therefore show as zero, not
                 // blank.
-                decimal? totalPrie = resourcelist.Sum(a => a.TotalPrice);
+                decimal? totalPrice = resourcelist.Sum(a => a.TotalPrice);
                 decimal? totalPocket = resourcelist.Sum(a => a.TotalPocket);
-                decimal? totalPay = totalPrie - totalPocket;
+                decimal? totalPay = totalPrice - totalPocket;
                 // Currency key "1" is used when no check record exists or the first one has no
                 // currency. Only the first record's currency is shown, even if several records
                 // match.
@@ -359,7 +359,7 @@ namespace Vacation.Controllers.Group
                 Html.Append("<td width=\"10%\" align=\"right\">");
                 Html.Append("总应付：");
                 Html.Append("</td>");
-                Html.Append("<td width=\"40%\">￥" + BELTETRA.Core.Utility.ShowMoney(totalPrie));
+                Html.Append("<td width=\"40%\">￥" + BELTETRA.Core.Utility.ShowMoney(totalPrice));
                 Html.Append("</td>");
                 Html.Append("<td width=\"10%\" align=\"right\">");
                 Html.Append("总实付：");
@@ -495,9 +495,8 @@ namespace Vacation.Controllers.Group
                     {
                         balanceservice.Insert(model);
                         var resourcecheck = checkservice.GetResourceCheckVisaByTeamNum(TramNum, ResourceCode);
-                        foreach (VtResourceCheckModel a in resourcecheck)
+                        foreach (VtResourceCheckModel checkmodel in resourcecheck)
                         {
-                            VtResourceCheckModel checkmodel = a;
                             VtResourceBalanceDetailModel detailmodel = new VtResourceBalanceDetailModel();
                             detailmodel.ResourceDrawCode = model.ResourceDrawCode;
                             detailmodel.ResourceCheckCode = checkmodel.ResourceCheckCode;
@@ -508,9 +507,8 @@ namespace Vacation.Controllers.Group
                         // is marked IsGetMoney = 2 only after all detail rows are written, so a
                         // failure part-way leaves no check marked as requested without its link.
                         var resourcecheckback = checkservice.GetResourceCheckVisaByTeamNum(TramNum, ResourceCode);
-                        foreach (VtResourceCheckModel a in resourcecheckback)
+                        foreach (VtResourceCheckModel checkmodel in resourcecheckback)
                         {
-                            VtResourceCheckModel checkmodel = a;
                             checkmodel.IsGetMoney = 2;
                             checkservice.UpdateVtResourceById(checkmodel);
                         }
@@ -549,7 +547,7 @@ namespace Vacation.Controllers.Group
                         SupplierCode = rm.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    model.ResourceBalanceList = Teamcheckservice.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    model.ResourceBalanceList = Teamcheckservice.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     model.VtResourceCheckModel.TotalPrice = totalPrice;
                     model.VtResourceCheckModel.TotalPocket = totalPocket;
 
@@ -601,7 +599,7 @@ namespace Vacation.Controllers.Group
                     };
                     // An empty check code is passed so that balances for the resource are not
                     // narrowed to one check record.
-                    model.ResourceBalanceList = Teamcheckservice.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, "");
+                    model.ResourceBalanceList = Teamcheckservice.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, "");
                     decimal? pntotalPay = 0;
                     model.ResourceBalance = new VtResourceBalanceModel();
                     model.ResourceBalance.isMoney = "";
