@@ -47,7 +47,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public B2BController()
         {
-            // The field initializer has already run here, so ActionName becomes "B2B". This
+            // The field initializer has already run here, so Action becomes "B2B". This
             // happens after the B2CController constructor has finished.
             this.Action = ControllerName;
 

@@ -729,23 +729,10 @@ namespace Vacation.Controllers.Order
         protected static readonly VtOrdersGetService _SerStateOrdersGet = new VtOrdersGetService();
         public int? IsNormalProcess { get { if (Request.QueryString["IsNormalProcess"] != null) return Request.QueryString["IsNormalProcess"].Trim().ToInt(); return null; } }
         /// <summary>
-        /// 角色独立项（同 Action）
-        /// </summary>
-        protected string _controllerName { get { return Action; } set { Action = value; } }
-        protected string controllerName { get { return Action; } set { Action = value; } }
-        /// <summary>
-        /// 页面路径前缀（同 ActionFix）
-        /// </summary>
-        protected string CurrentPageUrl { get { return ActionFix; } set { ActionFix = value; } }
-        /// <summary>
         /// 本角色视图目录
         /// </summary>
         protected string ViewPath { get { return "/Views/Order/" + Action + "/"; } }
         protected string _currentPageUrl { get { return ViewPath; } }
-        /// <summary>
-        /// 订单结算金额
-        /// </summary>
-        protected VTOrdersService ffm { get { return _SerVTOrders; } }
 
         /// <summary>
         /// 记录订单领用（历史记录）

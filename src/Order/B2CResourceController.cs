@@ -306,7 +306,7 @@ namespace Vacation.Controllers.Order
             {
                 //判断资源角色是通过还是拒绝，1是通过，2是拒绝
                 rrmodel.PayoutState = (int)PayoutOperateState.Refunded;
-                ffm.SetTotalAccounts(code, rrmodel.ProcedureFee.Value);
+                _SerVTOrders.SetTotalAccounts(code, rrmodel.ProcedureFee.Value);
             }
 
             //查找资源确认表

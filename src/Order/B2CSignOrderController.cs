@@ -22,7 +22,7 @@ namespace Vacation.Controllers.Order
         protected string ControllerName = "B2CSignOrder";
         public B2CSignOrderController()
         {
-            _controllerName = ControllerName;
+            Action = ControllerName;
         }
 
         [HttpGet]

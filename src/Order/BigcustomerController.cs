@@ -24,8 +24,8 @@ namespace Vacation.Controllers.Order
         protected string _currentPageUrl = "/Views/Order/Bigcustomer/";
         public BigcustomerController()
         {
-            CurrentPageUrl = _currentPageUrl;
-            controllerName = ControllerName;
+            ActionFix = _currentPageUrl;
+            Action = ControllerName;
             // Action is set to this controller's name so that shared views build their links back
             // to Bigcustomer routes.
             OrderMOdel.Action = ControllerName;
@@ -35,7 +35,7 @@ namespace Vacation.Controllers.Order
         public override ActionResult ShowOrder()
         {
             // The order entry reuses the B2C views rather than this controller's own view folder.
-            this.CurrentPageUrl = "/Views/Order/B2C/";
+            this.ActionFix = "/Views/Order/B2C/";
             return base.ShowOrder();
         }
         #endregion
