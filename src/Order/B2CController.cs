@@ -741,10 +741,5 @@ namespace Vacation.Controllers.Order
         {
             InsertOrderGet(code, state, (int)OrderGetState.历史);
         }
-
-        /// <summary>
-        /// 子类台的视图路径
-        /// </summary>
-        protected string qv;
     }
 }

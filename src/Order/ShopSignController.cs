@@ -23,13 +23,11 @@ namespace Vacation.Controllers.Order
         public string ControllerName = "ShopSign";
 
         /// <summary>
-        /// Tags the shared query model with this controller's name and points qv at the store view
-        /// folder, so inherited actions render these pages.
+        /// Tags the shared query model with this controller's name.
         /// </summary>
         public ShopSignController()
         {
             ((B2CQueryOrder)OrderModel).Action = ControllerName;
-            qv = _currentPageUrl;
         }
 
 
