@@ -25,7 +25,7 @@ namespace Vacation.Controllers.Order
         /// <summary>
         /// 声明B2B订单管理业务对象实体
         /// </summary>
-        protected readonly B2BOrderManageService gi;
+        protected readonly B2BOrderManageService _orderManage;
         /// <summary>
         /// 订单服务
         /// </summary>
@@ -55,7 +55,7 @@ namespace Vacation.Controllers.Order
             this._service = new VtOrdersService();
 
             //实例化B2B订单业务对象
-            this.gi = new B2BOrderManageService();
+            this._orderManage = new B2BOrderManageService();
 
             //实例化订单业务对象
             this._orderService = new VTOrdersService();
@@ -209,7 +209,7 @@ namespace Vacation.Controllers.Order
         {
             // The dictionary file path is resolved on the server and passed in so InitData can
             // read drop-down values.
-            var info = this.gi.InitData(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            var info = this._orderManage.InitData(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                
             //用于判断该订单是节假日类型，在订单详情页面判断是否隐藏“处理完成”按钮
             info.B2CModel = base.GetModel();

@@ -19,18 +19,13 @@ namespace Vacation.Controllers.Order
     /// </summary>
     public class OrderManageController : B2CController
     {
-        protected readonly B2BOrderManageService dz;
-        /// <summary>
-        /// 订单管理数据层（子类所用的名字）
-        /// </summary>
-        protected B2BOrderManageService _orderManage { get { return dz; } }
-        protected B2BOrderManageService OrderMangaeRouteBll { get { return dz; } }
+        protected readonly B2BOrderManageService _orderManage;
         /// <summary>
         /// 构造函数
         /// </summary>
         public OrderManageController()
         {
-            dz = new B2BOrderManageService();//数据层
+            _orderManage = new B2BOrderManageService();//数据层
             //  获取查询字符串里的角色信息
             if (!System.Web.HttpContext.Current.Request.QueryString["role"].IsNullOrEmpty())
             {
@@ -99,7 +94,7 @@ namespace Vacation.Controllers.Order
         public ActionResult InitManagePage(string code)
         {
             InitOrderDetailData();
-            OrderManageQModel model = dz.InitData(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            OrderManageQModel model = _orderManage.InitData(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             model.B2CModel = GetModel();
             model.MyRole = (MyRole.IsNullOrEmpty() ? "3" : MyRole);
             return View("B2BOrderManage", model);
@@ -118,7 +113,7 @@ namespace Vacation.Controllers.Order
                 OperateContent = value,
                 OrdersCode = code
             };
-            OrderManageQModel remodel = new OrderManageQModel() { InteriorRemarkList = dz.AddVtInteriorRemark(model) };
+            OrderManageQModel remodel = new OrderManageQModel() { InteriorRemarkList = _orderManage.AddVtInteriorRemark(model) };
             return View("RemarkList", remodel);
         }
 
@@ -127,7 +122,7 @@ namespace Vacation.Controllers.Order
         /// </summary> 
         public ActionResult TravellerPaging(OrderManageQModel model)
         {
-            model.TravellerList = dz.GetTravellerListByPageIndex(model.OrderModel.OrdersCode,
+            model.TravellerList = _orderManage.GetTravellerListByPageIndex(model.OrderModel.OrdersCode,
         model.PagedSetting.PagedIndex);
             return View("TravellerList", model);
         }
@@ -143,7 +138,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public ActionResult SaveInvoice(OrderManageQModel model)
         {
-            model = model.State == 0 ? dz.AddInvoiceInfo(model.InvoiceModel) : dz.UpdateInvoiceInfo(model.InvoiceModel);
+            model = model.State == 0 ? _orderManage.AddInvoiceInfo(model.InvoiceModel) : _orderManage.UpdateInvoiceInfo(model.InvoiceModel);
 
             return View("InvoiceManage", model);
         }
@@ -153,7 +148,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public ActionResult DeleteInvoice(string code)
         {
-            var model = dz.DeleteInvoiceInfo(code);
+            var model = _orderManage.DeleteInvoiceInfo(code);
             model.InvoiceModel = new VtInvoiceModel();
             return View("InvoiceManage", model);
         }
@@ -163,7 +158,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public ActionResult DeleteDelivery(OrderManageQModel model)
         {
-            model = dz.DeleteDeliveryInfo(model.DeliveryModel);
+            model = _orderManage.DeleteDeliveryInfo(model.DeliveryModel);
             model.DeliveryModel = new VtDeliveryModel();
             return View("DeliveryManage", model);
         }
@@ -173,7 +168,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public ActionResult SevaDelivery(OrderManageQModel model)
         {
-            model = model.State == 0 ? dz.AddDeliveryInfo(model.DeliveryModel) : dz.UpdateDeliveryInfo(model.DeliveryModel);
+            model = model.State == 0 ? _orderManage.AddDeliveryInfo(model.DeliveryModel) : _orderManage.UpdateDeliveryInfo(model.DeliveryModel);
             return View("DeliveryManage", model);
         }
 
@@ -182,7 +177,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public ActionResult Paging(OrderManageQModel model)
         {
-            model = dz.OrdersRecordPaging(model.OrderModel.OrdersCode, HttpContext.Server.MapPath("~/XMLDocument/Dictionary.xml"), model.PagedSetting.PagedIndex);
+            model = _orderManage.OrdersRecordPaging(model.OrderModel.OrdersCode, HttpContext.Server.MapPath("~/XMLDocument/Dictionary.xml"), model.PagedSetting.PagedIndex);
             return View("OperateList", model);
         }
 

@@ -393,7 +393,7 @@ namespace Vacation.Controllers.Order
         public override ActionResult ModifyOrder()
         {
 
-            var result = OrderMangaeRouteBll.InitData(code, this.Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            var result = _orderManage.InitData(code, this.Server.MapPath("~/XMLDocument/Dictionary.xml"));
             result.B2CModel = this.GetModel();
             result.MyRole = MyRole.IsNullOrEmpty() ? "3" : MyRole;
 
