@@ -23,7 +23,7 @@ namespace Vacation.Controllers.Supplier
         #region 参数
         SettlementService _serSettlementService = new SettlementService();
         B2CQueryOrder _model = new B2CQueryOrder();
-        TeamCheckManagerService _session = new TeamCheckManagerService();
+        TeamCheckManagerService _teamCheckService = new TeamCheckManagerService();
         #endregion
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace Vacation.Controllers.Supplier
             XMLTools xmlTools = new XMLTools(strDocPath);
             _model.IQueryOrder = _serSettlementService.GetQuery();
 
-            _model.ResourceList = _session.GetOrderResourceList(_model.OrderModel.OrdersCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            _model.ResourceList = _teamCheckService.GetOrderResourceList(_model.OrderModel.OrdersCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             return View("/Views/Supplier/SettlementCheck.aspx", _model);
         }
 
@@ -106,15 +106,15 @@ namespace Vacation.Controllers.Supplier
         public ActionResult PrintPaymentRequest()
         {
             #region 临时
-            VTResourceBalanceService session = new VTResourceBalanceService();
-            List<VtResourceBalanceModel> list = session.GetList(code);
+            VTResourceBalanceService balanceService = new VTResourceBalanceService();
+            List<VtResourceBalanceModel> list = balanceService.GetList(code);
             VtResourceBalanceModel o = list.Where(a => a.ResourceDrawCode == Request.QueryString["ID"]).FirstOrDefault();
             if (o != null)
             {
                 #region 数据源
-                TeamTicketManagerService _session = new TeamTicketManagerService();
-                VtResourceBalanceModel _model = _session.SerachResourceBalanceModel(GetOrderModel.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), o.ResourceDrawCode);
-                HotResourcesModel resModel = _session.ResourceBalanceModel(_model.ResourceCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                TeamTicketManagerService ticketService = new TeamTicketManagerService();
+                VtResourceBalanceModel _model = ticketService.SerachResourceBalanceModel(GetOrderModel.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), o.ResourceDrawCode);
+                HotResourcesModel resModel = ticketService.ResourceBalanceModel(_model.ResourceCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 _model.CurrencyValue = resModel.CurrencyName;
                 _model.ResourceName = resModel.ResourcesName;
                 TeamTicketQModel qModel = new TeamTicketQModel();
@@ -166,7 +166,7 @@ namespace Vacation.Controllers.Supplier
         {
             try
             {
-                _session.UpdateResourceCheckBatch(qModel.VtResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                _teamCheckService.UpdateResourceCheckBatch(qModel.VtResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return Content("dd");
             }
             catch (Exception ex)
@@ -190,12 +190,12 @@ namespace Vacation.Controllers.Supplier
             try
             {
                 InitDateResourceBalance();
-                HotResourcesModel resouModel = _session.GetHotResourcesByCode(resourceCode);
+                HotResourcesModel resouModel = _teamCheckService.GetHotResourcesByCode(resourceCode);
                 TeamCheckQModel qModel = new TeamCheckQModel();
                 if (resouModel != null)
                 {
                     qModel.VtResourceCheckModel = new VtResourceCheckModel() { TeamNum = teamCode, ResourcesCode = resouModel.ResourcesCode, ResourcesName = resouModel.ResourcesName, SupplierName = resouModel.SupplierName, SupplierCode = resouModel.Supplier, ResourceCheckCode = resourceCheckCode };
-                    qModel.ResourceBalanceList = _session.SerachResourceBalanceSupply(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    qModel.ResourceBalanceList = _teamCheckService.SerachResourceBalanceSupply(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
                     decimal? totalMoney = new decimal?(0);
@@ -233,7 +233,7 @@ namespace Vacation.Controllers.Supplier
             try
             {
                 qModel.ResourceBalance.isTicket = 1;
-                _session.AddResourceBalance(qModel.ResourceBalance, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);
+                _teamCheckService.AddResourceBalance(qModel.ResourceBalance, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);
                 return SerachResourceBalance(qModel.ResourceBalance.TeamNum, qModel.ResourceBalance.ResourceCode, qModel.ResourceBalance.ResourceCheckCode);
             }
             catch (Exception ex)
@@ -251,7 +251,7 @@ namespace Vacation.Controllers.Supplier
         {
             try
             {
-                TeamCheckQModel qModel = new TeamCheckQModel() { ResourceBalanceList = _session.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode) };
+                TeamCheckQModel qModel = new TeamCheckQModel() { ResourceBalanceList = _teamCheckService.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode) };
                 decimal? totalMoney = new decimal?(0);
                 foreach (VtResourceBalanceModel m in qModel.ResourceBalanceList)
                 {
@@ -280,13 +280,13 @@ namespace Vacation.Controllers.Supplier
             {
                 XMLTools _xmlTools = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 B2COrderQModels _model = new B2COrderQModels();
-                _model.ResourcesModel = _session.GetHotResourcesByCode(code);
+                _model.ResourcesModel = _teamCheckService.GetHotResourcesByCode(code);
                 if (_model.ResourcesModel != null)
                     _model.ResourcesModel.CurrencyName = _xmlTools.GetDictionary("ResourcesCurrencyType", _model.ResourcesModel.Currency.ToString());
                 else
                     _model.ResourcesModel = new HotResourcesModel() { ResourcesType = type };
 
-                IList<SysDictionary> list = _session.GetResourcesList(type);
+                IList<SysDictionary> list = _teamCheckService.GetResourcesList(type);
                 List<SelectListItem> li = new List<SelectListItem>();
                 SelectListItem item = new SelectListItem()
                 {
@@ -325,7 +325,7 @@ namespace Vacation.Controllers.Supplier
                 B2COrderQModels _model = new B2COrderQModels();
                 _model.ResourcesModel = new HotResourcesModel();
                 _model.ResourcesModel.ResourcesType = type;
-                IList<SysDictionary> list = _session.GetResourcesList(type);
+                IList<SysDictionary> list = _teamCheckService.GetResourcesList(type);
                 List<SelectListItem> li = new List<SelectListItem>();
                 SelectListItem item = new SelectListItem()
                 {
@@ -358,7 +358,7 @@ namespace Vacation.Controllers.Supplier
         {
             try
             {
-                _session.AddTeamResource(model.ResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                _teamCheckService.AddTeamResource(model.ResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return SeachTeamResource(model.OrderModel.OrdersCode);
             }
             catch (Exception ex)
@@ -378,7 +378,7 @@ namespace Vacation.Controllers.Supplier
             {
                 VTOrdersService _serOrderService = new VTOrdersService();
                 B2COrderQModels _model = new B2COrderQModels();
-                _model.ResourceList = _session.GetOrderResourceList(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                _model.ResourceList = _teamCheckService.GetOrderResourceList(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 _model.OrderModel = _serOrderService.GetOrdersModelListByOrder(code);
                 return View("/Views/Supplier/OrderSubCList.ascx", _model);
             }
@@ -398,10 +398,10 @@ namespace Vacation.Controllers.Supplier
         {
             try
             {
-                if (_session.ExitResourceBalance(code))
+                if (_teamCheckService.ExitResourceBalance(code))
                     return Content("抱歉，此成本已请款，无法删除！");
-                _session.DeleteTeamResource(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                _session.AddTeamOperateRecord(new TeamOperateRecordModel() { TeamNum = tramNum, OpState = 16, OperatorContent = "外购删除非固定成本,成本code:" + code });
+                _teamCheckService.DeleteTeamResource(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                _teamCheckService.AddTeamOperateRecord(new TeamOperateRecordModel() { TeamNum = tramNum, OpState = 16, OperatorContent = "外购删除非固定成本,成本code:" + code });
                 return SeachTeamResource(tramNum);
             }
             catch (Exception ex)
@@ -545,7 +545,7 @@ namespace Vacation.Controllers.Supplier
         {
             try
             {
-                _session.UpdateResourceCheck(qModel.VtResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                _teamCheckService.UpdateResourceCheck(qModel.VtResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return Content("ddd");
             }
             catch (Exception ex)
