@@ -198,7 +198,7 @@ namespace Vacation.Controllers.Supplier
                     qModel.ResourceBalanceList = _teamCheckService.SerachResourceBalanceSupply(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
-                    decimal? totalMoney = new decimal?(0);
+                    decimal? totalMoney = 0;
                     qModel.ResourceBalance = new VtResourceBalanceModel();
                     qModel.ResourceBalance.isMoney = "";
                     foreach (VtResourceBalanceModel m in qModel.ResourceBalanceList)
@@ -252,7 +252,7 @@ namespace Vacation.Controllers.Supplier
             try
             {
                 TeamCheckQModel qModel = new TeamCheckQModel() { ResourceBalanceList = _teamCheckService.SerachResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode) };
-                decimal? totalMoney = new decimal?(0);
+                decimal? totalMoney = 0;
                 foreach (VtResourceBalanceModel m in qModel.ResourceBalanceList)
                 {
                     totalMoney = totalMoney + m.DrawMoney;
