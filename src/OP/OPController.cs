@@ -112,45 +112,45 @@ namespace Vacation.Controllers.OP
                 orderService.SetTotalAccounts(code, (decimal)_model.ProcedureFee);
 
                 ///处理会员信息 
-                VtOrdersModel ordermodel1 = GetOrderModel;   //订单Model     
+                VtOrdersModel orderModel = GetOrderModel;   //订单Model     
                 MemTravelCardExpendHistoryService _TravelCardExpendHistoryService = new MemTravelCardExpendHistoryService();
                 VacationMemberService _VacationMemberService = new VacationMemberService();
-                VTProceedsRefundService _SerProceedsRefund1 = new VTProceedsRefundService();
+                VTProceedsRefundService _SerProceedsRefund = new VTProceedsRefundService();
                 // The refund amount is the sum of ReceiveRefundSum over the added-value details of
                 // the cancel-order type; with no such details, no balance change and no expend
                 // history are written.
-                var _RefundList = _SerProceedsRefund1.GetAdditionOrderDetail(code, (int)ModifyOrderExpenditureType.CancelOrder);
-                //remining是增值订单里面这个取消费用类型的所占的总价钱，_model.ProcedureFee注意手续费
+                var _RefundList = _SerProceedsRefund.GetAdditionOrderDetail(code, (int)ModifyOrderExpenditureType.CancelOrder);
+                //remaining是增值订单里面这个取消费用类型的所占的总价钱，_model.ProcedureFee注意手续费
                 if (_RefundList.Count > 0)
                 {
                     // Sum over decimal? skips null values and gives 0 when every item is null, so
-                    // remining is never null after this line.
-                    decimal? remining = _RefundList.ToList().Sum(a => a.ReceiveRefundSum);
-                    MemTravelCardExpendHistoryModel thh = new MemTravelCardExpendHistoryModel();
+                    // remaining is never null after this line.
+                    decimal? remaining = _RefundList.ToList().Sum(a => a.ReceiveRefundSum);
+                    MemTravelCardExpendHistoryModel expendHistory = new MemTravelCardExpendHistoryModel();
                     // The null check comes after the comparison; with a null fee the comparison is
                     // false and flow goes to the else branch, where the cast to decimal throws.
                     if (_model.ProcedureFee > 0 && _model.ProcedureFee != null)
                     {
                         //查看能否退款到旅游卡
-                        if (((decimal)ordermodel1.TotalPaid - (decimal)remining) >= (decimal)_model.ProcedureFee)
+                        if (((decimal)orderModel.TotalPaid - (decimal)remaining) >= (decimal)_model.ProcedureFee)
                         {
                             // AccountBalance is read before the update and adds the refund, so it
                             // shows the balance expected after the update call on the next line.
-                            thh.AccountBalance = _VacationMemberService.GetMemberAccount((int)GetOrderModel.MemberId).TravelCardBalance + remining;
-                            new VacationMemberService().UpdateAccountTravelCard((int)ordermodel1.MemberId, (decimal)remining);      //修改会员的账户余额
+                            expendHistory.AccountBalance = _VacationMemberService.GetMemberAccount((int)GetOrderModel.MemberId).TravelCardBalance + remaining;
+                            new VacationMemberService().UpdateAccountTravelCard((int)orderModel.MemberId, (decimal)remaining);      //修改会员的账户余额
                         }
                         else
                         {
                             // This test is always true here, being the exact opposite of the one
                             // above.
-                            if (((decimal)ordermodel1.TotalPaid - (decimal)remining) < (decimal)_model.ProcedureFee)
+                            if (((decimal)orderModel.TotalPaid - (decimal)remaining) < (decimal)_model.ProcedureFee)
                             {
                                 // The shortfall of the fee is taken out of the refund. Example:
                                 // paid 1000, refund 980, fee 50: 1000 - 980 = 20 covers only 20 of
                                 // the fee, so 30 is deducted and 950 is returned.
-                                remining = (decimal)remining - ((decimal)_model.ProcedureFee - ((decimal)ordermodel1.TotalPaid - (decimal)remining));
-                                thh.AccountBalance = _VacationMemberService.GetMemberAccount((int)GetOrderModel.MemberId).TravelCardBalance + remining;
-                                new VacationMemberService().UpdateAccountTravelCard((int)ordermodel1.MemberId, (decimal)remining);      //把剩余价钱退返回到会员账户余额
+                                remaining = (decimal)remaining - ((decimal)_model.ProcedureFee - ((decimal)orderModel.TotalPaid - (decimal)remaining));
+                                expendHistory.AccountBalance = _VacationMemberService.GetMemberAccount((int)GetOrderModel.MemberId).TravelCardBalance + remaining;
+                                new VacationMemberService().UpdateAccountTravelCard((int)orderModel.MemberId, (decimal)remaining);      //把剩余价钱退返回到会员账户余额
                             }
                         }
                     }
@@ -160,18 +160,18 @@ namespace Vacation.Controllers.OP
                         // the history below is still written with the full refund.
                         if (((decimal)_model.ProcedureFee).Equals(0))
                         {
-                            thh.AccountBalance = _VacationMemberService.GetMemberAccount((int)GetOrderModel.MemberId).TravelCardBalance + remining;
-                            new VacationMemberService().UpdateAccountTravelCard((int)ordermodel1.MemberId, (decimal)remining);      //修改会员的账户余额
+                            expendHistory.AccountBalance = _VacationMemberService.GetMemberAccount((int)GetOrderModel.MemberId).TravelCardBalance + remaining;
+                            new VacationMemberService().UpdateAccountTravelCard((int)orderModel.MemberId, (decimal)remaining);      //修改会员的账户余额
                         }
                     }
                     // The history row is written whenever refund details exist, even when no
                     // balance update ran, and holds the amount after any fee deduction.
-                    thh.ProductType = 1;
-                    thh.UsedCardPrice = (decimal)remining;
-                    thh.ExpendDate = System.DateTime.Now;
-                    thh.AccountId = _VacationMemberService.GetMemberAccount((int)GetOrderModel.MemberId).AccountId;
-                    thh.OrdersCode = code;
-                    _TravelCardExpendHistoryService.AddTravelCardExpendHistory(thh);
+                    expendHistory.ProductType = 1;
+                    expendHistory.UsedCardPrice = (decimal)remaining;
+                    expendHistory.ExpendDate = System.DateTime.Now;
+                    expendHistory.AccountId = _VacationMemberService.GetMemberAccount((int)GetOrderModel.MemberId).AccountId;
+                    expendHistory.OrdersCode = code;
+                    _TravelCardExpendHistoryService.AddTravelCardExpendHistory(expendHistory);
                 }
                 new VTResourceCheckService().UpdateByOrderCode(code);   //取消订单时候 修改核对表数据
             }
