@@ -105,15 +105,15 @@ namespace Vacation.Controllers.Order
                 }
                 else
                 {
-                    string[] String = detailIDString.Split(',');
-                    var Strqq2 = String.Where(a => a.IndexOf(item) > -1);
-                    foreach (var myStr in Strqq2)
+                    string[] detailIds = detailIDString.Split(',');
+                    var orderDetailIds = detailIds.Where(a => a.IndexOf(item) > -1);
+                    foreach (var myStr in orderDetailIds)
                     {
 
-                        var tempOrderCode = myStr.ToString().Split('_')[0];
-                        var tempValue = myStr.ToString().Split('_')[1];
-                        var qq = InvoiceDetail.GetInvoiceListByCode(tempOrderCode).Single(a => a.DetaiCode == tempValue);
-                        maxMoney += qq.Amount;
+                        var orderCode = myStr.ToString().Split('_')[0];
+                        var detailCode = myStr.ToString().Split('_')[1];
+                        var detail = InvoiceDetail.GetInvoiceListByCode(orderCode).Single(a => a.DetaiCode == detailCode);
+                        maxMoney += detail.Amount;
 
                     }
 
@@ -141,15 +141,15 @@ namespace Vacation.Controllers.Order
             {
                 if (detailIDString != null && detailIDString.IndexOf(item) > -1)
                 {
-                    string[] String = detailIDString.Split(',');
-                    var Strqq2 = String.Where(a => a.IndexOf(item) > -1);
-                    foreach (var myStr in Strqq2)
+                    string[] detailIds = detailIDString.Split(',');
+                    var orderDetailIds = detailIds.Where(a => a.IndexOf(item) > -1);
+                    foreach (var myStr in orderDetailIds)
                     {
 
-                        var tempOrderCode = myStr.ToString().Split('_')[0];
-                        var tempValue = myStr.ToString().Split('_')[1];
-                        VtInvoiceDetailModel _SubDerties = InvoiceDetail.GetInvoiceDetailByCode(tempValue);
-                        _value -= _SubDerties.Amount;
+                        var orderCode = myStr.ToString().Split('_')[0];
+                        var detailCode = myStr.ToString().Split('_')[1];
+                        VtInvoiceDetailModel _SubDetail = InvoiceDetail.GetInvoiceDetailByCode(detailCode);
+                        _value -= _SubDetail.Amount;
 
                     }
                 }
@@ -201,33 +201,33 @@ namespace Vacation.Controllers.Order
                 }
                 else
                 {
-                    string[] String = detailIDString.Split(',');
-                    var Strqq2 = String.Where(a => a.IndexOf(item) > -1);
+                    string[] detailIds = detailIDString.Split(',');
+                    var orderDetailIds = detailIds.Where(a => a.IndexOf(item) > -1);
                     VtInvoiceModel invoiceModel = new VtInvoiceModel();
                     invoiceModel.InvoiceCode = DBTools.GetSeqNo("11");
                     invoiceModel.InvoiceDate = DateTime.Now;
-                    invoiceModel.SumMoney = Strqq2.Sum(a => InvoiceDetail.GetInvoiceDetailByCode(a.Split('_')[1]).Amount); //本订单开票金额
+                    invoiceModel.SumMoney = orderDetailIds.Sum(a => InvoiceDetail.GetInvoiceDetailByCode(a.Split('_')[1]).Amount); //本订单开票金额
                     invoiceModel.CreateBy = (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId;
                     InvoiceDetail.AddInvoice(invoiceModel);
-                    foreach (var myStr in Strqq2)
+                    foreach (var myStr in orderDetailIds)
                     {
 
-                        var tempOrderCode = myStr.ToString().Split('_')[0];
+                        var orderCode = myStr.ToString().Split('_')[0];
                         //开票ID
-                        var tempValue = myStr.ToString().Split('_')[1];
+                        var detailCode = myStr.ToString().Split('_')[1];
 
-                        var datileModel = InvoiceDetail.GetInvoiceDetailByCode(tempValue);
-                        datileModel.DetailItem = model.DetailItem;
-                        datileModel.DetailTitle = model.DetailTitle;
+                        var detailModel = InvoiceDetail.GetInvoiceDetailByCode(detailCode);
+                        detailModel.DetailItem = model.DetailItem;
+                        detailModel.DetailTitle = model.DetailTitle;
                          
-                        InvoiceDetail.UpdateInvoiceDetail(datileModel);
+                        InvoiceDetail.UpdateInvoiceDetail(detailModel);
 
                         
 
                          
                         VtFakturierungModel fandtModel = new VtFakturierungModel();
                         fandtModel.InvoiceCode = invoiceModel.InvoiceCode;
-                        fandtModel.DetailCode = datileModel.DetaiCode;
+                        fandtModel.DetailCode = detailModel.DetaiCode;
                         fandtModel.Isopenbill = 1;
 
                         InvoiceDetail.AddFakturierung(fandtModel);
@@ -270,14 +270,14 @@ namespace Vacation.Controllers.Order
             {
                 if (strItem.Length > 8 && strItem.Substring(0, 8) == "txtMoney")
                 {
-                    string num = strItem.Replace("txtMoney", "");
+                    string rowNo = strItem.Replace("txtMoney", "");
 
                     VtInvoiceDetailModel detailModel = new VtInvoiceDetailModel();
                     detailModel.DetaiCode = DBTools.GetSeqNo("11");
                     detailModel.OrdersCode = code;//订单编号
-                    detailModel.DetailTitle = Request.Form["txttitle" + num];
-                    detailModel.DetailItem = Request.Form["txtContent" + num];
-                    detailModel.Amount = Convertor.ToDecimal(Request.Form["txtMoney" + num], 0);
+                    detailModel.DetailTitle = Request.Form["txttitle" + rowNo];
+                    detailModel.DetailItem = Request.Form["txtContent" + rowNo];
+                    detailModel.Amount = Convertor.ToDecimal(Request.Form["txtMoney" + rowNo], 0);
                     list.Add(detailModel);
                     _AllSubMoney += detailModel.Amount;
                 }
@@ -320,11 +320,11 @@ namespace Vacation.Controllers.Order
             if (new int[] { 3, 4 }.Contains(orderModel.OrderSource))
             {
                 //1B订单且B跳转超时 取推送给B端的金额
-                var to = _SerMainOrder.GetB2CMoney(code, _SerMainOrder.GetOrderDetail(code));
-                if (to != null)
+                var b2cMoney = _SerMainOrder.GetB2CMoney(code, _SerMainOrder.GetOrderDetail(code));
+                if (b2cMoney != null)
                 {
-                    if (to > maxMoney)
-                        maxMoney = to.Value;
+                    if (b2cMoney > maxMoney)
+                        maxMoney = b2cMoney.Value;
                 }
             }
             maxMoney -= _SerDetailService.GetInsuranceOrderDetail(code).Sum(a => a.TotalAccounts);
@@ -356,19 +356,19 @@ namespace Vacation.Controllers.Order
                 if (item != null)
                 {
                     temp temp = new temp();
-                    var q = InvoiceDetail.GetInvoiceListByCode(item.OrderCode);
-                    var s = q;
-                    if (s.Count > 0)
+                    var invoices = InvoiceDetail.GetInvoiceListByCode(item.OrderCode);
+                    var shownInvoices = invoices;
+                    if (shownInvoices.Count > 0)
                     {
                         if (_model.IsOpenBill != -1 || _model.IsOpenBill == null)
                         {
 
-                            var tempInvoice = s.Where(a => a.IsOpenBill == _model.IsOpenBill).ToPagedList(1, 1000);
-                            s = tempInvoice;
+                            var tempInvoice = shownInvoices.Where(a => a.IsOpenBill == _model.IsOpenBill).ToPagedList(1, 1000);
+                            shownInvoices = tempInvoice;
                             if (_model.IsOpenBill == 0)
                             {
-                                var q1 = q.Where(a => a.IsOpenBill == 1).Count();
-                                if (q.Count == q1)
+                                var openedCount = invoices.Where(a => a.IsOpenBill == 1).Count();
+                                if (invoices.Count == openedCount)
                                 {
                                     continue;
                                 }
@@ -376,7 +376,7 @@ namespace Vacation.Controllers.Order
                         }
                     }
                     temp.getInvoiceList = item;
-                    temp.getInvoiceQList = s;
+                    temp.getInvoiceQList = shownInvoices;
                     _List.Add(temp);
                 }
                 invoice.getTempList = _List;
