@@ -110,8 +110,8 @@ namespace Vacation.Controllers.Order
                     foreach (var myStr in orderDetailIds)
                     {
 
-                        var orderCode = myStr.ToString().Split('_')[0];
-                        var detailCode = myStr.ToString().Split('_')[1];
+                        var orderCode = myStr.Split('_')[0];
+                        var detailCode = myStr.Split('_')[1];
                         var detail = InvoiceDetail.GetInvoiceListByCode(orderCode).Single(a => a.DetaiCode == detailCode);
                         maxMoney += detail.Amount;
 
@@ -146,8 +146,7 @@ namespace Vacation.Controllers.Order
                     foreach (var myStr in orderDetailIds)
                     {
 
-                        var orderCode = myStr.ToString().Split('_')[0];
-                        var detailCode = myStr.ToString().Split('_')[1];
+                        var detailCode = myStr.Split('_')[1];
                         VtInvoiceDetailModel _SubDetail = InvoiceDetail.GetInvoiceDetailByCode(detailCode);
                         _value -= _SubDetail.Amount;
 
@@ -212,9 +211,8 @@ namespace Vacation.Controllers.Order
                     foreach (var myStr in orderDetailIds)
                     {
 
-                        var orderCode = myStr.ToString().Split('_')[0];
                         //开票ID
-                        var detailCode = myStr.ToString().Split('_')[1];
+                        var detailCode = myStr.Split('_')[1];
 
                         var detailModel = InvoiceDetail.GetInvoiceDetailByCode(detailCode);
                         detailModel.DetailItem = model.DetailItem;
@@ -333,8 +331,7 @@ namespace Vacation.Controllers.Order
             var _Refund = _RefundService.GetAdditionOrderDetail(code, 11);
             if (_Refund.Count > 0)
             {
-                decimal? temp = _Refund.Sum(a => a.ReceiveRefundSum);
-                maxMoney -= temp.Value;
+                maxMoney -= _Refund.Sum(a => a.ReceiveRefundSum).Value;
             }
             return maxMoney;
         }
@@ -363,8 +360,7 @@ namespace Vacation.Controllers.Order
                         if (_model.IsOpenBill != -1 || _model.IsOpenBill == null)
                         {
 
-                            var tempInvoice = shownInvoices.Where(a => a.IsOpenBill == _model.IsOpenBill).ToPagedList(1, 1000);
-                            shownInvoices = tempInvoice;
+                            shownInvoices = shownInvoices.Where(a => a.IsOpenBill == _model.IsOpenBill).ToPagedList(1, 1000);
                             if (_model.IsOpenBill == 0)
                             {
                                 var openedCount = invoices.Where(a => a.IsOpenBill == 1).Count();
