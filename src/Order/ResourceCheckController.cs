@@ -36,20 +36,20 @@ namespace Vacation.Controllers.Order
         /// </summary>
         private void InitData()
         {
-            var cunCustomerType = _tools.GetDictionaryList("OrderState");
-            var selectItemLis = cunCustomerType.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
-            selectItemLis.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
-            ViewData["OrderState"] = selectItemLis;
+            var dictionaryList = _tools.GetDictionaryList("OrderState");
+            var orderStateItems = dictionaryList.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
+            orderStateItems.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
+            ViewData["OrderState"] = orderStateItems;
 
-            cunCustomerType = _tools.GetDictionaryList("PayState");
-            var selectItemLis2 = cunCustomerType.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
-            selectItemLis2.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
-            ViewData["PayState"] = selectItemLis2;
+            dictionaryList = _tools.GetDictionaryList("PayState");
+            var payStateItems = dictionaryList.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
+            payStateItems.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
+            ViewData["PayState"] = payStateItems;
 
-            cunCustomerType = _tools.GetDictionaryList("PayType");
-            var selectItemLis3 = cunCustomerType.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
-            selectItemLis3.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
-            ViewData["PayType"] = selectItemLis3;
+            dictionaryList = _tools.GetDictionaryList("PayType");
+            var payTypeItems = dictionaryList.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
+            payTypeItems.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
+            ViewData["PayType"] = payTypeItems;
 
         }
 

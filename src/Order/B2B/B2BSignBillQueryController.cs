@@ -38,20 +38,20 @@ namespace Vacation.Controllers.Order.B2B
         /// </summary>
         private void InitData()
         {
-            var li = _tools.GetDictionaryList("OrderState");
-            var dict = li.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
-            dict.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
-            ViewData["OrderState"] = dict;
+            var dictionaryList = _tools.GetDictionaryList("OrderState");
+            var orderStateItems = dictionaryList.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
+            orderStateItems.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
+            ViewData["OrderState"] = orderStateItems;
 
-            li = _tools.GetDictionaryList("PayState");
-            var dict1 = li.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
-            dict1.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
-            ViewData["PayState"] = dict1;
+            dictionaryList = _tools.GetDictionaryList("PayState");
+            var payStateItems = dictionaryList.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
+            payStateItems.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
+            ViewData["PayState"] = payStateItems;
 
-            li = _tools.GetDictionaryList("PayType");
-            var dict2 = li.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
-            dict2.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
-            ViewData["PayType"] = dict2;
+            dictionaryList = _tools.GetDictionaryList("PayType");
+            var payTypeItems = dictionaryList.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
+            payTypeItems.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
+            ViewData["PayType"] = payTypeItems;
         }
 
         /// <summary>

@@ -38,31 +38,31 @@ namespace Vacation.Controllers.Order.B2B
         {
             //订单状态
             var dictionaryList = _tools.GetDictionaryList("OrderState");
-            var list = dictionaryList.Select(temp => new SelectListItem
+            var orderStateItems = dictionaryList.Select(temp => new SelectListItem
                 {
                     Text = temp.Value,
                     Value = temp.Key
                 }).ToList();
-            list.Add(new SelectListItem { Text = "--请选择--", Value = "0", Selected = true });
-            ViewData["OrderState"] = list;
+            orderStateItems.Add(new SelectListItem { Text = "--请选择--", Value = "0", Selected = true });
+            ViewData["OrderState"] = orderStateItems;
             //支付状态
             dictionaryList = _tools.GetDictionaryList("PayState");
-            var list1 = dictionaryList.Select(temp => new SelectListItem
+            var payStateItems = dictionaryList.Select(temp => new SelectListItem
                 {
                     Text = temp.Value,
                     Value = temp.Key
                 }).ToList();
-            list1.Add(new SelectListItem { Text = "--请选择--", Value = "0", Selected = true });
-            ViewData["PayState"] = list1;
+            payStateItems.Add(new SelectListItem { Text = "--请选择--", Value = "0", Selected = true });
+            ViewData["PayState"] = payStateItems;
             //支付类型
             dictionaryList = _tools.GetDictionaryList("PayType");
-            var list2 = dictionaryList.Select(temp => new SelectListItem
+            var payTypeItems = dictionaryList.Select(temp => new SelectListItem
                 {
                     Text = temp.Value,
                     Value = temp.Key
                 }).ToList();
-            list2.Add(new SelectListItem { Text = "--请选择--", Value = "0", Selected = true });
-            ViewData["PayType"] = list2;
+            payTypeItems.Add(new SelectListItem { Text = "--请选择--", Value = "0", Selected = true });
+            ViewData["PayType"] = payTypeItems;
 
         }
 

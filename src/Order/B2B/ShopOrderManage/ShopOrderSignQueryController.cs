@@ -43,25 +43,25 @@ namespace Vacation.Controllers.Order.B2B.ShopOrderManage
         private void InitData()
         {
             //订单状态
-            var orderSateList = _tools.GetDictionaryList("OrderState");
-            var list1 = orderSateList.Select(temp => new SelectListItem() { Text = temp.Value, Value = temp.Key }).ToList();
+            var orderStateList = _tools.GetDictionaryList("OrderState");
+            var orderStateItems = orderStateList.Select(temp => new SelectListItem() { Text = temp.Value, Value = temp.Key }).ToList();
             //添加默认
-            list1.Add(new SelectListItem() { Value = "0", Text = "--请选择--", Selected = true });
-            ViewData["OrderState"] = list1;
+            orderStateItems.Add(new SelectListItem() { Value = "0", Text = "--请选择--", Selected = true });
+            ViewData["OrderState"] = orderStateItems;
 
             //支付状态
             var payStateList = _tools.GetDictionaryList("PayState");
-            var list2 = payStateList.Select(temp => new SelectListItem() { Text = temp.Value, Value = temp.Key }).ToList();
+            var payStateItems = payStateList.Select(temp => new SelectListItem() { Text = temp.Value, Value = temp.Key }).ToList();
             //添加默认
-            list2.Add(new SelectListItem() { Value = "0", Text = "--请选择--", Selected = true });
-            ViewData["PayState"] = list2;
+            payStateItems.Add(new SelectListItem() { Value = "0", Text = "--请选择--", Selected = true });
+            ViewData["PayState"] = payStateItems;
 
             //支付方式
             var payTypeList = _tools.GetDictionaryList("PayType");
-            var list3 = payTypeList.Select(temp => new SelectListItem() { Text = temp.Value, Value = temp.Key }).ToList();
+            var payTypeItems = payTypeList.Select(temp => new SelectListItem() { Text = temp.Value, Value = temp.Key }).ToList();
             //添加默认
-            list3.Add(new SelectListItem() { Value = "0", Text = "--请选择--", Selected = true });
-            ViewData["PayType"] = list3;
+            payTypeItems.Add(new SelectListItem() { Value = "0", Text = "--请选择--", Selected = true });
+            ViewData["PayType"] = payTypeItems;
         }
 
         private void InitListData(B2BOrdersQModels model)
