@@ -255,26 +255,26 @@ namespace Vacation.Controllers.Order.B2B
         {
 
             code = UrlArg(code);
-            string img1 = "<img src='/Images/icon_btn_joystick.gif' title='领用订单'>";
-            string img2 = "<img src='/Images/icon_cc_monitor.gif' title='继续处理订单'>";
-            string img3 = "<img src='/Images/fq.gif' title='放弃订单' style='margin-right:2px;'>";
-            string abann = "onclick=\"if(confirm('确认要放弃吗？'))return true;return false;\"";
+            string pickUp = "<img src='/Images/icon_btn_joystick.gif' title='领用订单'>";
+            string goOnManage = "<img src='/Images/icon_cc_monitor.gif' title='继续处理订单'>";
+            string abandon = "<img src='/Images/fq.gif' title='放弃订单' style='margin-right:2px;'>";
+            string abandonConfirm = "onclick=\"if(confirm('确认要放弃吗？'))return true;return false;\"";
             switch (actionName)
             {
                 //已签未签单
                 case "B2BSignBillQuery":
                     if (new[] { 407, 402 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=401\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=401\">" + pickUp + "</a>";
                     }
                     else if (new[] { 408 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=404\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=404\">" + pickUp + "</a>";
                     }
                     else if (new[] { 401, 404 }.Contains(state))
                     {
                         //继续办理
-                        string action = "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + img2 + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=402' " + abann + ">" + img3 + "</a>";
+                        string action = "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=402' " + abandonConfirm + ">" + abandon + "</a>";
                         return action;
                     }
                     break;
@@ -282,55 +282,55 @@ namespace Vacation.Controllers.Order.B2B
                 case "ResourceCheck":
                     if (new[] { 0 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=501\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=501\">" + pickUp + "</a>";
                     }
                     else if (new[] { 203 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=401\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=401\">" + pickUp + "</a>";
                     }
                     else if (new[] { 501 }.Contains(state))
                     {
                         //继续办理
-                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + img2 + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=502' " + abann + ">" + img3 + "</a>";
+                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=502' " + abandonConfirm + ">" + abandon + "</a>";
                     }
                     else if (new[] { 401 }.Contains(state))
                     {
                         //继续办理
-                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + img2 + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=402' " + abann + ">" + img3 + "</a>";
+                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=402' " + abandonConfirm + ">" + abandon + "</a>";
                     }
                     else if (new[] { 403 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=404\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=404\">" + pickUp + "</a>";
                     }
                     else if (new[] { 404, 512 }.Contains(state))
                     {
                         //继续办理
-                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + img2 + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=405' " + abann + ">" + img3 + "</a>";
+                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=405' " + abandonConfirm + ">" + abandon + "</a>";
                     }
                     else if (new[] { 406 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=505\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=505\">" + pickUp + "</a>";
                     }
                     else if (new[] { 505 }.Contains(state))
                     {
                         //继续办理
-                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + img2 + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=506' " + abann + ">" + img3 + "</a>";
+                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=506' " + abandonConfirm + ">" + abandon + "</a>";
                     }
                     break;
                 case "Merchandiser":
                     if (!new[] { 504, 401, 404, 501, 505, 507, 201, 403 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=201\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=201\">" + pickUp + "</a>";
                     }
                     else if (new[] { 201 }.Contains(state))
                     {
                         //继续办理
-                        string action = "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + img2 + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=202' " + abann + ">" + img3 + "</a>";
+                        string action = "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=202' " + abandonConfirm + ">" + abandon + "</a>";
                         return action;
                     }
                     else if (new[] { 403 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=404\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=404\">" + pickUp + "</a>";
                     }
                     break;
                 default: break;
