@@ -274,8 +274,7 @@ namespace Vacation.Controllers.Order.B2B
                     else if (new[] { 401, 404 }.Contains(state))
                     {
                         //继续办理
-                        string action = "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=402' " + abandonConfirm + ">" + abandon + "</a>";
-                        return action;
+                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=402' " + abandonConfirm + ">" + abandon + "</a>";
                     }
                     break;
                 //已签待复核
@@ -325,8 +324,7 @@ namespace Vacation.Controllers.Order.B2B
                     else if (new[] { 201 }.Contains(state))
                     {
                         //继续办理
-                        string action = "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=202' " + abandonConfirm + ">" + abandon + "</a>";
-                        return action;
+                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=202' " + abandonConfirm + ">" + abandon + "</a>";
                     }
                     else if (new[] { 403 }.Contains(state))
                     {
