@@ -182,8 +182,8 @@ namespace Vacation.Controllers.Order.B2B
             //修改订单状态为已领取
             _service.UpdateOperateState(code, state);
             //跳转到订单详细页面
-            var r = state == 401 ? "1" : "2";
-            System.Web.HttpContext.Current.Response.Redirect("~/OrderManage/InitManagePage" + "?code=" + code + "&role=" + r);
+            var role = state == 401 ? "1" : "2";
+            System.Web.HttpContext.Current.Response.Redirect("~/OrderManage/InitManagePage" + "?code=" + code + "&role=" + role);
         }
         [HttpGet]
         public override ActionResult ModifyOrder()
@@ -342,8 +342,8 @@ namespace Vacation.Controllers.Order.B2B
         /// <returns></returns>
         public ActionResult PrintZTGroup()
         {
-            var orderService = new TeamInGroupNoticeService();
-            string url = orderService.GetPath(code);
+            var noticeService = new TeamInGroupNoticeService();
+            string url = noticeService.GetPath(code);
             Stream stream = new WebClient().OpenRead(url);
             InsertOrdersRecord(code, 1, "下载成团通知书和账单");
             return File(stream, "application/save", @Url.Encode(url));
