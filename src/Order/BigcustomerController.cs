@@ -185,7 +185,7 @@ namespace Vacation.Controllers.Order
             if (!Order.TotalPaid.Value.Equals(0m))
                 canUrl = "/" + ControllerName + "/ManageOrder?code=" + codeArg;
             //处理完成按钮和取消订单按钮
-            string otklickd = string.Concat("<input type=\"button\" class=\"btn_2\" value=\"处理完成\" style=\"color:Green;\" onclick=\"if(confirm('确认要提交外呼确认吗？'))location.href='/"
+            string okButton = string.Concat("<input type=\"button\" class=\"btn_2\" value=\"处理完成\" style=\"color:Green;\" onclick=\"if(confirm('确认要提交外呼确认吗？'))location.href='/"
                 , ControllerName, "/OkOrder?code=", codeArg, "';\" />");
             string ButtonHtml = string.Concat("<input type=\"button\" id=\"btnCancel\" class=\"btn_2\" value=\"取消订单\" style=\"color:Red;\" onclick=\"JqueryDialog.Open(this,'取消订单', '/B2CSubPage/CancelOrder?code=", codeArg, "&state=105&url=", canUrl, "', 500, 160);\"/>");
 
@@ -220,7 +220,7 @@ namespace Vacation.Controllers.Order
                     check = true;
                 if (!check)
                 {
-                    ViewData["ShowBtn"] = ViewData["ShowBtn"] + otklickd;
+                    ViewData["ShowBtn"] = ViewData["ShowBtn"] + okButton;
                 }
                 else
                 {
@@ -229,7 +229,7 @@ namespace Vacation.Controllers.Order
                     // fall outside that set.
                     if (getModel.GroupBy(a => a.OperatState).Where(a => !new[] { 1001
                     , 503, 504, 1002 }.Contains(a.Key.Value)).Count() == 0)
-                        ViewData["ShowBtn"] = ViewData["ShowBtn"] + otklickd;
+                        ViewData["ShowBtn"] = ViewData["ShowBtn"] + okButton;
                 }
             }
 
