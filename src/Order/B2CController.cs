@@ -75,11 +75,11 @@ namespace Vacation.Controllers.Order
         /// 散拼订单主表
         /// </summary>
         protected readonly VtOrdersService _SerOrder;
-        protected readonly VTOrdersFileRecord _OdersFileRecord;
+        protected readonly VTOrdersFileRecord _OrdersFileRecord;
         /// <summary>
         /// 订单附件上传管理
         /// </summary>
-        protected readonly VTOrdersFileService _OdersFile;
+        protected readonly VTOrdersFileService _OrdersFile;
         protected readonly SubOrdersService _SerSubOrders;
         protected readonly VtInvoiceDetailService _InvoiceDetail;
 
@@ -110,8 +110,8 @@ namespace Vacation.Controllers.Order
             _SerVTOrders = new VTOrdersService();
             _SerOrder = new VtOrdersService();
             _SerMainOrder = new VtMainOrder();
-            _OdersFile = new VTOrdersFileService();
-            _OdersFileRecord = new VTOrdersFileRecord();
+            _OrdersFile = new VTOrdersFileService();
+            _OrdersFileRecord = new VTOrdersFileRecord();
             _SerSubOrders = new SubOrdersService();
             _InvoiceDetail = new VtInvoiceDetailService();
             _SerOutGroup = new TeamOutGroupNoticeService();
@@ -230,7 +230,7 @@ namespace Vacation.Controllers.Order
         /// <returns></returns>
         public ActionResult DownLoad(long RecordId)
         {
-            VtOrdersFileModel _OrderFileModel = _OdersFile.GetModelByFileID(RecordId);
+            VtOrdersFileModel _OrderFileModel = _OrdersFile.GetModelByFileID(RecordId);
             System.IO.Stream _openStream = new WebClient().OpenRead(_OrderFileModel.FileUrl);
             return File(_openStream, "application/save", System.IO.Path.GetFileName(_OrderFileModel.FileUrl));
         }
@@ -331,7 +331,7 @@ namespace Vacation.Controllers.Order
             _Model.ProceedsRefundList = _SerProceedsRefundService.GetListByOrderCode(code);
             _Model.OrdersRecordList = _SerOrdersRecord.GetListByOrderCode(code);
             _Model.RequestRefundModel = _SerRequestRefund.GetModel(code);
-            _Model.OrdersFileList = _OdersFile.GetVtOrdersFileInfo(code);
+            _Model.OrdersFileList = _OrdersFile.GetVtOrdersFileInfo(code);
             _Model.InvoiceList = _InvoiceDetail.GetInvoiceListByCode(code);//订单发票信息
             //订单需求
             Parameter[] _par = new Parameter[]
