@@ -80,7 +80,7 @@ namespace Vacation.Controllers
         {
             OrderQModel qModel = new OrderQModel();
             qModel.Action = "HotOrder";
-            Parameter[] intPra =
+            Parameter[] parameters =
                  new Parameter[] {  
                            new Parameter("OrdersCode", DbType.String, _model.OrdersCode),
 								new Parameter("OrderState", DbType.Int32, _model.OrderState.ToString()),
@@ -91,7 +91,7 @@ namespace Vacation.Controllers
 								new Parameter("TeamNum", DbType.String, _model.TeamNum),
 								new Parameter("OrderSource", DbType.String, _model.OrderSource.ToString())
 				                };
-            var list = _SerOrderservice.QueryList(intPra, new[] { 1, 2, 3, 4, 5 }, _model);
+            var list = _SerOrderservice.QueryList(parameters, new[] { 1, 2, 3, 4, 5 }, _model);
 
             #region "添加时间的查询条件"
 

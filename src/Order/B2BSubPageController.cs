@@ -19,9 +19,9 @@ namespace Vacation.Controllers.Order
         /// <returns></returns>
         public ActionResult VerifyReceip(string orderCode, string teamNum)
         {
-            BELTETRA.Biz.Vacation.CrmDistributorsService distributorserSer = new BELTETRA.Biz.Vacation.CrmDistributorsService();
+            BELTETRA.Biz.Vacation.CrmDistributorsService distributorsService = new BELTETRA.Biz.Vacation.CrmDistributorsService();
 
-            ViewData["PayType"] = distributorserSer.GetPayType(orderCode);//订单付款方式
+            ViewData["PayType"] = distributorsService.GetPayType(orderCode);//订单付款方式
             ViewData["FinanceInOutMode"] = new BELTETRA.Core.Tools.XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml")).GetDictionaryList("FinanceInOutMode");
 
             BELTETRA.NewModels.Model.Vacation.VtOrdersModel ordersModel = new BELTETRA.Biz.Vacation.VTOrdersService().GetOrdersByCode(orderCode);

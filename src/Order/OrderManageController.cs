@@ -242,8 +242,8 @@ namespace Vacation.Controllers.Order
                 procDal.Insert(model);
 
                 //新增往来记录
-                VtOrdersRecordService recorDAL = new VtOrdersRecordService();
-                VtOrdersRecordModel recorModel = new VtOrdersRecordModel()
+                VtOrdersRecordService recordService = new VtOrdersRecordService();
+                VtOrdersRecordModel recordModel = new VtOrdersRecordModel()
                 {
                     OrdersCode = code,
                     OperateIp = base.Request.UserHostAddress,
@@ -253,7 +253,7 @@ namespace Vacation.Controllers.Order
                     OperateType = 6,//确认收款
                     OperateContent = "同业签单已确认收取金额：" + sum
                 };
-                recorDAL.AddOrderRecord(recorModel);
+                recordService.AddOrderRecord(recordModel);
                 purchaseDAL.UpdateFinalPayTime(code);
                 purchaseDAL.UpdateOrderTotalPaid(code, (orders.TotalPaid.Value + sum), ((orders.TotalPaid.Value + sum) < orders.TotalAccounts) ? VtOrdersEnums.TotalPaid.PartPaymentOk.GetHashCode() : VtOrdersEnums.TotalPaid.TotalPaymentOk.GetHashCode());
                 return "<script type=\"text/javascript\">window.parent.JqueryDialog.SubmitCompleted('', true, true);window.parent.location = window.parent.location;</script>";
@@ -306,8 +306,8 @@ namespace Vacation.Controllers.Order
                 procDal.Insert(model);
 
                 //新增往来记录
-                VtOrdersRecordService recorDAL = new VtOrdersRecordService();
-                VtOrdersRecordModel recorModel = new VtOrdersRecordModel()
+                VtOrdersRecordService recordService = new VtOrdersRecordService();
+                VtOrdersRecordModel recordModel = new VtOrdersRecordModel()
                 {
                     OrdersCode = code,
                     OperateIp = base.Request.UserHostAddress,
@@ -317,7 +317,7 @@ namespace Vacation.Controllers.Order
                     OperateType = 6,//确认收款
                     OperateContent = "同业签单已确认收取" + (orders.IsSum == 1 ? "全额。" : "订金。")
                 };
-                recorDAL.AddOrderRecord(recorModel);
+                recordService.AddOrderRecord(recordModel);
                 decimal hasPaid = orders.TotalAccounts;
                 purchaseDAL.UpdateOrderTotalPaid(code, hasPaid, VtOrdersEnums.TotalPaid.TotalPaymentOk.GetHashCode());
                 return "<script type=\"text/javascript\">window.parent.JqueryDialog.SubmitCompleted('', true, true);window.parent.location = window.parent.location;</script>";
