@@ -57,34 +57,34 @@ namespace Vacation.Controllers.Order
 
             // The type codes are turned into strings because SelectListItem values are strings.
             var SubOrdersTypeNameList = SubOrdersService.GetAllSubOrdersTypeList().Select(temp => new SelectListItem { Value = temp.SubOrdersTypeCode.ToString(), Text = temp.SubOrdersTypeName }).ToList();
-            List<SelectListItem> SubOrdersTypeNameListq = new List<SelectListItem>();
+            List<SelectListItem> SubOrdersTypeItems = new List<SelectListItem>();
             SelectListItem item = new SelectListItem();
             // The leading item has an empty value, so choosing "-请选择-" posts an empty filter and
             // does not select a type.
             item.Value = "";
             item.Text = "-请选择-";
-            SubOrdersTypeNameListq.Add(item);
+            SubOrdersTypeItems.Add(item);
             foreach (SelectListItem temp in SubOrdersTypeNameList)
             {
                 item = new SelectListItem { Value = temp.Value, Text = temp.Text };
-                SubOrdersTypeNameListq.Add(item);
+                SubOrdersTypeItems.Add(item);
             }
-            base.ViewData["SubOrdersTypeName"] = SubOrdersTypeNameListq;//附加产品类别
+            base.ViewData["SubOrdersTypeName"] = SubOrdersTypeItems;//附加产品类别
             //部门信息绑定
             var DepartMentList = SubOrdersService.GetAllDepartmentList().Select(temp => new SelectListItem { Value=temp.DepartmentCode,Text=temp.DepartmentName}).ToList();
-            List<SelectListItem> DepartMentList1 = new List<SelectListItem>();
-            SelectListItem item1 = new SelectListItem();
+            List<SelectListItem> DepartmentItems = new List<SelectListItem>();
+            SelectListItem departmentItem = new SelectListItem();
             // This is the same empty-value placeholder as above, so the department filter can be
             // left unset.
-            item1.Value = "";
-            item1.Text = "-请选择-";
-            DepartMentList1.Add(item1);
+            departmentItem.Value = "";
+            departmentItem.Text = "-请选择-";
+            DepartmentItems.Add(departmentItem);
             foreach (SelectListItem  temp in DepartMentList)
             {
-                item1 =new SelectListItem { Value = temp.Value, Text = temp.Text };
-                DepartMentList1.Add(item1);
+                departmentItem =new SelectListItem { Value = temp.Value, Text = temp.Text };
+                DepartmentItems.Add(departmentItem);
             }
-            base.ViewData["DepartmentName"] = DepartMentList1;//部门
+            base.ViewData["DepartmentName"] = DepartmentItems;//部门
             base.ViewData["TramState"] = Dictionary.FindDictionary("IsGroup");//是否组合跳票
         }
 
