@@ -137,7 +137,6 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public void ExportReceivablesDataToExcel(SubOrdersQModel qModel)
         {
-             string filePath = Server.MapPath("~/XMLDocument/Dictionary.xml");
              // The export uses the same query as the statistics page, so it matches the on-screen
              // filters.
              PagedList<SubOrdersQModel> objList = SubOrdersService.GetSubOrderCount(qModel);
@@ -153,7 +152,6 @@ namespace Vacation.Controllers.Order
             try
             {
 
-                int k = 1;
                     foreach (var item in objList)
                     {
                         // Each row is one worksheet row of an XML spreadsheet, and the 12 cells
@@ -179,7 +177,6 @@ namespace Vacation.Controllers.Order
                         strCell += "<Cell><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(item.ProductName) + "</Data></Cell>";//产品名称
 
                         strCell += "</Row>";
-                        k++;
                     }
 
                 var strb = new System.Text.StringBuilder();

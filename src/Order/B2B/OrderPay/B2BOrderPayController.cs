@@ -31,7 +31,7 @@ namespace Vacation.Controllers.Order.B2B.OrderPay
         public ActionResult InitPayPage(string orderCode)
         {
             var checkService = new VtResourceCheckService();
-            var resourceModel = checkService.GetOutsourcingModelByOrderCode(orderCode);
+            checkService.GetOutsourcingModelByOrderCode(orderCode);
             return null;
         }
        
