@@ -215,7 +215,7 @@ namespace Vacation.Controllers.Order
             string OrderSource = "";
             if (Request.QueryString["OrderSource"] != null)
             {
-                OrderSource = Request.QueryString["OrderSource"].ToString();
+                OrderSource = Request.QueryString["OrderSource"];
             }
             _model.OperateDate = DateTime.Now;
             _model.OperateManName = ((EmployeeModel)GlobalContext.Current.UserInfo).Name;

@@ -12,7 +12,6 @@ using BELTETRA.NewModels.Model.Vacation;
 using System.Web;
 using System.Data;
 using System.Web.UI.WebControls;
-using System.Web;
 using BELTETRA.NewModels.QModel.Vacation.OrderQModel;
 
 namespace Vacation.Controllers.Order

@@ -178,7 +178,7 @@ namespace Vacation.Controllers.Order
             B2COrderQModels model = GetModel();
             var Order = ((OrderManageQModel)model).OrderModel;
 
-            string codeArg = ToButtonArg(HttpUtility.UrlEncode(Convert.ToString(code)));
+            string codeArg = ToButtonArg(HttpUtility.UrlEncode(code));
             string canUrl = "/" + ControllerName + "/OrderIndex";
             // Paid orders return to the manage page after cancelling, and unpaid ones return to
             // the list. TotalPaid.Value throws if TotalPaid has no value.

@@ -99,7 +99,7 @@ namespace Vacation.Controllers.Order
             // add mode. With one, the add-on is loaded by that code.
             if (Request["Edit"] != null)
             {
-                SubOrdersmodel = SubOrdersService.GetAllModelByCode(Request["Edit"].ToString()); 
+                SubOrdersmodel = SubOrdersService.GetAllModelByCode(Request["Edit"]); 
             }
             return View("/Views/Order/SubManage/SubAdd.aspx", SubOrdersmodel);
 
