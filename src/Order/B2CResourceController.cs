@@ -256,12 +256,12 @@ namespace Vacation.Controllers.Order
             VtOrdersDetailModel dm = GetOrderDetailModel;
             if (m.PayType == 1 && new int[] { 1, 2 }.Contains(m.OrderSource))
             {
-                Parameter[] _p3 = new Parameter[]{
+                Parameter[] onlinePayParameters = new Parameter[]{
                 new Parameter("OrdersCode", DbType.String,code),
                 new Parameter("IsOnLinePay",DbType.Int32,"1")
             };
                 //立即支付默认取消最终支付时间
-                _SerMainOrder.UpdateOrder(_p3);
+                _SerMainOrder.UpdateOrder(onlinePayParameters);
             }
 
             try
@@ -270,11 +270,11 @@ namespace Vacation.Controllers.Order
                 var fptmlimit = finalpaytime.PayTimeLimit;
 
                 DateTime finaldate = DateBuild.AddDayWithoutHoliday(DateTime.Now, fptmlimit.Value);
-                Parameter[] _p2 = new Parameter[]{
+                Parameter[] finalPayTimeParameters = new Parameter[]{
                 new Parameter("OrdersCode", DbType.String,code),
                 new Parameter("FinalPayTime",DbType.DateTime,finaldate.ToString())
             };
-                _SerMainOrder.UpdateOrder(_p2);
+                _SerMainOrder.UpdateOrder(finalPayTimeParameters);
             }
             catch (Exception ex)
             {
@@ -310,8 +310,8 @@ namespace Vacation.Controllers.Order
             }
 
             //查找资源确认表
-            VTResourceCheckService _Ser = new VTResourceCheckService();
-            _Ser.UpdateByOrderCode(code);
+            VTResourceCheckService resourceCheckService = new VTResourceCheckService();
+            resourceCheckService.UpdateByOrderCode(code);
 
             _SerRequestRefund.UpdatePayoutState(rrmodel);
             if (state == (int)OperateState.ResouceExamineSucc)
@@ -359,9 +359,9 @@ namespace Vacation.Controllers.Order
             if (new int[] { (int)OperateState.ProcessingOrders }.Contains(outModel.OrderModel.OperateState))
                 ViewData["ShowBtn"] = strBtn + strBtn2;
 
-            var vr = _SerResourceCheck.GetResourceCheckListByOrderCode(code);
-            var f = vr.Where(a => ((int?)a.ResourcesType) == (int?)ResourcesTypeEnum.FixedElement).FirstOrDefault();
-            if (f != null && !new int[] { (int)OperateState.ResouceChecked }.Contains(outModel.OrderModel.OperateState))//先判断证件资料是否已经创建
+            var resourceChecks = _SerResourceCheck.GetResourceCheckListByOrderCode(code);
+            var fixedResource = resourceChecks.Where(a => ((int?)a.ResourcesType) == (int?)ResourcesTypeEnum.FixedElement).FirstOrDefault();
+            if (fixedResource != null && !new int[] { (int)OperateState.ResouceChecked }.Contains(outModel.OrderModel.OperateState))//先判断证件资料是否已经创建
             {
 
                 Session["Url"] = "/B2CResource/ManageOrder?code=" + code;
