@@ -360,7 +360,7 @@ namespace Vacation.Controllers.Order
                 ViewData["ShowBtn"] = strBtn + strBtn2;
 
             var resourceChecks = _SerResourceCheck.GetResourceCheckListByOrderCode(code);
-            var fixedResource = resourceChecks.Where(a => ((int?)a.ResourcesType) == (int?)ResourcesTypeEnum.FixedElement).FirstOrDefault();
+            var fixedResource = resourceChecks.Where(a => a.ResourcesType == (int)ResourcesTypeEnum.FixedElement).FirstOrDefault();
             if (fixedResource != null && !new int[] { (int)OperateState.ResouceChecked }.Contains(outModel.OrderModel.OperateState))//先判断证件资料是否已经创建
             {
 
