@@ -560,8 +560,8 @@ namespace Vacation.Controllers.Order
             string RequestRefund = "<input type=\"button\" class=\"btn_3\" value=\"发起退款\" style=\"display:\"; onclick=\"JqueryDialog.Open(this,'发起退款请求', '/B2CSubPage/RequestRefundment?code=" + urlCode + "&url=/B2C/OrderIndex', 500, 250);\"/>";//发起退款请求
             string PrintOutGroup = "<input type=\"button\" class=\"btn_3\" value=\"打印出团通知书\" onclick=\"location.href='/B2CSubPage/PrintOutGroup?code=" + urlCode + "';\"/>"; //打印出团通知书
 
-            var _cancelmodel = _SerCancel.IsExist(code);//取消申请
-            if (!_cancelmodel) ViewData["ShowBtn"] = CancelOrder;
+            var cancelRequested = _SerCancel.IsExist(code);//取消申请
+            if (!cancelRequested) ViewData["ShowBtn"] = CancelOrder;
             //判断当前订单处在订单取消版块
             if (_SerCancel.IsExist(code) && !_Model.OrderModel.TotalPaid.Value.Equals(0))
             {

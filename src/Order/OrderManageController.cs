@@ -218,8 +218,8 @@ namespace Vacation.Controllers.Order
             var procDal = new VtProceedsRefundService();
             try
             {
-                var purchaseDAL = new VTOrdersService();
-                var orders = purchaseDAL.GetOrdersByCode(code);
+                var ordersService = new VTOrdersService();
+                var orders = ordersService.GetOrdersByCode(code);
 
                 VtProceedsRefundModel model = new VtProceedsRefundModel()
                 {
@@ -254,8 +254,8 @@ namespace Vacation.Controllers.Order
                     OperateContent = "同业签单已确认收取金额：" + sum
                 };
                 recordService.AddOrderRecord(recordModel);
-                purchaseDAL.UpdateFinalPayTime(code);
-                purchaseDAL.UpdateOrderTotalPaid(code, (orders.TotalPaid.Value + sum), ((orders.TotalPaid.Value + sum) < orders.TotalAccounts) ? VtOrdersEnums.TotalPaid.PartPaymentOk.GetHashCode() : VtOrdersEnums.TotalPaid.TotalPaymentOk.GetHashCode());
+                ordersService.UpdateFinalPayTime(code);
+                ordersService.UpdateOrderTotalPaid(code, (orders.TotalPaid.Value + sum), ((orders.TotalPaid.Value + sum) < orders.TotalAccounts) ? VtOrdersEnums.TotalPaid.PartPaymentOk.GetHashCode() : VtOrdersEnums.TotalPaid.TotalPaymentOk.GetHashCode());
                 return "<script type=\"text/javascript\">window.parent.JqueryDialog.SubmitCompleted('', true, true);window.parent.location = window.parent.location;</script>";
             }
             catch (Exception e)
@@ -282,8 +282,8 @@ namespace Vacation.Controllers.Order
             var procDal = new VtProceedsRefundService();
             try
             {
-                var purchaseDAL = new VTOrdersService();
-                var orders = purchaseDAL.GetOrdersByCode(code);
+                var ordersService = new VTOrdersService();
+                var orders = ordersService.GetOrdersByCode(code);
 
                 VtProceedsRefundModel model = new VtProceedsRefundModel()
                 {
@@ -319,7 +319,7 @@ namespace Vacation.Controllers.Order
                 };
                 recordService.AddOrderRecord(recordModel);
                 decimal hasPaid = orders.TotalAccounts;
-                purchaseDAL.UpdateOrderTotalPaid(code, hasPaid, VtOrdersEnums.TotalPaid.TotalPaymentOk.GetHashCode());
+                ordersService.UpdateOrderTotalPaid(code, hasPaid, VtOrdersEnums.TotalPaid.TotalPaymentOk.GetHashCode());
                 return "<script type=\"text/javascript\">window.parent.JqueryDialog.SubmitCompleted('', true, true);window.parent.location = window.parent.location;</script>";
             }
             catch (Exception e)

@@ -382,7 +382,7 @@ namespace Vacation.Controllers.Order.B2B
             //确认收款
             string ConfirmMoney = "<input type=\"button\" class=\"btn_3\" value=\"确认收款\" onclick=\"popCheckGathering(this,'" + ScriptArg(code) + "','" + ScriptArg(Convert.ToString(model.TeamNum)) + "');\" />";
             //签单完成
-            string SinOk = "<input type=\"button\" class=\"btn_3\" value=\"签单完成\" onclick=\"if(confirm('确认要执行[签单完成]吗？'))location.href='/B2BSignBillQuery/SignOK?code=" + codeUrl + "';\"/>";
+            string SignComplete = "<input type=\"button\" class=\"btn_3\" value=\"签单完成\" onclick=\"if(confirm('确认要执行[签单完成]吗？'))location.href='/B2BSignBillQuery/SignOK?code=" + codeUrl + "';\"/>";
             //下载出团通知书
             var outNoticePDF = "<input type=\"button\" class=\"btn_4\" value=\"下载出团通知书\" onclick=\"location.href='/B2CSubPage/PrintOutGroup?code=" + codeUrl + "';\" />";
             //下载出团余款账单
@@ -421,11 +421,11 @@ namespace Vacation.Controllers.Order.B2B
                 }
                 if (new[] { 401 }.Contains(model.OperateState))
                 {
-                    ViewData["ShowButton"] += PDF + SinOk; //展示下载成团通知书和账单
+                    ViewData["ShowButton"] += PDF + SignComplete; //展示下载成团通知书和账单
                 }
                 if (new[] { 404 }.Contains(model.OperateState))
                 {
-                    ViewData["ShowButton"] += SinOk;//展示签单完成
+                    ViewData["ShowButton"] += SignComplete;//展示签单完成
                 }
             }
             else
@@ -459,7 +459,7 @@ namespace Vacation.Controllers.Order.B2B
                     case "B2BSignBillQuery":
                         if (model.OperateState == 401 && (model.IsSum == 1 || (model.IsSum == 2 && model.TotalPaid < model.TotalAccounts)))
                         {
-                            ViewData["ShowButton"] += PDF + ConfirmMoney + SinOk;
+                            ViewData["ShowButton"] += PDF + ConfirmMoney + SignComplete;
                         }
                         if (model.OperateState == 404)
                         {
@@ -472,7 +472,7 @@ namespace Vacation.Controllers.Order.B2B
                             {
                                 ViewData["ShowButton"] += ConfirmMoney;
                             }
-                            ViewData["ShowButton"] += SinOk;
+                            ViewData["ShowButton"] += SignComplete;
                         }
                         break;
 
