@@ -130,8 +130,8 @@ namespace Vacation.Controllers.Order
 
             // Only RMB receipts count toward the received total. If an entry's ReceiveRefundSum is
             // null the sum is null, and .Value throws.
-            List<VtProceedsRefundModel> l = _SerProceedsRefundService.GetListByOrderCode(code, (int)CurrencyTypeEnum.人民币);
-            decimal yishou = l.Sum(a => a.ReceiveRefundSum).Value;
+            List<VtProceedsRefundModel> receiptList = _SerProceedsRefundService.GetListByOrderCode(code, (int)CurrencyTypeEnum.人民币);
+            decimal yishou = receiptList.Sum(a => a.ReceiveRefundSum).Value;
             // The code is URL-encoded, then JavaScript-string-encoded, then
             // HTML-attribute-encoded, because each value sits in a URL inside a JS string inside
             // an onclick attribute. Every value put into these buttons must pass through UrlArg.
