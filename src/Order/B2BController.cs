@@ -194,7 +194,7 @@ namespace Vacation.Controllers.Order
             _SerMainOrder.UpdateOrderState(this.code, 5);
             InsertOrdersRecord(this.code, 1, "将订单置为{外呼确认订单}");
             _SerOrdersGet.ClearOrderAllGet(this.code);
-            InsertOrderGet(this.code, 203, 0);
+            InsertOrderGet(this.code, 203, (int)OrderGetState.历史);
 
             // The browser is sent back to the list after the update, so a refresh does not repeat
             // the confirmation.

@@ -167,7 +167,7 @@ namespace Vacation.Controllers.Order
             }
             //判断是否存在更改日志，如果存在，则修改，不存在就添加
             _SerOrdersGet.ClearOrderAllGet(code);
-            InsertOrderGet(code, state, 0);
+            InsertOrderGet(code, state, (int)OrderGetState.历史);
             //设置订单操作状态
             _SerMainOrder.UpdateOrderOperateState(code, state);
             //添加订单日志

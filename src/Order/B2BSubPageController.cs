@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
+using BELTETRA.NewModels.Model.Vacation;
 
 namespace Vacation.Controllers.Order
 {
@@ -53,14 +54,14 @@ namespace Vacation.Controllers.Order
                     if (orderMod.ProductType == 1 || (new int[] { 2, 3, 4 }.Contains(orderMod.ProductType) && orderMod.IsSum == 1))
                     {
                         _SerOrdersGet.ClearOrderAllGet(code);
-                        InsertOrderGet(code, 100, 0);
+                        InsertOrderGet(code, 100, (int)OrderGetState.历史);
                         ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 100);
                         InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "100").Value);
                     }
                     else
                     {
                         _SerOrdersGet.ClearOrderAllGet(code);
-                        InsertOrderGet(code, 100, 0);
+                        InsertOrderGet(code, 100, (int)OrderGetState.历史);
                         ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 100);
                         InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "100").Value);
                     }
@@ -68,7 +69,7 @@ namespace Vacation.Controllers.Order
                 else if (orderMod.OperateState == 401) //如果处于出团中
                 {
                     _SerOrdersGet.ClearOrderAllGet(code);
-                    InsertOrderGet(code, 403, 0);
+                    InsertOrderGet(code, 403, (int)OrderGetState.历史);
                     ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 403);
                     InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "403").Value);
                 }
@@ -82,14 +83,14 @@ namespace Vacation.Controllers.Order
                     if (orderMod.ProductType == 1 || (new int[] { 2, 3, 4 }.Contains(orderMod.ProductType) && orderMod.IsSum == 1))
                     {
                         _SerOrdersGet.ClearOrderAllGet(code);
-                        InsertOrderGet(code, 100, 0);
+                        InsertOrderGet(code, 100, (int)OrderGetState.历史);
                         ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 100);
                         InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "100").Value);
                     }
                     else
                     {
                         _SerOrdersGet.ClearOrderAllGet(code);
-                        InsertOrderGet(code, 100, 0);
+                        InsertOrderGet(code, 100, (int)OrderGetState.历史);
                         ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 100);
                         InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "100").Value);
                     }
@@ -97,7 +98,7 @@ namespace Vacation.Controllers.Order
                 else if (orderMod.OperateState == 601) //如果处于出团中
                 {
                     _SerOrdersGet.ClearOrderAllGet(code);
-                    InsertOrderGet(code, 603, 0);
+                    InsertOrderGet(code, 603, (int)OrderGetState.历史);
                     ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 603);
                     InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "603").Value);
                 }

@@ -218,7 +218,7 @@ namespace Vacation.Controllers.Order
             }
             Parameter[] _par = new Parameter[] { new Parameter("OrdersCode", DbType.String, code), new Parameter("OperateState", DbType.Int32, state.ToString()) };
             _SerOrdersGet.ClearOrderAllGet(code);//清除领用表操作记录
-            InsertOrderGet(code, state, 0);
+            InsertOrderGet(code, state, (int)OrderGetState.历史);
             _SerMainOrder.UpdateOrder(_par);
             InsertOrdersRecord(code, (int)OrderRecordType.操作人, b2crole + "放弃了对订单领用");
             Response.Redirect(Url);

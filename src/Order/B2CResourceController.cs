@@ -246,7 +246,7 @@ namespace Vacation.Controllers.Order
             //更新资源角色订单操作记录
             InsertOrdersRecord(code, 1, "资源角色:订单置为{资源确认存在}");
             //记录订单接收
-            InsertOrderGet(code, (int)OperateState.ResouceExist, 0);
+            InsertOrderGet(code, (int)OperateState.ResouceExist, (int)OrderGetState.历史);
 
             _SerOrdersGet.ClearOrderAllGet(code);
             //更改英文元素

@@ -54,7 +54,7 @@ namespace Vacation.Controllers.Order
             _SerMainOrder.UpdateOrderState(this.code, 5);
             InsertOrdersRecord(this.code, 1, "将订单置为{大客户外呼确认订单}");
             _SerOrdersGet.ClearOrderAllGet(this.code);
-            InsertOrderGet(this.code, 1003, 0);
+            InsertOrderGet(this.code, 1003, (int)OrderGetState.历史);
             return RedirectToAction("OrderIndex");
         }
         #endregion
