@@ -192,7 +192,7 @@ namespace Vacation.Controllers.Order
             // record with state 203 is added so the order can be picked up in that state.
             _SerMainOrder.UpdateOrderOperateState(this.code, 203);
             _SerMainOrder.UpdateOrderState(this.code, 5);
-            InsertOrdersRecord(this.code, 1, "将订单置为{外呼确认订单}");
+            InsertOrdersRecord(this.code, (int)OrderRecordType.操作人, "将订单置为{外呼确认订单}");
             _SerOrdersGet.ClearOrderAllGet(this.code);
             InsertOrderGet(this.code, 203, (int)OrderGetState.历史);
 

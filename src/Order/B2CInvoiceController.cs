@@ -281,7 +281,7 @@ namespace Vacation.Controllers.Order
                 }
             }
             InvoiceDetail.AddDetailInvoice(list);
-            InsertOrdersRecord(code, 1, "修改了发票信息,当前开票金额：" + _AllSubMoney.ToString());
+            InsertOrdersRecord(code, (int)OrderRecordType.操作人, "修改了发票信息,当前开票金额：" + _AllSubMoney.ToString());
             Response.Write("<script>alert('保存成功');window.parent.JqueryDialog.SubmitCompleted('', true, true);</script>");
 
         }

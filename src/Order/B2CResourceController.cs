@@ -222,11 +222,11 @@ namespace Vacation.Controllers.Order
             _model.OperateMan = GlobalContext.Current.UserInfo.LoginId;
             _SerInteriorRemark.AddVTInteriorRemark(_model);
 
-            InsertOrdersRecord(_model.OrdersCode, 1, "新增的订单备注内容{" + _model.OperateContent + "}");
+            InsertOrdersRecord(_model.OrdersCode, (int)OrderRecordType.操作人, "新增的订单备注内容{" + _model.OperateContent + "}");
             //修改订单状态为资源不存在
             UpdateOrdersGet(_model.OrdersCode, 0, (int)OperateState.ProcessingOrders, (int)OperateState.Resouceinext);
             //更新订单操作记录
-            InsertOrdersRecord(_model.OrdersCode, 1, "资源角色:订单置为{资源不存在}");
+            InsertOrdersRecord(_model.OrdersCode, (int)OrderRecordType.操作人, "资源角色:订单置为{资源不存在}");
             //记录订单接收
             InsertOrderGet(_model.OrdersCode, (int)OperateState.Resouceinext);
 
@@ -244,7 +244,7 @@ namespace Vacation.Controllers.Order
         public void ResourceYesExist(string LastClearingDate, string url)
         {
             //更新资源角色订单操作记录
-            InsertOrdersRecord(code, 1, "资源角色:订单置为{资源确认存在}");
+            InsertOrdersRecord(code, (int)OrderRecordType.操作人, "资源角色:订单置为{资源确认存在}");
             //记录订单接收
             InsertOrderGet(code, (int)OperateState.ResouceExist, (int)OrderGetState.历史);
 

@@ -176,7 +176,7 @@ namespace Vacation.Controllers.Order
                 }
             }
             //添加订单日志
-            InsertOrdersRecord(code, 1, BELTETRA.Core.Dictionary.GetNode("OperateState", state.ToString()).Value);
+            InsertOrdersRecord(code, (int)OrderRecordType.操作人, BELTETRA.Core.Dictionary.GetNode("OperateState", state.ToString()).Value);
             //判断是否存在更改日志，如果存在，则修改，不存在就添加
             _SerOrdersGet.ClearOrderAllGet(code);
             InsertOrderGet(code, state, (int)OrderGetState.历史);

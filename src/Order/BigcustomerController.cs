@@ -52,7 +52,7 @@ namespace Vacation.Controllers.Order
             // record is inserted, so only that one remains.
             _SerMainOrder.UpdateOrderOperateState(this.code, 1003);//将订单状态置为大客户外呼确认订单
             _SerMainOrder.UpdateOrderState(this.code, 5);
-            InsertOrdersRecord(this.code, 1, "将订单置为{大客户外呼确认订单}");
+            InsertOrdersRecord(this.code, (int)OrderRecordType.操作人, "将订单置为{大客户外呼确认订单}");
             _SerOrdersGet.ClearOrderAllGet(this.code);
             InsertOrderGet(this.code, 1003, (int)OrderGetState.历史);
             return RedirectToAction("OrderIndex");

@@ -345,7 +345,7 @@ namespace Vacation.Controllers.Order.B2B
             var noticeService = new TeamInGroupNoticeService();
             string url = noticeService.GetPath(code);
             Stream stream = new WebClient().OpenRead(url);
-            InsertOrdersRecord(code, 1, "下载成团通知书和账单");
+            InsertOrdersRecord(code, (int)OrderRecordType.操作人, "下载成团通知书和账单");
             return File(stream, "application/save", @Url.Encode(url));
         }
 
