@@ -137,7 +137,7 @@ namespace Vacation.Controllers.Order
         public override void ClearBit()
         {
             //设置操作状态继续占位
-            ((VTOrdersService)_SerOrderservice).UpdateOperateState(code, 511);
+            _SerOrderservice.UpdateOperateState(code, 511);
             //退出所有领位操作
             _SerOrdersGet.ClearOrderAllGet(code);            
             Response.Redirect("/B2BResource/ResourceIndex");

@@ -55,14 +55,14 @@ namespace Vacation.Controllers.Order
                     {
                         _SerOrdersGet.ClearOrderAllGet(code);
                         InsertOrderGet(code, 100, (int)OrderGetState.历史);
-                        ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 100);
+                        _SerOrderservice.UpdateOperateState(code, 100);
                         InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "100").Value);
                     }
                     else
                     {
                         _SerOrdersGet.ClearOrderAllGet(code);
                         InsertOrderGet(code, 100, (int)OrderGetState.历史);
-                        ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 100);
+                        _SerOrderservice.UpdateOperateState(code, 100);
                         InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "100").Value);
                     }
                 }
@@ -70,7 +70,7 @@ namespace Vacation.Controllers.Order
                 {
                     _SerOrdersGet.ClearOrderAllGet(code);
                     InsertOrderGet(code, 403, (int)OrderGetState.历史);
-                    ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 403);
+                    _SerOrderservice.UpdateOperateState(code, 403);
                     InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "403").Value);
                 }
 
@@ -84,14 +84,14 @@ namespace Vacation.Controllers.Order
                     {
                         _SerOrdersGet.ClearOrderAllGet(code);
                         InsertOrderGet(code, 100, (int)OrderGetState.历史);
-                        ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 100);
+                        _SerOrderservice.UpdateOperateState(code, 100);
                         InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "100").Value);
                     }
                     else
                     {
                         _SerOrdersGet.ClearOrderAllGet(code);
                         InsertOrderGet(code, 100, (int)OrderGetState.历史);
-                        ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 100);
+                        _SerOrderservice.UpdateOperateState(code, 100);
                         InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "100").Value);
                     }
                 }
@@ -99,7 +99,7 @@ namespace Vacation.Controllers.Order
                 {
                     _SerOrdersGet.ClearOrderAllGet(code);
                     InsertOrderGet(code, 603, (int)OrderGetState.历史);
-                    ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 603);
+                    _SerOrderservice.UpdateOperateState(code, 603);
                     InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "603").Value);
                 }
 
