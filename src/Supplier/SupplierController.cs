@@ -108,12 +108,12 @@ namespace Vacation.Controllers.Supplier
             #region 临时
             VTResourceBalanceService balanceService = new VTResourceBalanceService();
             List<VtResourceBalanceModel> list = balanceService.GetList(code);
-            VtResourceBalanceModel o = list.Where(a => a.ResourceDrawCode == Request.QueryString["ID"]).FirstOrDefault();
-            if (o != null)
+            VtResourceBalanceModel balance = list.Where(a => a.ResourceDrawCode == Request.QueryString["ID"]).FirstOrDefault();
+            if (balance != null)
             {
                 #region 数据源
                 TeamTicketManagerService ticketService = new TeamTicketManagerService();
-                VtResourceBalanceModel _model = ticketService.SerachResourceBalanceModel(GetOrderModel.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), o.ResourceDrawCode);
+                VtResourceBalanceModel _model = ticketService.SerachResourceBalanceModel(GetOrderModel.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"), balance.ResourceDrawCode);
                 HotResourcesModel resModel = ticketService.ResourceBalanceModel(_model.ResourceCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 _model.CurrencyValue = resModel.CurrencyName;
                 _model.ResourceName = resModel.ResourcesName;
@@ -190,11 +190,11 @@ namespace Vacation.Controllers.Supplier
             try
             {
                 InitDateResourceBalance();
-                HotResourcesModel resouModel = _teamCheckService.GetHotResourcesByCode(resourceCode);
+                HotResourcesModel resourceModel = _teamCheckService.GetHotResourcesByCode(resourceCode);
                 TeamCheckQModel qModel = new TeamCheckQModel();
-                if (resouModel != null)
+                if (resourceModel != null)
                 {
-                    qModel.VtResourceCheckModel = new VtResourceCheckModel() { TeamNum = teamCode, ResourcesCode = resouModel.ResourcesCode, ResourcesName = resouModel.ResourcesName, SupplierName = resouModel.SupplierName, SupplierCode = resouModel.Supplier, ResourceCheckCode = resourceCheckCode };
+                    qModel.VtResourceCheckModel = new VtResourceCheckModel() { TeamNum = teamCode, ResourcesCode = resourceModel.ResourcesCode, ResourcesName = resourceModel.ResourcesName, SupplierName = resourceModel.SupplierName, SupplierCode = resourceModel.Supplier, ResourceCheckCode = resourceCheckCode };
                     qModel.ResourceBalanceList = _teamCheckService.SerachResourceBalanceSupply(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
@@ -211,7 +211,7 @@ namespace Vacation.Controllers.Supplier
                     }
                     qModel.VtResourceCheckModel.PayTotalPrice = totalMoney;
                     qModel.ResourceBalance.DrawMoney = (totalPrice ?? 0) - (totalPocket ?? 0) - (totalMoney ?? 0);
-                    qModel.ResourceBalance.ExchangeRate = resouModel.Exchange_rate;
+                    qModel.ResourceBalance.ExchangeRate = resourceModel.Exchange_rate;
                     qModel.ResourceBalance.isFix = Isfix;
                 }
                 return View("/Views/Supplier/AddPayoutSupplyS.aspx", qModel);
@@ -525,8 +525,8 @@ namespace Vacation.Controllers.Supplier
             bnModel.ResourceDrawCode=balanceModel.ResourceDrawCode;
             VTResourceBalanceDetailService bn = new VTResourceBalanceDetailService();
             bn.Insert(bnModel);
-            VTResourceCheckService _reSer = new VTResourceCheckService();
-            _reSer.UpdateVtResourceCheckBlau(new VtResourceCheckModel() { ResourceCheckCode = _model.OrderModel.ResourceCheckCode, IsGetMoney = 2 });
+            VTResourceCheckService resourceCheckService = new VTResourceCheckService();
+            resourceCheckService.UpdateVtResourceCheckBlau(new VtResourceCheckModel() { ResourceCheckCode = _model.OrderModel.ResourceCheckCode, IsGetMoney = 2 });
             return RedirectToReferrerScript();
         }
 
