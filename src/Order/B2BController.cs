@@ -25,7 +25,7 @@ namespace Vacation.Controllers.Order
         /// <summary>
         /// 声明B2B订单管理业务对象实体
         /// </summary>
-        protected readonly B2BOrderManageService gi;
+        protected readonly B2BOrderManageService _orderManage;
         /// <summary>
         /// 订单服务
         /// </summary>
@@ -47,7 +47,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public B2BController()
         {
-            // The field initializer has already run here, so ActionName becomes "B2B". This
+            // The field initializer has already run here, so Action becomes "B2B". This
             // happens after the B2CController constructor has finished.
             this.Action = ControllerName;
 
@@ -55,7 +55,7 @@ namespace Vacation.Controllers.Order
             this._service = new VtOrdersService();
 
             //实例化B2B订单业务对象
-            this.gi = new B2BOrderManageService();
+            this._orderManage = new B2BOrderManageService();
 
             //实例化订单业务对象
             this._orderService = new VTOrdersService();
@@ -192,9 +192,9 @@ namespace Vacation.Controllers.Order
             // record with state 203 is added so the order can be picked up in that state.
             _SerMainOrder.UpdateOrderOperateState(this.code, 203);
             _SerMainOrder.UpdateOrderState(this.code, 5);
-            InsertOrdersRecord(this.code, 1, "将订单置为{外呼确认订单}");
+            InsertOrdersRecord(this.code, (int)OrderRecordType.操作人, "将订单置为{外呼确认订单}");
             _SerOrdersGet.ClearOrderAllGet(this.code);
-            InsertOrderGet(this.code, 203, 0);
+            InsertOrderGet(this.code, 203, (int)OrderGetState.历史);
 
             // The browser is sent back to the list after the update, so a refresh does not repeat
             // the confirmation.
@@ -209,7 +209,7 @@ namespace Vacation.Controllers.Order
         {
             // The dictionary file path is resolved on the server and passed in so InitData can
             // read drop-down values.
-            var info = this.gi.InitData(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            var info = this._orderManage.InitData(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                
             //用于判断该订单是节假日类型，在订单详情页面判断是否隐藏“处理完成”按钮
             info.B2CModel = base.GetModel();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
+using BELTETRA.NewModels.Model.Vacation;
 
 namespace Vacation.Controllers.Order
 {
@@ -19,9 +20,9 @@ namespace Vacation.Controllers.Order
         /// <returns></returns>
         public ActionResult VerifyReceip(string orderCode, string teamNum)
         {
-            BELTETRA.Biz.Vacation.CrmDistributorsService distributorserSer = new BELTETRA.Biz.Vacation.CrmDistributorsService();
+            BELTETRA.Biz.Vacation.CrmDistributorsService distributorsService = new BELTETRA.Biz.Vacation.CrmDistributorsService();
 
-            ViewData["PayType"] = distributorserSer.GetPayType(orderCode);//订单付款方式
+            ViewData["PayType"] = distributorsService.GetPayType(orderCode);//订单付款方式
             ViewData["FinanceInOutMode"] = new BELTETRA.Core.Tools.XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml")).GetDictionaryList("FinanceInOutMode");
 
             BELTETRA.NewModels.Model.Vacation.VtOrdersModel ordersModel = new BELTETRA.Biz.Vacation.VTOrdersService().GetOrdersByCode(orderCode);
@@ -53,23 +54,23 @@ namespace Vacation.Controllers.Order
                     if (orderMod.ProductType == 1 || (new int[] { 2, 3, 4 }.Contains(orderMod.ProductType) && orderMod.IsSum == 1))
                     {
                         _SerOrdersGet.ClearOrderAllGet(code);
-                        InsertOrderGet(code, 100, 0);
-                        ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 100);
+                        InsertOrderGet(code, 100, (int)OrderGetState.历史);
+                        _SerOrderservice.UpdateOperateState(code, 100);
                         InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "100").Value);
                     }
                     else
                     {
                         _SerOrdersGet.ClearOrderAllGet(code);
-                        InsertOrderGet(code, 100, 0);
-                        ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 100);
+                        InsertOrderGet(code, 100, (int)OrderGetState.历史);
+                        _SerOrderservice.UpdateOperateState(code, 100);
                         InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "100").Value);
                     }
                 }
                 else if (orderMod.OperateState == 401) //如果处于出团中
                 {
                     _SerOrdersGet.ClearOrderAllGet(code);
-                    InsertOrderGet(code, 403, 0);
-                    ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 403);
+                    InsertOrderGet(code, 403, (int)OrderGetState.历史);
+                    _SerOrderservice.UpdateOperateState(code, 403);
                     InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "403").Value);
                 }
 
@@ -82,23 +83,23 @@ namespace Vacation.Controllers.Order
                     if (orderMod.ProductType == 1 || (new int[] { 2, 3, 4 }.Contains(orderMod.ProductType) && orderMod.IsSum == 1))
                     {
                         _SerOrdersGet.ClearOrderAllGet(code);
-                        InsertOrderGet(code, 100, 0);
-                        ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 100);
+                        InsertOrderGet(code, 100, (int)OrderGetState.历史);
+                        _SerOrderservice.UpdateOperateState(code, 100);
                         InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "100").Value);
                     }
                     else
                     {
                         _SerOrdersGet.ClearOrderAllGet(code);
-                        InsertOrderGet(code, 100, 0);
-                        ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 100);
+                        InsertOrderGet(code, 100, (int)OrderGetState.历史);
+                        _SerOrderservice.UpdateOperateState(code, 100);
                         InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "100").Value);
                     }
                 }
                 else if (orderMod.OperateState == 601) //如果处于出团中
                 {
                     _SerOrdersGet.ClearOrderAllGet(code);
-                    InsertOrderGet(code, 603, 0);
-                    ((BELTETRA.Biz.Vacation.VTOrdersService)_SerOrderservice).UpdateOperateState(code, 603);
+                    InsertOrderGet(code, 603, (int)OrderGetState.历史);
+                    _SerOrderservice.UpdateOperateState(code, 603);
                     InsertOrdersRecord(code, 2, BELTETRA.Core.Dictionary.GetNode("OperateState", "603").Value);
                 }
 

@@ -75,11 +75,11 @@ namespace Vacation.Controllers.Order
         /// 散拼订单主表
         /// </summary>
         protected readonly VtOrdersService _SerOrder;
-        protected readonly VTOrdersFileRecord _OdersFileRecord;
+        protected readonly VTOrdersFileRecord _OrdersFileRecord;
         /// <summary>
         /// 订单附件上传管理
         /// </summary>
-        protected readonly VTOrdersFileService _OdersFile;
+        protected readonly VTOrdersFileService _OrdersFile;
         protected readonly SubOrdersService _SerSubOrders;
         protected readonly VtInvoiceDetailService _InvoiceDetail;
 
@@ -110,8 +110,8 @@ namespace Vacation.Controllers.Order
             _SerVTOrders = new VTOrdersService();
             _SerOrder = new VtOrdersService();
             _SerMainOrder = new VtMainOrder();
-            _OdersFile = new VTOrdersFileService();
-            _OdersFileRecord = new VTOrdersFileRecord();
+            _OrdersFile = new VTOrdersFileService();
+            _OrdersFileRecord = new VTOrdersFileRecord();
             _SerSubOrders = new SubOrdersService();
             _InvoiceDetail = new VtInvoiceDetailService();
             _SerOutGroup = new TeamOutGroupNoticeService();
@@ -218,7 +218,7 @@ namespace Vacation.Controllers.Order
             }
             Parameter[] _par = new Parameter[] { new Parameter("OrdersCode", DbType.String, code), new Parameter("OperateState", DbType.Int32, state.ToString()) };
             _SerOrdersGet.ClearOrderAllGet(code);//清除领用表操作记录
-            InsertOrderGet(code, state, 0);
+            InsertOrderGet(code, state, (int)OrderGetState.历史);
             _SerMainOrder.UpdateOrder(_par);
             InsertOrdersRecord(code, (int)OrderRecordType.操作人, b2crole + "放弃了对订单领用");
             Response.Redirect(Url);
@@ -230,7 +230,7 @@ namespace Vacation.Controllers.Order
         /// <returns></returns>
         public ActionResult DownLoad(long RecordId)
         {
-            VtOrdersFileModel _OrderFileModel = _OdersFile.GetModelByFileID(RecordId);
+            VtOrdersFileModel _OrderFileModel = _OrdersFile.GetModelByFileID(RecordId);
             System.IO.Stream _openStream = new WebClient().OpenRead(_OrderFileModel.FileUrl);
             return File(_openStream, "application/save", System.IO.Path.GetFileName(_OrderFileModel.FileUrl));
         }
@@ -331,7 +331,7 @@ namespace Vacation.Controllers.Order
             _Model.ProceedsRefundList = _SerProceedsRefundService.GetListByOrderCode(code);
             _Model.OrdersRecordList = _SerOrdersRecord.GetListByOrderCode(code);
             _Model.RequestRefundModel = _SerRequestRefund.GetModel(code);
-            _Model.OrdersFileList = _OdersFile.GetVtOrdersFileInfo(code);
+            _Model.OrdersFileList = _OrdersFile.GetVtOrdersFileInfo(code);
             _Model.InvoiceList = _InvoiceDetail.GetInvoiceListByCode(code);//订单发票信息
             //订单需求
             Parameter[] _par = new Parameter[]
@@ -560,8 +560,8 @@ namespace Vacation.Controllers.Order
             string RequestRefund = "<input type=\"button\" class=\"btn_3\" value=\"发起退款\" style=\"display:\"; onclick=\"JqueryDialog.Open(this,'发起退款请求', '/B2CSubPage/RequestRefundment?code=" + urlCode + "&url=/B2C/OrderIndex', 500, 250);\"/>";//发起退款请求
             string PrintOutGroup = "<input type=\"button\" class=\"btn_3\" value=\"打印出团通知书\" onclick=\"location.href='/B2CSubPage/PrintOutGroup?code=" + urlCode + "';\"/>"; //打印出团通知书
 
-            var _cancelmodel = _SerCancel.IsExist(code);//取消申请
-            if (!_cancelmodel) ViewData["ShowBtn"] = CancelOrder;
+            var cancelRequested = _SerCancel.IsExist(code);//取消申请
+            if (!cancelRequested) ViewData["ShowBtn"] = CancelOrder;
             //判断当前订单处在订单取消版块
             if (_SerCancel.IsExist(code) && !_Model.OrderModel.TotalPaid.Value.Equals(0))
             {
@@ -729,23 +729,10 @@ namespace Vacation.Controllers.Order
         protected static readonly VtOrdersGetService _SerStateOrdersGet = new VtOrdersGetService();
         public int? IsNormalProcess { get { if (Request.QueryString["IsNormalProcess"] != null) return Request.QueryString["IsNormalProcess"].Trim().ToInt(); return null; } }
         /// <summary>
-        /// 角色独立项（同 Action）
-        /// </summary>
-        protected string _controllerName { get { return Action; } set { Action = value; } }
-        protected string controllerName { get { return Action; } set { Action = value; } }
-        /// <summary>
-        /// 页面路径前缀（同 ActionFix）
-        /// </summary>
-        protected string CurrentPageUrl { get { return ActionFix; } set { ActionFix = value; } }
-        /// <summary>
         /// 本角色视图目录
         /// </summary>
         protected string ViewPath { get { return "/Views/Order/" + Action + "/"; } }
         protected string _currentPageUrl { get { return ViewPath; } }
-        /// <summary>
-        /// 订单结算金额
-        /// </summary>
-        protected VTOrdersService ffm { get { return _SerVTOrders; } }
 
         /// <summary>
         /// 记录订单领用（历史记录）
@@ -754,10 +741,5 @@ namespace Vacation.Controllers.Order
         {
             InsertOrderGet(code, state, (int)OrderGetState.历史);
         }
-
-        /// <summary>
-        /// 子类台的视图路径
-        /// </summary>
-        protected string qv;
     }
 }

@@ -215,18 +215,18 @@ namespace Vacation.Controllers.Order
             string OrderSource = "";
             if (Request.QueryString["OrderSource"] != null)
             {
-                OrderSource = Request.QueryString["OrderSource"].ToString();
+                OrderSource = Request.QueryString["OrderSource"];
             }
             _model.OperateDate = DateTime.Now;
             _model.OperateManName = ((EmployeeModel)GlobalContext.Current.UserInfo).Name;
             _model.OperateMan = GlobalContext.Current.UserInfo.LoginId;
             _SerInteriorRemark.AddVTInteriorRemark(_model);
 
-            InsertOrdersRecord(_model.OrdersCode, 1, "新增的订单备注内容{" + _model.OperateContent + "}");
+            InsertOrdersRecord(_model.OrdersCode, (int)OrderRecordType.操作人, "新增的订单备注内容{" + _model.OperateContent + "}");
             //修改订单状态为资源不存在
             UpdateOrdersGet(_model.OrdersCode, 0, (int)OperateState.ProcessingOrders, (int)OperateState.Resouceinext);
             //更新订单操作记录
-            InsertOrdersRecord(_model.OrdersCode, 1, "资源角色:订单置为{资源不存在}");
+            InsertOrdersRecord(_model.OrdersCode, (int)OrderRecordType.操作人, "资源角色:订单置为{资源不存在}");
             //记录订单接收
             InsertOrderGet(_model.OrdersCode, (int)OperateState.Resouceinext);
 
@@ -244,9 +244,9 @@ namespace Vacation.Controllers.Order
         public void ResourceYesExist(string LastClearingDate, string url)
         {
             //更新资源角色订单操作记录
-            InsertOrdersRecord(code, 1, "资源角色:订单置为{资源确认存在}");
+            InsertOrdersRecord(code, (int)OrderRecordType.操作人, "资源角色:订单置为{资源确认存在}");
             //记录订单接收
-            InsertOrderGet(code, (int)OperateState.ResouceExist, 0);
+            InsertOrderGet(code, (int)OperateState.ResouceExist, (int)OrderGetState.历史);
 
             _SerOrdersGet.ClearOrderAllGet(code);
             //更改英文元素
@@ -256,12 +256,12 @@ namespace Vacation.Controllers.Order
             VtOrdersDetailModel dm = GetOrderDetailModel;
             if (m.PayType == 1 && new int[] { 1, 2 }.Contains(m.OrderSource))
             {
-                Parameter[] _p3 = new Parameter[]{
+                Parameter[] onlinePayParameters = new Parameter[]{
                 new Parameter("OrdersCode", DbType.String,code),
                 new Parameter("IsOnLinePay",DbType.Int32,"1")
             };
                 //立即支付默认取消最终支付时间
-                _SerMainOrder.UpdateOrder(_p3);
+                _SerMainOrder.UpdateOrder(onlinePayParameters);
             }
 
             try
@@ -270,11 +270,11 @@ namespace Vacation.Controllers.Order
                 var fptmlimit = finalpaytime.PayTimeLimit;
 
                 DateTime finaldate = DateBuild.AddDayWithoutHoliday(DateTime.Now, fptmlimit.Value);
-                Parameter[] _p2 = new Parameter[]{
+                Parameter[] finalPayTimeParameters = new Parameter[]{
                 new Parameter("OrdersCode", DbType.String,code),
                 new Parameter("FinalPayTime",DbType.DateTime,finaldate.ToString())
             };
-                _SerMainOrder.UpdateOrder(_p2);
+                _SerMainOrder.UpdateOrder(finalPayTimeParameters);
             }
             catch (Exception ex)
             {
@@ -306,12 +306,12 @@ namespace Vacation.Controllers.Order
             {
                 //判断资源角色是通过还是拒绝，1是通过，2是拒绝
                 rrmodel.PayoutState = (int)PayoutOperateState.Refunded;
-                ffm.SetTotalAccounts(code, rrmodel.ProcedureFee.Value);
+                _SerVTOrders.SetTotalAccounts(code, rrmodel.ProcedureFee.Value);
             }
 
             //查找资源确认表
-            VTResourceCheckService _Ser = new VTResourceCheckService();
-            _Ser.UpdateByOrderCode(code);
+            VTResourceCheckService resourceCheckService = new VTResourceCheckService();
+            resourceCheckService.UpdateByOrderCode(code);
 
             _SerRequestRefund.UpdatePayoutState(rrmodel);
             if (state == (int)OperateState.ResouceExamineSucc)
@@ -359,9 +359,9 @@ namespace Vacation.Controllers.Order
             if (new int[] { (int)OperateState.ProcessingOrders }.Contains(outModel.OrderModel.OperateState))
                 ViewData["ShowBtn"] = strBtn + strBtn2;
 
-            var vr = _SerResourceCheck.GetResourceCheckListByOrderCode(code);
-            var f = vr.Where(a => ((int?)a.ResourcesType) == (int?)ResourcesTypeEnum.FixedElement).FirstOrDefault();
-            if (f != null && !new int[] { (int)OperateState.ResouceChecked }.Contains(outModel.OrderModel.OperateState))//先判断证件资料是否已经创建
+            var resourceChecks = _SerResourceCheck.GetResourceCheckListByOrderCode(code);
+            var fixedResource = resourceChecks.Where(a => a.ResourcesType == (int)ResourcesTypeEnum.FixedElement).FirstOrDefault();
+            if (fixedResource != null && !new int[] { (int)OperateState.ResouceChecked }.Contains(outModel.OrderModel.OperateState))//先判断证件资料是否已经创建
             {
 
                 Session["Url"] = "/B2CResource/ManageOrder?code=" + code;

@@ -12,7 +12,6 @@ using BELTETRA.NewModels.Model.Vacation;
 using System.Web;
 using System.Data;
 using System.Web.UI.WebControls;
-using System.Web;
 using BELTETRA.NewModels.QModel.Vacation.OrderQModel;
 
 namespace Vacation.Controllers.Order
@@ -22,7 +21,7 @@ namespace Vacation.Controllers.Order
         protected string ControllerName = "B2CSignOrder";
         public B2CSignOrderController()
         {
-            _controllerName = ControllerName;
+            Action = ControllerName;
         }
 
         [HttpGet]
@@ -177,10 +176,10 @@ namespace Vacation.Controllers.Order
                 }
             }
             //添加订单日志
-            InsertOrdersRecord(code, 1, BELTETRA.Core.Dictionary.GetNode("OperateState", state.ToString()).Value);
+            InsertOrdersRecord(code, (int)OrderRecordType.操作人, BELTETRA.Core.Dictionary.GetNode("OperateState", state.ToString()).Value);
             //判断是否存在更改日志，如果存在，则修改，不存在就添加
             _SerOrdersGet.ClearOrderAllGet(code);
-            InsertOrderGet(code, state, 0);
+            InsertOrderGet(code, state, (int)OrderGetState.历史);
             //设置订单操作状态
             _SerMainOrder.UpdateOrderOperateState(code, state);
             return SignOrderIndex();

@@ -24,8 +24,8 @@ namespace Vacation.Controllers.Order
         protected string _currentPageUrl = "/Views/Order/Bigcustomer/";
         public BigcustomerController()
         {
-            CurrentPageUrl = _currentPageUrl;
-            controllerName = ControllerName;
+            ActionFix = _currentPageUrl;
+            Action = ControllerName;
             // Action is set to this controller's name so that shared views build their links back
             // to Bigcustomer routes.
             OrderMOdel.Action = ControllerName;
@@ -35,7 +35,7 @@ namespace Vacation.Controllers.Order
         public override ActionResult ShowOrder()
         {
             // The order entry reuses the B2C views rather than this controller's own view folder.
-            this.CurrentPageUrl = "/Views/Order/B2C/";
+            this.ActionFix = "/Views/Order/B2C/";
             return base.ShowOrder();
         }
         #endregion
@@ -52,9 +52,9 @@ namespace Vacation.Controllers.Order
             // record is inserted, so only that one remains.
             _SerMainOrder.UpdateOrderOperateState(this.code, 1003);//将订单状态置为大客户外呼确认订单
             _SerMainOrder.UpdateOrderState(this.code, 5);
-            InsertOrdersRecord(this.code, 1, "将订单置为{大客户外呼确认订单}");
+            InsertOrdersRecord(this.code, (int)OrderRecordType.操作人, "将订单置为{大客户外呼确认订单}");
             _SerOrdersGet.ClearOrderAllGet(this.code);
-            InsertOrderGet(this.code, 1003, 0);
+            InsertOrderGet(this.code, 1003, (int)OrderGetState.历史);
             return RedirectToAction("OrderIndex");
         }
         #endregion
@@ -178,14 +178,14 @@ namespace Vacation.Controllers.Order
             B2COrderQModels model = GetModel();
             var Order = ((OrderManageQModel)model).OrderModel;
 
-            string codeArg = ToButtonArg(HttpUtility.UrlEncode(Convert.ToString(code)));
+            string codeArg = ToButtonArg(HttpUtility.UrlEncode(code));
             string canUrl = "/" + ControllerName + "/OrderIndex";
             // Paid orders return to the manage page after cancelling, and unpaid ones return to
             // the list. TotalPaid.Value throws if TotalPaid has no value.
             if (!Order.TotalPaid.Value.Equals(0m))
                 canUrl = "/" + ControllerName + "/ManageOrder?code=" + codeArg;
             //处理完成按钮和取消订单按钮
-            string otklickd = string.Concat("<input type=\"button\" class=\"btn_2\" value=\"处理完成\" style=\"color:Green;\" onclick=\"if(confirm('确认要提交外呼确认吗？'))location.href='/"
+            string okButton = string.Concat("<input type=\"button\" class=\"btn_2\" value=\"处理完成\" style=\"color:Green;\" onclick=\"if(confirm('确认要提交外呼确认吗？'))location.href='/"
                 , ControllerName, "/OkOrder?code=", codeArg, "';\" />");
             string ButtonHtml = string.Concat("<input type=\"button\" id=\"btnCancel\" class=\"btn_2\" value=\"取消订单\" style=\"color:Red;\" onclick=\"JqueryDialog.Open(this,'取消订单', '/B2CSubPage/CancelOrder?code=", codeArg, "&state=105&url=", canUrl, "', 500, 160);\"/>");
 
@@ -220,7 +220,7 @@ namespace Vacation.Controllers.Order
                     check = true;
                 if (!check)
                 {
-                    ViewData["ShowBtn"] = ViewData["ShowBtn"] + otklickd;
+                    ViewData["ShowBtn"] = ViewData["ShowBtn"] + okButton;
                 }
                 else
                 {
@@ -229,7 +229,7 @@ namespace Vacation.Controllers.Order
                     // fall outside that set.
                     if (getModel.GroupBy(a => a.OperatState).Where(a => !new[] { 1001
                     , 503, 504, 1002 }.Contains(a.Key.Value)).Count() == 0)
-                        ViewData["ShowBtn"] = ViewData["ShowBtn"] + otklickd;
+                        ViewData["ShowBtn"] = ViewData["ShowBtn"] + okButton;
                 }
             }
 

@@ -19,18 +19,13 @@ namespace Vacation.Controllers.Order
     /// </summary>
     public class OrderManageController : B2CController
     {
-        protected readonly B2BOrderManageService dz;
-        /// <summary>
-        /// 订单管理数据层（子类所用的名字）
-        /// </summary>
-        protected B2BOrderManageService _orderManage { get { return dz; } }
-        protected B2BOrderManageService OrderMangaeRouteBll { get { return dz; } }
+        protected readonly B2BOrderManageService _orderManage;
         /// <summary>
         /// 构造函数
         /// </summary>
         public OrderManageController()
         {
-            dz = new B2BOrderManageService();//数据层
+            _orderManage = new B2BOrderManageService();//数据层
             //  获取查询字符串里的角色信息
             if (!System.Web.HttpContext.Current.Request.QueryString["role"].IsNullOrEmpty())
             {
@@ -99,7 +94,7 @@ namespace Vacation.Controllers.Order
         public ActionResult InitManagePage(string code)
         {
             InitOrderDetailData();
-            OrderManageQModel model = dz.InitData(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            OrderManageQModel model = _orderManage.InitData(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             model.B2CModel = GetModel();
             model.MyRole = (MyRole.IsNullOrEmpty() ? "3" : MyRole);
             return View("B2BOrderManage", model);
@@ -118,7 +113,7 @@ namespace Vacation.Controllers.Order
                 OperateContent = value,
                 OrdersCode = code
             };
-            OrderManageQModel remodel = new OrderManageQModel() { InteriorRemarkList = dz.AddVtInteriorRemark(model) };
+            OrderManageQModel remodel = new OrderManageQModel() { InteriorRemarkList = _orderManage.AddVtInteriorRemark(model) };
             return View("RemarkList", remodel);
         }
 
@@ -127,7 +122,7 @@ namespace Vacation.Controllers.Order
         /// </summary> 
         public ActionResult TravellerPaging(OrderManageQModel model)
         {
-            model.TravellerList = dz.GetTravellerListByPageIndex(model.OrderModel.OrdersCode,
+            model.TravellerList = _orderManage.GetTravellerListByPageIndex(model.OrderModel.OrdersCode,
         model.PagedSetting.PagedIndex);
             return View("TravellerList", model);
         }
@@ -143,7 +138,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public ActionResult SaveInvoice(OrderManageQModel model)
         {
-            model = model.State == 0 ? dz.AddInvoiceInfo(model.InvoiceModel) : dz.UpdateInvoiceInfo(model.InvoiceModel);
+            model = model.State == 0 ? _orderManage.AddInvoiceInfo(model.InvoiceModel) : _orderManage.UpdateInvoiceInfo(model.InvoiceModel);
 
             return View("InvoiceManage", model);
         }
@@ -153,7 +148,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public ActionResult DeleteInvoice(string code)
         {
-            var model = dz.DeleteInvoiceInfo(code);
+            var model = _orderManage.DeleteInvoiceInfo(code);
             model.InvoiceModel = new VtInvoiceModel();
             return View("InvoiceManage", model);
         }
@@ -163,7 +158,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public ActionResult DeleteDelivery(OrderManageQModel model)
         {
-            model = dz.DeleteDeliveryInfo(model.DeliveryModel);
+            model = _orderManage.DeleteDeliveryInfo(model.DeliveryModel);
             model.DeliveryModel = new VtDeliveryModel();
             return View("DeliveryManage", model);
         }
@@ -173,7 +168,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public ActionResult SevaDelivery(OrderManageQModel model)
         {
-            model = model.State == 0 ? dz.AddDeliveryInfo(model.DeliveryModel) : dz.UpdateDeliveryInfo(model.DeliveryModel);
+            model = model.State == 0 ? _orderManage.AddDeliveryInfo(model.DeliveryModel) : _orderManage.UpdateDeliveryInfo(model.DeliveryModel);
             return View("DeliveryManage", model);
         }
 
@@ -182,7 +177,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public ActionResult Paging(OrderManageQModel model)
         {
-            model = dz.OrdersRecordPaging(model.OrderModel.OrdersCode, HttpContext.Server.MapPath("~/XMLDocument/Dictionary.xml"), model.PagedSetting.PagedIndex);
+            model = _orderManage.OrdersRecordPaging(model.OrderModel.OrdersCode, HttpContext.Server.MapPath("~/XMLDocument/Dictionary.xml"), model.PagedSetting.PagedIndex);
             return View("OperateList", model);
         }
 
@@ -223,8 +218,8 @@ namespace Vacation.Controllers.Order
             var procDal = new VtProceedsRefundService();
             try
             {
-                var purchaseDAL = new VTOrdersService();
-                var orders = purchaseDAL.GetOrdersByCode(code);
+                var ordersService = new VTOrdersService();
+                var orders = ordersService.GetOrdersByCode(code);
 
                 VtProceedsRefundModel model = new VtProceedsRefundModel()
                 {
@@ -247,8 +242,8 @@ namespace Vacation.Controllers.Order
                 procDal.Insert(model);
 
                 //新增往来记录
-                VtOrdersRecordService recorDAL = new VtOrdersRecordService();
-                VtOrdersRecordModel recorModel = new VtOrdersRecordModel()
+                VtOrdersRecordService recordService = new VtOrdersRecordService();
+                VtOrdersRecordModel recordModel = new VtOrdersRecordModel()
                 {
                     OrdersCode = code,
                     OperateIp = base.Request.UserHostAddress,
@@ -258,9 +253,9 @@ namespace Vacation.Controllers.Order
                     OperateType = 6,//确认收款
                     OperateContent = "同业签单已确认收取金额：" + sum
                 };
-                recorDAL.AddOrderRecord(recorModel);
-                purchaseDAL.UpdateFinalPayTime(code);
-                purchaseDAL.UpdateOrderTotalPaid(code, (orders.TotalPaid.Value + sum), ((orders.TotalPaid.Value + sum) < orders.TotalAccounts) ? VtOrdersEnums.TotalPaid.PartPaymentOk.GetHashCode() : VtOrdersEnums.TotalPaid.TotalPaymentOk.GetHashCode());
+                recordService.AddOrderRecord(recordModel);
+                ordersService.UpdateFinalPayTime(code);
+                ordersService.UpdateOrderTotalPaid(code, (orders.TotalPaid.Value + sum), ((orders.TotalPaid.Value + sum) < orders.TotalAccounts) ? VtOrdersEnums.TotalPaid.PartPaymentOk.GetHashCode() : VtOrdersEnums.TotalPaid.TotalPaymentOk.GetHashCode());
                 return "<script type=\"text/javascript\">window.parent.JqueryDialog.SubmitCompleted('', true, true);window.parent.location = window.parent.location;</script>";
             }
             catch (Exception e)
@@ -287,8 +282,8 @@ namespace Vacation.Controllers.Order
             var procDal = new VtProceedsRefundService();
             try
             {
-                var purchaseDAL = new VTOrdersService();
-                var orders = purchaseDAL.GetOrdersByCode(code);
+                var ordersService = new VTOrdersService();
+                var orders = ordersService.GetOrdersByCode(code);
 
                 VtProceedsRefundModel model = new VtProceedsRefundModel()
                 {
@@ -311,8 +306,8 @@ namespace Vacation.Controllers.Order
                 procDal.Insert(model);
 
                 //新增往来记录
-                VtOrdersRecordService recorDAL = new VtOrdersRecordService();
-                VtOrdersRecordModel recorModel = new VtOrdersRecordModel()
+                VtOrdersRecordService recordService = new VtOrdersRecordService();
+                VtOrdersRecordModel recordModel = new VtOrdersRecordModel()
                 {
                     OrdersCode = code,
                     OperateIp = base.Request.UserHostAddress,
@@ -322,9 +317,9 @@ namespace Vacation.Controllers.Order
                     OperateType = 6,//确认收款
                     OperateContent = "同业签单已确认收取" + (orders.IsSum == 1 ? "全额。" : "订金。")
                 };
-                recorDAL.AddOrderRecord(recorModel);
+                recordService.AddOrderRecord(recordModel);
                 decimal hasPaid = orders.TotalAccounts;
-                purchaseDAL.UpdateOrderTotalPaid(code, hasPaid, VtOrdersEnums.TotalPaid.TotalPaymentOk.GetHashCode());
+                ordersService.UpdateOrderTotalPaid(code, hasPaid, VtOrdersEnums.TotalPaid.TotalPaymentOk.GetHashCode());
                 return "<script type=\"text/javascript\">window.parent.JqueryDialog.SubmitCompleted('', true, true);window.parent.location = window.parent.location;</script>";
             }
             catch (Exception e)

@@ -23,13 +23,11 @@ namespace Vacation.Controllers.Order
         public string ControllerName = "ShopSign";
 
         /// <summary>
-        /// Tags the shared query model with this controller's name and points qv at the store view
-        /// folder, so inherited actions render these pages.
+        /// Tags the shared query model with this controller's name.
         /// </summary>
         public ShopSignController()
         {
             ((B2CQueryOrder)OrderModel).Action = ControllerName;
-            qv = _currentPageUrl;
         }
 
 
@@ -132,8 +130,8 @@ namespace Vacation.Controllers.Order
 
             // Only RMB receipts count toward the received total. If an entry's ReceiveRefundSum is
             // null the sum is null, and .Value throws.
-            List<VtProceedsRefundModel> l = _SerProceedsRefundService.GetListByOrderCode(code, (int)CurrencyTypeEnum.人民币);
-            decimal yishou = l.Sum(a => a.ReceiveRefundSum).Value;
+            List<VtProceedsRefundModel> receiptList = _SerProceedsRefundService.GetListByOrderCode(code, (int)CurrencyTypeEnum.人民币);
+            decimal yishou = receiptList.Sum(a => a.ReceiveRefundSum).Value;
             // The code is URL-encoded, then JavaScript-string-encoded, then
             // HTML-attribute-encoded, because each value sits in a URL inside a JS string inside
             // an onclick attribute. Every value put into these buttons must pass through UrlArg.

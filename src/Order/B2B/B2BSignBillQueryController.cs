@@ -38,20 +38,20 @@ namespace Vacation.Controllers.Order.B2B
         /// </summary>
         private void InitData()
         {
-            var li = _tools.GetDictionaryList("OrderState");
-            var dict = li.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
-            dict.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
-            ViewData["OrderState"] = dict;
+            var dictionaryList = _tools.GetDictionaryList("OrderState");
+            var orderStateItems = dictionaryList.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
+            orderStateItems.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
+            ViewData["OrderState"] = orderStateItems;
 
-            li = _tools.GetDictionaryList("PayState");
-            var dict1 = li.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
-            dict1.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
-            ViewData["PayState"] = dict1;
+            dictionaryList = _tools.GetDictionaryList("PayState");
+            var payStateItems = dictionaryList.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
+            payStateItems.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
+            ViewData["PayState"] = payStateItems;
 
-            li = _tools.GetDictionaryList("PayType");
-            var dict2 = li.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
-            dict2.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
-            ViewData["PayType"] = dict2;
+            dictionaryList = _tools.GetDictionaryList("PayType");
+            var payTypeItems = dictionaryList.Select(temp => new SelectListItem { Text = temp.Value, Value = temp.Key }).ToList();
+            payTypeItems.Add(new SelectListItem { Selected = true, Text = "--请选择--", Value = "0" });
+            ViewData["PayType"] = payTypeItems;
         }
 
         /// <summary>
@@ -182,8 +182,8 @@ namespace Vacation.Controllers.Order.B2B
             //修改订单状态为已领取
             _service.UpdateOperateState(code, state);
             //跳转到订单详细页面
-            var r = state == 401 ? "1" : "2";
-            System.Web.HttpContext.Current.Response.Redirect("~/OrderManage/InitManagePage" + "?code=" + code + "&role=" + r);
+            var role = state == 401 ? "1" : "2";
+            System.Web.HttpContext.Current.Response.Redirect("~/OrderManage/InitManagePage" + "?code=" + code + "&role=" + role);
         }
         [HttpGet]
         public override ActionResult ModifyOrder()
@@ -255,82 +255,80 @@ namespace Vacation.Controllers.Order.B2B
         {
 
             code = UrlArg(code);
-            string img1 = "<img src='/Images/icon_btn_joystick.gif' title='领用订单'>";
-            string img2 = "<img src='/Images/icon_cc_monitor.gif' title='继续处理订单'>";
-            string img3 = "<img src='/Images/fq.gif' title='放弃订单' style='margin-right:2px;'>";
-            string abann = "onclick=\"if(confirm('确认要放弃吗？'))return true;return false;\"";
+            string pickUp = "<img src='/Images/icon_btn_joystick.gif' title='领用订单'>";
+            string goOnManage = "<img src='/Images/icon_cc_monitor.gif' title='继续处理订单'>";
+            string abandon = "<img src='/Images/fq.gif' title='放弃订单' style='margin-right:2px;'>";
+            string abandonConfirm = "onclick=\"if(confirm('确认要放弃吗？'))return true;return false;\"";
             switch (actionName)
             {
                 //已签未签单
                 case "B2BSignBillQuery":
                     if (new[] { 407, 402 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=401\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=401\">" + pickUp + "</a>";
                     }
                     else if (new[] { 408 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=404\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=404\">" + pickUp + "</a>";
                     }
                     else if (new[] { 401, 404 }.Contains(state))
                     {
                         //继续办理
-                        string action = "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + img2 + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=402' " + abann + ">" + img3 + "</a>";
-                        return action;
+                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=402' " + abandonConfirm + ">" + abandon + "</a>";
                     }
                     break;
                 //已签待复核
                 case "ResourceCheck":
                     if (new[] { 0 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=501\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=501\">" + pickUp + "</a>";
                     }
                     else if (new[] { 203 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=401\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=401\">" + pickUp + "</a>";
                     }
                     else if (new[] { 501 }.Contains(state))
                     {
                         //继续办理
-                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + img2 + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=502' " + abann + ">" + img3 + "</a>";
+                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=502' " + abandonConfirm + ">" + abandon + "</a>";
                     }
                     else if (new[] { 401 }.Contains(state))
                     {
                         //继续办理
-                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + img2 + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=402' " + abann + ">" + img3 + "</a>";
+                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=402' " + abandonConfirm + ">" + abandon + "</a>";
                     }
                     else if (new[] { 403 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=404\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=404\">" + pickUp + "</a>";
                     }
                     else if (new[] { 404, 512 }.Contains(state))
                     {
                         //继续办理
-                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + img2 + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=405' " + abann + ">" + img3 + "</a>";
+                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=405' " + abandonConfirm + ">" + abandon + "</a>";
                     }
                     else if (new[] { 406 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=505\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=505\">" + pickUp + "</a>";
                     }
                     else if (new[] { 505 }.Contains(state))
                     {
                         //继续办理
-                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + img2 + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=506' " + abann + ">" + img3 + "</a>";
+                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=506' " + abandonConfirm + ">" + abandon + "</a>";
                     }
                     break;
                 case "Merchandiser":
                     if (!new[] { 504, 401, 404, 501, 505, 507, 201, 403 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=201\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=201\">" + pickUp + "</a>";
                     }
                     else if (new[] { 201 }.Contains(state))
                     {
                         //继续办理
-                        string action = "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + img2 + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=202' " + abann + ">" + img3 + "</a>";
-                        return action;
+                        return "<a href=\"/" + actionName + "/ManageOrder?actionName=" + actionName + "&code=" + code + "\">" + goOnManage + "</a><a href='/" + actionName + "/AbandonOrder?actionName=" + actionName + "&code=" + code + "&state=202' " + abandonConfirm + ">" + abandon + "</a>";
                     }
                     else if (new[] { 403 }.Contains(state))
                     {
-                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=404\">" + img1 + "</a>";
+                        return "<a href=\"/" + actionName + "/OpenOrder?actionName=" + actionName + "&code=" + code + "&state=404\">" + pickUp + "</a>";
                     }
                     break;
                 default: break;
@@ -344,10 +342,10 @@ namespace Vacation.Controllers.Order.B2B
         /// <returns></returns>
         public ActionResult PrintZTGroup()
         {
-            var orderService = new TeamInGroupNoticeService();
-            string url = orderService.GetPath(code);
+            var noticeService = new TeamInGroupNoticeService();
+            string url = noticeService.GetPath(code);
             Stream stream = new WebClient().OpenRead(url);
-            InsertOrdersRecord(code, 1, "下载成团通知书和账单");
+            InsertOrdersRecord(code, (int)OrderRecordType.操作人, "下载成团通知书和账单");
             return File(stream, "application/save", @Url.Encode(url));
         }
 
@@ -384,7 +382,7 @@ namespace Vacation.Controllers.Order.B2B
             //确认收款
             string ConfirmMoney = "<input type=\"button\" class=\"btn_3\" value=\"确认收款\" onclick=\"popCheckGathering(this,'" + ScriptArg(code) + "','" + ScriptArg(Convert.ToString(model.TeamNum)) + "');\" />";
             //签单完成
-            string SinOk = "<input type=\"button\" class=\"btn_3\" value=\"签单完成\" onclick=\"if(confirm('确认要执行[签单完成]吗？'))location.href='/B2BSignBillQuery/SignOK?code=" + codeUrl + "';\"/>";
+            string SignComplete = "<input type=\"button\" class=\"btn_3\" value=\"签单完成\" onclick=\"if(confirm('确认要执行[签单完成]吗？'))location.href='/B2BSignBillQuery/SignOK?code=" + codeUrl + "';\"/>";
             //下载出团通知书
             var outNoticePDF = "<input type=\"button\" class=\"btn_4\" value=\"下载出团通知书\" onclick=\"location.href='/B2CSubPage/PrintOutGroup?code=" + codeUrl + "';\" />";
             //下载出团余款账单
@@ -423,11 +421,11 @@ namespace Vacation.Controllers.Order.B2B
                 }
                 if (new[] { 401 }.Contains(model.OperateState))
                 {
-                    ViewData["ShowButton"] += PDF + SinOk; //展示下载成团通知书和账单
+                    ViewData["ShowButton"] += PDF + SignComplete; //展示下载成团通知书和账单
                 }
                 if (new[] { 404 }.Contains(model.OperateState))
                 {
-                    ViewData["ShowButton"] += SinOk;//展示签单完成
+                    ViewData["ShowButton"] += SignComplete;//展示签单完成
                 }
             }
             else
@@ -461,7 +459,7 @@ namespace Vacation.Controllers.Order.B2B
                     case "B2BSignBillQuery":
                         if (model.OperateState == 401 && (model.IsSum == 1 || (model.IsSum == 2 && model.TotalPaid < model.TotalAccounts)))
                         {
-                            ViewData["ShowButton"] += PDF + ConfirmMoney + SinOk;
+                            ViewData["ShowButton"] += PDF + ConfirmMoney + SignComplete;
                         }
                         if (model.OperateState == 404)
                         {
@@ -474,7 +472,7 @@ namespace Vacation.Controllers.Order.B2B
                             {
                                 ViewData["ShowButton"] += ConfirmMoney;
                             }
-                            ViewData["ShowButton"] += SinOk;
+                            ViewData["ShowButton"] += SignComplete;
                         }
                         break;
 
