@@ -139,7 +139,7 @@ namespace Vacation.Controllers.Financial
             {
                 if (qModel.VtOrdersPayInModelList.Count > 0)
                 {
-                    int result = _service.UpdateOrdersPayIn(qModel);
+                    _service.UpdateOrdersPayIn(qModel);
                     Session["DMPayInCode"] = null;
                 }
 

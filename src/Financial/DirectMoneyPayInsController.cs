@@ -190,7 +190,7 @@ namespace Vacation.Controllers.Financial
                 }
                 if (qModel.VtOrdersPayInList.Count > 0)
                 {
-                    var i = _service.UpdateOrdersPayIn(qModel);
+                    _service.UpdateOrdersPayIn(qModel);
                     Session["DMPayInCode"] = null;
 
                 }

@@ -117,7 +117,7 @@ namespace Vacation.Controllers.Financial
             {
                 if (qModel.VtOrdersPayInModelList.Count > 0)
                 {
-                    int i = _service.UpdateOrdersPayIn(qModel);
+                    _service.UpdateOrdersPayIn(qModel);
                     Session["DSPayInCode"] = null;
                 }
 

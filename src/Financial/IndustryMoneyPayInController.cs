@@ -146,7 +146,7 @@ namespace Vacation.Controllers.Financial
             {
                 if (qModel.VtOrdersPayInModelList.Count > 0)
                 {
-                    var PayInCode = _service.UpdateOrdersPayIn(qModel);
+                    _service.UpdateOrdersPayIn(qModel);
                     Session["IMPayInCode"] = null;
                 }
                 return RedirectToAction("SearchPayIn", new PayInQModel());

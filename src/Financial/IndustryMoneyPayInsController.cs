@@ -229,7 +229,7 @@ namespace Vacation.Controllers.Financial
                 }
                 if(qModel.VtOrdersPayInList.Count>0)
                 {
-                    int i = this._service.UpdateOrdersPayIn(qModel);
+                    this._service.UpdateOrdersPayIn(qModel);
                     Session["IMPayInCode"] = null;
                 }
 

@@ -56,7 +56,7 @@ namespace Vacation.Controllers.Financial
                 // redirected back to the search.
                 if (qModel.Fakturierungmodel != null)
                 {
-                    int state = _service.UpdateFakturierung(qModel);
+                    _service.UpdateFakturierung(qModel);
                 }
                 return RedirectToAction("SearchInvoice", new InsuranceQModel());
             }

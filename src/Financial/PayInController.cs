@@ -169,7 +169,7 @@ namespace Vacation.Controllers.Financial
                 // leaves the batch open.
                 if (qModel.VtOrdersPayInModelList.Count > 0)
                 {
-                    int updateNum = _service.UpdateOrdersPayIn(qModel);
+                    _service.UpdateOrdersPayIn(qModel);
 
                     // Clearing the session makes the next addition start a new batch.
                     Session["PayInCode"] = null;
