@@ -239,8 +239,7 @@ namespace Vacation.Controllers.Financial
             {
                 foreach (PropertyInfo info2 in list)
                 {
-                    PropertyInfo info3 = info2;
-                    builder.Append(info3.GetValue(local, null)).Append("\t");
+                    builder.Append(info2.GetValue(local, null)).Append("\t");
                 }
                 builder.Append("\n");
             }

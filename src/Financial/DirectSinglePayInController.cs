@@ -225,8 +225,7 @@ namespace Vacation.Controllers.Financial
             {
                 foreach (System.Reflection.PropertyInfo pi in pList)
                 {
-                    System.Reflection.PropertyInfo propertyInfo = pi;
-                    strTemp.Append(propertyInfo.GetValue(obj, null)).Append("\t");
+                    strTemp.Append(pi.GetValue(obj, null)).Append("\t");
                 }
                 strTemp.Append("\n");
             }

@@ -162,9 +162,8 @@ namespace Vacation.Controllers.Financial
                     }
                     //获取对账Ids
                     qmodel.ResourceCheckList = resourcecheckService.GetCheckListGroupNoPageByResourceDrawCode(resourceBalance.ResourceDrawCode).ToList();
-                    foreach (VtResourceCheckModel listitem in qmodel.ResourceCheckList)
+                    foreach (VtResourceCheckModel m in qmodel.ResourceCheckList)
                     {
-                        VtResourceCheckModel m = listitem;
                         m.ResourcesTypeValue = xmlHelper.GetDictionary("ResourcesType", m.ResourcesType.ToString());
                         m.CurrencyValue = xmlHelper.GetDictionary("ResourcesCurrencyType", m.Currency.ToString());
                     }
@@ -202,9 +201,8 @@ namespace Vacation.Controllers.Financial
                     qmodel.TeamGroupDetailModel = teamdetail;
                     //获取对账Ids
                     qmodel.ResourceCheckList = resourcecheckService.GetCheckListGroupNoPageByResourceDrawCode(resourceBalance.ResourceDrawCode).ToList();
-                    foreach (VtResourceCheckModel listitem in qmodel.ResourceCheckList)
+                    foreach (VtResourceCheckModel m in qmodel.ResourceCheckList)
                     {
-                        VtResourceCheckModel m = listitem;
                         m.ResourcesTypeValue = xmlHelper.GetDictionary("ResourcesType", m.ResourcesType.ToString());
                         m.CurrencyValue = xmlHelper.GetDictionary("ResourcesCurrencyType", m.Currency.ToString());
                     }
@@ -259,9 +257,8 @@ namespace Vacation.Controllers.Financial
                     IList<VtResourceBalanceDetailModel> resourceBalanceDetailList = resourceBalancedetailService.GetList(code);
                     foreach (var item in resourceBalanceDetailList)
                     {
-                        var tem = item;
                         //修改对账单
-                        VtResourceCheckModel restourceCheck = resourcecheckService.GetResourceCheck(tem.ResourceCheckCode);
+                        VtResourceCheckModel restourceCheck = resourcecheckService.GetResourceCheck(item.ResourceCheckCode);
                         if (restourceCheck.TotalPayable != null)//对账单应付
                         {
                             //修改对账单应收
@@ -283,7 +280,7 @@ namespace Vacation.Controllers.Financial
 
                         //修改团号应收（整单只减一次，在最后一行）
                         VtOrdersModel ordersModel = orderService.GetOrdersByCode(resourceBalance.OrdersCode);
-                        if (ordersModel != null && tem == resourceBalanceDetailList.Last())
+                        if (ordersModel != null && item == resourceBalanceDetailList.Last())
                         {
                             if (ordersModel.TotalPocket != null)
                             {
@@ -294,7 +291,7 @@ namespace Vacation.Controllers.Financial
 
                         //修改数量应收
                         VtOrdersDetailModel ordersDetailModel = orderdetailService.GetVtOrdersDetailByOrderDetailCode(resourceBalance.OrdersDetailCode);
-                        if (ordersDetailModel != null && tem == resourceBalanceDetailList.Last())
+                        if (ordersDetailModel != null && item == resourceBalanceDetailList.Last())
                         {
                             if (ordersDetailModel.TotalPocket != null)
                             {
@@ -312,9 +309,8 @@ namespace Vacation.Controllers.Financial
                     IList<VtResourceBalanceDetailModel> resourceBalanceDetailList = resourceBalancedetailService.GetList(code);
                     foreach (var item in resourceBalanceDetailList)
                     {
-                        var tem = item;
                         //修改对账单
-                        VtResourceCheckModel restourceCheck = resourcecheckService.GetResourceCheck(tem.ResourceCheckCode);
+                        VtResourceCheckModel restourceCheck = resourcecheckService.GetResourceCheck(item.ResourceCheckCode);
 
                         //更改对账支付标识
                         if (restourceCheck.TotalPayable != null)//对账单应付
@@ -330,7 +326,7 @@ namespace Vacation.Controllers.Financial
 
                         //修改团号应收（每单只减一次，在该单最后一行）
                         VtOrdersModel ordersModel = orderService.GetOrdersByCode(restourceCheck.OrdersCode);
-                        if (ordersModel != null && tem == resourceBalanceDetailList.Last(d => d.OrdersCode == tem.OrdersCode))
+                        if (ordersModel != null && item == resourceBalanceDetailList.Last(d => d.OrdersCode == item.OrdersCode))
                         {
                             if (ordersModel.TotalPocket != null)
                             {
@@ -341,7 +337,7 @@ namespace Vacation.Controllers.Financial
 
                         //修改数量应收
                         VtOrdersDetailModel ordersDetailModel = orderdetailService.GetVtOrdersDetailByOrderDetailCode(restourceCheck.OrdersDetailCode);
-                        if (ordersDetailModel != null && tem == resourceBalanceDetailList.Last(d => d.OrdersCode == tem.OrdersCode))
+                        if (ordersDetailModel != null && item == resourceBalanceDetailList.Last(d => d.OrdersCode == item.OrdersCode))
                         {
                             if (ordersDetailModel.TotalPocket != null)
                             {

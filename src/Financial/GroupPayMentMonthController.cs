@@ -370,8 +370,7 @@ namespace Vacation.Controllers.Financial
 
                                 foreach (var itemdetail in detaillist)
                                 {
-                                    BELTETRA.NewModels.Model.Vacation.VtResourceBalanceDetailModel detailmodel = itemdetail;
-                                    BELTETRA.NewModels.Model.Vacation.VtResourceCheckModel checkmodel = resourcecheckService.GetResourceCheck(detailmodel.ResourceCheckCode);
+                                    BELTETRA.NewModels.Model.Vacation.VtResourceCheckModel checkmodel = resourcecheckService.GetResourceCheck(itemdetail.ResourceCheckCode);
                                     if (checkmodel.TotalPayable != null)
                                     {
                                         checkmodel.TotalPocket = checkmodel.TotalPayable;
@@ -386,8 +385,7 @@ namespace Vacation.Controllers.Financial
 
                                 foreach (var itemdetail in detaillist)
                                 {
-                                    BELTETRA.NewModels.Model.Vacation.VtResourceBalanceDetailModel detailmodel = itemdetail;
-                                    BELTETRA.NewModels.Model.Vacation.VtResourceCheckModel checkmodel = resourcecheckService.GetResourceCheck(detailmodel.ResourceCheckCode);
+                                    BELTETRA.NewModels.Model.Vacation.VtResourceCheckModel checkmodel = resourcecheckService.GetResourceCheck(itemdetail.ResourceCheckCode);
                                     if (checkmodel.TotalPayable != null)
                                     {
                                         checkmodel.TotalPocket = checkmodel.TotalPayable;

@@ -264,8 +264,7 @@ namespace Vacation.Controllers.Financial
             {
                 foreach (PropertyInfo pro in columnList)
                 {
-                    property = pro;
-                    sbExcel.Append(property.GetValue(model, null)).Append("\t");
+                    sbExcel.Append(pro.GetValue(model, null)).Append("\t");
                 }
                 sbExcel.Append("\n");
             }

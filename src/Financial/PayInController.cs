@@ -313,10 +313,9 @@ namespace Vacation.Controllers.Financial
             {
                 foreach (PropertyInfo info in allProperty)
                 {
-                    pi = info;
                     // A null value appends nothing, which leaves an empty cell while the tab keeps
                     // the columns aligned.
-                    strbui.Append(pi.GetValue(t, null)).Append("\t");
+                    strbui.Append(info.GetValue(t, null)).Append("\t");
 
                 }
                 strbui.Append("\n");

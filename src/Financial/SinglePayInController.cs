@@ -316,8 +316,7 @@ namespace Vacation.Controllers.Financial
                     {
                         foreach (PropertyInfo p in pList)
                         {
-                            cacheP = p;
-                            str.Append(cacheP.GetValue(obj, null)).Append("\t");
+                            str.Append(p.GetValue(obj, null)).Append("\t");
                         }
                         str.Append("\n");
                     }
