@@ -240,7 +240,6 @@ namespace Vacation.Controllers.Financial
         {
             try
             {
-                ResourceBalanceQModel qmodel = new ResourceBalanceQModel();
                 //修改付款单
                 var resourceBalance = resourceBalanceService.GetResourceBalanceModel(code);
                 if (resourceBalance.DrawState == 1)

@@ -268,7 +268,6 @@ namespace Vacation.Controllers.Financial
         public string GetSum(string code)
         {
             decimal sum = new decimal(0);
-            var qmodel = new ResourceBalanceQModel();
             
             var codes=code.Split(',');
             foreach (var item in codes)
@@ -308,7 +307,6 @@ namespace Vacation.Controllers.Financial
         {
             try
             {
-                var qmodel = new BELTETRA.NewModels.QModel.Vacation.FinancialQModel.ResourceBalanceQModel();
                 var itemmodel = resourceBalanceService.GetResourceBalanceModel(code);
                 if (itemmodel.DrawState == 0)
                 {
@@ -351,7 +349,6 @@ namespace Vacation.Controllers.Financial
         {
             try
             {
-                var qmodel = new BELTETRA.NewModels.QModel.Vacation.FinancialQModel.ResourceBalanceQModel();
                 var codes = code.Split(',');
                 foreach (var item in codes)
                 {

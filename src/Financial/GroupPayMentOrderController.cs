@@ -201,7 +201,6 @@ namespace Vacation.Controllers.Financial
         {
             try
             {
-                ResourceBalanceQModel qmoel = new ResourceBalanceQModel();
 
                 var resourcebalance = resourceBalanceService.GetResourceBalanceModel(code);
                 if (resourcebalance.DrawState == 0)

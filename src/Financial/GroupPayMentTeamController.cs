@@ -260,7 +260,6 @@ namespace Vacation.Controllers.Financial
             try
             {
                 XMLTools xmltools = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                ResourceBalanceQModel qmodel = new ResourceBalanceQModel();
                 VtResourceBalanceModel model = resourceBalanceService.GetResourceBalanceModel(code);
                 // Only a settlement with DrawState 0 is changed. A repeat call on a settlement
                 // already at 1 returns the same success text and touches nothing, so paying twice
