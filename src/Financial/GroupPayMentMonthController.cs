@@ -267,7 +267,7 @@ namespace Vacation.Controllers.Financial
         /// <returns></returns>
         public string GetSum(string code)
         {
-            decimal sum = new decimal(0);
+            decimal sum = 0;
             
             var codes=code.Split(',');
             foreach (var item in codes)

@@ -163,7 +163,7 @@ namespace Vacation.Controllers.Financial
                 resourcebalancemodel.EmployeeName = employeeService.GetEmployeeById(new Guid(CreatedBy.ToUpper())).Name;
                 model.BalanceModel = resourcebalancemodel;
                 //大写金额
-                resourcebalancemodel.DrawMoneyBig = Rmb.ToCmycurD(Convert.ToDecimal(DrawMoney == null ? 0 : Decimal.Parse(DrawMoney)));
+                resourcebalancemodel.DrawMoneyBig = Rmb.ToCmycurD(DrawMoney == null ? 0 : Decimal.Parse(DrawMoney));
                 //通过code查询合同信息
                 CommContractService commContractService = new CommContractService();
                 CommContractModel commContractmodel= commContractService.GetAvlidContractByDistributorsCode(SupplierCode);

@@ -157,7 +157,7 @@ namespace Vacation.Controllers.Financial
                     if (str!="")
                     {
                         string[] codestring = str.Split(',');
-                        var detail = balanceservice.GetPayoutListTeam(codestring[0].ToString(), codestring[1].ToString());  
+                        var detail = balanceservice.GetPayoutListTeam(codestring[0], codestring[1]);  
                         if(detail.Count==0)
                         {
                          

@@ -298,7 +298,7 @@ namespace Vacation.Controllers.Financial
                     foreach (string k in columnInfo.Keys)
                     {
                         cacheP = t.GetProperty(k);
-                        if ((cacheP != null))
+                        if (cacheP != null)
                         {
                             //导出属性列表 包括属性对应名和属性名
                             pList.Add(cacheP);
