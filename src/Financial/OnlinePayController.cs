@@ -110,7 +110,7 @@ namespace Vacation.Controllers.Financial
                 {
                     YesTradeNos = YesTradeNos.Substring(0, YesTradeNos.Length - 1);
                     wayList = YesTradeNos.IndexOf('$') == -1 ? new[] { YesTradeNos } : YesTradeNos.Split('$');
-                    _service.UpdateDaoZhangStatuAll(wayList);
+                    _service.UpdateDaoZhangStatusAll(wayList);
                 }
                 OnlinePayQModel model = new OnlinePayQModel
                 {
@@ -139,7 +139,7 @@ namespace Vacation.Controllers.Financial
             xmlPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
             try
             {
-                _service.UpdateDaoZhangStatu(model);
+                _service.UpdateDaoZhangStatus(model);
                 model = _service.GetPayNewOrderNoByPayInCode(model, IsArrive1, xmlPath);
                 return View(CurrentPageUrl + "DetailOnlineConfirming.aspx", model);
             }

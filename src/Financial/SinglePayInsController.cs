@@ -138,9 +138,9 @@ namespace Vacation.Controllers.Financial
                         arrPayInCodes = new string[] { YesOrdersPayInCodes };
                     }
                     var VTProceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
-                    VTProceedsRefundService.UpdateIsReveice(arrPayInCodes);
+                    VTProceedsRefundService.UpdateIsReceive(arrPayInCodes);
                 }
-                lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListAduit(lstPayIn, xmlPath);
+                lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListAudit(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())
                     return PartialView(CurrentPageUrl + "DetailMoneyConfirmingList.ascx", lstPayIn);
                 else
@@ -180,7 +180,7 @@ namespace Vacation.Controllers.Financial
                     var VTPayInService = new BELTETRA.Biz.Vacation.FinancialManager.VTPayInService();
                     VTPayInService.UpdatePayInSum(PayInCode);
                 }
-                lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListAduit(lstPayIn, xmlPath);
+                lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListAudit(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())
                     return PartialView(CurrentPageUrl + "DetailMoneyConfirmingList.ascx", lstPayIn);
                 else
@@ -203,7 +203,7 @@ namespace Vacation.Controllers.Financial
             try
             {
                 lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListByPayInCode(lstPayIn, xmlPath);
-                lstPayIn.VtOrdersPayInAuditList = _service.GetOrdersPayInListAduit(lstPayIn, xmlPath);
+                lstPayIn.VtOrdersPayInAuditList = _service.GetOrdersPayInListAudit(lstPayIn, xmlPath);
                 if (payInState == payInState2)
                 {
                     cshtml = "DetailMoneyConfirming.aspx";
@@ -278,7 +278,7 @@ namespace Vacation.Controllers.Financial
                     }
 
                     var VTProceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
-                    VTProceedsRefundService.UpdateIsReveiceForProceedsRefundCode(arrPayInCodes);
+                    VTProceedsRefundService.UpdateIsReceiveForProceedsRefundCode(arrPayInCodes);
                 }
                 lstPayIn.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())

@@ -15,7 +15,7 @@ namespace Vacation.Controllers.Financial
         #region 变量
         private const string CurrentPageUrl = "/Views/Financial/SinglePayment/";
         private PayInManageService _service = null;
-        private InsuranceManageService _insuranceManageServide;
+        private InsuranceManageService _insuranceManageService;
 
         #endregion
 
@@ -24,7 +24,7 @@ namespace Vacation.Controllers.Financial
         public SinglePaymentController()
         {
             _service = new PayInManageService();
-            _insuranceManageServide = new InsuranceManageService();
+            _insuranceManageService = new InsuranceManageService();
         }
 
         #endregion
@@ -66,7 +66,7 @@ namespace Vacation.Controllers.Financial
         public ActionResult ConfirmDaozhang(string payInCode)
         {
             VtPayInModel payin = new VtPayInModel() { PayInCode = payInCode };
-            _insuranceManageServide.UpdateDaoZhangStatu(payin);
+            _insuranceManageService.UpdateDaoZhangStatus(payin);
 
             PayInQModel model = new PayInQModel() { PayInCode = payInCode };
             model.VtOrdersPayInList = _service.GetOrdersPayInListByPayInCode(model);

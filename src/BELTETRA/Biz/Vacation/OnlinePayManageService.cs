@@ -31,14 +31,14 @@ namespace BELTETRA.Biz.Vacation
         /// <summary>
         /// 按交易号批量确认到账
         /// </summary>
-        public int UpdateDaoZhangStatuAll(string[] tradeNos)
+        public int UpdateDaoZhangStatusAll(string[] tradeNos)
         {
             using (var db = DBTools.Open())
                 return db.Execute("update PayNewOrderNo set IsArrive = 1, ArriveDate = now(), ArriveByName = @name where IsArrive = 0 and TradeNo in @tradeNos",
                     new { tradeNos, name = ((BELTETRA.Model.System.EmployeeModel)BELTETRA.Core.Web.GlobalContext.Current.UserInfo).Name });
         }
 
-        public int UpdateDaoZhangStatu(PayNewOrderNoModel model)
+        public int UpdateDaoZhangStatus(PayNewOrderNoModel model)
         {
             using (var db = DBTools.Open())
                 return db.Execute("update PayNewOrderNo set IsArrive = 1, ArriveDate = now(), ArriveByName = @name where IsArrive = 0 and Id = @Id",

@@ -38,7 +38,7 @@ namespace BELTETRA.Biz.Vacation
         /// <summary>
         /// 系统审核中：缴款单中收款未到账的行
         /// </summary>
-        public List<VtOrdersPayInModel> GetOrdersPayInListAduit(PayInQModel model, string xmlPath)
+        public List<VtOrdersPayInModel> GetOrdersPayInListAudit(PayInQModel model, string xmlPath)
         {
             return GetOrdersPayInListByPayInCode(model, xmlPath).Where(a => a.IsReceive != 1).ToList();
         }

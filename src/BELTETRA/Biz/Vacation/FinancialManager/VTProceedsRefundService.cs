@@ -24,7 +24,7 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
         /// <summary>
         /// 收款审核通过：收款单分项（Id）的收款到账
         /// </summary>
-        public void UpdateIsReveice(string[] ordersPayInCodes)
+        public void UpdateIsReceive(string[] ordersPayInCodes)
         {
             using (var db = DBTools.Open())
                 db.Execute("update VtProceedsRefund set IsReceive = 1 where ProceedsRefundCode in (select ProceedsRefundCode from VtOrdersPayIn where Id in @ordersPayInCodes)", new { ordersPayInCodes });
@@ -39,7 +39,7 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
                 db.Execute("update VtProceedsRefund set IsPay = 0 where ProceedsRefundCode in (select ProceedsRefundCode from VtOrdersPayIn where Id in @ordersPayInCodes)", new { ordersPayInCodes });
         }
 
-        public void UpdateIsReveiceForProceedsRefundCode(string[] proceedsRefundCodes)
+        public void UpdateIsReceiveForProceedsRefundCode(string[] proceedsRefundCodes)
         {
             using (var db = DBTools.Open())
                 db.Execute("update VtProceedsRefund set IsReceive = 1 where ProceedsRefundCode in @proceedsRefundCodes", new { proceedsRefundCodes });

@@ -62,7 +62,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         /// <summary>
         /// 缴款单确认到账：状态为已确认收款，其收款到账
         /// </summary>
-        public int UpdateDaoZhangStatu(VtPayInModel model)
+        public int UpdateDaoZhangStatus(VtPayInModel model)
         {
             using (var db = DBTools.Open())
             {
