@@ -526,7 +526,7 @@ namespace Vacation.Controllers.Supplier
             VTResourceBalanceDetailService bn = new VTResourceBalanceDetailService();
             bn.Insert(bnModel);
             VTResourceCheckService _reSer = new VTResourceCheckService();
-            _reSer.UpdateVtResourceCheckBlau(new VtResourceCheckModel() { ResourceCheckCode = _model.OrderModel.ResourceCheckCode, IsGetMoney = 2 });
+            _reSer.UpdateVtResourceCheckIsGetMoney(new VtResourceCheckModel() { ResourceCheckCode = _model.OrderModel.ResourceCheckCode, IsGetMoney = 2 });
             return RedirectToReferrerScript();
         }
 

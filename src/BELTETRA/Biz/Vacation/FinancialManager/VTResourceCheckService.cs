@@ -40,7 +40,7 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
         /// <summary>
         /// 更新请款状态
         /// </summary>
-        public int UpdateVtResourceCheckBlau(VtResourceCheckModel model)
+        public int UpdateVtResourceCheckIsGetMoney(VtResourceCheckModel model)
         {
             using (var db = DBTools.Open())
                 return db.Execute("update VtResourceCheck set IsGetMoney = @IsGetMoney where ResourceCheckCode = @ResourceCheckCode", new { model.IsGetMoney, model.ResourceCheckCode });

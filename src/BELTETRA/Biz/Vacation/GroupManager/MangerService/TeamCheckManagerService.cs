@@ -126,7 +126,7 @@ namespace BELTETRA.Biz.Vacation.GroupManager.MangerService
             model.CreatedBy = GlobalContext.Current.UserInfo.EmployeeId;
             new VTResourceBalanceService().Insert(model);
             new VTResourceBalanceDetailService().Insert(new VtResourceBalanceDetailModel { OrdersCode = check.OrdersCode, ResourceCheckCode = check.ResourceCheckCode, ResourceDrawCode = model.ResourceDrawCode });
-            new VTResourceCheckService().UpdateVtResourceCheckBlau(new VtResourceCheckModel { ResourceCheckCode = check.ResourceCheckCode, IsGetMoney = 2 });
+            new VTResourceCheckService().UpdateVtResourceCheckIsGetMoney(new VtResourceCheckModel { ResourceCheckCode = check.ResourceCheckCode, IsGetMoney = 2 });
         }
 
         /// <summary>
