@@ -196,24 +196,24 @@ namespace Vacation.Controllers.Financial
                     string TeamNum = item.TeamNum;
                     string ResourceCode = item.ResourcesCode;
                     string DrawMoney =item.TotalPrice.ToString();
-                    string BalanceType ="";
-                    string payExchangeRate = "";
-                    int FundType = 0;
-                    int OrderSource =1;
-                    // A charge with no ProductType keeps OrderSource 1 and empty order codes.
-                    // ProductType 1 gives OrderSource 2; any other value copies the order codes.
+                    string OrdersCode ="";
+                    string OrdersDetailCode = "";
+                    int OrderSource = 0;
+                    int FundType =1;
+                    // A charge with no ProductType keeps FundType 1 and empty order codes.
+                    // ProductType 1 gives FundType 2; any other value copies the order codes.
                     if (item.ProductType!=null)
                     {
                         if(item.ProductType==1)//自产品
                         {
-                            OrderSource = 2;
+                            FundType = 2;
                         }
                         else
                         {
-                             OrderSource = 1;
-                             BalanceType = item.OrdersCode;
-                             payExchangeRate = item.OrdersDetailCode;
-                             FundType = 0;
+                             FundType = 1;
+                             OrdersCode = item.OrdersCode;
+                             OrdersDetailCode = item.OrdersDetailCode;
+                             OrderSource = 0;
                         }
                     }
                  
@@ -221,7 +221,7 @@ namespace Vacation.Controllers.Financial
                     // InsertBalance binds its arguments by position, so the order here decides
                     // which model field each value reaches. It catches its own errors and returns
                     // a message string. A team and resource that already have an entry get no other.
-                    if (detail.Count == 0 && InsertBalance(TeamNum, ResourceCode, DrawMoney , JieSuanType, ExchangeRate , OrderSource,BalanceType,payExchangeRate,FundType) != "请款成功！")
+                    if (detail.Count == 0 && InsertBalance(TeamNum, ResourceCode, DrawMoney , JieSuanType, ExchangeRate , FundType,OrdersCode,OrdersDetailCode,OrderSource) != "请款成功！")
                         return "请款失败！";
                 }
 
@@ -247,7 +247,7 @@ namespace Vacation.Controllers.Financial
         /// Marked NonAction so it cannot be called as an action from a URL.
         /// </summary>
         [NonAction]
-        public string InsertBalance(string TramNum, string ResourceCode, string DrawMoney, string BalanceType, string ExchangeRate, int FundType, string OrdersCode, string OrdersDetailCode, int OrderSource)
+        public string InsertBalance(string TeamNum, string ResourceCode, string DrawMoney, string BalanceType, string ExchangeRate, int FundType, string OrdersCode, string OrdersDetailCode, int OrderSource)
         {
            
             try
@@ -264,7 +264,7 @@ namespace Vacation.Controllers.Financial
                  model.OrdersCode = OrdersCode;
                  model.OrdersDetailCode = OrdersDetailCode;
                 model.OrderSource = OrderSource;
-                model.TeamNum = TramNum;
+                model.TeamNum = TeamNum;
                 model.SupplierCode = rs.Supplier;
                 model.SupplierName = rs.SupplierName;
                 // BalanceType must hold an integer string and DrawMoney a decimal string. Anything
@@ -284,7 +284,7 @@ namespace Vacation.Controllers.Financial
                 // balance row stays and the method still returns failure.
                 balanceservice.Insert(model);
                 //循环签证
-                List<VtResourceCheckModel> list = checkservice.GetResourceCheckVisaByTeamNum(TramNum,ResourceCode);
+                List<VtResourceCheckModel> list = checkservice.GetResourceCheckVisaByTeamNum(TeamNum,ResourceCode);
                 if (list.Count > 0)
                 {
                     VtResourceBalanceDetailModel balanceDetail;
