@@ -20,15 +20,15 @@ namespace Vacation.Controllers.Financial
 {
     public class GroupPayBackController : BELTETRA.Web.MVC.Controllers.BaseController
     {
-        private GroupPaymentManageService _session;
+        private GroupPaymentManageService _groupPaymentService;
 
-        private OrderTravellManagerService _session2;
+        private OrderTravellManagerService _orderTravellerService;
 
         public GroupPayBackController()
         {
             string xmlPath = HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml");
-            _session = new GroupPaymentManageService();
-            _session2 = new OrderTravellManagerService();
+            _groupPaymentService = new GroupPaymentManageService();
+            _orderTravellerService = new OrderTravellManagerService();
             resourceBalanceService = new VTResourceBalanceService();
             orderService = new VTOrdersService();
             orderdetailService = new VTOrdersDetailService();

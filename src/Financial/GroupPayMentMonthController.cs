@@ -17,9 +17,9 @@ namespace Vacation.Controllers.Financial
 {
     public class GroupPayMentMonthController : BaseController
     {
-        private BELTETRA.Biz.Vacation.FinancialManager.MangerService.GroupPaymentManageService _session;
+        private BELTETRA.Biz.Vacation.FinancialManager.MangerService.GroupPaymentManageService _groupPaymentService;
 
-        private BELTETRA.Biz.Vacation.GroupManager.MangerService.OrderTravellManagerService _session2;
+        private BELTETRA.Biz.Vacation.GroupManager.MangerService.OrderTravellManagerService _orderTravellerService;
 
         //VT_ResourceBalance
         private BELTETRA.Biz.Vacation.FinancialManager.VTResourceBalanceService resourceBalanceService;
@@ -59,8 +59,8 @@ namespace Vacation.Controllers.Financial
         public GroupPayMentMonthController()
         {
             string path = System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml");
-            _session = new BELTETRA.Biz.Vacation.FinancialManager.MangerService.GroupPaymentManageService();
-            _session2 = new BELTETRA.Biz.Vacation.GroupManager.MangerService.OrderTravellManagerService();
+            _groupPaymentService = new BELTETRA.Biz.Vacation.FinancialManager.MangerService.GroupPaymentManageService();
+            _orderTravellerService = new BELTETRA.Biz.Vacation.GroupManager.MangerService.OrderTravellManagerService();
 
             resourceBalanceService = new BELTETRA.Biz.Vacation.FinancialManager.VTResourceBalanceService();
 

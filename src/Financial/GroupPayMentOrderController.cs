@@ -22,8 +22,8 @@ namespace Vacation.Controllers.Financial
 {
     public class GroupPayMentOrderController : BaseController
     {
-        private GroupPaymentManageService _session = null;
-        private OrderTravellManagerService _session2 = null;
+        private GroupPaymentManageService _groupPaymentService = null;
+        private OrderTravellManagerService _orderTravellerService = null;
         VTResourceBalanceService resourceBalanceService = null;
         VTOrdersService orderService = null;
         VTOrdersDetailService orderdetailService = null;
@@ -41,8 +41,8 @@ namespace Vacation.Controllers.Financial
         {
             //加载配置文件
             var xmlUrl = System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml");
-            _session = new GroupPaymentManageService();
-            _session2 = new OrderTravellManagerService();
+            _groupPaymentService = new GroupPaymentManageService();
+            _orderTravellerService = new OrderTravellManagerService();
             resourceBalanceService = new VTResourceBalanceService();
             orderService = new VTOrdersService();
             orderdetailService = new VTOrdersDetailService();

@@ -24,8 +24,8 @@ namespace Vacation.Controllers.Financial
 {
     public class GroupPayMentTeamController : BaseController
     {
-        GroupPaymentManageService _session;//团审批
-        OrderTravellManagerService _session2;//订单
+        GroupPaymentManageService _groupPaymentService;//团审批
+        OrderTravellManagerService _orderTravellerService;//订单
         VTResourceBalanceService resourceBalanceService;
         VTOrdersService orderService;
         VTOrdersDetailService orderdetailService;
@@ -40,7 +40,7 @@ namespace Vacation.Controllers.Financial
         CrmSupplierLinkManService linkmanService;
 
         CommContractService contractService;
-        TeamCheckManagerService _teamsession;
+        TeamCheckManagerService _teamCheckService;
         ResourceService resourceservice;
         /// <summary>
         /// Each controller instance builds its own service objects.
@@ -50,8 +50,8 @@ namespace Vacation.Controllers.Financial
             // Dictionary.xml under the site root is the lookup source for all code-to-text values.
             // The contact service is given its path when built.
             string xmlPath = System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml");
-            _session = new GroupPaymentManageService();
-            _session2 = new OrderTravellManagerService();
+            _groupPaymentService = new GroupPaymentManageService();
+            _orderTravellerService = new OrderTravellManagerService();
             resourceBalanceService = new VTResourceBalanceService();
             orderService = new VTOrdersService();
             orderdetailService = new VTOrdersDetailService();
@@ -64,7 +64,7 @@ namespace Vacation.Controllers.Financial
             supplierService = new CrmSupplierService();
             linkmanService = new CrmSupplierLinkManService(xmlPath);
             contractService = new CommContractService();
-            _teamsession = new TeamCheckManagerService();
+            _teamCheckService = new TeamCheckManagerService();
             resourceBalancedetailService = new VTResourceBalanceDetailService();
             resourceservice = new ResourceService();
         }
@@ -191,22 +191,22 @@ namespace Vacation.Controllers.Financial
                 // The team accounting record is looked up by team number. When none exists, an
                 // operation record with OpState 10 is logged first, then the record is created and
                 // read back, so CheckCode below comes from a stored row.
-                teamcheck = _teamsession.GetTeamCheck(model.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                teamcheck.TeamCheckModel = _teamsession.ExitTeamCheck(model.TeamNum);
+                teamcheck = _teamCheckService.GetTeamCheck(model.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                teamcheck.TeamCheckModel = _teamCheckService.ExitTeamCheck(model.TeamNum);
                 if (teamcheck.TeamCheckModel == null)
                 {
-                    _teamsession.AddTeamOperateRecord(new TeamOperateRecordModel()
+                    _teamCheckService.AddTeamOperateRecord(new TeamOperateRecordModel()
                     {
                         TeamNum = model.TeamNum,
                         OpState = 10,
                         OperatorContent = "制作单团核算"
                     });
-                    _teamsession.AddTeamCheck(teamcheck);
-                    teamcheck.TeamCheckModel = _teamsession.ExitTeamCheck(model.TeamNum);
+                    _teamCheckService.AddTeamCheck(teamcheck);
+                    teamcheck.TeamCheckModel = _teamCheckService.ExitTeamCheck(model.TeamNum);
                 }
                 // CheckCode is read from the re-fetched record, which must exist after the create
                 // step above.
-                teamcheck.TeamCheckRemarksList = _teamsession.GetTeamCheckRemarks(teamcheck.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                teamcheck.TeamCheckRemarksList = _teamCheckService.GetTeamCheckRemarks(teamcheck.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qmodel.TeamCheckQModel = teamcheck;
 
                 // The resource checks are those drawn under this settlement's draw code, loaded
