@@ -72,14 +72,14 @@ namespace Vacation.Controllers.Financial
         public ActionResult AddOrdersPayIn(string ProceedsRefundCodes)
         {
             PayInQModel model = new PayInQModel();
-            string[] wayList = null;
+            string[] codes = null;
             try
             {
                 if (ProceedsRefundCodes.Length > 1)
                 {
                     ProceedsRefundCodes = ProceedsRefundCodes.Substring(0, ProceedsRefundCodes.Length - 1);
-                    wayList = ProceedsRefundCodes.IndexOf('$') == -1 ? new[] { ProceedsRefundCodes } : ProceedsRefundCodes.Split('$');
-                    model.ProceedsList = _service.GetOrderByProceedsRefundCode(wayList);
+                    codes = ProceedsRefundCodes.IndexOf('$') == -1 ? new[] { ProceedsRefundCodes } : ProceedsRefundCodes.Split('$');
+                    model.ProceedsList = _service.GetOrderByProceedsRefundCode(codes);
                     if (Session["DSPayInCode"] != null)
                     {
                         model.PayInCode = Session["DSPayInCode"].ToString();

@@ -62,20 +62,20 @@ namespace Vacation.Controllers.Financial
             string pagename = "OnlinePayIndex.aspx";
             try
             {
-                int isMoney = qModel.QueryIsArrive;
-                if (isMoney == IsArrive0)
+                int isArrive = qModel.QueryIsArrive;
+                if (isArrive == IsArrive0)
                 {
-                    model.ConfirmingList = _service.QueryOnlinePay(qModel, xmlPath, isMoney);
+                    model.ConfirmingList = _service.QueryOnlinePay(qModel, xmlPath, isArrive);
                     name = "OnlineConfirmingList.ascx";
                 }
-                else if (isMoney == IsArrive1)
+                else if (isArrive == IsArrive1)
                 {
-                    model.ConfirmedList = _service.QueryOnlinePay(qModel, xmlPath, isMoney);
+                    model.ConfirmedList = _service.QueryOnlinePay(qModel, xmlPath, isArrive);
                     name = "OnlineConfirmedList.ascx";
                 }
-                else if (isMoney == IsArrive9)
+                else if (isArrive == IsArrive9)
                 {
-                    model.QueryList = _service.QueryOnlinePay(qModel, xmlPath, isMoney);
+                    model.QueryList = _service.QueryOnlinePay(qModel, xmlPath, isArrive);
                     name = "Query.ascx";
                 }
                 else
@@ -103,14 +103,14 @@ namespace Vacation.Controllers.Financial
         {
             xmlPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
             InitData();
-            string[] wayList = null;
+            string[] tradeNos = null;
             try
             {
                 if (YesTradeNos.Length > 1)
                 {
                     YesTradeNos = YesTradeNos.Substring(0, YesTradeNos.Length - 1);
-                    wayList = YesTradeNos.IndexOf('$') == -1 ? new[] { YesTradeNos } : YesTradeNos.Split('$');
-                    _service.UpdateDaoZhangStatusAll(wayList);
+                    tradeNos = YesTradeNos.IndexOf('$') == -1 ? new[] { YesTradeNos } : YesTradeNos.Split('$');
+                    _service.UpdateDaoZhangStatusAll(tradeNos);
                 }
                 OnlinePayQModel model = new OnlinePayQModel
                 {

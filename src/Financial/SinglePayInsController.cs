@@ -197,7 +197,7 @@ namespace Vacation.Controllers.Financial
         /// </summary>
         public ActionResult DetailCommon(string PayInCode, int payInState)
         {
-            string cshtml = "DetailQuery.aspx";
+            string viewName = "DetailQuery.aspx";
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
             PayInQModel lstPayIn = new PayInQModel() { PayInCode = PayInCode };
             try
@@ -206,13 +206,13 @@ namespace Vacation.Controllers.Financial
                 lstPayIn.VtOrdersPayInAuditList = _service.GetOrdersPayInListAudit(lstPayIn, xmlPath);
                 if (payInState == payInState2)
                 {
-                    cshtml = "DetailMoneyConfirming.aspx";
+                    viewName = "DetailMoneyConfirming.aspx";
                 }
                 else
                 {
-                    cshtml = "DetailQuery.aspx";
+                    viewName = "DetailQuery.aspx";
                 }
-                return View(CurrentPageUrl + cshtml, lstPayIn);
+                return View(CurrentPageUrl + viewName, lstPayIn);
             }
             catch (Exception ex)
             {
@@ -227,7 +227,7 @@ namespace Vacation.Controllers.Financial
         {
             PayInQModel lstPayIn = qModel;
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
-            string[] arrPayInCodes = null;
+            string[] arrProceedsRefundCodes = null;
             try
             {
                 if (YesProceedsRefundCodes.Length > 1)
@@ -235,13 +235,13 @@ namespace Vacation.Controllers.Financial
                     YesProceedsRefundCodes = YesProceedsRefundCodes.Substring(0, YesProceedsRefundCodes.Length - 1);
                     if (YesProceedsRefundCodes.IndexOf('$') != -1)
                     {
-                        arrPayInCodes = YesProceedsRefundCodes.Split('$');
+                        arrProceedsRefundCodes = YesProceedsRefundCodes.Split('$');
                     }
                     else
                     {
-                        arrPayInCodes = new string[] { YesProceedsRefundCodes };
+                        arrProceedsRefundCodes = new string[] { YesProceedsRefundCodes };
                     }
-                    _service.UpdateAdditionMoney(arrPayInCodes);
+                    _service.UpdateAdditionMoney(arrProceedsRefundCodes);
                 }
                 lstPayIn.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())
@@ -262,7 +262,7 @@ namespace Vacation.Controllers.Financial
         {
             PayInQModel lstPayIn = qModel;
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
-            string[] arrPayInCodes = null;
+            string[] arrProceedsRefundCodes = null;
             try
             {
                 if (YesProceedsRefundCodes.Length > 1)
@@ -270,15 +270,15 @@ namespace Vacation.Controllers.Financial
                     YesProceedsRefundCodes = YesProceedsRefundCodes.Substring(0, YesProceedsRefundCodes.Length - 1);
                     if (YesProceedsRefundCodes.IndexOf('$') != -1)
                     {
-                        arrPayInCodes = YesProceedsRefundCodes.Split('$');
+                        arrProceedsRefundCodes = YesProceedsRefundCodes.Split('$');
                     }
                     else
                     {
-                        arrPayInCodes = new string[] { YesProceedsRefundCodes };
+                        arrProceedsRefundCodes = new string[] { YesProceedsRefundCodes };
                     }
 
                     var VTProceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
-                    VTProceedsRefundService.UpdateIsReceiveForProceedsRefundCode(arrPayInCodes);
+                    VTProceedsRefundService.UpdateIsReceiveForProceedsRefundCode(arrProceedsRefundCodes);
                 }
                 lstPayIn.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())
