@@ -257,25 +257,25 @@ namespace Vacation.Controllers.Financial
                     foreach (var item in resourceBalanceDetailList)
                     {
                         //修改对账单
-                        VtResourceCheckModel restourceCheck = resourcecheckService.GetResourceCheck(item.ResourceCheckCode);
-                        if (restourceCheck.TotalPayable != null)//对账单应付
+                        VtResourceCheckModel resourceCheck = resourcecheckService.GetResourceCheck(item.ResourceCheckCode);
+                        if (resourceCheck.TotalPayable != null)//对账单应付
                         {
                             //修改对账单应收
-                            restourceCheck.TotalPocket = restourceCheck.TotalPayable;
-                            restourceCheck.BalanceState = 2;
+                            resourceCheck.TotalPocket = resourceCheck.TotalPayable;
+                            resourceCheck.BalanceState = 2;
                         }
                         //判断付了多少钱（本单付款后才记为已付，在此加上）
                         var dkje = resourceBalanceService.GetPaybackList(resourceBalance.OrdersDetailCode).Select((a) => a.DrawMoney).Sum() + resourceBalance.DrawMoney;
-                        if (restourceCheck.TotalPayable == dkje)
+                        if (resourceCheck.TotalPayable == dkje)
                         {
                             //更改对账支付标识
-                            restourceCheck.BalanceState = 2;
+                            resourceCheck.BalanceState = 2;
                         }
                         else
                         {
-                            restourceCheck.BalanceState = 1;
+                            resourceCheck.BalanceState = 1;
                         }
-                        resourcecheckService.UpdateVtResourceById(restourceCheck);
+                        resourcecheckService.UpdateVtResourceById(resourceCheck);
 
                         //修改团号应收（整单只减一次，在最后一行）
                         VtOrdersModel ordersModel = orderService.GetOrdersByCode(resourceBalance.OrdersCode);
@@ -309,22 +309,22 @@ namespace Vacation.Controllers.Financial
                     foreach (var item in resourceBalanceDetailList)
                     {
                         //修改对账单
-                        VtResourceCheckModel restourceCheck = resourcecheckService.GetResourceCheck(item.ResourceCheckCode);
+                        VtResourceCheckModel resourceCheck = resourcecheckService.GetResourceCheck(item.ResourceCheckCode);
 
                         //更改对账支付标识
-                        if (restourceCheck.TotalPayable != null)//对账单应付
+                        if (resourceCheck.TotalPayable != null)//对账单应付
                         {
                             //修改对账单应收
-                            restourceCheck.TotalPocket = restourceCheck.TotalPayable;
-                            restourceCheck.BalanceState = 2;
+                            resourceCheck.TotalPocket = resourceCheck.TotalPayable;
+                            resourceCheck.BalanceState = 2;
                         }
-                        resourcecheckService.UpdateVtResourceById(restourceCheck);
+                        resourcecheckService.UpdateVtResourceById(resourceCheck);
 
 
                         #region 修改团应付团总数
 
                         //修改团号应收（每单只减一次，在该单最后一行）
-                        VtOrdersModel ordersModel = orderService.GetOrdersByCode(restourceCheck.OrdersCode);
+                        VtOrdersModel ordersModel = orderService.GetOrdersByCode(resourceCheck.OrdersCode);
                         if (ordersModel != null && item == resourceBalanceDetailList.Last(d => d.OrdersCode == item.OrdersCode))
                         {
                             if (ordersModel.TotalPocket != null)
@@ -335,7 +335,7 @@ namespace Vacation.Controllers.Financial
                         }
 
                         //修改数量应收
-                        VtOrdersDetailModel ordersDetailModel = orderdetailService.GetVtOrdersDetailByOrderDetailCode(restourceCheck.OrdersDetailCode);
+                        VtOrdersDetailModel ordersDetailModel = orderdetailService.GetVtOrdersDetailByOrderDetailCode(resourceCheck.OrdersDetailCode);
                         if (ordersDetailModel != null && item == resourceBalanceDetailList.Last(d => d.OrdersCode == item.OrdersCode))
                         {
                             if (ordersDetailModel.TotalPocket != null)

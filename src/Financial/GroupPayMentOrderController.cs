@@ -71,13 +71,13 @@ namespace Vacation.Controllers.Financial
                 InitData();
                 if (qmodel.ResourceBalanceModel == null)
                 {
-                    var modle = new VtResourceBalanceModel();
-                    modle.FundType = 1;//系统默认为门市
-                    modle.PayType = 4;
-                    modle.FinancingType = -1;
+                    var model = new VtResourceBalanceModel();
+                    model.FundType = 1;//系统默认为门市
+                    model.PayType = 4;
+                    model.FinancingType = -1;
                     qmodel.PagedSetting.PagedIndex = 1;
                     qmodel.PagedSetting.PagedSize = 10;
-                    qmodel.ResourceBalanceModel = modle;
+                    qmodel.ResourceBalanceModel = model;
                 }
                 else
                 {
@@ -154,18 +154,18 @@ namespace Vacation.Controllers.Financial
                 }
                 //对账单信息 
                 rmodel.ResourceCheckList = resourcecheckService.GetCheckListGroupNoPageByResourceDrawCode(model.ResourceDrawCode).ToList();
-                foreach (var id in rmodel.ResourceCheckList)
+                foreach (var check in rmodel.ResourceCheckList)
                 {
-                    id.ResourcesTypeValue = tool.GetDictionary("ResourcesType", id.ResourcesType.ToString());
-                    id.CurrencyValue = tool.GetDictionary("ResourcesCurrencyType", id.Currency.ToString());
+                    check.ResourcesTypeValue = tool.GetDictionary("ResourcesType", check.ResourcesType.ToString());
+                    check.CurrencyValue = tool.GetDictionary("ResourcesCurrencyType", check.Currency.ToString());
                     HotResourcesModel rModel = new HotResourcesModel();
                     rModel.Exchange_rate = 1;
-                    if (id.ResourcesCode != "null")
+                    if (check.ResourcesCode != "null")
                     {
-                        rModel.ResourcesCode = id.ResourcesCode;
+                        rModel.ResourcesCode = check.ResourcesCode;
                         rModel = resourceservice.GetHotResourcesByCode(rModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                     }
-                    id.ExchangeRate = rModel.Exchange_rate;
+                    check.ExchangeRate = rModel.Exchange_rate;
                 }
                 var sum = rmodel.ResourceCheckList.Sum(a => a.TotalPayable);
                 if (sum != null)
@@ -210,9 +210,9 @@ namespace Vacation.Controllers.Financial
                     resourcebalance.DrawState = 1;
                     //===更改账款的支付情况====
                     IList<VtResourceBalanceDetailModel> payList = resourceBalancedetailService.GetList(code);
-                    foreach (var modle in payList)
+                    foreach (var detail in payList)
                     {
-                        VtResourceCheckModel checkModel = resourcecheckService.GetResourceCheck(modle.ResourceCheckCode);
+                        VtResourceCheckModel checkModel = resourcecheckService.GetResourceCheck(detail.ResourceCheckCode);
                         if (checkModel.TotalPayable != null)
                         {
                             //多个账款时各付其应付
