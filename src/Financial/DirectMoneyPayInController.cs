@@ -218,11 +218,11 @@ namespace Vacation.Controllers.Financial
             }
 
             StringBuilder builder = new StringBuilder(objList.Count * columnInfo.Count);
-            Type type1 = objList[0].GetType();
+            Type type = objList[0].GetType();
             List<PropertyInfo> list = new List<PropertyInfo>();
             foreach (string str in columnInfo.Keys)
             {
-                PropertyInfo property = type1.GetProperty(str);
+                PropertyInfo property = type.GetProperty(str);
                 if (property != null)
                 {
                     list.Add(property);
@@ -235,11 +235,11 @@ namespace Vacation.Controllers.Financial
             }
 
             builder.Append("\n");
-            foreach (T local in objList)
+            foreach (T item in objList)
             {
-                foreach (PropertyInfo info2 in list)
+                foreach (PropertyInfo info in list)
                 {
-                    builder.Append(info2.GetValue(local, null)).Append("\t");
+                    builder.Append(info.GetValue(item, null)).Append("\t");
                 }
                 builder.Append("\n");
             }
