@@ -18,7 +18,7 @@ namespace Vacation.Controllers.Financial
         private OnlinePayManageService _service = null;
         private int IsArrive0 = 0;  //确认中
         private int IsArrive1 = 1;  //已确认
-        private int IsArrive9 = -1;  //查询
+        private int IsArriveAll = -1;  //查询
         private string xmlPath = "";
 
         public OnlinePayController()
@@ -36,7 +36,7 @@ namespace Vacation.Controllers.Financial
                 {
                     ConfirmingList = _service.QueryOnlinePay(qModel, xmlPath, IsArrive0),
                     ConfirmedList = _service.QueryOnlinePay(qModel, xmlPath, IsArrive1),
-                    QueryList = _service.QueryOnlinePay(qModel, xmlPath, IsArrive9)
+                    QueryList = _service.QueryOnlinePay(qModel, xmlPath, IsArriveAll)
                 };
                 return View(CurrentPageUrl + "OnlinePayIndex.aspx", model);
             }
@@ -73,7 +73,7 @@ namespace Vacation.Controllers.Financial
                     model.ConfirmedList = _service.QueryOnlinePay(qModel, xmlPath, isArrive);
                     name = "OnlineConfirmedList.ascx";
                 }
-                else if (isArrive == IsArrive9)
+                else if (isArrive == IsArriveAll)
                 {
                     model.QueryList = _service.QueryOnlinePay(qModel, xmlPath, isArrive);
                     name = "Query.ascx";
@@ -82,7 +82,7 @@ namespace Vacation.Controllers.Financial
                 {
                     model.ConfirmingList = _service.QueryOnlinePay(qModel, xmlPath, IsArrive0);
                     model.ConfirmedList = _service.QueryOnlinePay(qModel, xmlPath, IsArrive1);
-                    model.QueryList = _service.QueryOnlinePay(qModel, xmlPath, IsArrive9);
+                    model.QueryList = _service.QueryOnlinePay(qModel, xmlPath, IsArriveAll);
                 }
                 if (Request.IsAjaxRequest())
                     return PartialView(CurrentPageUrl + name, model);
@@ -116,7 +116,7 @@ namespace Vacation.Controllers.Financial
                 {
                     ConfirmingList = _service.QueryOnlinePay(new OnlinePayQModel(), xmlPath, IsArrive0),
                     ConfirmedList = _service.QueryOnlinePay(new OnlinePayQModel(), xmlPath, IsArrive1),
-                    QueryList = _service.QueryOnlinePay(new OnlinePayQModel(), xmlPath, IsArrive9)
+                    QueryList = _service.QueryOnlinePay(new OnlinePayQModel(), xmlPath, IsArriveAll)
                 };
                 
                 return View(CurrentPageUrl + "OnlineConfirmingList.ascx", model);
