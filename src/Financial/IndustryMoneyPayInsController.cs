@@ -345,40 +345,40 @@ namespace Vacation.Controllers.Financial
                 //制表时间
                 strb.Replace("${TopPayDate}", System.DateTime.Now.ToString("yyyy-MM-dd"));
                 strb.Replace("${TopPayInCode}", strPayInCode);
-                decimal leave = 0;
+                decimal subtotal = 0;
                 //现金
-                leave = objList.Where(a => a.TypeName == "现金").Sum(a => a.AddSum).Value;
-                strb.Replace("${TopCash}", Rmb.ToRound(leave,2).ToString());
+                subtotal = objList.Where(a => a.TypeName == "现金").Sum(a => a.AddSum).Value;
+                strb.Replace("${TopCash}", Rmb.ToRound(subtotal,2).ToString());
                 //冲预付款
-                leave = objList.Where(a => a.TypeName == "冲预付款").Sum(a => a.AddSum).Value;
-                strb.Replace("${TopAdvance}", Rmb.ToRound(leave, 2).ToString());
+                subtotal = objList.Where(a => a.TypeName == "冲预付款").Sum(a => a.AddSum).Value;
+                strb.Replace("${TopAdvance}", Rmb.ToRound(subtotal, 2).ToString());
                 //月结欠款账单
-                leave = objList.Where(a => a.TypeName == "月结欠款账单").Sum(a => a.AddSum).Value;
-                strb.Replace("${TopMonthlyBalance}", Rmb.ToRound(leave, 2).ToString());
+                subtotal = objList.Where(a => a.TypeName == "月结欠款账单").Sum(a => a.AddSum).Value;
+                strb.Replace("${TopMonthlyBalance}", Rmb.ToRound(subtotal, 2).ToString());
                 //支票
-                leave = objList.Where(a => a.TypeName == "支票").Sum(a => a.AddSum).Value;
-                strb.Replace("${TopCheck}", Rmb.ToRound(leave, 2).ToString());
+                subtotal = objList.Where(a => a.TypeName == "支票").Sum(a => a.AddSum).Value;
+                strb.Replace("${TopCheck}", Rmb.ToRound(subtotal, 2).ToString());
                 //代金券
-                leave = objList.Where(a => a.TypeName == "代金券").Sum(a => a.AddSum).Value;
-                strb.Replace("${TopVoucher}", Rmb.ToRound(leave, 2).ToString());
+                subtotal = objList.Where(a => a.TypeName == "代金券").Sum(a => a.AddSum).Value;
+                strb.Replace("${TopVoucher}", Rmb.ToRound(subtotal, 2).ToString());
                 //内部担保
-                leave = objList.Where(a => a.TypeName == "内部担保").Sum(a => a.AddSum).Value;
-                strb.Replace("${TopEnsure}", Rmb.ToRound(leave, 2).ToString());
+                subtotal = objList.Where(a => a.TypeName == "内部担保").Sum(a => a.AddSum).Value;
+                strb.Replace("${TopEnsure}", Rmb.ToRound(subtotal, 2).ToString());
                 //银行转账
-                leave = objList.Where(a => a.TypeName == "银行转账").Sum(a => a.AddSum).Value;
-                strb.Replace("${TopBank}", Rmb.ToRound(leave, 2).ToString());
+                subtotal = objList.Where(a => a.TypeName == "银行转账").Sum(a => a.AddSum).Value;
+                strb.Replace("${TopBank}", Rmb.ToRound(subtotal, 2).ToString());
                 //支付宝
-                leave = objList.Where(a => a.TypeName == "支付宝").Sum(a => a.AddSum).Value;
-                strb.Replace("${TopAlipay}", Rmb.ToRound(leave, 2).ToString());
+                subtotal = objList.Where(a => a.TypeName == "支付宝").Sum(a => a.AddSum).Value;
+                strb.Replace("${TopAlipay}", Rmb.ToRound(subtotal, 2).ToString());
                 //信用卡
-                leave = objList.Where(a => a.TypeName == "信用卡").Sum(a => a.AddSum).Value;
-                strb.Replace("${TopCard}", Rmb.ToRound(leave, 2).ToString());
+                subtotal = objList.Where(a => a.TypeName == "信用卡").Sum(a => a.AddSum).Value;
+                strb.Replace("${TopCard}", Rmb.ToRound(subtotal, 2).ToString());
                 //财付通
-                leave = objList.Where(a => a.TypeName == "财付通").Sum(a => a.AddSum).Value;
-                strb.Replace("${TopTenPay}", Rmb.ToRound(leave, 2).ToString());
+                subtotal = objList.Where(a => a.TypeName == "财付通").Sum(a => a.AddSum).Value;
+                strb.Replace("${TopTenPay}", Rmb.ToRound(subtotal, 2).ToString());
                 //康辉旅游卡
-                leave = objList.Where(a => a.TypeName == "康辉旅游卡").Sum(a => a.AddSum).Value;
-                strb.Replace("${TopTravelCard}", Rmb.ToRound(leave, 2).ToString());
+                subtotal = objList.Where(a => a.TypeName == "康辉旅游卡").Sum(a => a.AddSum).Value;
+                strb.Replace("${TopTravelCard}", Rmb.ToRound(subtotal, 2).ToString());
                 //总计行号
                 var count = i + 4 + 7;
                 strb.Replace("${countIndex}", count.ToString());
