@@ -385,7 +385,7 @@ namespace Vacation.Controllers.Financial
                 strb.Replace("${TopAddSum}", Rmb.ToRound(objList.Sum(a => a.AddSum).Value,2).ToString());
                 //实收应收
                 strb.Replace("${TopSumReceivable}", Rmb.ToRound(objList.Sum(a => a.ReceiveRefundSum).Value,2).ToString());
-                //家款小计
+                //加款小计
                 strb.Replace("${TopJiaKuan}", Rmb.ToRound(objList.Sum(a => a.jiakuan).Value,2).ToString());
                 //合计
                 strb.Replace("${TopSum}", Rmb.ToRound(objList.Sum(a => a.AddSum).Value,2).ToString());
