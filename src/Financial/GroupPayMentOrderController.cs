@@ -113,9 +113,7 @@ namespace Vacation.Controllers.Financial
         }
         public string IsExist(string code)
         {
-            string result = "";
-
-            return result;
+            return "";
         }
 
         public ActionResult InitViewPage(string code, int back)

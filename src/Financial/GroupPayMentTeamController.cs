@@ -139,8 +139,7 @@ namespace Vacation.Controllers.Financial
 
         public string IsExist(string code)
         {
-            string a = "";
-            return a;
+            return "";
         }
         /// <summary>
         /// 查看页面
