@@ -137,8 +137,8 @@ namespace Vacation.Controllers.Financial
                     {
                         arrPayInCodes = new string[] { YesOrdersPayInCodes };
                     }
-                    var VTProceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
-                    VTProceedsRefundService.UpdateIsReceive(arrPayInCodes);
+                    var proceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
+                    proceedsRefundService.UpdateIsReceive(arrPayInCodes);
                 }
                 lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListAudit(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())
@@ -173,12 +173,12 @@ namespace Vacation.Controllers.Financial
                     {
                         arrPayInCodes = new string[] { YesOrdersPayInCodes };
                     }
-                    var VTProceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
-                    VTProceedsRefundService.UpdateIsPay(arrPayInCodes);
-                    var VTOrdersPayInService = new BELTETRA.Biz.Vacation.FinancialManager.VTOrdersPayInService();
-                    VTOrdersPayInService.DeleteForOrdersPayinCode(arrPayInCodes);
-                    var VTPayInService = new BELTETRA.Biz.Vacation.FinancialManager.VTPayInService();
-                    VTPayInService.UpdatePayInSum(PayInCode);
+                    var proceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
+                    proceedsRefundService.UpdateIsPay(arrPayInCodes);
+                    var ordersPayInService = new BELTETRA.Biz.Vacation.FinancialManager.VTOrdersPayInService();
+                    ordersPayInService.DeleteForOrdersPayinCode(arrPayInCodes);
+                    var payInService = new BELTETRA.Biz.Vacation.FinancialManager.VTPayInService();
+                    payInService.UpdatePayInSum(PayInCode);
                 }
                 lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListAudit(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())
@@ -277,8 +277,8 @@ namespace Vacation.Controllers.Financial
                         arrProceedsRefundCodes = new string[] { YesProceedsRefundCodes };
                     }
 
-                    var VTProceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
-                    VTProceedsRefundService.UpdateIsReceiveForProceedsRefundCode(arrProceedsRefundCodes);
+                    var proceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
+                    proceedsRefundService.UpdateIsReceiveForProceedsRefundCode(arrProceedsRefundCodes);
                 }
                 lstPayIn.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())
@@ -313,10 +313,10 @@ namespace Vacation.Controllers.Financial
                     {
                         arrProceedsRefundCodes = new string[] { YesProceedsRefundCodes };
                     }
-                    var VTProceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
-                    VTProceedsRefundService.UpdateIsPayForProceedsCode(arrProceedsRefundCodes);
-                    var VTOrdersPayInService = new BELTETRA.Biz.Vacation.FinancialManager.VTOrdersPayInService();
-                    VTOrdersPayInService.DeleteForProceedsRefundCode(arrProceedsRefundCodes);  //删除中间记录:收入总金额
+                    var proceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
+                    proceedsRefundService.UpdateIsPayForProceedsCode(arrProceedsRefundCodes);
+                    var ordersPayInService = new BELTETRA.Biz.Vacation.FinancialManager.VTOrdersPayInService();
+                    ordersPayInService.DeleteForProceedsRefundCode(arrProceedsRefundCodes);  //删除中间记录:收入总金额
                 }
                 lstPayIn.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())
