@@ -76,7 +76,7 @@ namespace Vacation.Controllers.Financial
         {
             PayInQModel model = new PayInQModel();
             string[]  codename = null;
-            string[] PayInReamrkList = null;
+            string[] PayInRemarkList = null;
             try
             {
                 xmlPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
@@ -96,14 +96,14 @@ namespace Vacation.Controllers.Financial
                     }
                     if (PayInReamrks.IndexOf('$') != -1)
                     {
-                        PayInReamrkList = PayInReamrks.Split('$');
+                        PayInRemarkList = PayInReamrks.Split('$');
                     }
                     else
                     {
-                        PayInReamrkList = new[] { PayInReamrks, };
+                        PayInRemarkList = new[] { PayInReamrks, };
                     }
                     //更具订单查询对账信息
-                    model.ProceedsList = _service.GetOrderByProceedsRefundCode(codename, PayInReamrkList);
+                    model.ProceedsList = _service.GetOrderByProceedsRefundCode(codename, PayInRemarkList);
 
                     if (Session["DMPayInCode"] != null)
                     {
