@@ -173,7 +173,7 @@ namespace Vacation.Controllers.Financial
                 {
                     resourcebalancemodel.SettleValue = xml.GetDictionary("SettledType", commContractmodel.SettledType.ToString());
                     resourcebalancemodel.AccountNum = commContractmodel.SettledNum;
-                    resourcebalancemodel.BackAccount = commContractmodel.BankAccount;
+                    resourcebalancemodel.BankAccount = commContractmodel.BankAccount;
                 }
                 //赋值币种汇率
                 HotResourcesModel resourcemodel = new HotResourcesModel();

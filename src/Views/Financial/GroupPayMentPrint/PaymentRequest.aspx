@@ -10,7 +10,7 @@
 <tr><th>金额</th><td id="money"><%= (b.DrawMoney ?? 0).ToString("0.00") %></td><th>金额大写</th><td id="moneyBig"><%= Html.Encode(b.DrawMoneyBig) %></td></tr>
 <tr><th>币种</th><td><%= b.CurrencyValue == null ? "" : Html.Encode(b.CurrencyValue.Value) %></td><th>汇率</th><td><%= b.ExchangeRate %></td></tr>
 <tr><th>付款方式</th><td><%= b.BalancetypeValue == null ? "" : Html.Encode(b.BalancetypeValue.Value) %></td><th>结算方式</th><td><%= b.SettleValue == null ? "" : Html.Encode(b.SettleValue.Value) %></td></tr>
-<tr><th>开户银行</th><td><%= Html.Encode(b.BackAccount) %></td><th>账号</th><td><%= Html.Encode(b.AccountNum) %></td></tr>
+<tr><th>开户银行</th><td><%= Html.Encode(b.BankAccount) %></td><th>账号</th><td><%= Html.Encode(b.AccountNum) %></td></tr>
 <tr><th>领款人</th><td><%= Html.Encode(b.EmployeeName) %></td><th>日期</th><td><%= DateTime.Now.ToString("yyyy-MM-dd") %></td></tr>
 </table>
 </body></html>

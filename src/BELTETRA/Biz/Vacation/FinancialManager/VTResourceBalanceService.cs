@@ -130,7 +130,7 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
             {
                 model.SettleValue = xml.GetDictionary("SettledType", contract.SettledType.ToString());
                 model.AccountNum = contract.SettledNum;
-                model.BackAccount = contract.BankAccount;
+                model.BankAccount = contract.BankAccount;
             }
             return model;
         }

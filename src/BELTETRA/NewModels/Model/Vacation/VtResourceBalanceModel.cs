@@ -66,6 +66,6 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string DrawMoneyBig { get; set; }
         public SysDictionary SettleValue { get; set; }
         public string AccountNum { get; set; }
-        public string BackAccount { get; set; }
+        public string BankAccount { get; set; }
     }
 }
