@@ -116,7 +116,7 @@ namespace Vacation.Controllers.Financial
                     model.VtResourceCheckModelNoPageList = _resourcecheckService.GetCheckListGroupNoPage(model.CrmSupplierModel, model.CommContractModel, model.VtResourceCheckModel, model.ProductManagerId);
                     // The totals and head counts are read back from the filter model after the
                     // queries have run, not summed in this method.
-                    model.TotalPay = model.VtResourceCheckModel.SumAcount;
+                    model.TotalPay = model.VtResourceCheckModel.SumAccount;
                     model.AdultsNumber = model.VtResourceCheckModel.SumAdultsNumber;
                     model.ChildrenNumber = model.VtResourceCheckModel.SumChildrenNumber;
                     // The currency label is taken from the first unpaged row only. It stays null

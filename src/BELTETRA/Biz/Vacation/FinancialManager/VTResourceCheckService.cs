@@ -145,7 +145,7 @@ namespace BELTETRA.Biz.Vacation.FinancialManager
                 list = db.Query<VtResourceCheckModel>(GroupSelect + " order by TeamNum, ResourcesCode", CheckArgs(supplier, contract, check, managerId)).ToList();
             if (check != null)
             {
-                check.SumAcount = list.Sum(m => m.TotalPrice ?? 0);
+                check.SumAccount = list.Sum(m => m.TotalPrice ?? 0);
                 check.SumAdultsNumber = list.Sum(m => m.AdultManNum);
                 check.SumChildrenNumber = list.Sum(m => m.ChildNum);
             }

@@ -50,7 +50,7 @@ namespace BELTETRA.NewModels.Model.Vacation
         public string OrdersDetailCode { get; set; }
         public BELTETRA.Core.Tools.SysDictionary IsGetMoneyValue { get; set; }
         /// <summary>查询条件下的合计（不存储）</summary>
-        public decimal? SumAcount { get; set; }
+        public decimal? SumAccount { get; set; }
         public int SumAdultsNumber { get; set; }
         public int SumChildrenNumber { get; set; }
     }
