@@ -38,7 +38,7 @@ namespace Vacation.Controllers.Financial
             resourceBalancedetailService = new VTResourceBalanceDetailService();
             teamservice = new TeamGroupService();
             teamdetailservice = new TeamGroupDetailService();
-            product = new ProductBaseInfoService();
+            productInfoService = new ProductBaseInfoService();
             teamcheckmanagerservice = new TeamCheckManagerService();
             supplierService = new CrmSupplierService();
             linkmanService = new CrmSupplierLinkManService(xmlPath);
@@ -54,7 +54,7 @@ namespace Vacation.Controllers.Financial
         TeamGroupService teamservice;
         TeamGroupDetailService teamdetailservice;
         VTResourceBalanceDetailService resourceBalancedetailService;
-        ProductBaseInfoService product;
+        ProductBaseInfoService productInfoService;
         TeamCheckManagerService teamcheckmanagerservice;
         CrmSupplierService supplierService;
         CrmSupplierLinkManService linkmanService;
@@ -187,7 +187,7 @@ namespace Vacation.Controllers.Financial
                     var tour = teamservice.GetTourInfoByTreamNum(resourceBalance.TeamNum);
                     HotInformationModel hot = new HotInformationModel();
                     hot.InformationCode = tour.ProductCode;
-                    tour.ProductName = product.GetInfoByCode(hot).InformationName;
+                    tour.ProductName = productInfoService.GetInfoByCode(hot).InformationName;
                     TeamCheckQModel tabDetail = teamcheckmanagerservice.GetTeamCheck(resourceBalance.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                     qmodel.TeamTotalAccounts = tabDetail.TeamTotalAccounts;
                     qmodel.TeamTotalPaid = tabDetail.TeamTotalPaid;

@@ -54,7 +54,7 @@ namespace Vacation.Controllers.Financial
         private BELTETRA.Biz.Vacation.GroupManager.TeamGroupService teamservice;
 
         //产品信息
-        private BELTETRA.Biz.Vacation.ProductBaseInfoService product;
+        private BELTETRA.Biz.Vacation.ProductBaseInfoService productInfoService;
 
         public GroupPayMentMonthController()
         {
@@ -84,7 +84,7 @@ namespace Vacation.Controllers.Financial
 
             teamservice = new BELTETRA.Biz.Vacation.GroupManager.TeamGroupService();
 
-            product = new BELTETRA.Biz.Vacation.ProductBaseInfoService();
+            productInfoService = new BELTETRA.Biz.Vacation.ProductBaseInfoService();
         }
 
         private void InitData()
@@ -151,7 +151,7 @@ namespace Vacation.Controllers.Financial
 
                     var teaminfo = teamservice.GetTourInfoByTreamNum(item.TeamNum);
                     product.InformationCode = teaminfo.ProductCode;
-                    item.ProductName = teaminfo.ProductName = this.product.GetInfoByCode(product).InformationName;
+                    item.ProductName = teaminfo.ProductName = productInfoService.GetInfoByCode(product).InformationName;
                 }
                 qmodel.ResourceBalanceModel.ResourceBalanceList=paylist;
 

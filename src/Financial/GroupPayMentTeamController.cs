@@ -30,7 +30,7 @@ namespace Vacation.Controllers.Financial
         VTOrdersService orderService;
         VTOrdersDetailService orderdetailService;
         EmployeeService employeeService;
-        ProductBaseInfoService product;
+        ProductBaseInfoService productInfoService;
         VTResourceCheckService resourcecheckService;
         TeamGroupService teamservice;
         TeamGroupDetailService teamdetailservice;
@@ -56,7 +56,7 @@ namespace Vacation.Controllers.Financial
             orderService = new VTOrdersService();
             orderdetailService = new VTOrdersDetailService();
             employeeService = new EmployeeService();
-            product = new ProductBaseInfoService();
+            productInfoService = new ProductBaseInfoService();
             resourcecheckService = new VTResourceCheckService();
             teamservice = new TeamGroupService();
             teamdetailservice = new TeamGroupDetailService();
@@ -169,7 +169,7 @@ namespace Vacation.Controllers.Financial
                 TeamGroupModel TourInfomodel = teamservice.GetTourInfoByTreamNum(model.TeamNum);
                 HotInformationModel info = new HotInformationModel();
                 info.InformationCode = TourInfomodel.ProductCode;
-                TourInfomodel.ProductName = product.GetInfoByCode(info).InformationName;
+                TourInfomodel.ProductName = productInfoService.GetInfoByCode(info).InformationName;
                 // These totals for accounts, paid, payable and pocket come from the team
                 // accounting of the settlement's team.
                 TeamCheckQModel team = teamcheckmanagerservice.GetTeamCheck(model.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
