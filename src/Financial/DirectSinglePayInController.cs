@@ -72,14 +72,14 @@ namespace Vacation.Controllers.Financial
         public ActionResult AddOrdersPayIn(string ProceedsRefundCodes)
         {
             PayInQModel model = new PayInQModel();
-            string[] wayList = null;
+            string[] codes = null;
             try
             {
                 if (ProceedsRefundCodes.Length > 1)
                 {
                     ProceedsRefundCodes = ProceedsRefundCodes.Substring(0, ProceedsRefundCodes.Length - 1);
-                    wayList = ProceedsRefundCodes.IndexOf('$') == -1 ? new[] { ProceedsRefundCodes } : ProceedsRefundCodes.Split('$');
-                    model.ProceedsList = _service.GetOrderByProceedsRefundCode(wayList);
+                    codes = ProceedsRefundCodes.IndexOf('$') == -1 ? new[] { ProceedsRefundCodes } : ProceedsRefundCodes.Split('$');
+                    model.ProceedsList = _service.GetOrderByProceedsRefundCode(codes);
                     if (Session["DSPayInCode"] != null)
                     {
                         model.PayInCode = Session["DSPayInCode"].ToString();
@@ -117,7 +117,7 @@ namespace Vacation.Controllers.Financial
             {
                 if (qModel.VtOrdersPayInModelList.Count > 0)
                 {
-                    int i = _service.UpdateOrdersPayIn(qModel);
+                    _service.UpdateOrdersPayIn(qModel);
                     Session["DSPayInCode"] = null;
                 }
 
@@ -225,8 +225,7 @@ namespace Vacation.Controllers.Financial
             {
                 foreach (System.Reflection.PropertyInfo pi in pList)
                 {
-                    System.Reflection.PropertyInfo propertyInfo = pi;
-                    strTemp.Append(propertyInfo.GetValue(obj, null)).Append("\t");
+                    strTemp.Append(pi.GetValue(obj, null)).Append("\t");
                 }
                 strTemp.Append("\n");
             }

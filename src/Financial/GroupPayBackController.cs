@@ -20,15 +20,15 @@ namespace Vacation.Controllers.Financial
 {
     public class GroupPayBackController : BELTETRA.Web.MVC.Controllers.BaseController
     {
-        private GroupPaymentManageService _session;
+        private GroupPaymentManageService _groupPaymentService;
 
-        private OrderTravellManagerService _session2;
+        private OrderTravellManagerService _orderTravellerService;
 
         public GroupPayBackController()
         {
             string xmlPath = HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml");
-            _session = new GroupPaymentManageService();
-            _session2 = new OrderTravellManagerService();
+            _groupPaymentService = new GroupPaymentManageService();
+            _orderTravellerService = new OrderTravellManagerService();
             resourceBalanceService = new VTResourceBalanceService();
             orderService = new VTOrdersService();
             orderdetailService = new VTOrdersDetailService();
@@ -38,7 +38,7 @@ namespace Vacation.Controllers.Financial
             resourceBalancedetailService = new VTResourceBalanceDetailService();
             teamservice = new TeamGroupService();
             teamdetailservice = new TeamGroupDetailService();
-            product = new ProductBaseInfoService();
+            productInfoService = new ProductBaseInfoService();
             teamcheckmanagerservice = new TeamCheckManagerService();
             supplierService = new CrmSupplierService();
             linkmanService = new CrmSupplierLinkManService(xmlPath);
@@ -54,7 +54,7 @@ namespace Vacation.Controllers.Financial
         TeamGroupService teamservice;
         TeamGroupDetailService teamdetailservice;
         VTResourceBalanceDetailService resourceBalancedetailService;
-        ProductBaseInfoService product;
+        ProductBaseInfoService productInfoService;
         TeamCheckManagerService teamcheckmanagerservice;
         CrmSupplierService supplierService;
         CrmSupplierLinkManService linkmanService;
@@ -162,9 +162,8 @@ namespace Vacation.Controllers.Financial
                     }
                     //获取对账Ids
                     qmodel.ResourceCheckList = resourcecheckService.GetCheckListGroupNoPageByResourceDrawCode(resourceBalance.ResourceDrawCode).ToList();
-                    foreach (VtResourceCheckModel listitem in qmodel.ResourceCheckList)
+                    foreach (VtResourceCheckModel m in qmodel.ResourceCheckList)
                     {
-                        VtResourceCheckModel m = listitem;
                         m.ResourcesTypeValue = xmlHelper.GetDictionary("ResourcesType", m.ResourcesType.ToString());
                         m.CurrencyValue = xmlHelper.GetDictionary("ResourcesCurrencyType", m.Currency.ToString());
                     }
@@ -188,7 +187,7 @@ namespace Vacation.Controllers.Financial
                     var tour = teamservice.GetTourInfoByTreamNum(resourceBalance.TeamNum);
                     HotInformationModel hot = new HotInformationModel();
                     hot.InformationCode = tour.ProductCode;
-                    tour.ProductName = product.GetInfoByCode(hot).InformationName;
+                    tour.ProductName = productInfoService.GetInfoByCode(hot).InformationName;
                     TeamCheckQModel tabDetail = teamcheckmanagerservice.GetTeamCheck(resourceBalance.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                     qmodel.TeamTotalAccounts = tabDetail.TeamTotalAccounts;
                     qmodel.TeamTotalPaid = tabDetail.TeamTotalPaid;
@@ -202,9 +201,8 @@ namespace Vacation.Controllers.Financial
                     qmodel.TeamGroupDetailModel = teamdetail;
                     //获取对账Ids
                     qmodel.ResourceCheckList = resourcecheckService.GetCheckListGroupNoPageByResourceDrawCode(resourceBalance.ResourceDrawCode).ToList();
-                    foreach (VtResourceCheckModel listitem in qmodel.ResourceCheckList)
+                    foreach (VtResourceCheckModel m in qmodel.ResourceCheckList)
                     {
-                        VtResourceCheckModel m = listitem;
                         m.ResourcesTypeValue = xmlHelper.GetDictionary("ResourcesType", m.ResourcesType.ToString());
                         m.CurrencyValue = xmlHelper.GetDictionary("ResourcesCurrencyType", m.Currency.ToString());
                     }
@@ -242,7 +240,6 @@ namespace Vacation.Controllers.Financial
         {
             try
             {
-                ResourceBalanceQModel qmodel = new ResourceBalanceQModel();
                 //修改付款单
                 var resourceBalance = resourceBalanceService.GetResourceBalanceModel(code);
                 if (resourceBalance.DrawState == 1)
@@ -259,31 +256,30 @@ namespace Vacation.Controllers.Financial
                     IList<VtResourceBalanceDetailModel> resourceBalanceDetailList = resourceBalancedetailService.GetList(code);
                     foreach (var item in resourceBalanceDetailList)
                     {
-                        var tem = item;
                         //修改对账单
-                        VtResourceCheckModel restourceCheck = resourcecheckService.GetResourceCheck(tem.ResourceCheckCode);
-                        if (restourceCheck.TotalPayable != null)//对账单应付
+                        VtResourceCheckModel resourceCheck = resourcecheckService.GetResourceCheck(item.ResourceCheckCode);
+                        if (resourceCheck.TotalPayable != null)//对账单应付
                         {
                             //修改对账单应收
-                            restourceCheck.TotalPocket = restourceCheck.TotalPayable;
-                            restourceCheck.BalanceState = 2;
+                            resourceCheck.TotalPocket = resourceCheck.TotalPayable;
+                            resourceCheck.BalanceState = 2;
                         }
                         //判断付了多少钱（本单付款后才记为已付，在此加上）
                         var dkje = resourceBalanceService.GetPaybackList(resourceBalance.OrdersDetailCode).Select((a) => a.DrawMoney).Sum() + resourceBalance.DrawMoney;
-                        if (restourceCheck.TotalPayable == dkje)
+                        if (resourceCheck.TotalPayable == dkje)
                         {
                             //更改对账支付标识
-                            restourceCheck.BalanceState = 2;
+                            resourceCheck.BalanceState = 2;
                         }
                         else
                         {
-                            restourceCheck.BalanceState = 1;
+                            resourceCheck.BalanceState = 1;
                         }
-                        resourcecheckService.UpdateVtResourceById(restourceCheck);
+                        resourcecheckService.UpdateVtResourceById(resourceCheck);
 
                         //修改团号应收（整单只减一次，在最后一行）
                         VtOrdersModel ordersModel = orderService.GetOrdersByCode(resourceBalance.OrdersCode);
-                        if (ordersModel != null && tem == resourceBalanceDetailList.Last())
+                        if (ordersModel != null && item == resourceBalanceDetailList.Last())
                         {
                             if (ordersModel.TotalPocket != null)
                             {
@@ -294,7 +290,7 @@ namespace Vacation.Controllers.Financial
 
                         //修改数量应收
                         VtOrdersDetailModel ordersDetailModel = orderdetailService.GetVtOrdersDetailByOrderDetailCode(resourceBalance.OrdersDetailCode);
-                        if (ordersDetailModel != null && tem == resourceBalanceDetailList.Last())
+                        if (ordersDetailModel != null && item == resourceBalanceDetailList.Last())
                         {
                             if (ordersDetailModel.TotalPocket != null)
                             {
@@ -312,25 +308,24 @@ namespace Vacation.Controllers.Financial
                     IList<VtResourceBalanceDetailModel> resourceBalanceDetailList = resourceBalancedetailService.GetList(code);
                     foreach (var item in resourceBalanceDetailList)
                     {
-                        var tem = item;
                         //修改对账单
-                        VtResourceCheckModel restourceCheck = resourcecheckService.GetResourceCheck(tem.ResourceCheckCode);
+                        VtResourceCheckModel resourceCheck = resourcecheckService.GetResourceCheck(item.ResourceCheckCode);
 
                         //更改对账支付标识
-                        if (restourceCheck.TotalPayable != null)//对账单应付
+                        if (resourceCheck.TotalPayable != null)//对账单应付
                         {
                             //修改对账单应收
-                            restourceCheck.TotalPocket = restourceCheck.TotalPayable;
-                            restourceCheck.BalanceState = 2;
+                            resourceCheck.TotalPocket = resourceCheck.TotalPayable;
+                            resourceCheck.BalanceState = 2;
                         }
-                        resourcecheckService.UpdateVtResourceById(restourceCheck);
+                        resourcecheckService.UpdateVtResourceById(resourceCheck);
 
 
                         #region 修改团应付团总数
 
                         //修改团号应收（每单只减一次，在该单最后一行）
-                        VtOrdersModel ordersModel = orderService.GetOrdersByCode(restourceCheck.OrdersCode);
-                        if (ordersModel != null && tem == resourceBalanceDetailList.Last(d => d.OrdersCode == tem.OrdersCode))
+                        VtOrdersModel ordersModel = orderService.GetOrdersByCode(resourceCheck.OrdersCode);
+                        if (ordersModel != null && item == resourceBalanceDetailList.Last(d => d.OrdersCode == item.OrdersCode))
                         {
                             if (ordersModel.TotalPocket != null)
                             {
@@ -340,8 +335,8 @@ namespace Vacation.Controllers.Financial
                         }
 
                         //修改数量应收
-                        VtOrdersDetailModel ordersDetailModel = orderdetailService.GetVtOrdersDetailByOrderDetailCode(restourceCheck.OrdersDetailCode);
-                        if (ordersDetailModel != null && tem == resourceBalanceDetailList.Last(d => d.OrdersCode == tem.OrdersCode))
+                        VtOrdersDetailModel ordersDetailModel = orderdetailService.GetVtOrdersDetailByOrderDetailCode(resourceCheck.OrdersDetailCode);
+                        if (ordersDetailModel != null && item == resourceBalanceDetailList.Last(d => d.OrdersCode == item.OrdersCode))
                         {
                             if (ordersDetailModel.TotalPocket != null)
                             {

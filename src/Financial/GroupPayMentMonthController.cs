@@ -17,9 +17,9 @@ namespace Vacation.Controllers.Financial
 {
     public class GroupPayMentMonthController : BaseController
     {
-        private BELTETRA.Biz.Vacation.FinancialManager.MangerService.GroupPaymentManageService _session;
+        private BELTETRA.Biz.Vacation.FinancialManager.MangerService.GroupPaymentManageService _groupPaymentService;
 
-        private BELTETRA.Biz.Vacation.GroupManager.MangerService.OrderTravellManagerService _session2;
+        private BELTETRA.Biz.Vacation.GroupManager.MangerService.OrderTravellManagerService _orderTravellerService;
 
         //VT_ResourceBalance
         private BELTETRA.Biz.Vacation.FinancialManager.VTResourceBalanceService resourceBalanceService;
@@ -54,13 +54,13 @@ namespace Vacation.Controllers.Financial
         private BELTETRA.Biz.Vacation.GroupManager.TeamGroupService teamservice;
 
         //产品信息
-        private BELTETRA.Biz.Vacation.ProductBaseInfoService product;
+        private BELTETRA.Biz.Vacation.ProductBaseInfoService productInfoService;
 
         public GroupPayMentMonthController()
         {
             string path = System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml");
-            _session = new BELTETRA.Biz.Vacation.FinancialManager.MangerService.GroupPaymentManageService();
-            _session2 = new BELTETRA.Biz.Vacation.GroupManager.MangerService.OrderTravellManagerService();
+            _groupPaymentService = new BELTETRA.Biz.Vacation.FinancialManager.MangerService.GroupPaymentManageService();
+            _orderTravellerService = new BELTETRA.Biz.Vacation.GroupManager.MangerService.OrderTravellManagerService();
 
             resourceBalanceService = new BELTETRA.Biz.Vacation.FinancialManager.VTResourceBalanceService();
 
@@ -84,7 +84,7 @@ namespace Vacation.Controllers.Financial
 
             teamservice = new BELTETRA.Biz.Vacation.GroupManager.TeamGroupService();
 
-            product = new BELTETRA.Biz.Vacation.ProductBaseInfoService();
+            productInfoService = new BELTETRA.Biz.Vacation.ProductBaseInfoService();
         }
 
         private void InitData()
@@ -151,7 +151,7 @@ namespace Vacation.Controllers.Financial
 
                     var teaminfo = teamservice.GetTourInfoByTreamNum(item.TeamNum);
                     product.InformationCode = teaminfo.ProductCode;
-                    item.ProductName = teaminfo.ProductName = this.product.GetInfoByCode(product).InformationName;
+                    item.ProductName = teaminfo.ProductName = productInfoService.GetInfoByCode(product).InformationName;
                 }
                 qmodel.ResourceBalanceModel.ResourceBalanceList=paylist;
 
@@ -267,8 +267,7 @@ namespace Vacation.Controllers.Financial
         /// <returns></returns>
         public string GetSum(string code)
         {
-            decimal sum = new decimal(0);
-            var qmodel = new ResourceBalanceQModel();
+            decimal sum = 0;
             
             var codes=code.Split(',');
             foreach (var item in codes)
@@ -308,7 +307,6 @@ namespace Vacation.Controllers.Financial
         {
             try
             {
-                var qmodel = new BELTETRA.NewModels.QModel.Vacation.FinancialQModel.ResourceBalanceQModel();
                 var itemmodel = resourceBalanceService.GetResourceBalanceModel(code);
                 if (itemmodel.DrawState == 0)
                 {
@@ -351,7 +349,6 @@ namespace Vacation.Controllers.Financial
         {
             try
             {
-                var qmodel = new BELTETRA.NewModels.QModel.Vacation.FinancialQModel.ResourceBalanceQModel();
                 var codes = code.Split(',');
                 foreach (var item in codes)
                 {
@@ -370,8 +367,7 @@ namespace Vacation.Controllers.Financial
 
                                 foreach (var itemdetail in detaillist)
                                 {
-                                    BELTETRA.NewModels.Model.Vacation.VtResourceBalanceDetailModel detailmodel = itemdetail;
-                                    BELTETRA.NewModels.Model.Vacation.VtResourceCheckModel checkmodel = resourcecheckService.GetResourceCheck(detailmodel.ResourceCheckCode);
+                                    BELTETRA.NewModels.Model.Vacation.VtResourceCheckModel checkmodel = resourcecheckService.GetResourceCheck(itemdetail.ResourceCheckCode);
                                     if (checkmodel.TotalPayable != null)
                                     {
                                         checkmodel.TotalPocket = checkmodel.TotalPayable;
@@ -386,8 +382,7 @@ namespace Vacation.Controllers.Financial
 
                                 foreach (var itemdetail in detaillist)
                                 {
-                                    BELTETRA.NewModels.Model.Vacation.VtResourceBalanceDetailModel detailmodel = itemdetail;
-                                    BELTETRA.NewModels.Model.Vacation.VtResourceCheckModel checkmodel = resourcecheckService.GetResourceCheck(detailmodel.ResourceCheckCode);
+                                    BELTETRA.NewModels.Model.Vacation.VtResourceCheckModel checkmodel = resourcecheckService.GetResourceCheck(itemdetail.ResourceCheckCode);
                                     if (checkmodel.TotalPayable != null)
                                     {
                                         checkmodel.TotalPocket = checkmodel.TotalPayable;

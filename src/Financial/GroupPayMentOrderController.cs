@@ -22,8 +22,8 @@ namespace Vacation.Controllers.Financial
 {
     public class GroupPayMentOrderController : BaseController
     {
-        private GroupPaymentManageService _session = null;
-        private OrderTravellManagerService _session2 = null;
+        private GroupPaymentManageService _groupPaymentService = null;
+        private OrderTravellManagerService _orderTravellerService = null;
         VTResourceBalanceService resourceBalanceService = null;
         VTOrdersService orderService = null;
         VTOrdersDetailService orderdetailService = null;
@@ -41,8 +41,8 @@ namespace Vacation.Controllers.Financial
         {
             //加载配置文件
             var xmlUrl = System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml");
-            _session = new GroupPaymentManageService();
-            _session2 = new OrderTravellManagerService();
+            _groupPaymentService = new GroupPaymentManageService();
+            _orderTravellerService = new OrderTravellManagerService();
             resourceBalanceService = new VTResourceBalanceService();
             orderService = new VTOrdersService();
             orderdetailService = new VTOrdersDetailService();
@@ -71,13 +71,13 @@ namespace Vacation.Controllers.Financial
                 InitData();
                 if (qmodel.ResourceBalanceModel == null)
                 {
-                    var modle = new VtResourceBalanceModel();
-                    modle.FundType = 1;//系统默认为门市
-                    modle.PayType = 4;
-                    modle.FinancingType = -1;
+                    var model = new VtResourceBalanceModel();
+                    model.FundType = 1;//系统默认为门市
+                    model.PayType = 4;
+                    model.FinancingType = -1;
                     qmodel.PagedSetting.PagedIndex = 1;
                     qmodel.PagedSetting.PagedSize = 10;
-                    qmodel.ResourceBalanceModel = modle;
+                    qmodel.ResourceBalanceModel = model;
                 }
                 else
                 {
@@ -113,9 +113,7 @@ namespace Vacation.Controllers.Financial
         }
         public string IsExist(string code)
         {
-            string result = "";
-
-            return result;
+            return "";
         }
 
         public ActionResult InitViewPage(string code, int back)
@@ -154,18 +152,18 @@ namespace Vacation.Controllers.Financial
                 }
                 //对账单信息 
                 rmodel.ResourceCheckList = resourcecheckService.GetCheckListGroupNoPageByResourceDrawCode(model.ResourceDrawCode).ToList();
-                foreach (var id in rmodel.ResourceCheckList)
+                foreach (var check in rmodel.ResourceCheckList)
                 {
-                    id.ResourcesTypeValue = tool.GetDictionary("ResourcesType", id.ResourcesType.ToString());
-                    id.CurrencyValue = tool.GetDictionary("ResourcesCurrencyType", id.Currency.ToString());
+                    check.ResourcesTypeValue = tool.GetDictionary("ResourcesType", check.ResourcesType.ToString());
+                    check.CurrencyValue = tool.GetDictionary("ResourcesCurrencyType", check.Currency.ToString());
                     HotResourcesModel rModel = new HotResourcesModel();
                     rModel.Exchange_rate = 1;
-                    if (id.ResourcesCode != "null")
+                    if (check.ResourcesCode != "null")
                     {
-                        rModel.ResourcesCode = id.ResourcesCode;
+                        rModel.ResourcesCode = check.ResourcesCode;
                         rModel = resourceservice.GetHotResourcesByCode(rModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                     }
-                    id.ExchangeRate = rModel.Exchange_rate;
+                    check.ExchangeRate = rModel.Exchange_rate;
                 }
                 var sum = rmodel.ResourceCheckList.Sum(a => a.TotalPayable);
                 if (sum != null)
@@ -201,7 +199,6 @@ namespace Vacation.Controllers.Financial
         {
             try
             {
-                ResourceBalanceQModel qmoel = new ResourceBalanceQModel();
 
                 var resourcebalance = resourceBalanceService.GetResourceBalanceModel(code);
                 if (resourcebalance.DrawState == 0)
@@ -211,9 +208,9 @@ namespace Vacation.Controllers.Financial
                     resourcebalance.DrawState = 1;
                     //===更改账款的支付情况====
                     IList<VtResourceBalanceDetailModel> payList = resourceBalancedetailService.GetList(code);
-                    foreach (var modle in payList)
+                    foreach (var detail in payList)
                     {
-                        VtResourceCheckModel checkModel = resourcecheckService.GetResourceCheck(modle.ResourceCheckCode);
+                        VtResourceCheckModel checkModel = resourcecheckService.GetResourceCheck(detail.ResourceCheckCode);
                         if (checkModel.TotalPayable != null)
                         {
                             //多个账款时各付其应付

@@ -24,13 +24,13 @@ namespace Vacation.Controllers.Financial
 {
     public class GroupPayMentTeamController : BaseController
     {
-        GroupPaymentManageService _session;//团审批
-        OrderTravellManagerService _session2;//订单
+        GroupPaymentManageService _groupPaymentService;//团审批
+        OrderTravellManagerService _orderTravellerService;//订单
         VTResourceBalanceService resourceBalanceService;
         VTOrdersService orderService;
         VTOrdersDetailService orderdetailService;
         EmployeeService employeeService;
-        ProductBaseInfoService product;
+        ProductBaseInfoService productInfoService;
         VTResourceCheckService resourcecheckService;
         TeamGroupService teamservice;
         TeamGroupDetailService teamdetailservice;
@@ -40,7 +40,7 @@ namespace Vacation.Controllers.Financial
         CrmSupplierLinkManService linkmanService;
 
         CommContractService contractService;
-        TeamCheckManagerService _teamsession;
+        TeamCheckManagerService _teamCheckService;
         ResourceService resourceservice;
         /// <summary>
         /// Each controller instance builds its own service objects.
@@ -50,13 +50,13 @@ namespace Vacation.Controllers.Financial
             // Dictionary.xml under the site root is the lookup source for all code-to-text values.
             // The contact service is given its path when built.
             string xmlPath = System.Web.HttpContext.Current.Server.MapPath("~/XMLDocument/Dictionary.xml");
-            _session = new GroupPaymentManageService();
-            _session2 = new OrderTravellManagerService();
+            _groupPaymentService = new GroupPaymentManageService();
+            _orderTravellerService = new OrderTravellManagerService();
             resourceBalanceService = new VTResourceBalanceService();
             orderService = new VTOrdersService();
             orderdetailService = new VTOrdersDetailService();
             employeeService = new EmployeeService();
-            product = new ProductBaseInfoService();
+            productInfoService = new ProductBaseInfoService();
             resourcecheckService = new VTResourceCheckService();
             teamservice = new TeamGroupService();
             teamdetailservice = new TeamGroupDetailService();
@@ -64,7 +64,7 @@ namespace Vacation.Controllers.Financial
             supplierService = new CrmSupplierService();
             linkmanService = new CrmSupplierLinkManService(xmlPath);
             contractService = new CommContractService();
-            _teamsession = new TeamCheckManagerService();
+            _teamCheckService = new TeamCheckManagerService();
             resourceBalancedetailService = new VTResourceBalanceDetailService();
             resourceservice = new ResourceService();
         }
@@ -139,8 +139,7 @@ namespace Vacation.Controllers.Financial
 
         public string IsExist(string code)
         {
-            string a = "";
-            return a;
+            return "";
         }
         /// <summary>
         /// 查看页面
@@ -170,7 +169,7 @@ namespace Vacation.Controllers.Financial
                 TeamGroupModel TourInfomodel = teamservice.GetTourInfoByTreamNum(model.TeamNum);
                 HotInformationModel info = new HotInformationModel();
                 info.InformationCode = TourInfomodel.ProductCode;
-                TourInfomodel.ProductName = product.GetInfoByCode(info).InformationName;
+                TourInfomodel.ProductName = productInfoService.GetInfoByCode(info).InformationName;
                 // These totals for accounts, paid, payable and pocket come from the team
                 // accounting of the settlement's team.
                 TeamCheckQModel team = teamcheckmanagerservice.GetTeamCheck(model.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
@@ -191,22 +190,22 @@ namespace Vacation.Controllers.Financial
                 // The team accounting record is looked up by team number. When none exists, an
                 // operation record with OpState 10 is logged first, then the record is created and
                 // read back, so CheckCode below comes from a stored row.
-                teamcheck = _teamsession.GetTeamCheck(model.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                teamcheck.TeamCheckModel = _teamsession.ExistTeamCheck(model.TeamNum);
+                teamcheck = _teamCheckService.GetTeamCheck(model.TeamNum, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                teamcheck.TeamCheckModel = _teamCheckService.ExistTeamCheck(model.TeamNum);
                 if (teamcheck.TeamCheckModel == null)
                 {
-                    _teamsession.AddTeamOperateRecord(new TeamOperateRecordModel()
+                    _teamCheckService.AddTeamOperateRecord(new TeamOperateRecordModel()
                     {
                         TeamNum = model.TeamNum,
                         OpState = 10,
                         OperatorContent = "制作单团核算"
                     });
-                    _teamsession.AddTeamCheck(teamcheck);
-                    teamcheck.TeamCheckModel = _teamsession.ExistTeamCheck(model.TeamNum);
+                    _teamCheckService.AddTeamCheck(teamcheck);
+                    teamcheck.TeamCheckModel = _teamCheckService.ExistTeamCheck(model.TeamNum);
                 }
                 // CheckCode is read from the re-fetched record, which must exist after the create
                 // step above.
-                teamcheck.TeamCheckRemarksList = _teamsession.GetTeamCheckRemarks(teamcheck.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                teamcheck.TeamCheckRemarksList = _teamCheckService.GetTeamCheckRemarks(teamcheck.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qmodel.TeamCheckQModel = teamcheck;
 
                 // The resource checks are those drawn under this settlement's draw code, loaded
@@ -260,7 +259,6 @@ namespace Vacation.Controllers.Financial
             try
             {
                 XMLTools xmltools = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                ResourceBalanceQModel qmodel = new ResourceBalanceQModel();
                 VtResourceBalanceModel model = resourceBalanceService.GetResourceBalanceModel(code);
                 // Only a settlement with DrawState 0 is changed. A repeat call on a settlement
                 // already at 1 returns the same success text and touches nothing, so paying twice

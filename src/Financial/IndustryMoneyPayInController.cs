@@ -146,7 +146,7 @@ namespace Vacation.Controllers.Financial
             {
                 if (qModel.VtOrdersPayInModelList.Count > 0)
                 {
-                    var PayInCode = _service.UpdateOrdersPayIn(qModel);
+                    _service.UpdateOrdersPayIn(qModel);
                     Session["IMPayInCode"] = null;
                 }
                 return RedirectToAction("SearchPayIn", new PayInQModel());
@@ -264,8 +264,7 @@ namespace Vacation.Controllers.Financial
             {
                 foreach (PropertyInfo pro in columnList)
                 {
-                    property = pro;
-                    sbExcel.Append(property.GetValue(model, null)).Append("\t");
+                    sbExcel.Append(pro.GetValue(model, null)).Append("\t");
                 }
                 sbExcel.Append("\n");
             }

@@ -18,7 +18,7 @@ namespace Vacation.Controllers.Financial
         private OnlinePayManageService _service = null;
         private int IsArrive0 = 0;  //确认中
         private int IsArrive1 = 1;  //已确认
-        private int IsArrive9 = -1;  //查询
+        private int IsArriveAll = -1;  //查询
         private string xmlPath = "";
 
         public OnlinePayController()
@@ -36,7 +36,7 @@ namespace Vacation.Controllers.Financial
                 {
                     ConfirmingList = _service.QueryOnlinePay(qModel, xmlPath, IsArrive0),
                     ConfirmedList = _service.QueryOnlinePay(qModel, xmlPath, IsArrive1),
-                    QueryList = _service.QueryOnlinePay(qModel, xmlPath, IsArrive9)
+                    QueryList = _service.QueryOnlinePay(qModel, xmlPath, IsArriveAll)
                 };
                 return View(CurrentPageUrl + "OnlinePayIndex.aspx", model);
             }
@@ -62,27 +62,27 @@ namespace Vacation.Controllers.Financial
             string pagename = "OnlinePayIndex.aspx";
             try
             {
-                int isMoney = qModel.QueryIsArrive;
-                if (isMoney == IsArrive0)
+                int isArrive = qModel.QueryIsArrive;
+                if (isArrive == IsArrive0)
                 {
-                    model.ConfirmingList = _service.QueryOnlinePay(qModel, xmlPath, isMoney);
+                    model.ConfirmingList = _service.QueryOnlinePay(qModel, xmlPath, isArrive);
                     name = "OnlineConfirmingList.ascx";
                 }
-                else if (isMoney == IsArrive1)
+                else if (isArrive == IsArrive1)
                 {
-                    model.ConfirmedList = _service.QueryOnlinePay(qModel, xmlPath, isMoney);
+                    model.ConfirmedList = _service.QueryOnlinePay(qModel, xmlPath, isArrive);
                     name = "OnlineConfirmedList.ascx";
                 }
-                else if (isMoney == IsArrive9)
+                else if (isArrive == IsArriveAll)
                 {
-                    model.QueryList = _service.QueryOnlinePay(qModel, xmlPath, isMoney);
+                    model.QueryList = _service.QueryOnlinePay(qModel, xmlPath, isArrive);
                     name = "Query.ascx";
                 }
                 else
                 {
                     model.ConfirmingList = _service.QueryOnlinePay(qModel, xmlPath, IsArrive0);
                     model.ConfirmedList = _service.QueryOnlinePay(qModel, xmlPath, IsArrive1);
-                    model.QueryList = _service.QueryOnlinePay(qModel, xmlPath, IsArrive9);
+                    model.QueryList = _service.QueryOnlinePay(qModel, xmlPath, IsArriveAll);
                 }
                 if (Request.IsAjaxRequest())
                     return PartialView(CurrentPageUrl + name, model);
@@ -103,20 +103,20 @@ namespace Vacation.Controllers.Financial
         {
             xmlPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
             InitData();
-            string[] wayList = null;
+            string[] tradeNos = null;
             try
             {
                 if (YesTradeNos.Length > 1)
                 {
                     YesTradeNos = YesTradeNos.Substring(0, YesTradeNos.Length - 1);
-                    wayList = YesTradeNos.IndexOf('$') == -1 ? new[] { YesTradeNos } : YesTradeNos.Split('$');
-                    _service.UpdateDaoZhangStatuAll(wayList);
+                    tradeNos = YesTradeNos.IndexOf('$') == -1 ? new[] { YesTradeNos } : YesTradeNos.Split('$');
+                    _service.UpdateDaoZhangStatusAll(tradeNos);
                 }
                 OnlinePayQModel model = new OnlinePayQModel
                 {
                     ConfirmingList = _service.QueryOnlinePay(new OnlinePayQModel(), xmlPath, IsArrive0),
                     ConfirmedList = _service.QueryOnlinePay(new OnlinePayQModel(), xmlPath, IsArrive1),
-                    QueryList = _service.QueryOnlinePay(new OnlinePayQModel(), xmlPath, IsArrive9)
+                    QueryList = _service.QueryOnlinePay(new OnlinePayQModel(), xmlPath, IsArriveAll)
                 };
                 
                 return View(CurrentPageUrl + "OnlineConfirmingList.ascx", model);
@@ -139,7 +139,7 @@ namespace Vacation.Controllers.Financial
             xmlPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
             try
             {
-                _service.UpdateDaoZhangStatu(model);
+                _service.UpdateDaoZhangStatus(model);
                 model = _service.GetPayNewOrderNoByPayInCode(model, IsArrive1, xmlPath);
                 return View(CurrentPageUrl + "DetailOnlineConfirming.aspx", model);
             }

@@ -169,7 +169,7 @@ namespace Vacation.Controllers.Financial
                 // leaves the batch open.
                 if (qModel.VtOrdersPayInModelList.Count > 0)
                 {
-                    int updateNum = _service.UpdateOrdersPayIn(qModel);
+                    _service.UpdateOrdersPayIn(qModel);
 
                     // Clearing the session makes the next addition start a new batch.
                     Session["PayInCode"] = null;
@@ -313,10 +313,9 @@ namespace Vacation.Controllers.Financial
             {
                 foreach (PropertyInfo info in allProperty)
                 {
-                    pi = info;
                     // A null value appends nothing, which leaves an empty cell while the tab keeps
                     // the columns aligned.
-                    strbui.Append(pi.GetValue(t, null)).Append("\t");
+                    strbui.Append(info.GetValue(t, null)).Append("\t");
 
                 }
                 strbui.Append("\n");

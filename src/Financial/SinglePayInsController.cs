@@ -137,10 +137,10 @@ namespace Vacation.Controllers.Financial
                     {
                         arrPayInCodes = new string[] { YesOrdersPayInCodes };
                     }
-                    var VTProceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
-                    VTProceedsRefundService.UpdateIsReveice(arrPayInCodes);
+                    var proceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
+                    proceedsRefundService.UpdateIsReceive(arrPayInCodes);
                 }
-                lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListAduit(lstPayIn, xmlPath);
+                lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListAudit(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())
                     return PartialView(CurrentPageUrl + "DetailMoneyConfirmingList.ascx", lstPayIn);
                 else
@@ -173,14 +173,14 @@ namespace Vacation.Controllers.Financial
                     {
                         arrPayInCodes = new string[] { YesOrdersPayInCodes };
                     }
-                    var VTProceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
-                    VTProceedsRefundService.UpdateIsPay(arrPayInCodes);
-                    var VTOrdersPayInService = new BELTETRA.Biz.Vacation.FinancialManager.VTOrdersPayInService();
-                    VTOrdersPayInService.DeleteForOrdersPayinCode(arrPayInCodes);
-                    var VTPayInService = new BELTETRA.Biz.Vacation.FinancialManager.VTPayInService();
-                    VTPayInService.UpdatePayInSum(PayInCode);
+                    var proceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
+                    proceedsRefundService.UpdateIsPay(arrPayInCodes);
+                    var ordersPayInService = new BELTETRA.Biz.Vacation.FinancialManager.VTOrdersPayInService();
+                    ordersPayInService.DeleteForOrdersPayinCode(arrPayInCodes);
+                    var payInService = new BELTETRA.Biz.Vacation.FinancialManager.VTPayInService();
+                    payInService.UpdatePayInSum(PayInCode);
                 }
-                lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListAduit(lstPayIn, xmlPath);
+                lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListAudit(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())
                     return PartialView(CurrentPageUrl + "DetailMoneyConfirmingList.ascx", lstPayIn);
                 else
@@ -197,22 +197,22 @@ namespace Vacation.Controllers.Financial
         /// </summary>
         public ActionResult DetailCommon(string PayInCode, int payInState)
         {
-            string cshtml = "DetailQuery.aspx";
+            string viewName = "DetailQuery.aspx";
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
             PayInQModel lstPayIn = new PayInQModel() { PayInCode = PayInCode };
             try
             {
                 lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListByPayInCode(lstPayIn, xmlPath);
-                lstPayIn.VtOrdersPayInAuditList = _service.GetOrdersPayInListAduit(lstPayIn, xmlPath);
+                lstPayIn.VtOrdersPayInAuditList = _service.GetOrdersPayInListAudit(lstPayIn, xmlPath);
                 if (payInState == payInState2)
                 {
-                    cshtml = "DetailMoneyConfirming.aspx";
+                    viewName = "DetailMoneyConfirming.aspx";
                 }
                 else
                 {
-                    cshtml = "DetailQuery.aspx";
+                    viewName = "DetailQuery.aspx";
                 }
-                return View(CurrentPageUrl + cshtml, lstPayIn);
+                return View(CurrentPageUrl + viewName, lstPayIn);
             }
             catch (Exception ex)
             {
@@ -227,7 +227,7 @@ namespace Vacation.Controllers.Financial
         {
             PayInQModel lstPayIn = qModel;
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
-            string[] arrPayInCodes = null;
+            string[] arrProceedsRefundCodes = null;
             try
             {
                 if (YesProceedsRefundCodes.Length > 1)
@@ -235,13 +235,13 @@ namespace Vacation.Controllers.Financial
                     YesProceedsRefundCodes = YesProceedsRefundCodes.Substring(0, YesProceedsRefundCodes.Length - 1);
                     if (YesProceedsRefundCodes.IndexOf('$') != -1)
                     {
-                        arrPayInCodes = YesProceedsRefundCodes.Split('$');
+                        arrProceedsRefundCodes = YesProceedsRefundCodes.Split('$');
                     }
                     else
                     {
-                        arrPayInCodes = new string[] { YesProceedsRefundCodes };
+                        arrProceedsRefundCodes = new string[] { YesProceedsRefundCodes };
                     }
-                    _service.UpdateAdditionMoney(arrPayInCodes);
+                    _service.UpdateAdditionMoney(arrProceedsRefundCodes);
                 }
                 lstPayIn.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())
@@ -262,7 +262,7 @@ namespace Vacation.Controllers.Financial
         {
             PayInQModel lstPayIn = qModel;
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
-            string[] arrPayInCodes = null;
+            string[] arrProceedsRefundCodes = null;
             try
             {
                 if (YesProceedsRefundCodes.Length > 1)
@@ -270,15 +270,15 @@ namespace Vacation.Controllers.Financial
                     YesProceedsRefundCodes = YesProceedsRefundCodes.Substring(0, YesProceedsRefundCodes.Length - 1);
                     if (YesProceedsRefundCodes.IndexOf('$') != -1)
                     {
-                        arrPayInCodes = YesProceedsRefundCodes.Split('$');
+                        arrProceedsRefundCodes = YesProceedsRefundCodes.Split('$');
                     }
                     else
                     {
-                        arrPayInCodes = new string[] { YesProceedsRefundCodes };
+                        arrProceedsRefundCodes = new string[] { YesProceedsRefundCodes };
                     }
 
-                    var VTProceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
-                    VTProceedsRefundService.UpdateIsReveiceForProceedsRefundCode(arrPayInCodes);
+                    var proceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
+                    proceedsRefundService.UpdateIsReceiveForProceedsRefundCode(arrProceedsRefundCodes);
                 }
                 lstPayIn.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())
@@ -313,10 +313,10 @@ namespace Vacation.Controllers.Financial
                     {
                         arrProceedsRefundCodes = new string[] { YesProceedsRefundCodes };
                     }
-                    var VTProceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
-                    VTProceedsRefundService.UpdateIsPayForProceedsCode(arrProceedsRefundCodes);
-                    var VTOrdersPayInService = new BELTETRA.Biz.Vacation.FinancialManager.VTOrdersPayInService();
-                    VTOrdersPayInService.DeleteForProceedsRefundCode(arrProceedsRefundCodes);  //删除中间记录:收入总金额
+                    var proceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
+                    proceedsRefundService.UpdateIsPayForProceedsCode(arrProceedsRefundCodes);
+                    var ordersPayInService = new BELTETRA.Biz.Vacation.FinancialManager.VTOrdersPayInService();
+                    ordersPayInService.DeleteForProceedsRefundCode(arrProceedsRefundCodes);  //删除中间记录:收入总金额
                 }
                 lstPayIn.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(lstPayIn, xmlPath);
                 if (Request.IsAjaxRequest())

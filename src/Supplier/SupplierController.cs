@@ -526,7 +526,7 @@ namespace Vacation.Controllers.Supplier
             VTResourceBalanceDetailService bn = new VTResourceBalanceDetailService();
             bn.Insert(bnModel);
             VTResourceCheckService resourceCheckService = new VTResourceCheckService();
-            resourceCheckService.UpdateVtResourceCheckBlau(new VtResourceCheckModel() { ResourceCheckCode = _model.OrderModel.ResourceCheckCode, IsGetMoney = 2 });
+            resourceCheckService.UpdateVtResourceCheckIsGetMoney(new VtResourceCheckModel() { ResourceCheckCode = _model.OrderModel.ResourceCheckCode, IsGetMoney = 2 });
             return RedirectToReferrerScript();
         }
 
