@@ -141,7 +141,7 @@ namespace Vacation.Controllers
                     try
                     {
                         _service.AddContract(model.Contract);
-                        WriteLog(model.Contract.DistributorsCode, string.Format("{0}添加了一份合同。", ((EmployeeModel)(GlobalContext.Current.UserInfo)).Name));
+                        WriteLog(model.Contract.DistributorsCode, string.Format("{0}添加了一份合同。", GlobalContext.Current.UserInfo.Name));
                         if (model.Contract.ContractType == 1)
                         {
                             CrmSupplierService supplierService = new CrmSupplierService();
@@ -179,7 +179,7 @@ namespace Vacation.Controllers
             try
             {
                 _service.UpdateContract(model.Contract);
-                WriteLog(model.Contract.DistributorsCode, string.Format("{0}更新了合同。", ((EmployeeModel)(GlobalContext.Current.UserInfo)).Name));
+                WriteLog(model.Contract.DistributorsCode, string.Format("{0}更新了合同。", GlobalContext.Current.UserInfo.Name));
                 ViewData["message"] = "更新成功。";
                 return Contract(model.Contract.ContractType);
             }
@@ -198,7 +198,7 @@ namespace Vacation.Controllers
             {
                 model.Contract.DistributorsCode=_service.UpdateContract(model.Contract);
                 message = "修改成功。";
-                WriteLog(model.Contract.DistributorsCode, string.Format("{0}更新了合同。", ((EmployeeModel)(GlobalContext.Current.UserInfo)).Name));
+                WriteLog(model.Contract.DistributorsCode, string.Format("{0}更新了合同。", GlobalContext.Current.UserInfo.Name));
                 return message;
             }
             catch (Exception ex)
@@ -244,7 +244,7 @@ namespace Vacation.Controllers
             
             model.State = (value == 0) ? 1 : 0;
             model = _service.SetState(model);
-            WriteLog(model.DistributorsCode, string.Format("{0}更新了合同的有效性。", ((EmployeeModel)(GlobalContext.Current.UserInfo)).Name));
+            WriteLog(model.DistributorsCode, string.Format("{0}更新了合同的有效性。", GlobalContext.Current.UserInfo.Name));
 
             if (model.ContractType == 1)
             {
@@ -272,7 +272,7 @@ namespace Vacation.Controllers
                 model = _service.SetState(model);
                 CrmSupplierService supplierService = new CrmSupplierService();
                 supplierService.UpdateAvlid(model.DistributorsCode, model.State == 0 ? 0 : model.State == 3 ? 2 : 3);  
-                WriteLog(model.DistributorsCode, string.Format("{0}更新了合同的有效性。", ((EmployeeModel)(GlobalContext.Current.UserInfo)).Name));
+                WriteLog(model.DistributorsCode, string.Format("{0}更新了合同的有效性。", GlobalContext.Current.UserInfo.Name));
                 return "更新成功。";
             }
             else
@@ -364,7 +364,7 @@ namespace Vacation.Controllers
                     try
                     {
                         _service.AddContract(model.Contract);
-                        WriteLog(model.Contract.DistributorsCode, string.Format("{0}添加了一份合同。", ((EmployeeModel)(GlobalContext.Current.UserInfo)).Name));
+                        WriteLog(model.Contract.DistributorsCode, string.Format("{0}添加了一份合同。", GlobalContext.Current.UserInfo.Name));
                         CrmSupplierService supplierService = new CrmSupplierService();
                         supplierService.UpdateAvlid(model.Contract.DistributorsCode,model.Contract.State==0?0:3);
                         ViewData["message"] = "添加成功。";

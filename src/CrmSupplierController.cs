@@ -120,8 +120,8 @@ namespace Vacation.Controllers
                 supplierCode = _service.AddSupplier(model.Supplier);
 
                 // The history entry is written after the insert so it can use the new supplier
-                // code. The current user must be an EmployeeModel for this cast.
-                WriteLog(supplierCode, string.Format("{0}添加了供应商。", ((BELTETRA.Model.System.EmployeeModel)GlobalContext.Current.UserInfo).Name)); 
+                // code.
+                WriteLog(supplierCode, string.Format("{0}添加了供应商。", GlobalContext.Current.UserInfo.Name)); 
 
                 ViewData["code"] = supplierCode;
                 ViewData["Message"] = "添加成功。"; 
@@ -148,7 +148,7 @@ namespace Vacation.Controllers
             try
             {
                 _service.UpdateSupplier(model.Supplier);
-                WriteLog(model.Supplier.SupplierCode, string.Format("{0}更新了供应商：{1}", ((BELTETRA.Model.System.EmployeeModel)GlobalContext.Current.UserInfo).Name, model.Supplier.SupplierName));
+                WriteLog(model.Supplier.SupplierCode, string.Format("{0}更新了供应商：{1}", GlobalContext.Current.UserInfo.Name, model.Supplier.SupplierName));
                 return "修改成功。";
             }
             catch (Exception ex)
@@ -194,7 +194,7 @@ namespace Vacation.Controllers
                 // The new status is the reverse of the posted one: posted 0 becomes 1, and any
                 // other value becomes 0.
                 _service.UpdateAvlid(model.SupplierCode, qmodel.Supplier.IsAvlid == 0 ? 1 : 0);  
-                WriteLog(qmodel.Supplier.SupplierCode, string.Format("{0}将供应商{1}设置为了{2}", ((BELTETRA.Model.System.EmployeeModel)GlobalContext.Current.UserInfo).Name, qmodel.Supplier.SupplierName, qmodel.Supplier.IsAvlid != 0 ? "有效" : "无效"));
+                WriteLog(qmodel.Supplier.SupplierCode, string.Format("{0}将供应商{1}设置为了{2}", GlobalContext.Current.UserInfo.Name, qmodel.Supplier.SupplierName, qmodel.Supplier.IsAvlid != 0 ? "有效" : "无效"));
                 // Restore the list's status filter from SelIsAvlid before paging, so the list
                 // comes back with the same filter as before the toggle.
                 qmodel.Supplier.IsAvlid = qmodel.Supplier.SelIsAvlid;

@@ -78,14 +78,13 @@ namespace Vacation.Controllers
             }
         }
         /// <summary>
-        /// Casts the current user to EmployeeModel; a user object of another type throws an
-        /// InvalidCastException here.
+        /// The signed-in employee's id.
         /// </summary>
         private static Guid EmployeeId
         {
             get
             { 
-                return ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId;
+                return GlobalContext.Current.UserInfo.EmployeeId;
             }
         }
         #endregion
@@ -172,7 +171,7 @@ namespace Vacation.Controllers
                 _service.AddCrmSupplierLinkMan(model.SupplierLinkMan);
                 WriteLog(model.SupplierLinkMan.SupplierCode,
                 string.Format("{0}添加了一名联系人。",
-                ((EmployeeModel)GlobalContext.Current.UserInfo).Name));
+                GlobalContext.Current.UserInfo.Name));
                 return "true";
             }
             catch (Exception ex)
@@ -260,7 +259,7 @@ namespace Vacation.Controllers
                 ViewData["message"] = "修改成功。";
                 WriteLog(model.SupplierCode,
                     string.Format("{0}更新了一名联系人。",
-                        ((EmployeeModel) GlobalContext.Current.UserInfo).Name));
+                        GlobalContext.Current.UserInfo.Name));
                 // Success and failure both rebuild the first list page, with only the message text
                 // telling them apart.
                 return SupplierLinkMan();
@@ -289,7 +288,7 @@ namespace Vacation.Controllers
                 _service.UpdateLinkMan(model);
                 WriteLog(supplierLinkManModel.SupplierCode,
                     string.Format("{0}更新了一名联系人。",
-                        ((EmployeeModel)GlobalContext.Current.UserInfo).Name));
+                        GlobalContext.Current.UserInfo.Name));
                 return "true";
 
             }

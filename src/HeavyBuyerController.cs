@@ -40,7 +40,7 @@ namespace Vacation.Controllers
                 {
                     OrganModel = new VacationOrganModel(),
                     Channel = (int)DistributorChannel.Vacation
-                }, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, 1, 10)
+                }, GlobalContext.Current.UserInfo.EmployeeId, 1, 10)
             };
             if (data.DistributorList.Count > 0)
             {
@@ -63,10 +63,10 @@ namespace Vacation.Controllers
         {
             if (model.IsMe)
             {
-                model.Distributor.CreateBy = ((EmployeeModel)GlobalContext.Current.UserInfo).LoginId;
+                model.Distributor.CreateBy = GlobalContext.Current.UserInfo.LoginId;
             }
             model.Distributor.Channel = (int)DistributorChannel.Vacation;
-            model.DistributorList = _service.QueryListByCondition(model.Distributor, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, 1, 10);
+            model.DistributorList = _service.QueryListByCondition(model.Distributor, GlobalContext.Current.UserInfo.EmployeeId, 1, 10);
             if (model.DistributorList.Count > 0)
             {
                 XMLTools xmlTools = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));

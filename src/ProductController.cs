@@ -29,7 +29,7 @@ namespace Vacation.Controllers
                 int cou = GlobalContext.Current.LoginUserFunctions.Where(a => !a.Url.IsNullOrEmpty() && a.Url.Equals("/Product/AddProduct")).Count();
                 if (cou <= 0)
                     return RedirectToAction("NoAuthorityAccess", "Error");
-                formValues.CreateByName = ((EmployeeModel)GlobalContext.Current.UserInfo).Name;
+                formValues.CreateByName = GlobalContext.Current.UserInfo.Name;
                 if (!formValues.InformationCode.IsNullOrEmpty())
                 {
                     productManagementService.GetProductBaseInfoByCode(formValues);

@@ -121,7 +121,7 @@ namespace Vacation.Controllers.Distributors
 
             //文件
             var path = Server.MapPath("~/Views/DistributorsOrders/Temp/") +
-                      ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId + ".xls";
+                      GlobalContext.Current.UserInfo.EmployeeId + ".xls";
             // The Jet driver adds the sheet to an existing workbook, and CREATE TABLE Sheet1 would
             // then fail, so the old file is removed first.
             if (System.IO.File.Exists(path))
@@ -202,7 +202,7 @@ namespace Vacation.Controllers.Distributors
 
             // The FileStream is disposed by the FileStreamResult after the response is written,
             // and the temp file stays on disk until the next export.
-            return File(new System.IO.FileStream(path, System.IO.FileMode.Open), "application/ms-excel", ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId + ".xls");
+            return File(new System.IO.FileStream(path, System.IO.FileMode.Open), "application/ms-excel", GlobalContext.Current.UserInfo.EmployeeId + ".xls");
         }
     }
 }

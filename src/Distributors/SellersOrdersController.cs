@@ -51,7 +51,7 @@ namespace Vacation.Controllers.Distributors
         [ExceptionFilterEx]
         private void GetList()
         {
-            var employeeId = ((EmployeeModel)(GlobalContext.Current.UserInfo)).EmployeeId;
+            var employeeId = GlobalContext.Current.UserInfo.EmployeeId;
             var result = _soService.GetSellersByEmployeeId(employeeId);
             var sellerItems = new List<SelectListItem>() { new SelectListItem() { Text = "--请选择--", Value = "0", Selected = true } };
             sellerItems.AddRange(result.Select(model => new SelectListItem() { Text = model.Name, Value = model.LoginId.ToString() }));

@@ -77,7 +77,7 @@ namespace Vacation.Controllers.Financial
                 model.ProductManagerId = BELTETRA.Core.Web.GlobalContext.Current.UserInfo.LoginId;
                 // Assumes the logged-in user is an EmployeeModel; any other user type makes this
                 // cast throw.
-                model.ProductManagerName = ((BELTETRA.Model.System.EmployeeModel)BELTETRA.Core.Web.GlobalContext.Current.UserInfo).Name;
+                model.ProductManagerName = BELTETRA.Core.Web.GlobalContext.Current.UserInfo.Name;
                 if (model.CrmSupplierModel == null)
                 {
                     // First-visit defaults: page 1 of 10 rows, IsAvlid -1, settlement type 1 and
@@ -189,7 +189,7 @@ namespace Vacation.Controllers.Financial
                 // The same manager scoping as CheckList, so only the user's own charges are
                 // requested.
                 model.ProductManagerId = BELTETRA.Core.Web.GlobalContext.Current.UserInfo.LoginId;
-                model.ProductManagerName = ((BELTETRA.Model.System.EmployeeModel)BELTETRA.Core.Web.GlobalContext.Current.UserInfo).Name;
+                model.ProductManagerName = BELTETRA.Core.Web.GlobalContext.Current.UserInfo.Name;
                 model.VtResourceCheckModelNoPageList = _resourcecheckService.GetCheckListGroupNoPage(model.CrmSupplierModel, model.CommContractModel, model.VtResourceCheckModel, model.ProductManagerId);
                 foreach (var item in model.VtResourceCheckModelNoPageList)
                 {

@@ -265,9 +265,7 @@ namespace Vacation.Controllers.Financial
                 // leaves the first charger and balance date in place.
                 if (model.DrawState == 0)//0为未付款，1为已付款
                 {
-                    // The current user is cast to EmployeeModel, so this assumes the signed-in
-                    // user is an employee.
-                    model.ChargerId = ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId;
+                    model.ChargerId = GlobalContext.Current.UserInfo.EmployeeId;
                     model.BalanceDate = DateTime.Now;
                     model.DrawState = 1;
                     // The settlement is saved as paid only after its resource checks are walked. If

@@ -270,14 +270,14 @@ namespace Vacation.Controllers.Group
                 tgm.IsPManage = 1;
                 // This assumes the current user is an EmployeeModel; any other user type makes the
                 // cast throw.
-                tgm.PManageUserName = ((EmployeeModel)GlobalContext.Current.UserInfo).Name;
+                tgm.PManageUserName = GlobalContext.Current.UserInfo.Name;
 
                 TeamSearchQModel q = new TeamSearchQModel()
                     {
                         TeamGroupList = _teamOPService.GetTeamListNew(tgm, Server.MapPath("~/XMLDocument/Dictionary.xml"),1,10),
                          TeamGroupModel = new TeamGroupModel()
                          {
-                             PManageUserName = ((EmployeeModel)GlobalContext.Current.UserInfo).Name
+                             PManageUserName = GlobalContext.Current.UserInfo.Name
                          }
                     };
                   return View("../Group/TeamPM/ProTeamSearch", q); 

@@ -58,11 +58,9 @@ namespace Vacation.Controllers.OP
             // All lists start at page 1 with 10 rows; the pending list is not filtered by
             // employee, while handled and completed lists are limited to the signed-in employee.
             _OrderList.OrderList = _SerOrderservice.GetProcessingOPOrdersList(1, 10);  //待处理订单   
-            // UserInfo is cast to EmployeeModel, so a session holding another user type throws
-            // here.
-            _OrderList.DisposalOrderList = _SerOrderservice.GetDisposalOPOrdersList(1, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);  //已处理订单
+            _OrderList.DisposalOrderList = _SerOrderservice.GetDisposalOPOrdersList(1, 10, GlobalContext.Current.UserInfo.EmployeeId);  //已处理订单
             _OrderList.QueryOrderList = new PagedList<VtOrdersModel>();  //订单查询
-            _OrderList.CompleteOrderList = _SerOrderservice.GetCompleteOPOrdersList(1, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);  //已完成订单
+            _OrderList.CompleteOrderList = _SerOrderservice.GetCompleteOPOrdersList(1, 10, GlobalContext.Current.UserInfo.EmployeeId);  //已完成订单
             return View(_currentPageUrl + "OrderIndex.aspx", _OrderList);
         }
 
@@ -202,7 +200,7 @@ namespace Vacation.Controllers.OP
         {
             OrderQModel.B2CQueryOrder _OrderList = new OrderQModel.B2CQueryOrder();
             _OrderList.Action = ControllerName;
-            _OrderList.DisposalOrderList = _SerOrderservice.GetDisposalOPOrdersList(PagedIndex, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);  //已处理订单
+            _OrderList.DisposalOrderList = _SerOrderservice.GetDisposalOPOrdersList(PagedIndex, 10, GlobalContext.Current.UserInfo.EmployeeId);  //已处理订单
             return PartialView("/Views/Order/CommonHtmlControl/QueryOrder/DisposalOrder.ascx", _OrderList);
         }
 
@@ -211,7 +209,7 @@ namespace Vacation.Controllers.OP
         {
             OrderQModel.B2CQueryOrder _OrderList = new OrderQModel.B2CQueryOrder();
             _OrderList.Action = ControllerName;
-            _OrderList.CompleteOrderList = _SerOrderservice.GetCompleteOPOrdersList(PagedIndex, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);  //已完成订单
+            _OrderList.CompleteOrderList = _SerOrderservice.GetCompleteOPOrdersList(PagedIndex, 10, GlobalContext.Current.UserInfo.EmployeeId);  //已完成订单
             return PartialView("/Views/Order/CommonHtmlControl/QueryOrder/CompleteOrder.ascx", _OrderList);
         }
 

@@ -54,8 +54,8 @@ namespace Vacation.Controllers.Order
             OrderModel.OrderList = _service.GetToBeConfirmOrders(1, 10);
             OrderModel.InGroupOrderList = _service.GetMerchandiserAffirmOrders(1, 10);
             ((B2CQueryOrder)OrderModel).OutGroupOrderList = _service.GetToBeOutTeamOrders(1, 10);
-            ((B2CQueryOrder)OrderModel).DisposalOrderList = _service.GetOrdersByEmployeeId(((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, 1);
-            ((B2CQueryOrder)OrderModel).CompleteOrderList = _service.GetProcessedOrders(((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, 1);
+            ((B2CQueryOrder)OrderModel).DisposalOrderList = _service.GetOrdersByEmployeeId(GlobalContext.Current.UserInfo.EmployeeId, 1);
+            ((B2CQueryOrder)OrderModel).CompleteOrderList = _service.GetProcessedOrders(GlobalContext.Current.UserInfo.EmployeeId, 1);
             ((B2CQueryOrder)OrderModel).SettlementOrderList = _service.GetToSettlementOrders(1, 10);
             ((B2CQueryOrder)OrderModel).QueryOrderList = new PagedList<VtOrdersModel>();
             return View(_currentPageUrl + "ResourceIndex.aspx", OrderModel);
@@ -118,7 +118,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public override ActionResult DisplsealEvent(int PageIndex)
         {
-            ((B2CQueryOrder)OrderModel).DisposalOrderList = _service.GetOrdersByEmployeeId(((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, PageIndex);
+            ((B2CQueryOrder)OrderModel).DisposalOrderList = _service.GetOrdersByEmployeeId(GlobalContext.Current.UserInfo.EmployeeId, PageIndex);
             return View(_currentPageUrl + "QueryOrder/DisposalOrder.ascx", OrderModel);
         }
         /// <summary>
@@ -126,7 +126,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public override ActionResult CompleteEvent(int PageIndex)
         {
-            ((B2CQueryOrder)OrderModel).CompleteOrderList = _service.GetProcessedOrders(((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, PageIndex);
+            ((B2CQueryOrder)OrderModel).CompleteOrderList = _service.GetProcessedOrders(GlobalContext.Current.UserInfo.EmployeeId, PageIndex);
             return View(_currentPageUrl + "QueryOrder/CompleteOrder.ascx", OrderModel);
         }
        

@@ -81,8 +81,8 @@ namespace Vacation.Controllers.Order
         {
             OrderModel.OrderList = _service.QueryTeamOrders(1, 10);
             OrderModel.OutGroupOrderList = _service.QueryOutTeamOrders(1, 10);
-            OrderModel.DisposalOrderList = _service.QueryMyGetOrder(((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, 1, 10);
-            OrderModel.CompleteOrderList = _service.QueryMyDisposeOrders(((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, 1, 10);
+            OrderModel.DisposalOrderList = _service.QueryMyGetOrder(GlobalContext.Current.UserInfo.EmployeeId, 1, 10);
+            OrderModel.CompleteOrderList = _service.QueryMyDisposeOrders(GlobalContext.Current.UserInfo.EmployeeId, 1, 10);
             OrderModel.QueryOrderList = new BELTETRA.Core.PagedList<VtOrdersModel>();
             return View(PathView + "SignOrderIndex.aspx", OrderModel);
         }
@@ -114,7 +114,7 @@ namespace Vacation.Controllers.Order
         /// <returns></returns>
         public override ActionResult DisplsealEvent(int PageIndex)
         {
-            OrderModel.DisposalOrderList = _service.QueryMyGetOrder(((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, PageIndex, 10);
+            OrderModel.DisposalOrderList = _service.QueryMyGetOrder(GlobalContext.Current.UserInfo.EmployeeId, PageIndex, 10);
             return View(PathView + "QueryOrder/DisposalOrder.ascx", OrderModel);
         }
 
@@ -124,7 +124,7 @@ namespace Vacation.Controllers.Order
         /// <returns></returns>
         public override ActionResult CompleteEvent(int PageIndex)
         {
-            OrderModel.CompleteOrderList = _service.QueryMyDisposeOrders(((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, PageIndex, 10);
+            OrderModel.CompleteOrderList = _service.QueryMyDisposeOrders(GlobalContext.Current.UserInfo.EmployeeId, PageIndex, 10);
             return View(PathView + "QueryOrder/CompleteOrder.ascx", OrderModel);
         }
 

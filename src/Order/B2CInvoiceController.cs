@@ -187,7 +187,7 @@ namespace Vacation.Controllers.Order
                     invoiceModel.InvoiceCode = DBTools.GetSeqNo("11");
                     invoiceModel.InvoiceDate = DateTime.Now;
                     invoiceModel.SumMoney = _SubMoney; //本订单开票金额
-                    invoiceModel.CreateBy = (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId;
+                    invoiceModel.CreateBy = GlobalContext.Current.UserInfo.EmployeeId;
 
                     VtFakturierungModel fandtModel = new VtFakturierungModel();
                     fandtModel.InvoiceCode = invoiceModel.InvoiceCode;
@@ -206,7 +206,7 @@ namespace Vacation.Controllers.Order
                     invoiceModel.InvoiceCode = DBTools.GetSeqNo("11");
                     invoiceModel.InvoiceDate = DateTime.Now;
                     invoiceModel.SumMoney = orderDetailIds.Sum(a => InvoiceDetail.GetInvoiceDetailByCode(a.Split('_')[1]).Amount); //本订单开票金额
-                    invoiceModel.CreateBy = (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId;
+                    invoiceModel.CreateBy = GlobalContext.Current.UserInfo.EmployeeId;
                     InvoiceDetail.AddInvoice(invoiceModel);
                     foreach (var myStr in orderDetailIds)
                     {

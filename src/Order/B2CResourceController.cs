@@ -63,9 +63,9 @@ namespace Vacation.Controllers.Order
             _model.Action = ControllerName;
             _model.OrderList = this._SerOrderservice.GetProcessingResourceOrdersList(1, 10);
             _model.SettlementOrderList = this._SerOrderservice.GetSettlementOrdersList(1, 10);
-            _model.DisposalOrderList = this._SerOrderservice.GetDisposalResourceOrdersList(1, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);
+            _model.DisposalOrderList = this._SerOrderservice.GetDisposalResourceOrdersList(1, 10, GlobalContext.Current.UserInfo.EmployeeId);
             _model.QueryOrderList = new PagedList<VtOrdersModel>();
-            _model.CompleteOrderList = this._SerOrderservice.GetCompleteResourceOrdersList(1, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);
+            _model.CompleteOrderList = this._SerOrderservice.GetCompleteResourceOrdersList(1, 10, GlobalContext.Current.UserInfo.EmployeeId);
             _model.ClearOrderList = this._SerOrderservice.GetClearOrdersList(1, 10);
             return View(ViewPath + "ResourceIndex.aspx", _model);
         }
@@ -119,7 +119,7 @@ namespace Vacation.Controllers.Order
         {
             var _model = new B2CQueryOrder();
             _model.Action = ControllerName;
-            _model.DisposalOrderList = this._SerOrderservice.GetDisposalResourceOrdersList(PagedIndex, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);
+            _model.DisposalOrderList = this._SerOrderservice.GetDisposalResourceOrdersList(PagedIndex, 10, GlobalContext.Current.UserInfo.EmployeeId);
             return PartialView("/Views/Order/CommonHtmlControl/QueryOrder/DisposalOrder.ascx", _model);
         }
 
@@ -133,7 +133,7 @@ namespace Vacation.Controllers.Order
         {
             var _model = new B2CQueryOrder();
             _model.Action = ControllerName;
-            _model.CompleteOrderList = this._SerOrderservice.GetCompleteResourceOrdersList(PagedIndex, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);
+            _model.CompleteOrderList = this._SerOrderservice.GetCompleteResourceOrdersList(PagedIndex, 10, GlobalContext.Current.UserInfo.EmployeeId);
             return PartialView("/Views/Order/CommonHtmlControl/QueryOrder/CompleteOrder.ascx", _model);
         }
 
@@ -218,7 +218,7 @@ namespace Vacation.Controllers.Order
                 OrderSource = Request.QueryString["OrderSource"];
             }
             _model.OperateDate = DateTime.Now;
-            _model.OperateManName = ((EmployeeModel)GlobalContext.Current.UserInfo).Name;
+            _model.OperateManName = GlobalContext.Current.UserInfo.Name;
             _model.OperateMan = GlobalContext.Current.UserInfo.LoginId;
             _SerInteriorRemark.AddVTInteriorRemark(_model);
 

@@ -40,9 +40,9 @@ namespace Vacation.Controllers.Order
             B2CQueryOrder OrderModel = new B2CQueryOrder();
             OrderModel.Action = ControllerName;
             OrderModel.OrderList = _SerOrderservice.GetProcessingSignOrdersList(1, 10);
-            OrderModel.DisposalOrderList = _SerOrderservice.GetDisposalSignOrdersList(1, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);
+            OrderModel.DisposalOrderList = _SerOrderservice.GetDisposalSignOrdersList(1, 10, GlobalContext.Current.UserInfo.EmployeeId);
             OrderModel.QueryOrderList = new PagedList<VtOrdersModel>();
-            OrderModel.CompleteOrderList = _SerOrderservice.GetCompleteSignOrdersList(1, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);
+            OrderModel.CompleteOrderList = _SerOrderservice.GetCompleteSignOrdersList(1, 10, GlobalContext.Current.UserInfo.EmployeeId);
             OrderModel.OutGroupOrderList = _SerOrderservice.GetOutGroupSignOrdersList(1, 10);
 
             return View(_currentPageUrl + "SignOrderIndex.aspx", OrderModel);
@@ -74,7 +74,7 @@ namespace Vacation.Controllers.Order
         {
             B2CQueryOrder OrderModel = new B2CQueryOrder();
             OrderModel.Action = ControllerName;
-            OrderModel.DisposalOrderList = _SerOrderservice.GetDisposalSignOrdersList(PagedIndex, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);
+            OrderModel.DisposalOrderList = _SerOrderservice.GetDisposalSignOrdersList(PagedIndex, 10, GlobalContext.Current.UserInfo.EmployeeId);
             return this.PartialView("/Views/Order/CommonHtmlControl/QueryOrder/DisposalOrder.ascx", OrderModel);
         }
         /// <summary>
@@ -85,7 +85,7 @@ namespace Vacation.Controllers.Order
         {
             B2CQueryOrder OrderModel = new B2CQueryOrder();
             OrderModel.Action = ControllerName;
-            OrderModel.CompleteOrderList = _SerOrderservice.GetCompleteSignOrdersList(PagedIndex, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);
+            OrderModel.CompleteOrderList = _SerOrderservice.GetCompleteSignOrdersList(PagedIndex, 10, GlobalContext.Current.UserInfo.EmployeeId);
             return this.PartialView("/Views/Order/CommonHtmlControl/QueryOrder/CompleteOrder.ascx", OrderModel);
         }
 

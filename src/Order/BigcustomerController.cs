@@ -70,8 +70,8 @@ namespace Vacation.Controllers.Order
             // are scoped to the current employee, and the processing list is not. The query list
             // starts empty until a search is made.
             OrderMOdel.OrderList = _SerOrderservice.GetBigcustomerProcessingOrdersList(1, 10);
-            OrderMOdel.DisposalOrderList = _SerOrderservice.GetBigcustomerDisposalOrdersList(1, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);
-            OrderMOdel.CompleteOrderList = _SerOrderservice.GetBigcustomerCompleteOrdersList(1, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);
+            OrderMOdel.DisposalOrderList = _SerOrderservice.GetBigcustomerDisposalOrdersList(1, 10, GlobalContext.Current.UserInfo.EmployeeId);
+            OrderMOdel.CompleteOrderList = _SerOrderservice.GetBigcustomerCompleteOrdersList(1, 10, GlobalContext.Current.UserInfo.EmployeeId);
             OrderMOdel.QueryOrderList = new PagedList<VtOrdersModel>();
             return View(_currentPageUrl + "OrderIndex.aspx", OrderMOdel);
         }
@@ -95,7 +95,7 @@ namespace Vacation.Controllers.Order
         /// <returns></returns>
         public override ActionResult DisposalOrderSetPage(int PagedIndex)
         {
-            OrderMOdel.DisposalOrderList = _SerOrderservice.GetBigcustomerDisposalOrdersList(PagedIndex, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);
+            OrderMOdel.DisposalOrderList = _SerOrderservice.GetBigcustomerDisposalOrdersList(PagedIndex, 10, GlobalContext.Current.UserInfo.EmployeeId);
             return View("/Views/Order/CommonHtmlControl/QueryOrder/DisposalOrder.ascx", OrderMOdel);
         }
 
@@ -106,7 +106,7 @@ namespace Vacation.Controllers.Order
         /// <returns></returns>
         public override ActionResult CompleteSetPage(int PagedIndex)
         {
-            OrderMOdel.CompleteOrderList = _SerOrderservice.GetBigcustomerCompleteOrdersList(PagedIndex, 10, ((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId);
+            OrderMOdel.CompleteOrderList = _SerOrderservice.GetBigcustomerCompleteOrdersList(PagedIndex, 10, GlobalContext.Current.UserInfo.EmployeeId);
             return View("/Views/Order/CommonHtmlControl/QueryOrder/CompleteOrder.ascx", OrderMOdel);
         }
         #endregion

@@ -77,7 +77,7 @@ namespace Vacation.Controllers.Order
 
         private Guid EmployeeId
         {
-            get { return ((BELTETRA.Model.System.EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId; }
+            get { return GlobalContext.Current.UserInfo.EmployeeId; }
         }
 
 
@@ -227,8 +227,8 @@ namespace Vacation.Controllers.Order
                      ProceedsRefundCode=DBTools.GetSeqNo("11"),
                     OrdersDetailCode = new VTOrdersDetailService().GetVtOrdersDetailByOrderCode(code).OrderDetailCode,
                     OpType = 1,
-                    ChargerId = ((BELTETRA.Model.System.EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId,
-                    ChargerName = ((BELTETRA.Model.System.EmployeeModel)GlobalContext.Current.UserInfo).Name,
+                    ChargerId = GlobalContext.Current.UserInfo.EmployeeId,
+                    ChargerName = GlobalContext.Current.UserInfo.Name,
                     Type = financeInOutMode,
                     ProceedsChannel = 2,
                     IsPay = 0,
@@ -247,8 +247,8 @@ namespace Vacation.Controllers.Order
                 {
                     OrdersCode = code,
                     OperateIp = base.Request.UserHostAddress,
-                    OperateName = ((BELTETRA.Model.System.EmployeeModel)GlobalContext.Current.UserInfo).Name,
-                    OperateId = ((BELTETRA.Model.System.EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId,
+                    OperateName = GlobalContext.Current.UserInfo.Name,
+                    OperateId = GlobalContext.Current.UserInfo.EmployeeId,
                     OperateDate = DateTime.Now,
                     OperateType = 6,//确认收款
                     OperateContent = "同业签单已确认收取金额：" + sum
@@ -291,8 +291,8 @@ namespace Vacation.Controllers.Order
                     OrdersCode = code,
                     OrdersDetailCode = new VTOrdersDetailService().GetVtOrdersDetailByOrderCode(code).OrderDetailCode,
                     OpType = 1,
-                    ChargerId = ((BELTETRA.Model.System.EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId,
-                    ChargerName = ((BELTETRA.Model.System.EmployeeModel)GlobalContext.Current.UserInfo).Name,
+                    ChargerId = GlobalContext.Current.UserInfo.EmployeeId,
+                    ChargerName = GlobalContext.Current.UserInfo.Name,
                     Type = financeInOutMode,
                     ProceedsChannel = orders.PayType,
                     IsPay = 0,
@@ -311,8 +311,8 @@ namespace Vacation.Controllers.Order
                 {
                     OrdersCode = code,
                     OperateIp = base.Request.UserHostAddress,
-                    OperateName = ((BELTETRA.Model.System.EmployeeModel)GlobalContext.Current.UserInfo).Name,
-                    OperateId = ((BELTETRA.Model.System.EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId,
+                    OperateName = GlobalContext.Current.UserInfo.Name,
+                    OperateId = GlobalContext.Current.UserInfo.EmployeeId,
                     OperateDate = DateTime.Now,
                     OperateType = 6,//确认收款
                     OperateContent = "同业签单已确认收取" + (orders.IsSum == 1 ? "全额。" : "订金。")
@@ -385,7 +385,7 @@ namespace Vacation.Controllers.Order
             VtOrdersRecordModel recordModel = new VtOrdersRecordModel();
             recordModel.OrdersCode = code;
             recordModel.OperateIp = Request.UserHostAddress;
-            recordModel.OperateName = ((BELTETRA.Model.System.EmployeeModel)BELTETRA.Core.Web.GlobalContext.Current.UserInfo).Name;
+            recordModel.OperateName = BELTETRA.Core.Web.GlobalContext.Current.UserInfo.Name;
             recordModel.OperateId = EmployeeId;
             recordModel.OperateDate = DateTime.Now;
             recordModel.OperateType = (int)VtOrdersEnums.OrdersRecordType.SureOutNet;

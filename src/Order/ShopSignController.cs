@@ -57,8 +57,8 @@ namespace Vacation.Controllers.Order
         {
             OrderModel.OrderList = _service.ShopQueryTeamOrders(1, 10);
             ((B2CQueryOrder)OrderModel).OutGroupOrderList = _service.ShopQueryOutTeamOrders(1, 10);
-            ((B2CQueryOrder)OrderModel).DisposalOrderList = _service.ShopQueryMyGetOrder(((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, 1, 10);
-            ((B2CQueryOrder)OrderModel).CompleteOrderList = _service.ShopQueryMyDisposeOrders(((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, 1, 10);
+            ((B2CQueryOrder)OrderModel).DisposalOrderList = _service.ShopQueryMyGetOrder(GlobalContext.Current.UserInfo.EmployeeId, 1, 10);
+            ((B2CQueryOrder)OrderModel).CompleteOrderList = _service.ShopQueryMyDisposeOrders(GlobalContext.Current.UserInfo.EmployeeId, 1, 10);
             ((B2CQueryOrder)OrderModel).QueryOrderList = new PagedList<VtOrdersModel>();
             return View(_currentPageUrl + "SignOrderIndex.aspx", OrderModel);
         }
@@ -92,18 +92,17 @@ namespace Vacation.Controllers.Order
         }
 
         /// <summary>
-        /// Both this list and the completed list are limited to the logged-in employee, so the user
-        /// must be an EmployeeModel or the cast throws.
+        /// Both this list and the completed list are limited to the logged-in employee.
         /// </summary>
         public override ActionResult DisplsealEvent(int PageIndex)
         {
-            ((B2CQueryOrder)OrderModel).DisposalOrderList = _service.ShopQueryMyGetOrder(((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, PageIndex, 10);
+            ((B2CQueryOrder)OrderModel).DisposalOrderList = _service.ShopQueryMyGetOrder(GlobalContext.Current.UserInfo.EmployeeId, PageIndex, 10);
             return View("/Views/Order/B2B/QueryOrder/DisposalOrder.ascx", OrderModel);
         }
 
         public override ActionResult CompleteEvent(int PageIndex)
         {
-            ((B2CQueryOrder)OrderModel).CompleteOrderList = _service.ShopQueryMyDisposeOrders(((EmployeeModel)GlobalContext.Current.UserInfo).EmployeeId, PageIndex, 10);
+            ((B2CQueryOrder)OrderModel).CompleteOrderList = _service.ShopQueryMyDisposeOrders(GlobalContext.Current.UserInfo.EmployeeId, PageIndex, 10);
             return View("/Views/Order/B2B/QueryOrder/CompleteOrder.ascx", OrderModel);
         }
         #endregion

@@ -35,14 +35,14 @@ namespace BELTETRA.Biz.Vacation
         {
             using (var db = DBTools.Open())
                 return db.Execute("update PayNewOrderNo set IsArrive = 1, ArriveDate = now(), ArriveByName = @name where IsArrive = 0 and TradeNo in @tradeNos",
-                    new { tradeNos, name = ((BELTETRA.Model.System.EmployeeModel)BELTETRA.Core.Web.GlobalContext.Current.UserInfo).Name });
+                    new { tradeNos, name = BELTETRA.Core.Web.GlobalContext.Current.UserInfo.Name });
         }
 
         public int UpdateDaoZhangStatus(PayNewOrderNoModel model)
         {
             using (var db = DBTools.Open())
                 return db.Execute("update PayNewOrderNo set IsArrive = 1, ArriveDate = now(), ArriveByName = @name where IsArrive = 0 and Id = @Id",
-                    new { model.Id, name = ((BELTETRA.Model.System.EmployeeModel)BELTETRA.Core.Web.GlobalContext.Current.UserInfo).Name });
+                    new { model.Id, name = BELTETRA.Core.Web.GlobalContext.Current.UserInfo.Name });
         }
 
         /// <summary>

@@ -127,7 +127,7 @@ namespace BELTETRA.Biz.Vacation
                 if (string.IsNullOrEmpty(payInCode))
                 {
                     payInCode = DBTools.GetSeqNo("PI");
-                    var user = (EmployeeModel)GlobalContext.Current.UserInfo;
+                    var user = GlobalContext.Current.UserInfo;
                     db.Execute("insert into VtPayIn (PayInCode, PayInType, PayInState, Total, CreateName, CreateDate) values (@payInCode, @PayInType, @Draft, 0, @Name, now())",
                         new { payInCode, PayInType = _payInType, Draft, user.Name });
                 }

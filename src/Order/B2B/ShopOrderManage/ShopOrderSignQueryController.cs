@@ -128,7 +128,7 @@ namespace Vacation.Controllers.Order.B2B.ShopOrderManage
         {
             var model = new B2BOrdersQModels()
             {
-                OrderList = _service.ShopQueryMyGetOrder((GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId, 1, 10)
+                OrderList = _service.ShopQueryMyGetOrder(GlobalContext.Current.UserInfo.EmployeeId, 1, 10)
             };
 
             InitListData(model);
@@ -144,7 +144,7 @@ namespace Vacation.Controllers.Order.B2B.ShopOrderManage
         {
             var model = new B2BOrdersQModels()
             {
-                OrderList = _service.ShopQueryMyDisposeOrders((GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId, 1, 10)
+                OrderList = _service.ShopQueryMyDisposeOrders(GlobalContext.Current.UserInfo.EmployeeId, 1, 10)
             };
 
             InitListData(model);
@@ -155,7 +155,7 @@ namespace Vacation.Controllers.Order.B2B.ShopOrderManage
         public ActionResult ProcessOkOrdersPaging(B2BOrdersQModels model)
         {
             model.OrderList = _service.ShopQueryMyDisposeOrders(
-                (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId,
+                GlobalContext.Current.UserInfo.EmployeeId,
                  ((BELTETRA.QModel.BaseQModel)model).PagedSetting.PagedIndex, 10);
 
             InitListData(model);
@@ -203,8 +203,8 @@ namespace Vacation.Controllers.Order.B2B.ShopOrderManage
                 IpLocation = System.Web.HttpContext.Current.Request.UserHostAddress,
 
                 RoleId = "FE64ED99-9740-4D5E-A4A0-CBD1ABF1BE78",
-                OrdersGetName = (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).Name,
-                OrdersGetEmployee = (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId,
+                OrdersGetName = GlobalContext.Current.UserInfo.Name,
+                OrdersGetEmployee = GlobalContext.Current.UserInfo.EmployeeId,
                 OrdersCode = code,
                 OperatState = state,
             };
@@ -214,8 +214,8 @@ namespace Vacation.Controllers.Order.B2B.ShopOrderManage
             {
                 OrdersCode = code,
                 OperateIp = Request.UserHostAddress,
-                OperateName = (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).Name,
-                OperateId = (GlobalContext.Current.UserInfo as BELTETRA.Model.System.EmployeeModel).EmployeeId,
+                OperateName = GlobalContext.Current.UserInfo.Name,
+                OperateId = GlobalContext.Current.UserInfo.EmployeeId,
                 OperateDate = DateTime.Now,
                 OperateType = 6,
                 OperateContent = "同业资源已领用。"

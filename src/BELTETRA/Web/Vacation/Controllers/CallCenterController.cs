@@ -535,7 +535,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// </summary>
         public void ModifyMem_Passenger(CallCenterQModel qModel)
         {
-            string name = ((EmployeeModel)GlobalContext.Current.UserInfo).Name;
+            string name = GlobalContext.Current.UserInfo.Name;
             qModel.MemPassengerModel.ModifiedBy = name;
             _service.ModifyMemPassenger(qModel.MemPassengerModel, Server.MapPath("~/XMLDocument/PinYin.XML"));
         }
@@ -668,8 +668,8 @@ namespace BELTETRA.Web.Vacation.Controllers
 
         public ActionResult SavePhoneSummany(CallCenterQModel qModel)
         {
-            qModel.CrmPhoneSummany.StaffCode = ((EmployeeModel)GlobalContext.Current.UserInfo).Code;
-            qModel.CrmPhoneSummany.StaffName = ((EmployeeModel)GlobalContext.Current.UserInfo).Name;
+            qModel.CrmPhoneSummany.StaffCode = GlobalContext.Current.UserInfo.Code;
+            qModel.CrmPhoneSummany.StaffName = GlobalContext.Current.UserInfo.Name;
             qModel.CrmPhoneSummany.Type = Session["MemberCall"] == null ? "2" : ((string[])Session["MemberCall"])[3];
             qModel.CrmPhoneSummany.LordsCall = Session["MemberCall"] == null ? "" : ((string[])Session["MemberCall"])[2];
             qModel.CrmPhoneSummany.CalledNumber = Session["MemberCall"] == null ? "" : ((string[])Session["MemberCall"])[4];
@@ -760,8 +760,8 @@ namespace BELTETRA.Web.Vacation.Controllers
             CcLeavingReportModel model = new CcLeavingReportModel()
             {
                 LeavingSubject = report,
-                StaffName = ((EmployeeModel)GlobalContext.Current.UserInfo).Name,
-                StaffNo = ((EmployeeModel)GlobalContext.Current.UserInfo).Code,
+                StaffName = GlobalContext.Current.UserInfo.Name,
+                StaffNo = GlobalContext.Current.UserInfo.Code,
                 LeavingDate = DateTime.Now
             };
             _service.AddLeaving(model);
