@@ -39,15 +39,15 @@ namespace Vacation.Controllers.Financial
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
             try
             {
-                PayInQModel lstPayIn = new PayInQModel()
+                PayInQModel payInQModel = new PayInQModel()
                 {
                     QueryList = _service.QueryPayIn(qModel, xmlPath, payInState0)
                 };
 
                 if (Request.IsAjaxRequest())
-                    return PartialView(CurrentPageUrl + "Query.ascx", lstPayIn);
+                    return PartialView(CurrentPageUrl + "Query.ascx", payInQModel);
                 else
-                    return View(CurrentPageUrl + "SinglePayIndex.aspx", lstPayIn);
+                    return View(CurrentPageUrl + "SinglePayIndex.aspx", payInQModel);
             }
             catch (Exception ex)
             {
@@ -64,15 +64,15 @@ namespace Vacation.Controllers.Financial
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
             try
             {
-                PayInQModel lstPayIn = new PayInQModel()
+                PayInQModel payInQModel = new PayInQModel()
                 {
                     ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(qModel, xmlPath)
                 };
-                lstPayIn.IsReceive = qModel.IsReceive;
+                payInQModel.IsReceive = qModel.IsReceive;
                 if (Request.IsAjaxRequest())
-                    return PartialView(CurrentPageUrl + "AdditionMoneyList.ascx", lstPayIn);
+                    return PartialView(CurrentPageUrl + "AdditionMoneyList.ascx", payInQModel);
                 else
-                    return View(CurrentPageUrl + "AdditionMoney.aspx", lstPayIn);
+                    return View(CurrentPageUrl + "AdditionMoney.aspx", payInQModel);
             }
             catch (Exception ex)
             {
@@ -85,7 +85,7 @@ namespace Vacation.Controllers.Financial
         /// </summary>
         public ActionResult SureCollection(string YesOrdersPayInCodes, string PayInCode)
         {
-            PayInQModel lstPayIn = new PayInQModel() { PayInCode = PayInCode };
+            PayInQModel payInQModel = new PayInQModel() { PayInCode = PayInCode };
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
             string[] arrPayInCodes = null;
             try
@@ -101,14 +101,14 @@ namespace Vacation.Controllers.Financial
                     {
                         arrPayInCodes = new string[] { YesOrdersPayInCodes };
                     }
-                    lstPayIn.VtOrdersPayInList = _service.GetOrderPayInListsByCode(arrPayInCodes);
-                    _service.UpdateSureCollection(lstPayIn);
+                    payInQModel.VtOrdersPayInList = _service.GetOrderPayInListsByCode(arrPayInCodes);
+                    _service.UpdateSureCollection(payInQModel);
                 }
-                lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListByPayInCode(lstPayIn, xmlPath);
+                payInQModel.VtOrdersPayInList = _service.GetOrdersPayInListByPayInCode(payInQModel, xmlPath);
                 if (Request.IsAjaxRequest())
-                    return PartialView(CurrentPageUrl + "DetailMoneyConfirmingList.ascx", lstPayIn);
+                    return PartialView(CurrentPageUrl + "DetailMoneyConfirmingList.ascx", payInQModel);
                 else
-                    return View(CurrentPageUrl + "DetailMoneyConfirming.aspx", lstPayIn);
+                    return View(CurrentPageUrl + "DetailMoneyConfirming.aspx", payInQModel);
             }
             catch (Exception ex)
             {
@@ -121,7 +121,7 @@ namespace Vacation.Controllers.Financial
         /// </summary>
         public ActionResult AduitYes(string YesOrdersPayInCodes, string PayInCode)
         {
-            PayInQModel lstPayIn = new PayInQModel() { PayInCode = PayInCode };
+            PayInQModel payInQModel = new PayInQModel() { PayInCode = PayInCode };
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
             string[] arrPayInCodes = null;
             try
@@ -140,11 +140,11 @@ namespace Vacation.Controllers.Financial
                     var proceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
                     proceedsRefundService.UpdateIsReceive(arrPayInCodes);
                 }
-                lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListAudit(lstPayIn, xmlPath);
+                payInQModel.VtOrdersPayInList = _service.GetOrdersPayInListAudit(payInQModel, xmlPath);
                 if (Request.IsAjaxRequest())
-                    return PartialView(CurrentPageUrl + "DetailMoneyConfirmingList.ascx", lstPayIn);
+                    return PartialView(CurrentPageUrl + "DetailMoneyConfirmingList.ascx", payInQModel);
                 else
-                    return View(CurrentPageUrl + "DetailMoneyConfirming.aspx", lstPayIn);
+                    return View(CurrentPageUrl + "DetailMoneyConfirming.aspx", payInQModel);
             }
             catch (Exception ex)
             {
@@ -157,7 +157,7 @@ namespace Vacation.Controllers.Financial
         /// </summary>
         public ActionResult AduitNo(string YesOrdersPayInCodes, string PayInCode)
         {
-            PayInQModel lstPayIn = new PayInQModel() { PayInCode = PayInCode };
+            PayInQModel payInQModel = new PayInQModel() { PayInCode = PayInCode };
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
             string[] arrPayInCodes = null;
             try
@@ -180,11 +180,11 @@ namespace Vacation.Controllers.Financial
                     var payInService = new BELTETRA.Biz.Vacation.FinancialManager.VTPayInService();
                     payInService.UpdatePayInSum(PayInCode);
                 }
-                lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListAudit(lstPayIn, xmlPath);
+                payInQModel.VtOrdersPayInList = _service.GetOrdersPayInListAudit(payInQModel, xmlPath);
                 if (Request.IsAjaxRequest())
-                    return PartialView(CurrentPageUrl + "DetailMoneyConfirmingList.ascx", lstPayIn);
+                    return PartialView(CurrentPageUrl + "DetailMoneyConfirmingList.ascx", payInQModel);
                 else
-                    return View(CurrentPageUrl + "DetailMoneyConfirming.aspx", lstPayIn);
+                    return View(CurrentPageUrl + "DetailMoneyConfirming.aspx", payInQModel);
             }
             catch (Exception ex)
             {
@@ -199,11 +199,11 @@ namespace Vacation.Controllers.Financial
         {
             string viewName = "DetailQuery.aspx";
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
-            PayInQModel lstPayIn = new PayInQModel() { PayInCode = PayInCode };
+            PayInQModel payInQModel = new PayInQModel() { PayInCode = PayInCode };
             try
             {
-                lstPayIn.VtOrdersPayInList = _service.GetOrdersPayInListByPayInCode(lstPayIn, xmlPath);
-                lstPayIn.VtOrdersPayInAuditList = _service.GetOrdersPayInListAudit(lstPayIn, xmlPath);
+                payInQModel.VtOrdersPayInList = _service.GetOrdersPayInListByPayInCode(payInQModel, xmlPath);
+                payInQModel.VtOrdersPayInAuditList = _service.GetOrdersPayInListAudit(payInQModel, xmlPath);
                 if (payInState == payInState2)
                 {
                     viewName = "DetailMoneyConfirming.aspx";
@@ -212,7 +212,7 @@ namespace Vacation.Controllers.Financial
                 {
                     viewName = "DetailQuery.aspx";
                 }
-                return View(CurrentPageUrl + viewName, lstPayIn);
+                return View(CurrentPageUrl + viewName, payInQModel);
             }
             catch (Exception ex)
             {
@@ -225,7 +225,6 @@ namespace Vacation.Controllers.Financial
         /// </summary>
         public ActionResult SureAdditionMoney(string YesProceedsRefundCodes, BELTETRA.NewModels.QModel.Vacation.PayInQModel qModel)
         {
-            PayInQModel lstPayIn = qModel;
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
             string[] arrProceedsRefundCodes = null;
             try
@@ -243,11 +242,11 @@ namespace Vacation.Controllers.Financial
                     }
                     _service.UpdateAdditionMoney(arrProceedsRefundCodes);
                 }
-                lstPayIn.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(lstPayIn, xmlPath);
+                qModel.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(qModel, xmlPath);
                 if (Request.IsAjaxRequest())
-                    return PartialView(CurrentPageUrl + "AdditionMoneyList.ascx", lstPayIn);
+                    return PartialView(CurrentPageUrl + "AdditionMoneyList.ascx", qModel);
                 else
-                    return View(CurrentPageUrl + "AdditionMoneyList.ascx", lstPayIn);
+                    return View(CurrentPageUrl + "AdditionMoneyList.ascx", qModel);
             }
             catch (Exception ex)
             {
@@ -260,7 +259,6 @@ namespace Vacation.Controllers.Financial
         /// </summary>
         public ActionResult SureAdditionMoneyYes(string YesProceedsRefundCodes, BELTETRA.NewModels.QModel.Vacation.PayInQModel qModel)
         {
-            PayInQModel lstPayIn = qModel;
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
             string[] arrProceedsRefundCodes = null;
             try
@@ -280,11 +278,11 @@ namespace Vacation.Controllers.Financial
                     var proceedsRefundService = new BELTETRA.Biz.Vacation.FinancialManager.VTProceedsRefundService();
                     proceedsRefundService.UpdateIsReceiveForProceedsRefundCode(arrProceedsRefundCodes);
                 }
-                lstPayIn.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(lstPayIn, xmlPath);
+                qModel.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(qModel, xmlPath);
                 if (Request.IsAjaxRequest())
-                    return PartialView(CurrentPageUrl + "AdditionMoneyList.ascx", lstPayIn);
+                    return PartialView(CurrentPageUrl + "AdditionMoneyList.ascx", qModel);
                 else
-                    return View(CurrentPageUrl + "AdditionMoneyList.ascx", lstPayIn);
+                    return View(CurrentPageUrl + "AdditionMoneyList.ascx", qModel);
             }
             catch (Exception ex)
             {
@@ -297,7 +295,6 @@ namespace Vacation.Controllers.Financial
         /// </summary>
         public ActionResult SureAdditionMoneyNo(string YesProceedsRefundCodes, BELTETRA.NewModels.QModel.Vacation.PayInQModel qModel)
         {
-            PayInQModel lstPayIn = qModel;
             xmlPath = this.Server.MapPath("~/XMLDocument/Dictionary.xml");
             string[] arrProceedsRefundCodes = null;
             try
@@ -318,11 +315,11 @@ namespace Vacation.Controllers.Financial
                     var ordersPayInService = new BELTETRA.Biz.Vacation.FinancialManager.VTOrdersPayInService();
                     ordersPayInService.DeleteForProceedsRefundCode(arrProceedsRefundCodes);  //删除中间记录:收入总金额
                 }
-                lstPayIn.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(lstPayIn, xmlPath);
+                qModel.ProceedsRefundModelList = _service.ConvertQueryOrderByProceedsRefund(qModel, xmlPath);
                 if (Request.IsAjaxRequest())
-                    return PartialView(CurrentPageUrl + "AdditionMoneyList.ascx", lstPayIn);
+                    return PartialView(CurrentPageUrl + "AdditionMoneyList.ascx", qModel);
                 else
-                    return View(CurrentPageUrl + "AdditionMoneyList.ascx", lstPayIn);
+                    return View(CurrentPageUrl + "AdditionMoneyList.ascx", qModel);
             }
             catch (Exception ex)
             {

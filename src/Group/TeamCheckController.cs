@@ -16,11 +16,11 @@ namespace Vacation.Controllers.Group
 {
     public class TeamCheckController : BaseController
     {
-        private TeamCheckManagerService _session;
+        private TeamCheckManagerService _teamCheckService;
         private VTOrdersDetailService _orderDetailService;
         public TeamCheckController()
         {
-            _session = new TeamCheckManagerService();
+            _teamCheckService = new TeamCheckManagerService();
             _orderDetailService = new VTOrdersDetailService();
         }
 
@@ -31,15 +31,15 @@ namespace Vacation.Controllers.Group
                 InitData();
                 InitDateResources();
                 TeamCheckQModel model = new TeamCheckQModel();
-                model = _session.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model = _teamCheckService.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 Session["IsGathering"] = model.TeamGroupModel.IsGathering;
-                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _teamCheckService.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
-                    _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExistTeamCheck(code);
+                    _teamCheckService.AddTeamCheck(model);
+                    model.TeamCheckModel = _teamCheckService.ExistTeamCheck(code);
                 }
-                model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckRemarksList = _teamCheckService.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 InitOrderCode(model.OrdersModelList, model.OrdersModelListCan);
                 return View("../Group/TeamCheck/TeamCheck", model);
             }
@@ -57,8 +57,8 @@ namespace Vacation.Controllers.Group
                 InitDateResources();
                 InitBackReasons();
                 TeamCheckQModel model = new TeamCheckQModel();
-                model = _session.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
+                model = _teamCheckService.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckModel = _teamCheckService.ExistTeamCheck(code);//检查核算是否已做过
                 model.IsCheck = true;
 
                 if (model.TeamGross < 0)
@@ -75,16 +75,16 @@ namespace Vacation.Controllers.Group
 
                 if (model.TeamCheckModel == null)
                 {
-                    _session.AddTeamOperateRecord(new TeamOperateRecordModel()
+                    _teamCheckService.AddTeamOperateRecord(new TeamOperateRecordModel()
                     {
                         TeamNum = code,
                         OpState = 10,
                         OperatorContent = "制作单团核算"
                     });
-                    _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExistTeamCheck(code);
+                    _teamCheckService.AddTeamCheck(model);
+                    model.TeamCheckModel = _teamCheckService.ExistTeamCheck(code);
                 }
-                model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckRemarksList = _teamCheckService.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamPM/TeamCheck", model);
             }
             catch (Exception ex)
@@ -100,14 +100,14 @@ namespace Vacation.Controllers.Group
                 InitData();
                 InitDateResources();
                 TeamCheckQModel model = new TeamCheckQModel();
-                model = _session.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
+                model = _teamCheckService.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckModel = _teamCheckService.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
-                    _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExistTeamCheck(code);
+                    _teamCheckService.AddTeamCheck(model);
+                    model.TeamCheckModel = _teamCheckService.ExistTeamCheck(code);
                 }
-                model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckRemarksList = _teamCheckService.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamCheck/TeamCheckOp", model);
             }
             catch (Exception ex)
@@ -154,15 +154,15 @@ namespace Vacation.Controllers.Group
                 InitData();
                 InitDateResources();
                 TeamCheckQModel model = new TeamCheckQModel();
-                model = _session.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model = _teamCheckService.GetTeamCheck(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 Session["IsGathering"] = model.TeamGroupModel.IsGathering;
-                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
+                model.TeamCheckModel = _teamCheckService.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
-                    _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExistTeamCheck(code);
+                    _teamCheckService.AddTeamCheck(model);
+                    model.TeamCheckModel = _teamCheckService.ExistTeamCheck(code);
                 }
-                model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckRemarksList = _teamCheckService.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 ViewData["IsOutGroup"] = "0";
                 InitOrderCode(model.OrdersModelList, model.OrdersModelListCan);
                 if (isCheck.HasValue)
@@ -186,7 +186,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 TeamCheckQModel qmodel = new TeamCheckQModel();
-                qmodel.TeamGroupDetailList = _session.GetTeamGroupDetailList(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                qmodel.TeamGroupDetailList = _teamCheckService.GetTeamGroupDetailList(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
 
                 return View("../Group/TeamCheck/TeamOrderRList", qmodel);
             }
@@ -204,7 +204,7 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                _session.AddTeamGroupDetail(model.TeamGroupDetailModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                _teamCheckService.AddTeamGroupDetail(model.TeamGroupDetailModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return SeachTeamGroupDetail(model.TeamGroupModel.TramNum);
             }
             catch (Exception ex)
@@ -221,7 +221,7 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                _session.DeleteTeamGroupDetail(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                _teamCheckService.DeleteTeamGroupDetail(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return SeachTeamGroupDetail(tramNum);
             }
             catch (Exception ex)
@@ -239,7 +239,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 TeamCheckQModel qmodel = new TeamCheckQModel();
-                qmodel.TeamResourceList = _session.GetTeamResourceList(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                qmodel.TeamResourceList = _teamCheckService.GetTeamResourceList(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qmodel.TeamGroupModel = new TeamGroupModel();
                 qmodel.TeamGroupModel.IsGathering = (int)Session["IsGathering"];
                 return View("../Group/TeamCheck/TeamOrderSubCList", qmodel);
@@ -258,7 +258,7 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                _session.AddTeamResource(model.VtResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                _teamCheckService.AddTeamResource(model.VtResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return SeachTeamResource(model.TeamGroupModel.TramNum);
             }
             catch (Exception ex)
@@ -275,9 +275,9 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                if (_session.ExistResourceBalance(code))
+                if (_teamCheckService.ExistResourceBalance(code))
                     return Content("抱歉，此成本已请款，无法删除！");
-                _session.DeleteTeamResource(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                _teamCheckService.DeleteTeamResource(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return SeachTeamResource(tramNum);
             }
             catch (Exception ex)
@@ -296,12 +296,12 @@ namespace Vacation.Controllers.Group
             {
                 XMLTools tools = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 TeamCheckQModel qModel = new TeamCheckQModel();
-                qModel.ResourcesModel = _session.GetHotResourcesByCode(code);
+                qModel.ResourcesModel = _teamCheckService.GetHotResourcesByCode(code);
                 if (qModel.ResourcesModel != null)
                     qModel.ResourcesModel.CurrencyName = tools.GetDictionary("ResourcesCurrencyType", qModel.ResourcesModel.Currency.ToString());
 
 
-                IList<SysDictionary> productType = _session.GetResourcesList(type);
+                IList<SysDictionary> productType = _teamCheckService.GetResourcesList(type);
 
                 List<SelectListItem> selectListItem = new List<SelectListItem>();
 
@@ -352,7 +352,7 @@ namespace Vacation.Controllers.Group
                 qModel.ResourcesModel = new HotResourcesModel();
                 qModel.ResourcesModel.ResourcesType = type;
 
-                IList<SysDictionary> productType = _session.GetResourcesList(type);
+                IList<SysDictionary> productType = _teamCheckService.GetResourcesList(type);
 
                 List<SelectListItem> selectListItem = new List<SelectListItem>();
 
@@ -497,7 +497,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 InitDateResourceBalance();
-                HotResourcesModel model = _session.GetHotResourcesByCode(resourceCode);
+                HotResourcesModel model = _teamCheckService.GetHotResourcesByCode(resourceCode);
                 TeamCheckQModel qModel = new TeamCheckQModel();
                 if (model != null)
                 {
@@ -510,7 +510,7 @@ namespace Vacation.Controllers.Group
                         SupplierCode = model.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    qModel.ResourceBalanceList = _session.SearchResourceBalanceSupply(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    qModel.ResourceBalanceList = _teamCheckService.SearchResourceBalanceSupply(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
                     decimal? PayTotalPrice = 0;
@@ -545,7 +545,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 InitDateResourceBalance();
-                HotResourcesModel model = _session.GetHotResourcesByCode(resourceCode);
+                HotResourcesModel model = _teamCheckService.GetHotResourcesByCode(resourceCode);
                 TeamCheckQModel qModel = new TeamCheckQModel();
                 if (model != null)
                 {
@@ -558,7 +558,7 @@ namespace Vacation.Controllers.Group
                         SupplierCode = model.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    qModel.ResourceBalanceList = _session.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, "");
+                    qModel.ResourceBalanceList = _teamCheckService.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, "");
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
                     decimal? PayTotalPrice = 0;
@@ -592,7 +592,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 qModel.ResourceBalance.isTicket = 1;
-                _session.AddResourceBalance(qModel.ResourceBalance, Server.MapPath("~/XMLDocument/Dictionary.xml"), null);
+                _teamCheckService.AddResourceBalance(qModel.ResourceBalance, Server.MapPath("~/XMLDocument/Dictionary.xml"), null);
                 return SerachResourceBalance(qModel.ResourceBalance.TeamNum, qModel.ResourceBalance.ResourceCode,"");
             }
             catch (Exception ex)
@@ -607,7 +607,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 qModel.ResourceBalance.isTicket = 1;
-                _session.AddResourceBalance(qModel.ResourceBalance, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);
+                _teamCheckService.AddResourceBalance(qModel.ResourceBalance, Server.MapPath("~/XMLDocument/Dictionary.xml"), 1);
                 return SerachResourceBalance(qModel.ResourceBalance.TeamNum, qModel.ResourceBalance.ResourceCode, qModel.ResourceBalance.ResourceCheckCode);
 
             }
@@ -623,7 +623,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 TeamCheckQModel qModel = new TeamCheckQModel();
-                qModel.ResourceBalanceList = _session.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                qModel.ResourceBalanceList = _teamCheckService.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
                 decimal? PayTotalPrice = 0;
                 foreach (var ele in qModel.ResourceBalanceList)
                 {
@@ -684,7 +684,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 InitDateResourceBalance();
-                HotResourcesModel model = _session.GetHotResourcesByCode(resourceCode);
+                HotResourcesModel model = _teamCheckService.GetHotResourcesByCode(resourceCode);
                 TeamCheckQModel qModel = new TeamCheckQModel();
                 if (model != null)
                 {
@@ -697,8 +697,8 @@ namespace Vacation.Controllers.Group
                         SupplierCode = model.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    qModel.ResourceBalanceList = _session.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
-                    qModel.ResourceListTicket = _session.GetResourceCheckTicketModelByOrder(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode);
+                    qModel.ResourceBalanceList = _teamCheckService.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    qModel.ResourceListTicket = _teamCheckService.GetResourceCheckTicketModelByOrder(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode);
                     qModel.VtResourceCheckModel.TotalPrice = totalPrice;
                     qModel.VtResourceCheckModel.TotalPocket = totalPocket;
                     decimal? PayTotalPrice = 0;
@@ -730,7 +730,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 qModel.ResourceBalance.isTicket = 0;
-                _session.AddResourceBalance(qModel.ResourceBalance, Server.MapPath("~/XMLDocument/Dictionary.xml"), null);
+                _teamCheckService.AddResourceBalance(qModel.ResourceBalance, Server.MapPath("~/XMLDocument/Dictionary.xml"), null);
                 return ModifyResourceTicket(qModel.ResourceBalance.TeamNum, qModel.ResourceBalance.ResourceCode,
                                             qModel.ResourceBalance.TotalPrice, qModel.ResourceBalance.TotalPocket, "");
             }
@@ -749,7 +749,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 TeamCheckQModel qModel = new TeamCheckQModel();
-                qModel.ResourceList = _session.GetTeamResourceFixList(teamCode, resourceCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                qModel.ResourceList = _teamCheckService.GetTeamResourceFixList(teamCode, resourceCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamCheck/TeamOrderFixedUpdate", qModel);
             }
             catch (Exception ex)
@@ -763,7 +763,7 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                _session.UpdateResourceCheck(qModel.VtResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                _teamCheckService.UpdateResourceCheck(qModel.VtResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return SearchResourceFix(qModel.VtResourceCheckModel.TeamNum);
             }
             catch (Exception ex)
@@ -778,7 +778,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 TeamCheckQModel qModel = new TeamCheckQModel();
-                qModel.ResourceList = _session.GetTeamResourceFixList(teamCode, resourceCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                qModel.ResourceList = _teamCheckService.GetTeamResourceFixList(teamCode, resourceCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 foreach (var ele in qModel.ResourceList)
                 {
                     qModel.VtResourceCheckModel = ele;
@@ -797,7 +797,7 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                _session.UpdateResourceCheckBatch(qModel.VtResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                _teamCheckService.UpdateResourceCheckBatch(qModel.VtResourceCheckModel, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return SearchResourceFix(qModel.VtResourceCheckModel.TeamNum);
             }
             catch (Exception ex)
@@ -815,7 +815,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 TeamCheckQModel qModel = new TeamCheckQModel();
-                qModel.ResourceList = _session.GetResourceFixList(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                qModel.ResourceList = _teamCheckService.GetResourceFixList(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.TeamGroupModel = new TeamGroupModel();
                 qModel.TeamGroupModel.IsGathering = (int)Session["IsGathering"];
                 return View("../Group/TeamCheck/TeamOrderFixed",qModel);
@@ -834,7 +834,7 @@ namespace Vacation.Controllers.Group
         {
             try
             {
-                _session.UpdateTeamGroupState(new TeamGroupModel() { TramNum = code, ApprovalStatus = state,ApprovalStatusAgo = ApprovalStatusAgo }, Server.MapPath("~/XMLDocument/Dictionary.xml"), remark,teamCheckCode,backReasons);
+                _teamCheckService.UpdateTeamGroupState(new TeamGroupModel() { TramNum = code, ApprovalStatus = state,ApprovalStatusAgo = ApprovalStatusAgo }, Server.MapPath("~/XMLDocument/Dictionary.xml"), remark,teamCheckCode,backReasons);
                 return Json("dd");
             }
             catch (Exception ex)
@@ -866,7 +866,7 @@ namespace Vacation.Controllers.Group
                     InitDataCheckiSRole();
                     model.TeamGroupModel.IsProductManage =1;//PM角色的权限
                 }
-                model.TeamCheckList = _session.GetTeamCheckList(model.TeamGroupModel, model.PagedSetting.PagedIndex, 10, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckList = _teamCheckService.GetTeamCheckList(model.TeamGroupModel, model.PagedSetting.PagedIndex, 10, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 if (isRole == 0)
                     return View("../Group/TeamCheck/TeamCheckProList", model);
                 else
@@ -894,7 +894,7 @@ namespace Vacation.Controllers.Group
                 {
                     model.TeamGroupModel.IsProductManage = 1;//PM角色的权限
                 }
-                model.TeamCheckList = _session.GetTeamCheckList(model.TeamGroupModel, model.PagedSetting.PagedIndex, 10, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckList = _teamCheckService.GetTeamCheckList(model.TeamGroupModel, model.PagedSetting.PagedIndex, 10, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 if (isRole == 0)
                     return View("../Group/TeamCheck/ViewTeamCheckProList", model);
                 else
@@ -915,7 +915,7 @@ namespace Vacation.Controllers.Group
                     model.TeamGroupModel = new TeamGroupModel();
                 }
                 model.TeamGroupModel.ApprovalStatus = 2;
-                model.TeamCheckList = _session.GetTeamCheckList(model.TeamGroupModel, model.PagedSetting.PagedIndex, 10, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckList = _teamCheckService.GetTeamCheckList(model.TeamGroupModel, model.PagedSetting.PagedIndex, 10, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 if (isRole == 0)
                 {
                     InitDataProductType();
@@ -945,7 +945,7 @@ namespace Vacation.Controllers.Group
                     model.TeamGroupModel = new TeamGroupModel();
                 }
                 model.TeamGroupModel.ProductType = 5;
-                model.TeamCheckList = _session.GetTeamCheckList(model.TeamGroupModel, model.PagedSetting.PagedIndex, 10, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckList = _teamCheckService.GetTeamCheckList(model.TeamGroupModel, model.PagedSetting.PagedIndex, 10, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamCheck/OutTeamCheck", model);
             }
             catch (Exception)
@@ -963,7 +963,7 @@ namespace Vacation.Controllers.Group
                     model.TeamGroupModel = new TeamGroupModel();
                 }
                 model.TeamGroupModel.ProductType = 5;
-                model.TeamCheckList = _session.GetTeamCheckList(model.TeamGroupModel, model.PagedSetting.PagedIndex, 10, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckList = _teamCheckService.GetTeamCheckList(model.TeamGroupModel, model.PagedSetting.PagedIndex, 10, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamCheck/OutTeamCheckLsit", model);
             }
             catch (Exception)
@@ -1128,20 +1128,20 @@ namespace Vacation.Controllers.Group
                 InitData();
                 InitDateResources();
                 TeamCheckQModel model = new TeamCheckQModel();
-                model = _session.GetTeamCheckByFinance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
+                model = _teamCheckService.GetTeamCheckByFinance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckModel = _teamCheckService.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
-                    _session.AddTeamOperateRecord(new TeamOperateRecordModel()
+                    _teamCheckService.AddTeamOperateRecord(new TeamOperateRecordModel()
                     {
                         TeamNum = code,
                         OpState = 10,
                         OperatorContent = "制作单团核算"
                     });
-                    _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExistTeamCheck(code);
+                    _teamCheckService.AddTeamCheck(model);
+                    model.TeamCheckModel = _teamCheckService.ExistTeamCheck(code);
                 }
-                model.TeamCheckRemarksList = _session.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckRemarksList = _teamCheckService.GetTeamCheckRemarks(model.TeamCheckModel.CheckCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return View("../Group/TeamCheck/TeamCheckFinance", model);
             }
             catch (Exception ex)
@@ -1158,14 +1158,14 @@ namespace Vacation.Controllers.Group
                 InitData();
                 InitDateResources();
                 TeamCheckQModel model = new TeamCheckQModel();
-                model = _session.GetTeamCheckByFinance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                model.TeamCheckModel = _session.ExistTeamCheck(code);//检查核算是否已做过
+                model = _teamCheckService.GetTeamCheckByFinance(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                model.TeamCheckModel = _teamCheckService.ExistTeamCheck(code);//检查核算是否已做过
                 if (model.TeamCheckModel == null)
                 {
-                    _session.AddTeamCheck(model);
-                    model.TeamCheckModel = _session.ExistTeamCheck(code);
+                    _teamCheckService.AddTeamCheck(model);
+                    model.TeamCheckModel = _teamCheckService.ExistTeamCheck(code);
                 }
-                _session.UpdatePrint(code);
+                _teamCheckService.UpdatePrint(code);
                 return View("../Group/TeamCheck/TeamCheckFinPrint", model);
             }
             catch (Exception ex)
@@ -1194,8 +1194,8 @@ namespace Vacation.Controllers.Group
             {
                 TeamCheckQModel qmodel = new TeamCheckQModel();
                 //获取先关信息 
-                qmodel = _session.GetTeamCheckByFinance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
-                qmodel.TeamCheckModel = _session.ExistTeamCheck(teamCode);//检查核算是否已做过
+                qmodel = _teamCheckService.GetTeamCheckByFinance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                qmodel.TeamCheckModel = _teamCheckService.ExistTeamCheck(teamCode);//检查核算是否已做过
                 var revenue = "";
                 if (qmodel.OrdersList != null)
                 {
@@ -1391,7 +1391,7 @@ namespace Vacation.Controllers.Group
 
         public ActionResult GetOrders(string teamCode,string distributorCode,int? orderSource)
         {
-            TeamCheckQModel qModel = new TeamCheckQModel() { OrdersModelList = _session.GetOrdersListBySupplier(teamCode, distributorCode, orderSource, Server.MapPath("~/XMLDocument/Dictionary.xml")) };
+            TeamCheckQModel qModel = new TeamCheckQModel() { OrdersModelList = _teamCheckService.GetOrdersListBySupplier(teamCode, distributorCode, orderSource, Server.MapPath("~/XMLDocument/Dictionary.xml")) };
             return View("../Group/TeamCheck/Orders/Orders", qModel);
         }
 
@@ -1402,7 +1402,7 @@ namespace Vacation.Controllers.Group
             {
                
                 InitDateResourceBalance();
-                HotResourcesModel model = _session.GetHotResourcesByCode(resourceCode);
+                HotResourcesModel model = _teamCheckService.GetHotResourcesByCode(resourceCode);
                 TeamCheckQModel qModel = new TeamCheckQModel();
                 if (model != null)
                 {
@@ -1415,8 +1415,8 @@ namespace Vacation.Controllers.Group
                         SupplierCode = model.Supplier,
                         ResourceCheckCode = resourceCheckCode
                     };
-                    qModel.ResourceBalanceList = _session.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
-                    qModel.ResourceListTicket = _session.GetResourceCheckTicketModelByOrder(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode);
+                    qModel.ResourceBalanceList = _teamCheckService.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, resourceCheckCode);
+                    qModel.ResourceListTicket = _teamCheckService.GetResourceCheckTicketModelByOrder(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode);
                     if (qModel.ResourceBalance == null)
                     {
                         qModel.ResourceBalance = new VtResourceBalanceModel();
@@ -1437,7 +1437,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 qModel.ResourceBalance.isTicket = 0;
-                _session.OutResourceBalance(qModel.ResourceBalance, Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                _teamCheckService.OutResourceBalance(qModel.ResourceBalance, Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 return OutPayModify(qModel.ResourceBalance.TeamNum, qModel.ResourceBalance.ResourceCode,
                                             qModel.ResourceBalance.TotalPrice, qModel.ResourceBalance.TotalPocket, "");
             }

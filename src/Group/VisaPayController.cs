@@ -126,7 +126,7 @@ namespace Vacation.Controllers.Group
                     model.VtResourceCheckModel.TotalPrice = totalPrice;
                     model.VtResourceCheckModel.TotalPocket = totalPocket;
 
-                    decimal? pntotalPay = 0;
+                    decimal? payTotalPrice = 0;
                     model.ResourceBalance = new VtResourceBalanceModel();
                     model.ResourceBalance.isMoney = "";
                     // isMoney becomes "1" as soon as one balance record exists, whatever its
@@ -135,17 +135,17 @@ namespace Vacation.Controllers.Group
                     foreach (VtResourceBalanceModel bm in model.ResourceBalanceList)
                     {
                         model.ResourceBalance.isMoney = "1";
-                        // A null DrawMoney on a state-0 record makes pntotalPay null, and the ?? 0
+                        // A null DrawMoney on a state-0 record makes payTotalPrice null, and the ?? 0
                         // below then treats it as zero.
                         if (bm.DrawState == 0)
-                            pntotalPay += bm.DrawMoney;
+                            payTotalPrice += bm.DrawMoney;
                     }
-                    model.VtResourceCheckModel.PayTotalPrice = pntotalPay;
+                    model.VtResourceCheckModel.PayTotalPrice = payTotalPrice;
                     // Amount still to request = total payable minus amount already paid minus
                     // requests still in draw state 0. Null inputs count as zero. Example: total
                     // 1000, paid 200, one open request of 300 gives 500. The result can go
                     // negative when earlier requests exceed the remainder.
-                    model.ResourceBalance.DrawMoney = (((totalPrice) ?? 0) - ((totalPocket) ?? 0) - ((pntotalPay) ?? 0));
+                    model.ResourceBalance.DrawMoney = (((totalPrice) ?? 0) - ((totalPocket) ?? 0) - ((payTotalPrice) ?? 0));
                     model.ResourceBalance.ExchangeRate = rm.Exchange_rate;
                 }
                 return View("../Group/VisaRequest/VisaPay", model);
@@ -258,7 +258,7 @@ namespace Vacation.Controllers.Group
             // many check records it has. The "--请选择--" item is created but never added, so the
             // list has no empty choice.
             var resourceGroups = resourceChecks.GroupBy(a => a.ResourcesCode).ToList();
-            List<SelectListItem> resourcecheckvisit = new List<SelectListItem>();
+            List<SelectListItem> resourceItems = new List<SelectListItem>();
             SelectListItem item = new SelectListItem() { Value = "-1", Text = "--请选择--" };
             foreach (var v in resourceGroups)
             {
@@ -269,10 +269,10 @@ namespace Vacation.Controllers.Group
                 // resource record throws.
                 var resourcename = resourceservice.GetHotResourcesByCode(getresource).ResourcesName;
                 item = new SelectListItem() { Value = resourcecode, Text = resourcename };
-                resourcecheckvisit.Add(item);
+                resourceItems.Add(item);
             }
 
-            qmodel.ResourceCheckType = resourcecheckvisit;
+            qmodel.ResourceCheckType = resourceItems;
         }
 
         /// <summary>
@@ -551,16 +551,16 @@ namespace Vacation.Controllers.Group
                     model.VtResourceCheckModel.TotalPrice = totalPrice;
                     model.VtResourceCheckModel.TotalPocket = totalPocket;
 
-                    decimal? pntotalPay = 0;
+                    decimal? payTotalPrice = 0;
                     model.ResourceBalance = new VtResourceBalanceModel();
                     model.ResourceBalance.isMoney = "";
                     foreach (VtResourceBalanceModel bm in model.ResourceBalanceList)
                     {
                         model.ResourceBalance.isMoney = "1";
                         if (bm.DrawState == 0)
-                            pntotalPay += bm.DrawMoney;
+                            payTotalPrice += bm.DrawMoney;
                     }
-                    model.VtResourceCheckModel.PayTotalPrice = pntotalPay;
+                    model.VtResourceCheckModel.PayTotalPrice = payTotalPrice;
 
                     // Unlike ModifyVisaPay, no remaining amount is worked out here. The view gets
                     // the paid total, the rate and the team's orders for this resource.
@@ -600,16 +600,16 @@ namespace Vacation.Controllers.Group
                     // An empty check code is passed so that balances for the resource are not
                     // narrowed to one check record.
                     model.ResourceBalanceList = Teamcheckservice.SearchResourceBalance(teamCode, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode, "");
-                    decimal? pntotalPay = 0;
+                    decimal? payTotalPrice = 0;
                     model.ResourceBalance = new VtResourceBalanceModel();
                     model.ResourceBalance.isMoney = "";
                     foreach (VtResourceBalanceModel bm in model.ResourceBalanceList)
                     {
                         model.ResourceBalance.isMoney = "1";
                         if (bm.DrawState == 0)
-                            pntotalPay += bm.DrawMoney;
+                            payTotalPrice += bm.DrawMoney;
                     }
-                    model.VtResourceCheckModel.PayTotalPrice = pntotalPay;
+                    model.VtResourceCheckModel.PayTotalPrice = payTotalPrice;
 
                     model.ResourceBalance.ExchangeRate = rm.Exchange_rate;
                     model.OrdersList = Teamcheckservice.GetTeamOrderList(new TeamGroupModel() { TramNum = teamCode }, Server.MapPath("~/XMLDocument/Dictionary.xml"), resourceCode);
@@ -654,15 +654,15 @@ namespace Vacation.Controllers.Group
                 if (model.ResourcesModel != null)
                     model.ResourcesModel.CurrencyName = _xmlTool.GetDictionary("ResourcesCurrencyType", model.ResourcesModel.Currency.ToString());
                 var resources = new ResourceService().GetResourcesListAll(5);
-                List<SelectListItem> resourcecheckvisit = new List<SelectListItem>();
+                List<SelectListItem> resourceItems = new List<SelectListItem>();
                 SelectListItem item = new SelectListItem() { Value = "", Text = "--请选择--" };
-                resourcecheckvisit.Add(item);
+                resourceItems.Add(item);
                 foreach (var v in resources)
                 {
                     item = new SelectListItem() { Value = v.Key, Text = v.Value };
-                    resourcecheckvisit.Add(item);
+                    resourceItems.Add(item);
                 }
-                ViewData["ResourcesNameList"] = resourcecheckvisit;
+                ViewData["ResourcesNameList"] = resourceItems;
                 if (model.VtResourceCheckModel == null)
                     model.VtResourceCheckModel = new VtResourceCheckModel();
                 if (model.ResourcesModel != null)
@@ -690,15 +690,15 @@ namespace Vacation.Controllers.Group
                 model.ResourcesModel.ResourcesType = 5;
 
                 var resources = new ResourceService().GetResourcesListAll(5);
-                List<SelectListItem> resourcecheckvisit = new List<SelectListItem>();
+                List<SelectListItem> resourceItems = new List<SelectListItem>();
                 SelectListItem item = new SelectListItem() { Value = "", Text = "--请选择--" };
-                resourcecheckvisit.Add(item);
+                resourceItems.Add(item);
                 foreach (var v in resources)
                 {
                     item = new SelectListItem() { Value = v.Key, Text = v.Value };
-                    resourcecheckvisit.Add(item);
+                    resourceItems.Add(item);
                 }
-                ViewData["ResourcesNameList"] = resourcecheckvisit;
+                ViewData["ResourcesNameList"] = resourceItems;
                 return View("../Group/VisaPay/TeamOrderSubCAdd", model);
             }
             catch (Exception ex)

@@ -39,12 +39,12 @@ namespace BELTETRA.Web.Vacation.Controllers
         {
             string xmlPath = Server.MapPath("~/XMLDocument/Dictionary.xml");//xml文档路径.
             
-            var Dictionary = new XMLTools(xmlPath);
+            var xmlobj = new XMLTools(xmlPath);
             List<SelectListItem> DepartcityList = new List<SelectListItem>();
             SelectListItem listItem = new SelectListItem();
             listItem.Value = "";
             listItem.Text = "--请选择--";
-            var departcities = Dictionary.GetDictionaryList("Departcity");
+            var departcities = xmlobj.GetDictionaryList("Departcity");
             DepartcityList.Add(listItem);
             foreach (var item in departcities)
             {
@@ -56,7 +56,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             ViewData["DepartcityList"] = DepartcityList;
 
             List<SelectListItem> productTypeList = new List<SelectListItem>();
-            var productTypelist = Dictionary.GetDictionaryList("ProductType");
+            var productTypelist = xmlobj.GetDictionaryList("ProductType");
             productTypeList.Add(new SelectListItem { Value = "", Text = "--请选择--" });
             foreach (var item in productTypelist)
             {
@@ -80,7 +80,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             ViewData["TopicsTagsList"] = topicsTagsList;
 
             List<SelectListItem> lineClassList = new List<SelectListItem>();
-            var lineClassModel = Dictionary.GetDictionaryList("LineClass");
+            var lineClassModel = xmlobj.GetDictionaryList("LineClass");
             lineClassList.Add(new SelectListItem { Value = "", Text = "--请选择--" });
             foreach (var item in lineClassModel)
             {
@@ -106,12 +106,12 @@ namespace BELTETRA.Web.Vacation.Controllers
             {
                 if (string.IsNullOrEmpty(qModel.line_id))
                     return View("Error");
-                var Dictionary = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.ChannelsType = 1;
                 VtOrdersModel vm = new VtOrdersModel();
                 vm.MemberId = ((MemberModel)Session["OnLineMember"]).MemberId;
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
-                qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
+                qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.OrderModels = _service.GetMemberOrderByMemberId(vm);
                 //推荐产品
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
@@ -136,10 +136,10 @@ namespace BELTETRA.Web.Vacation.Controllers
                 if (string.IsNullOrEmpty(qModel.line_id))
                     return View("Error");
 
-                var Dictionary = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.ChannelsType = 2;
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
-                qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
+                qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
 
                 return View(qModel);
@@ -385,12 +385,12 @@ namespace BELTETRA.Web.Vacation.Controllers
             {
                 if (string.IsNullOrEmpty(qModel.line_id))
                     return View("Error");
-                var Dictionary = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.ChannelsType = 1;
                 VtOrdersModel vm = new VtOrdersModel();
                 vm.MemberId = ((MemberModel)Session["OnLineMember"]).MemberId;
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
-                qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
+                qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays); //推荐产品
                 if (qModel.HotInformation.ProductType == 3)
                     qModel.HotInformation.PaymentType = 1;
@@ -417,7 +417,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult BookingOrderCheck()
         {
-            var Dictionary = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
 
             string line_id = Request.QueryString["line_id"];
             string user_num = Request.QueryString["user_num"];
@@ -446,7 +446,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             string FightRoom = Request.QueryString["FightRoom"];//大床数量
             OrderBookingQModel model = new OrderBookingQModel();
             model.HotInformation = _service.GetHotInformationModelByCode(line_id);
-            model.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", model.HotInformation.Departcity);
+            model.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", model.HotInformation.Departcity);
             model.line_id = line_id;
             model.user_num = user_num.ToInt();
             model.children_num = children_num.ToInt();
@@ -552,11 +552,11 @@ namespace BELTETRA.Web.Vacation.Controllers
                 if (string.IsNullOrEmpty(qModel.line_id))
                     return View("Error");
 
-                var Dictionary = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.ChannelsType = 2;
                 qModel.DistributorsModel = (CrmDistributorsModel)Session["OnLineDistributor"];
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
-                qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
+                qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 new ProductBaseInfoService().updateProductAttention(qModel.line_id);
 
@@ -635,7 +635,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult IBookingOrderCheck()
         {
-            var Dictionary = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
 
             string line_id = Request.QueryString["line_id"];
             string user_num = Request.QueryString["user_num"];
@@ -661,7 +661,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             string FightRoom = Request.QueryString["FightRoom"];//大床数量
             OrderBookingQModel model = new OrderBookingQModel();
             model.HotInformation = _service.GetHotInformationModelByCode(line_id);
-            model.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", model.HotInformation.Departcity);
+            model.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", model.HotInformation.Departcity);
             model.line_id = line_id;
             model.user_num = user_num.ToInt();
             model.children_num = children_num.ToInt();
@@ -748,11 +748,11 @@ namespace BELTETRA.Web.Vacation.Controllers
                 if (string.IsNullOrEmpty(qModel.line_id))
                     return View("Error");
 
-                var Dictionary = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.ChannelsType = 1;
                 qModel.DistributorsModel = (CrmDistributorsModel)Session["OnLineDistributor"];
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
-                qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
+                qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 if (qModel.HotInformation.ProductType == 3)
                     qModel.HotInformation.PaymentType = 1;
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays); //推荐产品
@@ -774,7 +774,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult CBookingOrderCheck()
         {
-            var Dictionary = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
 
             string line_id = Request.QueryString["line_id"];
             string user_num = Request.QueryString["user_num"];
@@ -800,7 +800,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             string FightRoom = Request.QueryString["FightRoom"];//大床数量
             OrderBookingQModel model = new OrderBookingQModel();
             model.HotInformation = _service.GetHotInformationModelByCode(line_id);
-            model.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", model.HotInformation.Departcity);
+            model.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", model.HotInformation.Departcity);
             model.line_id = line_id;
             model.user_num = user_num.ToInt();
             model.children_num = children_num.ToInt();
@@ -910,11 +910,11 @@ namespace BELTETRA.Web.Vacation.Controllers
             {
                 if (string.IsNullOrEmpty(qModel.line_id))
                     return View("Error");
-                var Dictionary = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
+                var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.ChannelsType = 2;
                 qModel.DistributorsModel = (CrmDistributorsModel)Session["OnLineDistributor"];
                 qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
-                qModel.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", qModel.HotInformation.Departcity);
+                qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 new ProductBaseInfoService().updateProductAttention(qModel.line_id);
 
@@ -938,7 +938,7 @@ namespace BELTETRA.Web.Vacation.Controllers
         /// <returns></returns>
         public ActionResult SBookingOrderCheck()
         {
-            var Dictionary = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
+            var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
 
             string line_id = Request.QueryString["line_id"];
             string user_num = Request.QueryString["user_num"];
@@ -964,7 +964,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             string FightRoom = Request.QueryString["FightRoom"];//大床数量
             OrderBookingQModel model = new OrderBookingQModel();
             model.HotInformation = _service.GetHotInformationModelByCode(line_id);
-            model.HotInformation.DepartcityValue = Dictionary.GetDictionary("Departcity", model.HotInformation.Departcity);
+            model.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", model.HotInformation.Departcity);
             model.line_id = line_id;
             model.user_num = user_num.ToInt();
             model.children_num = children_num.ToInt();

@@ -313,9 +313,9 @@ namespace BELTETRA.Web.Vacation.Controllers
                 Value = "",
                 Text = "--请选择--"
             };
-            var dataLit = tool.GetDictionaryList("AddPointEventSource");
+            var dataList = tool.GetDictionaryList("AddPointEventSource");
             list.Add(item);
-            foreach (var dictionary in dataLit)
+            foreach (var dictionary in dataList)
             {
                 item = new SelectListItem()
                 {
@@ -337,9 +337,9 @@ namespace BELTETRA.Web.Vacation.Controllers
                 Value = "",
                 Text = "--请选择--"
             };
-            var dataLit = tool.GetDictionaryList("ReducePointEventSource");
+            var dataList = tool.GetDictionaryList("ReducePointEventSource");
             list.Add(item);
-            foreach (var dictionary in dataLit)
+            foreach (var dictionary in dataList)
             {
                 item = new SelectListItem()
                 {
@@ -404,9 +404,9 @@ namespace BELTETRA.Web.Vacation.Controllers
                 Value = "",
                 Text = "--请选择--"
             };
-            var dataLit = tool.GetDictionaryList("ProductTypeTravelCard");
+            var dataList = tool.GetDictionaryList("ProductTypeTravelCard");
             list.Add(item);
-            foreach (var dictionary in dataLit)
+            foreach (var dictionary in dataList)
             {
                 if (dictionary.Key != "7" && dictionary.Key != "9")
                 {
@@ -1018,9 +1018,9 @@ namespace BELTETRA.Web.Vacation.Controllers
 
             if (type == "Leaving")  //离职时间
             {
-                var dataLit = tool.GetDictionaryList("LeavingReport");
+                var dataList = tool.GetDictionaryList("LeavingReport");
                 list.Add(item);
-                foreach (var dictionary in dataLit)
+                foreach (var dictionary in dataList)
                 {
                     item = new SelectListItem()
                     {
@@ -1172,14 +1172,14 @@ namespace BELTETRA.Web.Vacation.Controllers
         private void InitDataAgentRight()
         {
             //客户类型
-            IList<SysDictionary> dataLit = _service.GetLevelListShort();
+            IList<SysDictionary> dataList = _service.GetLevelListShort();
             List<SelectListItem> list = new List<SelectListItem>();
             SelectListItem item = new SelectListItem()
             {
                 Value = "",
                 Text = "--请选择--"
             };
-            foreach (var dictionary in dataLit)
+            foreach (var dictionary in dataList)
             {
                 item = new SelectListItem()
                 {
@@ -1196,14 +1196,14 @@ namespace BELTETRA.Web.Vacation.Controllers
         private void InitDataShort()
         {
             //客户类型
-            IList<SysDictionary> dataLit = _service.GetLevelListShort();
+            IList<SysDictionary> dataList = _service.GetLevelListShort();
             List<SelectListItem> list = new List<SelectListItem>();
             SelectListItem item = new SelectListItem()
             {
                 Value = "",
                 Text = "--请选择--"
             };
-            foreach (var dictionary in dataLit)
+            foreach (var dictionary in dataList)
             {
                 item = new SelectListItem()
                 {
@@ -1221,14 +1221,14 @@ namespace BELTETRA.Web.Vacation.Controllers
         private void InitData()
         {
             //客户类型
-            IList<SysDictionary> dataLit = _service.GetLevelList();
+            IList<SysDictionary> dataList = _service.GetLevelList();
             List<SelectListItem> list = new List<SelectListItem>();
             SelectListItem item = new SelectListItem()
             {
                 Value = "",
                 Text = "--请选择--"
             };
-            foreach (var dictionary in dataLit)
+            foreach (var dictionary in dataList)
             {
                 item = new SelectListItem()
                 {
