@@ -19,12 +19,11 @@ namespace Vacation.Controllers.Order
         protected readonly B2BOrderManageService _Orderservice;
         protected string ControllerName = "B2BResource";
         /// <summary>
-        /// The base OrderModel must be a B2CQueryOrder, or the casts here and in the actions throw
-        /// InvalidCastException.
+        /// Tags the shared query model with this controller's name.
         /// </summary>
         public B2BResourceController()
         {
-            ((B2CQueryOrder)OrderModel).Action = ControllerName;
+            OrderModel.Action = ControllerName;
             DictionaryBindData();
             _Orderservice = new B2BOrderManageService();
         }
@@ -53,11 +52,11 @@ namespace Vacation.Controllers.Order
             // search runs.
             OrderModel.OrderList = _service.GetToBeConfirmOrders(1, 10);
             OrderModel.InGroupOrderList = _service.GetMerchandiserAffirmOrders(1, 10);
-            ((B2CQueryOrder)OrderModel).OutGroupOrderList = _service.GetToBeOutTeamOrders(1, 10);
-            ((B2CQueryOrder)OrderModel).DisposalOrderList = _service.GetOrdersByEmployeeId(GlobalContext.Current.UserInfo.EmployeeId, 1);
-            ((B2CQueryOrder)OrderModel).CompleteOrderList = _service.GetProcessedOrders(GlobalContext.Current.UserInfo.EmployeeId, 1);
-            ((B2CQueryOrder)OrderModel).SettlementOrderList = _service.GetToSettlementOrders(1, 10);
-            ((B2CQueryOrder)OrderModel).QueryOrderList = new PagedList<VtOrdersModel>();
+            OrderModel.OutGroupOrderList = _service.GetToBeOutTeamOrders(1, 10);
+            OrderModel.DisposalOrderList = _service.GetOrdersByEmployeeId(GlobalContext.Current.UserInfo.EmployeeId, 1);
+            OrderModel.CompleteOrderList = _service.GetProcessedOrders(GlobalContext.Current.UserInfo.EmployeeId, 1);
+            OrderModel.SettlementOrderList = _service.GetToSettlementOrders(1, 10);
+            OrderModel.QueryOrderList = new PagedList<VtOrdersModel>();
             return View(_currentPageUrl + "ResourceIndex.aspx", OrderModel);
         }
         public override ActionResult OrderIndex()
@@ -78,7 +77,7 @@ namespace Vacation.Controllers.Order
             model.OrderModel.CreateDate4 = Request.Form["CreateDate4"];
             model.OrderModel.CreateDate5 = Request.Form["CreateDate5"];
             model.OrderModel.CreateDate6 = Request.Form["CreateDate6"];
-            ((B2CQueryOrder)OrderModel).QueryOrderList = _service.QueryResourceOrders(model.OrderModel, PageIndex);
+            OrderModel.QueryOrderList = _service.QueryResourceOrders(model.OrderModel, PageIndex);
             return View(_currentPageUrl + "QueryOrder/Query.ascx", OrderModel);
         }
         /// <summary>
@@ -102,7 +101,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public ActionResult OutGroupEvent(int PageIndex)
         {
-            ((B2CQueryOrder)OrderModel).OutGroupOrderList = _service.GetToBeOutTeamOrders(PageIndex, 10);
+            OrderModel.OutGroupOrderList = _service.GetToBeOutTeamOrders(PageIndex, 10);
             return View(_currentPageUrl + "QueryOrder/OutGroupOrdersList.ascx", OrderModel);
         }
         /// <summary>
@@ -110,7 +109,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public ActionResult SettlementEvent(int PageIndex)
         {
-            ((B2CQueryOrder)OrderModel).SettlementOrderList = _service.GetToSettlementOrders(PageIndex, 10);
+            OrderModel.SettlementOrderList = _service.GetToSettlementOrders(PageIndex, 10);
             return View(_currentPageUrl + "QueryOrder/SettlementOrdersList.ascx", OrderModel);
         }
         /// <summary>
@@ -118,7 +117,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public override ActionResult DisplsealEvent(int PageIndex)
         {
-            ((B2CQueryOrder)OrderModel).DisposalOrderList = _service.GetOrdersByEmployeeId(GlobalContext.Current.UserInfo.EmployeeId, PageIndex);
+            OrderModel.DisposalOrderList = _service.GetOrdersByEmployeeId(GlobalContext.Current.UserInfo.EmployeeId, PageIndex);
             return View(_currentPageUrl + "QueryOrder/DisposalOrder.ascx", OrderModel);
         }
         /// <summary>
@@ -126,7 +125,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public override ActionResult CompleteEvent(int PageIndex)
         {
-            ((B2CQueryOrder)OrderModel).CompleteOrderList = _service.GetProcessedOrders(GlobalContext.Current.UserInfo.EmployeeId, PageIndex);
+            OrderModel.CompleteOrderList = _service.GetProcessedOrders(GlobalContext.Current.UserInfo.EmployeeId, PageIndex);
             return View(_currentPageUrl + "QueryOrder/CompleteOrder.ascx", OrderModel);
         }
        
@@ -186,7 +185,7 @@ namespace Vacation.Controllers.Order
             // service does not depend on HttpContext.
             OrderManageQModel model = _Orderservice.InitData(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             model.B2CModel = GetModel();
-            VtOrdersModel orderModel = ((OrderManageQModel)model.B2CModel).OrderModel;
+            VtOrdersModel orderModel = model.B2CModel.OrderModel;
             // The operate state alone decides which buttons are added below; the blocks are
             // separate ifs, so their buttons accumulate in the order written.
             int orderState = orderModel.OperateState;//存在操作状态

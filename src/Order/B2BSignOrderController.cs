@@ -156,7 +156,7 @@ namespace Vacation.Controllers.Order
             //按钮方法
             OrderManageQModel model = _Orderservice.InitData(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             model.B2CModel = GetModel();
-            VtOrdersModel omodel = ((OrderManageQModel)model.B2CModel).OrderModel;
+            VtOrdersModel omodel = model.B2CModel.OrderModel;
             int openStatus = omodel.OperateState;//订单状态
             string Button_1 = "<input type=\"button\" class=\"btn_5\" value=\"下载成团通知书和账单\" onclick=\"location.href='/B2BSubPage/PrintZTGroup?code=" + code + "';\" />";
             string Button_2 = "<input type=\"button\" class=\"btn_3\" value=\"确认收款\" onclick=\"JqueryDialog.Open(this,'确认收款', '/B2CSubPage/SignReceivables?code=" + code + "', 600, 540);\" />";
@@ -164,7 +164,7 @@ namespace Vacation.Controllers.Order
             string Button_4 = "<input type=\"button\" class=\"btn_4\" value=\"下载出团通知书\" onclick=\"location.href='/B2CSubPage/PrintOutGroup?code=" + code + "';\" />";
             string Button_5 = "<input type=\"button\" class=\"btn_4\" value=\"下载出团余款账单\" onclick=\"location.href='/B2CSubPage/BalanceBilling?code=" + code + "';\" />";
             string Button_6 = "<input type=\"button\" class=\"btn_3\" value=\"打印退款单\" onclick=\"window.open('/B2CSubPage/RefundBill?code=" + code + "');\"/>";
-            string Button_7 = "<input type=\"button\" class=\"btn_3\" value=\"下载行程单\" onclick=\"window.open('/B2CSubPage/DownSingleTrip?code=" + code + "&teamCode=" + omodel.TeamNum + "&productCode=" + ((OrderManageQModel)model.B2CModel).ProductModel.InformationCode + "');\" />";
+            string Button_7 = "<input type=\"button\" class=\"btn_3\" value=\"下载行程单\" onclick=\"window.open('/B2CSubPage/DownSingleTrip?code=" + code + "&teamCode=" + omodel.TeamNum + "&productCode=" + model.B2CModel.ProductModel.InformationCode + "');\" />";
             string Button_8 = "<input type=\"button\" class=\"btn_3\" value=\"取消完成\" onclick=\"if(confirm('确认要执行取消完成吗？'))location.href='/B2CSubPage/PrintRefundBill?code=" + code + "';\" />";
             List<VtProceedsRefundModel> collectionList = _SerProceedsRefundService.GetListByOrderCode(code, 1);
             // ReSharper disable once PossibleInvalidOperationException

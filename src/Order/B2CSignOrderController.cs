@@ -190,7 +190,7 @@ namespace Vacation.Controllers.Order
         private B2COrderQModels ShowButton()
         {
             B2COrderQModels model = GetModel();
-            VtOrdersModel orderModel = ((OrderManageQModel)model).OrderModel; 
+            VtOrdersModel orderModel = model.OrderModel; 
             string urlCode = EncodeUrlArgument(code);
             
             string btnSign = "<input type='button' class='btn_2' value='配送单管理' onclick=\"window.open('/B2CSubPage/DistributionList?code=" + urlCode + "');\" />";
@@ -198,7 +198,7 @@ namespace Vacation.Controllers.Order
             string btnStroke = "<input type=\"button\" class=\"btn_3\" value=\"处理完成\" style=\"color:green\" onclick=\"if(confirm('确认要操作[处理完成]吗？'))location.href='/B2CSignOrder/SingOK?code=" + urlCode + "';\" />";
             string btnGroupOutG = "<input type=\"button\" class=\"btn_3\" value=\"打印出团通知书\" onclick=\"location.href='/B2CSubPage/PrintOutGroup?code=" + urlCode + "';\"/>";
             string btnPrintRefundBill = "<input type=\"button\" class=\"btn_3\" value=\"打印退款单\" onclick=\"window.open('/B2CSubPage/RefundBill?code=" + urlCode + "');\"/>";
-            string btnD2C = "<input type=\"button\" class=\"btn_3\" value=\"下载行程单\" onclick=\"window.open('/B2CSubPage/DownSingleTrip?code=" + urlCode + "&teamCode=" + EncodeUrlArgument(((OrderManageQModel)model).OrderModel.TeamNum) + "&productCode=" + EncodeUrlArgument(Convert.ToString(((OrderManageQModel)model).ProductModel.InformationCode)) + "');\" />";           
+            string btnD2C = "<input type=\"button\" class=\"btn_3\" value=\"下载行程单\" onclick=\"window.open('/B2CSubPage/DownSingleTrip?code=" + urlCode + "&teamCode=" + EncodeUrlArgument(model.OrderModel.TeamNum) + "&productCode=" + EncodeUrlArgument(Convert.ToString(model.ProductModel.InformationCode)) + "');\" />";           
             string btnReBack = "<input type=\"button\" class=\"btn_3\" value=\"取消完成\" onclick=\"if(confirm('确认要执行取消完成吗？'))location.href='/B2CSubPage/PrintRefundBill?code=" + urlCode + "';\" />";
             // Order state 3 replaces the whole button set with refund-bill printing and
             // cancel-complete, and skips all payment checks.
@@ -208,7 +208,7 @@ namespace Vacation.Controllers.Order
             }
             else
             {
-                if (!string.IsNullOrEmpty(((OrderManageQModel)model).DeliveryModel.OrdersCode))
+                if (!string.IsNullOrEmpty(model.DeliveryModel.OrdersCode))
                 {
                     ViewData["ShowBtn"] += btnSign;
                 }

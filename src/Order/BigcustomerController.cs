@@ -176,7 +176,7 @@ namespace Vacation.Controllers.Order
         protected override B2COrderQModels ShowButton()
         {
             B2COrderQModels model = GetModel();
-            var Order = ((OrderManageQModel)model).OrderModel;
+            var Order = model.OrderModel;
 
             string codeArg = ToButtonArg(HttpUtility.UrlEncode(code));
             string canUrl = "/" + ControllerName + "/OrderIndex";
@@ -199,7 +199,7 @@ namespace Vacation.Controllers.Order
             // The refund button is appended only when a cancel record exists and money has been
             // paid. Because the cancel button is then absent, refund is the only button from these
             // two checks.
-            if (_SerCancel.IsExist(code) && !((OrderManageQModel)model).OrderModel.TotalPaid.Value.Equals(0m))
+            if (_SerCancel.IsExist(code) && !model.OrderModel.TotalPaid.Value.Equals(0m))
                 ViewData["ShowBtn"] = ViewData["ShowBtn"] + returnbutton;
 
             // Newest records come first (Id descending), taken from get-list types 0 and 1.

@@ -27,7 +27,7 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public ShopSignController()
         {
-            ((B2CQueryOrder)OrderModel).Action = ControllerName;
+            OrderModel.Action = ControllerName;
         }
 
 
@@ -56,10 +56,10 @@ namespace Vacation.Controllers.Order
         public override ActionResult SignOrderIndex()
         {
             OrderModel.OrderList = _service.ShopQueryTeamOrders(1, 10);
-            ((B2CQueryOrder)OrderModel).OutGroupOrderList = _service.ShopQueryOutTeamOrders(1, 10);
-            ((B2CQueryOrder)OrderModel).DisposalOrderList = _service.ShopQueryMyGetOrder(GlobalContext.Current.UserInfo.EmployeeId, 1, 10);
-            ((B2CQueryOrder)OrderModel).CompleteOrderList = _service.ShopQueryMyDisposeOrders(GlobalContext.Current.UserInfo.EmployeeId, 1, 10);
-            ((B2CQueryOrder)OrderModel).QueryOrderList = new PagedList<VtOrdersModel>();
+            OrderModel.OutGroupOrderList = _service.ShopQueryOutTeamOrders(1, 10);
+            OrderModel.DisposalOrderList = _service.ShopQueryMyGetOrder(GlobalContext.Current.UserInfo.EmployeeId, 1, 10);
+            OrderModel.CompleteOrderList = _service.ShopQueryMyDisposeOrders(GlobalContext.Current.UserInfo.EmployeeId, 1, 10);
+            OrderModel.QueryOrderList = new PagedList<VtOrdersModel>();
             return View(_currentPageUrl + "SignOrderIndex.aspx", OrderModel);
         }
 
@@ -75,7 +75,7 @@ namespace Vacation.Controllers.Order
             model.OrderModel.CreateDate4 = Request.Form["CreateDate4"];
             model.OrderModel.CreateDate5 = Request.Form["CreateDate5"];
             model.OrderModel.CreateDate6 = Request.Form["CreateDate6"];
-            ((B2CQueryOrder)OrderModel).QueryOrderList = _service.ShopQueryAllOrdes(model.OrderModel, PageIndex, 10);
+            OrderModel.QueryOrderList = _service.ShopQueryAllOrdes(model.OrderModel, PageIndex, 10);
             return View("/Views/Order/B2B/QueryOrder/Query.ascx", OrderModel);
         }
 
@@ -87,7 +87,7 @@ namespace Vacation.Controllers.Order
 
         public override ActionResult OutGroupEvent(int PageIndex)
         {
-            ((B2CQueryOrder)OrderModel).OutGroupOrderList = _service.ShopQueryOutTeamOrders(PageIndex, 10);
+            OrderModel.OutGroupOrderList = _service.ShopQueryOutTeamOrders(PageIndex, 10);
             return View("/Views/Order/B2B/QueryOrder/OutGroupOrdersList.ascx", OrderModel);
         }
 
@@ -96,13 +96,13 @@ namespace Vacation.Controllers.Order
         /// </summary>
         public override ActionResult DisplsealEvent(int PageIndex)
         {
-            ((B2CQueryOrder)OrderModel).DisposalOrderList = _service.ShopQueryMyGetOrder(GlobalContext.Current.UserInfo.EmployeeId, PageIndex, 10);
+            OrderModel.DisposalOrderList = _service.ShopQueryMyGetOrder(GlobalContext.Current.UserInfo.EmployeeId, PageIndex, 10);
             return View("/Views/Order/B2B/QueryOrder/DisposalOrder.ascx", OrderModel);
         }
 
         public override ActionResult CompleteEvent(int PageIndex)
         {
-            ((B2CQueryOrder)OrderModel).CompleteOrderList = _service.ShopQueryMyDisposeOrders(GlobalContext.Current.UserInfo.EmployeeId, PageIndex, 10);
+            OrderModel.CompleteOrderList = _service.ShopQueryMyDisposeOrders(GlobalContext.Current.UserInfo.EmployeeId, PageIndex, 10);
             return View("/Views/Order/B2B/QueryOrder/CompleteOrder.ascx", OrderModel);
         }
         #endregion
@@ -122,7 +122,7 @@ namespace Vacation.Controllers.Order
         {
             var data = _Orderservice.InitData(code, Server.MapPath("~/XMLDocument/Dictionary.xml"));
             data.B2CModel = GetModel();
-            VtOrdersModel vt = ((OrderManageQModel)data.B2CModel).OrderModel;
+            VtOrdersModel vt = data.B2CModel.OrderModel;
             int state = vt.OperateState;
             
             
@@ -141,7 +141,7 @@ namespace Vacation.Controllers.Order
             string chutuanbtn = "<input type=\"button\" class=\"btn_4\" value=\"下载出团通知书\" onclick=\"location.href='/B2CSubPage/PrintOutGroup?code=" + codeArg + "';\" />";
             string yukuanbtn = "<input type=\"button\" class=\"btn_4\" value=\"下载出团余款账单\" onclick=\"location.href='/B2CSubPage/BalanceBilling?code=" + codeArg + "';\" />";
             string dayintuikuanbtn = "<input type=\"button\" class=\"btn_3\" value=\"打印退款单\" onclick=\"window.open('/B2CSubPage/RefundBill?code=" + codeArg + "');\"/>";
-            string xinchengbtn = "<input type=\"button\" class=\"btn_3\" value=\"下载行程单\" onclick=\"window.open('/B2CSubPage/DownSingleTrip?code=" + codeArg + "&amp;teamCode=" + UrlArg(vt.TeamNum) + "&amp;productCode=" + UrlArg(((OrderManageQModel)data.B2CModel).ProductModel.InformationCode) + "');\" />";
+            string xinchengbtn = "<input type=\"button\" class=\"btn_3\" value=\"下载行程单\" onclick=\"window.open('/B2CSubPage/DownSingleTrip?code=" + codeArg + "&amp;teamCode=" + UrlArg(vt.TeamNum) + "&amp;productCode=" + UrlArg(data.B2CModel.ProductModel.InformationCode) + "');\" />";
             string qxwcbtn = "<input type=\"button\" class=\"btn_3\" value=\"取消完成\" onclick=\"if(confirm('确认要执行取消完成吗？'))location.href='/B2CSubPage/PrintRefundBill?code=" + codeArg + "';\" />";
 
             // Within a confirmed order, a button can be appended twice if more than one branch

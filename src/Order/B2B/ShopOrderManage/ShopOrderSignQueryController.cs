@@ -98,7 +98,7 @@ namespace Vacation.Controllers.Order.B2B.ShopOrderManage
 
         public ActionResult TeamOrdersPaging(B2BOrdersQModels model)
         {
-            model.OrderList = _service.ShopQueryTeamOrders(((BELTETRA.QModel.BaseQModel)model).PagedSetting.PagedIndex, 10);
+            model.OrderList = _service.ShopQueryTeamOrders(model.PagedSetting.PagedIndex, 10);
             InitListData(model);
 
             return View("ShopSignBillTeamOrders", model);
@@ -114,7 +114,7 @@ namespace Vacation.Controllers.Order.B2B.ShopOrderManage
 
         public ActionResult OutTeamOrdersPaging(B2BOrdersQModels model)
         {
-            model.OrderList = _service.ShopQueryOutTeamOrders(((BELTETRA.QModel.BaseQModel)model).PagedSetting.PagedIndex, 10);
+            model.OrderList = _service.ShopQueryOutTeamOrders(model.PagedSetting.PagedIndex, 10);
             InitListData(model);
 
             return View("ShopSignBillOutTeamOrders", model);
@@ -156,7 +156,7 @@ namespace Vacation.Controllers.Order.B2B.ShopOrderManage
         {
             model.OrderList = _service.ShopQueryMyDisposeOrders(
                 GlobalContext.Current.UserInfo.EmployeeId,
-                 ((BELTETRA.QModel.BaseQModel)model).PagedSetting.PagedIndex, 10);
+                 model.PagedSetting.PagedIndex, 10);
 
             InitListData(model);
 
@@ -174,7 +174,7 @@ namespace Vacation.Controllers.Order.B2B.ShopOrderManage
 
         public ActionResult QueryOrderPaging(B2BOrdersQModels model)
         {
-            model.OrderList = _service.ShopQueryAllOrdes(model.OrderModel, ((BELTETRA.QModel.BaseQModel)model).PagedSetting.PagedIndex, 10);
+            model.OrderList = _service.ShopQueryAllOrdes(model.OrderModel, model.PagedSetting.PagedIndex, 10);
 
             InitListData(model);
 
