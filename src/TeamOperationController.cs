@@ -1018,7 +1018,6 @@ namespace Vacation.Controllers
         public string SaveVirtualTraveller()
         {
             VTTravellerService service=new VTTravellerService();
-            XMLTools xmlt = new XMLTools(Server.MapPath("~/XMLDocument/PinYin.xml"));
             List<VtTravellerModel> temp = new List<VtTravellerModel>();
             if (Request.Form["chkList"] != null)
             {

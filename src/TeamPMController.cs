@@ -339,7 +339,6 @@ namespace Vacation.Controllers
 
         public void Initsource(List<VtResourceCheckModel> list)  //供应商Name
         {
-            var GetXMLPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
             List<SelectListItem> itemlist = new List<SelectListItem>();
             SelectListItem item = new SelectListItem { Value = "", Text = "--请选择--" };
             itemlist.Add(item);

@@ -146,8 +146,6 @@ namespace Vacation.Controllers.Group
         /// <returns></returns>
         public string EnterSaveTraveller(VtTravellerModel model)
         {
-            VTTravellerService service = new VTTravellerService();
-            XMLTools xmlTools = new XMLTools(Server.MapPath("~/XMLDocument/PinYin.xml"));
             List<VtTravellerModel> list = Session["chkList"] as List<VtTravellerModel>;
             list.Add(model);
             Session["chkList"] = list;
@@ -161,7 +159,6 @@ namespace Vacation.Controllers.Group
         public string NameListSaveVirtualTraveller()
         {
             VTTravellerService service = new VTTravellerService();
-            XMLTools xmlTools = new XMLTools(Server.MapPath("~/XMLDocument/PinYin.xml"));
             List<VtTravellerModel> list = Session["chkList"] as List<VtTravellerModel>;
             if (Request.Form["chkList"] != null)
             {

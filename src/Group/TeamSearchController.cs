@@ -37,7 +37,6 @@ namespace Vacation.Controllers.Group
         /// </summary>
         public ActionResult ModifyTeam(TeamSearchQModel qmodel,Nullable<int> isRole)
         {
-            DateTime a = DateTime.Now; 
             try
             {
                 InitData();

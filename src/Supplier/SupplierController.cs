@@ -61,8 +61,6 @@ namespace Vacation.Controllers.Supplier
             InitDateResources();
             InitData();
             B2COrderQModels _model = GetModel();
-            string strDocPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
-            XMLTools xmlTools = new XMLTools(strDocPath);
             _model.IQueryOrder = _serSettlementService.GetQuery();
 
             _model.ResourceList = _teamCheckService.GetOrderResourceList(_model.OrderModel.OrdersCode, Server.MapPath("~/XMLDocument/Dictionary.xml"));
