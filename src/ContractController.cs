@@ -7,7 +7,6 @@ using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
-using BELTETRA.Model.System;
 using BELTETRA.Web.MVC.Controllers;
 using BELTETRA.Core;
 

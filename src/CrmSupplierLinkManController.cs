@@ -6,7 +6,6 @@ using System.Web.Mvc;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
-using BELTETRA.Model.System;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Web.MVC.Controllers;

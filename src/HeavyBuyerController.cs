@@ -5,7 +5,6 @@ using System.Web.UI;
 using BELTETRA.Biz.Vacation.ManagerService;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
-using BELTETRA.Model.System;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Web.MVC.Controllers;

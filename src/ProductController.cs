@@ -6,7 +6,6 @@ using BELTETRA.Biz.Vacation.ManagerService;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 using System;
-using BELTETRA.Model.System;
 using BELTETRA.Core.Web;
 using BELTETRA.Core.Tools;
 using System.IO;

@@ -7,7 +7,6 @@ using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
 using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Web.MVC.Controllers;
-using BELTETRA.Model.System;
 using BELTETRA.NewModels.Model.Vacation;
 
 namespace Vacation.Controllers.Distributors

@@ -8,7 +8,6 @@ using BELTETRA.NewModels.QModel.Vacation;
 using BELTETRA.Web.MVC.Controllers;
 using BELTETRA.Core.Tools;
 using System.Linq;
-using BELTETRA.Model.System;
 using System.Data.OleDb;
 using System.Data;
 using System.IO;

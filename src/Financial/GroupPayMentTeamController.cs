@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using BELTETRA.Model.System;
 using BELTETRA.Core;
 using BELTETRA.Core.Tools;
 using BELTETRA.NewModels.Model.Vacation;

@@ -4,7 +4,6 @@ using System.Web.Mvc;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Web;
-using BELTETRA.Model.System;
 using BELTETRA.NewModels.Model.MemTravelCard;
 using BELTETRA.NewModels.QModel.Vacation;
 using OrderQModel = BELTETRA.NewModels.QModel.Vacation.OrderQModel;

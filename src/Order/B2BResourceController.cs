@@ -9,7 +9,6 @@ using BELTETRA.Core.Web;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.Biz.Vacation;
 using BELTETRA.Biz.Vacation.FinancialManager;
-using BELTETRA.Model.System;
 using BELTETRA.Biz.Vacation.OrderManager.MangerService;
 using BELTETRA.NewModels.QModel.Vacation.OrderQModel;
 namespace Vacation.Controllers.Order

@@ -16,7 +16,6 @@ using BELTETRA.Core.Web;
 
 using BELTETRA.Core;
 using Parameter = System.Web.UI.WebControls.Parameter;
-using EmployeeModel = BELTETRA.Model.System.EmployeeModel;
 
 namespace Vacation.Controllers.Order
 {

@@ -7,7 +7,6 @@ using BELTETRA.Core;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Pager;
 using BELTETRA.Core.Web;
-using BELTETRA.Model.System;
 using BELTETRA.NewModels.Model.Vacation;
 using System.Web;
 using System.Data;

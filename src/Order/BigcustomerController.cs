@@ -9,7 +9,6 @@ using BELTETRA.Core;
 using BELTETRA.Core.Tools;
 using BELTETRA.Core.Pager;
 using BELTETRA.Core.Web;
-using BELTETRA.Model.System;
 using BELTETRA.BIZ.Proxy;
 using BELTETRA.Biz.Vacation.OrderManager;
 

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.Mvc;
 using BELTETRA.Core;
 using BELTETRA.Model.Enum;
-using BELTETRA.Model.System;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation.OrderQModel;
 using BELTETRA.Core.Web;

@@ -6,8 +6,6 @@ using System.Web.Security;
 using System.Web.Mvc;
 using System.Web.Routing;
 using BELTETRA.Core.Tools;
-using ExceptionExtensions = BELTETRA.Core.Tools.ExceptionExtensions;
-using StringExtensions = BELTETRA.Core.Tools;
 using BELTETRA.NewModels.Model.Vacation;
 using BELTETRA.NewModels.QModel.Vacation;
 
