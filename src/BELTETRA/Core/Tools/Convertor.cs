@@ -35,7 +35,6 @@ namespace BELTETRA.Core.Tools
 
         /// <summary>
         /// 日期写成 yyyy-MM-dd，空时为空串
-        /// 日期写作 yyyy-MM-dd，没有时为空
         /// </summary>
         public static string ToDateFormat(System.DateTime? value)
         {
