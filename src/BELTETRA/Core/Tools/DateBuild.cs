@@ -29,7 +29,7 @@ namespace BELTETRA.Core.Tools
         /// </summary>
         public static int ChannelsType(int orderSource)
         {
-            return new[] { 3, 4 }.Contains(orderSource) ? 2 : 1;
+            return new[] { (int)OrderSource.同业, (int)OrderSource.门店 }.Contains(orderSource) ? 2 : 1;
         }
 
         /// <summary>
