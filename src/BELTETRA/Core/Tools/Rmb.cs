@@ -24,7 +24,7 @@ namespace BELTETRA.Core.Tools
         }
 
         /// <summary>
-        /// 金额的中文大写，如 1234.5 为 壹仟贰佰叁拾肆元伍角
+        /// 金额的中文大写，如 1234.5 为 壹仟贰佰叁拾肆元伍角整
         /// </summary>
         public static string ToCmycurD(decimal value)
         {
