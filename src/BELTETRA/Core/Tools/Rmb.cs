@@ -54,8 +54,7 @@ namespace BELTETRA.Core.Tools
                 zero = false;
                 result.Append(digits[d]).Append(unit);
             }
-            if (fen % 100 == 0) result.Append('整');
-            else if (fen % 10 == 0) result.Append('整');
+            if (fen % 10 == 0) result.Append('整');
             return (value < 0 ? "负" : "") + result.ToString();
         }
     }
