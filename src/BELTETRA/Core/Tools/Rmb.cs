@@ -24,7 +24,7 @@ namespace BELTETRA.Core.Tools
         }
 
         /// <summary>
-        /// 金额的中文大写，如 1234.5 为 壹仟贰佰叁拾肆元伍角
+        /// 金额的中文大写，如 1234.5 为 壹仟贰佰叁拾肆元伍角整
         /// </summary>
         public static string ToCmycurD(decimal value)
         {
@@ -54,8 +54,7 @@ namespace BELTETRA.Core.Tools
                 zero = false;
                 result.Append(digits[d]).Append(unit);
             }
-            if (fen % 100 == 0) result.Append('整');
-            else if (fen % 10 == 0) result.Append('整');
+            if (fen % 10 == 0) result.Append('整');
             return (value < 0 ? "负" : "") + result.ToString();
         }
     }
