@@ -90,7 +90,7 @@ namespace Vacation.Controllers
                 qModel.ChannelsType = 1;//渠道类型
                 var orderModel = new VtOrdersModel();
                 orderModel.MemberId = ((BELTETRA.Model.Member.MemberModel)Session["OnLineMember"]).MemberId;
-                qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
+                qModel.HotInformation = _service.GetHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
 
@@ -120,7 +120,7 @@ namespace Vacation.Controllers
                 }
                 var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.ChannelsType = 2;//渠道类型
-                qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
+                qModel.HotInformation = _service.GetHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
@@ -146,10 +146,10 @@ namespace Vacation.Controllers
             dc.LastYear = plandate.AddMonths(-1).Year;
             dc.Year = plandate.AddMonths(0).Year;
             dc.NextYear = plandate.AddMonths(1).Year;
-            dc.LastMouth = plandate.AddMonths(-1).Month;
-            dc.Mouth = plandate.AddMonths(0).Month;
-            dc.NextMouth = plandate.AddMonths(1).Month;
-            dc.list = db.GetMouth(plandate.AddMonths(0));
+            dc.LastMonth = plandate.AddMonths(-1).Month;
+            dc.Month = plandate.AddMonths(0).Month;
+            dc.NextMonth = plandate.AddMonths(1).Month;
+            dc.list = db.GetMonth(plandate.AddMonths(0));
             list.Add(dc);
             list = _service.GetPriceByDate(list, channelsType, productCode);
             OrderBookingQModel qt = new OrderBookingQModel();
@@ -270,7 +270,7 @@ namespace Vacation.Controllers
             qModel.ChannelsType = 1;
             TravelSearchQModel model = new TravelSearchQModel
             {
-                HotInformation = _service.GetHotHotInformationByCode(qModel)
+                HotInformation = _service.GetHotInformationByCode(qModel)
             };
             return View(model);
 
@@ -311,7 +311,7 @@ namespace Vacation.Controllers
 
                 var orderModel = new VtOrdersModel();
                 orderModel.MemberId = ((BELTETRA.Model.Member.MemberModel)Session["OnLineMember"]).MemberId;
-                qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
+                qModel.HotInformation = _service.GetHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
 
@@ -465,7 +465,7 @@ namespace Vacation.Controllers
                 var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.ChannelsType = 2;//渠道类型
                 qModel.DistributorsModel = (CrmDistributorsModel)Session["OnLineDistributor"];//登录渠道商信息
-                qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
+                qModel.HotInformation = _service.GetHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
@@ -504,7 +504,7 @@ namespace Vacation.Controllers
                 qModel.ChannelsType = 2;
                 TravelSearchQModel model = new TravelSearchQModel
                 {
-                    HotInformation = _service.GetHotHotInformationByCode(qModel)
+                    HotInformation = _service.GetHotInformationByCode(qModel)
                 };
                 return View("Information", model);
             }
@@ -666,7 +666,7 @@ namespace Vacation.Controllers
                 qModel.ChannelsType = 1;//渠道类型
                 qModel.DistributorsModel = (CrmDistributorsModel)Session["OnLineDistributor"];//登录渠道商信息
 
-                qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
+                qModel.HotInformation = _service.GetHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
@@ -812,7 +812,7 @@ namespace Vacation.Controllers
                 var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.ChannelsType = 2;//渠道类型
                 qModel.DistributorsModel = (CrmDistributorsModel)Session["OnLineDistributor"];//登录渠道商信息
-                qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
+                qModel.HotInformation = _service.GetHotInformationByCode(qModel);
                 //获取出发城市
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);

@@ -147,10 +147,10 @@ namespace Vacation.Controllers
                 dcollection.LastYear = date.AddMonths(i - 1).Year;
                 dcollection.Year = date.AddMonths(i).Year;
                 dcollection.NextYear = date.AddMonths(i + 1).Year;
-                dcollection.LastMouth = date.AddMonths(i - 1).Month;
-                dcollection.Mouth = date.AddMonths(i).Month;
-                dcollection.NextMouth = date.AddMonths(i + 1).Month;
-                dcollection.list = scheduleBuild.GetMouth(date.AddMonths(i));
+                dcollection.LastMonth = date.AddMonths(i - 1).Month;
+                dcollection.Month = date.AddMonths(i).Month;
+                dcollection.NextMonth = date.AddMonths(i + 1).Month;
+                dcollection.list = scheduleBuild.GetMonth(date.AddMonths(i));
                 tlist.Add(dcollection);
             }
             tlist = _teamPMService.GetPriceByDate(tlist, id);

@@ -5,8 +5,8 @@
 <body>
 <% foreach (var m in Model.DateList) {
    Func<int, int, string> link = (y, mo) => Url.Action("Tour") + "?date=" + y + "-" + mo.ToString("00") + "-01&amp;productCode=" + Url.Encode(Model.line_id) + "&amp;channelsType=" + Model.ChannelsType; %>
-<h1>价格日历：<%= m.Year %>年<%= m.Mouth %>月</h1>
-<p><a href="<%= link(m.LastYear, m.LastMouth) %>">上月</a> <a href="<%= link(m.NextYear, m.NextMouth) %>">下月</a></p>
+<h1>价格日历：<%= m.Year %>年<%= m.Month %>月</h1>
+<p><a href="<%= link(m.LastYear, m.LastMonth) %>">上月</a> <a href="<%= link(m.NextYear, m.NextMonth) %>">下月</a></p>
 <table border="1">
 <tr><th>日</th><th>一</th><th>二</th><th>三</th><th>四</th><th>五</th><th>六</th></tr>
 <% for (int i = 0; i < m.list.Count; i++) { var d = m.list[i]; %>

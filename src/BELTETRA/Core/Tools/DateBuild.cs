@@ -13,7 +13,7 @@ namespace BELTETRA.Core.Tools
         /// <summary>
         /// 某月的日历格：从该月1日所在周的周日到月末所在周的周六
         /// </summary>
-        public List<NewDate> GetMouth(DateTime date)
+        public List<NewDate> GetMonth(DateTime date)
         {
             var first = new DateTime(date.Year, date.Month, 1);
             var last = first.AddMonths(1).AddDays(-1);

@@ -5,7 +5,7 @@
 <body>
 <h1>价格日历 <%: Model.ProductCode %></h1>
 <% foreach (var m in Model.DateList) { %>
-<h2><%: m.Year %>年<%: m.Mouth %>月</h2>
+<h2><%: m.Year %>年<%: m.Month %>月</h2>
 <table class="month">
 <tr><th>日</th><th>一</th><th>二</th><th>三</th><th>四</th><th>五</th><th>六</th></tr>
 <% for (int i = 0; i < m.list.Count; i += 7) { %><tr><% foreach (var d in m.list.Skip(i).Take(7)) { %>

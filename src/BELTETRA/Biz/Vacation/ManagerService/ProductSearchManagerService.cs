@@ -21,7 +21,7 @@ namespace BELTETRA.Biz.Vacation.ManagerService
         /// <summary>
         /// 在线产品（该渠道类型下销售的）的详情，没有时为空
         /// </summary>
-        public HotInformationModel GetHotHotInformationByCode(OrderBookingQModel model)
+        public HotInformationModel GetHotInformationByCode(OrderBookingQModel model)
         {
             using (var db = DBTools.Open())
                 return db.QueryFirstOrDefault<HotInformationModel>("select i.*, " + MinPriceSql + " MinPrice from HotInformation i join HotChannels c on c.InformationNum = i.InformationCode and c.ChannelsType = @ChannelsType where i.InformationCode = @line_id and i.State = 5",

@@ -10,9 +10,9 @@ namespace BELTETRA.NewModels.Model.Vacation
         public int LastYear { get; set; }
         public int Year { get; set; }
         public int NextYear { get; set; }
-        public int LastMouth { get; set; }
-        public int Mouth { get; set; }
-        public int NextMouth { get; set; }
+        public int LastMonth { get; set; }
+        public int Month { get; set; }
+        public int NextMonth { get; set; }
         public List<NewDate> list { get; set; }
     }
 }

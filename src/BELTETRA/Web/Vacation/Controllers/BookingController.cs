@@ -110,7 +110,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.ChannelsType = 1;
                 VtOrdersModel vm = new VtOrdersModel();
                 vm.MemberId = ((MemberModel)Session["OnLineMember"]).MemberId;
-                qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
+                qModel.HotInformation = _service.GetHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.OrderModels = _service.GetMemberOrderByMemberId(vm);
                 //推荐产品
@@ -138,7 +138,7 @@ namespace BELTETRA.Web.Vacation.Controllers
 
                 var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.ChannelsType = 2;
-                qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
+                qModel.HotInformation = _service.GetHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
 
@@ -170,10 +170,10 @@ namespace BELTETRA.Web.Vacation.Controllers
             dt.Year = curr_tm.AddMonths(0).Year;
             dt.NextYear = curr_tm.AddMonths(1).Year;
 
-            dt.LastMouth = curr_tm.AddMonths(-1).Month;
-            dt.Mouth = curr_tm.AddMonths(0).Month;
-            dt.NextMouth = curr_tm.AddMonths(1).Month;
-            dt.list = pd.GetMouth(curr_tm.AddMonths(0));
+            dt.LastMonth = curr_tm.AddMonths(-1).Month;
+            dt.Month = curr_tm.AddMonths(0).Month;
+            dt.NextMonth = curr_tm.AddMonths(1).Month;
+            dt.list = pd.GetMonth(curr_tm.AddMonths(0));
 
             list.Add(dt);
             list = _service.GetPriceByDate(list, channelsType, productCode);
@@ -336,7 +336,7 @@ namespace BELTETRA.Web.Vacation.Controllers
             orderBookingQModel.ChannelsType = 1;
             TravelSearchQModel qModels = new TravelSearchQModel()
             {
-                HotInformation = _service.GetHotHotInformationByCode(orderBookingQModel)
+                HotInformation = _service.GetHotInformationByCode(orderBookingQModel)
             };
             return View(qModels);
         }
@@ -389,7 +389,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 qModel.ChannelsType = 1;
                 VtOrdersModel vm = new VtOrdersModel();
                 vm.MemberId = ((MemberModel)Session["OnLineMember"]).MemberId;
-                qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
+                qModel.HotInformation = _service.GetHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 1, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays); //推荐产品
                 if (qModel.HotInformation.ProductType == 3)
@@ -555,7 +555,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.ChannelsType = 2;
                 qModel.DistributorsModel = (CrmDistributorsModel)Session["OnLineDistributor"];
-                qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
+                qModel.HotInformation = _service.GetHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 new ProductBaseInfoService().updateProductAttention(qModel.line_id);
@@ -587,7 +587,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 orderBookingQModel.ChannelsType = 2;
                 TravelSearchQModel qModels = new TravelSearchQModel()
                 {
-                    HotInformation = _service.GetHotHotInformationByCode(orderBookingQModel)
+                    HotInformation = _service.GetHotInformationByCode(orderBookingQModel)
                 };
 
                 return View("Information", qModels);
@@ -751,7 +751,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.ChannelsType = 1;
                 qModel.DistributorsModel = (CrmDistributorsModel)Session["OnLineDistributor"];
-                qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
+                qModel.HotInformation = _service.GetHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 if (qModel.HotInformation.ProductType == 3)
                     qModel.HotInformation.PaymentType = 1;
@@ -913,7 +913,7 @@ namespace BELTETRA.Web.Vacation.Controllers
                 var xmlobj = new XMLTools(Server.MapPath("~/XMLDocument/Dictionary.xml"));
                 qModel.ChannelsType = 2;
                 qModel.DistributorsModel = (CrmDistributorsModel)Session["OnLineDistributor"];
-                qModel.HotInformation = _service.GetHotHotInformationByCode(qModel);
+                qModel.HotInformation = _service.GetHotInformationByCode(qModel);
                 qModel.HotInformation.DepartcityValue = xmlobj.GetDictionary("Departcity", qModel.HotInformation.Departcity);
                 qModel.HotSubjoinProductModels = _service.GetHotSubjoinProductList(1, 2, qModel.HotInformation.ProductType, qModel.HotInformation.TravelDays);
                 new ProductBaseInfoService().updateProductAttention(qModel.line_id);
