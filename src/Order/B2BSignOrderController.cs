@@ -157,14 +157,14 @@ namespace Vacation.Controllers.Order
             model.B2CModel = GetModel();
             VtOrdersModel omodel = model.B2CModel.OrderModel;
             int openStatus = omodel.OperateState;//订单状态
-            string Button_1 = "<input type=\"button\" class=\"btn_5\" value=\"下载成团通知书和账单\" onclick=\"location.href='/B2BSubPage/PrintZTGroup?code=" + code + "';\" />";
-            string Button_2 = "<input type=\"button\" class=\"btn_3\" value=\"确认收款\" onclick=\"JqueryDialog.Open(this,'确认收款', '/B2CSubPage/SignReceivables?code=" + code + "', 600, 540);\" />";
-            string Button_3 = "<input type=\"button\" class=\"btn_3\" style=\"color:green\" value=\"处理完成\" onclick=\"if(confirm('确认要执行[确认处理]吗?,确认后将订单流转!'))location.href='/B2BSubPage/SignOK?code=" + code + "';\"/>";
-            string Button_4 = "<input type=\"button\" class=\"btn_4\" value=\"下载出团通知书\" onclick=\"location.href='/B2CSubPage/PrintOutGroup?code=" + code + "';\" />";
-            string Button_5 = "<input type=\"button\" class=\"btn_4\" value=\"下载出团余款账单\" onclick=\"location.href='/B2CSubPage/BalanceBilling?code=" + code + "';\" />";
-            string Button_6 = "<input type=\"button\" class=\"btn_3\" value=\"打印退款单\" onclick=\"window.open('/B2CSubPage/RefundBill?code=" + code + "');\"/>";
-            string Button_7 = "<input type=\"button\" class=\"btn_3\" value=\"下载行程单\" onclick=\"window.open('/B2CSubPage/DownSingleTrip?code=" + code + "&teamCode=" + omodel.TeamNum + "&productCode=" + model.B2CModel.ProductModel.InformationCode + "');\" />";
-            string Button_8 = "<input type=\"button\" class=\"btn_3\" value=\"取消完成\" onclick=\"if(confirm('确认要执行取消完成吗？'))location.href='/B2CSubPage/PrintRefundBill?code=" + code + "';\" />";
+            string btnGroupBill = "<input type=\"button\" class=\"btn_5\" value=\"下载成团通知书和账单\" onclick=\"location.href='/B2BSubPage/PrintZTGroup?code=" + code + "';\" />";
+            string btnReceive = "<input type=\"button\" class=\"btn_3\" value=\"确认收款\" onclick=\"JqueryDialog.Open(this,'确认收款', '/B2CSubPage/SignReceivables?code=" + code + "', 600, 540);\" />";
+            string btnComplete = "<input type=\"button\" class=\"btn_3\" style=\"color:green\" value=\"处理完成\" onclick=\"if(confirm('确认要执行[确认处理]吗?,确认后将订单流转!'))location.href='/B2BSubPage/SignOK?code=" + code + "';\"/>";
+            string btnOutGroupNotice = "<input type=\"button\" class=\"btn_4\" value=\"下载出团通知书\" onclick=\"location.href='/B2CSubPage/PrintOutGroup?code=" + code + "';\" />";
+            string btnBalanceBill = "<input type=\"button\" class=\"btn_4\" value=\"下载出团余款账单\" onclick=\"location.href='/B2CSubPage/BalanceBilling?code=" + code + "';\" />";
+            string btnRefundBill = "<input type=\"button\" class=\"btn_3\" value=\"打印退款单\" onclick=\"window.open('/B2CSubPage/RefundBill?code=" + code + "');\"/>";
+            string btnTrip = "<input type=\"button\" class=\"btn_3\" value=\"下载行程单\" onclick=\"window.open('/B2CSubPage/DownSingleTrip?code=" + code + "&teamCode=" + omodel.TeamNum + "&productCode=" + model.B2CModel.ProductModel.InformationCode + "');\" />";
+            string btnCancelComplete = "<input type=\"button\" class=\"btn_3\" value=\"取消完成\" onclick=\"if(confirm('确认要执行取消完成吗？'))location.href='/B2CSubPage/PrintRefundBill?code=" + code + "';\" />";
             List<VtProceedsRefundModel> collectionList = _SerProceedsRefundService.GetListByOrderCode(code, 1);
             // ReSharper disable once PossibleInvalidOperationException
             decimal sum = collectionList.Sum(a => a.ReceiveRefundSum).Value;//已收款项总和
@@ -176,23 +176,23 @@ namespace Vacation.Controllers.Order
                     //收款状态判定(全款,部分支付) 收款总和 大于等于订单合计款项
                     if (omodel.IsSum == 1 && sum >= omodel.TotalAccounts)
                     {
-                        ViewData["ShowButton"] += Button_3;
+                        ViewData["ShowButton"] += btnComplete;
                     }
                     else if (omodel.IsSum == 2)//定金团
                     {
                         if (sum.Equals(omodel.FrontMoney))
                         {
-                            ViewData["ShowButton"] += Button_3;
+                            ViewData["ShowButton"] += btnComplete;
                         }
                         else if (sum.Equals(omodel.TotalAccounts))
                         {
-                            ViewData["ShowButton"] += Button_3;
+                            ViewData["ShowButton"] += btnComplete;
                         }
                         else
                         {
                             if (omodel.TotalAccounts.Equals(omodel.TotalPaid.Value))
                             {
-                                ViewData["ShowButton"] += Button_3;
+                                ViewData["ShowButton"] += btnComplete;
                             }
                         }
                     }
@@ -203,37 +203,37 @@ namespace Vacation.Controllers.Order
 
                     if ((omodel.IsSum == 1 || omodel.IsSum == 2) && omodel.TotalPaid.Value.Equals(0))
                     {
-                        ViewData["ShowButton"] += Button_2;
+                        ViewData["ShowButton"] += btnReceive;
                     }
                     else if (omodel.IsSum == 2 && omodel.TotalPaid.Value != omodel.FrontMoney)
                     {
-                        ViewData["ShowButton"] += Button_2;
+                        ViewData["ShowButton"] += btnReceive;
                     }
                 }
-                ViewData["ShowButton"] += Button_1;
+                ViewData["ShowButton"] += btnGroupBill;
             }
             if (openStatus == 404)
             {
                 //收款状态判定(全款,部分支付) 收款总和 大于等于订单合计款项
                 if (omodel.IsSum == 1 && sum >= omodel.TotalAccounts)
                 {
-                    ViewData["ShowButton"] += Button_3;
+                    ViewData["ShowButton"] += btnComplete;
                 }
                 else if (omodel.IsSum == 2)//定金团
                 {
                     if (sum.Equals(omodel.FrontMoney) && omodel.OperateState != 404)
                     {
-                        ViewData["ShowButton"] += Button_3;
+                        ViewData["ShowButton"] += btnComplete;
                     }
                     else if (sum.Equals(omodel.TotalAccounts) && omodel.OperateState == 404)
                     {
-                        ViewData["ShowButton"] += Button_3;
+                        ViewData["ShowButton"] += btnComplete;
                     }
                     else
                     {
                         if (omodel.TotalAccounts.Equals(omodel.TotalPaid.Value))
                         {
-                            ViewData["ShowButton"] += Button_3;
+                            ViewData["ShowButton"] += btnComplete;
                         }
                     }
                 }
@@ -244,7 +244,7 @@ namespace Vacation.Controllers.Order
                     {
                         if (!omodel.TotalAccounts.Equals(omodel.TotalPaid.Value))
                         {
-                            ViewData["ShowButton"] += Button_2;
+                            ViewData["ShowButton"] += btnReceive;
                         }
                     }
 
@@ -252,23 +252,23 @@ namespace Vacation.Controllers.Order
                     {
                         if (omodel.TotalPaid.Value.Equals(0))
                         {
-                            ViewData["ShowButton"] += Button_2;
+                            ViewData["ShowButton"] += btnReceive;
                         }
                     }
                 }
 
-                ViewData["ShowButton"] += Button_4;
+                ViewData["ShowButton"] += btnOutGroupNotice;
                 if (omodel.TotalPaid.Value < omodel.TotalAccounts)
                 {
-                    ViewData["ShowButton"] += Button_5;
+                    ViewData["ShowButton"] += btnBalanceBill;
                 }
             }
 
             if (openStatus == 206)
             {
-                ViewData["ShowButton"] += Button_6 + Button_8;
+                ViewData["ShowButton"] += btnRefundBill + btnCancelComplete;
             }
-            ViewData["ShowButton"] += Button_7;
+            ViewData["ShowButton"] += btnTrip;
             return model;
         }
     }

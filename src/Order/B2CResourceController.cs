@@ -347,16 +347,16 @@ namespace Vacation.Controllers.Order
         private B2COrderQModels ShowButton()
         {
             var outModel = GetModel();
-            string strBtn = "<input type=\"button\" class=\"btn_3\" style=\"color:Green\" value=\"资源确认存在\" onclick=\"if(confirm('确认要提交[资源存在]吗？'))location.href='/B2CResource/ResourceYesExist?code=" + code + "&url=/B2CResource/ResourceIndex';\" />";
-            string strBtn2 = "<input type=\"button\" class=\"btn_3\" style=\"color:Red;\" value=\"资源确认不存在\"  onclick=\"JqueryDialog.Open(this,'备注', '/B2CResource/ResourceNOExist?code=" + code + "&state=105', 500, 150);\"/>";
+            string btnResourceExist = "<input type=\"button\" class=\"btn_3\" style=\"color:Green\" value=\"资源确认存在\" onclick=\"if(confirm('确认要提交[资源存在]吗？'))location.href='/B2CResource/ResourceYesExist?code=" + code + "&url=/B2CResource/ResourceIndex';\" />";
+            string btnResourceNotExist = "<input type=\"button\" class=\"btn_3\" style=\"color:Red;\" value=\"资源确认不存在\"  onclick=\"JqueryDialog.Open(this,'备注', '/B2CResource/ResourceNOExist?code=" + code + "&state=105', 500, 150);\"/>";
             string ProductSum = "<input type=\"button\" class=\"btn_3\" value=\"制作出团通知书\" onclick=\"JqueryDialog.Open(this,'制作出团通知书', '/TeamOperation/ModifyCreateTours?code=" + code + "&productCode=" + outModel.OrdersDetailModel.ProductCode + "&leaveDate=" + outModel.OrdersDetailModel.LeaveDate + "', 550, 290);\"/><input type=\"button\" class=\"btn_3\" value=\"修改行程单\" onclick=\"window.open('/GuideTours/GetGuideTours/?teamCode=" + outModel.OrderModel.TeamNum + "&productCode=" + outModel.ProductModel.InformationCode + "');\"/>";
-            string strBtn3 = "<input type=\"button\" class=\"btn_3\" style=\"color:Red;\" value=\"取消清位\"  onclick=\"if(confirm('确认要提交[取消清位]操作吗？'))location.href='/B2CResource/ClearBit?code=" + code + "';\"/>";
-            string strBtn4 = "<input type=\"button\" class=\"btn_2\" value=\"审核通过\" style=\"color:Green;\" onclick=\"if(confirm('确认要提交审核通过吗？'))location.href='/B2CResource/ExamineOrder?code=" + code + "&state=509';\" />";
-            string strBtn5 = "<input type=\"button\" id=\"btnCancel\" class=\"btn_2\" value=\"审核不通过\" style=\"color:Red;\" onclick=\"if(confirm('确认要提交审核不通过吗？'))location.href='/B2CResource/ExamineOrder?code=" + code + "&state=510';\"/>";
+            string btnCancelClear = "<input type=\"button\" class=\"btn_3\" style=\"color:Red;\" value=\"取消清位\"  onclick=\"if(confirm('确认要提交[取消清位]操作吗？'))location.href='/B2CResource/ClearBit?code=" + code + "';\"/>";
+            string btnApprove = "<input type=\"button\" class=\"btn_2\" value=\"审核通过\" style=\"color:Green;\" onclick=\"if(confirm('确认要提交审核通过吗？'))location.href='/B2CResource/ExamineOrder?code=" + code + "&state=509';\" />";
+            string btnReject = "<input type=\"button\" id=\"btnCancel\" class=\"btn_2\" value=\"审核不通过\" style=\"color:Red;\" onclick=\"if(confirm('确认要提交审核不通过吗？'))location.href='/B2CResource/ExamineOrder?code=" + code + "&state=510';\"/>";
 
             //资源角色显示按钮
             if (new int[] { (int)OperateState.ProcessingOrders }.Contains(outModel.OrderModel.OperateState))
-                ViewData["ShowBtn"] = strBtn + strBtn2;
+                ViewData["ShowBtn"] = btnResourceExist + btnResourceNotExist;
 
             var resourceChecks = _SerResourceCheck.GetResourceCheckListByOrderCode(code);
             var fixedResource = resourceChecks.Where(a => a.ResourcesType == (int)ResourcesTypeEnum.FixedElement).FirstOrDefault();
@@ -386,9 +386,9 @@ namespace Vacation.Controllers.Order
                 if (outModel.OrderModel.OrderState == (int)OrderState.Cancel)
                 {
                     if (outModel.OrderModel.TotalPaid.Value.Equals(0))
-                        ViewData["ShowBtn"] = strBtn3;
+                        ViewData["ShowBtn"] = btnCancelClear;
                     else
-                        ViewData["ShowBtn"] = strBtn4 + strBtn5;
+                        ViewData["ShowBtn"] = btnApprove + btnReject;
                 }
             }
             return outModel;
