@@ -1060,11 +1060,11 @@ namespace Vacation.Controllers
                 Uri url = System.Web.HttpContext.Current.Request.Url;
                 string host = url.Host;
                 int port = url.Port;
-                string uu = "http://" + host;
+                string pageUrl = "http://" + host;
                 if (port != 80)
-                    uu = uu + ":" + port;
-                uu = uu + "/GuideTours/" + teamCode + ".html";
-                if (!System.IO.File.Exists(uu))
+                    pageUrl = pageUrl + ":" + port;
+                pageUrl = pageUrl + "/GuideTours/" + teamCode + ".html";
+                if (!System.IO.File.Exists(pageUrl))
                 {
                     WriteFile(guideToursModel.GuideTours, teamCode);
                 }
@@ -1096,13 +1096,13 @@ namespace Vacation.Controllers
                 Uri url = System.Web.HttpContext.Current.Request.Url;
                 string host = url.Host;
                 int port = url.Port;
-                string uu = "http://" + host;
+                string pageUrl = "http://" + host;
                 if (port != 80)
                 {
-                    uu = uu + ":" + port;
+                    pageUrl = pageUrl + ":" + port;
                 }
-                uu = uu + "/GuideTours/" + teamCode + ".html";
-                if (!System.IO.File.Exists(uu))
+                pageUrl = pageUrl + "/GuideTours/" + teamCode + ".html";
+                if (!System.IO.File.Exists(pageUrl))
                 {
                     WriteFile(str, teamCode);
                 }

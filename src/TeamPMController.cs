@@ -73,11 +73,11 @@ namespace Vacation.Controllers
         /// <returns></returns>
         public ActionResult GetLineClass()
         {
-            string GetXMLPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
+            string xmlPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
 
-            XMLTools modext = new XMLTools(GetXMLPath);
+            XMLTools xmlTools = new XMLTools(xmlPath);
 
-            return Json(modext.GetDictionaryList("LineClass"));
+            return Json(xmlTools.GetDictionaryList("LineClass"));
         }
 
         //团查询

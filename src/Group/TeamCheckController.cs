@@ -863,7 +863,7 @@ namespace Vacation.Controllers.Group
                 }
                 else//PM角色
                 {
-                    InitDataCheckiSRole();
+                    InitDataCheckIsRole();
                     model.TeamGroupModel.IsProductManage =1;//PM角色的权限
                 }
                 model.TeamCheckList = _teamCheckService.GetTeamCheckList(model.TeamGroupModel, model.PagedSetting.PagedIndex, 10, Server.MapPath("~/XMLDocument/Dictionary.xml"));
@@ -920,7 +920,7 @@ namespace Vacation.Controllers.Group
                 {
                     InitDataProductType();
                     InitDataCheck();
-                    InitDataCheckiSRole();
+                    InitDataCheckIsRole();
                     return View("../Group/TeamCheck/TeamCheckFinList", model);
                 }
                 else
@@ -939,7 +939,7 @@ namespace Vacation.Controllers.Group
             try
             {
                 InitDataCheck();
-                InitDataCheckiSRole();
+                InitDataCheckIsRole();
                 if (model.TeamGroupModel == null)
                 {
                     model.TeamGroupModel = new TeamGroupModel();
@@ -1002,7 +1002,7 @@ namespace Vacation.Controllers.Group
             ViewData["ProductType"] = productType;
         }
 
-        private void InitDataCheckiSRole()
+        private void InitDataCheckIsRole()
         {
             string path = Server.MapPath("~/XMLDocument/Dictionary.xml");
 

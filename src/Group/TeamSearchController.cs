@@ -48,7 +48,7 @@ namespace Vacation.Controllers.Group
                 {
                     //订单>出团团团查询
                     //审批状态:待审批，产品类型:机票
-                    InitDataCheckiSRole();
+                    InitDataCheckIsRole();
                     
                       tgm.OrdersNum = 1;
                       tgm.ProductType = 5;
@@ -100,7 +100,7 @@ namespace Vacation.Controllers.Group
                 {
                     //订单>出团团团查询
                     //审批状态:待审批，产品类型:机票
-                    InitDataCheckiSRole();
+                    InitDataCheckIsRole();
                     qmodel.TeamGroupModel.OrdersNum = 1;
                     qmodel.TeamGroupModel.ProductType = 5;
                 }
@@ -173,7 +173,7 @@ namespace Vacation.Controllers.Group
             ViewData["TramStateList"] = stateList;
         }
 
-        private void InitDataCheckiSRole()
+        private void InitDataCheckIsRole()
         {
             string xmlPath = Server.MapPath("~/XMLDocument/Dictionary.xml");
             XMLTools xml = new XMLTools(xmlPath);
